@@ -1,0 +1,11 @@
+namespace BusinessObjectSearch.Model
+{
+    /// <summary>
+    /// Values start at 1, so a default (zero) SearchOperation is neither Equal nor Like.
+    /// </summary>
+    public enum SearchOperation
+    {
+        Equal = 1,
+        Like = 2
+    }
+}

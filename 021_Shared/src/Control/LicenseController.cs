@@ -1,0 +1,16 @@
+using SBO;
+using SBO.QuariFen.Addon;
+namespace Shared.Control
+{
+    /// <summary>
+    /// Edition checks based on the add-on licence.
+    /// </summary>
+    public static class LicenseController
+    {
+        public static bool IsLiteEdition()
+        {
+            // The match ignores case, so "lite", "LITE" and "Lite" all count.
+            return License.Edition.ToUpperInvariant() == "Lite".ToUpperInvariant();
+        }
+    }
+}

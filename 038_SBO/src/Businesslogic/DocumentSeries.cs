@@ -1,0 +1,12 @@
+namespace SBO.Businesslogic
+{
+    /// <summary>
+    /// Which document series to use.
+    /// </summary>
+    public enum DocumentSeries
+    {
+        Primary,
+        Manual,
+        All
+    }
+}

@@ -1,0 +1,14 @@
+namespace SBO.Businesslogic
+{
+    /// <summary>
+    /// NotDefined is last, so the default value is String.
+    /// </summary>
+    public enum DynamicItemDataFormatType
+    {
+        String,
+        Number,
+        Date,
+        Currency,
+        NotDefined
+    }
+}

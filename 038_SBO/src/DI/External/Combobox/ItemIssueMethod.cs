@@ -1,0 +1,118 @@
+using System;
+using System.Windows.Forms;
+using System.ComponentModel;
+using SAPbobsCOM;
+
+namespace SBO.DI.External.Combobox
+{
+    /// <summary>
+    /// A drop-down list of item issue methods whose keys map to BoIssueMethod.
+    /// </summary>
+    public class ItemIssueMethod : UserControl
+    {
+        private ComboBox _comboBox;
+
+        private readonly Container _components;
+
+        public ItemIssueMethod()
+        {
+            InitializeComponent();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && _components != null)
+            {
+                _components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        public void Fill(bool includeAllOption)
+        {
+            // The optional "all" entry comes first and uses AllValue as its key, so it becomes the
+            // default selection.
+            if (includeAllOption)
+                _comboBox.Items.Add(new InnerItem(AllValue, "- All Issue Methods -"));
+
+            _comboBox.Items.Add(new InnerItem("B", "Backflush"));
+            _comboBox.Items.Add(new InnerItem("M", "Manual"));
+
+            // The first entry is selected after filling. Calling Fill again without Clear adds
+            // duplicate entries.
+            if (_comboBox.Items.Count > 0)
+                _comboBox.SelectedIndex = 0;
+        }
+
+        public void Clear()
+        {
+            _comboBox.Items.Clear();
+        }
+
+        public InnerItem SelectedItem
+        {
+            // Returns null when the list is empty.
+            get { return _comboBox.Items.Count > 0 ? (InnerItem)_comboBox.SelectedItem : null; }
+        }
+
+        public string AllValue
+        {
+            get { return "-999"; }
+        }
+
+        #region Private methods
+
+        private void InitializeComponent()
+        {
+            _comboBox = new ComboBox();
+            SuspendLayout();
+            
+            // _comboBox
+            _comboBox.Anchor = ((AnchorStyles.Top | AnchorStyles.Left) | AnchorStyles.Right);
+            _comboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            _comboBox.Location = new System.Drawing.Point(0, 0);
+            _comboBox.Name = "_comboBox";
+            _comboBox.Size = new System.Drawing.Size(120, 21);
+            _comboBox.TabIndex = 0;
+            Controls.Add(_comboBox);
+            
+            // ItemType
+            Name = "ItemType";
+            Size = new System.Drawing.Size(120, 24);
+            ResumeLayout(false);
+        }
+
+        #endregion
+
+        public class InnerItem
+        {
+            public string Key;
+            public string Text;
+
+            public InnerItem(string key, string text)
+            {
+                Key = key;
+                Text = text;
+            }
+
+            public override string ToString()
+            {
+                return Text;
+            }
+
+            public BoIssueMethod GetIssueMethod()
+            {
+                // Only B and M are mapped; AllValue or any other key throws.
+                switch (Key)
+                {
+                    case "B": 
+                        return BoIssueMethod.im_Backflush;
+                    case "M": 
+                        return BoIssueMethod.im_Manual;
+                }
+
+                throw new Exception("\"- All Issue Methods -\" is not a valid entry for this method for this method");
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace UniversalFunctions.Functions.FileExporter.FileExporterScripter.Helpers
+{
+    public class Debugging
+    {
+        public void Log(string message)
+        {
+        }
+    }
+}
