@@ -461,6 +461,8 @@ namespace Elderix.ExchangeRates
 
         private void GetWestPacNzData()
         {
+            _rates.Add("NZD", 1);
+
             try
             {
                 var data = DownloadData("http://www.westpac.co.nz/olcontent/olcontent.nsf/fx.xml");
@@ -474,7 +476,7 @@ namespace Elderix.ExchangeRates
 
                     double nzdToNzdValue = 1;
 
-                    List<string> currencies = new List<string>();
+                    List<string> currencies = new List<string>() { "NZD" };
 
                     for (int i = 0; i < dataList.Count; i++)
                     {
@@ -755,7 +757,7 @@ namespace Elderix.ExchangeRates
                 client.Proxy = _proxy;
             }
 
-            byte[] raw = client.DownloadData(url);
+            byte[] raw = client.DownloadData(FeedAddress(url));
 
             client.Dispose();
 
@@ -771,6 +773,16 @@ namespace Elderix.ExchangeRates
             return webData;
         }
 
+        /// <summary>
+        /// The setting EXCHANGE_RATES_FEED_URL (environment variable), when set, replaces the scheme and
+        /// host of every feed address, e.g. http://127.0.0.1:8080 reads the feeds from a server on this machine.
+        /// </summary>
+        private static string FeedAddress(string url)
+        {
+            var feedUrl = Environment.GetEnvironmentVariable("EXCHANGE_RATES_FEED_URL");
+            return string.IsNullOrEmpty(feedUrl) ? url : feedUrl.TrimEnd('/') + new Uri(url).PathAndQuery;
+        }
+
         private TextReader GetStreamForTheBankOfIsrael(string url)
         {
 
@@ -780,7 +792,7 @@ namespace Elderix.ExchangeRates
                 client.Proxy = _proxy;
             }
 
-            byte[] raw = client.DownloadData(url);
+            byte[] raw = client.DownloadData(FeedAddress(url));
 
 
             StreamReader reader = new StreamReader(new MemoryStream(raw), Encoding.UTF8);
