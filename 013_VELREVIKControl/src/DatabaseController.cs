@@ -464,12 +464,12 @@ namespace VELREVIK.Control
         }
 
         /// <summary>
-        /// Each call returns a new connection that includes the database name. It is separate from
-        /// the cached _connection.
+        /// Each call returns a new connection, with the database name when initalCatalog is true. It
+        /// is separate from the cached _connection.
         /// </summary>
         public static SqlConnection GetConnection(DatabaseInformation databaseInformation, bool initalCatalog)
         {
-            return new SqlConnection(CreateConnectionString(databaseInformation,true));
+            return new SqlConnection(CreateConnectionString(databaseInformation,initalCatalog));
         }
 
         /// <summary>

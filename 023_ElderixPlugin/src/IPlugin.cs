@@ -166,5 +166,11 @@ namespace Elderix.Plugin
         ///     Method that is used to setup the user permission tree.
         /// </summary>
         void SetupUserPermissionTree();
+
+        /// <summary>
+        ///     Method that is invoked when the add-on shuts down.
+        /// </summary>
+        /// <param name="fullShutdown">Indicates if the client itself is shutting down.</param>
+        void EventShutdown(bool fullShutdown);
     }
 }

@@ -173,6 +173,14 @@ namespace Elderix.Plugin
         }
 
         /// <summary>
+        ///     Method that is invoked when the add-on shuts down.
+        /// </summary>
+        /// <param name="fullShutdown">Indicates if the client itself is shutting down.</param>
+        public virtual void EventShutdown(bool fullShutdown)
+        {
+        }
+
+        /// <summary>
         ///     Method that processes the events filtered by the AddonEventFilter.
         /// </summary>
         /// <param name="formUid">The UID of the form. Should be equal to SboApplication.Forms.ActiveForm.UniqueID.</param>

@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using System.Windows;
 using System.ServiceProcess;
 
 namespace PreInstallCheck

@@ -1,16 +1,16 @@
-namespace Config.Model
+namespace VELREVIK.Model
 {
   /// <summary>
-  /// Connection settings for a plugin database; Timeout defaults to 30 when not given.
+  /// Connection settings for the VELREVIK database server; Timeout defaults to 30 when not given.
   /// </summary>
-  public class PluginDatabaseInformation
+  public class DatabaseInformation
   {
     public string Username { get; set; }
     public string Password { get; set; }
     public string ServerUrl { get; set; }
     public bool TrustedConnection { get; set; }
     public int Timeout { get; set; } 
-    public PluginDatabaseInformation(string username, string password, string serverUrl, bool trustedConnection, int timeout = 30)
+    public DatabaseInformation(string username, string password, string serverUrl, bool trustedConnection, int timeout = 30)
     {
       Username = username;
       Password = password;

@@ -1,0 +1,39 @@
+using System;
+using System.Data.SqlClient;
+using VELREVIK.Control;
+using VELREVIK.Model;
+using Xunit;
+
+namespace Tests.VELREVIKControl
+{
+    public class DatabaseControllerTests
+    {
+        // No SQL Server listens on port 1 here, so every connection is refused.
+        private static readonly DatabaseInformation Unreachable = new DatabaseInformation("sa", "pw", "127.0.0.1,1", false, 2);
+
+        [Fact]
+        public void ConnectionNamesTheDatabaseOnlyWhenAsked()
+        {
+            Assert.Equal("user id=sa;password=pw;server=127.0.0.1,1;database=VELREVIK;connection timeout=2", DatabaseController.GetConnection(Unreachable, true).ConnectionString);
+            Assert.Equal("user id=u;Trusted_Connection=True;server=srv;connection timeout=30", DatabaseController.GetConnection(new DatabaseInformation("u", "secret", "srv", true), false).ConnectionString);
+        }
+
+        [Fact]
+        public void ConnectToUnreachableServerThrowsWhenNotHandled()
+        {
+            var ex = Assert.Throws<Exception>(() => DatabaseController.ConnectToDatabase(Unreachable, false));
+            Assert.Equal("Could not connect to database", ex.Message);
+            Assert.IsType<SqlException>(ex.InnerException);
+            Assert.Throws<Exception>(() => DatabaseController.CanConnectToDatabase(Unreachable, false));
+        }
+
+        [Fact]
+        public void CommandOnUnreachableServerFailsAndLeavesConnectionClosed()
+        {
+            var command = new SqlCommand("SELECT 1", DatabaseController.GetConnection(Unreachable, true));
+            Assert.Throws<SqlException>(() => DatabaseController.ExecuteSqlScalar(command));
+            Assert.Equal(System.Data.ConnectionState.Closed, command.Connection.State);
+            Assert.Throws<SqlException>(() => DatabaseController.CheckDatabaseExists(Unreachable));
+        }
+    }
+}
