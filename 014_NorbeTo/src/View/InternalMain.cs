@@ -779,7 +779,7 @@ namespace NorbeTo.View
                     pluginDllFile.AppendFormat(@"<PartnerName>{0}</PartnerName>", TbPartnerName.Text);
                     pluginDllFile.AppendFormat(@"<ParentMinVersion>{0}.{1}.{2}.{3}</ParentMinVersion>", B1upVersionMajor.Text,
                                                B1upVersionMinor.Text, B1upVersionBuild.Text, B1upVersionRevision.Text);
-                    pluginDllFile.AppendFormat(@"<IsElderixPlugin>true</IsElderixPlugin>");
+                    pluginDllFile.AppendFormat(@"<IsElderixPlugin>{0}</IsElderixPlugin>", haveInitActionObject ? "true" : "false");
                     pluginDllFile.AppendFormat(@"<PluginRequireLicense>{0}</PluginRequireLicense>",
                                                CbLicense.Checked ? "true" : "false");
                     // Both flags are written as lowercase "true" or "false", not as
