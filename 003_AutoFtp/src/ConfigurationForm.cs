@@ -145,7 +145,7 @@ namespace AutoFtp {
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
         private void buttonTestConnection_Click(Object sender, EventArgs e) {
             try {
-                FtpClient ftp = new FtpClient(this.textBoxHost.Text, this.textBoxUsername.Text, this.textBoxPassword.Text, false);
+                FtpClient ftp = new FtpClient(this.textBoxHost.Text, this.textBoxUsername.Text, this.textBoxPassword.Text, false) { Port = (int)this.numericUpDownPort.Value };
                 // The remote folder is set before the test, so the test also covers the folder
                 // entered, not only the login.
                 ftp.CurrentDirectory = this.textBoxRemoteFolder.Text;

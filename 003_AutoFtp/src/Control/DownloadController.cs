@@ -24,6 +24,7 @@ namespace AutoFtp.Control
             // Get the files to download, using the filter if there is any
             FtpClient client = new FtpClient(config.Server, config.Username, config.Password, false)
             {
+                Port = config.Port,
                 CurrentDirectory = config.RemoteFolder
             };
 
@@ -44,9 +45,9 @@ namespace AutoFtp.Control
 
             // Local folder check
             string localFolder = config.LocalFolder;
-            // The folder gets a trailing backslash so that appending a file name yields a path
-            // inside it, e.g. "C:\in" plus "a.txt" gives "C:\in\a.txt".
-            if (!localFolder.EndsWith(@"\")) localFolder += @"\";
+            // The folder gets a trailing separator (a backslash on Windows) so that appending a file
+            // name yields a path inside it, e.g. "C:\in" plus "a.txt" gives "C:\in\a.txt".
+            if (!localFolder.EndsWith(Path.DirectorySeparatorChar.ToString())) localFolder += Path.DirectorySeparatorChar;
 
             LogController.WriteDefaultLogEntry(string.Format("Found {0} files to download", files.Length));
 
@@ -54,7 +55,7 @@ namespace AutoFtp.Control
             foreach (string file in files)
             {
                 // Build the file path
-                string remoteFilePath = config.RemoteFolder + file;
+                string remoteFilePath = config.RemoteFolder.TrimEnd('/') + "/" + file;
                 string localFilePath = localFolder + file;
 
                 // A file name holding ".." or a rooted path could resolve outside the local
@@ -94,7 +95,7 @@ namespace AutoFtp.Control
         private static bool IsInsideFolder(string folder, string path)
         {
             string fullFolder = Path.GetFullPath(folder);
-            if (!fullFolder.EndsWith(@"\")) fullFolder += @"\";
+            if (!fullFolder.EndsWith(Path.DirectorySeparatorChar.ToString())) fullFolder += Path.DirectorySeparatorChar;
             string fullPath = Path.GetFullPath(path);
             // The length test rejects a path equal to the folder itself; the trailing separator
             // stops a sibling such as "C:\in2\x" from matching "C:\in".

@@ -70,7 +70,7 @@ namespace AutoFtp.Control
                     onError = ActionOnError.Nothing;
                     break;
                 case OperationType.UploadAndArchive:
-                    onSuccess = ActionOnSuccess.MoveToArchiveFolder;
+                    onSuccess = ActionOnSuccess.Move;
                     onError = ActionOnError.Nothing;
                     break;
                 case OperationType.UploadWithDelete:
@@ -99,7 +99,7 @@ namespace AutoFtp.Control
             FtpConfiguration conf = fileHandlerParameters.Arguments as FtpConfiguration;
             try
             {
-                var ftpClient = new FtpClient(conf.Server, conf.Username, conf.Password, false);
+                var ftpClient = new FtpClient(conf.Server, conf.Username, conf.Password, false) { Port = conf.Port };
                 ftpClient.CreateDirectoryIfNotExist(conf.RemoteFolder);
                 ftpClient.CurrentDirectory = conf.RemoteFolder;
                 // The remote name comes from OriginalFileName, not from the path in File.
@@ -109,7 +109,7 @@ namespace AutoFtp.Control
             }
             catch (Exception e)
             {
-                return new FileHandlerResultEntry(FileHandlerResultStatus.Failure, "Error during upload", e);
+                return new FileHandlerResultEntry(FileHandlerResultStatus.Fail, "Error during upload", e);
             }
         }
     }
