@@ -13,7 +13,7 @@ using System.Runtime.InteropServices;
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ClassInterface(ClassInterfaceType.None)]
     [Guid("5F2AE736-E6D3-4D3A-BCB5-F9EE3A45872A")]
-    public class ItemGroupsClass : IItemGroups, ItemGroups {
+    public partial class ItemGroupsClass : IItemGroups, ItemGroups {
         /// <summary>
         /// Add, Update and Remove return an int status, so a failed call gives no exception unless
         /// the caller checks it.

@@ -13,7 +13,7 @@ using System.Runtime.InteropServices;
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ClassInterface(ClassInterfaceType.None)]
     [Guid("494EAB50-0ED0-4773-8BCF-9F769A80B6BC")]
-    public class ItemWarehouseInfoClass : IItemWarehouseInfo, ItemWarehouseInfo {
+    public partial class ItemWarehouseInfoClass : IItemWarehouseInfo, ItemWarehouseInfo {
         /// <summary>
         /// Add and Delete on this line collection return void, so they report no status code.
         /// </summary>

@@ -13,7 +13,7 @@ using System.Runtime.InteropServices;
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ClassInterface(ClassInterfaceType.None)]
     [Guid("210393EC-DEF3-4E55-965C-C2891393A73C")]
-    public class ItemsClass : IItems, Items {
+    public partial class ItemsClass : IItems, Items {
         /// <summary>
         /// The int return is a status code that the caller must check, because no exception is
         /// thrown for a failure.

@@ -13,7 +13,7 @@ using System.Runtime.InteropServices;
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ClassInterface(ClassInterfaceType.None)]
     [Guid("5C63DF2C-6C18-4447-A9BB-B6277EF0DAF2")]
-    public class Items_PricesClass : IItems_Prices, Items_Prices {
+    public partial class Items_PricesClass : IItems_Prices, Items_Prices {
         /// <summary>
         /// Only line selection is declared, so prices are reached one row at a time through
         /// SetCurrentLine.

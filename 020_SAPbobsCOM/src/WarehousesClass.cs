@@ -10,7 +10,7 @@ namespace SAPbobsCOM
     [System.Runtime.InteropServices.TypeLibType((System.Int16)2)]
     [System.Runtime.InteropServices.ClassInterface((short)0)]
     [System.Runtime.InteropServices.Guid("57544A70-71BC-4A35-B018-BB43DD24941A")]
-    public class WarehousesClass : Warehouses, IWarehouses
+    public partial class WarehousesClass : Warehouses, IWarehouses
     {
         /// <summary>
         /// Add, Update and Remove return int status codes, and a failure shows up only in that

@@ -1,0 +1,437 @@
+// Stand-in for the ERP client's UI API (SAPbouiCOM): what the client does when its user acts.
+// Each action raises the before-action event (a handler may cancel it through BubbleEvent),
+// performs the action, then raises the after-action event, in the client's order.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+
+namespace SAPbouiCOM
+{
+    internal static class Actions
+    {
+        private static readonly HashSet<Form> Closing = new HashSet<Form>();
+
+        private static ItemEvent Event(BoEventTypes type, bool before, string itemUid = "", string colUid = "", int row = -1)
+        {
+            return new ItemEvent { EventType = type, BeforeAction = before, ActionSuccess = !before, ItemUID = itemUid ?? "", ColUID = colUid ?? "", Row = row };
+        }
+
+        /// <summary>Raises a before/after pair around <paramref name="action"/>; false when a handler cancelled.</summary>
+        private static bool Pair(Form form, BoEventTypes type, string itemUid, string colUid, int row, Func<bool> action, Action<ItemEvent> fill = null)
+        {
+            var before = Event(type, true, itemUid, colUid, row);
+            fill?.Invoke(before);
+            if (!form.Application.RaiseItemEvent(form, before)) return false;
+            bool success = action == null || action();
+            if (!form.IsOpen) return success;
+            var after = Event(type, false, itemUid, colUid, row);
+            after.ActionSuccess = success;
+            fill?.Invoke(after);
+            form.Application.RaiseItemEvent(form, after);
+            return success;
+        }
+
+        private static void After(Form form, BoEventTypes type, string itemUid = "", string colUid = "", int row = -1, Action<ItemEvent> fill = null)
+        {
+            if (!form.IsOpen) return;
+            var after = Event(type, false, itemUid, colUid, row);
+            fill?.Invoke(after);
+            form.Application.RaiseItemEvent(form, after);
+        }
+
+        // ---------------- menus ----------------
+
+        public static void Menu(Application application, string menuUid)
+        {
+            var menu = application.Menus.Item(menuUid);
+            Form active = application.Forms.Count > 0 ? application.Forms.ActiveForm : null;
+            if (!menu.Enabled || (active != null && active.DisabledMenus.Contains(menuUid)))
+            {
+                Client.Print("[error] Menu " + menuUid + " is disabled");
+                return;
+            }
+            if (!application.RaiseMenuEvent(menuUid, true)) return;
+            SystemMenus.Perform(application, menuUid, active);
+            application.RaiseMenuEvent(menuUid, false);
+        }
+
+        // ---------------- forms ----------------
+
+        /// <summary>Opens a form the client owns: form load before, the form, form load after, visible, activate.</summary>
+        public static Form OpenSystemForm(Application application, string formType, string objectKey)
+        {
+            var form = application.Forms.AddEx(new FormCreationParams { FormType = formType, UniqueID = application.Forms.NewUid() });
+            form.IsSystem = true;
+            SystemForms.Build(form);
+            if (!application.RaiseItemEvent(form, Event(BoEventTypes.et_FORM_LOAD, true)))
+            {
+                form.IsOpen = false;
+                application.Forms.Remove(form);
+                return null;
+            }
+            After(form, BoEventTypes.et_FORM_LOAD);
+            form.Visible = true;
+            After(form, BoEventTypes.et_FORM_VISIBLE);
+            After(form, BoEventTypes.et_FORM_ACTIVATE);
+            if (!string.IsNullOrEmpty(objectKey)) LoadRecord(form, objectKey);
+            return form;
+        }
+
+        /// <summary>Shows a record on a form: its DB data sources read the record, form data load events around it.</summary>
+        public static void LoadRecord(Form form, string objectKey)
+        {
+            var application = form.Application;
+            form.BusinessObject.Key = SystemForms.KeyXml(form, objectKey);
+            if (!application.RaiseFormDataEvent(form, BoEventTypes.et_FORM_DATA_LOAD, true, false, form.BusinessObject.Key)) return;
+            bool success = SystemForms.LoadRecord(form, objectKey);
+            form.Mode = BoFormMode.fm_OK_MODE;
+            application.RaiseFormDataEvent(form, BoEventTypes.et_FORM_DATA_LOAD, false, success, form.BusinessObject.Key);
+        }
+
+        /// <summary>The user closes the form: close before (may cancel), close after, unload.</summary>
+        public static bool UserClose(Form form)
+        {
+            if (!Closing.Add(form)) return false;
+            try
+            {
+                if (!form.Application.RaiseItemEvent(form, Event(BoEventTypes.et_FORM_CLOSE, true))) return false;
+                After(form, BoEventTypes.et_FORM_CLOSE);
+                Unload(form);
+                return true;
+            }
+            finally
+            {
+                Closing.Remove(form);
+            }
+        }
+
+        /// <summary>The add-on closes the form: close after, unload before and after.</summary>
+        public static void CloseForm(Form form)
+        {
+            if (!Closing.Add(form)) return;
+            try
+            {
+                After(form, BoEventTypes.et_FORM_CLOSE);
+                Unload(form);
+            }
+            finally
+            {
+                Closing.Remove(form);
+            }
+        }
+
+        private static void Unload(Form form)
+        {
+            if (!form.IsOpen) return;
+            form.Application.RaiseItemEvent(form, Event(BoEventTypes.et_FORM_UNLOAD, true));
+            var after = Event(BoEventTypes.et_FORM_UNLOAD, false);
+            form.IsOpen = false;
+            form.Application.Forms.Remove(form);
+            Client.Print("[form] " + form.UniqueID + " closed");
+            form.Application.RaiseItemEvent(form, after);
+        }
+
+        public static void Activate(Form form)
+        {
+            if (form.Application.Forms.ActiveForm == form) return;
+            var previous = form.Application.Forms.ActiveForm;
+            After(previous, BoEventTypes.et_FORM_DEACTIVATE);
+            form.Select();
+            After(form, BoEventTypes.et_FORM_ACTIVATE);
+        }
+
+        // ---------------- items ----------------
+
+        /// <summary>The user types a value into an item (or a matrix cell): validate before (may cancel),
+        /// validate after, lost focus. Editing a record shown in OK mode puts the form in update mode.</summary>
+        public static void Set(Form form, Item item, int row, string columnUid, string value)
+        {
+            CheckEditable(item, row, columnUid);
+            var slot = Slot(item, row, columnUid);
+            bool changed = slot.Get() != value;
+            if (!Pair(form, BoEventTypes.et_GOT_FOCUS, item.UniqueID, columnUid, row, null)) return;
+            form.ActiveItem = item.UniqueID;
+            slot.Set(value);
+            if (changed && item.AffectsFormMode && form.Mode == BoFormMode.fm_OK_MODE) form.Mode = BoFormMode.fm_UPDATE_MODE;
+            string cfl = ChooseFromListOf(item, columnUid);
+            bool valid = Pair(form, BoEventTypes.et_VALIDATE, item.UniqueID, columnUid, row, null, e => e.ItemChanged = changed);
+            if (!valid) return;
+            if (cfl.Length > 0 && value.Length > 0) ChooseFromList(form, item, row, columnUid, cfl, value);
+            After(form, BoEventTypes.et_LOST_FOCUS, item.UniqueID, columnUid, row);
+        }
+
+        /// <summary>Choosing a value from a choose-from-list: the event before, the value's record(s) as
+        /// selected objects after.</summary>
+        private static void ChooseFromList(Form form, Item item, int row, string columnUid, string cflUid, string value)
+        {
+            var list = form.ChooseFromLists.Item(cflUid);
+            Func<Action<ItemEvent>> fill = () => e => e.ChooseFromListUID = cflUid;
+            if (!form.Application.RaiseItemEvent(form, Before(BoEventTypes.et_CHOOSE_FROM_LIST, item.UniqueID, columnUid, row, fill()))) return;
+            var selected = SystemForms.SelectObjects(form, list, value);
+            After(form, BoEventTypes.et_CHOOSE_FROM_LIST, item.UniqueID, columnUid, row, e =>
+            {
+                e.ChooseFromListUID = cflUid;
+                e.SelectedObjects = selected;
+            });
+        }
+
+        private static ItemEvent Before(BoEventTypes type, string itemUid, string colUid, int row, Action<ItemEvent> fill)
+        {
+            var e = Event(type, true, itemUid, colUid, row);
+            fill(e);
+            return e;
+        }
+
+        /// <summary>The user picks a value in a combo box (by value, else by description).</summary>
+        public static void Select(Form form, Item item, int row, string columnUid, string value)
+        {
+            CheckEditable(item, row, columnUid);
+            ValidValues values = item.ValidValues;
+            if (columnUid != null)
+                values = item.Type == BoFormItemTypes.it_GRID ? ((Grid)item.Specific).State(columnUid).ValidValues : ((Matrix)item.Specific).Columns.Item(columnUid).ValidValues;
+            var chosen = values.Find(value) ?? values.Cast<ValidValue>().FirstOrDefault(v => v.Description == value);
+            if (chosen == null) throw new ClientException("No valid value " + value + " in " + item.UniqueID);
+            var slot = Slot(item, row, columnUid);
+            bool changed = slot.Get() != chosen.Value;
+            Pair(form, BoEventTypes.et_COMBO_SELECT, item.UniqueID, columnUid, row, () =>
+            {
+                slot.Set(chosen.Value);
+                if (changed && item.AffectsFormMode && form.Mode == BoFormMode.fm_OK_MODE) form.Mode = BoFormMode.fm_UPDATE_MODE;
+                return true;
+            }, e => e.ItemChanged = changed);
+        }
+
+        /// <summary>The user clicks an item, a matrix/grid row (row header) or a matrix cell:
+        /// click before/after, then item pressed before, the item's action, item pressed after.</summary>
+        public static void Click(Form form, Item item, int row, string columnUid)
+        {
+            if (!item.Enabled || !item.Visible) throw new ClientException("Item " + item.UniqueID + " is not enabled");
+            string col = columnUid ?? (row >= 0 ? (item.Type == BoFormItemTypes.it_GRID ? "RowsHeader" : "0") : "");
+            if (!Pair(form, BoEventTypes.et_CLICK, item.UniqueID, col, row, null)) return;
+            if (!form.IsOpen) return;
+            if (columnUid != null && item.Type == BoFormItemTypes.it_MATRIX)
+            {
+                var column = ((Matrix)item.Specific).Columns.Item(columnUid);
+                if (column.Type == BoFormItemTypes.it_LINKED_BUTTON)
+                {
+                    Pair(form, BoEventTypes.et_MATRIX_LINK_PRESSED, item.UniqueID, columnUid, row, () => OpenLinked(form, (LinkedButton)column.ExtendedObject, column.GetCell(row - 1)));
+                    return;
+                }
+            }
+            BoFormMode modeBefore = form.Mode;
+            Pair(form, BoEventTypes.et_ITEM_PRESSED, item.UniqueID, col, row, () => Press(form, item, row, columnUid));
+            if (form.IsOpen && columnUid == null && row < 0) AfterPress(form, item, modeBefore);
+        }
+
+        private static bool Press(Form form, Item item, int row, string columnUid)
+        {
+            switch (item.Type)
+            {
+                case BoFormItemTypes.it_CHECK_BOX:
+                    var check = (CheckBox)item.Specific;
+                    check.Checked = !check.Checked;
+                    ModeOnEdit(form, item);
+                    return true;
+                case BoFormItemTypes.it_OPTION_BUTTON:
+                    ((OptionBtn)item.Specific).Select();
+                    ModeOnEdit(form, item);
+                    return true;
+                case BoFormItemTypes.it_FOLDER:
+                    SelectFolder(form, item);
+                    return true;
+                case BoFormItemTypes.it_LINKED_BUTTON:
+                    var target = string.IsNullOrEmpty(item.LinkTo) ? "" : form.Items.Item(item.LinkTo).Value;
+                    return OpenLinked(form, (LinkedButton)item.Specific, target);
+                case BoFormItemTypes.it_MATRIX:
+                    var matrix = (Matrix)item.Specific;
+                    if (row < 1) return true;
+                    if (columnUid != null)
+                    {
+                        var column = matrix.Columns.Item(columnUid);
+                        if (column.Type == BoFormItemTypes.it_CHECK_BOX)
+                        {
+                            var cell = (CheckBox)column.Cells.Item(row).Specific;
+                            cell.Checked = !cell.Checked;
+                            ModeOnEdit(form, item);
+                        }
+                        matrix.FocusRow = row;
+                        matrix.FocusColumn = matrix.Columns.IndexOf(column);
+                    }
+                    else if (matrix.SelectionMode != BoMatrixSelect.ms_None) matrix.SelectRow(row, true, false);
+                    return true;
+                case BoFormItemTypes.it_GRID:
+                    var grid = (Grid)item.Specific;
+                    if (columnUid != null && row >= 0 && grid.State(columnUid).Type == BoGridColumnType.gct_CheckBox)
+                    {
+                        var checkColumn = (CheckBoxColumn)grid.Columns.Item(columnUid);
+                        checkColumn.Check(row, !checkColumn.IsChecked(row));
+                        ModeOnEdit(form, item);
+                    }
+                    else if (row >= 0 && grid.SelectionMode != BoMatrixSelect.ms_None) grid.Rows.SelectedRows.Add(row);
+                    return true;
+            }
+            return true;
+        }
+
+        /// <summary>Buttons "1" and "2" act on the form: "1" adds or updates the record (form data events)
+        /// or closes the form in OK mode; "2" closes the form.</summary>
+        private static void AfterPress(Form form, Item item, BoFormMode modeBefore)
+        {
+            if (item.Type != BoFormItemTypes.it_BUTTON) return;
+            if (item.UniqueID == "2") UserClose(form);
+            else if (item.UniqueID == "1")
+            {
+                if (modeBefore == BoFormMode.fm_OK_MODE) UserClose(form);
+                else if (modeBefore == BoFormMode.fm_ADD_MODE || modeBefore == BoFormMode.fm_UPDATE_MODE) SaveRecord(form, modeBefore);
+            }
+        }
+
+        private static void SaveRecord(Form form, BoFormMode mode)
+        {
+            if (!form.IsSystem && string.IsNullOrEmpty(form.BusinessObject.Type)) return;
+            var eventType = mode == BoFormMode.fm_ADD_MODE ? BoEventTypes.et_FORM_DATA_ADD : BoEventTypes.et_FORM_DATA_UPDATE;
+            var application = form.Application;
+            if (!application.RaiseFormDataEvent(form, eventType, true, false, form.BusinessObject.Key)) return;
+            if (!form.IsOpen) return;
+            string key;
+            try
+            {
+                key = SystemForms.SaveRecord(form, mode == BoFormMode.fm_ADD_MODE);
+            }
+            catch (Exception ex)
+            {
+                application.StatusBar.SetText(ex.Message, BoMessageTime.bmt_Short, BoStatusBarMessageType.smt_Error);
+                application.RaiseFormDataEvent(form, eventType, false, false, form.BusinessObject.Key);
+                return;
+            }
+            form.BusinessObject.Key = key;
+            application.RaiseFormDataEvent(form, eventType, false, true, key);
+            if (!form.IsOpen) return;
+            if (mode == BoFormMode.fm_ADD_MODE)
+            {
+                foreach (DBDataSource source in form.DataSources.DBDataSources)
+                {
+                    source.Clear();
+                    source.InsertRecord(0);
+                }
+                if (form.Items.Exists("38")) ((Matrix)form.Items.Item("38").Specific).Clear();
+                application.StatusBar.SetText("Operation completed successfully", BoMessageTime.bmt_Short, BoStatusBarMessageType.smt_Success);
+            }
+            else form.Mode = BoFormMode.fm_OK_MODE;
+        }
+
+        private static bool OpenLinked(Form form, LinkedButton link, string key)
+        {
+            if (link.LinkedObject == BoLinkedObject.lf_None && string.IsNullOrEmpty(link.LinkedObjectType)) return true;
+            string formType = link.LinkedObject == BoLinkedObject.lf_UserDefinedObject || link.LinkedObject == BoLinkedObject.lf_None
+                ? "UDO_FT_" + link.LinkedObjectType
+                : SystemForms.FormTypeOf((BoFormObjectEnum)(int)link.LinkedObject);
+            return OpenSystemForm(form.Application, formType, key) != null;
+        }
+
+        /// <summary>The link arrow of a grid cell: matrix link pressed before/after around opening the linked object.</summary>
+        public static void PressGridLink(Grid grid, EditTextColumn column, int rowIndex)
+        {
+            var form = grid.Item.Form;
+            string key = grid.DataTable.GetString(column.UniqueID, rowIndex);
+            Pair(form, BoEventTypes.et_MATRIX_LINK_PRESSED, grid.Item.UniqueID, column.UniqueID, rowIndex, () =>
+                column.LinkedObjectType.Length == 0 || OpenSystemForm(form.Application, LinkedFormType(column.LinkedObjectType), key) != null);
+        }
+
+        private static string LinkedFormType(string objectType)
+        {
+            int code;
+            return int.TryParse(objectType, NumberStyles.Integer, CultureInfo.InvariantCulture, out code) ? SystemForms.FormTypeOf((BoFormObjectEnum)code) : "UDO_FT_" + objectType;
+        }
+
+        private static void SelectFolder(Form form, Item folder)
+        {
+            foreach (var other in form.Items.All.Where(i => i.Type == BoFormItemTypes.it_FOLDER))
+                if (other != folder && InGroup(form, folder, other)) other.FolderSelected = false;
+            folder.FolderSelected = true;
+            if (folder.DataBind.DataBound) folder.Value = folder.ValOn;
+        }
+
+        private static bool InGroup(Form form, Item a, Item b)
+        {
+            var group = new HashSet<Item> { a };
+            bool grown = true;
+            while (grown)
+            {
+                grown = false;
+                foreach (var i in form.Items.All.Where(i => i.Type == BoFormItemTypes.it_FOLDER))
+                    if (!group.Contains(i) && group.Any(g => g.GroupWithUid == i.UniqueID || i.GroupWithUid == g.UniqueID)) grown = group.Add(i);
+            }
+            return group.Contains(b);
+        }
+
+        private static void ModeOnEdit(Form form, Item item)
+        {
+            if (item.AffectsFormMode && form.Mode == BoFormMode.fm_OK_MODE) form.Mode = BoFormMode.fm_UPDATE_MODE;
+        }
+
+        /// <summary>Right click on the form or an item: right click event before (the add-on adds its
+        /// context menu entries), after; then the context menu is shown.</summary>
+        public static void RightClick(Form form, Item item, int row, string columnUid)
+        {
+            var application = form.Application;
+            string itemUid = item?.UniqueID ?? "";
+            var removed = new List<string>();
+            if (!application.RaiseRightClickEvent(form, itemUid, columnUid, row, true, removed)) return;
+            application.RaiseRightClickEvent(form, itemUid, columnUid, row, false, removed);
+            var entries = new List<MenuItem>();
+            entries.AddRange(application.Menus.Item("1280").SubMenus.All);
+            entries.AddRange(form.Menu.All);
+            entries.RemoveAll(m => removed.Contains(m.UID));
+            Client.Print("[context menu] " + (entries.Count == 0 ? "(empty)" : string.Join(", ", entries.Select(m => m.UID + " \"" + m.String + "\""))));
+        }
+
+        private static void CheckEditable(Item item, int row, string columnUid)
+        {
+            if (!item.Visible) throw new ClientException("Item " + item.UniqueID + " is not visible");
+            if (!item.Enabled) throw new ClientException("Item " + item.UniqueID + " is not enabled");
+            if (columnUid != null && item.Type == BoFormItemTypes.it_MATRIX)
+            {
+                var matrix = (Matrix)item.Specific;
+                matrix.CheckRow(row);
+                if (!matrix.Columns.Item(columnUid).Editable) throw new ClientException("Column " + columnUid + " is not editable");
+            }
+        }
+
+        private static IValueSlot Slot(Item item, int row, string columnUid)
+        {
+            if (columnUid == null) return new ItemSlot(item);
+            if (item.Type == BoFormItemTypes.it_MATRIX) return new CellSlot(((Matrix)item.Specific).Columns.Item(columnUid), row);
+            if (item.Type == BoFormItemTypes.it_GRID) return new GridCellSlot((Grid)item.Specific, columnUid, row);
+            throw new ClientException("Item " + item.UniqueID + " has no cells");
+        }
+
+        private static string ChooseFromListOf(Item item, string columnUid)
+        {
+            if (columnUid == null)
+                return item.Type == BoFormItemTypes.it_EDIT || item.Type == BoFormItemTypes.it_EXTEDIT ? ((EditText)item.Specific).ChooseFromListUID : "";
+            if (item.Type == BoFormItemTypes.it_MATRIX) return ((Matrix)item.Specific).Columns.Item(columnUid).ChooseFromListUID;
+            if (item.Type == BoFormItemTypes.it_GRID) return ((Grid)item.Specific).State(columnUid).ChooseFromListUID;
+            return "";
+        }
+    }
+
+    internal class GridCellSlot : IValueSlot
+    {
+        private readonly Grid _grid;
+        private readonly string _column;
+        private readonly int _row;
+
+        public GridCellSlot(Grid grid, string column, int row)
+        {
+            _grid = grid;
+            _column = column;
+            _row = row;
+            if (grid.DataTable == null || row < 0 || row >= grid.DataTable.Rows.Count) throw new ClientException("Grid - Row " + row + " out of range");
+        }
+
+        public string Get() => _grid.DataTable.GetString(_column, _row);
+        public void Set(string value) => _grid.DataTable.SetValue(_column, _row, value);
+    }
+}

@@ -1,0 +1,351 @@
+// Stand-in for the ERP client's UI API (SAPbouiCOM): the client's own forms and menus. A client
+// form opens on demand (by form type, menu or linked object) with a title, the buttons "1" and "2"
+// and, for the forms listed here, header items and a lines matrix bound to the company database's
+// tables.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+
+namespace SAPbouiCOM
+{
+    internal static class SystemForms
+    {
+        private class Known
+        {
+            public string Type, Title, Menu, ObjectType, Table, Key, Lines;
+            public string[] Header = new string[0];
+        }
+
+        private static readonly string[] DocumentHeader = { "4:CardCode", "54:CardName", "8:DocNum", "10:DocDate", "12:DocDueDate", "14:NumAtCard", "16:Comments", "29:DocTotal" };
+
+        private static readonly List<Known> Forms = new List<Known>
+        {
+            new Known { Type = "134", Title = "Business Partner Master Data", Menu = "2561", ObjectType = "2", Table = "OCRD", Key = "CardCode", Header = new[] { "5:CardCode", "7:CardName", "40:CardType", "43:Phone1", "60:E_Mail" } },
+            new Known { Type = "150", Title = "Item Master Data", Menu = "3073", ObjectType = "4", Table = "OITM", Key = "ItemCode", Header = new[] { "5:ItemCode", "7:ItemName", "39:ItmsGrpCod" } },
+            Document("149", "Sales Quotation", "2049", "23", "OQUT", "QUT1"),
+            Document("139", "Sales Order", "2050", "17", "ORDR", "RDR1"),
+            Document("140", "Delivery", "2051", "15", "ODLN", "DLN1"),
+            Document("180", "Returns", "2052", "16", "ORDN", "RDN1"),
+            Document("133", "A/R Invoice", "2053", "13", "OINV", "INV1"),
+            Document("179", "A/R Credit Memo", "2055", "14", "ORIN", "RIN1"),
+            Document("142", "Purchase Order", "2305", "22", "OPOR", "POR1"),
+            Document("143", "Goods Receipt PO", "2306", "20", "OPDN", "PDN1"),
+            Document("141", "A/P Invoice", "2308", "18", "OPCH", "PCH1"),
+            Document("181", "A/P Credit Memo", "2309", "19", "ORPC", "RPC1"),
+            new Known { Type = "170", Title = "Incoming Payments", Menu = "2817", ObjectType = "24", Table = "ORCT", Key = "DocEntry", Header = new[] { "5:CardCode", "3:DocNum", "10:DocDate" } },
+            new Known { Type = "426", Title = "Outgoing Payments", Menu = "2818", ObjectType = "46", Table = "OVPM", Key = "DocEntry", Header = new[] { "5:CardCode", "3:DocNum", "10:DocDate" } },
+            new Known { Type = "392", Title = "Journal Entry", Menu = "1540", ObjectType = "30", Table = "OJDT", Key = "TransId", Header = new[] { "5:Number", "6:RefDate", "10:Memo" } },
+            new Known { Type = "806", Title = "Chart of Accounts", Menu = "1537", ObjectType = "1", Table = "OACT", Key = "AcctCode" },
+            new Known { Type = "60100", Title = "Employee Master Data", Menu = "3590", ObjectType = "171", Table = "OHEM", Key = "empID", Header = new[] { "33:empID", "38:firstName", "37:lastName" } },
+            new Known { Type = "651", Title = "Activity", Menu = "2563", ObjectType = "33", Table = "OCLG", Key = "ClgCode" },
+            new Known { Type = "320", Title = "Sales Opportunity", Menu = "2566", ObjectType = "97", Table = "OOPR", Key = "OpprId" },
+            new Known { Type = "60110", Title = "Service Call", Menu = "3587", ObjectType = "191", Table = "OSCL", Key = "callID" },
+            new Known { Type = "65211", Title = "Production Order", Menu = "4369", ObjectType = "202", Table = "OWOR", Key = "DocEntry" },
+            new Known { Type = "62", Title = "Warehouses - Setup", ObjectType = "64", Table = "OWHS", Key = "WhsCode" },
+            new Known { Type = "0", Title = "System Message" },
+            new Known { Type = "169", Title = "Main Menu" },
+        };
+
+        private static Known Document(string type, string title, string menu, string objectType, string table, string lines)
+        {
+            return new Known { Type = type, Title = title, Menu = menu, ObjectType = objectType, Table = table, Key = "DocEntry", Lines = lines, Header = DocumentHeader };
+        }
+
+        public static string FormTypeOf(BoFormObjectEnum objectType)
+        {
+            string code = ((int)objectType).ToString(CultureInfo.InvariantCulture);
+            var known = Forms.FirstOrDefault(f => f.ObjectType == code);
+            return known != null ? known.Type : code;
+        }
+
+        /// <summary>One above the highest value of the field in the object's table (1 for an empty table).</summary>
+        public static int NextSerialNumber(string fieldName, string objectType)
+        {
+            var known = Forms.FirstOrDefault(f => f.ObjectType == objectType && f.Table != null);
+            string table = known?.Table;
+            if (table == null)
+            {
+                var udo = DiLink.Query("SELECT TableName FROM OUDO WHERE Code = '" + (objectType ?? "").Replace("'", "''") + "'");
+                if (udo.Rows.Count == 0) return 1;
+                table = "@" + udo.Rows[0][0];
+            }
+            return NextNumber(table, fieldName.Replace("]", "]]"));
+        }
+
+        public static string FormTypeOfMenu(string menuUid)
+        {
+            return Forms.FirstOrDefault(f => f.Menu == menuUid)?.Type;
+        }
+
+        public static string TitleOf(string formType)
+        {
+            var known = Forms.FirstOrDefault(f => f.Type == formType);
+            if (known != null) return known.Title;
+            var open = Client.Application.Forms.FirstOfType(formType);
+            return open != null && open.Title.Length > 0 ? open.Title : "Form " + formType;
+        }
+
+        /// <summary>Gives a client form its title, items and data sources.</summary>
+        public static void Build(Form form)
+        {
+            var known = Forms.FirstOrDefault(f => f.Type == form.TypeEx);
+            form.Title = TitleOf(form.TypeEx);
+            form.Width = 560;
+            form.Height = 420;
+            form.Items.Add("1", BoFormItemTypes.it_BUTTON).Top = 380;
+            form.Items.Add("2", BoFormItemTypes.it_BUTTON).Top = 380;
+            ((Button)form.Items.Item("2").Specific).Caption = "Cancel";
+            if (known == null || known.Table == null)
+            {
+                form.Mode = BoFormMode.fm_OK_MODE;
+                return;
+            }
+            form.BusinessObject.Type = known.ObjectType;
+            bool hasTable = TryAddSource(form, known.Table);
+            int top = 5;
+            foreach (var entry in known.Header)
+            {
+                var parts = entry.Split(':');
+                var item = form.Items.Add(parts[0], BoFormItemTypes.it_EDIT);
+                item.Top = top;
+                item.Left = 120;
+                top += 15;
+                if (hasTable && form.DataSources.DBDataSources.Item(known.Table).Fields.Cast<Field>().Any(f => f.Name.Equals(parts[1], StringComparison.OrdinalIgnoreCase)))
+                    item.DataBind.SetBound(true, known.Table, parts[1]);
+            }
+            if (known.Lines != null && TryAddSource(form, known.Lines))
+            {
+                var matrixItem = form.Items.Add("38", BoFormItemTypes.it_MATRIX);
+                matrixItem.Top = top + 10;
+                matrixItem.Height = 200;
+                matrixItem.Width = 540;
+                var matrix = (Matrix)matrixItem.Specific;
+                var fields = form.DataSources.DBDataSources.Item(known.Lines).Fields.Cast<Field>().Select(f => f.Name).ToList();
+                foreach (var col in new[] { "0:LineNum", "1:ItemCode", "3:Dscription", "11:Quantity", "14:Price", "21:LineTotal" })
+                {
+                    var parts = col.Split(':');
+                    var column = matrix.Columns.Add(parts[0], BoFormItemTypes.it_EDIT);
+                    column.Title = parts[1];
+                    var field = fields.FirstOrDefault(f => f.Equals(parts[1], StringComparison.OrdinalIgnoreCase));
+                    if (field != null) column.DataBind.SetBound(true, known.Lines, field);
+                }
+            }
+            form.Mode = BoFormMode.fm_ADD_MODE;
+            if (hasTable) form.DataSources.DBDataSources.Item(known.Table).InsertRecord(0);
+        }
+
+        private static bool TryAddSource(Form form, string table)
+        {
+            try
+            {
+                form.DataSources.DBDataSources.Add(table);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>Reads record <paramref name="key"/> into the form's data sources; false when there is no such record.</summary>
+        public static bool LoadRecord(Form form, string key)
+        {
+            var known = Forms.FirstOrDefault(f => f.Type == form.TypeEx);
+            if (known == null || known.Table == null) return false;
+            DBDataSource header;
+            try
+            {
+                header = form.DataSources.DBDataSources.Item(known.Table);
+            }
+            catch (ClientException)
+            {
+                return false;
+            }
+            var conditions = new ConditionsClass();
+            var condition = conditions.Add();
+            condition.Alias = known.Key;
+            condition.CondVal = key;
+            header.Query(conditions);
+            if (known.Lines != null && form.Items.Exists("38"))
+            {
+                var lines = form.DataSources.DBDataSources.Item(known.Lines);
+                var lineConditions = new ConditionsClass();
+                var lineCondition = lineConditions.Add();
+                lineCondition.Alias = known.Key;
+                lineCondition.CondVal = key;
+                lines.Query(lineConditions);
+                ((Matrix)form.Items.Item("38").Specific).LoadFromDataSource();
+            }
+            return header.Size > 0;
+        }
+
+        /// <summary>Writes the record the form shows (its header DB data source, and its lines) to the
+        /// company database: a new row in add mode, the changed row in update mode. Returns the
+        /// record's key as the client's object key XML.</summary>
+        public static string SaveRecord(Form form, bool add)
+        {
+            var known = Forms.FirstOrDefault(f => f.Type == form.TypeEx && f.Table != null);
+            var sources = form.DataSources.DBDataSources.Cast<DBDataSource>().ToList();
+            if (sources.Count == 0) return "";
+            var header = known != null ? sources.FirstOrDefault(s => s.TableName.Equals(known.Table, StringComparison.OrdinalIgnoreCase)) : sources[0];
+            if (header == null) return "";
+            var names = header.Fields.Cast<Field>().Select(f => f.Name).ToList();
+            string key = known?.Key ?? (names.Contains("DocEntry") ? "DocEntry" : "Code");
+            if (header.Size == 0) header.InsertRecord(0);
+            int record = Math.Min(header.Offset, header.Size - 1);
+            foreach (var counter in new[] { key, "DocNum" })
+                if (add && names.Contains(counter) && header.Fields.Item(counter).Type == BoFieldsType.ft_Integer && header.GetValue(counter, record).Length == 0)
+                    header.SetValue(counter, record, NextNumber(header.TableName, counter).ToString(CultureInfo.InvariantCulture));
+            string keyValue = header.GetValue(key, record);
+            if (keyValue.Length == 0) throw new ClientException("Enter a value in field " + key);
+            var values = header.Fields.Cast<Field>().Where(f => header.GetValue(f.Name, record).Length > 0).ToList();
+            if (add)
+                DiLink.Execute("INSERT INTO [" + header.TableName + "] (" + string.Join(", ", values.Select(f => "[" + f.Name + "]")) + ") VALUES (" +
+                               string.Join(", ", values.Select(f => Literal(f, header.GetValue(f.Name, record)))) + ")");
+            else
+                DiLink.Execute("UPDATE [" + header.TableName + "] SET " + string.Join(", ", values.Select(f => "[" + f.Name + "] = " + Literal(f, header.GetValue(f.Name, record)))) +
+                               " WHERE [" + key + "] = " + Literal(header.Fields.Item(key), keyValue));
+            var lines = known?.Lines == null ? null : sources.FirstOrDefault(s => s.TableName.Equals(known.Lines, StringComparison.OrdinalIgnoreCase));
+            if (lines != null)
+            {
+                if (form.Items.Exists("38")) ((Matrix)form.Items.Item("38").Specific).FlushToDataSource();
+                DiLink.Execute("DELETE FROM [" + lines.TableName + "] WHERE [" + key + "] = " + Literal(lines.Fields.Item(key), keyValue));
+                for (int i = 0; i < lines.Size; i++)
+                {
+                    lines.SetValue(key, i, keyValue);
+                    if (lines.Fields.Cast<Field>().Any(f => f.Name == "LineNum")) lines.SetValue("LineNum", i, i.ToString(CultureInfo.InvariantCulture));
+                    var lineValues = lines.Fields.Cast<Field>().Where(f => lines.GetValue(f.Name, i).Length > 0).ToList();
+                    DiLink.Execute("INSERT INTO [" + lines.TableName + "] (" + string.Join(", ", lineValues.Select(f => "[" + f.Name + "]")) + ") VALUES (" +
+                                   string.Join(", ", lineValues.Select(f => Literal(f, lines.GetValue(f.Name, i)))) + ")");
+                }
+            }
+            return KeyXml(key, keyValue);
+        }
+
+        /// <summary>The client's object key: the key field as XML (the journal entry's TransId as JdtNum,
+        /// the service call's callID as ServiceCallID).</summary>
+        private static string KeyXml(string keyField, string value)
+        {
+            string tag = keyField == "TransId" ? "JdtNum" : keyField == "callID" ? "ServiceCallID" : keyField;
+            return "<?xml version=\"1.0\" encoding=\"UTF-16\" ?><ObjectParams><" + tag + ">" + System.Security.SecurityElement.Escape(value) + "</" + tag + "></ObjectParams>";
+        }
+
+        /// <summary>The object key of record <paramref name="key"/> shown on a form of this type.</summary>
+        public static string KeyXml(Form form, string key)
+        {
+            var known = Forms.FirstOrDefault(f => f.Type == form.TypeEx && f.Table != null);
+            return KeyXml(known?.Key ?? "DocEntry", key);
+        }
+
+        private static int NextNumber(string table, string field)
+        {
+            var max = DiLink.Query("SELECT MAX([" + field + "]) FROM [" + table + "]");
+            var value = max.Rows.Count == 0 ? null : max.Rows[0][0];
+            return value == null || value is DBNull || Convert.ToString(value, CultureInfo.InvariantCulture) == "" ? 1 : Convert.ToInt32(value, CultureInfo.InvariantCulture) + 1;
+        }
+
+        /// <summary>A value as an SQL literal; dates (yyyyMMdd in the form) as the database keeps them.</summary>
+        internal static string Literal(Field field, string value)
+        {
+            if (field.Type == BoFieldsType.ft_Date && value.Length > 0) value = ValueText.ParseDate(value).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+            return "'" + value.Replace("'", "''") + "'";
+        }
+
+        /// <summary>The rows of the choose-from-list's object whose key (or name) is <paramref name="value"/>,
+        /// within the list's conditions, as the selected objects.</summary>
+        public static DataTable SelectObjects(Form form, ChooseFromList list, string value)
+        {
+            var table = new DataTable(list.UniqueID);
+            var known = Forms.FirstOrDefault(f => f.ObjectType == list.ObjectType && f.Table != null);
+            string tableName = known?.Table, key = known?.Key;
+            if (tableName == null)
+            {
+                var udo = DiLink.Query("SELECT TableName, TYPE FROM OUDO WHERE Code = '" + list.ObjectType.Replace("'", "''") + "'");
+                if (udo.Rows.Count == 0) return table;
+                tableName = "@" + udo.Rows[0][0];
+                key = Convert.ToString(udo.Rows[0][1], CultureInfo.InvariantCulture) == "3" ? "DocEntry" : "Code";
+            }
+            var conditions = list.Conditions.Copy();
+            var condition = conditions.Add();
+            if (conditions.Count > 1) conditions.Item(conditions.Count - 2).Relationship = BoConditionRelationship.cr_AND;
+            condition.Alias = key;
+            condition.CondVal = value;
+            table.ExecuteQuery("SELECT * FROM [" + tableName + "]" + conditions.ToWhereClause());
+            return table;
+        }
+    }
+
+    internal static class SystemMenus
+    {
+        private static readonly Dictionary<string, string> Titles = new Dictionary<string, string>
+        {
+            { "512", "File" }, { "768", "Edit" }, { "40960", "View" }, { "1280", "Data" }, { "5888", "Goto" }, { "43520", "Modules" },
+            { "4864", "Tools" }, { "1024", "Window" }, { "43564", "Help" }, { "3328", "Administration" }, { "1536", "Financials" },
+            { "2560", "Sales Opportunities" }, { "2048", "Sales - A/R" }, { "2304", "Purchasing - A/P" }, { "43535", "Business Partners" },
+            { "43537", "Banking" }, { "3072", "Inventory" }, { "4352", "Production" }, { "43543", "MRP" }, { "3584", "Service" },
+            { "43544", "Human Resources" }, { "43545", "Reports" }, { "43523", "Add-Ons" }, { "3333", "Exchange Rates and Indexes" },
+            { "1281", "Find" }, { "1282", "Add" }, { "1283", "Remove" }, { "1284", "Cancel" }, { "1286", "Close" }, { "1288", "Next Record" },
+            { "1289", "Previous Record" }, { "1290", "First Record" }, { "1291", "Last Record" }, { "1292", "Add Row" }, { "1293", "Delete Row" },
+            { "519", "Print Preview" }, { "520", "Print" }, { "526", "Exit" },
+        };
+
+        private static readonly HashSet<string> Popups = new HashSet<string>
+        {
+            "512", "768", "40960", "1280", "5888", "43520", "4864", "1024", "43564", "3328", "1536", "2560", "2048", "2304", "43535",
+            "43537", "3072", "4352", "43543", "3584", "43544", "43545", "43523", "43540", "43525"
+        };
+
+        public static void Create(Menus root)
+        {
+            foreach (var uid in new[] { "512", "768", "40960", "1280", "5888", "43520", "4864", "1024", "43564" })
+                root.AddEx(new MenuCreationParams { UniqueID = uid, String = Titles[uid], Type = BoMenuType.mt_POPUP });
+        }
+
+        /// <summary>A client menu an add-on names before anyone showed it: created where the client has it.</summary>
+        public static MenuItem OnDemand(Application application, string uid)
+        {
+            string title;
+            if (!Titles.TryGetValue(uid, out title)) title = "Menu " + uid;
+            var parent = application.Menus.Item("43520").SubMenus;
+            return parent.AddEx(new MenuCreationParams { UniqueID = uid, String = title, Type = Popups.Contains(uid) ? BoMenuType.mt_POPUP : BoMenuType.mt_STRING });
+        }
+
+        /// <summary>What the client does for its own menu entries.</summary>
+        public static void Perform(Application application, string uid, Form active)
+        {
+            string formType = SystemForms.FormTypeOfMenu(uid);
+            if (formType != null)
+            {
+                Actions.OpenSystemForm(application, formType, null);
+                return;
+            }
+            if (active == null) return;
+            switch (uid)
+            {
+                case "1281":
+                    active.Mode = BoFormMode.fm_FIND_MODE;
+                    break;
+                case "1282":
+                    foreach (DBDataSource source in active.DataSources.DBDataSources)
+                    {
+                        source.Clear();
+                        source.InsertRecord(0);
+                    }
+                    active.Mode = BoFormMode.fm_ADD_MODE;
+                    break;
+                case "1286":
+                    Actions.UserClose(active);
+                    break;
+                case "519":
+                case "520":
+                    if (application.RaisePrintEvent(active, BoEventTypes.et_PRINT, true))
+                    {
+                        if (application.RaiseReportDataEvent(active, true)) application.RaiseReportDataEvent(active, false);
+                        application.RaisePrintEvent(active, BoEventTypes.et_PRINT, false);
+                    }
+                    break;
+            }
+        }
+    }
+}
