@@ -47,7 +47,7 @@ namespace SBO
             {
                 try
                 {
-                    Addon.ShowError(ex, SBO.QuariFen.Model.ErrorSource.Program, SBO.Feedback.Control.SendErrorCategory.Default);
+                    Addon.ShowError(ex, SBO.QuariFen.Model.ErrorSource.Startup, SBO.Feedback.Control.SendErrorCategory.Unknown);
                 }
                 catch
                 {

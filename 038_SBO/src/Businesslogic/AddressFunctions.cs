@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SAPbobsCOM;
 using SBO.DI;
-using SBO.DI.BusinessPartners;
-using SBO.DI.B1BusinessObjects;
 
 namespace SBO.Businesslogic
 {

@@ -2,7 +2,6 @@ using System;
 using SAPbobsCOM;
 using SBO.Enviroment;
 using SBO.UI;
-using SBO.UI.Controls;
 using SBO.DI;
 
 namespace SBO.Businesslogic

@@ -1,5 +1,4 @@
 using System;
-using SBO.Common;
 
 namespace SBO.Logging
 {

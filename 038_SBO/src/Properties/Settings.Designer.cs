@@ -22,5 +22,14 @@ namespace SBO.Properties {
                 return ((string)(this["SBO_Functions_com_elderix_it_license_ElderixService"]));
             }
         }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string ElderixInstallationNumber {
+            get {
+                return ((string)(this["ElderixInstallationNumber"]));
+            }
+        }
     }
 }

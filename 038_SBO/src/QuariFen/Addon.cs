@@ -31,6 +31,7 @@ using SBO.UI.FormItems;
 using SBOLicense;
 using Application = System.Windows.Forms.Application;
 using Connection = SBO.UI.Connection;
+using License = SBOLicense.License;
 
 namespace SBO.QuariFen
 {
@@ -59,7 +60,7 @@ namespace SBO.QuariFen
 		/// This is set by the menu or item events that come before a stop. None means that no such
 		/// event was seen.
 		/// </summary>
-		private static ShutdownType _shutdownType;
+		private static ShutdownType _shutdownType = ShutdownType.None;
 		private static ModuleFormCollection _moduleForms;
 		private static Thread _shutdownThread;
 
@@ -339,7 +340,7 @@ namespace SBO.QuariFen
 				HelpButtonEntries = new List<HelpButtonEntry>();
 			}
 
-			foreach (var module in _addonModules)
+			foreach (IModule module in _addonModules)
 			{
 				var moduleHelpButtonEntries = module.SetupHelpButtons();
 
@@ -502,7 +503,7 @@ namespace SBO.QuariFen
 					new HelpButtonForm(AddonData)
 				};
 
-			foreach (var module in _addonModules)
+			foreach (IModule module in _addonModules)
 			{
 				module.RegisterModuleFormsAutomatically(module);
 			}
@@ -1056,7 +1057,7 @@ namespace SBO.QuariFen
 					}
 
 
-					foreach (var module in _addonModules)
+					foreach (IModule module in _addonModules)
 					{
 						var status = License.Status;
 						// Modules that check their own licence get their component status, and a
@@ -1600,6 +1601,24 @@ namespace SBO.QuariFen
 			{
 				MessageBox.Show("No permission");
 			}
+		}
+
+		/// <summary>
+		/// Joins the client's events to the dispatchers. Progress-bar and status-bar events are joined
+		/// only when a module's event filter asks for them.
+		/// </summary>
+		private static void SetupEventHandlers()
+		{
+			var application = Connection.SboApplication;
+			application.ItemEvent += EventItem;
+			application.MenuEvent += EventMenu;
+			application.AppEvent += EventApplication;
+			application.FormDataEvent += EventFormData;
+			application.PrintEvent += EventPrint;
+			application.ReportDataEvent += EventReportData;
+			application.RightClickEvent += EventRightClick;
+			if (CatchProgressbarEvent) application.ProgressBarEvent += EventProgressBar;
+			if (CatchStatusbarEvent) application.StatusBarEvent += EventStatusBar;
 		}
 
 		private static void EventApplication(BoAppEventTypes eventType)

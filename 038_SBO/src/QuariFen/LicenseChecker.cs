@@ -6,6 +6,7 @@ using SBO.DI;
 using SBO.Enviroment;
 using SBO.Logging;
 using SBO.UI;
+using Connection = SBO.UI.Connection;
 
 namespace SBO.QuariFen
 {

@@ -7,6 +7,7 @@ namespace SBO.QuariFen
     {
         ShutdownClient = 0,
         StopInAddonManger = 1,
-        ChangeInCompany = 2
+        ChangeInCompany = 2,
+        None = 3
     }
 }

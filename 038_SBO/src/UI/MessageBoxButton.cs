@@ -13,6 +13,8 @@ namespace SBO.UI
         [Description("Button2")]
         Button2 = 2,
         [Description("Button3")]
-        Button3 = 3
+        Button3 = 3,
+        // The names most callers use for the same buttons.
+        First = Button1, Second = Button2, Third = Button3
     }
 }

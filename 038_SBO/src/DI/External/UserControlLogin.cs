@@ -9,7 +9,6 @@ using SBO.DI.External.Model;
 
 namespace SBO.DI.External
 {
-    using SBO.DI.External.Funcs;
 
     public class UserControlLogin : UserControl
     {

@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Globalization;
 using System.Linq;
-using SBO.Utility.Enums;
 
 namespace SBO.DataAccess.AdoNet
 {

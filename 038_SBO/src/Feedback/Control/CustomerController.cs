@@ -1,6 +1,5 @@
 using System.Xml.Linq;
-using SBO.QuariFen;
-using SBO.QuariFen.Addon;
+using static SBO.QuariFen.Addon;
 using SBO.Feedback.Model;
 
 namespace SBO.Feedback.Control

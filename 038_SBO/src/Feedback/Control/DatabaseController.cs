@@ -7,7 +7,6 @@ using SBO.DI;
 using SBO.Feedback.Model;
 using SBO.Logging;
 using SBO.UI;
-using SBOCommon;
 
 namespace SBO.Feedback.Control
 {

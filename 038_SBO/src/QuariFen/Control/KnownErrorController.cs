@@ -38,7 +38,7 @@ namespace SBO.QuariFen.Control
         /// </summary>
         private static KnownErrorResult CheckForKnownErrors(Exception exception, ErrorSource errorSource, IEnumerable<KnownError> knownErrors)
         {
-            KnownErrorResult result = new KnownErrorResult(false, true);
+            KnownErrorResult result = new KnownErrorResult(false, true, string.Empty);
             foreach (KnownError knownError in knownErrors)
             {              
                 // An entry must match the message or the stack trace, and it must also apply to

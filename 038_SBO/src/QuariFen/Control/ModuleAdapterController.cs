@@ -3,7 +3,6 @@ using System.Linq;
 using System.Reflection;
 using System.Globalization;
 using System.Resources;
-using SBO.QuariFen.CustomForms;
 
 namespace SBO.QuariFen.Control
 {

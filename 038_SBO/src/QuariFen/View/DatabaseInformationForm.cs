@@ -6,6 +6,7 @@ using SBO.QuariFen.LRF;
 using SBO.QuariFen.Model;
 using SBO.DI;
 using SBO.UI;
+using Connection = SBO.DI.Connection;
 
 namespace SBO.QuariFen.View
 {

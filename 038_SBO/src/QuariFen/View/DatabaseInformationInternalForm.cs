@@ -8,6 +8,7 @@ using SBO.UI;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
 using Notification = SBO.UI.Notification;
+using Connection = SBO.DI.Connection;
 
 namespace SBO.QuariFen.View
 {
@@ -106,9 +107,9 @@ namespace SBO.QuariFen.View
             usernameLabel.PlaceBelow(useUsernameAndPasswordOption);
             // Indents the credential block under the option buttons; PlaceItems lays out the rest
             // beneath this label.
-            usernameLabel.Move(20);
+            usernameLabel.Move(20, 0);
 
-            form.PlaceItems(alternatingLeftMargin: 2, moveBeneath: true, formItems: usernameLabel, username, passwordLabel, password);
+            form.PlaceItems(alternatingLeftMargin: 2, moveBeneath: true, usernameLabel, username, passwordLabel, password);
 
             // The dummy field comes last in the tab order, so tabbing from the password lands on
             // the hidden field.

@@ -10,8 +10,6 @@ using SBO.UI;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
 using BoFormBorderStyle = SAPbouiCOM.BoFormBorderStyle;
-using BoYesNoEnum = SAPbouiCOM.BoYesNoEnum;
-using ModuleFormAdapter = SBO.QuariFen.Module.ModuleFormAdapter;
 
 namespace SBO.QuariFen.View
 {

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.IO;
 using SBO.UI;
 using SBO.UI.Events;
-using SBO.UI.FormItemExtender;
 using SBO.UI.FormItems;
 using SAPbouiCOM;
 using FormBorderStyle = SAPbouiCOM.BoFormBorderStyle;

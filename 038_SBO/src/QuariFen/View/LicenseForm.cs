@@ -3,10 +3,8 @@ using System.Linq;
 using SBO.QuariFen.Control;
 using SBO.QuariFen.Model;
 using SBO.UI;
-using SBO.UI.DataBinder;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
-using SBO.UI.Xml;
 using Notification = SBO.UI.Notification;
 using SBO.QuariFen;
 

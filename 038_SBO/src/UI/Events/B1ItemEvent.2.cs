@@ -1,8 +1,6 @@
 using System;
 using SAPbouiCOM;
-using Service = SBOLicense.Service;
 using SBO.Businesslogic.FormInfo;
-using SBO.UI.Enviroment;
 using SBO.UI.FormItems;
 using SBO.Enviroment;
 

@@ -1,9 +1,7 @@
 using System;
 using SAPbouiCOM;
-using Service = SBOLicense.Service;
 using SBO.Businesslogic.FormInfo;
 using System.Threading;
-using SBO.UI.Enviroment;
 using SBO.UI.FormItems;
 using SBO.Enviroment;
 

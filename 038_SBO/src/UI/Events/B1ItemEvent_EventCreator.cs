@@ -8,7 +8,9 @@ namespace SBO.UI.Events
     /// Both has the same value as BeforeAction, so passing Both filters exactly like BeforeAction
     /// and does not match both phases.
     /// </summary>
-    public enum EventState { BeforeAction, NotBeforeAction, ActionSuccess, NotActionSuccess, Both = BeforeAction};
+    public enum EventState { BeforeAction, NotBeforeAction, ActionSuccess, NotActionSuccess, Both = BeforeAction,
+        // The names most callers use for the same states.
+        Before = BeforeAction, After = NotBeforeAction, AfterAction = NotBeforeAction, AfterSuccess = ActionSuccess};
     public partial class B1ItemEvent
     {
         /// <summary>

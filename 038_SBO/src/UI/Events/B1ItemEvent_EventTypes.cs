@@ -9,9 +9,9 @@ namespace SBO.UI.Events
         /// <summary>
         /// The check is made by B1Form using this event's form type.
         /// </summary>
-        public bool IsSystemForm(FormItems.B1Form eventForm)
+        public bool IsSystemForm(B1Form eventForm)
         {
-            return FormItems.B1Form.IsSystemForm(FormTypeEx, eventForm);
+            return B1Form.IsSystemForm(FormTypeEx, eventForm);
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace SBO.UI.Events
         /// Fired when the form is resized
         /// </summary>
         /// <param name="eventForm">The B1Form for which this ItemEvent is raised</param>
-        public bool IsFormResized(FormItems.B1Form eventForm)
+        public bool IsFormResized(B1Form eventForm)
         {
             // This matches only after a successful resize. It also needs the form to be visible
             // and not minimized, so a resize while the form is hidden is ignored.

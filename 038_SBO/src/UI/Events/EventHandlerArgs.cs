@@ -2,6 +2,8 @@ using SAPbouiCOM;
 
 namespace SBO.UI.Events
 {
+    // Not built: enum EventState is built from B1ItemEvent_EventCreator.cs (callers use its Both).
+#if false
     /// <summary>
     /// Explicit values 1 to 4 pair the before and after stages with their negations: BeforeAction
     /// with NotBeforeAction, and ActionSuccess with NotActionSuccess.
@@ -25,6 +27,7 @@ namespace SBO.UI.Events
         /// </summary>
         NotActionSuccess = 4
     }
+#endif
 
     public enum ExternalEventType
     {

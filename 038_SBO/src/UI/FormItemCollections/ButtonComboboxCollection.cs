@@ -14,7 +14,7 @@ namespace SBO.UI.FormItemCollections
         /// Creates a new instance of a collection containing intelligent WinForm Methods to facility BusinessOne UI
         /// </summary>
         /// <param name="innerB1Form">The inner B1 form.</param>
-        public ButtonComboboxCollection(SBO.UI.FormItems.B1Form innerB1Form)
+        public ButtonComboboxCollection(B1Form innerB1Form)
             : base(innerB1Form)
         {
         }

@@ -47,7 +47,7 @@ namespace SBO.UI.FormItemCollections
             B1DataTable dataTable,
             int width,
             int height,
-            SAPbouiCOM.BoMatrixSelect selectionMode)
+            SAPbouiCOM.BoMatrixSelect selectionMode = SAPbouiCOM.BoMatrixSelect.ms_Auto)
         {
             var item = CreateItem(itemUid, SAPbouiCOM.BoFormItemTypes.it_GRID, null);
             item.Width = width;
@@ -89,7 +89,7 @@ namespace SBO.UI.FormItemCollections
             B1DataTable dataTable,
             int width,
             int height,
-            SAPbouiCOM.BoMatrixSelect selectionMode)
+            SAPbouiCOM.BoMatrixSelect selectionMode = SAPbouiCOM.BoMatrixSelect.ms_Auto)
         {
             var item = CreateItem(itemUid, SAPbouiCOM.BoFormItemTypes.it_GRID, panelevel);
             item.Width = width;

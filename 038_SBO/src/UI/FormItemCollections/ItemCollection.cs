@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using SAPbouiCOM;
 using SBO.Logging;
-using SBO.Resources;
 using SBO.UI.FormItems;
 
 namespace SBO.UI.FormItemCollections

@@ -14,7 +14,7 @@ namespace SBO.UI.FormItemCollections
         /// Failures are rethrown as a plain Exception whose message names both UIDs; only the inner
         /// message is kept.
         /// </summary>
-        public B1LinkedButton Add(string itemUid, string itemUidForLinkedItem, BoLinkedObject linkedObject)
+        public B1LinkedButton Add(string itemUid, string itemUidForLinkedItem, BoLinkedObject linkedObject = BoLinkedObject.lf_None)
         {
             try
             {
@@ -34,7 +34,7 @@ namespace SBO.UI.FormItemCollections
         /// <summary>
         /// Same as Add, except the item is created on the given pane level.
         /// </summary>
-        public B1LinkedButton AddToPane(int panelevel, string itemUid, string itemUidForLinkedItem, BoLinkedObject linkedObject)
+        public B1LinkedButton AddToPane(int panelevel, string itemUid, string itemUidForLinkedItem, BoLinkedObject linkedObject = BoLinkedObject.lf_None)
         {
             try
             {

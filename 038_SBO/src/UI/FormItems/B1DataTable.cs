@@ -67,6 +67,14 @@ namespace SBO.UI.FormItems
             return _innerDataTable.GetValue(columnUid, rowIndex).ToString();
         }
 
+        /// <summary>
+        /// Reads the first row, e.g. the first object a choose-from-list returned.
+        /// </summary>
+        public string GetValueAsString(string columnUid)
+        {
+            return GetValueAsString(columnUid, 0);
+        }
+
         // Bool
         public bool GetValueAsBoolean(string columnUid, int rowIndex)
         {

@@ -1,4 +1,3 @@
-using SBO.UI.Exceptions;
 using SAPbouiCOM;
 
 namespace SBO.UI.FormItems

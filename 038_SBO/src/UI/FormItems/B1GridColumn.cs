@@ -227,7 +227,7 @@ namespace SBO.UI.FormItems
             get { return _innerColumn.TextStyle; }
             set { _innerColumn.TextStyle = value; }
         }
-        public void Click(int rowIndex, bool doubleClick, int modifiersMask)
+        public void Click(int rowIndex, bool doubleClick = false, int modifiersMask = 0)
         {
             _innerColumn.Click(rowIndex, doubleClick, modifiersMask);
         }        

@@ -57,7 +57,7 @@ namespace SBO.UI.FormItems
         {
             get
             {
-                return _grid.PictureColumns[ColumnIndex];
+                return new B1GridColumnPicture((PictureColumn)_grid.InnerGrid.Columns.Item(ColumnIndex));
             }
         }
 

@@ -84,8 +84,7 @@ namespace SBO.UI.FormItems
     }
 
     /// <summary>
-    /// The index is not enforced, and an index that is out of range is passed on to B1GridRow as it
-    /// is.
+    /// An index outside 0 to Count - 1 throws an ArgumentException.
     /// </summary>
     public B1GridRow this[int index]
     {
@@ -93,7 +92,7 @@ namespace SBO.UI.FormItems
       {
         // Count queries the grid every time it is read, so rows added later are included.
         var rowCount = Count;
-        if (index < 0 && index > (rowCount - 1))
+        if (index < 0 || index > (rowCount - 1))
         {
           throw new ArgumentException("Index must between 0 and " + (rowCount - 1));
         }

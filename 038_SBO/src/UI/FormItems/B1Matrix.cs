@@ -664,7 +664,7 @@ namespace SBO.UI.FormItems
         /// <summary>
         /// Updates all the row header numbers in a matrix.
         /// </summary>
-        public void UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate reasonForUpdate)
+        public void UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate reasonForUpdate = UpdateRowHeaderNumbersReasonForUpdate.Load)
         {
             try
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using SAPbouiCOM;
-using SBOCommon;
 
 namespace SBO.UI.FormItems
 {

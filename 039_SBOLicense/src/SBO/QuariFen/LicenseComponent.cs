@@ -137,5 +137,7 @@ namespace SBO.QuariFen
         {
             InitializeInstance(this);
         }
+
+        static partial void InitializeInstance(LicenseComponent instance);
     }
 }

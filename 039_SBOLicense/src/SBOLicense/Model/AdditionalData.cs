@@ -47,5 +47,7 @@ namespace SBOLicense.Model
         {
             InitializeInstance(this);
         }
+
+        static partial void InitializeInstance(AdditionalData instance);
     }
 }

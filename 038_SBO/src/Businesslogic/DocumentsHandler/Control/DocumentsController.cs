@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using SAPbobsCOM;
 using SBO.Businesslogic.DocumentsHandler.Model;
 using SBO.DI;
-using SBO.DI.B1BusinessObjects;
 
 namespace SBO.Businesslogic.DocumentsHandler.Control
 {

@@ -1,4 +1,3 @@
-using SBO.Businesslogic.DocumentsHandler.Model.Interface;
 
 namespace SBO.Businesslogic.DocumentsHandler.Model
 {

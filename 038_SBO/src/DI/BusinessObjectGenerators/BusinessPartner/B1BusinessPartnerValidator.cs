@@ -62,7 +62,7 @@ namespace SBO.DI.BusinessObjectGenerators.BusinessPartner
             var addressPropertyMapEntry = B1BusinessObjectController.GetPropertyMapEntry(HeaderPropertyMaps,
                                                                                          (int)
                                                                                          B1BusinessPartnerPropertyType.
-                                                                                             BpaddressesCollection);
+                                                                                             Addresses);
             // If there is no address collection map, or no address list, there is nothing to
             // check, so no error is added.
             if (addressPropertyMapEntry == null)
@@ -109,7 +109,7 @@ namespace SBO.DI.BusinessObjectGenerators.BusinessPartner
             var contactPersonPropertyMapEntry = B1BusinessObjectController.GetPropertyMapEntry(HeaderPropertyMaps,
                                                                                                (int)
                                                                                                B1BusinessPartnerPropertyType.
-                                                                                                   ContactEmployeesCollection);
+                                                                                                   ContactPersons);
             // If there is no contact collection map, or no contact list, the header results are
             // returned with no error added.
             if (contactPersonPropertyMapEntry == null)

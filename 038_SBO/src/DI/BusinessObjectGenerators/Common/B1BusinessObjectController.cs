@@ -639,13 +639,13 @@ namespace SBO.DI.BusinessObjectGenerators.Common
                                 switch(valueAsString1)
                                 {
                                     case "L":
-                                        valueAsBoGlMethod = (int)BoGlMethods.glm_ItemLevel;
+                                        valueAsBoGlMethod = (int)BoGLMethods.glm_ItemLevel;
                                         break;
                                     case "C":
-                                        valueAsBoGlMethod = (int)BoGlMethods.glm_ItemLevel;
+                                        valueAsBoGlMethod = (int)BoGLMethods.glm_ItemLevel;
                                         break;
                                     default:
-                                        valueAsBoGlMethod = (int)BoGlMethods.glm_WH;
+                                        valueAsBoGlMethod = (int)BoGLMethods.glm_WH;
                                         break;
                                 }
                                 break;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using SBO.DI.BusinessObject;
 
 namespace SBO.DI.BusinessObjectGenerators.Common
 {

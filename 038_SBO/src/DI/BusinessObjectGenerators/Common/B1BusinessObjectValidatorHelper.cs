@@ -22,10 +22,10 @@ namespace SBO.DI.BusinessObjectGenerators.Common
                             // The message shows the value, its length and the limit, e.g. a 60
                             // char name against a 50 char maximum.
                             result.Add(new BusinessObjectValidationError(ValidationErrorType.PropertyValueTooLong, string.Format(sourceLocationDetails + " - Value: '{0}' is too long for property '{1}' (is '{2}' chars but can max be '{3}' chars)", valueAsString, map.B1BusinessObjectPropertyInformation.PropertyName,
-                                                                                                  valueAsString.Length, map.B1BusinessObjectPropertyInformation.MaxLenght), loggerName: null,
-                                                            businessObject: businessObject, sourceLocation: sourceLocationDetails, propertyName: map.B1BusinessObjectPropertyInformation.PropertyName,
-                                                            propertyType: map.B1BusinessObjectPropertyInformation.ValueType, value: valueAsString, valueLenght: valueAsString.Length, maxLenghtAllowed: map.B1BusinessObjectPropertyInformation.MaxLenght,
-                                                            businessObjectPropertyName: map.PropertyInfo.Name));
+                                                                                                  valueAsString.Length, map.B1BusinessObjectPropertyInformation.MaxLenght), exception: null,
+                                                            source: businessObject, sourceLocationDetails: sourceLocationDetails, sourceProperty: map.B1BusinessObjectPropertyInformation.PropertyName,
+                                                            sourcePropertyValueType: map.B1BusinessObjectPropertyInformation.ValueType, sourceValueTested: valueAsString, testedLenght: valueAsString.Length, maxLenght: map.B1BusinessObjectPropertyInformation.MaxLenght,
+                                                            targetProperty: map.PropertyInfo.Name));
                         }
                         break;
                 }

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-using SBO.DI.ExtendedSAPbobsCOM;
 using SBO.DI.BusinessObjectGenerators.BusinessPartner.PropertyTypes;
 using SBO.DI.BusinessObjectGenerators.Common;
-using SBO.DI.Manager;
 
 using SAPbobsCOM;
 

@@ -7,6 +7,8 @@ using SBO.DI.BusinessObjectGenerators.Documents.PropertyTypes;
 
 namespace SBO.DI.BusinessObjectGenerators.Documents
 {
+    using Documents = SAPbobsCOM.Documents;
+
     /// <summary>
     /// Builds one SAP document (or draft) per Add call from a business object whose properties
     /// carry B1DocumentPropertyType mappings; the header maps are resolved once and reused for
@@ -111,7 +113,7 @@ namespace SBO.DI.BusinessObjectGenerators.Documents
                 Type businessObjectType = businessObject.GetType();
                 Type propertyType = typeof(B1DocumentPropertyType);
                 var propertyInfo = B1BusinessObjectController.GetAllB1BusinessObjectPropertyInformation(propertyType);
-                HeaderPropertyMaps = B1BusinessObjectController.GetPropertyMaps(businessObjectType, propertyInfo, propertyType);
+                HeaderPropertyMaps = B1BusinessObjectController.GetPropertyMaps(businessObjectType, propertyInfo, propertyType, true);
             }
 
             SetAddressCodes();
@@ -148,7 +150,7 @@ namespace SBO.DI.BusinessObjectGenerators.Documents
                 return;
             }
 
-            var specialLinesPropertyMaps = B1BusinessObjectController.GetPropertyMapFromMapEntry(specialLinesPropertyMap, typeof(B1DocumentPropertyTypeSpecialLines));
+            var specialLinesPropertyMaps = B1BusinessObjectController.GetPropertyMapFromMapEntry(specialLinesPropertyMap, typeof(B1DocumentPropertyTypeSpecialLines), true);
 
             var isFirst = true;
             foreach (IB1BusinessObject specialLineEntry in specialLineList)
@@ -197,7 +199,7 @@ namespace SBO.DI.BusinessObjectGenerators.Documents
                 return;
             }
 
-            var lineProperties = B1BusinessObjectController.GetPropertyMapFromMapEntry(additionalExpensesPropertyMap, typeof(B1DocumentPropertyTypeAdditionalExpenses));
+            var lineProperties = B1BusinessObjectController.GetPropertyMapFromMapEntry(additionalExpensesPropertyMap, typeof(B1DocumentPropertyTypeAdditionalExpenses), true);
 
             var isFirst = true;
             // The first expense line already exists; Add is called only from the second entry on,
@@ -260,7 +262,7 @@ namespace SBO.DI.BusinessObjectGenerators.Documents
                 return;
             }
 
-            var lineProperties = B1BusinessObjectController.GetPropertyMapFromMapEntry(documentLinesMap, typeof(B1DocumentPropertyTypeLines));
+            var lineProperties = B1BusinessObjectController.GetPropertyMapFromMapEntry(documentLinesMap, typeof(B1DocumentPropertyTypeLines), true);
 
             var isFirst = true;
             // The first line already exists in a new document; calling Add before it would leave

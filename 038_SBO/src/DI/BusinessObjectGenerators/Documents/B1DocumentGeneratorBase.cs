@@ -1,7 +1,5 @@
 using SBO.DI.BusinessObjectGenerators.Common;
 using SBO.DI.BusinessObjectGenerators.Documents.PropertyTypes;
-using SBO.DI.ExtendedSAPbobsCOM;
-using SBO.DI.Manager;
 
 using SAPbobsCOM;
 

@@ -49,7 +49,7 @@ namespace SBO.DI.BusinessObjectGenerators.Documents
                 {
                     // The business partner code gets a type-aware check; other linked fields use
                     // the generic lookup.
-                    if (responseHeaderPropertyMap.TypeAsInteger == Propertytypes.B1DocumentPropertyType.CardCode)
+                    if (responseHeaderPropertyMap.TypeAsInteger == (int)Propertytypes.B1DocumentPropertyType.CardCode)
                     {
                         ValidateHeaderCardCode(responseHeaderPropertyMap, ref result);
                     }
@@ -100,7 +100,7 @@ namespace SBO.DI.BusinessObjectGenerators.Documents
         private void ValidateLines(ref List<BusinessObjectValidationError> result)
         {
             // A document without a lines entry in its maps is simply skipped.
-            var linesMap = BoUtil.GetPropertyMapEntry(HeaderPropertyMaps, Propertytypes.B1DocumentPropertyType.Lines);
+            var linesMap = BoUtil.GetPropertyMapEntry(HeaderPropertyMaps, (int)Propertytypes.B1DocumentPropertyType.Lines);
             if (linesMap == null)
             {
                 return;
@@ -121,7 +121,7 @@ namespace SBO.DI.BusinessObjectGenerators.Documents
                     BoValidatorHelper.ValidateDataLenghts(sourceLocationDetails, line, responseLinePropertyMap, ref result);
                     if (responseLinePropertyMap.Validate && !string.IsNullOrEmpty(responseLinePropertyMap.B1BusinessObjectPropertyInformation.LinkedTable) && !string.IsNullOrEmpty(responseLinePropertyMap.B1BusinessObjectPropertyInformation.LinkedField))
                     {
-                        if (responseLinePropertyMap.TypeAsInteger == Propertytypes.B1DocumentPropertyTypeLines.ItemCode)
+                        if (responseLinePropertyMap.TypeAsInteger == (int)Propertytypes.B1DocumentPropertyTypeLines.ItemCode)
                         {
                             ValidateLinesItemCode(sourceLocationDetails, responseLinePropertyMap, line, ref result);
                         }
@@ -169,7 +169,7 @@ namespace SBO.DI.BusinessObjectGenerators.Documents
         // Special Lines
         private void ValidateSpecialLines(ref List<BusinessObjectValidationError> result)
         {
-            var specialLinesMap = BoUtil.GetPropertyMapEntry(HeaderPropertyMaps, Propertytypes.B1DocumentPropertyType.SpecialLines);
+            var specialLinesMap = BoUtil.GetPropertyMapEntry(HeaderPropertyMaps, (int)Propertytypes.B1DocumentPropertyType.SpecialLines);
             if (specialLinesMap == null)
             {
                 return;
@@ -197,7 +197,7 @@ namespace SBO.DI.BusinessObjectGenerators.Documents
         // Additional Expenses
         private void ValidateAdditionalExpenses(ref List<BusinessObjectValidationError> result)
         {
-            var linesMap = BoUtil.GetPropertyMapEntry(HeaderPropertyMaps, Propertytypes.B1DocumentPropertyType.AdditionalExpenses);
+            var linesMap = BoUtil.GetPropertyMapEntry(HeaderPropertyMaps, (int)Propertytypes.B1DocumentPropertyType.AdditionExpenses);
             if (linesMap == null)
             {
                 return;

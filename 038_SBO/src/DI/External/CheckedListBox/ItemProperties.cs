@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using SAPbobsCOM;
-using SBO.B1.Data;
 
 namespace SBO.DI.External.CheckedListBox
 {

@@ -2,8 +2,6 @@ using System.Collections;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
-using SBO.B1;
-using SBO.B1.Data;
 
 namespace SBO.DI.External.Combobox
 {
