@@ -11,10 +11,12 @@ using Mono.Data.Sqlite;
 
 namespace SAPbobsCOM
 {
-    public interface UserFields
+    public interface IUserFields
     {
         Fields Fields { get; }
     }
+
+    public interface UserFields : IUserFields { }
 
     /// <summary>One row of a table, column names case-insensitive.</summary>
     internal class Row : Dictionary<string, object>
@@ -57,6 +59,8 @@ namespace SAPbobsCOM
         internal readonly BusinessObject Owner;
         internal readonly string Table;
         internal readonly string OrderBy;
+        /// <summary>The line table's columns holding the owner's key (by default the same names).</summary>
+        internal string[] ParentKeys;
         internal readonly bool NumberedInTable;
         internal readonly List<Row> Rows = new List<Row> { new Row() };
         int _current;
@@ -68,6 +72,7 @@ namespace SAPbobsCOM
             Table = table;
             OrderBy = orderBy;
             NumberedInTable = numberedInTable;
+            ParentKeys = owner.Keys;
         }
 
         internal override Row Current { get { return Rows[_current]; } set { _current = Rows.IndexOf(value); } }
@@ -251,7 +256,7 @@ namespace SAPbobsCOM
             if (rows.Count == 0) return false;
             _header = rows[0];
             foreach (var set in LineSets)
-                set.Reset(Schema.Read(Company, "SELECT * FROM [" + set.Table + "] WHERE " + Schema.Where(Keys) + " ORDER BY [" + set.OrderBy + "]", key));
+                set.Reset(Schema.Read(Company, "SELECT * FROM [" + set.Table + "] WHERE " + Schema.Where(set.ParentKeys) + " ORDER BY [" + set.OrderBy + "]", key));
             return true;
         }
 
@@ -283,11 +288,11 @@ namespace SAPbobsCOM
         {
             foreach (var set in LineSets)
             {
-                Company.Execute("DELETE FROM [" + set.Table + "] WHERE " + Schema.Where(Keys), Keys.Select(Get).ToArray());
+                Company.Execute("DELETE FROM [" + set.Table + "] WHERE " + Schema.Where(set.ParentKeys), Keys.Select(Get).ToArray());
                 int lineNum = 0;
                 foreach (var line in set.Rows.Where(r => r.Count > 0))
                 {
-                    foreach (var k in Keys) line[k] = Get(k);
+                    for (int k = 0; k < Keys.Length; k++) line[set.ParentKeys[k]] = Get(Keys[k]);
                     if (set.NumberedInTable && !line.ContainsKey(set.OrderBy)) line[set.OrderBy] = Schema.NextNumber(Company, set.Table, set.OrderBy);
                     else if (set.OrderBy == "LineNum")
                     {
@@ -319,7 +324,7 @@ namespace SAPbobsCOM
             {
                 var key = Keys.Select(Get).ToArray();
                 foreach (var set in LineSets)
-                    Company.Execute("DELETE FROM [" + set.Table + "] WHERE " + Schema.Where(Keys), key);
+                    Company.Execute("DELETE FROM [" + set.Table + "] WHERE " + Schema.Where(set.ParentKeys), key);
                 if (Company.Execute("DELETE FROM [" + Table + "] WHERE " + Schema.Where(Keys), key) == 0)
                     return Company.SetError(-2028, "No matching records found");
                 return Company.SetError(0, "");

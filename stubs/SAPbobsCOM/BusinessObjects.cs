@@ -30,7 +30,7 @@ namespace SAPbobsCOM
             { BoObjectTypes.oChartOfAccounts, new[] { "OACT", "AcctCode" } }, { BoObjectTypes.oVatGroups, new[] { "OVTG", "Code" } },
             { BoObjectTypes.oPriceLists, new[] { "OPLN", "ListNum" } }, { BoObjectTypes.oSpecialPrices, new[] { "OSPP", "ItemCode", "CardCode" } },
             { BoObjectTypes.oItemProperties, new[] { "OITG", "ItmsTypCod" } }, { BoObjectTypes.oUsers, new[] { "OUSR", "INTERNAL_K" } },
-            { BoObjectTypes.oContacts, new[] { "OCLG", "ClgCode" } }, { BoObjectTypes.oCurrencies, new[] { "OCRN", "CurrCode" } },
+            { BoObjectTypes.oCurrencies, new[] { "OCRN", "CurrCode" } },
             { BoObjectTypes.oPaymentTermsTypes, new[] { "OCTG", "GroupNum" } }, { BoObjectTypes.oManufacturers, new[] { "OMRC", "FirmCode" } },
             { BoObjectTypes.oShippingTypes, new[] { "OSHP", "TrnspCode" } }, { BoObjectTypes.oLengthMeasures, new[] { "OLGT", "UnitCode" } },
             { BoObjectTypes.oWeightMeasures, new[] { "OWGT", "UnitCode" } }, { BoObjectTypes.oSalesPersons, new[] { "OSLP", "SlpCode" } },
@@ -42,10 +42,10 @@ namespace SAPbobsCOM
             { BoObjectTypes.oUserQueries, new[] { "OUQR", "IntrnalKey", "QCategory" } }, { BoObjectTypes.oEmployeesInfo, new[] { "OHEM", "empID" } },
             { BoObjectTypes.oCustomerEquipmentCards, new[] { "OINS", "insID" } }, { BoObjectTypes.oServiceContracts, new[] { "OCTR", "ContractID" } },
             { BoObjectTypes.oServiceCalls, new[] { "OSCL", "callID" } }, { BoObjectTypes.oTerritories, new[] { "OTER", "territryID" } },
-            { BoObjectTypes.oUserLanguages, new[] { "OLNG", "Code" } }, { BoObjectTypes.oMultiLanguageTranslations, new[] { "OMLT", "TranEntry" } },
+            { BoObjectTypes.oUserLanguages, new[] { "OLNG", "Code" } },
             { BoObjectTypes.oHouseBankAccounts, new[] { "DSC1", "AbsEntry" } }, { BoObjectTypes.oPickLists, new[] { "OPKL", "AbsEntry" } },
             { BoObjectTypes.oSalesForecast, new[] { "OFCT", "AbsID" } }, { BoObjectTypes.oBudgetDistribution, new[] { "OBGD", "BgdCode" } },
-            { BoObjectTypes.oAttachments2, new[] { "OATC", "AbsEntry" } }, { BoObjectTypes.oBanks, new[] { "ODSC", "AbsEntry" } },
+            { BoObjectTypes.oBanks, new[] { "ODSC", "AbsEntry" } },
         };
 
         public static object Create(CompanyClass company, BoObjectTypes type)
@@ -72,6 +72,10 @@ namespace SAPbobsCOM
                 case BoObjectTypes.oSalesTaxInvoice: return new TaxInvoiceObject(company, "OTSI");
                 case BoObjectTypes.oPurchaseTaxInvoice: return new TaxInvoiceObject(company, "OTPI");
                 case BoObjectTypes.oJournalEntries: return new JournalEntryObject(company);
+                case BoObjectTypes.oContacts: return new ContactObject(company);
+                case BoObjectTypes.oAttachments2: return new AttachmentObject(company);
+                case BoObjectTypes.oMultiLanguageTranslations: return new TranslationObject(company);
+                case BoObjectTypes.oUserPermissionTree: return new PermissionTreeObject(company);
             }
             if (Keyed.TryGetValue(type, out t))
             {

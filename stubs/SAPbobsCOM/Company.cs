@@ -3,6 +3,7 @@
 // variable COMPANY_DB (default: company.db in the working directory); it is created on first connect and
 // its client tables come from schema.sql.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
@@ -43,12 +44,6 @@ namespace SAPbobsCOM
 
     [ComImport, Guid("3BBF3A27-1B73-4B74-A3AB-5E8D5B21D56D"), CoClass(typeof(CompanyClass))]
     public interface Company : ICompany { }
-
-    public enum BoSuppLangs
-    {
-        ln_English = 3, ln_Spanish = 4, ln_German = 9, ln_Danish = 11, ln_Norwegian = 12, ln_French = 22,
-        ln_Swedish = 5
-    }
 
     public class CompanyClass : ICompany, Company
     {
@@ -93,9 +88,12 @@ namespace SAPbobsCOM
         {
             if (_context == null && (string.IsNullOrEmpty(UserName) || string.IsNullOrEmpty(CompanyDB)))
                 return SetError(-111, "Connection context or user name and company database are required");
+            // a login context may name the company database and the user: "…;database=PATH;user=CODE"
+            string path = Setting(_context, "database"), user = Setting(_context, "user");
+            if (!string.IsNullOrEmpty(user)) UserName = user;
             try
             {
-                _db = Open(DatabasePath);
+                _db = Open(string.IsNullOrEmpty(path) ? DatabasePath : path);
             }
             catch (Exception e)
             {
@@ -103,8 +101,14 @@ namespace SAPbobsCOM
             }
             if (string.IsNullOrEmpty(UserName))
                 UserName = Convert.ToString(Scalar("SELECT USER_CODE FROM OUSR ORDER BY INTERNAL_K LIMIT 1"));
-            CompanyDB = Path.GetFileNameWithoutExtension(DatabasePath);
+            CompanyDB = Path.GetFileNameWithoutExtension(_db.DataSource ?? DatabasePath);
             return SetError(0, "");
+        }
+
+        static string Setting(string context, string name)
+        {
+            var m = Regex.Match(context ?? "", @"(?:^|;)\s*" + name + @"=([^;]*)", RegexOptions.IgnoreCase);
+            return m.Success ? m.Groups[1].Value : null;
         }
 
         /// <summary>Opens the company database file, creating it and the client's tables on first use.</summary>
@@ -117,22 +121,37 @@ namespace SAPbobsCOM
             using (var stream = typeof(CompanyClass).Assembly.GetManifestResourceStream("SAPbobsCOM.schema.sql"))
             using (var reader = new StreamReader(stream))
                 schema = reader.ReadToEnd();
-            using (var cmd = new SqliteCommand(schema, db))
-                cmd.ExecuteNonQuery();
+            // the tables first; the rows a new database starts with (the INSERTs at the end) after the columns
+            int rows = schema.IndexOf("\nINSERT ", StringComparison.Ordinal);
+            Run(db, schema.Substring(0, rows));
             // "-- like TABLE: A B C": A, B and C get TABLE's columns
+            var tables = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(schema, @"^CREATE TABLE IF NOT EXISTS (\w+) \((.*?)\n\);", RegexOptions.Multiline | RegexOptions.Singleline))
+                tables[m.Groups[1].Value] = m.Groups[2].Value;
             foreach (Match m in Regex.Matches(schema, @"^-- like (\w+): (.*)$", RegexOptions.Multiline))
-            {
-                string create;
-                using (var cmd = new SqliteCommand("SELECT sql FROM sqlite_master WHERE name = @p0", db))
-                {
-                    cmd.Parameters.AddWithValue("@p0", m.Groups[1].Value);
-                    create = (string)cmd.ExecuteScalar();
-                }
                 foreach (var table in m.Groups[2].Value.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
-                    using (var cmd = new SqliteCommand(Regex.Replace(create, @"^CREATE TABLE (IF NOT EXISTS )?\w+", "CREATE TABLE IF NOT EXISTS " + table), db))
-                        cmd.ExecuteNonQuery();
+                {
+                    tables[table] = tables[m.Groups[1].Value];
+                    Run(db, "CREATE TABLE IF NOT EXISTS " + table + " (" + tables[table] + ")");
+                }
+            // a database made from an older schema gets the columns added since
+            foreach (var table in tables)
+            {
+                var have = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                using (var cmd = new SqliteCommand("SELECT name FROM pragma_table_info('" + table.Key + "')", db))
+                using (var r = cmd.ExecuteReader())
+                    while (r.Read()) have.Add(r.GetString(0));
+                foreach (Match c in Regex.Matches(table.Value, @"(?:^|,)\s*(\[?(\w+)\]?\s+[A-Z]+(?:\s*\(\d+\))?)"))
+                    if (c.Groups[2].Value != "PRIMARY" && !have.Contains(c.Groups[2].Value))
+                        Run(db, "ALTER TABLE " + table.Key + " ADD COLUMN " + c.Groups[1].Value);
             }
+            Run(db, schema.Substring(rows));
             return db;
+        }
+
+        static void Run(SqliteConnection db, string sql)
+        {
+            using (var cmd = new SqliteCommand(sql, db)) cmd.ExecuteNonQuery();
         }
 
         public void Disconnect()

@@ -110,6 +110,7 @@ namespace SAPbobsCOM
         BoYesNoEnum UseShpdGoodsAct { get; set; }
         DateTime VatDate { get; set; }
         double VatPercent { get; set; }
+        BoObjectTypes DocObjectCode { get; set; }
         Document_Lines Lines { get; }
         Document_SpecialLines SpecialLines { get; }
         DocumentsAdditionalExpenses Expenses { get; }
@@ -226,6 +227,7 @@ namespace SAPbobsCOM
         int Count { get; }
         UserFields UserFields { get; }
         void Add();
+        void Delete();
         void SetCurrentLine(int LineNum);
     }
 
@@ -311,6 +313,8 @@ namespace SAPbobsCOM
             _special = new SpecialLines(this, lines.Substring(0, 3) + "10");
             _expenses = new ExpenseLines(this, lines.Substring(0, 3) + "3");
             LineSets.Add(_lines);
+            LineSets.Add(_special);
+            LineSets.Add(_expenses);
         }
 
         public string Address { get { return S("Address"); } set { Set("Address", value); } }
@@ -437,6 +441,7 @@ namespace SAPbobsCOM
         public string ShipToStreetNo { get { return S("StreetNoS"); } set { Set("StreetNoS", value); } }
         public string ShipToZipCode { get { return S("ZipCodeS"); } set { Set("ZipCodeS", value); } }
 
+        public BoObjectTypes DocObjectCode { get { return S("ObjType") == "" ? _type : (BoObjectTypes)I("ObjType"); } set { Set("ObjType", ((int)value).ToString()); } }
         public Document_Lines Lines { get { return _lines; } }
         public Document_SpecialLines SpecialLines { get { return _special; } }
         public DocumentsAdditionalExpenses Expenses { get { return _expenses; } }
@@ -448,7 +453,7 @@ namespace SAPbobsCOM
         protected override void BeforeAdd()
         {
             if (I("DocNum") == 0) Set("DocNum", Schema.NextNumber(Company, Table, "DocNum"));
-            Set("ObjType", ((int)_type).ToString());
+            if (S("ObjType") == "") Set("ObjType", ((int)_type).ToString());
             if (S("DocStatus") == "") Set("DocStatus", "O");
             if (S("CANCELED") == "") Set("CANCELED", "N");
             if (Get("DocDate") == null) Set("DocDate", DateTime.Today);
@@ -461,7 +466,7 @@ namespace SAPbobsCOM
                 _lines.Current = line;
                 if (!line.ContainsKey("LineTotal")) line["LineTotal"] = _lines.D("Quantity") * _lines.D("Price") * (1 - _lines.D("DiscPrcnt") / 100);
                 if (!line.ContainsKey("LineStatus")) line["LineStatus"] = "O";
-                line["ObjType"] = ((int)_type).ToString();
+                line["ObjType"] = S("ObjType");
                 total += _lines.D("LineTotal");
             }
             if (Get("DocTotal") == null) Set("DocTotal", total * (1 - D("DiscPrcnt") / 100));

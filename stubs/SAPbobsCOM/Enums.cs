@@ -39,6 +39,13 @@ namespace SAPbobsCOM
         BoRecordset = 300, BoBridge = 305
     }
 
+    public enum BoSuppLangs
+    {
+        ln_English = 3, ln_Spanish = 4, ln_German = 9, ln_Danish = 11, ln_Norwegian = 12, ln_French = 22,
+        ln_Swedish = 5
+    }
+
+
     public enum BoFieldTypes { db_Alpha = 0, db_Memo = 1, db_Numeric = 2, db_Date = 3, db_Float = 4 }
 
     /// <summary>Sub types are stored in CUFD.EditType as their character code.</summary>
@@ -108,4 +115,12 @@ namespace SAPbobsCOM
     public enum BoPlanningSystem { bop_MRP = 'M', bop_None = 'N' }
     public enum BoProcurementMethod { bom_Buy = 'B', bom_Make = 'M' }
     public enum BoManageMethod { bomm_OnEveryTransaction = 'A', bomm_OnReleaseOnly = 'R' }
+    public enum BoBpAccountTypes
+    {
+        aAccountBalance = 'A', aDownpayment = 'D', aBillOfexchangeReceivable = 'B', aDiscountedBills = 'S', aUnpaidBills = 'U',
+        aCollection = 'C', aDirectCollection = 'R', aAsset = 'T', aBadDebits = 'X', aBillOfExchangePayable = 'P', aForegin = 'F',
+        aLocal = 'L', aPaymentBlock = 'K'
+    }
+    /// <summary>The object type of the document a payment pays, as RCT2.InvType stores it.</summary>
+    public enum BoRcptInvTypes { it_AllTransactions = -1, it_Invoice = 13, it_CredItnote = 14, it_JournalEntry = 30, it_DownPayment = 203 }
 }

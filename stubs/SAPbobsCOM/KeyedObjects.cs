@@ -9,7 +9,6 @@ namespace SAPbobsCOM
     public interface ActivityTypes { bool GetByKey(int a); }
     public interface AdditionalExpenses { bool GetByKey(int a); }
     public interface AlternateCatNum { bool GetByKey(string a, string b, string c); }
-    public interface Attachments2 { bool GetByKey(int a); }
     public interface BankPages { bool GetByKey(string a, int b); }
     public interface Banks { bool GetByKey(int a); }
     public interface BillOfExchangeTransaction { bool GetByKey(int a); }
@@ -23,12 +22,11 @@ namespace SAPbobsCOM
     public interface ChooseFromList { bool GetByKey(string a); }
     public interface ClosingDateProcedure { bool GetByKey(int a); }
     public interface CommissionGroups { bool GetByKey(int a); }
-    public interface Contacts { bool GetByKey(int a); }
     public interface ContractTemplates { bool GetByKey(string a); }
     public interface CreditCardPayments { bool GetByKey(string a); }
     public interface CreditCards { bool GetByKey(int a); }
     public interface CreditPaymentMethods { bool GetByKey(int a); }
-    public interface Currencies { bool GetByKey(string a); }
+    public interface Currencies { bool GetByKey(string a); int Update(); UserFields UserFields { get; } }
     public interface CustomerEquipmentCards { bool GetByKey(int a); }
     public interface CustomsGroups { bool GetByKey(int a); }
     public interface DeductionTaxGroups { bool GetByKey(int a); }
@@ -45,7 +43,6 @@ namespace SAPbobsCOM
     public interface LocalEra { bool GetByKey(string a); }
     public interface Manufacturers { bool GetByKey(int a); }
     public interface MaterialRevaluation { bool GetByKey(int a); }
-    public interface MultiLanguageTranslations { bool GetByKey(int a); }
     public interface NotaFiscalCFOP { bool GetByKey(int a); }
     public interface NotaFiscalCST { bool GetByKey(int a); }
     public interface NotaFiscalUsage { bool GetByKey(int a); }
@@ -75,7 +72,6 @@ namespace SAPbobsCOM
     public interface Territories { bool GetByKey(int a); }
     public interface UserDefaultGroups { bool GetByKey(string a); }
     public interface UserLanguages { bool GetByKey(int a); }
-    public interface UserPermissionTree { bool GetByKey(string a); }
     public interface UserQueries { bool GetByKey(int a, int b); }
     public interface Users { bool GetByKey(int a); }
     public interface VatGroups { bool GetByKey(string a); }

@@ -68,6 +68,21 @@ namespace SAPbobsCOM
         string ValidRemarks { get; set; }
         DateTime ValidTo { get; set; }
         string VatGroup { get; set; }
+        string Block { get; set; }
+        string County { get; set; }
+        string DebitorAccount { get; set; }
+        string DownPaymentClearAct { get; set; }
+        string HouseBank { get; set; }
+        string HouseBankAccount { get; set; }
+        string HouseBankBranch { get; set; }
+        string HouseBankCountry { get; set; }
+        string Indicator { get; set; }
+        double IntrestRatePercent { get; set; }
+        string PeymentMethodCode { get; set; }
+        BoYesNoEnum SinglePayment { get; set; }
+        BoYesNoEnum CollectionAuthorization { get; set; }
+        BPAccountReceivablePayble AccountRecivablePayables { get; }
+        BPPaymentMethods BPPaymentMethods { get; }
         BoVatStatus VatLiable { get; set; }
         string Website { get; set; }
         string ZipCode { get; set; }
@@ -86,6 +101,23 @@ namespace SAPbobsCOM
     }
 
     public interface BusinessPartners : IBusinessPartners { }
+
+    public interface BPAccountReceivablePayble
+    {
+        BoBpAccountTypes AccountType { get; set; }
+        string AccountCode { get; set; }
+        int Count { get; }
+        void Add();
+        void SetCurrentLine(int LineNum);
+    }
+
+    public interface BPPaymentMethods
+    {
+        string PaymentMethodCode { get; set; }
+        int Count { get; }
+        void Add();
+        void SetCurrentLine(int LineNum);
+    }
 
     public interface IBPAddresses
     {
@@ -168,13 +200,19 @@ namespace SAPbobsCOM
     {
         readonly AddressLines _addresses;
         readonly ContactLines _contacts;
+        readonly AccountLines _accounts;
+        readonly PaymentMethodLines _methods;
 
         public BusinessPartnerObject(CompanyClass company) : base(company, "OCRD", "CardCode")
         {
             _addresses = new AddressLines(this);
             _contacts = new ContactLines(this);
+            _accounts = new AccountLines(this);
+            _methods = new PaymentMethodLines(this);
             LineSets.Add(_addresses);
             LineSets.Add(_contacts);
+            LineSets.Add(_accounts);
+            LineSets.Add(_methods);
         }
 
         public string AdditionalID { get { return S("AddID"); } set { Set("AddID", value); } }
@@ -236,6 +274,21 @@ namespace SAPbobsCOM
         public string ValidRemarks { get { return S("ValidComm"); } set { Set("ValidComm", value); } }
         public DateTime ValidTo { get { return Dt("ValidTo"); } set { Set("ValidTo", value); } }
         public string VatGroup { get { return S("ECVatGroup"); } set { Set("ECVatGroup", value); } }
+        public string Block { get { return S("Block"); } set { Set("Block", value); } }
+        public string County { get { return S("County"); } set { Set("County", value); } }
+        public string DebitorAccount { get { return S("DebPayAcct"); } set { Set("DebPayAcct", value); } }
+        public string DownPaymentClearAct { get { return S("DpmClear"); } set { Set("DpmClear", value); } }
+        public string HouseBank { get { return S("HouseBank"); } set { Set("HouseBank", value); } }
+        public string HouseBankAccount { get { return S("HousBnkAct"); } set { Set("HousBnkAct", value); } }
+        public string HouseBankBranch { get { return S("HousBnkBrn"); } set { Set("HousBnkBrn", value); } }
+        public string HouseBankCountry { get { return S("HousBnkCry"); } set { Set("HousBnkCry", value); } }
+        public string Indicator { get { return S("Indicator"); } set { Set("Indicator", value); } }
+        public double IntrestRatePercent { get { return D("IntrstRate"); } set { Set("IntrstRate", value); } }
+        public string PeymentMethodCode { get { return S("PymCode"); } set { Set("PymCode", value); } }
+        public BoYesNoEnum SinglePayment { get { return YN("SinglePaym"); } set { Set("SinglePaym", value); } }
+        public BoYesNoEnum CollectionAuthorization { get { return YN("CollecAuth"); } set { Set("CollecAuth", value); } }
+        public BPAccountReceivablePayble AccountRecivablePayables { get { return _accounts; } }
+        public BPPaymentMethods BPPaymentMethods { get { return _methods; } }
         public BoVatStatus VatLiable { get { return C<BoVatStatus>("VatStatus"); } set { SetChar("VatStatus", value); } }
         public string Website { get { return S("IntrntSite"); } set { Set("IntrntSite", value); } }
         public string ZipCode { get { return S("ZipCode"); } set { Set("ZipCode", value); } }
@@ -275,6 +328,22 @@ namespace SAPbobsCOM
         public string StreetNo { get { return S("StreetNo"); } set { Set("StreetNo", value); } }
         public string TaxCode { get { return S("TaxCode"); } set { Set("TaxCode", value); } }
         public string ZipCode { get { return S("ZipCode"); } set { Set("ZipCode", value); } }
+    }
+
+    /// <summary>Control accounts (CRD3) and payment methods (CRD2) of a business partner.</summary>
+    internal class AccountLines : LineSet, BPAccountReceivablePayble
+    {
+        public AccountLines(BusinessObject owner) : base(owner, "CRD3", "AcctType") { }
+
+        public BoBpAccountTypes AccountType { get { return C<BoBpAccountTypes>("AcctType"); } set { SetChar("AcctType", value); } }
+        public string AccountCode { get { return S("AcctCode"); } set { Set("AcctCode", value); } }
+    }
+
+    internal class PaymentMethodLines : LineSet, BPPaymentMethods
+    {
+        public PaymentMethodLines(BusinessObject owner) : base(owner, "CRD2", "PymCode") { }
+
+        public string PaymentMethodCode { get { return S("PymCode"); } set { Set("PymCode", value); } }
     }
 
     internal class ContactLines : LineSet, ContactEmployees

@@ -91,6 +91,7 @@ namespace SAPbobsCOM
         BoYesNoEnum CanLog { get; set; }
         BoYesNoEnum CanYearTransfer { get; set; }
         BoYesNoEnum ManageSeries { get; set; }
+        BoYesNoEnum CanCreateDefaultForm { get; set; }
         UserObjectMD_ChildTables ChildTables { get; }
         UserObjectMD_FindColumns FindColumns { get; }
         int Add();
@@ -187,7 +188,8 @@ namespace SAPbobsCOM
             LineSets.Add(_validValues);
         }
 
-        public string TableName { get { return S("TableID"); } set { Set("TableID", value); } }
+        // A user table may be named without its '@', as the client accepts it; it is stored as '@NAME'.
+        public string TableName { get { return S("TableID"); } set { Set("TableID", value != null && !value.StartsWith("@") && !Schema.Exists(Company, value) && Schema.Exists(Company, "@" + value) ? "@" + value : value); } }
         public string Name { get { return S("AliasID"); } set { Set("AliasID", value); } }
         public string Description { get { return S("Descr"); } set { Set("Descr", value); } }
         public BoFieldTypes Type { get { return (BoFieldTypes)Math.Max(0, "AMNDB".IndexOf(S("TypeID") == "" ? "A" : S("TypeID"), StringComparison.Ordinal)); } set { Set("TypeID", "AMNDB"[(int)value].ToString()); } }
@@ -338,6 +340,7 @@ namespace SAPbobsCOM
         public BoYesNoEnum CanLog { get { return YN("CanLog"); } set { Set("CanLog", value); } }
         public BoYesNoEnum CanYearTransfer { get { return YN("CanYrTrnsf"); } set { Set("CanYrTrnsf", value); } }
         public BoYesNoEnum ManageSeries { get { return YN("MngSeries"); } set { Set("MngSeries", value); } }
+        public BoYesNoEnum CanCreateDefaultForm { get { return YN("CanDefForm"); } set { Set("CanDefForm", value); } }
         public UserObjectMD_ChildTables ChildTables { get { return _children; } }
         public UserObjectMD_FindColumns FindColumns { get { return _find; } }
 
@@ -347,7 +350,7 @@ namespace SAPbobsCOM
         {
             if (!Schema.Exists(Company, "@" + TableName.TrimStart('@')))
                 return Company.SetError(-1, "Table '@" + TableName + "' not found");
-            foreach (var yn in new[] { "CanCancel", "CanClose", "CanDelete", "CanFind", "CanLog", "CanYrTrnsf", "MngSeries" })
+            foreach (var yn in new[] { "CanCancel", "CanClose", "CanDelete", "CanFind", "CanLog", "CanYrTrnsf", "MngSeries", "CanDefForm" })
                 if (S(yn) == "") Set(yn, "N");
             return base.Add();
         }

@@ -81,7 +81,14 @@ namespace SAPbobsCOM
         DateTime DocDate { get; set; }
         double CashSum { get; set; }
         double TransferSum { get; set; }
+        string TransferAccount { get; set; }
+        DateTime TransferDate { get; set; }
+        string TransferReference { get; set; }
+        string DocCurrency { get; set; }
+        DateTime DueDate { get; set; }
+        DateTime TaxDate { get; set; }
         string Remarks { get; set; }
+        Payments_Invoices Invoices { get; }
         UserFields UserFields { get; }
         int Add();
         int Update();
@@ -91,9 +98,44 @@ namespace SAPbobsCOM
 
     public interface Payments : IPayments { }
 
+    public interface Payments_Invoices
+    {
+        int DocEntry { get; set; }
+        BoRcptInvTypes InvoiceType { get; set; }
+        double SumApplied { get; set; }
+        int Count { get; }
+        void Add();
+        void SetCurrentLine(int LineNum);
+    }
+
+    /// <summary>A payment (ORCT, OVPM, OPDF) with the documents it pays in RCT2/VPM2/PDF2 (payment key in DocNum).</summary>
     internal class PaymentObject : BusinessObject, Payments
     {
-        public PaymentObject(CompanyClass company, string table) : base(company, table, "DocEntry") { AutoKey = "DocEntry"; }
+        readonly InvoiceLines _invoices;
+
+        public PaymentObject(CompanyClass company, string table) : base(company, table, "DocEntry")
+        {
+            AutoKey = "DocEntry";
+            _invoices = new InvoiceLines(this, table.Substring(1, 3) + "2");
+            LineSets.Add(_invoices);
+        }
+
+        public string TransferAccount { get { return S("TrsfrAcct"); } set { Set("TrsfrAcct", value); } }
+        public DateTime TransferDate { get { return Dt("TrsfrDate"); } set { Set("TrsfrDate", value); } }
+        public string TransferReference { get { return S("TrsfrRef"); } set { Set("TrsfrRef", value); } }
+        public string DocCurrency { get { return S("DocCurr"); } set { Set("DocCurr", value); } }
+        public DateTime DueDate { get { return Dt("DocDueDate"); } set { Set("DocDueDate", value); } }
+        public DateTime TaxDate { get { return Dt("TaxDate"); } set { Set("TaxDate", value); } }
+        public Payments_Invoices Invoices { get { return _invoices; } }
+
+        class InvoiceLines : LineSet, Payments_Invoices
+        {
+            public InvoiceLines(BusinessObject owner, string table) : base(owner, table, "InvoiceId") { ParentKeys = new[] { "DocNum" }; }
+
+            public int DocEntry { get { return I("DocEntry"); } set { Set("DocEntry", value); } }
+            public BoRcptInvTypes InvoiceType { get { return E<BoRcptInvTypes>("InvType"); } set { Set("InvType", ((int)value).ToString()); } }
+            public double SumApplied { get { return D("SumApplied"); } set { Set("SumApplied", value); } }
+        }
 
         public int DocEntry { get { return I("DocEntry"); } }
         public int DocNum { get { return I("DocNum"); } set { Set("DocNum", value); } }

@@ -36,7 +36,6 @@ namespace SAPbobsCOM
     {
         int Count { get; }
         Field Item(object Index);
-        void SetValue(object Index, object Value);
     }
 
     public interface Field
@@ -113,8 +112,7 @@ namespace SAPbobsCOM
             _pos = 0;
             try
             {
-                using (var cmd = new SqliteCommand(Sql.Rewrite(QueryStr), _db ?? _company.Db))
-                    Load(cmd);
+                Sql.Run(QueryStr, _db ?? _company.Db, Load);
             }
             catch (SqliteException e)
             {
@@ -170,8 +168,7 @@ namespace SAPbobsCOM
                 int col = i;
                 list.Add(new FieldItem(_names[i], Sql.FieldType(_types[i]), () =>
                 {
-                    if (EoF) throw new COMException("No current record", -1);
-                    return _rows[_pos][col];
+                    return EoF ? Sql.Empty(_types[col]) : _rows[_pos][col];
                 }, v => { throw new COMException("Recordset fields are read only", -1); }) { ValidValues = new ValidValueList() });
             }
             return list;
@@ -258,8 +255,6 @@ namespace SAPbobsCOM
             if (i < 0 || i >= _fields.Count) throw new COMException("Item - Invalid index", -1);
             return _fields[i];
         }
-
-        public void SetValue(object Index, object Value) { Item(Index).Value = Value; }
 
         public IEnumerator GetEnumerator() { return _fields.GetEnumerator(); }
     }

@@ -1,14 +1,11 @@
-// Stand-in for the DI API's company services: CompanyService with AdminInfo, the GeneralService that
-// serves user-defined objects (rows of the UDO's tables registered in OUDO/UDO1), ReportLayoutsService
-// (layouts in RDOC/RITM, defaults in RDFL), FormPreferencesService (column preferences in CPRF) and
-// SeriesService (document numbering series in NNM1).
+// Stand-in for the DI API's CompanyService (with AdminInfo from OADM) and the GeneralService that serves
+// user-defined objects: rows of the UDO's tables as registered in OUDO/UDO1. The other business services
+// are in ReportServices.cs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
-using System.Xml.Linq;
 
 namespace SAPbobsCOM
 {
@@ -34,7 +31,8 @@ namespace SAPbobsCOM
         string LocalCurrency { get; }
         string SystemCurrency { get; }
         int DefaultVendorPaymentTerms { get; }
-        BoYesNoEnum TaxDefinitionforVatitem { get; }
+        int DefaultCustomerPaymentTerms { get; }
+        string TaxDefinitionforVatitem { get; }
     }
 
     public interface GeneralService
@@ -107,8 +105,9 @@ namespace SAPbobsCOM
         public string CompanyName { get { return Admin("CompnyName"); } }
         public string LocalCurrency { get { return Admin("MainCurncy"); } }
         public string SystemCurrency { get { return Admin("SysCurrncy"); } }
-        public int DefaultVendorPaymentTerms { get { int n; return int.TryParse(Admin("DfltVendPT"), out n) ? n : 0; } }
-        public BoYesNoEnum TaxDefinitionforVatitem { get { return Admin("VatItemTax") == "Y" ? BoYesNoEnum.tYES : BoYesNoEnum.tNO; } }
+        public int DefaultVendorPaymentTerms { get { int n; return int.TryParse(Admin("DfVendTerm"), out n) ? n : 0; } }
+        public int DefaultCustomerPaymentTerms { get { int n; return int.TryParse(Admin("DfCustTerm"), out n) ? n : 0; } }
+        public string TaxDefinitionforVatitem { get { return Admin("DfSVATItem"); } }
     }
 
     /// <summary>A property bag: the values of a GeneralData, GeneralDataParams or InvokeParams.</summary>

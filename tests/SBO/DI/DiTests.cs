@@ -1,0 +1,122 @@
+using System;
+using System.IO;
+using System.Linq;
+using SAPbobsCOM;
+using SBO;
+using SBO.Businesslogic;
+using SBO.DataAccess;
+using SBO.DataAccess.DI;
+using SBO.DI;
+using SBO.DI.Metadata;
+using Xunit;
+
+namespace Tests.SboDi
+{
+    [B1Table("@BOY_DIT")]
+    public class DiTestRow : IB1Object
+    {
+        [B1Field("Code")] public string Code { get; set; }
+        [B1Field("Name")] public string Name { get; set; }
+        [B1Field("U_BOY_TXT")] public string Text { get; set; }
+        [B1Field("U_BOY_NUM")] public int Number { get; set; }
+    }
+
+    /// <summary>Recordset commands, user tables, metadata and the data layer against the DI stand-in.</summary>
+    [Collection("Client stand-in")]
+    public class DiTests
+    {
+        public DiTests()
+        {
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("COMPANY_DB")))
+                Environment.SetEnvironmentVariable("COMPANY_DB", Path.Combine(Path.GetTempPath(), "sbo-tests-" + Guid.NewGuid().ToString("N") + ".db"));
+            Connection.Connect("", "manager", "", "SBODEMO", "", BoSuppLangs.ln_English, BoDataServerTypes.dst_MSSQL2008);
+            DataLayer.Initialize(new B1RecordsetDataLayerProvider());
+            var changed = false;
+            UserDefinedTables.Add("BOY_DIT", "DI tests", BoUTBTableType.bott_NoObject, ref changed);
+            UserDefinedFields.AddAlphaRegular("BOY_DIT", "BOY_TXT", "Text", 50, ref changed);
+            UserDefinedFields.AddNumeric("BOY_DIT", "BOY_NUM", "Number", 11, ref changed);
+        }
+
+        private static string NewCode()
+        {
+            return Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+        }
+
+        [Fact]
+        public void RecordsetCommandParametersReachTheDatabaseAsValues()
+        {
+            var cardCode = "C'" + NewCode();
+            B1Recordset.DoQuery("INSERT INTO OCRD (CardCode, CardName, CardType) VALUES (N'" + cardCode.Replace("'", "''") + "', N'Quote', 'C')");
+
+            Assert.True(B1BusinessObjects.BusinessPartners.Exist(cardCode));
+            Assert.True(B1BusinessObjects.BusinessPartners.Exist(cardCode, BoCardTypes.cCustomer));
+            Assert.False(B1BusinessObjects.BusinessPartners.Exist(cardCode, BoCardTypes.cSupplier));
+            Assert.False(B1BusinessObjects.BusinessPartners.Exist("x' OR '1'='1"));
+
+            B1Recordset.DoQuery("DELETE FROM OFPR WHERE AbsEntry = 9001");
+            B1Recordset.DoQuery("INSERT INTO OFPR (AbsEntry, F_RefDate, T_RefDate, PeriodStat) VALUES (9001, '20310101', '20310131', 'S')");
+            Assert.Equal(9001, PostingPeriodHelper.GetPostingPeriodFromDate(new DateTime(2031, 1, 15)));
+            Assert.Equal(PostingPeriodStatus.UnlockedExceptSales, PostingPeriodHelper.GetPostingPeriodStatus(new DateTime(2031, 1, 31)));
+            Assert.Equal(0, PostingPeriodHelper.GetPostingPeriodFromDate(new DateTime(2031, 2, 1)));
+        }
+
+        [Fact]
+        public void UserTableRowIsAddedAndReadBack()
+        {
+            var code = NewCode();
+            var table = new B1UserTable("BOY_DIT");
+            table.Code = code;
+            table.Name = "Row";
+            table["U_BOY_TXT"].ValueAsString = "It's text";
+            table["U_BOY_NUM"].ValueAsInteger = 42;
+            Assert.True(table.Add());
+
+            var read = new B1UserTable("BOY_DIT");
+            Assert.True(read.GetByKey(code));
+            Assert.Equal("It's text", read["U_BOY_TXT"].ValueAsString);
+            Assert.Equal(42, read["U_BOY_NUM"].ValueAsInteger);
+            Assert.False(new B1UserTable("BOY_DIT").GetByKey(NewCode()));
+        }
+
+        [Fact]
+        public void TableAndFieldCreatedThroughMetadataAreSeenByTheExistenceChecks()
+        {
+            var tableName = "BOY_M" + NewCode();
+            var changed = false;
+            UserDefinedTables.Add(tableName, "Metadata test", BoUTBTableType.bott_NoObject, ref changed);
+            UserDefinedFields.AddAlphaRegular(tableName, "BOY_F", "Field", 20, ref changed);
+            Assert.True(changed);
+
+            UserDefinedTables.ClearCache();
+            UserDefinedFields.ClearCache();
+            Assert.True(UserDefinedTables.ExistTable(tableName));
+            Assert.True(UserDefinedFields.ExistField(tableName, "BOY_F"));
+            Assert.False(UserDefinedFields.ExistField(tableName, "BOY_G"));
+
+            // A second start-up finds them and reports no change.
+            changed = false;
+            UserDefinedTables.Add(tableName, "Metadata test", BoUTBTableType.bott_NoObject, ref changed);
+            UserDefinedFields.AddAlphaRegular(tableName, "BOY_F", "Field", 20, ref changed);
+            Assert.False(changed);
+        }
+
+        [Fact]
+        public void DataLayerMapsAnAttributedClassAndReadsTypedCommands()
+        {
+            var code = NewCode();
+            B1UserTable.AddRecord(new DiTestRow { Code = code, Name = "Generated", Text = "a'b", Number = 7 });
+
+            var row = DataLayer.ObjectGenerator<DiTestRow>.GetRecords(" WHERE Code = '" + code + "'").Single();
+            Assert.Equal(new[] { "Generated", "a'b" }, new[] { row.Name, row.Text });
+            Assert.Equal(7, row.Number);
+
+            var command = new DataLayerCommand("SELECT Code, U_BOY_NUM FROM [@BOY_DIT] WHERE U_BOY_TXT = @Text AND U_BOY_NUM = @Number");
+            command.AddParameter("@Text", "a'b");
+            command.AddParameter("@Number", 7);
+            var reader = DataLayer.GetRecords(command);
+            var codes = reader.Rows.Select(r => r.GetValueAsString("Code")).ToList();
+            reader.Close();
+            Assert.Contains(code, codes);
+        }
+    }
+}
