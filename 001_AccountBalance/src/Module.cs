@@ -1,12 +1,11 @@
 using SAPbouiCOM;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
-using SBO.DI.Metadata;
+using Metadata = SBO.DI.Metadata;
 using SBO.Feedback.Control;
 using SBO.Feedback.Model;
 using SBO.UI;
 using SBO.UI.Events;
-using SBO.UI.Extensions;
 using System;
 using System.Globalization;
 using AccountBalance.IXVONIX;

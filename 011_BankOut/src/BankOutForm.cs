@@ -25,12 +25,12 @@ namespace BankOut. View {
 			if( pVal.FormTypeEx == FormType ) {
 				// Building the proposal is handled only in Add mode, so existing documents cannot
 				// be refilled.
-				if( pVal.IsItemPressed("BOY_17",BoFormMode.fm_ADD_MODE , EventState.es_Down )) {
+				if( pVal.IsItemPressed("BOY_17",BoFormMode.fm_ADD_MODE , EventState.Before )) {
 					CreatePaymentSuggestion( pVal , eventForm );
-				} else if( pVal.IsItemPressed( Button.Valider , EventState.es_Down ) ) {
+				} else if( pVal.IsItemPressed( Button.Valider , EventState.Before ) ) {
 					ValidatorController.ValidateData( pVal , eventForm , eventForm.Matrixes[ Matrix.Linier.Uid ] ,
 						eventForm.EditTexts[ EditText.FakturaTotal ] , eventForm.EditTexts[ EditText.BetalingTotal ] );
-				} else if( pVal.IsItemPressed( Button.Udlæs , EventState.es_Down ) ) {
+				} else if( pVal.IsItemPressed( Button.Udlæs , EventState.Before ) ) {
 					RewriteFile( eventForm );
 				} else if( pVal.IsColumnLinkedButtonPressed( Matrix.Linier.Uid , Matrix.Linier.Columns.Faktura ) ) {
 					OpenApInvoiceFromLinkedButton( pVal , eventForm );
@@ -40,9 +40,9 @@ namespace BankOut. View {
 					ChooseNewConfiguration( eventForm );
 				} else if( pVal.IsColumnLinkedButtonPressed( Matrix.Linier.Uid , Matrix.Linier.Columns.RefBetaling ) ) {
 					OpenBankRefFromLinkedButton( pVal , eventForm );
-				} else if( pVal.IsDoubleClick( Matrix.Linier.Uid, EventState.es_Down ) && pVal.ColUID == Matrix.Linier.Columns.LavBetaling && pVal.Row == 0 && pVal.IsFormModeAdd ) {
+				} else if( pVal.IsDoubleClick( Matrix.Linier.Uid, EventState.Before ) && pVal.ColUID == Matrix.Linier.Columns.LavBetaling && pVal.Row == 0 && pVal.IsFormModeAdd ) {
 					SelectAllNone ( pVal , eventForm );
-				} else if( pVal.IsItemPressed( "1" , BoFormMode.fm_ADD_MODE , EventState.es_Down ) ) {
+				} else if( pVal.IsItemPressed( "1" , BoFormMode.fm_ADD_MODE , EventState.Before ) ) {
 					ValidatorController.ValidateAndAddPayments( pVal , eventForm , eventForm.EditTexts[ EditText.Bankkonto ].GetDataSourceValueAsString () ,
 						eventForm.Matrixes[ Matrix.Linier.Uid ] , eventForm.EditTexts[ EditText.FakturaTotal ] ,
 						eventForm.EditTexts[ EditText.BetalingTotal ] );

@@ -8,7 +8,6 @@ using SBO.QuariFen.Model;
 using SBO.DI.Metadata;
 using SBO.UI;
 using SBO.UI.Events;
-using SBO.UI.FormEventsArgs;
 
 namespace BankOut
 {

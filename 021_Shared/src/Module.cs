@@ -14,8 +14,6 @@ using SBO.UI.Events;
 using SBO.DI.Metadata;
 using SBO.Feedback.Control;
 using SBO.Feedback.Model;
-using SBO.DI.Tools;
-using SBO.Feedback.View;
 using Metadata = SBO.DI.Metadata;
 
 namespace Shared
@@ -44,14 +42,14 @@ namespace Shared
 
 			if(UserGroupController.IsCached)
 			{
-				feedback.AddEntry(new ModuleEntry("User groups", UserGroupController.GetUserGroups().Count,  Operation.SetValue));
-				feedback.AddEntry(new ModuleEntry("Configuration Categories", ConfigurationCategoriesController.GetCategories().Count, Operation.SetValue));
-				feedback.AddEntry(new ModuleEntry("DotNet Snippets", DotNetCodeController.GetDotNotCode().Count, Operation.SetValue));
+				feedback.AddEntry(new ModuleEntry("User groups", UserGroupController.GetUserGroups().Count,  Operation.Overwrite));
+				feedback.AddEntry(new ModuleEntry("Configuration Categories", ConfigurationCategoriesController.GetCategories().Count, Operation.Overwrite));
+				feedback.AddEntry(new ModuleEntry("DotNet Snippets", DotNetCodeController.GetDotNotCode().Count, Operation.Overwrite));
 				// Select-users and editor-open counts are added to a running total, not set, so
 				// they are counters since startup and not snapshots.
-				feedback.AddEntry(new ModuleEntry("Select users count", FeedbackSelectUsersCount, Operation.AddToTotal)); 
+				feedback.AddEntry(new ModuleEntry("Select users count", FeedbackSelectUsersCount, Operation.Append)); 
 			}
-			feedback.AddEntry(new ModuleEntry("Html Editor Open Count", HtmlEditorOpenCount, Operation.AddToTotal));
+			feedback.AddEntry(new ModuleEntry("Html Editor Open Count", HtmlEditorOpenCount, Operation.Append));
 			return feedback;
 		}
 
@@ -69,73 +67,73 @@ namespace Shared
 		public override void SetupTables(ref bool metadataChanges)
 		{
 			base.SetupTables(ref metadataChanges);
-			// Each header table is of document type and its line tables are of document-lines
-			// type, which lets the object setup below attach the lines as children.
+			// Each header table is of master-data type and its line tables are of master-data-lines
+			// type, which lets the master-data object setup below attach the lines as children.
 			Metadata.UserDefinedTables.Add(
 				"BOY_B1UP_USERGROUP", "B1UP: UserGroup",
-				BoUTBTableType.bott_Document, ref metadataChanges);
+				BoUTBTableType.bott_MasterData, ref metadataChanges);
 			Metadata.UserDefinedTables.Add(
 				"BOY_B1UP_USERGROUPL", "B1UP: UserGroup Line",
-				BoUTBTableType.bott_DocumentLines, ref metadataChanges);
+				BoUTBTableType.bott_MasterDataLines, ref metadataChanges);
 			Metadata.UserDefinedTables.Add(
 				"BOY_B1UP_DOTNETCODE", "B1UP: DotNet code",
-				BoUTBTableType.bott_Document, ref metadataChanges);
+				BoUTBTableType.bott_MasterData, ref metadataChanges);
 			// The ten category line tables must keep the same names as the line list in SetupUDO;
 			// a table that is missing here cannot be attached as a child there.
 			Metadata.UserDefinedTables.Add(
 				  "BOY_B1UP_CATE",
 				  "Config categories",
-				  BoUTBTableType.bott_Document,
+				  BoUTBTableType.bott_MasterData,
 				  ref metadataChanges);
 			Metadata.UserDefinedTables.Add(
 				"BOY_B1UP_CATE_L01",
 				"Config categories - Line 01",
-				BoUTBTableType.bott_DocumentLines,
+				BoUTBTableType.bott_MasterDataLines,
 				ref metadataChanges);
 			Metadata.UserDefinedTables.Add(
 				"BOY_B1UP_CATE_L02",
 				"Config categories - Line 02",
-				BoUTBTableType.bott_DocumentLines,
+				BoUTBTableType.bott_MasterDataLines,
 				ref metadataChanges);
 			Metadata.UserDefinedTables.Add(
 				"BOY_B1UP_CATE_L03",
 				"Config categories - Line 03",
-				BoUTBTableType.bott_DocumentLines,
+				BoUTBTableType.bott_MasterDataLines,
 				ref metadataChanges);
 			Metadata.UserDefinedTables.Add(
 				"BOY_B1UP_CATE_L04",
 				"Config categories - Line 04",
-				BoUTBTableType.bott_DocumentLines,
+				BoUTBTableType.bott_MasterDataLines,
 				ref metadataChanges);
 			Metadata.UserDefinedTables.Add(
 				"BOY_B1UP_CATE_L05",
 				"Config categories - Line 05",
-				BoUTBTableType.bott_DocumentLines,
+				BoUTBTableType.bott_MasterDataLines,
 				ref metadataChanges);
 			Metadata.UserDefinedTables.Add(
 				"BOY_B1UP_CATE_L06",
 				"Config categories - Line 06",
-				BoUTBTableType.bott_DocumentLines,
+				BoUTBTableType.bott_MasterDataLines,
 				ref metadataChanges);
 			Metadata.UserDefinedTables.Add(
 				"BOY_B1UP_CATE_L07",
 				"Config categories - Line 07",
-				BoUTBTableType.bott_DocumentLines,
+				BoUTBTableType.bott_MasterDataLines,
 				ref metadataChanges);
 			Metadata.UserDefinedTables.Add(
 				"BOY_B1UP_CATE_L08",
 				"Config categories - Line 08",
-				BoUTBTableType.bott_DocumentLines,
+				BoUTBTableType.bott_MasterDataLines,
 				ref metadataChanges);
 			Metadata.UserDefinedTables.Add(
 				"BOY_B1UP_CATE_L09",
 				"Config categories - Line 09",
-				BoUTBTableType.bott_DocumentLines,
+				BoUTBTableType.bott_MasterDataLines,
 				ref metadataChanges);
 			Metadata.UserDefinedTables.Add(
 				"BOY_B1UP_CATE_L10",
 				"Config categories - Line 10",
-				BoUTBTableType.bott_DocumentLines,
+				BoUTBTableType.bott_MasterDataLines,
 				ref metadataChanges);
 		}
 

@@ -58,7 +58,7 @@ namespace Shared
 		/// Opens the dialog only after the menu action runs, and only when the menu was used on the
 		/// form type the caller registered.
 		/// </summary>
-		public static void HandleMenuEvent(B1MenuEvent pVal, B1Form eventForm, string parentFormType, BoFormItemTypes parentTargetType, string parentTargetItem, string parentTargetColumn)
+		public static void HandleMenuEvent(B1MenuEvent pVal, B1Form eventForm, string parentFormType, BoFormItemTypes parentTargetType, string parentTargetItem, string parentTargetColumn = null)
 		{
 			switch (pVal.MenuUID)
 			{
@@ -74,7 +74,7 @@ namespace Shared
 			}
 		}
 
-		public static void HandleRightClickEvent(B1RightClickEvent pVal, B1Form eventForm, string parentFormType, string parentTargetItem, string parentTargetColumn)
+		public static void HandleRightClickEvent(B1RightClickEvent pVal, B1Form eventForm, string parentFormType, string parentTargetItem, string parentTargetColumn = null)
 		{
 
 			if (pVal.ItemUid == parentTargetItem && eventForm.TypeEx == parentFormType)
@@ -179,7 +179,7 @@ namespace Shared
 		/// parentTargetRow is ignored for edit fields; grid and matrix targets need a column and a
 		/// row.
 		/// </summary>
-		public static void OpenForm(B1Form eventForm, BoFormItemTypes parentTargetType, string parentTargetItem, string parentTargetColumn, int parentTargetRow)
+		public static void OpenForm(B1Form eventForm, BoFormItemTypes parentTargetType, string parentTargetItem, string parentTargetColumn = null, int parentTargetRow = 0)
 		{
 			var frmUserSelection = SelectUsers.DesignFrmSelectUsers();
 

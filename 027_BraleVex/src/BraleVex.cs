@@ -188,8 +188,9 @@ namespace BraleVex
                 if (comObj != null)
                 {
                     // Sets the caller's reference to null after release, so the same wrapper
-                    // cannot be released twice.
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(comObj);
+                    // cannot be released twice. Only COM wrappers hold a reference to release.
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(comObj))
+                        System.Runtime.InteropServices.Marshal.ReleaseComObject(comObj);
                     comObj = null;
                 }
 
@@ -526,7 +527,7 @@ namespace BraleVex
                 {
                     return int.Parse(oRset.Fields.Item("FieldId").Value.ToString());
                 }
-                return 0;
+                return -2;
             }
             catch (Exception ex)
             {
@@ -746,6 +747,16 @@ namespace BraleVex
             }
         }
 
+        public bool AddFieldToTable(string tableName, string fieldName, string fieldDesc, SAPbobsCOM.BoFieldTypes fieldType, int fieldSize)
+        {
+            return AddFieldToTable(tableName, fieldName, fieldDesc, fieldType, fieldSize, SAPbobsCOM.BoFldSubTypes.st_None, "");
+        }
+
+        public bool AddFieldToTable(string tableName, string fieldName, string fieldDesc, SAPbobsCOM.BoFieldTypes fieldType, int fieldSize, SAPbobsCOM.BoFldSubTypes subType)
+        {
+            return AddFieldToTable(tableName, fieldName, fieldDesc, fieldType, fieldSize, subType, "");
+        }
+
         public bool AddFieldToTable(string tablename, string fieldName, string fieldDesc, SAPbobsCOM.BoFieldTypes fieldType, int fieldSize, SAPbobsCOM.BoFldSubTypes subType, string linkedTable)
         {
             return AddFieldToTable(tablename, fieldName, fieldDesc, fieldType, fieldSize, subType, linkedTable, null, "");
@@ -762,7 +773,7 @@ namespace BraleVex
 
             try
             {
-                // CheckUdfExists returns -1 when the field is absent, so it is added. It returns 0
+                // CheckUdfExists returns -1 when the field is absent, so it is added. It returns -2
                 // when the field exists and needs no change, so the method succeeds without
                 // touching it. Any other value is the FieldId of an alphanumeric field shorter
                 // than fieldSize, and that field is loaded and updated in place.
@@ -772,7 +783,7 @@ namespace BraleVex
                     case -1:
                         adding = true;
                         break;
-                    case 0:
+                    case -2:
                         return true;
                     default:
                         adding = false;

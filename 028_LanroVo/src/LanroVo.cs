@@ -122,9 +122,9 @@ namespace LanroVo
 		/// </summary>
 		/// <param name="pVal">Information about the menu event</param>
 		/// <param name="bubbleEvent">Indicates if the menu event has been handled by the Add-On</param>
-		public override void MenuEvent(ref MenuEvent pVal, ref bool bubbleEvent)
+		public override void MenuEvent(ref MenuEvent pVal, out bool bubbleEvent)
 		{
-            base.MenuEvent(ref pVal, ref bubbleEvent);
+            base.MenuEvent(ref pVal, out bubbleEvent);
 
             int formCount = 0;
             string menuUid = pVal.MenuUID.ToUpper();
@@ -289,14 +289,14 @@ namespace LanroVo
                 SboApplication.Menus.RemoveEx("CALRALOR_MRP");
         }
 
-		public override void FormDataEvent(ref BusinessObjectInfo businessObjectInfo, ref bool bubbleEvent)
+		public override void FormDataEvent(ref BusinessObjectInfo businessObjectInfo, out bool bubbleEvent)
 		{
-			base.FormDataEvent(ref businessObjectInfo, ref bubbleEvent);
+			base.FormDataEvent(ref businessObjectInfo, out bubbleEvent);
 		}
 
-		public override void ItemEvent(string formUid, ref ItemEvent pVal, ref bool bubbleEvent)
+		public override void ItemEvent(string formUid, ref ItemEvent pVal, out bool bubbleEvent)
 		{
-			base.ItemEvent(formUid, ref pVal, ref bubbleEvent);
+			base.ItemEvent(formUid, ref pVal, out bubbleEvent);
 		}
 
 		public override void PostLicenseCheck(bool valid)
@@ -311,13 +311,13 @@ namespace LanroVo
 			}
 		}
 
-		public override void PrintEvent(ref PrintEventInfo eventInfo, ref bool bubbleEvent)
+		public override void PrintEvent(ref PrintEventInfo eventInfo, out bool bubbleEvent)
 		{
-			base.PrintEvent(ref eventInfo, ref bubbleEvent);
+			base.PrintEvent(ref eventInfo, out bubbleEvent);
 		}
-		public override void ProgressBarEvent(ref ProgressBarEvent pVal, ref bool bubbleEvent)
+		public override void ProgressBarEvent(ref ProgressBarEvent pVal, out bool bubbleEvent)
 		{
-			base.ProgressBarEvent(ref pVal, ref bubbleEvent);
+			base.ProgressBarEvent(ref pVal, out bubbleEvent);
 		}
 
 		public override void SetupData()
@@ -335,14 +335,14 @@ namespace LanroVo
 		#region Event Handlers
 
 
-		public override void ReportDataEvent(ref ReportDataInfo eventInfo, ref bool bubbleEvent)
+		public override void ReportDataEvent(ref ReportDataInfo eventInfo, out bool bubbleEvent)
 		{
-			base.ReportDataEvent(ref eventInfo, ref bubbleEvent);
+			base.ReportDataEvent(ref eventInfo, out bubbleEvent);
 		}
 
-		public override void RightClickEvent(ref ContextMenuInfo eventInfo, ref bool bubbleEvent)
+		public override void RightClickEvent(ref ContextMenuInfo eventInfo, out bool bubbleEvent)
 		{
-			base.RightClickEvent(ref eventInfo, ref bubbleEvent);
+			base.RightClickEvent(ref eventInfo, out bubbleEvent);
 		}
 		#endregion
 

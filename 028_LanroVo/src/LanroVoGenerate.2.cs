@@ -431,7 +431,7 @@ namespace LanroVo
                     // updated.
                     strUpdateStats = "UPDATE [@LBSIPEGP] with (rowlock) SET "
                         + "U_LastGenStDate = '" + DateTime.Now.ToString("yyyy-MM-dd") + "' "
-                        + " , U_LastGenStTime = '" + DateTime.Now.ToString("hhmm") + "' "
+                        + " , U_LastGenStTime = '" + DateTime.Now.ToString("HHmm") + "' "
                         + " , U_LastGenEndDate = null "
                         + " , U_LastGenEndTime = null "
                         + " , U_LastGenUser = " + userCodeKey;
@@ -440,7 +440,7 @@ namespace LanroVo
                 {
                     strUpdateStats = "UPDATE [@LBSIPEGP] with (rowlock) SET "
                         + "U_LastGenEndDate = '" + DateTime.Now.ToString("yyyy-MM-dd") + "' "
-                        + " , U_LastGenEndTime = '" + DateTime.Now.ToString("hhmm") + "' ";
+                        + " , U_LastGenEndTime = '" + DateTime.Now.ToString("HHmm") + "' ";
                 }
 
                 rectUpdStats.DoQuery(strUpdateStats);

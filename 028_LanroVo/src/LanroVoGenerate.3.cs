@@ -282,7 +282,7 @@ namespace LanroVo
                 Command MyCommand = MyRecordset.Command;
                 MyCommand.Name = "LanroVoCreatePrdOrdBomDem";
                 MyCommand.Parameters.Item(1).Value = _calralorCommon.GetLastUdtCode("@LBSIPEGD");
-                MyCommand.Parameters.Item(2).Value = ParamRec.FcstPri;
+                MyCommand.Parameters.Item(2).Value = ParamRec.ProdCPri;
                 MyCommand.Parameters.Item(3).Value = whsList;
                 MyCommand.Parameters.Item(4).Value = ParamRec.ProdUseCalendar;
                 MyCommand.Parameters.Item(5).Value = ParamRec.PrdOrdCParDue;

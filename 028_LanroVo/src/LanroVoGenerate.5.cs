@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 
 using BraleVex;
-using CALRALOR_B1TableSchema;
 using SAPbouiCOM;
 using SAPbobsCOM;
 
@@ -113,7 +112,7 @@ namespace LanroVo
                 ParamRec.ProjAvail = oDS.Item("U_PAvail").ValueEx;
                 ParamRec.MsgDifWhs = oDS.Item("U_MsgDWhs").ValueEx;
                 ParamRec.MsgEoq = oDS.Item("U_MsgEOQ").ValueEx;
-                ParamRec.MsgOMin = oDS.Item("U_MsgOMIN").ValueEx;
+                ParamRec.MsgOMin = oDS.Item("U_MsgOMin").ValueEx;
                 ParamRec.MsgMultSup = oDS.Item("U_MsgMSup").ValueEx;
 
                 int.TryParse(oDS.Item("U_MthsAvg").ValueEx, out int tmpMthsAvg);

@@ -190,7 +190,7 @@ namespace LanroVo
                 dataSources.Add("U_RndPSup", SAPbouiCOM.BoDataType.dt_SHORT_TEXT, 254);
                 dataSources.Add("U_POrdSTy", SAPbouiCOM.BoDataType.dt_SHORT_TEXT, 254);
                 dataSources.Add("U_POrdSD", SAPbouiCOM.BoDataType.dt_SHORT_TEXT, 254);
-                dataSources.Add("U_POCal", SAPbouiCOM.BoDataType.dt_SHORT_TEXT, 254);
+                dataSources.Add("U_PoCal", SAPbouiCOM.BoDataType.dt_SHORT_TEXT, 254);
                 dataSources.Add("U_PrdCal", SAPbouiCOM.BoDataType.dt_SHORT_TEXT, 254);
                 dataSources.Add("U_PAvail", SAPbouiCOM.BoDataType.dt_SHORT_TEXT, 254);
                 dataSources.Add("U_MsgDWhs", SAPbouiCOM.BoDataType.dt_SHORT_TEXT, 254);

@@ -137,7 +137,7 @@ namespace LanroVo
         }    // ClearDataSource
         private void AddChooseFromList()
         {
-            ChooseFromList oCFL = null;
+            SAPbouiCOM.ChooseFromList oCFL = null;
             ChooseFromListCreationParams oCFLCreationParams = null;
             ChooseFromListCollection oCFLs = null;
             SAPbouiCOM.Condition oCon = null;
@@ -241,7 +241,7 @@ namespace LanroVo
                 _calralorCommon.EnableRecordNavigationMenu(_form, true);
 
                 // Check if we have a session variable
-                string lastItemCode = _calralorCommon.GetSessionVariable(BraleVex.BraleVex.CALRALOR_SessionVariable.ItemCode);
+                string lastItemCode = _calralorCommon.GetSessionVariable(BraleVex.BraleVex.CALRALOR_SessionVariable.U_ItemCode);
                 // Without a stored item code, the screen opens empty.
                 if (!string.IsNullOrEmpty(lastItemCode))
                 {
@@ -739,7 +739,7 @@ namespace LanroVo
                     LoadMatrix(recSet.Fields.Item("ItemCode").Value.ToString());
                     // The code is stored so the screen reopens on this item; InitializeNavigation
                     // reads it.
-                    _calralorCommon.UpdateSessionVariable(BraleVex.BraleVex.CALRALOR_SessionVariable.ItemCode, recSet.Fields.Item("ItemCode").Value.ToString());
+                    _calralorCommon.UpdateSessionVariable(BraleVex.BraleVex.CALRALOR_SessionVariable.U_ItemCode, recSet.Fields.Item("ItemCode").Value.ToString());
                     // The form is unfrozen before the click so the focus change and the grid
                     // sizing happen on a live form.
                     _form.Freeze(false);

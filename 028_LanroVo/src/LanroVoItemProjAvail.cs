@@ -333,7 +333,7 @@ namespace LanroVo
             {
                 _calralorCommon.EnableRecordNavigationMenu(_form, true);
 
-                string itemCode = _calralorCommon.GetSessionVariable(BraleVex.BraleVex.CALRALOR_SessionVariable.ITEM);
+                string itemCode = _calralorCommon.GetSessionVariable(BraleVex.BraleVex.CALRALOR_SessionVariable.U_ItemCode);
                 if (itemCode != "")
                 {
                     LoadRecordFind(itemCode, "", NavDir.NavSpecific);
@@ -878,7 +878,7 @@ namespace LanroVo
                     LoadMatrix(itemCode, whsCode);
 
                     //Update Session(Singleton) variable with current Record View
-                    _calralorCommon.UpdateSessionVariable(BraleVex.BraleVex.CALRALOR_SessionVariable.ITEM, oRecordSet.Fields.Item("ItemCode").Value.ToString());
+                    _calralorCommon.UpdateSessionVariable(BraleVex.BraleVex.CALRALOR_SessionVariable.U_ItemCode, oRecordSet.Fields.Item("ItemCode").Value.ToString());
 
                     // Focus moves to the hidden txtClick before txtItem and cmbWhs are disabled
                     // below.

@@ -7,7 +7,6 @@ using System.Xml.Schema;
 using System.Xml.XPath;
 using System.Collections.Generic;
 using System.Net.NetworkInformation;
-using Elderix.QMS.Plugins;
 using WinForms = System.Windows.Forms;
 
 using SAPbouiCOM;

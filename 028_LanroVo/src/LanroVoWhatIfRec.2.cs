@@ -51,7 +51,7 @@ namespace LanroVo
                                         // The item code is read from the matrix row held in
                                         // _rowSelected. The lookup form does its work in its
                                         // constructor.
-                                        itemCode = _form.Items.Item("mtxOrdRec").Specific.Columns.Item("clItemCd").Cells.Item(_rowSelected).Specific.Value.ToString();
+                                        itemCode = ((dynamic)_form.Items.Item("mtxOrdRec").Specific).Columns.Item("clItemCd").Cells.Item(_rowSelected).Specific.Value.ToString();
                                         LanroVoOrderRecLU oOnHand = new LanroVoOrderRecLU(ref _calralorCommon, ref _sboCompany, ref _sboApplication, LanroVoOrderRecLU.LUType.QuantityOnHand, itemCode);
                                     } else if (pVal.MenuUID == _form.UniqueID + "BP Special Prices") {
                                         // The card code link is shown only long enough to click it
@@ -61,16 +61,16 @@ namespace LanroVo
                                         _form.Freeze(true);
                                         _form.Items.Item("txtCardCd").Visible = true;
                                         _form.Items.Item("lnkCardCd").Visible = true;
-                                        _form.DataSources.UserDataSources.Item("U_CardCd").ValueEx = _form.Items.Item("mtxOrdRec").Specific.Columns.Item("clCardCd").Cells.Item(_rowSelected).Specific.Value.ToString();
+                                        _form.DataSources.UserDataSources.Item("U_CardCd").ValueEx = ((dynamic)_form.Items.Item("mtxOrdRec").Specific).Columns.Item("clCardCd").Cells.Item(_rowSelected).Specific.Value.ToString();
                                         _form.Items.Item("lnkCardCd").Click();
                                         _form.Items.Item("txtCardCd").Visible = false;
                                         _form.Items.Item("lnkCardCd").Visible = false;
                                         _form.Freeze(false);
                                     } else if (pVal.MenuUID == _form.UniqueID + "Open Purchase Orders") {
-                                        itemCode = _form.Items.Item("mtxOrdRec").Specific.Columns.Item("clItemCd").Cells.Item(_rowSelected).Specific.Value.ToString();
+                                        itemCode = ((dynamic)_form.Items.Item("mtxOrdRec").Specific).Columns.Item("clItemCd").Cells.Item(_rowSelected).Specific.Value.ToString();
                                         LanroVoOrderRecLU oPO = new LanroVoOrderRecLU(ref _calralorCommon, ref _sboCompany, ref _sboApplication, LanroVoOrderRecLU.LUType.PurchaseOrder, itemCode);
                                     } else if (pVal.MenuUID == _form.UniqueID + "Open Production Orders") {
-                                        itemCode = _form.Items.Item("mtxOrdRec").Specific.Columns.Item("clItemCd").Cells.Item(_rowSelected).Specific.Value.ToString();
+                                        itemCode = ((dynamic)_form.Items.Item("mtxOrdRec").Specific).Columns.Item("clItemCd").Cells.Item(_rowSelected).Specific.Value.ToString();
                                         LanroVoOrderRecLU oProduction = new LanroVoOrderRecLU(ref _calralorCommon, ref _sboCompany, ref _sboApplication, LanroVoOrderRecLU.LUType.ProductionOrder, itemCode);
                                     } else if (pVal.MenuUID == _form.UniqueID + "B1 Planning: Item Pegging") {
                                         // Only one Item Detail screen may be open at a time. A
@@ -84,7 +84,7 @@ namespace LanroVo
                                             // literals. The row is keyed by the current user, so
                                             // concurrent users do not overwrite each other. If the
                                             // user has no session row, nothing is updated.
-                                            sql = "UPDATE [@LBSISESSION] WITH (ROWLOCK) SET U_ItemCode = '" + _form.Items.Item("mtxOrdRec").Specific.Columns.Item("clItemCd").Cells.Item(_rowSelected).Specific.Value.ToString().Replace("'", "''") + "' WHERE U_USER_CODE = '" + _sboCompany.UserName.Replace("'", "''") + "'";
+                                            sql = "UPDATE [@LBSISESSION] WITH (ROWLOCK) SET U_ItemCode = '" + ((dynamic)_form.Items.Item("mtxOrdRec").Specific).Columns.Item("clItemCd").Cells.Item(_rowSelected).Specific.Value.ToString().Replace("'", "''") + "' WHERE U_USER_CODE = '" + _sboCompany.UserName.Replace("'", "''") + "'";
                                             // The session row is updated before the detail form is
                                             // constructed.
                                             oRecordSet.DoQuery(sql);
@@ -99,7 +99,7 @@ namespace LanroVo
                                             // The item is passed the same way as for Item Pegging,
                                             // through the user's @LBSISESSION row, which is
                                             // written before the form is created.
-                                            sql = "UPDATE [@LBSISESSION] WITH (ROWLOCK) SET U_ItemCode = '" + _form.Items.Item("mtxOrdRec").Specific.Columns.Item("clItemCd").Cells.Item(_rowSelected).Specific.Value.ToString().Replace("'", "''") + "' WHERE U_USER_CODE = '" + _sboCompany.UserName.Replace("'", "''") + "'";
+                                            sql = "UPDATE [@LBSISESSION] WITH (ROWLOCK) SET U_ItemCode = '" + ((dynamic)_form.Items.Item("mtxOrdRec").Specific).Columns.Item("clItemCd").Cells.Item(_rowSelected).Specific.Value.ToString().Replace("'", "''") + "' WHERE U_USER_CODE = '" + _sboCompany.UserName.Replace("'", "''") + "'";
                                             oRecordSet.DoQuery(sql);
                                             LanroVoItemProjAvail oFormCreator = new LanroVoItemProjAvail(ref _calralorCommon, ref _sboCompany, ref _sboApplication);
                                         } else {
@@ -334,19 +334,19 @@ namespace LanroVo
                                 case "clCardCd":
                                     _form.Freeze(true);
                                     try {
-                                        _form.Items.Item("mtxOrdRec").Specific.Columns.Item("clCardCd").Cells.Item(pVal.Row).Click();
-                                        _form.Items.Item("mtxOrdRec").Specific.Columns.Item("clCardCd").Cells.Item(pVal.Row).Specific.Value = selValue;
+                                        ((dynamic)_form.Items.Item("mtxOrdRec").Specific).Columns.Item("clCardCd").Cells.Item(pVal.Row).Click();
+                                        ((dynamic)_form.Items.Item("mtxOrdRec").Specific).Columns.Item("clCardCd").Cells.Item(pVal.Row).Specific.Value = selValue;
                                     } catch (Exception exc) {
                                     }
                                     // The name column is read-only, so it is unlocked only long
                                     // enough to write the partner name.
-                                    _form.Items.Item("mtxOrdRec").Specific.Columns.Item("clCardNm").Editable = true;
-                                    _form.Items.Item("mtxOrdRec").Specific.Columns.Item("clCardNm").Cells.Item(pVal.Row).Click();
-                                    _form.Items.Item("mtxOrdRec").Specific.Columns.Item("clCardNm").Cells.Item(pVal.Row).Specific.Value = _calralorCommon.GetBPName(selValue);
+                                    ((dynamic)_form.Items.Item("mtxOrdRec").Specific).Columns.Item("clCardNm").Editable = true;
+                                    ((dynamic)_form.Items.Item("mtxOrdRec").Specific).Columns.Item("clCardNm").Cells.Item(pVal.Row).Click();
+                                    ((dynamic)_form.Items.Item("mtxOrdRec").Specific).Columns.Item("clCardNm").Cells.Item(pVal.Row).Specific.Value = _calralorCommon.GetBPName(selValue);
                                     // Focus is moved back to the card code cell before the name
                                     // column is locked again.
-                                    _form.Items.Item("mtxOrdRec").Specific.Columns.Item("clCardCd").Cells.Item(pVal.Row).Click();
-                                    _form.Items.Item("mtxOrdRec").Specific.Columns.Item("clCardNm").Editable = false;
+                                    ((dynamic)_form.Items.Item("mtxOrdRec").Specific).Columns.Item("clCardCd").Cells.Item(pVal.Row).Click();
+                                    ((dynamic)_form.Items.Item("mtxOrdRec").Specific).Columns.Item("clCardNm").Editable = false;
                                     break;
                             }
                             break;

@@ -1,4 +1,3 @@
-using Elderix.Plugin.B1AddOn;
 using System;
 using System.Data;
 using System.Reflection;
@@ -166,7 +165,7 @@ namespace LanroVo
                 // Sort. RowNum is rebuilt afterwards so numbering stays consecutive.
                 sql = @"DECLARE @ItemCode nvarchar(20) DECLARE @WhsCode nvarchar(8) DECLARE @Qty numeric(19,6) DECLARE @DueDate nvarchar(20) DECLARE @PlanByWhs nvarchar(1) DECLARE @Sort nvarchar(max) DECLARE @Shortage numeric(19,6) DECLARE @ShortOnly nvarchar(1) 
                                 SET @ItemCode = '" + itemCd + @"' SET @WhsCode = '" + whse + @"' SET @Qty = " + 
-                                Conversions.ToString(qty) + @" SET @DueDate = '" + dueDate + @"' SET @PlanByWhs = '" + _planByWhs + "'" + 
+                                qty.ToString(System.Globalization.CultureInfo.InvariantCulture) + @" SET @DueDate = '" + dueDate + @"' SET @PlanByWhs = '" + _planByWhs + "'" + 
                     " SET @ShortOnly = '" + _form.DataSources.UserDataSources.Item("U_Short").ValueEx.Replace("'", "''") + @"' 
                     BEGIN 
                     WITH Items(Father, Code, Quantity, BomLevel, Sort, ChildNum, Warehouse, TotLeadTime) 

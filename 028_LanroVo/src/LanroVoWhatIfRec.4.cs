@@ -146,7 +146,7 @@ namespace LanroVo
                                     {
                                         // _rtClickMenu is reused for every entry, so every field
                                         // is set again before each AddEx.
-                                        _rtClickMenu.Type = BoMenuType.mt_ENTRY;
+                                        _rtClickMenu.Type = BoMenuType.mt_STRING;
                                         _rtClickMenu.UniqueID = _form.UniqueID + "Quantity On Hand";
                                         _rtClickMenu.String = "Quantity On Hand";
                                         _rtClickMenu.Position = 1;
@@ -155,7 +155,7 @@ namespace LanroVo
 
                                     if (!_form.Menu.Exists(_form.UniqueID + "BP Special Prices"))
                                     {
-                                        _rtClickMenu.Type = BoMenuType.mt_ENTRY;
+                                        _rtClickMenu.Type = BoMenuType.mt_STRING;
                                         _rtClickMenu.UniqueID = _form.UniqueID + "BP Special Prices";
                                         _rtClickMenu.String = "BP Special Prices";
                                         _rtClickMenu.Position = 2;
@@ -164,7 +164,7 @@ namespace LanroVo
 
                                     if (!_form.Menu.Exists(_form.UniqueID + "Open Purchase Orders"))
                                     {
-                                        _rtClickMenu.Type = BoMenuType.mt_ENTRY;
+                                        _rtClickMenu.Type = BoMenuType.mt_STRING;
                                         _rtClickMenu.UniqueID = _form.UniqueID + "Open Purchase Orders";
                                         _rtClickMenu.String = "Open Purchase Orders";
                                         _rtClickMenu.Position = 3;
@@ -173,7 +173,7 @@ namespace LanroVo
 
                                     if (!_form.Menu.Exists(_form.UniqueID + "Open Production Orders"))
                                     {
-                                        _rtClickMenu.Type = BoMenuType.mt_ENTRY;
+                                        _rtClickMenu.Type = BoMenuType.mt_STRING;
                                         _rtClickMenu.UniqueID = _form.UniqueID + "Open Production Orders";
                                         _rtClickMenu.String = "Open Production Orders";
                                         _rtClickMenu.Position = 4;
@@ -182,7 +182,7 @@ namespace LanroVo
 
                                     if (!_form.Menu.Exists(_form.UniqueID + "B1 Planning: Item Pegging"))
                                     {
-                                        _rtClickMenu.Type = BoMenuType.mt_ENTRY;
+                                        _rtClickMenu.Type = BoMenuType.mt_STRING;
                                         _rtClickMenu.UniqueID = _form.UniqueID + "B1 Planning: Item Pegging";
                                         _rtClickMenu.String = "B1 Planning: Item Pegging";
                                         _rtClickMenu.Position = 6;
@@ -191,7 +191,7 @@ namespace LanroVo
 
                                     if (!_form.Menu.Exists(_form.UniqueID + "B1 Planning: Item Projected Availability"))
                                     {
-                                        _rtClickMenu.Type = BoMenuType.mt_ENTRY;
+                                        _rtClickMenu.Type = BoMenuType.mt_STRING;
                                         _rtClickMenu.UniqueID = _form.UniqueID + "B1 Planning: Item Projected Availability";
                                         _rtClickMenu.String = "B1 Planning: Item Projected Availability";
                                         _rtClickMenu.Position = 6;
@@ -391,7 +391,7 @@ namespace LanroVo
                                 {
                                     numPoCreated++;
                                     int.TryParse(_sboCompany.GetNewObjectKey(), out docEntry);
-                                    int.TryParse(_calralorCommon.GetDocNumber(docEntry.ToString(), BraleVex.BraleVex.DocumentTypes.APInvoice), out docNum);
+                                    int.TryParse(_calralorCommon.GetDocNumber(docEntry.ToString(), BraleVex.BraleVex.DocumentTypes.PurchaseOrder), out docNum);
 
                                     //UPDATE ROWS FOR PROCESSING ORDERS TABLE
                                     if (docNum > 0)

@@ -201,7 +201,7 @@ namespace LanroVo
                     {
                         iCount++;
                         int.TryParse(_sboCompany.GetNewObjectKey(), out iDocEntry);
-                        int.TryParse(_calralorCommon.GetDocNumber(iDocEntry.ToString(), BraleVex.BraleVex.DocumentTypes.ProductionOrders), out iDocNum);
+                        int.TryParse(_calralorCommon.GetDocNumber(iDocEntry.ToString(), BraleVex.BraleVex.DocumentTypes.ProductionOrder), out iDocNum);
 
                         // A document number is written back only once it resolves. The RowNum from
                         // #Tmp picks the grid row the order belongs to.

@@ -169,7 +169,7 @@ namespace LanroVo
         {
             ChooseFromListCollection cfLs = null;
             ChooseFromListCreationParams cflCreationParams = null;
-            ChooseFromList cfl = null;
+            SAPbouiCOM.ChooseFromList cfl = null;
             Conditions conds = null;
             Condition cond = null;
             object comObject;

@@ -8,13 +8,10 @@ using SBO.Businesslogic;
 using SBO.DI.Metadata;
 using SBO.Feedback.Control;
 using SBO.Feedback.Model;
-using SBO.Logging.LRF;
 using SBO.UI;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
-using SBO.UI.Menu;
 using RecurringInvoices.Controller;
-using RecurringInvoices.DataAccess;
 using RecurringInvoices.LRF;
 using RecurringInvoices.Model;
 using RecurringInvoices.View;
@@ -171,7 +168,7 @@ namespace RecurringInvoices
         /// </summary>
         internal const int AllType = -999;
         /// <summary>
-        /// Static counter reported as "Runs" with Operation.Increase, so each report adds this
+        /// Static counter reported as "Runs" with Operation.Sum, so each report adds this
         /// value to the running total.
         /// </summary>
         public static int FeedbackNumberOfRuns;
@@ -189,7 +186,7 @@ namespace RecurringInvoices
         {
             FeedbackModule module = new FeedbackModule("BOY_ABON", "Recurring Invoice");
             module.AddEntry(new ModuleEntry("Number of configurations", ConfigurationController.RecurringInvoiceCount(), Operation.Set));
-            module.AddEntry(new ModuleEntry("Runs", FeedbackNumberOfRuns, Operation.Increase));
+            module.AddEntry(new ModuleEntry("Runs", FeedbackNumberOfRuns, Operation.Sum));
             return module;
         }
         public override void EventMenu(B1MenuEvent pVal, B1Form eventForm)

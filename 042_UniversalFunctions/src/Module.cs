@@ -19,14 +19,12 @@ using SBO.Feedback.Model;
 using SBO.QuariFen.Model;
 
 using SBO.DataAccess;
-using SBO.UI.Forms;
 using UniversalFunctions.Functions.CrystalReport.Model;
 using UniversalFunctions.Functions.DynamicCode.Model;
 using UniversalFunctions.Functions.FileExporter.Model;
 using UniversalFunctions.Functions.SqlReport.Model;
 using UniversalFunctions.Functions.ContentCreator.Model;
 using UniversalFunctions.Model;
-using SBO.QuariFen.Model.Sql;
 using SBO.QuariFen.View;
 using SBO.QuariFen.LRF;
 using SBO.Businesslogic;
@@ -47,7 +45,23 @@ namespace UniversalFunctions
     public class Module : ModuleAdapter
     {
         /// <summary>
-        /// Usage counters for feedback. They are reported with Operation.IncrementedBy, so each
+        /// Pane level of each function type on the configuration form; padded to eight digits
+        /// (GetPaneLevelAsString) it is the type code stored in U_BOY_FUNC.
+        /// </summary>
+        public const int PaneLevelMustHaveSpecificValue = 1;
+        public const int PaneLevelMessage = 2;
+        public const int PaneLevelSqlReport = 3;
+        public const int PaneLevelContentCreator = 4;
+        public const int PaneLevelExternalLauncher = 5;
+        public const int PaneLevelMacro = 6;
+        public const int PaneLevelCrystalReport = 7;
+        public const int PaneLevelDyamicCode = 8;
+        public const int PaneLevelLineLoop = 9;
+        public const int PaneLevelFileExporter = 10;
+        public const int PaneLevelFileImporter = 11;
+
+        /// <summary>
+        /// Usage counters for feedback. They are reported with Operation.Append, so each
         /// value is sent as an increment rather than as an absolute total. They are static and are
         /// not synchronised.
         /// </summary>
@@ -115,9 +129,9 @@ namespace UniversalFunctions
                 moduleFeedback.AddEntry(new ModuleEntry("UF Batches",
                                                         UniversalFunctionBatchController.GetConfigurations().Count));
                 moduleFeedback.AddEntry(new ModuleEntry("Macro wizard usage count", MacroWizardUsageCount,
-                                                        Operation.IncrementedBy));
+                                                        Operation.Append));
                 moduleFeedback.AddEntry(new ModuleEntry("Macro wizard quick insert usage count",
-                                                        MacroWizardQuickInsertUsageCount, Operation.IncrementedBy));
+                                                        MacroWizardQuickInsertUsageCount, Operation.Append));
                 // Each per-type count compares the stored function code with the padded pane
                 // level. The numbers used here must stay the same as those in
                 // ExecuteUniversalFunction: 1 must have value, 2 message, 3 SQL report, 4 content
@@ -156,19 +170,19 @@ namespace UniversalFunctions
                 moduleFeedback.AddEntry(new ModuleEntry("DynamicCode",
                                                        configurations.Count(c => c.Value.Function == GetPaneLevelAsString(8))));
                 moduleFeedback.AddEntry(new ModuleEntry("GoldenArrowDrillDown", GoldenArrowDrillDown,
-                                                      Operation.IncrementedBy));
+                                                      Operation.Append));
                 moduleFeedback.AddEntry(new ModuleEntry("Macro Debug Sessions Started", MacroDebugSessionsStarted,
-                                                      Operation.IncrementedBy));
+                                                      Operation.Append));
                 moduleFeedback.AddEntry(new ModuleEntry("Macro Advanced Editor Open Count", MacroAdvancedEditorOpenCount,
-                                                      Operation.IncrementedBy));
+                                                      Operation.Append));
             }
 
             return moduleFeedback;
         }
 
         /// <summary>
-        /// The base tables are created first. bott_NoObject is used for the functions header and
-        /// the batches, bott_NoObjectAutoIncrement for schedules, and the L01 to L10 tables are
+        /// The base tables are created first. bott_MasterData is used for the functions header and
+        /// the batches, bott_Document for schedules, and the L01 to L10 tables are master data
         /// line tables. The line tables must exist before SetupUDO attaches them as children.
         /// </summary>
         public override void SetupTables(ref bool metadataChanges)
@@ -178,32 +192,32 @@ namespace UniversalFunctions
             // metadataChanges is passed by reference through every call, so it reports whether any
             // table was actually added.
             Metadata.UserDefinedTables.Add("BOY_41_FUNCTIONS", "Universal Functions",
-                                                SAPbobsCOM.BoUTBTableType.bott_NoObject, ref metadataChanges);
+                                                SAPbobsCOM.BoUTBTableType.bott_MasterData, ref metadataChanges);
             Metadata.UserDefinedTables.Add("BOY_41_UFSCHEDULES", "UF Schedules",
-                                            SAPbobsCOM.BoUTBTableType.bott_NoObjectAutoIncrement, ref metadataChanges);
+                                            SAPbobsCOM.BoUTBTableType.bott_Document, ref metadataChanges);
             Metadata.UserDefinedTables.Add("BOY_41_UFBATCHES", "UF Batch",
-                                            SAPbobsCOM.BoUTBTableType.bott_NoObject, ref metadataChanges);
+                                            SAPbobsCOM.BoUTBTableType.bott_MasterData, ref metadataChanges);
 
             Metadata.UserDefinedTables.Add("BOY_41_FUNC_L01", "Universal Function - Line 01",
-                                                    SAPbobsCOM.BoUTBTableType.bott_MatrixLines, ref metadataChanges);
+                                                    SAPbobsCOM.BoUTBTableType.bott_MasterDataLines, ref metadataChanges);
             Metadata.UserDefinedTables.Add("BOY_41_FUNC_L02", "Universal Function - Line 02",
-                                                    SAPbobsCOM.BoUTBTableType.bott_MatrixLines, ref metadataChanges);
+                                                    SAPbobsCOM.BoUTBTableType.bott_MasterDataLines, ref metadataChanges);
             Metadata.UserDefinedTables.Add("BOY_41_FUNC_L03", "Universal Function - Line 03",
-                                                    SAPbobsCOM.BoUTBTableType.bott_MatrixLines, ref metadataChanges);
+                                                    SAPbobsCOM.BoUTBTableType.bott_MasterDataLines, ref metadataChanges);
             Metadata.UserDefinedTables.Add("BOY_41_FUNC_L04", "Universal Function - Line 04",
-                                                    SAPbobsCOM.BoUTBTableType.bott_MatrixLines, ref metadataChanges);
+                                                    SAPbobsCOM.BoUTBTableType.bott_MasterDataLines, ref metadataChanges);
             Metadata.UserDefinedTables.Add("BOY_41_FUNC_L05", "Universal Function - Line 05",
-                                                    SAPbobsCOM.BoUTBTableType.bott_MatrixLines, ref metadataChanges);
+                                                    SAPbobsCOM.BoUTBTableType.bott_MasterDataLines, ref metadataChanges);
             Metadata.UserDefinedTables.Add("BOY_41_FUNC_L06", "Universal Function - Line 06",
-                                                    SAPbobsCOM.BoUTBTableType.bott_MatrixLines, ref metadataChanges);
+                                                    SAPbobsCOM.BoUTBTableType.bott_MasterDataLines, ref metadataChanges);
             Metadata.UserDefinedTables.Add("BOY_41_FUNC_L07", "Universal Function - Line 07",
-                                                    SAPbobsCOM.BoUTBTableType.bott_MatrixLines, ref metadataChanges);
+                                                    SAPbobsCOM.BoUTBTableType.bott_MasterDataLines, ref metadataChanges);
             Metadata.UserDefinedTables.Add("BOY_41_FUNC_L08", "Universal Function - Line 08",
-                                                    SAPbobsCOM.BoUTBTableType.bott_MatrixLines, ref metadataChanges);
+                                                    SAPbobsCOM.BoUTBTableType.bott_MasterDataLines, ref metadataChanges);
             Metadata.UserDefinedTables.Add("BOY_41_FUNC_L09", "Universal Function - Line 09",
-                                                    SAPbobsCOM.BoUTBTableType.bott_MatrixLines, ref metadataChanges);
+                                                    SAPbobsCOM.BoUTBTableType.bott_MasterDataLines, ref metadataChanges);
             Metadata.UserDefinedTables.Add("BOY_41_FUNC_L10", "Universal Function - Line 10",
-                                                    SAPbobsCOM.BoUTBTableType.bott_MatrixLines, ref metadataChanges);
+                                                    SAPbobsCOM.BoUTBTableType.bott_MasterDataLines, ref metadataChanges);
         }
 
         /// <summary>
@@ -876,7 +890,7 @@ namespace UniversalFunctions
                 catch (Exception ex)
                 {
                     string message = Translation.ErrorAutoPressingNextPopup;
-                    Log.WriteDefaultLogEntry(String.Format(message, ex), SBO.Logging.LogEntryType.Errormessage);
+                    Log.WriteDefaultLogEntry(String.Format(message, ex), SBO.Logging.LogEntryType.Error);
 
                     SBO.UI.Notification.StatusbarError(String.Format(message, ex.Message));
                 }

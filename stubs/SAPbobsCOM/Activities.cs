@@ -230,6 +230,16 @@ namespace SAPbobsCOM
 
         public bool GetByKey(string PermissionID) { return Load(PermissionID); }
 
+        /// <summary>Removes the entry with its forms (UPT1); the object is left empty, ready for a new entry.</summary>
+        public override int Remove()
+        {
+            int result = base.Remove();
+            if (result != 0) return result;
+            Current = new Row();
+            _forms.Reset(new Row[0]);
+            return 0;
+        }
+
         class FormLines : LineSet, UserPermissionForms
         {
             public FormLines(BusinessObject owner) : base(owner, "UPT1", "FormType") { }

@@ -168,6 +168,12 @@ namespace SAPbobsCOM
             return company.Scalar("SELECT name FROM sqlite_master WHERE type='table' AND name=@p0 COLLATE NOCASE", table) != null;
         }
 
+        /// <summary>A table as the metadata objects store it: a user table named without its '@' as '@NAME'.</summary>
+        public static string TableOf(CompanyClass company, string name)
+        {
+            return name != null && !name.StartsWith("@") && !Exists(company, name) && Exists(company, "@" + name) ? "@" + name : name;
+        }
+
         /// <summary>Reads rows with each value in the client's type for its column.</summary>
         public static List<Row> Read(CompanyClass company, string sql, params object[] args)
         {

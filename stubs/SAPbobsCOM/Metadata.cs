@@ -189,7 +189,7 @@ namespace SAPbobsCOM
         }
 
         // A user table may be named without its '@', as the client accepts it; it is stored as '@NAME'.
-        public string TableName { get { return S("TableID"); } set { Set("TableID", value != null && !value.StartsWith("@") && !Schema.Exists(Company, value) && Schema.Exists(Company, "@" + value) ? "@" + value : value); } }
+        public string TableName { get { return S("TableID"); } set { Set("TableID", Schema.TableOf(Company, value)); } }
         public string Name { get { return S("AliasID"); } set { Set("AliasID", value); } }
         public string Description { get { return S("Descr"); } set { Set("Descr", value); } }
         public BoFieldTypes Type { get { return (BoFieldTypes)Math.Max(0, "AMNDB".IndexOf(S("TypeID") == "" ? "A" : S("TypeID"), StringComparison.Ordinal)); } set { Set("TypeID", "AMNDB"[(int)value].ToString()); } }
@@ -204,13 +204,14 @@ namespace SAPbobsCOM
 
         public bool GetByKey(string TableName, int FieldID) { return Load(TableName, FieldID); }
 
-        static string SqlType(BoFieldTypes type, int size)
+        /// <summary>The column's type; a time (date field of subtype time) is a number HHmm, as the client keeps it.</summary>
+        static string SqlType(BoFieldTypes type, BoFldSubTypes subType, int size)
         {
             switch (type)
             {
                 case BoFieldTypes.db_Memo: return "TEXT";
                 case BoFieldTypes.db_Numeric: return "INT";
-                case BoFieldTypes.db_Date: return "DATETIME";
+                case BoFieldTypes.db_Date: return subType == BoFldSubTypes.st_Time ? "SMALLINT" : "DATETIME";
                 case BoFieldTypes.db_Float: return "REAL";
                 default: return "NVARCHAR(" + Math.Max(1, size) + ") COLLATE NOCASE";
             }
@@ -233,7 +234,7 @@ namespace SAPbobsCOM
             if (result == 0)
             {
                 string dflt = DefaultValue == "" ? "" : " DEFAULT '" + DefaultValue.Replace("'", "''") + "'";
-                Company.Execute("ALTER TABLE [" + table + "] ADD COLUMN [" + column + "] " + SqlType(Type, EditSize) + dflt);
+                Company.Execute("ALTER TABLE [" + table + "] ADD COLUMN [" + column + "] " + SqlType(Type, SubType, EditSize) + dflt);
             }
             return result;
         }
@@ -267,13 +268,14 @@ namespace SAPbobsCOM
             LineSets.Add(_elements);
         }
 
-        public string TableName { get { return S("TableName"); } set { Set("TableName", value); Set("TableID", value); } }
+        // A user table may be named without its '@', as the client accepts it; it is stored as '@NAME'.
+        public string TableName { get { return S("TableName"); } set { Set("TableName", Schema.TableOf(Company, value)); Set("TableID", Schema.TableOf(Company, value)); } }
         public string KeyName { get { return S("KeyName"); } set { Set("KeyName", value); } }
         public int KeyIndex { get { return I("KeyId"); } }
         public BoYesNoEnum Unique { get { return YN("UniqueKey"); } set { Set("UniqueKey", value); } }
         public UserKeysMD_Elements Elements { get { return _elements; } }
 
-        public bool GetByKey(string TableName, int KeyIndex) { return Load(TableName, KeyIndex); }
+        public bool GetByKey(string TableName, int KeyIndex) { return Load(Schema.TableOf(Company, TableName), KeyIndex); }
 
         public override int Add()
         {

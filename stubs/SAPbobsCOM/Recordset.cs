@@ -195,7 +195,7 @@ namespace SAPbobsCOM
 
         public void SaveToFile(string FileName) { System.IO.File.WriteAllText(FileName, GetAsXML()); }
 
-        /// <summary>A stored procedure call; the company database has none but those it holds.</summary>
+        /// <summary>A stored procedure call: the parameters go to the procedure's by name, else by position; its rows fill the recordset.</summary>
         class CommandObject : Command, CommandParams
         {
             readonly RecordsetClass _rs;
@@ -216,13 +216,23 @@ namespace SAPbobsCOM
                     return _params[_params.Count - 1];
                 }
                 int i = Convert.ToInt32(Index);
-                while (_params.Count < i) _params.Add(new ParamItem("@" + (_params.Count + 1)));
+                while (_params.Count < i) _params.Add(new ParamItem("@" + (_params.Count + 1)) { Positional = true });
                 return _params[i - 1];
             }
 
             public void Execute()
             {
-                throw new COMException("Could not find stored procedure '" + Name + "'", -1);
+                _rs._rows.Clear();
+                _rs._pos = 0;
+                try
+                {
+                    Sql.Call(Name, _params.Select(p => new KeyValuePair<string, object>(p is ParamItem item && item.Positional ? null : p.Name, p.Value)).ToList(),
+                             _rs._db ?? _rs._company.Db, _rs.Load);
+                }
+                catch (SqliteException e)
+                {
+                    throw new COMException(e.Message, -1);
+                }
             }
         }
 
@@ -230,6 +240,8 @@ namespace SAPbobsCOM
         {
             public ParamItem(string name) { Name = name; }
             public string Name { get; private set; }
+            /// <summary>Reached by position only: it takes the procedure's parameter at its place.</summary>
+            public bool Positional;
             public object Value { get; set; }
         }
     }

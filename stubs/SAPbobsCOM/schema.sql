@@ -274,7 +274,7 @@ CREATE TABLE IF NOT EXISTS RCT2 (
 CREATE TABLE IF NOT EXISTS OWOR (
     DocEntry INT, DocNum INT, ItemCode NVARCHAR, PlannedQty REAL, CmpltQty REAL, RjctQty REAL, DueDate DATETIME,
     PostDate DATETIME, Warehouse NVARCHAR, Status NVARCHAR, Type INT, Series INT, CardCode NVARCHAR,
-    OriginNum NVARCHAR, PRIMARY KEY (DocEntry)
+    OriginNum NVARCHAR, StartDate DATETIME, PRIMARY KEY (DocEntry)
 );
 CREATE TABLE IF NOT EXISTS WOR1 (
     DocEntry INT, LineNum INT, ItemCode NVARCHAR, PlannedQty REAL, IssuedQty REAL, wareHouse NVARCHAR,
@@ -311,7 +311,7 @@ CREATE TABLE IF NOT EXISTS OVTG (
     Code NVARCHAR, Name NVARCHAR, Category NVARCHAR, Rate REAL, PRIMARY KEY (Code)
 );
 CREATE TABLE IF NOT EXISTS OCRY (
-    Code NVARCHAR, Name NVARCHAR, AddrFormat NVARCHAR, PRIMARY KEY (Code)
+    Code NVARCHAR, Name NVARCHAR, AddrFormat INT, IsEC NVARCHAR, TaxIdDigts INT, PRIMARY KEY (Code)
 );
 CREATE TABLE IF NOT EXISTS DSC1 (
     Account NVARCHAR, BankAccount NVARCHAR, BankBlock NVARCHAR, BankBranch NVARCHAR, BankCity NVARCHAR,
@@ -419,6 +419,9 @@ CREATE TABLE IF NOT EXISTS OHPS (
 CREATE TABLE IF NOT EXISTS OHLD (
     HldCode NVARCHAR
 );
+CREATE TABLE IF NOT EXISTS HLD1 (
+    HldCode NVARCHAR, StrDate DATETIME, EndDate DATETIME
+);
 CREATE TABLE IF NOT EXISTS OFPR (
     AbsEntry INT, F_RefDate DATETIME, PeriodStat NVARCHAR, T_RefDate DATETIME
 );
@@ -479,7 +482,10 @@ CREATE TABLE IF NOT EXISTS ITR1 (
     IsCredit NVARCHAR, ReconSum REAL, TransId INT, TransRowId INT
 );
 CREATE TABLE IF NOT EXISTS OFCT (
-    Code NVARCHAR, Name NVARCHAR
+    AbsID INT, Code NVARCHAR, Name NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS FCT1 (
+    AbsID INT, ItemCode NVARCHAR, Date DATETIME, Quantity REAL, WhsCode NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS OCTR (
     CntctCode INT, ContractId INT, Descriptio NVARCHAR, cstmrName NVARCHAR
@@ -516,6 +522,15 @@ CREATE TABLE IF NOT EXISTS OUPT (
 CREATE TABLE IF NOT EXISTS UPT1 (
     PermId NVARCHAR, FormType NVARCHAR, PRIMARY KEY (PermId, FormType)
 );
+
+-- The server's catalogue as the add-on's SQL reads it: the stored procedures (each with its CREATE
+-- PROCEDURE text, run by the DI API stand-in), and the objects and tables of the database.
+CREATE TABLE IF NOT EXISTS [sys.procedures] (
+    name NVARCHAR COLLATE NOCASE PRIMARY KEY, definition TEXT
+);
+CREATE VIEW IF NOT EXISTS [sys.objects] AS
+    SELECT name, 'P' AS type FROM [sys.procedures] UNION ALL SELECT name, 'U' FROM sqlite_master WHERE type = 'table';
+CREATE VIEW IF NOT EXISTS [sys.tables] AS SELECT name FROM sqlite_master WHERE type = 'table';
 
 CREATE TABLE IF NOT EXISTS ADM1 (
     Street NVARCHAR, StreetNo NVARCHAR, Block NVARCHAR, Building NVARCHAR, City NVARCHAR, County NVARCHAR,

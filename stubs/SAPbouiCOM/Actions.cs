@@ -42,10 +42,11 @@ namespace SAPbouiCOM
 
         // ---------------- menus ----------------
 
+        /// <summary>Selects a menu entry: the client's, or one of the active form's own (context) menu.</summary>
         public static void Menu(Application application, string menuUid)
         {
-            var menu = application.Menus.Item(menuUid);
             Form active = application.Forms.Count > 0 ? application.Forms.ActiveForm : null;
+            var menu = active != null && active.Menu.Contains(menuUid) ? active.Menu.Item(menuUid) : application.Menus.Item(menuUid);
             if (!menu.Enabled || (active != null && active.DisabledMenus.Contains(menuUid)))
             {
                 Client.Print("[error] Menu " + menuUid + " is disabled");
@@ -220,8 +221,8 @@ namespace SAPbouiCOM
                 }
             }
             BoFormMode modeBefore = form.Mode;
-            Pair(form, BoEventTypes.et_ITEM_PRESSED, item.UniqueID, col, row, () => Press(form, item, row, columnUid));
-            if (form.IsOpen && columnUid == null && row < 0) AfterPress(form, item, modeBefore);
+            bool pressed = Pair(form, BoEventTypes.et_ITEM_PRESSED, item.UniqueID, col, row, () => Press(form, item, row, columnUid));
+            if (pressed && form.IsOpen && columnUid == null && row < 0) AfterPress(form, item, modeBefore);
         }
 
         private static bool Press(Form form, Item item, int row, string columnUid)
@@ -324,8 +325,8 @@ namespace SAPbouiCOM
         private static bool OpenLinked(Form form, LinkedButton link, string key)
         {
             if (link.LinkedObject == BoLinkedObject.lf_None && string.IsNullOrEmpty(link.LinkedObjectType)) return true;
-            string formType = link.LinkedObject == BoLinkedObject.lf_UserDefinedObject || link.LinkedObject == BoLinkedObject.lf_None
-                ? "UDO_FT_" + link.LinkedObjectType
+            string formType = link.LinkedObject == BoLinkedObject.lf_UserDefinedObject ? "UDO_FT_" + link.LinkedObjectType
+                : link.LinkedObject == BoLinkedObject.lf_None ? LinkedFormType(link.LinkedObjectType)
                 : SystemForms.FormTypeOf((BoFormObjectEnum)(int)link.LinkedObject);
             return OpenSystemForm(form.Application, formType, key) != null;
         }

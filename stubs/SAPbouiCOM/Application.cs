@@ -182,7 +182,8 @@ namespace SAPbouiCOM
             foreach (_IApplicationEvents_ItemEventEventHandler handler in ItemEvent.GetInvocationList())
             {
                 bool b;
-                handler(form.UniqueID, ref info, out b);
+                var copy = info; // each handler gets its own reference, as the client gives
+                handler(form.UniqueID, ref copy, out b);
                 bubble &= b;
             }
             return bubble;
@@ -196,7 +197,8 @@ namespace SAPbouiCOM
             foreach (_IApplicationEvents_MenuEventEventHandler handler in MenuEvent.GetInvocationList())
             {
                 bool b;
-                handler(ref info, out b);
+                var copy = info; // each handler gets its own reference, as the client gives
+                handler(ref copy, out b);
                 bubble &= b;
             }
             return bubble;
@@ -214,7 +216,8 @@ namespace SAPbouiCOM
             foreach (_IApplicationEvents_FormDataEventEventHandler handler in FormDataEvent.GetInvocationList())
             {
                 bool b;
-                handler(ref info, out b);
+                var copy = info; // each handler gets its own reference, as the client gives
+                handler(ref copy, out b);
                 bubble &= b;
             }
             return bubble;
@@ -228,7 +231,8 @@ namespace SAPbouiCOM
             foreach (_IApplicationEvents_PrintEventEventHandler handler in PrintEvent.GetInvocationList())
             {
                 bool b;
-                handler(ref info, out b);
+                var copy = info; // each handler gets its own reference, as the client gives
+                handler(ref copy, out b);
                 bubble &= b;
             }
             return bubble;
@@ -242,7 +246,8 @@ namespace SAPbouiCOM
             foreach (_IApplicationEvents_ReportDataEventEventHandler handler in ReportDataEvent.GetInvocationList())
             {
                 bool b;
-                handler(ref info, out b);
+                var copy = info; // each handler gets its own reference, as the client gives
+                handler(ref copy, out b);
                 bubble &= b;
             }
             return bubble;
@@ -256,7 +261,8 @@ namespace SAPbouiCOM
             foreach (_IApplicationEvents_RightClickEventEventHandler handler in RightClickEvent.GetInvocationList())
             {
                 bool b;
-                handler(ref info, out b);
+                var copy = info; // each handler gets its own reference, as the client gives
+                handler(ref copy, out b);
                 bubble &= b;
             }
             removedMenus.AddRange(info.RemovedMenus);
@@ -270,7 +276,8 @@ namespace SAPbouiCOM
             foreach (_IApplicationEvents_ProgressBarEventEventHandler handler in ProgressBarEvent.GetInvocationList())
             {
                 bool b;
-                handler(ref info, out b);
+                var copy = info; // each handler gets its own reference, as the client gives
+                handler(ref copy, out b);
             }
         }
 

@@ -1,7 +1,7 @@
 // Stand-in for the ERP client's UI API (SAPbouiCOM): the client itself. It holds the one client
 // application, prints what the client would show (status bar, message boxes, forms) and takes its
 // user's actions as typed commands:
-//   menu UID                                  select a menu entry
+//   menu UID                                  select a menu entry (the client's or the active form's own)
 //   open FORMTYPE [KEY]                       open one of the client's forms (showing record KEY)
 //   set FORM ITEM [ROW COLUMN] VALUE          type a value into an item or a matrix/grid cell
 //   click FORM ITEM [ROW [COLUMN]]            click an item, a matrix/grid row or a matrix cell

@@ -49,9 +49,23 @@ namespace SAPbouiCOM
         {
             string uid = string.IsNullOrEmpty(creationParams.UniqueID) ? NewUid() : creationParams.UniqueID;
             if (_forms.Any(f => f.UniqueID == uid)) throw new ClientException("Form - Already exists [66000-11]: " + uid);
-            string type = string.IsNullOrEmpty(creationParams.FormType) ? uid : creationParams.FormType;
+            // with no type given the form's XML gives it, else the unique ID
+            string type = !string.IsNullOrEmpty(creationParams.FormType) ? creationParams.FormType
+                : (string.IsNullOrEmpty(creationParams.XmlData) ? null : XmlBatch.FormTypeOf(creationParams.XmlData)) ?? uid;
             var form = new Form(_application, uid, type, TypeCountOf(type)) { BorderStyle = creationParams.BorderStyle, Modal = creationParams.Modality == BoFormModality.fm_Modal };
             if (!string.IsNullOrEmpty(creationParams.ObjectType)) form.BusinessObject.Type = creationParams.ObjectType;
+            if (!string.IsNullOrEmpty(creationParams.ObjectType))
+            {
+                var udo = DiLink.Query("SELECT TableName FROM OUDO WHERE Code = '" + creationParams.ObjectType.Replace("'", "''") + "'");
+                if (udo.Rows.Count > 0)
+                {
+                    form.DataSources.DBDataSources.Add("@" + Convert.ToString(udo.Rows[0][0]).TrimStart('@'));
+                    foreach (var child in DiLink.Query("SELECT TableName FROM UDO1 WHERE Code = '" + creationParams.ObjectType.Replace("'", "''") + "' ORDER BY SonNum").Rows)
+                        form.DataSources.DBDataSources.Add("@" + Convert.ToString(child[0]).TrimStart('@'));
+                    form.DataSources.DBDataSources.Item(0).InsertRecord(0);
+                    form.Mode = BoFormMode.fm_ADD_MODE;
+                }
+            }
             _forms.Add(form);
             if (!string.IsNullOrEmpty(creationParams.XmlData)) XmlBatch.ApplyForm(_application, form, creationParams.XmlData);
             return form;

@@ -127,6 +127,7 @@ namespace SAPbouiCOM
         public GridColumn Item(object index)
         {
             if (_grid.DataTable == null) throw new ClientException("Grid - No data table");
+            if ("RowsHeader".Equals(index)) return new EditTextColumn(_grid, "RowsHeader", _grid.State("RowsHeader"));
             var uid = _grid.DataTable.Columns.Item(index).Name;
             var state = _grid.State(uid);
             switch (state.Type)

@@ -402,6 +402,9 @@ namespace SAPbouiCOM
         {
             Item.GroupWithUid = itemUid;
             var other = Item.Form.Items.Item(itemUid);
+            // Grouped buttons that were given no value of their own take their place in the group: "1", "2", …
+            if (other.ValOn == "Y") other.ValOn = "1";
+            if (Item.ValOn == "Y") Item.ValOn = Group().Count().ToString();
             if (!Item.DataBind.DataBound && other.DataBind.DataBound)
                 Item.DataBind.SetBound(true, other.DataBind.TableName, other.DataBind.Alias);
         }

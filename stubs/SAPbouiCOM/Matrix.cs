@@ -394,7 +394,9 @@ namespace SAPbouiCOM
             var sources = Matrix.Item.Form.DataSources;
             if (DataBind.DataTableUid != null)
             {
+                // a column bound to a data table column the table has not (now) got stays empty
                 var table = sources.DataTables.Item(DataBind.DataTableUid);
+                if (!table.Columns.All.Any(c => c.Name == DataBind.Alias)) return;
                 for (int i = 0; i < rows && i < table.Rows.Count; i++) _values[i] = table.GetString(DataBind.Alias, i);
             }
             else if (DataBind.TableName.Length > 0)

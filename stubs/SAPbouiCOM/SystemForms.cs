@@ -191,7 +191,7 @@ namespace SAPbouiCOM
             var header = known != null ? sources.FirstOrDefault(s => s.TableName.Equals(known.Table, StringComparison.OrdinalIgnoreCase)) : sources[0];
             if (header == null) return "";
             var names = header.Fields.Cast<Field>().Select(f => f.Name).ToList();
-            string key = known?.Key ?? (names.Contains("DocEntry") ? "DocEntry" : "Code");
+            string key = known?.Key ?? (names.Contains("DocEntry") && !(names.Contains("Code") && form.BusinessObject.Type.Length > 0) ? "DocEntry" : "Code");
             if (header.Size == 0) header.InsertRecord(0);
             int record = Math.Min(header.Offset, header.Size - 1);
             foreach (var counter in new[] { key, "DocNum" })
@@ -207,6 +207,20 @@ namespace SAPbouiCOM
                 DiLink.Execute("UPDATE [" + header.TableName + "] SET " + string.Join(", ", values.Select(f => "[" + f.Name + "] = " + Literal(f, header.GetValue(f.Name, record)))) +
                                " WHERE [" + key + "] = " + Literal(header.Fields.Item(key), keyValue));
             var lines = known?.Lines == null ? null : sources.FirstOrDefault(s => s.TableName.Equals(known.Lines, StringComparison.OrdinalIgnoreCase));
+            if (known == null && !string.IsNullOrEmpty(form.BusinessObject.Type))
+                foreach (var child in sources.Skip(1).Where(s => s.TableName.StartsWith("@")))
+                {
+                    foreach (var m in form.Items.Cast<Item>().Where(i => i.Type == BoFormItemTypes.it_MATRIX)) ((Matrix)m.Specific).FlushToDataSource();
+                    DiLink.Execute("DELETE FROM [" + child.TableName + "] WHERE [" + key + "] = " + Literal(child.Fields.Item(key), keyValue));
+                    for (int i = 0; i < child.Size; i++)
+                    {
+                        child.SetValue(key, i, keyValue);
+                        child.SetValue("LineId", i, (i + 1).ToString(CultureInfo.InvariantCulture));
+                        var childValues = child.Fields.Cast<Field>().Where(f => child.GetValue(f.Name, i).Length > 0).ToList();
+                        DiLink.Execute("INSERT INTO [" + child.TableName + "] (" + string.Join(", ", childValues.Select(f => "[" + f.Name + "]")) + ") VALUES (" +
+                                       string.Join(", ", childValues.Select(f => Literal(f, child.GetValue(f.Name, i)))) + ")");
+                    }
+                }
             if (lines != null)
             {
                 if (form.Items.Exists("38")) ((Matrix)form.Items.Item("38").Specific).FlushToDataSource();

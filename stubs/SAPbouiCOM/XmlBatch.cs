@@ -64,6 +64,14 @@ namespace SAPbouiCOM
             ApplyFormElement(application, form, formXml, true);
         }
 
+        /// <summary>The form type the XML's form element gives (FormType, else appformnumber), or null.</summary>
+        public static string FormTypeOf(string xml)
+        {
+            var formXml = XElement.Parse(xml.TrimStart('\uFEFF')).DescendantsAndSelf().FirstOrDefault(e => Is(e, "form"));
+            string type = formXml == null ? "" : Attr(formXml, "FormType", Attr(formXml, "appformnumber", ""));
+            return type.Length > 0 ? type : null;
+        }
+
         private static void LoadMenus(Application application, Menus level, XElement menus, List<string> errors)
         {
             foreach (var action in Children(menus, "action"))
@@ -105,6 +113,7 @@ namespace SAPbouiCOM
 
         private static void ApplyFormElement(Application application, Form form, XElement formXml, bool isNew)
         {
+            if (Attr(formXml, "ObjectType", "").Length > 0) form.BusinessObject.Type = Attr(formXml, "ObjectType", "");
             if (formXml.Attribute("title") != null) form.Title = Attr(formXml, "title", "");
             if (formXml.Attribute("left") != null) form.Left = Int(formXml, "left", 0);
             if (formXml.Attribute("top") != null) form.Top = Int(formXml, "top", 0);

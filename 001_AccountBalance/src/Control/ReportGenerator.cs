@@ -601,7 +601,7 @@ namespace AccountBalance.Control
 											// On the older versions the period's purchase figure
 											// is the debit total. On later versions it is the
 											// closing running balance.
-											if (SboVersion.Major == SboVersionMajor.Sbo90 || SboVersion.Major == SboVersionMajor.Sbo2005 || SboVersion.Major == SboVersionMajor.Sbo2007)
+											if (SboVersion.Major == SboVersionMajor.Sbo90 || SboVersion.Major == SboVersionMajor.Sbo2005B || SboVersion.Major == SboVersionMajor.Sbo2007B)
 											{
 												table.AddCell(new Phrase(Translation.TermBuy + Environment.NewLine + debitTotal.ToString("N"),
 												fontForfaldsbeløb));
@@ -972,7 +972,7 @@ namespace AccountBalance.Control
 									
 									try
 									{											
-										ExternalLauncher.Run(pdfFile, Translation.AssociatedProgramNotFoundAcrobatReader);
+										ExternalLauncher.Run(pdfFile);
 				
 									}
 									catch (Exception ee)
@@ -1118,7 +1118,7 @@ namespace AccountBalance.Control
 
 			// The older versions always read Debit and Credit, even when only open items are
 			// wanted. Later versions read the remaining open amounts instead.
-			if (SboVersion.Major == SboVersionMajor.Sbo90 || SboVersion.Major == SboVersionMajor.Sbo2005 || SboVersion.Major == SboVersionMajor.Sbo2007)
+			if (SboVersion.Major == SboVersionMajor.Sbo90 || SboVersion.Major == SboVersionMajor.Sbo2005B || SboVersion.Major == SboVersionMajor.Sbo2007B)
 			{
 				sql = "SELECT T0.shortname, T0.Debit, T0.Credit, T0.TransId, T0.TransType, T0.RefDate, " +
 				"T0.DueDate, T0.Baseref, T0.Ref1, T0.Ref2, T0.LineMemo FROM JDT1 T0";
@@ -1193,7 +1193,7 @@ namespace AccountBalance.Control
 			}
 
 			string tempSelect;
-			if (SboVersion.Major == SboVersionMajor.Sbo90 || SboVersion.Major == SboVersionMajor.Sbo2005 || SboVersion.Major == SboVersionMajor.Sbo2007)
+			if (SboVersion.Major == SboVersionMajor.Sbo90 || SboVersion.Major == SboVersionMajor.Sbo2005B || SboVersion.Major == SboVersionMajor.Sbo2007B)
 			{
 				tempSelect = "SELECT T0.Credit, T0.Debit FROM JDT1 T0 WHERE T0.shortname = N'" + StringHelper.PrepareAsSqlValue(bp) +
 				"' AND T0.DueDate > '" + dueDate.ToString("yyyyMMdd") + "'";
@@ -1252,7 +1252,7 @@ namespace AccountBalance.Control
 			DateTime dueDate2 = dueDate1.AddDays(-30);
 		
 			bool sboVersion90 = false;
-			if (SboVersion.Major == SboVersionMajor.Sbo90 || SboVersion.Major == SboVersionMajor.Sbo2005 || SboVersion.Major == SboVersionMajor.Sbo2007)
+			if (SboVersion.Major == SboVersionMajor.Sbo90 || SboVersion.Major == SboVersionMajor.Sbo2005B || SboVersion.Major == SboVersionMajor.Sbo2007B)
 			{
 				tempSelect = "SELECT SUM(T0.Debit) as sumDebet, SUM(T0.Credit) as sumCredit FROM JDT1 T0 WHERE T0.shortname = N'" + StringHelper.PrepareAsSqlValue(bp) + "' AND T0.DueDate <= '" + dueDate.ToString("yyyyMMdd") +
 				"' AND T0.DueDate >= '" + dueDate1.ToString("yyyyMMdd") + "'";
@@ -1435,7 +1435,7 @@ namespace AccountBalance.Control
 			}
 
 			string sql;
-			if (SboVersion.Major == SboVersionMajor.Sbo90 || SboVersion.Major == SboVersionMajor.Sbo2005 || SboVersion.Major == SboVersionMajor.Sbo2007)
+			if (SboVersion.Major == SboVersionMajor.Sbo90 || SboVersion.Major == SboVersionMajor.Sbo2005B || SboVersion.Major == SboVersionMajor.Sbo2007B)
 			{
 				sql = "SELECT T0.ShortName, T0.TransType, T0.BaseRef, T0.Debit, T0.Credit FROM JDT1 " +
 				"T0 WHERE T0.shortname = N'" + StringHelper.PrepareAsSqlValue(bpCode) + "' AND T0.RefDate < '" + toDate.ToString("yyyyMMdd") + "'";
@@ -1488,6 +1488,10 @@ namespace AccountBalance.Control
 		private static string AddPropertiesToSqlString(string properties, string andOr, string sql)
 		{
 			var operation = andOr == "A" ? "AND" : "OR";
+
+			// No property ticked gives no term, so no property filter.
+			if (properties.IndexOf('Y') < 0)
+				return sql.Contains("WHERE") ? sql : sql + " WHERE 1 = 1";
 
 			if (!sql.Contains("WHERE"))
 			{

@@ -116,15 +116,10 @@ namespace AccountBalance.Model
                       string cmbGiroFikNr, string cmbGiroKreditoNr, string cmbHeaderInfo, string cmbLiner, string cmbLinieHeader, string cmbOverskrift, 
                       string cmbTekst, int ediAdresseStr, int ediAntalLinierFraTop, int ediAntalLinierPrSide, int ediForfaldsbeløbStr, int ediGiroAdresserStr, 
                       int ediGiroBeløbStr, int ediGiroFikNrStr, int ediGiroKreditoNrStr, int ediHeaderInfoStr, int ediLinieHeaderStr, int ediLinierStr, 
-                      int ediOverskriftStr, int ediTekstStr, string kundeLeverandør, string rdoDatoFra, string rdoDatoTil, string tekst)
+                      int ediOverskriftStr, int ediTekstStr, string kundeLeverandør, string rdoDatoFra, string rdoDatoTil, string tekst, DateTime ediFastDatoFra, DateTime ediFastDatoTil)
         {
-            // Both fixed dates are set to the current time when the object is built, not from any
-            // constructor argument, so a stored fixed date range is never carried into a Config
-            // through this constructor.
-            EdiFastDatoTil = DateTime.Now;
-            // Because of this, EdiFastDatoFra and EdiFastDatoTil start out equal; a range built
-            // from them covers only the instant of construction until something else sets them.
-            EdiFastDatoFra = DateTime.Now;
+            EdiFastDatoTil = ediFastDatoTil;
+            EdiFastDatoFra = ediFastDatoFra;
             ChkAddToInvoiceTable = chkAddToInvoiceTable;
             ChkAdresseFed = chkAdresseFed;
             ChkAdresseKursiv = chkAdresseKursiv;

@@ -363,7 +363,7 @@ namespace AccountBalance.View
                 var fontValidValues = new Collections.ValidValues
                     {
                         { "Helvetica", "Helvetica" },
-                        { "TimesNew", "TimesNew" },
+                        { "Times_Roman", "Times_Roman" },
                         { "Courier", "Courier" },
                     };
 
@@ -855,7 +855,9 @@ namespace AccountBalance.View
                 eventForm.OptionBtns[RadioButton.Customer].Selected ? "C" : "S",
                 dateFrom,
                 dateTo,
-                eventForm.EditTexts[EditText.Text].GetDataSourceValueAsString());
+                eventForm.EditTexts[EditText.Text].GetDataSourceValueAsString(),
+                eventForm.EditTexts[EditText.FixedDateFrom].GetDataSourceValueAsDateTime(),
+                eventForm.EditTexts[EditText.FixedDateTo].GetDataSourceValueAsDateTime());
 
             // Saving goes through the controller with the values built above, not through the
             // form's bound data source.

@@ -1,12 +1,10 @@
 using System;
 using SAPbouiCOM;
 using SBO.QuariFen;
-using SBO.QuariFen.Extensions;
 using SBO.QuariFen.LRF;
 using SBO.DI.Metadata;
 using SBO.UI;
 using SBO.UI.Events;
-using SBO.UI.Extensions;
 using SBO.UI.FormItems;
 using AccountBalance.IXVONIX;
 

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using BankIn.Control.Constants;
 using BankIn.Model;
 using BankIn.View;
 using SAPbobsCOM;
 using SBO.DataAccess;
 using SBO.DI;
 using SBO.UI;
-using SBO.UI.Application;
 using SBO.UI.FormItems;
 
 namespace BankIn.Control

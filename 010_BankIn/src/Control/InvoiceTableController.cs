@@ -1,4 +1,3 @@
-using BankIn.Control.Constants;
 using SBO.DataAccess;
 using SBO.DI;
 

@@ -3,7 +3,8 @@ using System.Globalization;
 using Elderix.Utilities;
 using SAPbobsCOM;
 using SBO.DI;
-using SBO.DI.B1BusinessObjects;
+using Documents = SBO.DI.B1BusinessObjects.Documents;
+using Payments = SBO.DI.B1BusinessObjects.Payments;
 
 namespace BankIn.Control
 {
@@ -84,7 +85,10 @@ namespace BankIn.Control
                                 break;
                         }
 
-                        int docEntry = Documents.GetDocEntryFromDocNumber(BoObjectTypes.oInvoices, docAmount.ToString(CultureInfo.InvariantCulture));
+                        // A journal entry line is linked by the entry's TransId, found from its number.
+                        var journalEntry = new SBO.DataAccess.DataLayerCommand("SELECT TransId FROM OJDT WHERE Number = @Number");
+                        journalEntry.AddParameter("@Number", Convert.ToInt32(docAmount, CultureInfo.InvariantCulture));
+                        int docEntry = transNo == "30" ? SBO.DataAccess.DataLayer.GetValueAsInteger(journalEntry) : Documents.GetDocEntryFromDocNumber(BoObjectTypes.oInvoices, docAmount.ToString(CultureInfo.InvariantCulture));
                         payment.Invoices.DocEntry = docEntry;
 
                         // Add row, if there is any rows left

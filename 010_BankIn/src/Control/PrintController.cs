@@ -1,14 +1,12 @@
 using System;
 using System.Globalization;
 using System.IO;
-using BankIn.Control.Constants;
 using BankIn.Model;
 using Elderix.Pdf;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using SBO.Businesslogic;
 using SBO.UI;
-using SBO.UI.Application;
 
 namespace BankIn.Control
 {

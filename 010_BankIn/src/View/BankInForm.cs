@@ -5,16 +5,16 @@ using BankIn.Model;
 using SAPbobsCOM;
 using SAPbouiCOM;
 using SBO.QuariFen;
-using SBO.QuariFen.Tools;
 using SBO.Businesslogic;
 using SBO.DataAccess;
 using SBO.DI;
 using SBO.UI;
-using SBO.UI.B1Conditions;
+using static SBO.UI.B1Conditions;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
 using BoObjectTypes=SAPbobsCOM.BoObjectTypes;
 using File=System.IO.File;
+using ExchangeRateCheck=BankOut.Control.ExchangeRateCheck;
 
 namespace BankIn.View
 {
@@ -43,9 +43,9 @@ namespace BankIn.View
             pVal.SetNextAutoNumberOnActionSucess(FormType, EditText.Kommentar);
             if (pVal.FormTypeEx == FormType)
             {
-                // Before the add in add mode, the default date, total and configuration are filled
-                // in again.
-                if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.ES_BEFORE))
+                // After the add, the new empty document gets its default date, total and
+                // configuration again.
+                if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.After))
                 {
                     ShowDefaultData(eventForm);
                 }
@@ -71,7 +71,7 @@ namespace BankIn.View
                 {
                     OpenBankRef(pVal, eventForm);
                 }
-                else if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.ES_AFTER))
+                else if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.Before))
                 {
                     AddData(pVal, eventForm); 
                 }
@@ -80,24 +80,24 @@ namespace BankIn.View
                     var kontonr = eventForm.ComboBoxes[ComboBox.Konfiguration].SelectedValue;
                     ShowAccount(eventForm, kontonr);
                 }
-                else if (pVal.IsClick(Matrix.Linier.Uid, EventState.ES_AFTER) && pVal.Row == 0 && pVal.ColUID != Matrix.Linier.Columns.Hash && pVal.ColUID != Matrix.Linier.Columns.Manuel)
+                else if (pVal.IsClick(Matrix.Linier.Uid, EventState.Before) && pVal.Row == 0 && pVal.ColUID != Matrix.Linier.Columns.Hash && pVal.ColUID != Matrix.Linier.Columns.Manuel)
                 {
                     // A header click on any column other than # or Manuel is swallowed. This
                     // presumably blocks sorting, which would reorder rows away from their line
                     // numbers.
                     pVal.BubbleEvent = false;
                 }
-                else if (pVal.IsDoubleClick(Matrix.Linier.Uid, EventState.ES_AFTER) && pVal.ColUID == Matrix.Linier.Columns.Manuel && pVal.Row == 0 && pVal.IsFormModeAdd)
+                else if (pVal.IsDoubleClick(Matrix.Linier.Uid, EventState.Before) && pVal.ColUID == Matrix.Linier.Columns.Manuel && pVal.Row == 0 && pVal.IsFormModeAdd)
                 {
                     // A header double-click on Manuel toggles that flag for all rows that are not
                     // Auto. It only applies in add mode.
                     SelectDeselectManualCheckboxes(pVal, eventForm);
                 }
-                else if (pVal.IsClick(Matrix.Linier.Uid, EventState.ES_AFTER) && pVal.ColUID == Matrix.Linier.Columns.Manuel && pVal.Row != 0)
+                else if (pVal.IsClick(Matrix.Linier.Uid, EventState.Before) && pVal.ColUID == Matrix.Linier.Columns.Manuel && pVal.Row != 0)
                 {
                     DisableOptionToCheckManualForAutoRow(pVal, eventForm);
                 }
-                else if (pVal.IsClick(Matrix.Linier.Uid, EventState.ES_AFTER) && pVal.ColUID == Matrix.Linier.Columns.Kontoudtog && pVal.Row != 0)
+                else if (pVal.IsClick(Matrix.Linier.Uid, EventState.Before) && pVal.ColUID == Matrix.Linier.Columns.Kontoudtog && pVal.Row != 0)
                 {
                     DisableOptionToCheckAccountBalanceForAutoRow(pVal, eventForm);
                 }
@@ -150,9 +150,7 @@ namespace BankIn.View
             // print.
             pVal.BubbleEvent = false;
             string autoNr = eventForm.EditTexts[EditText.Nummer].String;
-            // The configuration combo box is read through CheckBoxes and cast to B1Item in order
-            // to get its Description.
-            string konfiguration = ((B1Item) eventForm.CheckBoxes[ComboBox.Konfiguration]).Description;
+            string konfiguration = eventForm.ComboBoxes[ComboBox.Konfiguration].SelectedValue;
             string indlæsnDato = eventForm.EditTexts[EditText.Indlæsningsdato].String;
             string bankKonto = eventForm.EditTexts[EditText.Bankkonto].String;
             string kommentar = eventForm.EditTexts[EditText.Kommentar].String;
@@ -744,7 +742,7 @@ namespace BankIn.View
                 ccValidValues.Add(Convert.ToInt32(BankLineType.DownPayment).ToString(), "Forudbetaling");
                 var ccBankLineType = matLines.Columns.AddComboBox(Matrix.Linier.Columns.BankLineType, "Type", 75, false, true, "@BOY_BANK_IND_LINES", "U_BOY_BLT");
                 ccBankLineType.SetValidValues(ccValidValues);
-                matLines.Columns.AddLinkedButton(Matrix.Linier.Columns.DocNum, "Nummer", 75, true, true, "@BOY_BANK_IND_LINES", "U_BOY_INV");
+                matLines.Columns.AddLinkedButton(Matrix.Linier.Columns.DocNum, "Nummer", 75, true, true, "@BOY_BANK_IND_LINES", "U_BOY_INV", BoLinkedObject.lf_None);
                 var invoiceBeløbColumn = matLines.Columns.AddEditText(Matrix.Linier.Columns.BeløbFaktura, "Beløb (Bilag)", 80, false, true, "@BOY_BANK_IND_LINES", "U_BOY_IAMO");
                 invoiceBeløbColumn.RightJustified = true;
                 var bankBeløbColumn = matLines.Columns.AddEditText(Matrix.Linier.Columns.BeløbBank, "Beløb (Bank)", 75, false, true, "@BOY_BANK_IND_LINES","U_BOY_BAMO");
@@ -753,7 +751,7 @@ namespace BankIn.View
                 matLines.Columns.AddCheckBox(Matrix.Linier.Columns.Manuel, "Manuel", 45, true, true, "@BOY_BANK_IND_LINES", "U_BOY_MANU");
                 matLines.Columns.AddCheckBox(Matrix.Linier.Columns.Kontoudtog, "Kontoudtog", 70, true, true, "@BOY_BANK_IND_LINES", "U_BOY_KONT");
                 matLines.Columns.AddEditText(Matrix.Linier.Columns.Kommentar, "Kommentar", 300, true, true, "@BOY_BANK_IND_LINES", "U_BOY_COMM");
-                matLines.Columns.AddLinkedButton(Matrix.Linier.Columns.RefBank, "Ref (Bank)", 75, false, true, "@BOY_BANK_IND_LINES", "U_BOY_REFB");
+                matLines.Columns.AddLinkedButton(Matrix.Linier.Columns.RefBank, "Ref (Bank)", 75, false, true, "@BOY_BANK_IND_LINES", "U_BOY_REFB", BoLinkedObject.lf_None);
                 matLines.Columns.AddLinkedButton(Matrix.Linier.Columns.RefJournal, "Ref (Journal)", 75, false, true, "@BOY_BANK_IND_LINES", "U_BOY_REFJ", BoLinkedObject.lf_JournalPosting);
 
                 #endregion

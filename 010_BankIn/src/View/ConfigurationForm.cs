@@ -4,7 +4,7 @@ using System.IO;
 using SBO.QuariFen;
 using SBO.DI.Metadata;
 using SBO.UI;
-using SBO.UI.B1Conditions;
+using static SBO.UI.B1Conditions;
 using SBO.UI.Dialogs;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
@@ -244,15 +244,8 @@ namespace BankIn.View
             filetype = datasource.GetValueAsString("U_BOY_TYPE");
 
             if (code == string.Empty) missingFields += "Navn, ";
-            // With an empty path, File.Exists returns false, so this branch always reports "Fil
-            // (Ikke fundet)".
             if (filepath == string.Empty)
-            {
-                if (!File.Exists(filepath))
-                    missingFields += "Fil (Ikke fundet), ";
-                else
-                    missingFields += "Fil, ";
-            }
+                missingFields += "Fil, ";
             else if (!File.Exists(filepath))
                 missingFields += "Fil (Ikke fundet), ";
 

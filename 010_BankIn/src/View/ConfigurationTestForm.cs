@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using SBO.QuariFen;
 using SBO.UI;
-using SBO.UI.Application;
 using SBO.UI.FormItems;
 using SAPbouiCOM;
-using BankIn.Control.Constants;
 using BankIn.Model;
 
 namespace BankIn.View

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using SBO.Businesslogic;
 using SBO.DataAccess;
-using SBO.UI.Controller;
-using SBO.UI.Form;
 
 namespace BankOut.Control
 {

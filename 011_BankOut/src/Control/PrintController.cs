@@ -40,7 +40,7 @@ namespace BankOut.Control
                 if (fileOpend)
                 {
                     // Header and footer are added before Open so they apply from the first page.
-                    ITextSharp.AddHeader(ref document, "Bankudlæsning", true, Connection.SboApplication.Company.Name);
+                    ITextSharp.AddHeader(ref document, "Bankudlæsning", true, SBO.UI.Connection.SboApplication.Company.Name);
                     ITextSharp.AddFooter(ref document, "Udskrevet: " + DateTime.Now.ToString("dd/MM/yyyy, kl. HH:mm") + "   |   Side: ", true);
 
                     document.Open();

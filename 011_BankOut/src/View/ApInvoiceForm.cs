@@ -2,7 +2,6 @@ using SBO.QuariFen;
 using SBO.QuariFen.Model;
 using SBO.UI;
 using SBO.UI.Events;
-using SBO.UI.FormEventsArgs;
 namespace BankOut.View
 {
     /// <summary>

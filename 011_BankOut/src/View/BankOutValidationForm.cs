@@ -38,7 +38,7 @@ namespace BankOut.View
 
             if (form == null)
             {
-                form = new B1Form("Fejl", FormType, BoFormBorderStyle.fbs_Fixed, 400, 320, modal: true);
+                form = new B1Form("Fejl", FormType, BoFormBorderStyle.fbs_Fixed, 400, 320, true);
                 // Menu "4870" is turned off for this form.
                 form.EnableMenu("4870", false);
                 form.UserDatasources.Add(Userdatasource.TextArea, BoDataType.dt_LONG_TEXT);

@@ -32,7 +32,7 @@ namespace BankOut.View
 
                 // Validation runs after item "1" is pressed, and only in add or update mode, so a
                 // press in find or OK mode checks nothing.
-                if (pVal.IsItemPressed("1", EventState.ebe_PressedAfter))
+                if (pVal.IsItemPressed("1", EventState.After))
                     if (eventForm.Mode == SAPbouiCOM.BoFormMode.fm_ADD_MODE || eventForm.Mode == SAPbouiCOM.BoFormMode.fm_UPDATE_MODE)
                         ValidateData(pVal, eventForm);
             }

@@ -2,10 +2,9 @@ using BankOut.Control;
 using BankOut.Model;
 using SBO.QuariFen;
 using SBO.UI;
-using SBO.UI.B1Conditions;
+using static SBO.UI.B1Conditions;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
-using SBO.UI.Title;
 using SAPbouiCOM;
 using System;
 using System.Collections.Generic;
@@ -222,7 +221,7 @@ namespace BankOut.View
 				B1EditText codeValue = form.EditTexts.Add(EditText.Kode, "Kode", "@BOY_BANKOUT_CONFIG", "Code", 235);
 				B1EditText folderValue = form.EditTexts.Add(EditText.Mappe, "Sti", "@BOY_BANKOUT_CONFIG", "U_BOY_PATH", 235);
 				B1EditText fileNameValue = form.EditTexts.Add(ConfigurationForm.EditText.FilNavn, "Fil navn", "@BOY_BANKOUT_CONFIG", "U_BOY_NAVN", 235);
-				B1EditText commentValue = form.EditTexts.AddTextArea(EditText.Kommentar, "Kommentar", "@BOY_BANKOUT_CONFIG", "U_BOY_COMM", width: 350, height: 70, limitCharacters: true);
+				B1EditText commentValue = form.EditTexts.AddTextArea(EditText.Kommentar, "Kommentar", "@BOY_BANKOUT_CONFIG", "U_BOY_COMM", width: 350, height: 70, scrollbar: true);
 				B1EditText accountValue = form.EditTexts.Add(ConfigurationForm.EditText.Konto, "Konto", "@BOY_BANKOUT_CONFIG", "U_BOY_ACCT", 235);
 				accountValue.SetChooseFromList(ChooseFromLists.Konto, "AcctCode");
 				

@@ -80,7 +80,7 @@ namespace Shared.Control
                 // become '_', so "A/B" gives "Configuration Category - A_B.xml". Two codes that
                 // differ only in such characters overwrite each other's file.
                 var filename = MakeNameFileSafe(string.Format("Configuration Category - {0}.xml", configurationCategory.Code));
-                SetXmlData(string.Format(string.Format("{0}\\{1}", folder, filename)), configurationCategory);
+                SetXmlData(System.IO.Path.Combine(folder, filename), configurationCategory);
             }
         }
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using SBO.DataAccess.DataLayer;
+using static SBO.DataAccess.DataLayer;
 using Shared.Model;
 
 namespace Shared.Control

@@ -51,7 +51,7 @@ namespace Shared.Control
         internal static string GetResultFromCode(DotNetCode dotNetCode, B1Form currentForm, AddonData addOnData, DotNetEventObject eventObject, bool runCode)
         {
             // Replace any dynamic values
-            var code = DynamicItemData.ReplaceDynamicKeywordsWithData(eventObject.Row, currentForm, dotNetCode.CodeToRun, DynamicItemDataOutputStyle.ToString, eventObject.FormDataObjectKey);
+            var code = DynamicItemData.ReplaceDynamicKeywordsWithData(eventObject.Row, currentForm, dotNetCode.CodeToRun, DynamicItemDataOutputStyle.RawStyle, eventObject.FormDataObjectKey);
 
             var language = dotNetCode.Language;
             var referencesString = dotNetCode.References;
@@ -65,9 +65,9 @@ namespace Shared.Control
             var referencesToUse = new List<string>
                 {
                     "System.dll",
-                    "Interop.SAPbobsCOM.dll",
-                    "Interop.SAPbouiCOM.dll",
-                    "SBO_Functions.dll",
+                    "SAPbobsCOM.dll",
+                    "SAPbouiCOM.dll",
+                    "SBO.dll",
                     "Shared.dll"
                 };
 

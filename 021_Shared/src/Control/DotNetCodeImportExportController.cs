@@ -91,7 +91,7 @@ namespace Shared.Control
                 string name = MakeNameFileSafe(string.Format("dot NET code - {0}.xml", dotnetcodeconfig.Code));
                 // Files are named after each code, so two codes that map to the same safe name
                 // overwrite one another.
-                SetXmlData(string.Format(string.Format(@"{0}\{1}", folder, name)), dotnetcodeconfig);
+                SetXmlData(System.IO.Path.Combine(folder, name), dotnetcodeconfig);
             }
         }
 

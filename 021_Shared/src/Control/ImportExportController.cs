@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Xml;
-using Elderix.Utilities;
 using SBO.DataAccess;
 using SBO.DI;
 using SBO.UI;
@@ -76,7 +75,7 @@ namespace Shared.Control
 
                 B1Matrix matrix = eventForm.Matrixes[matrixUid];
                 matrix.LoadFromDataSource();
-                matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Insert);
+                matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
 
                 GC.Collect();
             }
@@ -199,7 +198,7 @@ namespace Shared.Control
             foreach (UserGroup configuration in configurationsToExport)
             {
                 string fileName = MakeNameFileSafe(string.Format("Usergroup - {0} - {1}.xml", configuration.Code, configuration.Name));
-                SetXmlData(string.Format(@"{0}\{1}", folder, fileName), configuration);
+                SetXmlData(Path.Combine(folder, fileName), configuration);
             }
         }
 

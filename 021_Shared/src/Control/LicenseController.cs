@@ -1,5 +1,5 @@
 using SBO;
-using SBO.QuariFen.Addon;
+using static SBO.QuariFen.Addon;
 namespace Shared.Control
 {
     /// <summary>

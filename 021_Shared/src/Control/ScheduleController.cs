@@ -9,10 +9,8 @@ namespace Shared.Control
     using System.Linq;
     using System.Text;
     using VELREVIK.Control;
-    using VELREVIK.Log.Control;
     using SAPbouiCOM;
     using SBO;
-    using SBO.QuariFen.Addon;
     using SBO.QuariFen.Control;
     using SBO.QuariFen.Model;
     using SBO.DI;

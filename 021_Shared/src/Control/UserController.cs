@@ -17,7 +17,7 @@ namespace Shared.Control
 			if (stringWithUsers == string.Empty)
 				return true;
 			List<string> allUsers = GetUsersFromStringWithUsers(stringWithUsers);
-			if (userSetting == Shared.Model.UserSetting.ActiveForUsers)
+			if (userSetting == Shared.Model.UserSetting.Include)
 			{
 				if (allUsers.Contains(userToCheck.ToLowerInvariant()))
 					return true;

@@ -1,4 +1,3 @@
-using Elderix.Utilities.Helper;
 using SBO;
 using SBO.DI.Metadata;
 using SBO.DataAccess;

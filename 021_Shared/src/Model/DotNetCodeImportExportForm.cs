@@ -6,7 +6,6 @@ using SAPbouiCOM;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.Businesslogic;
-using SBO.QuariFen.Events;
 using SBO.UI;
 using SBO.UI.Dialogs;
 using SBO.UI.Events;

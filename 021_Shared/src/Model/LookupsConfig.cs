@@ -6,13 +6,21 @@ namespace Shared.Model
         Hourly = 2,
         Day = 3,
         Week = 4,
-        Month = 5
+        Month = 5,
+        Daily = Day,
+        Weekly = Week,
+        Monthly = Month
     }
 
     public enum EndTypeEnum
     {
         None = 1,
-        Date = 2
+        Date = 2,
+        NoEnd = None,
+        NoEndDate = None,
+        Never = None,
+        EndBy = Date,
+        EndAtDate = Date
     }
 
     public enum SelectUserType
@@ -38,9 +46,14 @@ namespace Shared.Model
     }
     /// <summary>
     /// The values 0 and 1 are taken as stored values, so their order must stay as it is.
+    /// The other names are the ones callers use: only the listed users (Include) or everyone
+    /// but the listed users (Exclude); with no users listed both apply to everyone.
     /// </summary>
     public enum UserSetting
     {
-        Include = 0, Exclude = 1
+        Include = 0, Exclude = 1,
+        IncludeUsers = Include, OnlyForThese = Include, ViewLockedInformation = Include, OnlySuperUsers = Include,
+        UsersThatCreatedDocument = Include, NoValue = Include, NoSettings = Include,
+        ExcludeUsers = Exclude, All = Exclude, AllUsers = Exclude, ValidForEveryone = Exclude, Individually = Exclude
     }
 }

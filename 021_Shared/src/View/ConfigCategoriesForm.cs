@@ -73,7 +73,7 @@ namespace Shared.View
             var choice =
                 Notification.Prompt(SBO.QuariFen.LRF.SboTranslation.ImportOneOrMultipleConfigurations,
                                     SBO.QuariFen.LRF.SboTranslation.One, SBO.QuariFen.LRF.SboTranslation.Multiple,
-                                    SBO.QuariFen.LRF.SboTranslation.Cancel);
+                                    SBO.QuariFen.LRF.SboTranslation.Cancel, MessageBoxButton.First);
 
             switch (choice)
             {
@@ -97,8 +97,8 @@ namespace Shared.View
                     }
                     break;
 
-                case MessageBoxButton.Secound:
-                    ConfigurationCategoriesImportExportForm.OpenForm(ImportExportFormType.Import);
+                case MessageBoxButton.Second:
+                    ConfigurationCategoriesImportExportForm.OpenForm(ConfigurationCategoriesImportExportForm.Panelevel.Import);
                     break;
             }
         }
@@ -115,7 +115,7 @@ namespace Shared.View
                 var choice =
                     Notification.Prompt(SBO.QuariFen.LRF.SboTranslation.ExportThisOrMultipleConfigurations,
                                         SBO.QuariFen.LRF.SboTranslation.This, SBO.QuariFen.LRF.SboTranslation.Multiple,
-                                        SBO.QuariFen.LRF.SboTranslation.Cancel);
+                                        SBO.QuariFen.LRF.SboTranslation.Cancel, MessageBoxButton.First);
 
                 switch (choice)
                 {
@@ -135,7 +135,7 @@ namespace Shared.View
                         }
                         break;
 
-                    case MessageBoxButton.Secound:
+                    case MessageBoxButton.Second:
                         ExportMultiple();
                         break;
                 }
@@ -146,7 +146,7 @@ namespace Shared.View
 
         private static void ExportMultiple()
         {
-            ConfigurationCategoriesImportExportForm.OpenForm(ImportExportFormType.Export);
+            ConfigurationCategoriesImportExportForm.OpenForm(ConfigurationCategoriesImportExportForm.Panelevel.Export);
         }
 
         /// <summary>
@@ -236,7 +236,7 @@ namespace Shared.View
                 var scDescription = form.StaticTexts.Add(StaticText.Description, SBO.QuariFen.LRF.SboTranslation.Description, 100);
                 var etCode = form.EditTexts.Add(EditText.Code, SBO.QuariFen.LRF.SboTranslation.Code, "@BOY_B1UP_CATE", "Code", 260);
                 var etName = form.EditTexts.Add(EditText.Name, SBO.QuariFen.LRF.SboTranslation.Name, "@BOY_B1UP_CATE", "Name", 260);
-                var etDescription = form.EditTexts.AddTextArea(EditText.Description, SBO.QuariFen.LRF.SboTranslation.Description, "@BOY_B1UP_CATE", "U_BOY_DESCRIPTION", 260, 150);
+                var etDescription = form.EditTexts.AddTextArea(EditText.Description, SBO.QuariFen.LRF.SboTranslation.Description, "@BOY_B1UP_CATE", "U_BOY_DESCRIPTION", 260, 150, true);
 
                 // Enables Code in all modes, then disables it in Add mode. The two calls must stay
                 // in this order, because reversing them would leave Code enabled in Add mode.

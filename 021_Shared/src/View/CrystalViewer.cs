@@ -36,7 +36,7 @@ namespace Shared.View
 
         #region Constructors
 
-        public CrystalViewer(ReportDocument rep, string parentFormUid)
+        public CrystalViewer(ReportDocument rep, string parentFormUid = null)
         {
             _parentFormUid = parentFormUid;
             Report = rep;

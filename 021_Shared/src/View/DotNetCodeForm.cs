@@ -104,7 +104,7 @@ namespace Shared.View
             var choice =
                 Notification.Prompt(SBO.QuariFen.LRF.SboTranslation.ImportOneOrMultipleConfigurations,
                                     SBO.QuariFen.LRF.SboTranslation.One, SBO.QuariFen.LRF.SboTranslation.Multiple,
-                                    SBO.QuariFen.LRF.SboTranslation.Cancel);
+                                    SBO.QuariFen.LRF.SboTranslation.Cancel, MessageBoxButton.First);
 
             switch (choice)
             {
@@ -131,8 +131,8 @@ namespace Shared.View
                     }
                     break;
 
-                case MessageBoxButton.Secound:
-                    DotNetCodeImportExportForm.OpenForm(ImportExportFormType.Import);
+                case MessageBoxButton.Second:
+                    DotNetCodeImportExportForm.OpenForm(DotNetCodeImportExportForm.Panelevel.Import);
                     break;
             }
         }
@@ -149,7 +149,7 @@ namespace Shared.View
                 var choice =
                     Notification.Prompt(SBO.QuariFen.LRF.SboTranslation.ExportThisOrMultipleConfigurations,
                                         SBO.QuariFen.LRF.SboTranslation.This, SBO.QuariFen.LRF.SboTranslation.Multiple,
-                                        SBO.QuariFen.LRF.SboTranslation.Cancel);
+                                        SBO.QuariFen.LRF.SboTranslation.Cancel, MessageBoxButton.First);
 
                 switch (choice)
                 {
@@ -171,7 +171,7 @@ namespace Shared.View
                         }
                         break;
 
-                    case MessageBoxButton.Secound:
+                    case MessageBoxButton.Second:
                         ExportMultiple();
                         break;
                 }
@@ -182,7 +182,7 @@ namespace Shared.View
 
         private static void ExportMultiple()
         {
-            DotNetCodeImportExportForm.OpenForm(ImportExportFormType.Export);
+            DotNetCodeImportExportForm.OpenForm(DotNetCodeImportExportForm.Panelevel.Export);
         }
 
         /// <summary>
@@ -316,7 +316,7 @@ namespace Shared.View
                                                665);
                 warning.ForeColorEx = Color.Red;
 
-                var codeLocation = form.EditTexts.AddTextArea(EditText.DotNetCode, "Code", "@BOY_B1UP_DOTNETCODE", "U_BOY_DOTDYCO", 665, 275);
+                var codeLocation = form.EditTexts.AddTextArea(EditText.DotNetCode, "Code", "@BOY_B1UP_DOTNETCODE", "U_BOY_DOTDYCO", 665, 275, true);
                 var etReference = form.EditTexts.Add(EditText.Reference, "Additional references", "@BOY_B1UP_DOTNETCODE", "U_BOY_DOTDYCOR", 175);
                 var etUsing = form.EditTexts.Add(EditText.Using, "Additional using/imports", "@BOY_B1UP_DOTNETCODE", "U_BOY_DOTDYCOU", 175);
 

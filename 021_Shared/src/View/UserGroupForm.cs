@@ -93,11 +93,11 @@ namespace Shared.View
         private static void Import(B1Form eventForm)
         {
 
-            MessageBoxButton eventArgs = Notification.Prompt(SboTranslation.ImportOneOrMultipleConfigurations, SboTranslation.One, SboTranslation.Multiple, SboTranslation.Cancel);
+            MessageBoxButton eventArgs = Notification.Prompt(SboTranslation.ImportOneOrMultipleConfigurations, SboTranslation.One, SboTranslation.Multiple, SboTranslation.Cancel, MessageBoxButton.First);
 
             switch (eventArgs)
             {
-                case MessageBoxButton.One:
+                case MessageBoxButton.First:
                     var file = OpenFileDialog.ChooseFile(CommonDialogFilterTypes.Xml);
                     if (!string.IsNullOrEmpty(file))
                     {
@@ -107,7 +107,7 @@ namespace Shared.View
                         Shared.Control.ImportExportController.Import(file, eventForm, Matrix.Uid);
                     }
                     break;
-                case MessageBoxButton.Middle:
+                case MessageBoxButton.Second:
                     ImportExportForm.OpenForm(ImportExportForm.ImportExportFormMethod.Import);
                     break;
                 default:
@@ -122,11 +122,11 @@ namespace Shared.View
             // mode. Otherwise only the multiple export is offered.
             if (eventForm.Mode == BoFormMode.fm_OK_MODE || eventForm.Mode == BoFormMode.fm_UPDATE_MODE)
             {
-                MessageBoxButton eventArgs = Notification.Prompt(SboTranslation.ExportThisOrMultipleConfigurations, SboTranslation.This, SboTranslation.Multiple, SboTranslation.Cancel);
+                MessageBoxButton eventArgs = Notification.Prompt(SboTranslation.ExportThisOrMultipleConfigurations, SboTranslation.This, SboTranslation.Multiple, SboTranslation.Cancel, MessageBoxButton.First);
 
                 switch (eventArgs)
                 {
-                    case MessageBoxButton.One:
+                    case MessageBoxButton.First:
                         var file = SaveFileDialog.ChooseFile(CommonDialogFilterTypes.Xml);
                         if (!string.IsNullOrEmpty(file))
                         {
@@ -134,7 +134,7 @@ namespace Shared.View
                             Notification.StatusbarSuccess(SboTranslation.ExportComplete);
                         }
                         break;
-                    case MessageBoxButton.Middle:
+                    case MessageBoxButton.Second:
                         ExportMultiple();
                         break;
                     default:
@@ -259,7 +259,7 @@ namespace Shared.View
                         {
                             // Row numbers are recomputed after each load so the "#" column matches
                             // the loaded lines.
-                            eventForm.Matrixes[Matrix.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.AfterDataLoad);
+                            eventForm.Matrixes[Matrix.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
                         }
                         break;
                     }
@@ -291,7 +291,7 @@ namespace Shared.View
             B1Matrix matrix = eventForm.Matrixes[Matrix.Uid];
             B1DBDatasource dataSource = eventForm.DBDatasources["@BOY_B1UP_USERGROUPL"];
 
-            matrix.Data.Add(pVal, dataSource, inheritLineIdFrom: true, uniqueMatrixColumns: true);
+            matrix.Data.Add(pVal, dataSource, true, true);
         }
 
         public UserGroupForm(AddonData addonData) : base(addonData)
@@ -338,8 +338,8 @@ namespace Shared.View
                 B1EditText nameEditText = form.EditTexts.Add(EditText.Name, SboTranslation.Name, "@BOY_B1UP_USERGROUP", "Name", width);
 
                 B1Matrix matrix = form.Matrixes.Add(Matrix.Uid, 300, 200, BoMatrixSelect.ms_Auto);
-                matrix.Columns.AddEditText(Matrix.Columns.Hash, "#", 25, isEditable: false, isVisible: true, databindAlias: "@BOY_B1UP_USERGROUPL", databindField: "LineId");
-                matrix.Columns.AddComboBox(Matrix.Columns.UserCode, LRF.Translation.UserCode, 257, isEditable: true, isVisible: true, databindAlias: "@BOY_B1UP_USERGROUPL", databindField: "U_BOY_USER");
+                matrix.Columns.AddEditText(Matrix.Columns.Hash, "#", 25, editable: false, visible: true, table: "@BOY_B1UP_USERGROUPL", field: "LineId");
+                matrix.Columns.AddComboBox(Matrix.Columns.UserCode, LRF.Translation.UserCode, 257, editable: true, visible: true, table: "@BOY_B1UP_USERGROUPL", field: "U_BOY_USER");
 
                 B1Button addLineButton = form.Buttons.Add(Button.AddLine, SboTranslation.Add);
                 B1Button removeLineButton = form.Buttons.Add(Button.RemoveLine, SboTranslation.Remove);

@@ -1,6 +1,4 @@
-using Elderix.Abom.Objects;
 using RecurringInvoices.Model;
-using SBO.QuariFen.Util.Wrappers;
 
 namespace RecurringInvoices.Controller
 {

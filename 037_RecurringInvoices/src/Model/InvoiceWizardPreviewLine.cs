@@ -1,4 +1,3 @@
-using Elderix.Abom.Objects;
 using System;
 
 namespace RecurringInvoices.Model

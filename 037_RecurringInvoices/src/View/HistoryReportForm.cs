@@ -3,11 +3,8 @@ using System.Linq;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.UI;
-using SBO.UI.B1Conditions;
+using static SBO.UI.B1Conditions;
 using SBO.UI.Events;
-using SBO.UI.Events.EventArguments;
-using SBO.QuariFen.Util.Wrappers;
-using SBO.UI.Events.EventData;
 using RecurringInvoices.Controller;
 using SAPbouiCOM;
 namespace RecurringInvoices.View

@@ -163,7 +163,7 @@ namespace RecurringInvoices.View
             {
                 // Handled before the action so that BubbleEvent = false can still cancel the
                 // currency choice.
-                if (pVal.IsComboSelect(ComboBox.Currency, EventState.ebeforeAction))
+                if (pVal.IsComboSelect(ComboBox.Currency, EventState.BeforeAction))
                 {
                     ValidateIfCurrencySwitchIsPossible(pVal, eventForm);
                 }
@@ -171,7 +171,7 @@ namespace RecurringInvoices.View
                 {
                     ChangePaymentTerms(eventForm);
                 }
-                else if (pVal.IsItemPressed("1", EventState.ebeforeAction))
+                else if (pVal.IsItemPressed("1", EventState.BeforeAction))
                 {
                     // Validation applies only when adding or updating, so the same button in Find
                     // or OK mode is not blocked.
@@ -264,7 +264,7 @@ namespace RecurringInvoices.View
                 {
                     ChooseLineProject(pVal, eventForm);
                 }
-                else if (pVal.IsItemPressed("1", EventState.eboth) && pVal.IsFormModeAdd)
+                else if (pVal.IsItemPressed("1", EventState.Both) && pVal.IsFormModeAdd)
                 {
                     ResetTotalBeforeDiscount(eventForm);
                 }
@@ -273,7 +273,7 @@ namespace RecurringInvoices.View
             {
                 // On the standard choose-from-list form, with checkbox "11" checked, choosing a
                 // template by OK or by a double click on a data row opens that template here.
-                if (pVal.IsItemPressed("1", EventState.ebeforeAction) || (pVal.IsDoubleClick("7", EventState.ebeforeAction) && pVal.Row != 0))
+                if (pVal.IsItemPressed("1", EventState.BeforeAction) || (pVal.IsDoubleClick("7", EventState.BeforeAction) && pVal.Row != 0))
                 {
                     if (eventForm.CheckBoxes["11"].Checked && eventForm.DBDatasources.Count > 0)
                         KeepChooseFromListOpen(pVal, eventForm);
@@ -320,7 +320,7 @@ namespace RecurringInvoices.View
             var recurringInvoiceTemplateDBDatasoruce = eventForm.DBDatasources["@BOY_ABON_LINES"];
             var recurringInvoiceTemplateMatrix = eventForm.Matrixes[Matrix.Items.Uid];
 
-            recurringInvoiceTemplateMatrix.Data.Add(false, recurringInvoiceTemplateDBDatasoruce);
+            recurringInvoiceTemplateMatrix.Data.Add(false, recurringInvoiceTemplateDBDatasoruce, false);
 
         }
 

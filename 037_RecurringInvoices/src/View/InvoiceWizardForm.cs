@@ -14,7 +14,7 @@ using SBO.DI;
 using SBO.UI;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
-using SBO.UI.Collections.ValidValues;
+using static SBO.UI.Collections.ValidValues;
 
 
 namespace RecurringInvoices.View
@@ -409,11 +409,11 @@ namespace RecurringInvoices.View
 								{
 									SBO.UI.Connection.SboApplication.RemoveWindowsMessage(BoWindowsMessageType.bo_WM_TIMER, false);
 								}
-								// GetNewObjectCode returns the key of the object just added. It
+								// GetNewObjectKey returns the key of the object just added. It
 								// must be read straight after a successful add, before any other
 								// object is added.
 								string key;
-								SBO.DI.Connection.SboCompany.GetNewObjectCode(out key);
+								key = SBO.DI.Connection.SboCompany.GetNewObjectKey();
 								newInvoicesDocEntries.Add(key);
 
 								HistoryController.AddEntry(invoiceDay, recurringInvoiceLine, key, wizardParameters.SaveAsDraft);
@@ -454,7 +454,7 @@ namespace RecurringInvoices.View
 								var from = SBO.DI.B1BusinessObjects.Documents.GetDocNumberFromDocEntry(BoObjectTypes.oInvoices, newInvoicesDocEntries.First());
 								var to = SBO.DI.B1BusinessObjects.Documents.GetDocNumberFromDocEntry(BoObjectTypes.oInvoices, newInvoicesDocEntries.Last());
 
-								DocumentPrinting.OpenSalesAndPurchasingEx(DocumentTypeSalesAndPurchasing.ArInvoices,
+								DocumentPrinting.OpenSalesAndPurchasingEx(DocumentTypeSalesAndPurchasing.SalesInvoice,
 									-2,
 									true,
 									true,

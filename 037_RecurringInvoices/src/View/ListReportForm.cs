@@ -2,7 +2,7 @@ using SAPbouiCOM;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.UI;
-using SBO.UI.B1Conditions;
+using static SBO.UI.B1Conditions;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
 using RecurringInvoices.Controller;

@@ -1417,7 +1417,7 @@ namespace SBO.QuariFen
             UserDefinedFields.AddNumeric("BOY_SBO_EULA", "BOY_USER", "User", 11, ref metadataChanges);
 
             UserDefinedFields.AddAlphaRegular("OHEM", "BOY_SBO_USER", "Elderix remote user", 254, ref metadataChanges);
-            UserDefinedFields.AddAlphaRegular("OHEM", "BOY_SBO_PASS", "Elderix remote pass (Encrypted)", 254, ref metadataChanges);
+            UserDefinedFields.AddAlphaRegular("OHEM", "BOY_SBO_PASS", "Elderix remote pw (Encrypted)", 254, ref metadataChanges);
             UserDefinedFields.AddNumeric("OHEM", "BOY_SBO_ROLE", "Elderix remote role id", ref metadataChanges);
 
 			for (int i = 0; i < _addonModules.Count; i++)

@@ -41,16 +41,16 @@ namespace SBO.UI
         /// <summary>
         /// Builds a new visible form with a unique ID made from the form type.
         /// </summary>
-        public B1Form(string title, string formType, BoFormBorderStyle borderStyle, int width, int height, bool modal = false)
-            : this(GenerateUniqueFormUid(formType), title, formType, borderStyle, width, height, null, modal)
+        public B1Form(string title, string formType, BoFormBorderStyle borderStyle, int width, int height, bool addOkAndCancelButtons = false)
+            : this(GenerateUniqueFormUid(formType), title, formType, borderStyle, width, height, null, addOkAndCancelButtons)
         {
         }
 
         /// <summary>
         /// Builds a new visible form for a business object (UDO) type, which the form browses by.
         /// </summary>
-        public B1Form(string title, string formType, BoFormBorderStyle borderStyle, int width, int height, string objectType, bool modal = false)
-            : this(GenerateUniqueFormUid(formType), title, formType, borderStyle, width, height, objectType, modal)
+        public B1Form(string title, string formType, BoFormBorderStyle borderStyle, int width, int height, string objectType, bool addOkAndCancelButtons = false)
+            : this(GenerateUniqueFormUid(formType), title, formType, borderStyle, width, height, objectType, addOkAndCancelButtons)
         {
         }
 
@@ -59,13 +59,13 @@ namespace SBO.UI
         {
         }
 
-        private B1Form(string uniqueId, string title, string formType, BoFormBorderStyle borderStyle, int width, int height, string objectType, bool modal)
+        private B1Form(string uniqueId, string title, string formType, BoFormBorderStyle borderStyle, int width, int height, string objectType, bool addOkAndCancelButtons)
         {
             var creationParams = (FormCreationParams)Connection.SboApplication.CreateObject(BoCreatableObjectType.cot_FormCreationParams);
             creationParams.UniqueID = uniqueId;
             creationParams.FormType = formType;
             creationParams.BorderStyle = borderStyle;
-            creationParams.Modality = modal ? BoFormModality.fm_Modal : BoFormModality.fm_None;
+            creationParams.Modality = borderStyle == BoFormBorderStyle.fbs_Modal ? BoFormModality.fm_Modal : BoFormModality.fm_None;
             if (!string.IsNullOrEmpty(objectType))
             {
                 creationParams.ObjectType = objectType;
@@ -76,6 +76,12 @@ namespace SBO.UI
             _innerForm.Width = width;
             _innerForm.Height = height;
             _innerForm.Visible = true;
+            // A form for a business object (UDO) is saved through the standard OK button "1", like the others asked to have them.
+            if (addOkAndCancelButtons || !string.IsNullOrEmpty(objectType))
+            {
+                Buttons.AddOk();
+                Buttons.AddCancel();
+            }
             // Built in code, not loaded from the XML cache: design still to be saved.
             CurrentlyInDesignNotificationMode = true;
         }

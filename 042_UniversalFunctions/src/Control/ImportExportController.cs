@@ -8,7 +8,6 @@ namespace UniversalFunctions.Control
     using System.Text;
     using System.Xml;
 
-    using UniversalFunctions.Control.Helper;
     using UniversalFunctions.Functions.ContentCreator.Control;
     using UniversalFunctions.Functions.CrystalReport.Control;
     using UniversalFunctions.Functions.DynamicCode.Control;
@@ -436,7 +435,7 @@ namespace UniversalFunctions.Control
                 var fileName = $"UniversalFunction - {configuration.Code} - {configuration.Name}.xml";
                 fileName = MakeNameFileSafe(fileName);
 
-                SetXmlData($@"{folder}\{fileName}", configuration);
+                SetXmlData(Path.Combine(folder, fileName), configuration);
             }
         }
 
@@ -529,7 +528,7 @@ namespace UniversalFunctions.Control
                     if (cancelAllImports) break;
                     try
                     {
-                        UdoController.AddUdoObject(configuration.Key);
+                        UdoController.AddUdoObject(configuration.Key, false);
                     }
                     catch (Exception exc)
                     {

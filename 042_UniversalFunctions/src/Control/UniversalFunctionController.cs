@@ -50,5 +50,22 @@ namespace UniversalFunctions.Control
             }
             return valueToSet;
         }
+
+        /// <summary>
+        /// Macro command UF(code): runs another universal function on the macro's forms and event;
+        /// a "SQL:" argument is run first and its value is the code. Forms the function moved to
+        /// stay current for the rest of the macro.
+        /// </summary>
+        public static void UniversalFunctionCommand(IFunctionActivationArguments activationArguments, string arguments)
+        {
+            string code = GetSqlValuesToSet(activationArguments.CurrentForm, activationArguments.CommonEvent.TargetRow, arguments, activationArguments);
+            IFunctionActivationArguments copy = activationArguments.Clone(code);
+
+            Module.ExecuteUniversalFunction(code, copy);
+
+            activationArguments.PreviousForm = copy.PreviousForm;
+            activationArguments.CurrentForm = copy.CurrentForm;
+            activationArguments.FormStack = copy.FormStack;
+        }
     }
 }

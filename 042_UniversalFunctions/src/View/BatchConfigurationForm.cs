@@ -4,7 +4,6 @@ using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.UI;
 using SBO.UI.Events;
-using SBO.UI.Extensions;
 using SBO.UI.FormItems;
 using UniversalFunctions.Control;
 using UniversalFunctions.LRF;
@@ -33,7 +32,7 @@ namespace UniversalFunctions.View
             {
                 // Runs before the add or update is sent, so clearing BubbleEvent below stops the
                 // save.
-                if (pVal.IsItemPressed("1", EventState.BeforeClick) && (pVal.IsFormModeAdd || pVal.IsFormModeUpdate))
+                if (pVal.IsItemPressed("1", EventState.Before) && (pVal.IsFormModeAdd || pVal.IsFormModeUpdate))
                 {
                     // An empty code gets the next free code here, so the required-field check
                     // below does not reject a new record whose code was left blank.
@@ -48,7 +47,7 @@ namespace UniversalFunctions.View
                         pVal.BubbleEvent = false;
                     }
                 }
-                else if (pVal.IsItemPressed("1", EventState.AfterClick))
+                else if (pVal.IsItemPressed("1", EventState.After))
                 {
                     // After a successful add the form stays in add mode with its fields cleared,
                     // so the next record gets a fresh code.
@@ -154,7 +153,7 @@ namespace UniversalFunctions.View
             switch (answer)
             {
                 case MessageBoxButton.First:
-                    string fileName = Dialogs.OpenFileDialog.ChooseFile();
+                    string fileName = SBO.UI.Dialogs.OpenFileDialog.ChooseFile();
                     if (!string.IsNullOrEmpty(fileName))
                     {
                         // The form is switched to add mode before import, so imported values fill
@@ -192,7 +191,7 @@ namespace UniversalFunctions.View
                 switch (answer)
                 {
                     case MessageBoxButton.First:
-                        string fileName = Dialogs.SaveFileDialog.ChooseFile();
+                        string fileName = SBO.UI.Dialogs.SaveFileDialog.ChooseFile();
                         if (!string.IsNullOrEmpty(fileName))
                         {
                             UniversalFunctionBatchImportExportController.Export(eventForm, fileName);

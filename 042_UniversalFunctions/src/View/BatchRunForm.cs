@@ -54,7 +54,7 @@ namespace UniversalFunctions.View
                     var universalFunctionToRun = UniversalFunctionController.GetConfiguration(configurationToRun.UniversalFunction);
 
                     // The function type, compared as its pane level string, selects the runner.
-                    if (universalFunctionToRun.Function == Module.GetPaneLevelAsString((int)SBO.QuariFen.LRF.Functions.FileImporter))
+                    if (universalFunctionToRun.Function == Module.GetPaneLevelAsString(Module.PaneLevelFileImporter))
                     {
                         var runner = new Runner(configurationToRun);
                         // The import runs on its own thread so the UI thread is not blocked while
@@ -62,7 +62,7 @@ namespace UniversalFunctions.View
                         Thread runnerThread = new Thread(runner.Run);
                         runnerThread.Start();
                     }
-                    else if (universalFunctionToRun.Function == Module.GetPaneLevelAsString((int)SBO.QuariFen.LRF.Functions.SimpleDynamicQueryExport))
+                    else if (universalFunctionToRun.Function == Module.GetPaneLevelAsString(Module.PaneLevelFileExporter))
                     {
                         BatchRunSelectionForm.OpenForm(configurationToRun);
                     }

@@ -127,7 +127,7 @@ namespace UniversalFunctions.View
                 {
                     Notification.StatusbarWarning(Translation.Running);
                     var batch = UniversalFunctionBatchController.GetConfiguration(_configurationToRun);
-                    var universalFunction = new FileExporter.Function();
+                    var universalFunction = new Functions.FileExporter.Function();
                     var statuses = universalFunction.ActivateFunctionForBatch(_keysToRun, batch.UniversalFunction, batch.LoggingEnabled);
                     // The result form opens only when statuses came back; otherwise a status bar
                     // warning is shown.

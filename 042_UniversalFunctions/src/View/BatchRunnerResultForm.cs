@@ -13,9 +13,6 @@ namespace UniversalFunctions.View
 {
     // ReSharper disable UnassignedField.Compiler
     // ReSharper disable once ClassNeverInstantiated.Compiler
-    [B1Form(FormType)]
-    [B1FormPosition(FormPosition.Default)]
-    [B1FormWidthAndHeight(ResizeType.AllowResize, true)]
     // ReSharper restore UnassignedField.Compiler
     internal class BatchRunnerResultForm : ModuleFormAdapter
     {
@@ -151,7 +148,7 @@ namespace UniversalFunctions.View
                 B1Grid batchGridFails = form.Grids.Add(Grid.ResultError, datatableResult, 790, 250);
 
                 //Add buttons
-                form.Buttons.AddOk(B1FormItemUid.Button.Cancel, SboTranslation.Cancel);
+                form.Buttons.AddOk("2", SboTranslation.Cancel);
 
                 // Each PlaceBelow anchors on an item placed just before it: the note first, then
                 // the success grid, then the error grid.

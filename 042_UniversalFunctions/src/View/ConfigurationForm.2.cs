@@ -23,7 +23,6 @@ using UniversalFunctions.Functions.Macro.Scripter.Control;
 using UniversalFunctions.Functions.Macro.Scripter.Model;
 using UniversalFunctions.LRF;
 using UniversalFunctions.Model;
-using UniversalFunctions.Utilities;
 using UniversalFunctions.View;
 using BoFormItemTypes = SAPbouiCOM.BoFormItemTypes;
 using BoFormMode = SAPbouiCOM.BoFormMode;
@@ -33,6 +32,7 @@ using MessageBox = System.Windows.Forms.MessageBox;
 using FolderBrowserDialog = SBO.UI.Dialogs.FolderBrowserDialog;
 using OpenFileDialog = SBO.UI.Dialogs.OpenFileDialog;
 using SaveFileDialog = SBO.UI.Dialogs.SaveFileDialog;
+using ImportExportController = UniversalFunctions.Control.ImportExportController;
 
 namespace UniversalFunctions.View
 {
@@ -731,13 +731,13 @@ namespace UniversalFunctions.View
 
         private static void Import(B1Form eventForm)
         {
-            var answer = Notification.Prompt(SboTranslation.ImportOneOrMultipleConfigurations, SboTranslation.One, SboTranslation.Multiple, SboTranslation.Cancel);
+            var answer = Notification.Prompt(SboTranslation.ImportOneOrMultipleConfigurations, SboTranslation.One, SboTranslation.Multiple, SboTranslation.Cancel, MessageBoxButton.Button1);
             switch (answer)
             {
                 case MessageBoxButton.Button1:
                     try
                     {
-                        string selectedFile = OpenFileDialog.ChooseFile(CommonDialogFilterTypes.UniversalFunctionFile);
+                        string selectedFile = OpenFileDialog.ChooseFile(CommonDialogFilterTypes.Xml);
                         if (!String.IsNullOrEmpty(selectedFile))
                         {
                             // A single import always loads into add mode, switching there first so
@@ -763,7 +763,7 @@ namespace UniversalFunctions.View
                     }
                     break;
                 case MessageBoxButton.Button2:
-                    ImportExportForm.OpenForm(FunctionsType.Import);
+                    ImportExportForm.OpenForm(ImportExportForm.Panelevel.Import);
                     break;
             }
         }
@@ -774,7 +774,7 @@ namespace UniversalFunctions.View
             // multiple export is offered.
             if (eventForm.Mode == BoFormMode.fm_OK_MODE || eventForm.Mode == BoFormMode.fm_UPDATE_MODE)
             {
-                var answer = Notification.Prompt(SboTranslation.ExportThisOrMultipleConfigurations, SboTranslation.This, SboTranslation.Multiple, SboTranslation.Cancel);
+                var answer = Notification.Prompt(SboTranslation.ExportThisOrMultipleConfigurations, SboTranslation.This, SboTranslation.Multiple, SboTranslation.Cancel, MessageBoxButton.Button1);
                 switch (answer)
                 {
                     case MessageBoxButton.Button1:
@@ -789,7 +789,7 @@ namespace UniversalFunctions.View
                         var sfg = new System.Windows.Forms.SaveFileDialog
                             {
                                 RestoreDirectory = true,
-                                Filter = CommonDialogFunctions.GetFilter(CommonDialogFilterTypes.UniversalFunctionFile),
+                                Filter = CommonDialogFunctions.GetFilter(CommonDialogFilterTypes.Xml),
                                 FileName = proposedFileName
                             };
                         string filePath = SaveFileDialog.ChooseFile(sfg);
@@ -812,7 +812,7 @@ namespace UniversalFunctions.View
 
         private static void ExportMultiple()
         {
-            ImportExportForm.OpenForm(FunctionsType.Export);
+            ImportExportForm.OpenForm(ImportExportForm.Panelevel.Export);
         }
     }
 }

@@ -4,18 +4,14 @@ using System.Linq;
 using System.Text;
 using SBO.QuariFen;
 using SBO.UI;
-using SBO.UI.Extensions;
 using SBO.UI.FormItems;
 using SBO.Businesslogic;
 using SBO.Businesslogic.Extensions;
-using SBO.Businesslogic.Diagnostics;
 using UniversalFunctions.Model;
 using UniversalFunctions.Functions.ContentCreator.Model;
 using UniversalFunctions.Functions.ContentCreator.Control;
-using UniversalFunctions.Functions.ContentCreator.Control.ValidValue;
 using UniversalFunctions.Functions.CrystalReport.Model;
 using UniversalFunctions.Functions.Macro.Control;
-using UniversalFunctions.View.EventFilter;
 using Shared.Control;
 using SboTranslation = SBO.QuariFen.LRF.SboTranslation;
 
@@ -71,7 +67,7 @@ namespace UniversalFunctions.View
                 B1ComboBox cbx_de_sel = form.ComboBoxes.Add("BOY_8", true, "@BOY_41_FUNCTIONS", "U_BOY_FUNC", 150);
 
                 B1ComboBox cbxcate = form.ComboBoxes.Add("BOY_C1", true, "@BOY_41_FUNCTIONS", "U_BOY_CATE", 425);
-                B1EditText etxt_remarks = form.EditTexts.AddTextArea("BOY_7", SboTranslation.Remarks, "@BOY_41_FUNCTIONS", "U_BOY_RMKS", 425, 28);
+                B1EditText etxt_remarks = form.EditTexts.AddTextArea("BOY_7", SboTranslation.Remarks, "@BOY_41_FUNCTIONS", "U_BOY_RMKS", 425, 28, false);
 
                 form.Buttons.AddBottomRight("BOY_52", SboTranslation.Export);
                 // The variable holds the Import button even though it is named export. It is
@@ -113,12 +109,12 @@ namespace UniversalFunctions.View
                 // up in find mode.
                 form.BrowseBy = "BOY_5";
 
-                form.Buttons.AddHelpButtonToPane(PaneLevel.ConfigurationRelated, "BOY_131", true);
-                form.Buttons.AddHelpButtonToPane(PaneLevel.ConfigurationRelated, "BOY_87", true);
-                form.Buttons.AddHelpButtonToPane(PaneLevel.ConfigurationRelated, "BOY_132", true);
-                form.Buttons.AddHelpButtonToPane(PaneLevel.ConfigurationRelated, "BOY_20", true);
-                form.Buttons.AddHelpButtonToPane(PaneLevel.BillOfMaterials, "BOY_124", false);
-                form.Buttons.AddHelpButtonToPane(PaneLevel.BillOfMaterialConfiguration, "BOY_156", false);
+                form.Buttons.AddHelpButtonToPane(Panelevels.SqlReport, "BOY_131", true);
+                form.Buttons.AddHelpButtonToPane(Panelevels.SqlReport, "BOY_87", true);
+                form.Buttons.AddHelpButtonToPane(Panelevels.SqlReport, "BOY_132", true);
+                form.Buttons.AddHelpButtonToPane(Panelevels.SqlReport, "BOY_20", true);
+                form.Buttons.AddHelpButtonToPane(Panelevels.CrystalReport, "BOY_124", false);
+                form.Buttons.AddHelpButtonToPane(Panelevels.ContentCreator, "BOY_156", false);
                 
 
 
@@ -195,7 +191,7 @@ namespace UniversalFunctions.View
                 // string. The stored field therefore holds values like "0" and not enum names.
                 var configdefaultcolumn_validvalue = new Dictionary<string, string> {
                     { DynamicItemDataFormatType.String.ToInteger().ToString(), LRF.Translation.String },
-                    { DynamicItemDataFormatType.Integer.ToInteger().ToString(), SboTranslation.Number },
+                    { DynamicItemDataFormatType.Number.ToInteger().ToString(), SboTranslation.Number },
                     { DynamicItemDataFormatType.Currency.ToInteger().ToString(), SboTranslation.Currency },
                     { DynamicItemDataFormatType.Date.ToInteger().ToString(), SboTranslation.Date }
                 };

@@ -7,10 +7,8 @@ namespace UniversalFunctions.View
 {
 	using System;
 	using SBO.QuariFen;
-	using SBO.QuariFen.Forms;
 	using SBO.UI;
 	using SBO.UI.Collections;
-	using SBO.UI.ExceptionHandling;
 	using SBO.UI.FormItems;
 
 	/// <summary>The Form used to manage user configuration.</summary> 

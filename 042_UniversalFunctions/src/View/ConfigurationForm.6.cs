@@ -6,73 +6,17 @@ using System.Windows.Forms;
 using Elderix.Utilities;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
-using QWhale.Editor;
-using QWhale.Common;
-using QWhale.Syntax;
 using SAPbouiCOM;
-using SBO.Quarifen.Event;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.Businesslogic;
 using SBO.UI;
 using SBO.UI.FormItems;
 using SBO.UI.Collections;
-using SBO.UI.Helpers;
-using UniversalFunctions.Functions.AddContracts.Model;
-using UniversalFunctions.Functions.AddContracts.Persistence;
-using UniversalFunctions.Functions.AddContracts.View;
-using UniversalFunctions.Functions.Calendar.Model;
+using ValidValues = SBO.UI.Collections.ValidValues;
 using UniversalFunctions.View;
-using UniversalFunctions.Functions.Clone.Model;
-using UniversalFunctions.Functions.CloneBin.Model;
-using UniversalFunctions.Functions.ClonePurchaseDocument.Model;
-using UniversalFunctions.Functions.ClonePurchaseDocument.Persistence;
-using UniversalFunctions.Functions.ClonePurchaseDocument.View;
-using UniversalFunctions.Functions.ClosePurchaseDocument.Model;
-using UniversalFunctions.Functions.ClosePurchaseDocument.View;
-using UniversalFunctions.Functions.CollectPostings.Model;
-using UniversalFunctions.Functions.CreateGenericCalculation.Model;
-using UniversalFunctions.Functions.CreatePayments.Model;
-using UniversalFunctions.Functions.CreateQryWithRestrictions.Model;
-using UniversalFunctions.Functions.DuplicateContract.Model;
-using UniversalFunctions.Functions.DuplicateContract.Persistence;
-using UniversalFunctions.Functions.DuplicateContract.View;
-using UniversalFunctions.Functions.EmailDocs.Model;
-using UniversalFunctions.Functions.EmailDocs.View;
-using UniversalFunctions.Functions.ExecuteMatrixOperation.Model;
-using UniversalFunctions.Functions.ExecuteMatrixOperation.View;
-using UniversalFunctions.Functions.ExecuteQuery.Model;
-using UniversalFunctions.Functions.ExecuteQuery.View;
-using UniversalFunctions.Functions.ExportImportCartStandard.View;
-using UniversalFunctions.Functions.FindData.Model;
-using UniversalFunctions.Functions.InvoiceContract.Model;
-using UniversalFunctions.Functions.InvoiceContract.Persistence;
-using UniversalFunctions.Functions.InvoiceContract.View;
-using UniversalFunctions.Functions.Letters.Model;
-using UniversalFunctions.Functions.Letters.View;
-using UniversalFunctions.Functions.ManageContractModules.Persistence;
-using UniversalFunctions.Functions.QueryGenerator.Model;
-using UniversalFunctions.Functions.QueryGenerator.View;
-using UniversalFunctions.Functions.QueryManager.View;
-using UniversalFunctions.Functions.ScanOrders.Model;
-using UniversalFunctions.Functions.ScanOrders.Persistence;
-using UniversalFunctions.Functions.ScanOrders.View;
-using UniversalFunctions.Functions.SearchOrders.Datagateway;
-using UniversalFunctions.Functions.SearchOrders.Model;
-using UniversalFunctions.Functions.SearchOrders.View;
-using UniversalFunctions.Functions.SqlBasedApprovalStage.Model;
 using UniversalFunctions.Functions.SqlReport.Model;
 using UniversalFunctions.Functions.SqlReport.View;
-using UniversalFunctions.Functions.ThirdPartyPayments.Model;
-using UniversalFunctions.Functions.UcCreator.Model;
-using UniversalFunctions.Functions.UcCreator.View;
-using UniversalFunctions.Functions.UcFile.Model;
-using UniversalFunctions.Functions.UcGroup.Model;
-using UniversalFunctions.Functions.UcItem.Model;
-using UniversalFunctions.Functions.UcMenu.Model;
-using UniversalFunctions.Functions.UcTable.Model;
-using UniversalFunctions.Functions.WildCardSearch.Model;
-using UniversalFunctions.Functions.WildCardSearch.View;
 
 namespace UniversalFunctions.View
 {
@@ -155,8 +99,8 @@ namespace UniversalFunctions.View
             mxLLRT.Columns.AddEditText("BOY_137a", "#", 25, false, true, "@BOY_41_FUNC_L04", "LineId");
             mxLLRT.Columns.AddEditText("BOY_137b", LRF.Translation.Result, 50, true, true, "@BOY_41_FUNC_L04", "U_BOY_LL_RES");
             mxLLRT.Columns.AddLinkedButton("BOY_137c", LRF.Translation.FirstPassUf, 50, true, true, "@BOY_41_FUNC_L04",
-                "U_BOY_LL_FPUF");
-            mxLLRT.Columns.AddLinkedButton("BOY_137d", LRF.Translation.LineUf, 50, true, true, "@BOY_41_FUNC_L04", "U_BOY_LL_LUF");
+                "U_BOY_LL_FPUF", SAPbouiCOM.BoLinkedObject.lf_None);
+            mxLLRT.Columns.AddLinkedButton("BOY_137d", LRF.Translation.LineUf, 50, true, true, "@BOY_41_FUNC_L04", "U_BOY_LL_LUF", SAPbouiCOM.BoLinkedObject.lf_None);
             mxLLRT.Columns.AddEditText("BOY_137e", LRF.Translation.FinalResultValue, 50, true, true, "@BOY_41_FUNC_L04",
                 "U_BOY_LL_FRV");
             mxLLRT.Columns.AddComboBox("BOY_137f", LRF.Translation.FinalResultType, 50, true, true, "@BOY_41_FUNC_L04",
@@ -173,7 +117,7 @@ namespace UniversalFunctions.View
             mxLLRC.Columns.AddEditText("BOY_138c", LRF.Translation.CompareValue, 50, true, true, "@BOY_41_FUNC_L05",
                 "U_BOY_LL_FRCCV");
             mxLLRC.Columns.AddLinkedButton("BOY_138f", LRF.Translation.UniversalFunction, 50, true, true, "@BOY_41_FUNC_L05",
-                "U_BOY_LL_FRUF");
+                "U_BOY_LL_FRUF", SAPbouiCOM.BoLinkedObject.lf_None);
 
             /* rows */
             lLineItemUid.Move(5, 59);

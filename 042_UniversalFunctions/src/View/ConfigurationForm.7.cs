@@ -844,7 +844,7 @@ namespace UniversalFunctions.View
                             }
                         }
                     }
-                    oMatrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Refresh);
+                    oMatrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
                 }
                 catch (Exception ex)
                 {

@@ -16,12 +16,9 @@ using UniversalFunctions.Functions.Macro.Control;
 using UniversalFunctions.Functions.Macro.Scripter.View;
 using UniversalFunctions.Functions.SqlReport.Control;
 using UniversalFunctions.Functions.SqlReport.View;
-using UniversalFunctions.Functions.XmlReport.Control;
-using UniversalFunctions.Functions.XmlReport.View;
 using UniversalFunctions.LRF;
 using UniversalFunctions.Model;
 using UniversalFunctions.Functions.LineLoop.Control;
-using UniversalFunctions.Functions.XmlReport.Model;
 using UniversalFunctions.Functions.FileExporter.Control;
 
 namespace UniversalFunctions.View
@@ -352,7 +349,7 @@ namespace UniversalFunctions.View
                 else if (pVal.IsItemPressed("BOY_65"))
                 {
                     var saveReportFormat = (Functions.CrystalReport.Model.CrystalReportSaveFormat)eventForm.ComboBoxes["BOY_63"].GetDataSourceValueAsInteger();
-                    var saveFileDialog = new SaveFileDialog { Filter = SBO.UI.Dialogs.CommonDialogFunctions.GetFilter(SBO.UI.Dialogs.CommonDialogFilterTypes.CrystalReportSaveFormat) };
+                    var saveFileDialog = new SaveFileDialog { Filter = SBO.UI.Dialogs.CommonDialogFunctions.GetFilter(SBO.UI.Dialogs.CommonDialogFilterTypes.CrystalReportExportTypes) };
                     // FilterIndex is 1-based and follows the order of the filter string: PDF 1,
                     // Word 2, Excel 3, RTF 4, and anything else 5. Keep it in step with the
                     // CrystalReportSaveFormat filter.

@@ -10,14 +10,6 @@ using SBO.QuariFen.LRF;
 using SBO.UI;
 using SBO.UI.Dialogs;
 using SBO.UI.FormItems;
-using SBO.UI.FormItems.FormItemEvents;
-using SBO.UI.Menu;
-using SBO.UI.Menu.MenuItemEvents;
-using SBO.UI.Notifications;
-using SBO.UI.Queries;
-using SBO.UI.Settings;
-using SBO.UI.Settings.AddOnUI;
-using SBO.UI.Settings.SBOObjectUI;
 using UniversalFunctions.Control;
 using UniversalFunctions.LRF;
 using UniversalFunctions.Model;
@@ -40,7 +32,7 @@ namespace UniversalFunctions.View
         }
 
 
-        public override void EventItem(Events.B1ItemEvent pVal, B1Form eventForm)
+        public override void EventItem(SBO.UI.Events.B1ItemEvent pVal, B1Form eventForm)
         {
             base.EventItem(pVal, eventForm);
 

@@ -4,14 +4,6 @@ using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.UI;
 using SBO.UI.FormItems;
-using SBO.UI.FormItems.FormItemEvents;
-using SBO.UI.Menu;
-using SBO.UI.Menu.MenuItemEvents;
-using SBO.UI.Notifications;
-using SBO.UI.Queries;
-using SBO.UI.Settings;
-using SBO.UI.Settings.AddOnUI;
-using SBO.UI.Settings.SBOObjectUI;
 using UniversalFunctions.Control;
 using UniversalFunctions.LRF;
 
@@ -29,7 +21,7 @@ namespace UniversalFunctions.View
         {
         }
 
-        public override void EventItem(Events.B1ItemEvent pVal, B1Form eventForm)
+        public override void EventItem(SBO.UI.Events.B1ItemEvent pVal, B1Form eventForm)
         {
             base.EventItem(pVal, eventForm);
 
@@ -44,7 +36,7 @@ namespace UniversalFunctions.View
             }
         }
 
-        private static void GoToNewUf(Events.B1ItemEvent pVal, B1Form eventForm)
+        private static void GoToNewUf(SBO.UI.Events.B1ItemEvent pVal, B1Form eventForm)
         {
             // Stops the default link handling so only the configuration window opens.
             pVal.BubbleEvent = false;

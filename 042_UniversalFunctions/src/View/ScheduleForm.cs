@@ -14,8 +14,6 @@ using SBO.UI.FormItems;
 using Shared;
 using Shared.Control;
 using Shared.Model;
-using SBO.UI.Extensions.B1EditText;
-using SBO.UI.Query;
 using DateTime = System.DateTime;
 
 

@@ -22,15 +22,11 @@ namespace Tests.SboDi
     }
 
     /// <summary>Recordset commands, user tables, metadata and the data layer against the DI stand-in.</summary>
-    [Collection("Client stand-in")]
+    [Collection("Addon")]
     public class DiTests
     {
         public DiTests()
         {
-            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("COMPANY_DB")))
-                Environment.SetEnvironmentVariable("COMPANY_DB", Path.Combine(Path.GetTempPath(), "sbo-tests-" + Guid.NewGuid().ToString("N") + ".db"));
-            Connection.Connect("", "manager", "", "SBODEMO", "", BoSuppLangs.ln_English, BoDataServerTypes.dst_MSSQL2008);
-            DataLayer.Initialize(new B1RecordsetDataLayerProvider());
             var changed = false;
             UserDefinedTables.Add("BOY_DIT", "DI tests", BoUTBTableType.bott_NoObject, ref changed);
             UserDefinedFields.AddAlphaRegular("BOY_DIT", "BOY_TXT", "Text", 50, ref changed);

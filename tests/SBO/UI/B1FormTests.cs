@@ -11,16 +11,9 @@ using Xunit;
 namespace Tests.SboUi
 {
     /// <summary>Forms, item events and data sources of the framework against the client stand-in.</summary>
-    [Collection("Client stand-in")]
+    [Collection("Addon")]
     public class B1FormTests
     {
-        public B1FormTests()
-        {
-            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("COMPANY_DB")))
-                Environment.SetEnvironmentVariable("COMPANY_DB", Path.Combine(Path.GetTempPath(), "sbo-tests-" + Guid.NewGuid().ToString("N") + ".db"));
-            Client.ReadStandardInput = false;
-            Connection.Connect();
-        }
 
         private static B1Form DesignForm(string formType)
         {

@@ -6,7 +6,7 @@ using System.IO;
 using System.Text;
 using BankIn.Model;
 using SBO.DataAccess;
-using SBO.DI.B1BusinessObjects;
+using static SBO.DI.B1BusinessObjects;
 
 namespace BankIn.Control.Formats
 {

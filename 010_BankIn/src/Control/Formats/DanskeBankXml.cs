@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Xml;
 using SBO.UI;
-using SBO.UI.Application;
 
 namespace BankIn.Control.Formats
 {

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using SBO.UI;
-using SBO.UI.Application;
 
 namespace BankIn.Control.Formats
 {

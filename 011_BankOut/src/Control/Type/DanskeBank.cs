@@ -4,8 +4,6 @@ using System.Text;
 using SBO.Businesslogic;
 using SBO.UI;
 using SBO.DataAccess;
-using SBO.UI.Controller;
-using SBO.UI.Form;
 using BankOut.Model;
 
 namespace BankOut.Control.Type

@@ -20,6 +20,9 @@ namespace SBO.Feedback.Model
     public enum Operation
     {
         Overwrite = 1,
-        Append = 2
+        Append = 2,
+        Sum = 3,
+        Count = 4,
+        Set = 5
     }
 }

@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using SAPbouiCOM;
-using SBO.Base.FormInfo;
 using SBO.Businesslogic;
 using SBO.Businesslogic.FormInfo;
 using SBO.DataAccess;
 using SBO.Logging;
 using SBO.UI;
 using SBO.UI.FormItems;
-using SBO.UI.FormItems.Managers;
 using SBO.UI.FormItems.Xml;
 using UniversalFunctions.Control;
 using UniversalFunctions.Functions.ContentCreator.Model;
@@ -186,7 +184,7 @@ namespace UniversalFunctions.Functions.ContentCreator
                         {
                             var b1Combo = new B1ComboBox(dataItemCbo, activationsArguments.CurrentForm);
                             var sql = line.ValidValues;
-                            sql = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, sql, DynamicItemDataOutputStyle.UseStringDbData);
+                            sql = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, sql, DynamicItemDataOutputStyle.SqlStyle);
                             b1Combo.SetValidValues(GetValidValuesFromSql(sql.Replace("SQL:", String.Empty)));
                         }
                         else
@@ -214,7 +212,7 @@ namespace UniversalFunctions.Functions.ContentCreator
                                 {
                                     UdfValidValuesSource validValuesSource;
                                     var validValuesList = UdfHelper.GetValidValuesFromUdf(line.BindingTable, line.BindingField, out validValuesSource);
-                                    if (validValuesSource == UdfValidValuesSource.ColumnTable)
+                                    if (validValuesSource == UdfValidValuesSource.LinkedTable)
                                     {
                                         var columnTableCombo = new B1ComboBox(dataItemCbo, activationsArguments.CurrentForm);
                                         ValidValuesHelper.AddFixedValidValueInFront(new KeyValuePair<String, String>(string.Empty, String.Empty), ref validValuesList);
@@ -376,7 +374,7 @@ namespace UniversalFunctions.Functions.ContentCreator
                         {
                             var validValues = new Dictionary<string, string>();
                             var sql = line.ValidValues;
-                            sql = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, sql, DynamicItemDataOutputStyle.UseStringDbData);
+                            sql = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, sql, DynamicItemDataOutputStyle.SqlStyle);
                             var sqlRecords = DataLayer.GetRecords(sql.Replace("SQL:", String.Empty));
                             try
                             {
@@ -416,7 +414,7 @@ namespace UniversalFunctions.Functions.ContentCreator
                                 {
                                     UdfValidValuesSource validValuesSource;
                                     var validValuesList = UdfHelper.GetValidValuesFromUdf(line.BindingTable, line.BindingField, out validValuesSource);
-                                    if (validValuesSource == UdfValidValuesSource.ColumnTable)
+                                    if (validValuesSource == UdfValidValuesSource.LinkedTable)
                                     {
                                         ValidValuesHelper.AddFixedValidValueInFront(new KeyValuePair<String, String>(string.Empty, String.Empty), ref validValuesList);
                                         comboBox.ValidValues = validValuesList;

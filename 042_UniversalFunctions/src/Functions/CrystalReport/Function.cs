@@ -23,7 +23,7 @@ namespace UniversalFunctions.Functions.CrystalReport
     {
         public void ActivateFunction(IFunctionActivationArguments activationsArguments) {
             if (activationsArguments.CurrentForm == null) {
-                throw new Exception(Translation.InOrderToActivateAcontentCreator);
+                throw new Exception(Translation.InOrderToActivateACrystalReport);
             }
 
             Notification.StatusbarWarning(Translation.GeneratingCrystalReportPleaseWait);
@@ -59,7 +59,7 @@ namespace UniversalFunctions.Functions.CrystalReport
                 if (Regex.IsMatch(value.ToString(), "\\$\\[NULL\\]", RegexOptions.IgnoreCase)) {
                     value = null;
                 } else {
-                    value = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.TargetRow, activationsArguments.CurrentForm, value.ToString(), DynamicItemDataOutputStyle.Sql, activationsArguments.CommonEvent.FormDataObjectKey);
+                    value = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.TargetRow, activationsArguments.CurrentForm, value.ToString(), DynamicItemDataOutputStyle.SqlStyle, activationsArguments.CommonEvent.FormDataObjectKey);
                     value = B1DynamicSyntax.HandleSpecialSqlReplacement(value.ToString());
                 }
                 // When a parameter name repeats, the first value wins and later ones are dropped.
@@ -161,7 +161,7 @@ namespace UniversalFunctions.Functions.CrystalReport
             // runtime is missing.
             if (ex.Message.ToUpperInvariant().Contains("CRYSTALDECISIONS")) {
                 if (Notification.Prompt("Could not launch report since it was detected that the Crystal Report Runtime Enviroment was not installed. Go to the download page?")) {
-                    ExternalLauncher.Run("http://www.vendor-site.example/sbo");
+                    SBO.Businesslogic.ExternalLauncher.Run("http://www.vendor-site.example/sbo");
                 }
             } else {
                 Notification.MessageBox(string.Format("{0} ({1})", Translation.ErrorDuringGenerationOfCrystalReport, ex.Message));
@@ -172,7 +172,7 @@ namespace UniversalFunctions.Functions.CrystalReport
             // An "SQL:" value is resolved first, so the query result can still hold keywords and
             // date and time placeholders.
             inputString = GetSqlValuesToSet(activationsArguments.CurrentForm, activationsArguments.CommonEvent.TargetRow, inputString, activationsArguments);
-            inputString = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.TargetRow, activationsArguments.CurrentForm, inputString, DynamicItemDataOutputStyle.Sql, activationsArguments.CommonEvent.FormDataObjectKey);
+            inputString = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.TargetRow, activationsArguments.CurrentForm, inputString, DynamicItemDataOutputStyle.SqlStyle, activationsArguments.CommonEvent.FormDataObjectKey);
 
             if (Regex.IsMatch(inputString, "\\$\\[DATE\\]", RegexOptions.IgnoreCase)) {
                 var date = DateTime.Today.ToShortDateString();

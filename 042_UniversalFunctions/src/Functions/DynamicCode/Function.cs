@@ -20,7 +20,7 @@ namespace UniversalFunctions.Functions.DynamicCode
 
         public void ActivateFunction(IFunctionActivationArguments activationsArguments)
         {
-            var config = Control.ConfigurationController.GetConfiguration(activationsArguments.Code);
+            var config = UniversalFunctions.Control.ConfigurationController.GetConfiguration(activationsArguments.Code);
 
             if (config != null && config.DynamicCode != null)
             {

@@ -53,17 +53,17 @@ namespace UniversalFunctions.Functions.FileExporter
                 FileExportType = configurationFileExporter.SaveFileType;
 
                 // replace values in whatever is left
-                configurationFileExporter.BodyDataCSharp = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, configurationFileExporter.BodyDataCSharp, DynamicItemDataOutputStyle.AsCStyle);
-                configurationFileExporter.HeaderDataCSharp = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, configurationFileExporter.HeaderDataCSharp, DynamicItemDataOutputStyle.AsCStyle);
-                configurationFileExporter.FooterDataCSharp = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, configurationFileExporter.FooterDataCSharp, DynamicItemDataOutputStyle.AsCStyle);
+                configurationFileExporter.BodyDataCSharp = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, configurationFileExporter.BodyDataCSharp, DynamicItemDataOutputStyle.RawStyle);
+                configurationFileExporter.HeaderDataCSharp = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, configurationFileExporter.HeaderDataCSharp, DynamicItemDataOutputStyle.RawStyle);
+                configurationFileExporter.FooterDataCSharp = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, configurationFileExporter.FooterDataCSharp, DynamicItemDataOutputStyle.RawStyle);
                 // SQL sources go through the SQL replacement style and C# sources through the
                 // C-style one, so each kind gets values quoted for its own language.
-                configurationFileExporter.BodyDataSql = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, configurationFileExporter.BodyDataSql, DynamicItemDataOutputStyle.ViaSqlReplacements);
-                configurationFileExporter.HeaderDataSql = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, configurationFileExporter.HeaderDataSql, DynamicItemDataOutputStyle.ViaSqlReplacements);
-                configurationFileExporter.FooterDataSql = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, configurationFileExporter.FooterDataSql, DynamicItemDataOutputStyle.ViaSqlReplacements);
+                configurationFileExporter.BodyDataSql = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, configurationFileExporter.BodyDataSql, DynamicItemDataOutputStyle.SqlStyle);
+                configurationFileExporter.HeaderDataSql = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, configurationFileExporter.HeaderDataSql, DynamicItemDataOutputStyle.SqlStyle);
+                configurationFileExporter.FooterDataSql = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, configurationFileExporter.FooterDataSql, DynamicItemDataOutputStyle.SqlStyle);
 
                 // replace save file path values
-                configurationFileExporter.SaveFilePath = DocKeyReplaceController.ReplaceDocKeyWithData(docKey, (DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, configurationFileExporter.SaveFilePath, DynamicItemDataOutputStyle.AsCStyle)));
+                configurationFileExporter.SaveFilePath = DocKeyReplaceController.ReplaceDocKeyWithData(docKey, (DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, configurationFileExporter.SaveFilePath, DynamicItemDataOutputStyle.RawStyle)));
                 configurationFileExporter.SaveFilePath = UniversalFunctionController.GetSqlValuesToSet(activationsArguments.CurrentForm, activationsArguments.CommonEvent.SourceRow, configurationFileExporter.SaveFilePath, activationsArguments);
                 // replace each of the BodyLines
                 foreach (ConfigurationFileExporterBodyLines configurationFileExporterBodyLines in configurationFileExporter.BodyLines)
@@ -71,10 +71,10 @@ namespace UniversalFunctions.Functions.FileExporter
                     switch (configurationFileExporterBodyLines.LineDataType)
                     {
                         case ConfigurationFileExporterDataTypes.SQL:
-                            configurationFileExporterBodyLines.Data = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, configurationFileExporterBodyLines.Data, DynamicItemDataOutputStyle.ViaSqlReplacements);
+                            configurationFileExporterBodyLines.Data = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, configurationFileExporterBodyLines.Data, DynamicItemDataOutputStyle.SqlStyle);
                             break;
                         case ConfigurationFileExporterDataTypes.CSharp:
-                            configurationFileExporterBodyLines.Data = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, configurationFileExporterBodyLines.Data, DynamicItemDataOutputStyle.AsCStyle);
+                            configurationFileExporterBodyLines.Data = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.SourceRow, activationsArguments.CurrentForm, configurationFileExporterBodyLines.Data, DynamicItemDataOutputStyle.RawStyle);
                             break;
                         default:
                             // Any body line type other than SQL or C# stops the run before

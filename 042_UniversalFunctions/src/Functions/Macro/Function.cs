@@ -3,7 +3,6 @@ using System;
 using SBO.UI;
 using Shared.Control;
 using UniversalFunctions.Control;
-using UniversalFunctions.Extensions;
 using UniversalFunctions.Functions.Macro.Control;
 using UniversalFunctions.LRF;
 using UniversalFunctions.Model;
@@ -32,7 +31,7 @@ namespace UniversalFunctions.Functions.Macro
             if (configuration != null && configuration.Macro != null)
             {
                 //First we have to change the macro so it has actual values in it
-                ConfigurationMacro macro = configuration.Macro.Clone<ConfigurationMacro>();
+                ConfigurationMacro macro = configuration.Macro.Clone();
                 string actualMacro = macro.Macro;
                 CommonEventObject commonEvent = activationsArguments.CommonEvent;
 

@@ -65,7 +65,7 @@ namespace UniversalFunctions.Functions.Message
                     }
 
                     // Dynamic keywords are replaced after the SQL step, wrapped in quotes for SQL.
-                    messageSqlString = SBO.Businesslogic.DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.TargetRow, activationsArguments.CurrentForm, messageSqlString, SBO.Businesslogic.DynamicItemDataOutputStyle.WrappedInQuotesForSql, activationsArguments.CommonEvent.FormDataObjectKey);
+                    messageSqlString = SBO.Businesslogic.DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.TargetRow, activationsArguments.CurrentForm, messageSqlString, SBO.Businesslogic.DynamicItemDataOutputStyle.SqlStyle, activationsArguments.CommonEvent.FormDataObjectKey);
 
                     switch (message.MessageType)
                     {

@@ -237,7 +237,7 @@ namespace UniversalFunctions.Functions.MustHaveValue
                     if (validValues != String.Empty)
                         return validValuesListString.Contains(valueString);
                     return emptyValueString != valueString;
-                case DynamicItemDataFormatType.Integer:
+                case DynamicItemDataFormatType.Number:
                     int valueInteger = Convert.ToInt32(value1, CultureInfo.InvariantCulture);
                     // With no empty value configured, 0 counts as empty, so "0" fails when no
                     // valid values are given.
@@ -268,7 +268,7 @@ namespace UniversalFunctions.Functions.MustHaveValue
                         return validValuesListInteger.Contains(valueInteger);
                     }
                     return emptyValueInteger != valueInteger;
-                case DynamicItemDataFormatType.DateTime:
+                case DynamicItemDataFormatType.Date:
                     // The form gives dates as yyyyMMdd, while the configured empty and valid dates
                     // use yyyy-MM-dd.
                     DateTime valueDateTime = DateTime.ParseExact(value1, "yyyyMMdd", CultureInfo.InvariantCulture);
@@ -289,7 +289,7 @@ namespace UniversalFunctions.Functions.MustHaveValue
                     if (validValues != string.Empty)
                         return validValuesListDateTime.Contains(valueDateTime);
                     return emptyValueDateTime != valueDateTime;
-                case DynamicItemDataFormatType.Double:
+                case DynamicItemDataFormatType.Currency:
                     // Form values can carry currency codes and local separators, so they are
                     // normalised before the invariant parse.
                     double valueDouble = Convert.ToDouble(DynamicItemData.RemoveCurrencyCodesAndFixDecimalAndSeperators(value1), CultureInfo.InvariantCulture);

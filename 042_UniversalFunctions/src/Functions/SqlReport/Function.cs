@@ -1,7 +1,7 @@
 using System;
-using SAPbobsCOM;
+using BoObjectTypes = SAPbobsCOM.BoObjectTypes;
 using SBO.DataAccess;
-using SBO.DI.B1BusinessObjects;
+using static SBO.DI.B1BusinessObjects;
 using SBO.UI;
 using SBO.UI.FormItems;
 using UniversalFunctions.Functions.SqlReport.Model;
@@ -48,7 +48,7 @@ namespace UniversalFunctions.Functions.SqlReport
                     activationsArguments.CurrentForm, sql, activationsArguments.CommonEvent.FormDataObjectKey);
                 formTitle   = Module.ReplaceSpecialKeywords(formTitle, false);
                 formTitle   = SBO.Businesslogic.DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.TargetRow,
-                    activationsArguments.CurrentForm, formTitle, SBO.Businesslogic.DynamicItemDataOutputStyle.Normal,  activationsArguments.CommonEvent.FormDataObjectKey);
+                    activationsArguments.CurrentForm, formTitle, SBO.Businesslogic.DynamicItemDataOutputStyle.RawStyle,  activationsArguments.CommonEvent.FormDataObjectKey);
 
                 if (sql.Contains("[%0]") || sql.Contains("[%1]") || sql.Contains("[%2]") || sql.Contains("[%3]") ||
                     sql.Contains("[%4]") || sql.Contains("[%5]") || sql.Contains("[%6]") || sql.Contains("[%7]") || 

@@ -122,7 +122,7 @@ namespace UniversalFunctions.Functions.ContentCreator.Control
             // headers are then renumbered to match the reloaded rows.
             var matrix = eventForm.Matrixes[matrixContentCreatorUid];
             matrix.LoadFromDataSource();
-            matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.LoadFromDataSource);
+            matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
         }
 
         /// <summary>

@@ -19,8 +19,8 @@ namespace UniversalFunctions.Functions.CrystalReport.Control
             {
                 var databaseInformation = DatabaseInformationController.GetDatabaseInformation();
 
-                var serverName = UI.Connection.SboApplication.Company.ServerName;
-                var databaseName = UI.Connection.SboApplication.Company.DatabaseName;
+                var serverName = SBO.UI.Connection.SboApplication.Company.ServerName;
+                var databaseName = SBO.UI.Connection.SboApplication.Company.DatabaseName;
                 var username = databaseInformation.DatabaseUsername;
                 var password = databaseInformation.DatabasePassword;
                 var ido = databaseInformation.UseIntegratedSecurity;

@@ -1,5 +1,4 @@
 using SBO.DI;
-using SBO.Extensions;
 using SBO.UI;
 using SBO.UI.FormItems;
 using System;
@@ -113,7 +112,7 @@ namespace UniversalFunctions.Functions.CrystalReport.Control
             // The matrix shows the data source only after this reload. Row numbers are then
             // renumbered to match the new rows.
             matrix.LoadFromDataSource();
-            matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Standard);
+            matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
         }
 
         /// <summary>

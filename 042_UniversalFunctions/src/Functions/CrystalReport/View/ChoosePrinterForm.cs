@@ -4,7 +4,6 @@ using SBO.QuariFen;
 using SAPbouiCOM;
 using SBO.Businesslogic;
 using SBO.UI;
-using SBO.Model;
 using SBO.UI.FormItems;
 using SBO.UI.Events;
 using SBO.QuariFen.LRF;

@@ -93,7 +93,7 @@ namespace UniversalFunctions.Functions.CrystalReport.View
                     else
                     {
                         // B1Up Object Type
-                        Model.Configuration configuration = Control.ConfigurationController.GetConfiguration(tableName);
+                        UniversalFunctions.Model.Configuration configuration = UniversalFunctions.Control.ConfigurationController.GetConfiguration(tableName);
                         if (configuration != null)
                         {
                             // The key reaches the function through module state, so it is assigned

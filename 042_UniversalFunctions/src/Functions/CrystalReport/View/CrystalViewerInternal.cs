@@ -63,7 +63,7 @@ namespace UniversalFunctions.Functions.CrystalReport.View
         public static void OpenForm(ReportDocument reportDocument)
         {
             var viewer = new CrystalViewer(reportDocument);
-            viewer.OpenForm(FormType, LRF.Translation.CrystalReport);
+            viewer.OpenForm(FormType, LRF.Translation.CrystalReport, 1000, 900, BoFormBorderStyle.fbs_Sizable, DefaultWindowPosition.Centered, BoFormStateEnum.fs_Maximized);
             // The handler is attached after the form opens, so clicks before this point are not
             // routed.
             viewer.ClickPage += CrystalViewerClickPage;

@@ -1,12 +1,9 @@
 using System;
 using System.Xml;
 using UniversalFunctions.Model;
-using SBO.UI.Application;
 using SBO.UI;
 using SBO.UI.FormItems;
 using UniversalFunctions.LRF;
-using UniversalFunctions.LRF.Events;
-using UniversalFunctions.LRF.Model;
 using SBO.DI;
 
 namespace UniversalFunctions.Functions.FileExporter.Control

@@ -53,16 +53,16 @@ namespace UniversalFunctions.Functions.FileExporter.Control
 
                                         switch (columntype)
                                         {
-                                            case DataLayerColumnType.Alpha:
+                                            case DataLayerColumnType.String:
                                                 result.Add(columnName, new FileExporterValue(row.GetValueAsString(i)));
                                                 break;
-                                            case DataLayerColumnType.Int:
+                                            case DataLayerColumnType.Integer:
                                                 result.Add(columnName, new FileExporterValue(row.GetValueAsInteger(i)));
                                                 break;
                                             case DataLayerColumnType.DateTime:
                                                 result.Add(columnName, new FileExporterValue(row.GetValueAsDateTime(i)));
                                                 break;
-                                            case DataLayerColumnType.Float:
+                                            case DataLayerColumnType.Double:
                                                 result.Add(columnName, new FileExporterValue(row.GetValueAsDouble(i)));
                                                 break;
                                             default:
@@ -140,13 +140,13 @@ namespace UniversalFunctions.Functions.FileExporter.Control
 
                                 switch (columntype)
                                 {
-                                    case DataLayerColumnType.Alpha:
+                                    case DataLayerColumnType.String:
                                         lineDictioanry.Add(columnName, new FileExporterValue(row.GetValueAsString(i)));
                                         break;
-                                    case DataLayerColumnType.Int:
+                                    case DataLayerColumnType.Integer:
                                         lineDictioanry.Add(columnName, new FileExporterValue(row.GetValueAsInteger(i)));
                                         break;
-                                    case DataLayerColumnType.Float:
+                                    case DataLayerColumnType.Double:
                                         lineDictioanry.Add(columnName, new FileExporterValue(row.GetValueAsDouble(i)));
                                         break;
                                     case DataLayerColumnType.DateTime:

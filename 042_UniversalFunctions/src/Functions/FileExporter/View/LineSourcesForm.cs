@@ -5,11 +5,9 @@ using System.Windows.Forms;
 
 using SAPbouiCOM;
 
-using SBO.Core;
 using SBO.UI;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
-using SBO.UI.Validation;
 
 using UniversalFunctions.Functions.FileExporter.Control;
 
@@ -19,7 +17,6 @@ using UniversalFunctions.View;
 
 using BoFormMode = SAPbouiCOM.BoFormMode;
 using BoFormBorderStyle = SAPbouiCOM.BoFormBorderStyle;
-using BoManagedDataSourceType = SBO.UI.BoManagedDataSourceType;
 using BoComboDisplayType = SAPbouiCOM.BoComboDisplayType;
 using BoMatrixSelect = SAPbouiCOM.BoMatrixSelect;
 

@@ -147,7 +147,7 @@ namespace UniversalFunctions.Functions.FileExporter.View
                 form.UserDatasources.Add(Userdatasource.SourceDataType, BoDataType.dt_SHORT_NUMBER);
 
                 var editText = form.EditTexts.AddTextArea(EditText.Template, Translation.Template, Userdatasource.Template, 
-                                                            EditDefaultWidth, EditDefaultHeight);
+                                                            EditDefaultWidth, EditDefaultHeight, true);
                 editText.Move(5, 5);
 
                 form.Buttons.AddOk(Buttons.Ok, SboTranslation.Ok);

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using SBO.Businesslogic;
-using SBO.SboCommon;
 using SAPbouiCOM;
-using SBO.Model;
 using SBO.UI;
 using SBO.UI.FormItems;
 using UniversalFunctions.Control;
@@ -31,7 +29,7 @@ namespace UniversalFunctions.Functions.LineLoop.Control {
             if (!string.IsNullOrEmpty(actionFinalResult.Value)) {
 
                 string value = UniversalFunctionController.GetSqlValuesToSet(eventForm, row, actionFinalResult.Value, activationArguments);
-                value = DynamicItemData.ReplaceDynamicKeywordsWithData(row, eventForm, value, DynamicItemDataOutputStyle.NoQuotes, activationArguments.CommonEvent.FormDataObjectKey);
+                value = DynamicItemData.ReplaceDynamicKeywordsWithData(row, eventForm, value, DynamicItemDataOutputStyle.RawStyle, activationArguments.CommonEvent.FormDataObjectKey);
                 // Line-number substitution runs last, so $[LINNUM] works even when it was produced
                 // by the SQL or keyword replacement above.
                 value = ReplaceSpecialLineNumKeyword(value, row);
@@ -155,7 +153,7 @@ namespace UniversalFunctions.Functions.LineLoop.Control {
                             // Row 0 is passed because this runs after the loop, not for any
                             // particular line.
                             controlValueToSet = UniversalFunctionController.GetSqlValuesToSet(activationArguments.CurrentForm, 0, finalResult.ConditionCompareValue, activationArguments);
-                            controlValueToSet = DynamicItemData.ReplaceDynamicKeywordsWithData(0, activationArguments.CurrentForm, controlValueToSet, DynamicItemDataOutputStyle.NoQuotes, activationArguments.CommonEvent.FormDataObjectKey);
+                            controlValueToSet = DynamicItemData.ReplaceDynamicKeywordsWithData(0, activationArguments.CurrentForm, controlValueToSet, DynamicItemDataOutputStyle.RawStyle, activationArguments.CommonEvent.FormDataObjectKey);
                             switch (finalResult.ConditionCompareType) {
                                 case ConfigurationLineLoopFinalResultCompareType.LessThan:
                                 case ConfigurationLineLoopFinalResultCompareType.GreaterThan:

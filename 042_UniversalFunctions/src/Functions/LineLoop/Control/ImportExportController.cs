@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using SBO.UI;
 using SBO.UI.FormItems;
-using UniversalFunctions.Extensions;
 using UniversalFunctions.Model;
 
 namespace UniversalFunctions.Functions.LineLoop.Control
@@ -108,10 +107,10 @@ namespace UniversalFunctions.Functions.LineLoop.Control
             // renumbered afterwards for display.
             var matrix = eventForm.Matrixes[matrixLineLoopSqlUid];
             matrix.LoadFromDataSource();
-            matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.LoadFromXml);
+            matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
             matrix = eventForm.Matrixes[matrixLineLoopFinalResultUid];
             matrix.LoadFromDataSource();
-            matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.LoadFromXml);
+            matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace UniversalFunctions.Functions.Macro.Control
         /// string runs as one database command.
         /// </summary>
         public static void ExecuteSql(IFunctionActivationArguments activationsArguments, string arguments) {
-            arguments = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.TargetRow, activationsArguments.CurrentForm, arguments, DynamicItemDataOutputStyle.Sql, activationsArguments.CommonEvent.FormDataObjectKey);
+            arguments = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.TargetRow, activationsArguments.CurrentForm, arguments, DynamicItemDataOutputStyle.SqlStyle, activationsArguments.CommonEvent.FormDataObjectKey);
 
             DataLayer.ExecuteCommand(arguments);
         }

@@ -25,7 +25,7 @@ namespace UniversalFunctions.Functions.Macro.Control
 
 
             //Check for dynamic key words
-            arguments = DynamicItemData.ReplaceDynamicKeywordsWithData(activationArguments.CommonEvent.TargetRow, activationArguments.CurrentForm, arguments, DynamicItemDataOutputStyle.UnSanitizedValue, activationArguments.CommonEvent.FormDataObjectKey);
+            arguments = DynamicItemData.ReplaceDynamicKeywordsWithData(activationArguments.CommonEvent.TargetRow, activationArguments.CurrentForm, arguments, DynamicItemDataOutputStyle.RawStyle, activationArguments.CommonEvent.FormDataObjectKey);
 
             //Set Title
             activationArguments.CurrentForm.Title = arguments;

@@ -5,7 +5,6 @@ using System.Linq;
 using SAPbouiCOM;
 
 using SBO.QuariFen.LRF;
-using SBO.Businesslogic.ValidValuesHelper;
 using SBO.Enviroment;
 using SBO.UI;
 

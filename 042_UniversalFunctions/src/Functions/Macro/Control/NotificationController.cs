@@ -26,7 +26,7 @@ namespace UniversalFunctions.Functions.Macro.Control
                                                                 activationsArguments);
             value = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.TargetRow,
                                                                      activationsArguments.CurrentForm, value,
-                                                                     DynamicItemDataOutputStyle.NoFormattingWithNewLines,
+                                                                     DynamicItemDataOutputStyle.RawStyle,
                                                                      activationsArguments.CommonEvent.FormDataObjectKey);
 
             // <NEWLINE> is replaced again here in case any are left after the keyword replacement.
@@ -85,7 +85,7 @@ namespace UniversalFunctions.Functions.Macro.Control
                                                                 activationArguments);
                 value = DynamicItemData.ReplaceDynamicKeywordsWithData(activationArguments.CommonEvent.TargetRow,
                                                                      activationArguments.CurrentForm, value,
-                                                                     DynamicItemDataOutputStyle.NoFormattingWithNewLines,
+                                                                     DynamicItemDataOutputStyle.RawStyle,
                                                                      activationArguments.CommonEvent.FormDataObjectKey);
 
                 Notification.Statusbar(value, statusBarMessageType);
@@ -173,26 +173,26 @@ namespace UniversalFunctions.Functions.Macro.Control
                 message = DynamicItemData.ReplaceDynamicKeywordsWithData(activationsArguments.CommonEvent.TargetRow,
                                                                          activationsArguments.CurrentForm, message,
                                                                          DynamicItemDataOutputStyle
-                                                                             .NoFormattingWithNewLines,
+                                                                             .RawStyle,
                                                                          activationsArguments.CommonEvent
                                                                              .FormDataObjectKey);
 
                 message = message.Replace("<NEWLINE>", Environment.NewLine);
-                var selectedOption = Notification.Prompt(message, yesCaption, noCaption, cancelCaption);
+                var selectedOption = Notification.Prompt(message, yesCaption, noCaption, cancelCaption, MessageBoxButton.First);
 
                 switch (selectedOption)
                 {
-                    case MessageBoxButton.Yes:
+                    case MessageBoxButton.First:
                         if (!string.IsNullOrEmpty(yesCommand))
                             Module.ExecuteUniversalFunction(yesCommand,
                                                      activationsArguments.Clone(yesCommand));
                         break;
-                    case MessageBoxButton.No:
+                    case MessageBoxButton.Second:
                         if (!string.IsNullOrEmpty(noCommand))
                             Module.ExecuteUniversalFunction(noCommand,
                                                      activationsArguments.Clone(noCommand));
                         break;
-                    case MessageBoxButton.Cancel:
+                    case MessageBoxButton.Third:
                         if (!string.IsNullOrEmpty(cancelCommand))
                             Module.ExecuteUniversalFunction(cancelCommand,
                                                      activationsArguments.Clone(cancelCommand));

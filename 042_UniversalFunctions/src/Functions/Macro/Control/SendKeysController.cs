@@ -23,7 +23,7 @@ namespace UniversalFunctions.Functions.Macro.Control
             sendKeys = DynamicItemData.ReplaceDynamicKeywordsWithData(activationArguments.CommonEvent.TargetRow,
                                                                       activationArguments.CurrentForm,
                                                                       sendKeys,
-                                                                      DynamicItemDataOutputStyle.Normal, 
+                                                                      DynamicItemDataOutputStyle.RawStyle, 
                                                                       activationArguments.CommonEvent.FormDataObjectKey);
 
             Connection.SboApplication.SendKeys(sendKeys);

@@ -5,8 +5,11 @@ namespace UniversalFunctions.Functions.Macro.Control
 
     using SAPbouiCOM;
 
+    using SBO.Businesslogic;
     using SBO.UI;
     using SBO.UI.FormItems;
+
+    using UniversalFunctions.Model;
 
     using BoFormItemTypes = SAPbouiCOM.BoFormItemTypes;
 
@@ -16,6 +19,78 @@ namespace UniversalFunctions.Functions.Macro.Control
     public static class SetDataController
     {
         #region Methods
+
+        /// <summary>
+        /// Arguments are "$[$item.col.type]|value" (a row number may follow the type) or, when they
+        /// do not start with "$", the old style "uid|value|type". An item (column "0") is set by its
+        /// type as in the old style; a matrix or grid cell is set in the given row, else in the
+        /// event's target row. Any other number of parts does nothing.
+        /// </summary>
+        public static void SetCommand(IFunctionActivationArguments activationsArguments, B1Form currentForm, string arguments)
+        {
+            if (!arguments.StartsWith("$"))
+            {
+                SetCommandOldStyle(currentForm, arguments);
+                return;
+            }
+
+            var data = arguments.Split('|');
+            if (data.Length == 2)
+            {
+                string keyword, itemUid, columnUid, type, row;
+                DynamicItemData.GetItemColumnAndTypeByKeyword(data[0], out keyword, out itemUid, out columnUid, out type, out row);
+                if (columnUid == "0")
+                {
+                    SetCommandOldStyle(currentForm, itemUid + "|" + data[1] + "|" + type);
+                }
+                else if (itemUid != string.Empty)
+                {
+                    SetValue(currentForm, itemUid, columnUid, GetRow(activationsArguments, row), data[1]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gives the item or cell of "$[$item.col.0]" an empty value.
+        /// </summary>
+        public static void BlankCommand(IFunctionActivationArguments activationsArguments, string arguments)
+        {
+            string keyword, itemUid, columnUid, type, row;
+            DynamicItemData.GetItemColumnAndTypeByKeyword(arguments.Trim(), out keyword, out itemUid, out columnUid, out type, out row);
+            if (itemUid != string.Empty)
+            {
+                SetValue(activationsArguments.CurrentForm, itemUid, columnUid, GetRow(activationsArguments, row), string.Empty);
+            }
+        }
+
+        /// <summary>
+        /// The row of a keyword when it is a number, else the event's target row.
+        /// </summary>
+        internal static int GetRow(IFunctionActivationArguments activationsArguments, string row)
+        {
+            int rowIndex;
+            return int.TryParse(row, out rowIndex) ? rowIndex : activationsArguments.CommonEvent.TargetRow;
+        }
+
+        /// <summary>
+        /// Writes a text value to an item (column "0") or to a matrix or grid cell.
+        /// </summary>
+        internal static void SetValue(B1Form currentForm, string itemUid, string columnUid, int row, string value)
+        {
+            var item = currentForm.Items[itemUid];
+            if (columnUid == "0")
+            {
+                item.ItemValue = value;
+            }
+            else if (item.Type == BoFormItemTypes.it_GRID)
+            {
+                currentForm.Grids[itemUid].DataTable.SetValue(columnUid, row, value);
+            }
+            else
+            {
+                currentForm.Matrixes[itemUid].Columns[columnUid].SetValue(row, value);
+            }
+        }
 
         /// <summary>
         /// Sets the old style command data.

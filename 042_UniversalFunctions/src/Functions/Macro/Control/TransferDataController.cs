@@ -31,7 +31,7 @@ namespace UniversalFunctions.Functions.Macro.Control {
                 }
                 else {
                     from = UniversalFunctionController.GetSqlValuesToSet(activationArguments.PreviousForm, activationArguments.CommonEvent.SourceRow, storeName, activationArguments);
-                    from = DynamicItemData.ReplaceDynamicKeywordsWithData(activationArguments.CommonEvent.SourceRow, activationArguments.PreviousForm, from, DynamicItemDataOutputStyle.ForFunctionControl, activationArguments.CommonEvent.FormDataObjectKey);
+                    from = DynamicItemData.ReplaceDynamicKeywordsWithData(activationArguments.CommonEvent.SourceRow, activationArguments.PreviousForm, from, DynamicItemDataOutputStyle.RawStyle, activationArguments.CommonEvent.FormDataObjectKey);
                 }
                 var dataonside = values[1].Trim();
                 var dataonsideupper = dataonside.ToUpperInvariant();
@@ -69,7 +69,7 @@ namespace UniversalFunctions.Functions.Macro.Control {
                 }
                 else {
                     from = UniversalFunctionController.GetSqlValuesToSet(activationArguments.CurrentForm, activationArguments.CommonEvent.SourceRow, storeName, activationArguments);
-                    from = DynamicItemData.ReplaceDynamicKeywordsWithData(activationArguments.CommonEvent.SourceRow, activationArguments.CurrentForm, from, DynamicItemDataOutputStyle.ForFunctionControl, activationArguments.CommonEvent.FormDataObjectKey);
+                    from = DynamicItemData.ReplaceDynamicKeywordsWithData(activationArguments.CommonEvent.SourceRow, activationArguments.CurrentForm, from, DynamicItemDataOutputStyle.RawStyle, activationArguments.CommonEvent.FormDataObjectKey);
                 }
                 var touside = values[1].Trim();
                 var tousideupper = touside.ToUpperInvariant();

@@ -7,7 +7,7 @@ using SBO.UI.Events;
 using SBO.UI.FormItems;
 using UniversalFunctions.Model;
 using UniversalFunctions.Functions.Macro.Model;
-using static SBO.QuariFen.LRF;
+using SBO.QuariFen.LRF;
 using static UniversalFunctions.Functions.Macro.Control.MacroWizardController;
 using static SBO.UI.B1Form;
 using static SBO.UI.Notification;

@@ -95,7 +95,7 @@ namespace UniversalFunctions.Functions.MustHaveValue.Control
             // The matrix shows only what LoadFromDataSource copies in, so this has to come after
             // all the records are written.
             matrix.LoadFromDataSource();
-            matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.DeletingRowAddingRowOrLoadingDataFromTheDatasource);
+            matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
         }
 
         /// <summary>

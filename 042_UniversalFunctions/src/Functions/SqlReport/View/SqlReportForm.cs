@@ -405,12 +405,12 @@ namespace UniversalFunctions.Functions.SqlReport.View
                 {
                     f.Buttons.AddBottomRight(Buttons.Expand, SboTranslation.Expand);
                     f.Buttons.Add(Buttons.Collaps, SboTranslation.Collapse).PlaceLeftTo(Buttons.Expand);
-                    if (refreshOption != RefreshOption.DoNotRefresh)
+                    if (refreshOption != RefreshOption.NoRefresh)
                     {
                         f.Buttons.Add(Buttons.Refresh, SboTranslation.Refresh).PlaceLeftTo(Buttons.Collaps);
                     }
                 }
-                else if (refreshOption != RefreshOption.DoNotRefresh)
+                else if (refreshOption != RefreshOption.NoRefresh)
                 {
                     f.Buttons.AddBottomRight(Buttons.Refresh, SboTranslation.Refresh);
                 }

@@ -31,7 +31,7 @@ namespace UniversalFunctions.Functions.FileExporter.FileExporterScripter.Control
             _debugging = debugging;
             _fileExporterValueFormat = fileExporterValueFormat;
             Sucess = true;
-            _tokenizer = new Tokenizer(reader);
+            _tokenizer = new Tokenizer(reader, false);
         }
 
         /// <summary>

@@ -511,7 +511,7 @@ namespace UniversalFunctions.Functions.Macro.Scripter.Control
                  nextToken = tn.Peek())
             {
                 Token pop = tn.Next();
-                RootExpression next = ParseExpressionBoolOr(root, tn);
+                RootExpression next = ParseExpressionCompare(root, tn);
                 if (pop.Value == BoolAnd || nextToken.Value == "&&")
                 {
                     temp = new ExpressionAnd(root, temp, next);

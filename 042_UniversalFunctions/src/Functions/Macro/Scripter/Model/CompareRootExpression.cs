@@ -1,6 +1,5 @@
 using System;
 using UniversalFunctions.Functions.Macro.Scripter.Control;
-using SBO.Functions;
 
 namespace UniversalFunctions.Functions.Macro.Scripter.Model {
     /// <summary>

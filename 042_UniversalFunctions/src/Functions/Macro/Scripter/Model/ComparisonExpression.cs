@@ -1,8 +1,6 @@
 using System;
-using Elderix.Logging;
 using System.Windows.Forms;
 using UniversalFunctions.Functions.Macro.Scripter.Control;
-using UniversalFunctions.Functions.Macro.Scripter.Model.RootExpressions;
 
 namespace UniversalFunctions.Functions.Macro.Scripter.Model
 {

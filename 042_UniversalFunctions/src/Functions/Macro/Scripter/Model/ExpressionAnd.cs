@@ -1,4 +1,3 @@
-using UniversalFunctions.Functions.Macro.Scripter.Control.Model;
 using UniversalFunctions.Functions.Macro.Scripter.Control;
 
 namespace UniversalFunctions.Functions.Macro.Scripter.Model

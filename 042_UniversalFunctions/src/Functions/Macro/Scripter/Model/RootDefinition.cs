@@ -22,6 +22,14 @@ namespace UniversalFunctions.Functions.Macro.Scripter.Model
             Line = line;
         }
 
+        /// <summary>
+        /// A declaration kept in DataStore, such as a STORE value.
+        /// </summary>
+        public RootDefinition(string name, RootExpression expression)
+            : this(name, expression, true, false, 0)
+        {
+        }
+
         #region Public
 
         public void UpdateExpression(RootExpression getExpression)

@@ -1,0 +1,15 @@
+namespace BraleVex
+{
+	public partial class CALRALOR_PrdOrdSchedBoard
+	{
+		/// <summary>
+		/// Joins the board to the client's item and menu events. The handlers are never removed;
+		/// once the form is unloaded they ignore every event (see Dispose).
+		/// </summary>
+		private void AddEventHandlers()
+		{
+			_sboApplication.ItemEvent += (string formUid, ref SAPbouiCOM.ItemEvent pVal, out bool bubbleEvent) => { bubbleEvent = true; ItemEvent(formUid, ref pVal, ref bubbleEvent); };
+			_sboApplication.MenuEvent += (ref SAPbouiCOM.MenuEvent pVal, out bool bubbleEvent) => { bubbleEvent = true; MenuEvent(ref pVal, ref bubbleEvent); };
+		}
+	}
+}

@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Elderix.Utilities.FileHandler.Model;
+using Shared.Control;
+using Shared.Model;
+using UniversalFunctions.Control;
+using UniversalFunctions.Model;
+using Xunit;
+
+namespace Tests.UniversalFunctions.Script
+{
+    [Collection("UF script")]
+    public class FileImporterTests
+    {
+        private const string Importer =
+            "using System.IO;\nusing UniversalFunctions.Public.FileImporter;\nusing Elderix.Utilities.FileHandler.Model;\n" +
+            "public class Importer : IImporter {\n" +
+            "  public FileHandlerResultEntry Import(FileHandlerParameters parameters) {\n" +
+            "    return File.ReadAllText(parameters.File).StartsWith(\"OK\") ? new FileHandlerResultEntry(FileHandlerResultStatus.Success)\n" +
+            "      : new FileHandlerResultEntry(FileHandlerResultStatus.Error, \"not OK\", null);\n  }\n}\n";
+
+        private readonly ScriptFixture _addon;
+
+        public FileImporterTests(ScriptFixture addon)
+        {
+            _addon = addon;
+        }
+
+        private readonly string _root = "import-" + Guid.NewGuid().ToString("N");
+
+        private string Folder(string name)
+        {
+            return Path.Combine(_addon.Folder, _root, name);
+        }
+
+        /// <summary>
+        /// A File Importer keeps its code in the extended storage of a SQL Server beside the
+        /// company, and is only saved once that server answers; none runs here, so the test puts
+        /// the function in the configuration cache and its code in the storage cache, as saving
+        /// and that server would.
+        /// </summary>
+        private string ImportFunction(string storedCode)
+        {
+            Directory.CreateDirectory(Folder("work"));
+            var configuration = Configuration.CreateEmptyInstance();
+            configuration.Code = "FI-" + Guid.NewGuid().ToString("N").ToUpperInvariant();
+            configuration.Function = global::UniversalFunctions.Module.GetPaneLevelAsString(11);
+            configuration.FileImporter = new ConfigurationFileImporter(Guid.NewGuid().ToString(), Folder("work"), Folder("done"), Folder("failed"), Folder("log"), "*.txt",
+                "System.dll;" + _addon.Dll("UniversalFunctions") + ";" + _addon.Dll("Elderix.Utilities"));
+            ConfigurationController.GetConfigurations()[configuration.Code] = configuration;
+            typeof(ExtendedStorageController).GetField("_extendedStorages", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, new List<ExtendedStorage> { new ExtendedStorage(storedCode == null ? "other" : configuration.FileImporter.GuidOfCSharpCode, storedCode) });
+            return configuration.Code;
+        }
+
+        private FileHandlerResult Import(string code)
+        {
+            return new global::UniversalFunctions.Functions.FileImporter.Function().ActivateFunctionServer(code, false);
+        }
+
+        [Fact]
+        public void FileImporterRunsItsCodeOnEachFileAndMovesTheFile()
+        {
+            var code = ImportFunction(Importer);
+            File.WriteAllText(Path.Combine(Folder("work"), "a.txt"), "OK 1");
+            File.WriteAllText(Path.Combine(Folder("work"), "b.txt"), "bad");
+            File.WriteAllText(Path.Combine(Folder("work"), "c.csv"), "other");
+
+            var result = Import(code).FileHandlerResultCollection;
+
+            Assert.Equal(new[] { "a.txt:Success", "b.txt:Error" }, result.Select(r => r.TargetKey + ":" + r.FileHandlerResultStatus));
+            Assert.True(File.Exists(Path.Combine(Folder("done"), "a.txt")));
+            Assert.True(File.Exists(Path.Combine(Folder("failed"), "b.txt")));
+            Assert.Equal(new[] { "c.csv" }, Directory.GetFiles(Folder("work")).Select(Path.GetFileName));
+        }
+
+        [Fact]
+        public void WithoutItsStoredCodeTheImporterTouchesNoFile()
+        {
+            var code = ImportFunction(null);
+            File.WriteAllText(Path.Combine(Folder("work"), "d.txt"), "OK 2");
+
+            var entry = Assert.Single(Import(code).FileHandlerResultCollection);
+
+            Assert.Equal(FileHandlerResultStatus.Error, entry.FileHandlerResultStatus);
+            Assert.Contains("You do not have any code", entry.Exception.Message);
+            Assert.True(File.Exists(Path.Combine(Folder("work"), "d.txt")));
+        }
+    }
+}
