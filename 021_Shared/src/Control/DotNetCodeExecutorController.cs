@@ -65,9 +65,9 @@ namespace Shared.Control
             var referencesToUse = new List<string>
                 {
                     "System.dll",
-                    "SAPbobsCOM.dll",
-                    "SAPbouiCOM.dll",
-                    "SBO.dll",
+                    "Interop.SAPbobsCOM.dll",
+                    "Interop.SAPbouiCOM.dll",
+                    "SBO_Functions.dll",
                     "Shared.dll"
                 };
 

@@ -1,48 +1,34 @@
 using System;
 using System.IO;
-using System.Threading;
 using SAPbouiCOM;
 using SBO.DataAccess;
 using SBO.QuariFen;
 using SBO.UI;
-using SBOLicense;
 using UniversalFunctions.Control;
 using UniversalFunctions.Model;
 using Xunit;
 
+[assembly: Tests.AddonModule(typeof(Shared.Module))]
+[assembly: Tests.AddonModule(typeof(UniversalFunctions.Module))]
+
 namespace Tests.UniversalFunctions.Script
 {
     /// <summary>
-    /// Starts the add-on once with the shared and the Universal Functions modules on the client and
-    /// company database stand-ins, then sets the licence state to valid by its own call. Functions
+    /// The add-on (tests/Common) with the shared and the Universal Functions modules; what the
+    /// client shows is captured. Functions
     /// are stored through the module's own UDO code and run through its public run API.
     /// </summary>
     public sealed class ScriptFixture
     {
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "uf-script-" + Guid.NewGuid().ToString("N"));
-        public readonly AddonData AddonData = new AddonData("TORLAVIK", "Add-on", true, true);
+        public AddonData AddonData { get { return Addon.AddonData; } }
         public readonly StringWriter Console = new StringWriter();
 
         public ScriptFixture()
         {
             Directory.CreateDirectory(Folder);
-            Environment.SetEnvironmentVariable("COMPANY_DB", Path.Combine(Folder, "company.db"));
-            Client.ReadStandardInput = false;
-            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
             System.Console.SetOut(Console);
-            // User code is compiled against the add-on's assemblies under their installed names.
-            foreach (var name in new[] { "SAPbobsCOM:Interop.SAPbobsCOM", "SAPbouiCOM:Interop.SAPbouiCOM", "SBO:SBO_Functions" })
-                File.Copy(name.Split(':')[0] + ".dll", name.Split(':')[1] + ".dll", true);
-            var modules = new AddonModules { new global::Shared.Module(AddonData), new global::UniversalFunctions.Module(AddonData) };
-            // The licence check ends with its own message boxes; the tests start once it has finished.
-            var checkDone = new ManualResetEventSlim();
-            Addon.LicenseCheckCompleted += e => checkDone.Set();
-            var thread = new Thread(() => Addon.Start(AddonData, modules)) { IsBackground = true };
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            checkDone.Wait(TimeSpan.FromSeconds(60));
-            Assert.True(Addon.License != null && !Addon.License.IsLicenseTemporary, Console.ToString());
-            typeof(License).GetProperty("Status").SetValue(Addon.License, SboLicenseStatus.Ok);
+            new AddonFixture();
         }
 
         public string Run(string line)

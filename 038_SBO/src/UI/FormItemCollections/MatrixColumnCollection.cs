@@ -254,7 +254,7 @@ namespace SBO.UI.FormItemCollections
         /// <exception cref="ArgumentNullException"/>
         /// <exception cref="UidToLongException"/>
         /// <returns>The added column object</returns>
-        public B1Column AddLinkedButton(string colUid, string caption, int width, bool editable, bool visible, string table, string field, BoLinkedObject linkedObject)
+        public B1Column AddLinkedButton(string colUid, string caption, int width, bool editable, bool visible, string table, string field, BoLinkedObject linkedObject = BoLinkedObject.lf_None)
         {
             B1Column newColumn = Add(BoFormItemTypes.it_LINKED_BUTTON, colUid, caption, width, editable, visible, table, field, false);
 

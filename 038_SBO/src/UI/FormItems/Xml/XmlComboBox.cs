@@ -1,5 +1,3 @@
-// The combo box and rectangle items of the framework's XML form items (SBO.UI.FormItems.Xml), which
-// 038_SBO lacks; 025 and 035 use XmlComboBox too. Kept here until 038 has them, then this copy goes.
 using System.Collections.Generic;
 using System.Text;
 
@@ -9,7 +7,7 @@ namespace SBO.UI.FormItems.Xml
     /// Combo box item; its valid values and data binding fill the base item XML's $SPECIFIC$
     /// placeholder.
     /// </summary>
-    internal class XmlComboBox : XmlItem
+    public class XmlComboBox : XmlItem
     {
         public XmlComboBox(string uniqueId)
             : base(SAPbouiCOM.BoFormItemTypes.it_COMBO_BOX, uniqueId)
@@ -45,22 +43,6 @@ namespace SBO.UI.FormItems.Xml
             specific.Append("</specific>");
 
             return GetBaseXml().Replace("$SPECIFIC$", specific.ToString());
-        }
-    }
-
-    /// <summary>
-    /// Rectangle item; it has no specific settings.
-    /// </summary>
-    internal class XmlRectangle : XmlItem
-    {
-        public XmlRectangle(string uniqueId)
-            : base(SAPbouiCOM.BoFormItemTypes.it_RECTANGLE, uniqueId)
-        {
-        }
-
-        public override string GetAsXml()
-        {
-            return GetBaseXml().Replace("$SPECIFIC$", "<specific/>");
         }
     }
 }
