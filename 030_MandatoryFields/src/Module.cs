@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using MandatoryFields.Control;
+using MandatoryFields.Model;
 using SAPbobsCOM;
 using SBO.QuariFen;
 using SBO.QuariFen.Control;
@@ -100,7 +101,7 @@ namespace MandatoryFields {
 
             // Items added later to an add-on window would miss their colour, so they are coloured
             // again when the items-added event arrives.
-            if (pVal.EventType == ExternalEventType.ItemsAdded && !B1Form.IsSystemForm(formTypeEx, eventForm))
+            if (pVal.EventType == ExternalEventType.AddonFormLoaded && !B1Form.IsSystemForm(formTypeEx, eventForm))
                 MandatoryFieldColorController.AddColorToMandatoryFields(eventForm, formTypeEx);
         }
 

@@ -162,7 +162,7 @@ namespace ReadOnly
         {
             base.EventExternal(pVal, eventForm);
 
-            if (pVal.EventType == ExternalEventType.UserDefinedFormVisible)
+            if (pVal.EventType == ExternalEventType.AddonFormLoaded)
             {
                 // UDO forms are locked here on the form-visible event when the current user has at
                 // least one rule for the form type.

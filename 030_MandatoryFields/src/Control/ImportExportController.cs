@@ -8,7 +8,6 @@ using MandatoryFields.Model;
 using SBO.UI;
 using SBO.UI.FormItems;
 using SBO.QuariFen;
-using Shared.Extensions;
 using Shared.Model;
 using SBO.DI;
 using System;
@@ -108,7 +107,7 @@ namespace MandatoryFields.Control {
                 // follow the row loop.
                 B1Matrix matrix = eventForm.Matrixes[matrixUid];
                 matrix.LoadFromDataSource();
-                matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.TableChanged);
+                matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
 
                 System.GC.Collect();
             } catch (Exception ex) {

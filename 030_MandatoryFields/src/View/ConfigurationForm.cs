@@ -79,6 +79,10 @@ namespace MandatoryFields.View
       }
     }
 
+    // The OK and Cancel buttons the form gets from B1Form (ButtonCollection.AddOk/AddCancel).
+    private struct BtnOk { public const string Uid = "1"; }
+    private struct BtnCancel { public const string Uid = "2"; }
+
     private struct RadioButton
     {
       public const string UserInclude = "BOY_52";
@@ -129,7 +133,7 @@ namespace MandatoryFields.View
         B1ComboBox l_CobCategory = a_Form.ComboBoxes.Add(Combobox.Category, true, "@BOY_MANDATORY", "U_BOY_CATE", 150);
 
         // Database specific combo boxes
-        ValidValues l_Vvs = new ValidValues();
+        SBO.UI.Collections.ValidValues l_Vvs = new SBO.UI.Collections.ValidValues();
         // The empty value stands for "no color". The other entries store the numeric value of the
         // color.
         l_Vvs.Add(string.Empty, Translation.NoColor);
@@ -282,11 +286,11 @@ namespace MandatoryFields.View
       // form type itself as an argument.
       if (pVal.FormTypeEx != FormType) return;
 
-      if (pVal.IsItemPressed(BtnOk.Uid, BoFormMode.fm_ADD_MODE, EventState.ES_BEFORE))
+      if (pVal.IsItemPressed(BtnOk.Uid, BoFormMode.fm_ADD_MODE, EventState.BeforeAction))
       {
         ValidateConfiguration(pVal, eventForm);
       }
-      else if (pVal.IsItemPressed(BtnOk.Uid, EventState.ES_AFTER))
+      else if (pVal.IsItemPressed(BtnOk.Uid, EventState.AfterAction))
       {
         UpdateConfiguration(pVal, eventForm);
       }
@@ -313,7 +317,7 @@ namespace MandatoryFields.View
       {
         Export(eventForm);
       }
-      else if (pVal.IsItemPressed(Button.Import, EventState.ES_BEFORE))
+      else if (pVal.IsItemPressed(Button.Import, EventState.BeforeAction))
       {
         // Importing overwrites the form contents, so it is refused while unsaved edits exist in
         // update mode. The unconditional import branch below handles the after-phase.
@@ -440,7 +444,7 @@ namespace MandatoryFields.View
           if (pVal.IsDataLoad() && pVal.ActionSuccess)
           {
             eventForm.EnableMenu(MenuItems.Duplicate, true);
-            eventForm.Matrixes[Matrix.Lines.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.DeleteLines);
+            eventForm.Matrixes[Matrix.Lines.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Remove);
           }
           else if (pVal.IsDataAdd() || pVal.IsDataUpdate() || pVal.IsDataDelete())
           {
@@ -563,11 +567,11 @@ namespace MandatoryFields.View
 
     private static void Import(B1Form eventForm)
     {
-      MessageBoxButton l_MsgBoxButton = Notification.Prompt(SboTranslation.ImportOneOrMultipleConfigurations, SboTranslation.One, SboTranslation.Multiple, SboTranslation.Cancel);
+      MessageBoxButton l_MsgBoxButton = Notification.Prompt(SboTranslation.ImportOneOrMultipleConfigurations, SboTranslation.One, SboTranslation.Multiple, SboTranslation.Cancel, MessageBoxButton.First);
       switch (l_MsgBoxButton)
       {
         case MessageBoxButton.First:
-          string l_FilePath = SBO.UI.Dialogs.OpenFileDialog.ChooseFile(SBO.UI.Dialogs.CommonDialogFilterTypes.XML_File);
+          string l_FilePath = SBO.UI.Dialogs.OpenFileDialog.ChooseFile(SBO.UI.Dialogs.CommonDialogFilterTypes.Xml);
           if (!string.IsNullOrEmpty(l_FilePath))
           {
             // A single-file import always fills a new configuration. The form is switched to add
@@ -604,7 +608,7 @@ namespace MandatoryFields.View
       eventForm.Matrixes[Matrix.Lines.Uid].FlushToDataSource();
       if (eventForm.Mode == BoFormMode.fm_OK_MODE || eventForm.Mode == BoFormMode.fm_UPDATE_MODE)
       {
-        MessageBoxButton l_MsgBoxButton = Notification.Prompt(SboTranslation.ExportThisOrMultipleConfigurations, SboTranslation.This, SboTranslation.Multiple, SboTranslation.Cancel);
+        MessageBoxButton l_MsgBoxButton = Notification.Prompt(SboTranslation.ExportThisOrMultipleConfigurations, SboTranslation.This, SboTranslation.Multiple, SboTranslation.Cancel, MessageBoxButton.First);
         switch (l_MsgBoxButton)
         {
           case MessageBoxButton.First:
@@ -617,7 +621,7 @@ namespace MandatoryFields.View
             {
               l_FileName = l_FileName.Replace(c, '_');
             }
-            var l_SaveFileDialog = new SaveFileDialog { RestoreDirectory = true, Filter = SBO.UI.Dialogs.CommonDialogFunctions.GetFilter(SBO.UI.Dialogs.CommonDialogFilterTypes.XML_File), FileName = l_FileName };
+            var l_SaveFileDialog = new SaveFileDialog { RestoreDirectory = true, Filter = SBO.UI.Dialogs.CommonDialogFunctions.GetFilter(SBO.UI.Dialogs.CommonDialogFilterTypes.Xml), FileName = l_FileName };
             string l_FilePath = SBO.UI.Dialogs.SaveFileDialog.ChooseFile(l_SaveFileDialog);
             if (!string.IsNullOrEmpty(l_FilePath))
             {
@@ -696,7 +700,7 @@ namespace MandatoryFields.View
 
     private static void SetNewCode(B1Form eventForm)
     {
-      int l_Code = ConfigurationController.GetNextCode();
+      string l_Code = ConfigurationController.GetNextCode();
       eventForm.EditTexts[EditText.Code].SetDatasourceValue(l_Code);
     }
 

@@ -3,7 +3,7 @@ using System.Linq;
 using ReadOnly.Model;
 using SBO;
 using SBO.QuariFen;
-using SBO.DataAccess.DataLayer;
+using static SBO.DataAccess.DataLayer;
 using SBO.DI;
 using Shared.Control;
 
@@ -51,7 +51,7 @@ namespace ReadOnly.Control
                 // types are never touched.
                 if (configViewModels.All(x => x.ItemUid != config.ItemUid))
                 {
-                    operations.Add(config, B1UserTableBatchController.ExecutionDatabaseOperation.RemoveIfExists);
+                    operations.Add(config, B1UserTableBatchController.ExecutionDatabaseOperation.Remove);
                 }
             }
             foreach (var configViewModel in configViewModels)

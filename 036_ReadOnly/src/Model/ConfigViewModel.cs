@@ -1,6 +1,4 @@
 using SBO;
-using SBO.DataAccess.DataLayer;
-using SBO.DataAccess.DataLayer.Sql;
 using Shared.Model;
 
 namespace ReadOnly.Model

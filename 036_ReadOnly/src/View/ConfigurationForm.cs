@@ -17,7 +17,6 @@ using Shared.Control;
 using Shared.Model;
 using B1Grid = SBO.UI.FormItems.B1Grid;
 using B1Item = SBO.UI.FormItems.B1Item;
-using Column = Shared.Model.Column;
 
 namespace ReadOnly.View
 {	
