@@ -24,8 +24,8 @@ namespace B1Budget.Control
             _permissionIdList = new List<string>();
             Add("BOY_B1BUDGET", Translation.B1Budget, string.Empty, true);
             Add("BOY_B1B_SETUP", Translation.BudgetSetup, "BOY_B1BUDGET", true, "BOY_90_BSF");
-            Add("BOY_B1B_DIST", Translation.BudgetDistribution, "BOY_B1BUDGET", true, "BOY_90_BF", "BOY_90_BS", "BOY_90_BSD");
-            Add("BOY_B1B_ENTRY", Translation.BudgetEntry, "BOY_B1BUDGET", true, "BOY_90_BUD_DIS");
+            Add("BOY_B1B_DIST", Translation.BudgetDistribution, "BOY_B1BUDGET", true, "BOY_90_BUD_DIS");
+            Add("BOY_B1B_ENTRY", Translation.BudgetEntry, "BOY_B1BUDGET", true, "BOY_90_BF", "BOY_90_BS", "BOY_90_BSD");
             Add("BOY_B1B_REPORT", Translation.BudgetReport, "BOY_B1BUDGET", true, "BOY_90_BUD_REPORT");
 
             // Set the permissions if at least one has been added

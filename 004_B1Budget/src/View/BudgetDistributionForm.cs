@@ -84,7 +84,7 @@ namespace B1Budget.View
                     UpdateMonthTotal(eventForm);
                 }
 
-                if (pVal.IsItemPressed("1", EventState.ON_CLICK))
+                if (pVal.IsItemPressed("1", EventState.BeforeAction))
                 {
                     if (pVal.IsFormModeAdd || pVal.IsFormModeUpdate)
                     {
@@ -96,7 +96,7 @@ namespace B1Budget.View
                         ValidationResult validate = BudgetDistributionMethodController.Validate(name, total, monthTotal);
                         if (validate.HasEntries)
                         {
-                            ValidationResultHelper.DisplaySimpleResult(ValidationResultHelper.DisplayType.Message, validate, Translation.ConfigurationHasTheFollowingErrors, string.Empty);
+                            ValidationResultHelper.DisplaySimpleResult(ValidationResultHelper.DisplayType.Messagebox, validate, Translation.ConfigurationHasTheFollowingErrors, string.Empty);
                             pVal.BubbleEvent = false;
                         }
                         else

@@ -216,7 +216,7 @@ namespace B1Budget.View{
         private void HandleOkButtonLogic(B1Form eventForm) {
             var validationResult = ValidateData(eventForm);
             if (validationResult.HasEntries) {
-                ValidationResultHelper.DisplaySimpleResult(ValidationResultHelper.DisplayType.MessageBox, validationResult);
+                ValidationResultHelper.DisplaySimpleResult(ValidationResultHelper.DisplayType.Messagebox, validationResult);
             }
             else {
                 ShowReport(eventForm);

@@ -46,7 +46,7 @@ namespace B1Budget.View
                     RemoveLine(pVal, eventForm);
                 }
                 else if (pVal.IsItemPressed("1", BoFormMode.fm_UPDATE_MODE
-                                             , EventState.ON_CLICK))
+                                             , EventState.BeforeAction))
                 {
                     // Runs only when the OK button is clicked in update mode; cancelling the event
                     // inside Update keeps the form in update mode.
