@@ -120,10 +120,10 @@ namespace MasterDataManager
                         // Cancel and any other result fall through without opening a form.
                         switch (buttonClicked)
                         {
-                            case MessageBoxButton.Second:
+                            case MessageBoxButton.First:
                                 MetadataManagerImportForm.OpenForm();
                                 break;
-                            case MessageBoxButton.Third:
+                            case MessageBoxButton.Second:
                                 MetadataManagerExportForm.OpenForm();
                                 break;
                         }

@@ -9,7 +9,6 @@ using MasterDataManager.Model;
 using SAPbobsCOM;
 using SBO.DataAccess;
 using SBO.DI;
-using SBO.UI.Windows;
 
 namespace MasterDataManager.Control
 {

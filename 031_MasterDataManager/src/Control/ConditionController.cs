@@ -65,7 +65,7 @@ namespace MasterDataManager.Control
                         code: row.GetValueAsString("Code"),
                         name: row.GetValueAsString("U_BOY_NAME"),
                         objectType: objectType,
-                        conditionSQL: row.GetValueAsString("U_BOY_CONDITION")));
+                        conditionValue: row.GetValueAsString("U_BOY_CONDITION")));
                 }
             }
             finally
@@ -99,7 +99,7 @@ namespace MasterDataManager.Control
                     code: recordset.GetValueAsString("Code"),
                     name: recordset.GetValueAsString("U_BOY_NAME"),
                     objectType: recordset.GetValueAsString("U_BOY_TYPE"),
-                    conditionSQL: recordset.GetValueAsString("U_BOY_CONDITION"));
+                    conditionValue: recordset.GetValueAsString("U_BOY_CONDITION"));
             }
             finally
             {

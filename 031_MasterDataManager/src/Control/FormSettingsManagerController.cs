@@ -7,6 +7,7 @@ using System.IO;
 using SBO.DataAccess;
 using SBO.UI;
 using MasterDataManager.LRF;
+using SBO.QuariFen.LRF;
 using System.Xml;
 
 namespace MasterDataManager.Control
@@ -102,7 +103,7 @@ namespace MasterDataManager.Control
             {
                 // Nothing is read or written until the user confirms, because copying to many
                 // users can take a long time.
-                if (Notification.Prompt(Translation.AreYouSureYouWishToContinueThisCanTakeSeveralMinutes, null))
+                if (Notification.Prompt(Translation.AreYouSureYouWishToContinueThisCanTakeSeveralMinutes))
                 {
                     //Inititate
                     service = (FormPreferencesService)SBO.DI.Connection.SboCompany.GetCompanyService().GetBusinessService(ServiceTypes.FormPreferencesService);
@@ -115,12 +116,12 @@ namespace MasterDataManager.Control
 
                     Notification.StatusbarClear();
 
-                    Notification.MessageBox(Translation.CopyComplete, null);
+                    Notification.MessageBox(Translation.CopyComplete);
                 }
             }
             else
             {
-                Notification.StatusbarError(Translation.OneOrMoreOptionsAreNotConfiguredCorrectly + ": " + errorMsg, null);
+                Notification.StatusbarError(Translation.OneOrMoreOptionsAreNotConfiguredCorrectly + ": " + errorMsg);
             }
         }
 
@@ -143,7 +144,7 @@ namespace MasterDataManager.Control
 
                     foreach (string formType in sourceCols.Keys)
                     {
-                        Notification.StatusbarWarning(Translation.SavingFormType + " " + formType + " (" + rowCounter + "/" + sourceCols.Keys.Count + ")", null);
+                        Notification.StatusbarWarning(Translation.SavingFormType + " " + formType + " (" + rowCounter + "/" + sourceCols.Keys.Count + ")");
                         rowCounter++;
 
                         // Each file is named after its form type, for example "139.xml", and an
@@ -167,7 +168,7 @@ namespace MasterDataManager.Control
                             if (rowCounterFormIds % 5 == 0) //Every 5th time, so that the UI does not freeze
                             {
                                 Notification.StatusbarWarning(Translation.SettingDataForUser + " " + targetUsers[i].Username + 
-                                    " (" + (i + 1) + "/" + targetUsers.Count + ") - " + SboTranslation.Formtype + " (" + (rowCounterFormIds) + "/" + sourceCols.Keys.Count + ")", null);
+                                    " (" + (i + 1) + "/" + targetUsers.Count + ") - " + SboTranslation.Formtype + " (" + (rowCounterFormIds) + "/" + sourceCols.Keys.Count + ")");
                             }
 
                             rowCounterFormIds++;
@@ -201,7 +202,7 @@ namespace MasterDataManager.Control
                     for (int rowCounter = 0; rowCounter < filePaths.Length; rowCounter++)
                     {
                         Notification.StatusbarWarning(Translation.GettingDataFromSourcefile + " (" + (rowCounter + 1) + "/" +
-                            filePaths.Length + ")", null);
+                            filePaths.Length + ")");
 
                         // Files without a ColumnsPreferences root element are skipped without a
                         // message.
@@ -239,7 +240,7 @@ namespace MasterDataManager.Control
                     for (int rowCounter = 0; rowCounter < dataFormTypes.Count; rowCounter++)
                     {
                         Notification.StatusbarWarning(Translation.GettingDataFromSource + " (" + (rowCounter + 1) + "/" +
-                            dataFormTypes.Count + ")", null);
+                            dataFormTypes.Count + ")");
 
                         string formType = dataFormTypes[rowCounter];
                         param.FormID = formType;

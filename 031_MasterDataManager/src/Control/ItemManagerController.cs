@@ -35,7 +35,7 @@ namespace MasterDataManager.Control
                 for (int rowCounter = 0; rowCounter < selectedItems.Count; rowCounter++)
                 {
                     Notification.StatusbarWarning(string.Format(Translation.UpdatingItemPleaseWait, rowCounter + 1,
-                        selectedItems.Count), null);
+                        selectedItems.Count));
 
                     string selectedItem = selectedItems[rowCounter];
 
@@ -122,7 +122,7 @@ namespace MasterDataManager.Control
                 for (int rowCounter = 0; rowCounter < selectedItems.Count; rowCounter++)
                 {
                     Notification.StatusbarWarning(string.Format(Translation.UpdatingItemPleaseWait, rowCounter + 1,
-                        selectedItems.Count), null);
+                        selectedItems.Count));
 
                     string selectedItem = selectedItems[rowCounter];
 

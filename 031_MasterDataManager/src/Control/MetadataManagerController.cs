@@ -315,7 +315,7 @@ namespace MasterDataManager.Control {
                     foreach (var row in dataTable.Rows) {
                         // Runs one UKD1 query per key row to collect the columns that make up that
                         // key, in the order the rows are returned.
-                        var colAliases = GetAllColAlias(row.GetValueAsString("KeyId"));
+                        var colAliases = GetAllColAlias(row.GetValueAsString("TableName"), row.GetValueAsString("KeyId"));
                         _cachedUdfKeys.Add(new UdfKeys(row.GetValueAsString("TableName"), row.GetValueAsString("KeyName"), row.GetValueAsString("UniqueKey"), colAliases));
                     }
                 } finally {
@@ -325,7 +325,7 @@ namespace MasterDataManager.Control {
             return _cachedUdfKeys;
         }
 
-        private static List<string> GetAllColAlias(string keyId){
+        private static List<string> GetAllColAlias(string tableName, string keyId){
             var returnValues = new List<string>();
 
             StringBuilder sql = new StringBuilder();
@@ -333,7 +333,7 @@ namespace MasterDataManager.Control {
             sql.AppendFormat("T0.[ColAlias] ");
             // KeyId is read as a string and quoted with its quotes doubled. A null id becomes an
             // empty string and matches nothing.
-            sql.AppendFormat("FROM [{0}] T0 WHERE T0.[KeyId] = '{1}'", "UKD1", (keyId ?? string.Empty).Replace("'", "''"));
+            sql.AppendFormat("FROM [{0}] T0 WHERE T0.[KeyId] = '{1}' AND T0.[TableName] = '{2}'", "UKD1", (keyId ?? string.Empty).Replace("'", "''"), (tableName ?? string.Empty).Replace("'", "''"));
             var dataTable = DataLayer.GetRecords(sql.ToString());
             try {
                 foreach (var row in dataTable.Rows) {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SBO.Businesslogic.UdfHelper;
 using Udf = SBO.Businesslogic.UdfHelper.Udf;
 
 namespace MasterDataManager.Model

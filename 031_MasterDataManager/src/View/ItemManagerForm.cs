@@ -10,8 +10,8 @@ namespace MasterDataManager.View
     using SBO.QuariFen.Model;
     using SBO.Businesslogic;
     using Udf = SBO.Businesslogic.UdfHelper.Udf;
+    using Condition = MasterDataManager.Model.Condition;
     using Common = SBO.Businesslogic.ValidValuesHelper.Common;
-    using SBO.Connection;
     using SBO.DI;
     using SBO.UI;
     using SBO.UI.Events;

@@ -270,7 +270,7 @@ namespace MasterDataManager.View
 		{
 			var udfFields = new List<UdfField>();
 			B1DataTable dataTable = eventForm.DataTables[DataTable.UdfFields.Uid];
-			List<UdfField> managerUdfFields = MetadataManagerController.GetAllUdfFields(includeElderixFields: includeElderix);
+			List<UdfField> managerUdfFields = MetadataManagerController.GetAllUdfFields(true, includeElderix);
 			for (int row = 0; row < dataTable.Rows.Count; row++)
 			{
 				if (dataTable.GetValueAsString(DataTable.UdfFields.Columns.Include, row) != "Y")
@@ -382,7 +382,7 @@ namespace MasterDataManager.View
 		/// </summary>
 		private static void LoadUdfFields(B1Form form, bool includeElderix)
 		{
-			List<UdfField> udfFields = MetadataManagerController.GetAllUdfFields(includeElderixFields: includeElderix);
+			List<UdfField> udfFields = MetadataManagerController.GetAllUdfFields(true, includeElderix);
 
 			B1DataTable udfFieldsDataTable = form.DataTables[DataTable.UdfFields.Uid];
 			udfFieldsDataTable.Rows.Add(udfFields.Count);

@@ -99,7 +99,7 @@ namespace MasterDataManager.View
                     }
                     catch (Exception ex)
                     {
-                        Notification.StatusbarError("Error when importing metadata: " + ex, null);
+                        Notification.StatusbarError("Error when importing metadata: " + ex);
                         // The error has already gone to the status bar; it is rethrown so the
                         // caller still sees the failure.
                         throw;
@@ -108,13 +108,13 @@ namespace MasterDataManager.View
                 }
                 else
                 {
-                    Notification.StatusbarError("Could not find all the files needed to import metadata. Make sure that files UdfTables.xml, UdfFields.xml, Udos.xml and UdfKeys.xml exist in the folder", null);
+                    Notification.StatusbarError("Could not find all the files needed to import metadata. Make sure that files UdfTables.xml, UdfFields.xml, Udos.xml and UdfKeys.xml exist in the folder");
                     return;
                 }
             }
             else
             {
-                Notification.StatusbarError("Please select a folder to import from", null);
+                Notification.StatusbarError("Please select a folder to import from");
             }
         }
 

@@ -113,7 +113,7 @@ namespace MasterDataManager.View
                 form = new B1Form(UpdateResult.UpdateResult,
                               Formtype,
                               BoFormBorderStyle.fbs_Fixed, 
-                              w: 610, h: 500, modal:false);
+                              610, 500, false);
 
                 var staticTitle = form.StaticTexts.Add(Statictext.Title, UpdateResult.ResultOfUpdate);
 

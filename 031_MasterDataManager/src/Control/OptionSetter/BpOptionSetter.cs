@@ -1,6 +1,5 @@
 using MasterDataManager.Model;
 using SBO.UI;
-using SBO.UI.Windows;
 
 namespace MasterDataManager.Control.OptionSetter
 {

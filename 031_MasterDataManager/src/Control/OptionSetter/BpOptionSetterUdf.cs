@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 using MasterDataManager.Model;
-using SBO.Businesslogic.UdfHelper;
 
 namespace MasterDataManager.Control.OptionSetter
 {

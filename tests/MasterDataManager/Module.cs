@@ -1,0 +1,1 @@
+[assembly: Tests.AddonModule(typeof(MasterDataManager.Module))]
