@@ -1,5 +1,6 @@
-// Part of the DI API stand-in: turns the add-on's SQL Server statements into SQLite ones, and converts
-// values between the client's types and the SQLite file's.
+// Part of the DI API stand-in: runs the add-on's SQL Server batches (variables, control flow, cursors,
+// stored procedures kept in the company database) as SQLite statements, and converts values between the
+// client's types and the SQLite file's.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -288,13 +289,14 @@ namespace SAPbobsCOM
         static bool SelectInto(string stmt, Scope b)
         {
             if (!Regex.IsMatch(stmt, @"^\s*(SELECT|WITH)\b", I)) return false;
-            var into = TopLevel(stmt, 0, new Regex(@"\GINTO\s+(#?\w+|\[[^\]]+\])", I));
-            if (into.Count == 0) return false;
-            var m = new Regex(@"\GINTO\s+(#?\w+|\[[^\]]+\])", I).Match(stmt, into[0]);
+            var intoPattern = new Regex(@"\GINTO\s+(#?\w+|\[[^\]]+\])", I);
+            var into = TopLevel(stmt, 0, intoPattern);
+            if (into.Count == 0 || Regex.IsMatch(stmt.Substring(0, into[0]), @"\b(INSERT|MERGE)\s+$", I)) return false;
+            var m = intoPattern.Match(stmt, into[0]);
             string query = stmt.Substring(0, m.Index) + " " + stmt.Substring(m.Index + m.Length);
             // the select list: from the last SELECT before INTO on the outer level
-            var selects = TopLevel(stmt, 0, new Regex(@"\GSELECT\s+(?:DISTINCT\s+)?(?:TOP\s*\(?\s*\d+\s*\)?\s+)?", I)).Where(i => i < m.Index).ToList();
-            var listStart = new Regex(@"\GSELECT\s+(?:DISTINCT\s+)?(?:TOP\s*\(?\s*\d+\s*\)?\s+)?", I).Match(stmt, selects.Last());
+            var selectPattern = new Regex(@"\GSELECT\s+(?:DISTINCT\s+)?(?:TOP\s*\(?\s*\d+\s*\)?\s+)?", I);
+            var listStart = selectPattern.Match(stmt, TopLevel(stmt, 0, selectPattern).Last(i => i < m.Index));
             var items = Split(stmt.Substring(listStart.Index + listStart.Length, m.Index - listStart.Index - listStart.Length));
             var names = new List<string>();
             var types = new List<string>();
