@@ -4,6 +4,7 @@ using B1DocumentManager.Control;
 using B1DocumentManager.LRF;
 using B1DocumentManager.Model;
 using Elderix.Utilities;
+using Elderix.Utilities.EventHelper;
 using SAPbobsCOM;
 using SAPbouiCOM;
 using SBO.QuariFen;
@@ -40,16 +41,16 @@ namespace B1DocumentManager
                 var folderConfig = FolderConfigurationController.GetConfiguration();
                 module.AddEntry(new ModuleEntry("BP Use", folderConfig.BpActive));
                 module.AddEntry(new ModuleEntry("Item Use", folderConfig.ItemsActive));
-                module.AddEntry(new ModuleEntry("BP Keywords", KeywordController.GetKeywords(RootType.BusinessPartner, true).Count, Operation.Publish));
-                module.AddEntry(new ModuleEntry("Item Keywords", KeywordController.GetKeywords(RootType.Items, true).Count, Operation.Publish));
+                module.AddEntry(new ModuleEntry("BP Keywords", KeywordController.GetKeywords(RootType.BusinessPartner, true).Count, Operation.Set));
+                module.AddEntry(new ModuleEntry("Item Keywords", KeywordController.GetKeywords(RootType.Items, true).Count, Operation.Set));
             }
 
             if (CategoryController.IsCached)
             {
                 // Materialized once so that the two counts below enumerate the same snapshot.
                 var allCategorys = CategoryController.GetAllCategorysAsList().ToList();
-                module.AddEntry(new ModuleEntry("BP Categories", allCategorys.Where(c => c.Type == RootType.BusinessPartner).Count(), Operation.Publish));
-                module.AddEntry(new ModuleEntry("Item Categories", allCategorys.Where(c => c.Type == RootType.Items).Count(), Operation.Publish));
+                module.AddEntry(new ModuleEntry("BP Categories", allCategorys.Where(c => c.Type == RootType.BusinessPartner).Count(), Operation.Set));
+                module.AddEntry(new ModuleEntry("Item Categories", allCategorys.Where(c => c.Type == RootType.Items).Count(), Operation.Set));
             }
 
             if (DefaultConfigurationController.IsCached)
@@ -255,8 +256,8 @@ namespace B1DocumentManager
         {
             base.PostLicenseCheck(licenseStatus);
 
-            // Any status other than Success removes the menus built during setup.
-            if (licenseStatus != Status.Success)
+            // Any status other than Valid removes the menus built during setup.
+            if (licenseStatus != Status.Valid)
             {
                 RemoveMenuItems();
             }
@@ -267,21 +268,25 @@ namespace B1DocumentManager
         /// Sends controller notifications to the status bar. An unknown notification type throws
         /// instead of being ignored.
         /// </summary>
-        public static void HandleNotification(object sender, EventHelper.NotifyEventArgs args)
+        public static void HandleNotification(object sender, NotifyEventArgs args)
         {
             switch (args.Type)
             {
-                case EventHelper.NotificationType.Error:
+                case NotificationType.Error:
                     Notification.StatusbarError(args.Message);
                     break;
-                case EventHelper.NotificationType.Warning:
+                case NotificationType.Warning:
                     Notification.StatusbarWarning(args.Message);
                     break;
-                case EventHelper.NotificationType.Success:
+                case NotificationType.Success:
                     Notification.StatusbarSuccess(args.Message);
                     break;
-                case EventHelper.NotificationType.Clear:
+                case NotificationType.Clear:
                     Notification.StatusbarClear();
+                    break;
+                // The search library reports its progress as information.
+                case NotificationType.Information:
+                    Notification.Statusbar(args.Message, BoStatusBarMessageType.smt_None);
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();

@@ -1,18 +1,12 @@
 #region
 
 using System;
-using Elderix.Extentions;
-using B1DocumentManager.Libraries;
-using B1DocumentManager.Logging;
 using B1DocumentManager.Model;
-using B1DocumentManager.UI;
 using SAPbouiCOM;
 using SBO.UI;
 using SBO.UI.Events;
-using SBO.UI.Events.FrameworkEvents;
 using Elderix.Extentions.Parsing;
 using Elderix.Utilities;
-using Elderix.Utilities.Constants;
 
 #endregion
 

@@ -1036,7 +1036,7 @@ namespace B1DocumentManager.Control
                     // ToDate is still inside the range.
                     if (info.CreationTime.Date >= _searchOptions.FromDate)
                     {
-                        if (info.CreationTime.Date <= _searchOptions.ToDate)
+                        if (_searchOptions.ToDate == DateTime.MinValue || info.CreationTime.Date <= _searchOptions.ToDate)
                         {
                             filteredFiles.Add(file);
                         }
@@ -1056,7 +1056,7 @@ namespace B1DocumentManager.Control
         {
             var udfs = SBO.Businesslogic.UdfHelper.GetUdfsFromTable(table);
 
-            return udfs.Where((udf) => udf.UdfType == SBO.Businesslogic.UdfType.Text || udf.UdfType == SBO.Businesslogic.UdfType.Bool || udf.UdfType == SBO.Businesslogic.UdfType.Float || udf.UdfType == SBO.Businesslogic.UdfType.Memo).Select((udf) => new SearchObjectFilter(tablePrefix + ".U_" + udf.Alias, SearchOperation.Contains)).ToList();
+            return udfs.Where((udf) => udf.UdfType == SBO.Businesslogic.UdfType.AlphaRegular || udf.UdfType == SBO.Businesslogic.UdfType.AlphaText || (udf.UdfType >= SBO.Businesslogic.UdfType.Rate && udf.UdfType <= SBO.Businesslogic.UdfType.Measure)).Select((udf) => new SearchObjectFilter(tablePrefix + ".U_" + udf.Alias, SearchOperation.Contains)).ToList();
         }
 
         /// <summary>
@@ -1084,7 +1084,7 @@ namespace B1DocumentManager.Control
         {
             if (_searchOptions.FromDate != DateTime.MinValue || _searchOptions.ToDate != DateTime.MinValue)
             {
-                activityAttachments = activityAttachments.Where(a => a.AttachmentDate >= _searchOptions.FromDate && a.AttachmentDate <= _searchOptions.ToDate).ToList();
+                activityAttachments = activityAttachments.Where(a => a.AttachmentDate >= _searchOptions.FromDate && (_searchOptions.ToDate == DateTime.MinValue || a.AttachmentDate <= _searchOptions.ToDate)).ToList();
             }
         }
 

@@ -1,6 +1,5 @@
 #region
 
-using B1DocumentManager.UI;
 using SBO.UI;
 using SBO.UI.FormItems;
 

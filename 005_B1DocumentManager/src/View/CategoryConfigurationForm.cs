@@ -307,7 +307,7 @@ namespace B1DocumentManager.View
                     cbRootType.ExpandType = BoExpandType.et_ValueDescription;
                     cbRootType.SetValidValues(validValues);
                     // Selects the first entry so SetData has a root type to query.
-                    cbRootType.SelectByIndex();
+                    cbRootType.SelectByIndex(0);
 
                     SetData(form);
 
@@ -331,7 +331,7 @@ namespace B1DocumentManager.View
 
             if (form == null)
             {
-                form = new B1Form(Translation.CategoryConfiguration, FormType, BoFormBorderStyle.fbs_Fixed, formWidth: 560, formHeight: 350, resizable: true);
+                form = new B1Form(Translation.CategoryConfiguration, FormType, BoFormBorderStyle.fbs_Fixed, 560, 350, true);
 
                 //Database
                 form.DBDatasources.Add("@BOY_95_CATC");
@@ -351,10 +351,10 @@ namespace B1DocumentManager.View
                 cbNumbering.AffectsFormMode = false;
 
                 B1Matrix matrix = form.Matrixes.Add(Matrix.Lines.Uid, 453, 250, BoMatrixSelect.ms_Single);
-                matrix.Columns.AddEditText(Matrix.Lines.Columns.Hash, string.Empty, width: 20, editable: false, userEntry: true);
-                matrix.Columns.AddEditText(Matrix.Lines.Columns.Code, string.Empty, width: 20, editable: false, userEntry: false, dBTableName: "@BOY_95_CATC", dBColumnName: "Code");
-                matrix.Columns.AddEditText(Matrix.Lines.Columns.FolderName, Translation.FolderName, width: 140, editable: true, userEntry: true, dBTableName: "@BOY_95_CATC", dBColumnName: "U_BOY_FNAME");
-                matrix.Columns.AddEditText(Matrix.Lines.Columns.Description, SboTranslation.Description, width: 275, editable: true, userEntry: true, dBTableName: "@BOY_95_CATC", dBColumnName: "U_BOY_DESC");
+                matrix.Columns.AddEditText(Matrix.Lines.Columns.Hash, string.Empty, width: 20, editable: false, visible: true);
+                matrix.Columns.AddEditText(Matrix.Lines.Columns.Code, string.Empty, width: 20, editable: false, visible: false, table: "@BOY_95_CATC", field: "Code");
+                matrix.Columns.AddEditText(Matrix.Lines.Columns.FolderName, Translation.FolderName, width: 140, editable: true, visible: true, table: "@BOY_95_CATC", field: "U_BOY_FNAME");
+                matrix.Columns.AddEditText(Matrix.Lines.Columns.Description, SboTranslation.Description, width: 275, editable: true, visible: true, table: "@BOY_95_CATC", field: "U_BOY_DESC");
 
                 B1Button btAdd = form.Buttons.Add(Buttons.AddCategory, SboTranslation.Add);
                 B1Button btRemove = form.Buttons.Add(Buttons.RemoveCategory, SboTranslation.Remove);

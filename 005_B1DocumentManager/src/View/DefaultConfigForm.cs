@@ -23,7 +23,7 @@ namespace B1DocumentManager.View
             // Saves only when button "1" is pressed in update mode, before the UI finishes the
             // action.
             if (pVal.FormTypeEx == FormType &&
-                pVal.IsItemPressed("1", BoFormMode.fm_UPDATE_MODE, EventState.Requested))
+                pVal.IsItemPressed("1", BoFormMode.fm_UPDATE_MODE, EventState.Before))
             {
                 Update(eventForm);
             }

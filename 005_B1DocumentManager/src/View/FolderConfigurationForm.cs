@@ -1,13 +1,8 @@
-using B1DocumentManager.UI;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.UI;
-using SBO.UI.Configurators;
 using SBO.UI.Events;
-using SBO.UI.Events.FrameworkEvents;
 using SBO.UI.FormItems;
-using SBO.UI.PropertyWindows;
-using Elderix.Extentions;
 using B1DocumentManager.Model;
 using B1DocumentManager.Control;
 

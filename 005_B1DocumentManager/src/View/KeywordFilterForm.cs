@@ -5,7 +5,6 @@ using B1DocumentManager.Model;
 using SAPbouiCOM;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
-using SBO.QuariFen.SBOGlobals;
 using SBO.UI;
 using SBO.UI.Events;
 using SBO.UI.FormItems;

@@ -70,7 +70,7 @@ namespace B1DocumentManager.View
 
                     if (configuration.ItemsActive)
                     {
-                        comboDataSource.Add(((int) Model.RootType.Item).ToString(), SboTranslation.Items);
+                        comboDataSource.Add(((int) Model.RootType.Items).ToString(), SboTranslation.Items);
                     }
 
                     var comboBox = form.ComboBoxes[ComboBox.RootType];

@@ -224,8 +224,8 @@ namespace B1DocumentManager.View
 
             if (form == null)
             {
-                form = new B1Form(Translation.SearchInSapFilter, FormType, BoFormBorderStyle.fbs_Fixed, formWidth: 430,
-                                  formHeight: 480, resizable: false);
+                form = new B1Form(Translation.SearchInSapFilter, FormType, BoFormBorderStyle.fbs_Fixed, 430,
+                                  480, false);
 
                 // Holds the parent form UID (up to 254 characters) so the Ok handler knows where
                 // to send the selection.
@@ -238,7 +238,7 @@ namespace B1DocumentManager.View
                 B1Grid grObjectTypes = form.Grids.Add(Grid.ObjectTypes, dtObjectTypes, width: 400, height: 400);
 
                 form.Buttons.AddBottomRight(Button.SaveAsDefault, Translation.SaveAsMyDefault, 150);
-                form.Buttons.AddOk(Button.Ok);
+                form.Buttons.AddOk(Button.Ok, SboTranslation.Ok);
                 form.Buttons.AddCancel();
 
                 grObjectTypes.Move(5, 5);

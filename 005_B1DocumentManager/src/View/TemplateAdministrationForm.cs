@@ -58,7 +58,7 @@ namespace B1DocumentManager.View
                 {
                     AddFileToDataTable(eventForm);
                 }
-                else if (pVal.IsItemPressed("1", difMode: BoFormMode.fm_UPDATE_MODE))
+                else if (pVal.IsItemPressed("1", BoFormMode.fm_UPDATE_MODE))
                 {
                     pVal.BubbleEvent = UpdateTemplates(eventForm);
 
@@ -301,7 +301,7 @@ namespace B1DocumentManager.View
 
                     if (folderConfiguration.ItemsActive)
                     {
-                        rootTypesForComboBox.Add(((int)RootType.Item).ToString(),
+                        rootTypesForComboBox.Add(((int)RootType.Items).ToString(),
                             SboTranslation.Items);
                     }
 

@@ -199,7 +199,7 @@ namespace BusinessObjectSearch.Control
 					string cardName = row.GetValueAsString( @"Name" ) + @" - " + row.GetValueAsString( cardNameField );
 					DateTime docDate = row.GetValueAsDateTime( docDateField );
 
-					searchResults.Add( new SearchResult( objectType, objectType, docEntry, cardName, docDate ) );
+					searchResults.Add( new SearchResult( objectType, docEntry, docEntry, cardName, docDate ) );
 				}
 			}
 			finally

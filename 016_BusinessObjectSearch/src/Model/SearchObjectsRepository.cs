@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BusinessObjectSearch.Data;
-using BusinessObjectSearch.Managers;
 using Elderix.Utilities;
 using SAPbobsCOM;
 
@@ -40,9 +38,8 @@ namespace BusinessObjectSearch.Model
             this.NotificationDuringSearch= notificationDuringSearch;
             this.SearchResultLimit= searchResultLimit;
             this.SearchObjects = searchObjects;
-            // SearchTerm is stored only in the form returned by PrepareAsSqlValue, so callers
-            // never see the raw input; a null searchTerm fails here before SearchTerm is set.
-            this.SearchTerm = searchTerm.PrepareAsSqlValue();
+            // SearchTerm is stored as given; each query escapes it where it is placed in the SQL.
+            this.SearchTerm = searchTerm;
             this.ToDate = toDate;
         }
         /// <summary>

@@ -6,6 +6,9 @@ namespace BusinessObjectSearch.Model
     public enum SearchOperation
     {
         Equal = 1,
-        Like = 2
+        Like = 2,
+        // The names the document manager's search builders use for the same two operations.
+        Equals = Equal,
+        Contains = Like
     }
 }

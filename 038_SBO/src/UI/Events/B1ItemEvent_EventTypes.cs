@@ -24,7 +24,7 @@ namespace SBO.UI.Events
         {
             // This matches only the before-action pass, and both the item id and the column id
             // must be equal.
-            return BeforeAction && EventType == BoEventTypes.et_COLUMN_LINKED_BUTTON_PRESS
+            return BeforeAction && EventType == BoEventTypes.et_MATRIX_LINK_PRESSED
                 && ItemUID == itemUid && ColUID == columnUid;
         }
 
