@@ -63,7 +63,7 @@ namespace DefaultData
 
                     // After a record is added, the form stays in add mode for the next entry, so
                     // the defaults are applied again to the fresh, empty form.
-                    if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.EventState_After))
+                    if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.After))
                     {
                         BusinessPartnerController.Apply(eventForm, true);
                     }
@@ -76,7 +76,7 @@ namespace DefaultData
                         ItemController.Apply(eventForm);
                     }
 
-                    if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.EventState_After))
+                    if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.After))
                     {
                         ItemController.Apply(eventForm);
                     }
@@ -134,7 +134,7 @@ namespace DefaultData
                 case "BOY_DEFAULT_CONFIG_BP":
                     if (!pVal.BeforeAction)
                     {
-                        ConfigurationForm.OpenForm(ConfigurationType.BusinessPartner);
+                        ConfigurationForm.OpenForm(ConfigurationForm.Panelevel.BusinessPartner);
                     }
 
                     break;
@@ -142,7 +142,7 @@ namespace DefaultData
                 case "BOY_DEFAULT_CONFIG_ITM":
                     if (!pVal.BeforeAction)
                     {
-                        ConfigurationForm.OpenForm(ConfigurationType.Item);
+                        ConfigurationForm.OpenForm(ConfigurationForm.Panelevel.Item);
                     }
 
                     break;

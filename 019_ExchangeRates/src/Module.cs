@@ -44,7 +44,7 @@ namespace ExchangeRates
         }
 
         /// <summary>
-        /// Builds the usage report. Days back and forward are reported with Max, while deviation
+        /// Builds the usage report. Days back and forward are reported with Overwrite, while deviation
         /// and error counts are reported with Sum, since those are running totals.
         /// </summary>
         public override SBO.Feedback.Control.FeedbackModule ReportFeedback()
@@ -54,8 +54,8 @@ namespace ExchangeRates
             ExchangeRates.Model.Config config = ConfigController.GetConfiguration();
             module.AddEntry(new SBO.Feedback.Model.ModuleEntry("Rate Provider", Convert.ToString(config.RateProvider)));
             module.AddEntry(new SBO.Feedback.Model.ModuleEntry("Interval Of Check", config.Interval));
-            module.AddEntry(new SBO.Feedback.Model.ModuleEntry("Days Back", config.FillMissingDays, SBO.Feedback.Model.Operation.Max));
-            module.AddEntry(new SBO.Feedback.Model.ModuleEntry("Days Forward", config.SetInFuture, SBO.Feedback.Model.Operation.Max));
+            module.AddEntry(new SBO.Feedback.Model.ModuleEntry("Days Back", config.FillMissingDays, SBO.Feedback.Model.Operation.Overwrite));
+            module.AddEntry(new SBO.Feedback.Model.ModuleEntry("Days Forward", config.SetInFuture, SBO.Feedback.Model.Operation.Overwrite));
             // Deviations and Errors are static counters that grow across every run in this
             // process, so the figure covers the whole session rather than a single import.
             module.AddEntry(new SBO.Feedback.Model.ModuleEntry("Deviation count", SetCurrencyRatesController.Deviations, SBO.Feedback.Model.Operation.Sum));
@@ -104,10 +104,10 @@ namespace ExchangeRates
 
             // ECB is the default rate provider; companies with DK localization default to the
             // National provider instead. The numeric enum value is what gets stored.
-            string defaultRateProvider = Convert.ToInt32(Elderix.ExchangeRates.ExchangeRatesProvider.ECB).ToString();
+            string defaultRateProvider = Convert.ToInt32(Elderix.ExchangeRates.ExchangeRatesProvider.EuropeanCentralBank).ToString();
             if (SBO.UI.Connection.SboApplication.Company.Localization == "DK")
             {
-                defaultRateProvider = Convert.ToInt32(Elderix.ExchangeRates.ExchangeRatesProvider.National).ToString();
+                defaultRateProvider = Convert.ToInt32(Elderix.ExchangeRates.ExchangeRatesProvider.NationalBankDk).ToString();
             }
             UserDefinedFields.AddNumeric(Tables.Config.Uid, Tables.Config.Fields.Source, "Source", 11, defaultRateProvider, true, ref metadataChanges);
 

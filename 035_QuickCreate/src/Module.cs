@@ -36,8 +36,8 @@ namespace QuickCreate
                     "Business Partner Customizations",
                     BusinessPartnerFieldsController.GetBpFields().Where(c => c.Position != 999).Count(),
                     Operation.Set));
-                module.AddEntry(new ModuleEntry("Use Of Business Partner", FeedbackUseOfBusinessPartner, Operation.Increment));
-                module.AddEntry(new ModuleEntry("Use Of Item", FeedbackUseOfItem, Operation.Increment));
+                module.AddEntry(new ModuleEntry("Use Of Business Partner", FeedbackUseOfBusinessPartner, Operation.Sum));
+                module.AddEntry(new ModuleEntry("Use Of Item", FeedbackUseOfItem, Operation.Sum));
             }
 
             return module;
@@ -189,8 +189,8 @@ namespace QuickCreate
                                 eventForm,
                                 "5",
                                 "32",
-                                BoCardTypes.cSupplier,
-                                AllowedBusinessPartnerTypes.OnlySuppliers);
+                                BoCardTypes.cCustomer,
+                                AllowedBusinessPartnerTypes.OnlyCustomers);
                         }
                         break;
 
@@ -259,7 +259,7 @@ namespace QuickCreate
                                 }
                                 catch (Exception ex)
                                 {
-                                    Notification.StatusbarError(string.Format("Error loading Quick Create Item ({0})", ex.Message), Notification.TimeOut.Medium);
+                                    Notification.StatusbarError(string.Format("Error loading Quick Create Item ({0})", ex.Message), BoMessageTime.bmt_Medium);
                                     Log.WriteDefaultLogEntry(string.Format("Error in quick create: {0}", ex));
                                 }
                             }
@@ -290,7 +290,7 @@ namespace QuickCreate
                 }
                 catch (Exception ex)
                 {
-                    Notification.StatusbarError(string.Format("Error loading Quick Create BP ({0})", ex.Message), Notification.TimeOut.Medium);
+                    Notification.StatusbarError(string.Format("Error loading Quick Create BP ({0})", ex.Message), BoMessageTime.bmt_Medium);
                     Log.WriteDefaultLogEntry(string.Format("Error in quick create: {0}", ex));
                 }
             }
@@ -304,7 +304,7 @@ namespace QuickCreate
             }
             catch (Exception ex)
             {
-                Notification.StatusbarError(string.Format("Error loading Quick Create Item ({0})", ex.Message), Notification.TimeOut.Medium);
+                Notification.StatusbarError(string.Format("Error loading Quick Create Item ({0})", ex.Message), BoMessageTime.bmt_Medium);
                 Log.WriteDefaultLogEntry(string.Format("Error in quick create: {0}", ex));
             }
         }

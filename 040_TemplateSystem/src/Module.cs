@@ -4,6 +4,7 @@ using TemplateSystem.LRF;
 using TemplateSystem.View;
 using SBO.QuariFen;
 using SBO.DI;
+using Metadata = SBO.DI.Metadata;
 using SBO.Feedback.Control;
 using SBO.Feedback.Model;
 using SBO.UI;

@@ -9,10 +9,10 @@ namespace DefaultData.Control
     using DefaultData.Model;
 
     using SBO.QuariFen.LRF;
-    using SBO.Businesslogic.ValidValuesHelper;
+    using static SBO.Businesslogic.ValidValuesHelper;
     using SBO.DataAccess;
     using SBO.DI;
-    using SBO.DI.B1BusinessObjects;
+    using static SBO.DI.B1BusinessObjects;
     using SBO.UI;
     using SBO.UI.FormItems;
 

@@ -127,7 +127,7 @@ namespace DefaultData.Model
         /// <summary>
         /// Only values above 0 are written to the form.
         /// </summary>
-        [B1Field("U_BOY_PPQ")]
+        [B1Field("U_BOY_PSQ")]
         public double PackageSalesQuantity { get; internal set; }
 
         /// <summary>

@@ -544,13 +544,13 @@ namespace DefaultData.View
                 // column.
                 const int CheckBoxWidthColForm = 160;
 
-                var fixedAsset = oForm.CheckBoxes.AddToPane(Panelevel.Item, Checkbox.ItemFixedAssetItem, Translation.FixedAsset, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FIX", width: CheckBoxWidthColForm);
-                var checkboxMbwh = oForm.CheckBoxes.AddToPane(Panelevel.Item, Checkbox.ItemManageByWarehouse, Translation.ManageInventoryByWarehouse, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_MBWH", width: CheckBoxWidthColForm);
-                var cbPurchaseItem = oForm.CheckBoxes.AddToPane(Panelevel.Item, Checkbox.ItemPurchaseItem, SboTranslation.PurchaseItem, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_PUR", width: CheckBoxWidthColForm);
-                var cbInventoryItem = oForm.CheckBoxes.AddToPane(Panelevel.Item, Checkbox.ItemInventoryItem, SboTranslation.InventoryItem, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_INV", width: CheckBoxWidthColForm);
-                var chkPhantomItem = oForm.CheckBoxes.AddToPane(Panelevel.Item, Checkbox.ItemPhantomItem, Translation.PhantomItem, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_PHA", width: CheckBoxWidthColForm);
-                var cbSalesItem = oForm.CheckBoxes.AddToPane(Panelevel.Item, Checkbox.ItemSalesItem, SboTranslation.SalesItem, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_SAL", width: CheckBoxWidthColForm);
-                var cbIGAP = oForm.CheckBoxes.AddToPane(Panelevel.Item, Checkbox.ItemGroupAutoPress, Translation.AutoPressPopup, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_IGAP", width: CheckBoxWidthColForm);
+                var fixedAsset = oForm.CheckBoxes.AddToPane(Panelevel.Item, Checkbox.ItemFixedAssetItem, Translation.FixedAsset, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FIX", width: CheckBoxWidthColForm);
+                var checkboxMbwh = oForm.CheckBoxes.AddToPane(Panelevel.Item, Checkbox.ItemManageByWarehouse, Translation.ManageInventoryByWarehouse, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_MBWH", width: CheckBoxWidthColForm);
+                var cbPurchaseItem = oForm.CheckBoxes.AddToPane(Panelevel.Item, Checkbox.ItemPurchaseItem, SboTranslation.PurchaseItem, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_PUR", width: CheckBoxWidthColForm);
+                var cbInventoryItem = oForm.CheckBoxes.AddToPane(Panelevel.Item, Checkbox.ItemInventoryItem, SboTranslation.InventoryItem, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_INV", width: CheckBoxWidthColForm);
+                var chkPhantomItem = oForm.CheckBoxes.AddToPane(Panelevel.Item, Checkbox.ItemPhantomItem, Translation.PhantomItem, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_PHA", width: CheckBoxWidthColForm);
+                var cbSalesItem = oForm.CheckBoxes.AddToPane(Panelevel.Item, Checkbox.ItemSalesItem, SboTranslation.SalesItem, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_SAL", width: CheckBoxWidthColForm);
+                var cbIGAP = oForm.CheckBoxes.AddToPane(Panelevel.Item, Checkbox.ItemGroupAutoPress, Translation.AutoPressPopup, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_IGAP", width: CheckBoxWidthColForm);
 
                 #endregion Checkboxes
 
@@ -560,25 +560,25 @@ namespace DefaultData.View
 
                 #region Item type
 
-                var cmbArt = oForm.ComboBoxes.AddToPane(Panelevel.Item, ComboBox.ItemType, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_ART", width: ComboBoxWidthColForm);
+                var cmbArt = oForm.ComboBoxes.AddToPane(Panelevel.Item, ComboBox.ItemType, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_ART", width: ComboBoxWidthColForm);
 
                 #endregion Item type
 
                 #region Shipment Type
 
-                var cmbSha = oForm.ComboBoxes.AddToPane(Panelevel.Item, ComboBox.ItemShipmentType, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_SHP", width: ComboBoxWidthColForm);
+                var cmbSha = oForm.ComboBoxes.AddToPane(Panelevel.Item, ComboBox.ItemShipmentType, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_SHP", width: ComboBoxWidthColForm);
 
                 #endregion Shipment Type
 
                 #region Manufacturer
 
-                var cmbMan = oForm.ComboBoxes.AddToPane(Panelevel.Item, ComboBox.ItemManufacturer, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_MAN", width: ComboBoxWidthColForm);
+                var cmbMan = oForm.ComboBoxes.AddToPane(Panelevel.Item, ComboBox.ItemManufacturer, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_MAN", width: ComboBoxWidthColForm);
 
                 #endregion Manufacturer
 
                 #region Default vendor
 
-                var txtDefaultVendor = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemDefaultVendor, Translation.DefaultVendor, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_VEN", width: ComboBoxWidthColForm);
+                var txtDefaultVendor = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemDefaultVendor, Translation.DefaultVendor, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_VEN", width: ComboBoxWidthColForm);
                 // Selecting a supplier writes its CardCode into this field through the CFL event
                 // handled in EventItem.
                 txtDefaultVendor.SetChooseFromList(ChooseFromList.DefaultVendor, "CardCode");
@@ -586,91 +586,91 @@ namespace DefaultData.View
 
                 #region Issue method
 
-                var cmbIm = oForm.ComboBoxes.AddToPane(Panelevel.Item, ComboBox.ItemIssueMethod, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_ISM", width: ComboBoxWidthColForm);
+                var cmbIm = oForm.ComboBoxes.AddToPane(Panelevel.Item, ComboBox.ItemIssueMethod, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_ISM", width: ComboBoxWidthColForm);
 
                 #endregion Issue method
 
                 #region Purchasing UoM
 
-                var txtPurchaseUnit = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemPurchaseUnit, Translation.PurchasingUom, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_PU", width: ComboBoxWidthColForm);
+                var txtPurchaseUnit = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemPurchaseUnit, Translation.PurchasingUom, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_PU", width: ComboBoxWidthColForm);
 
                 #endregion Purchasing UoM
 
                 #region PUoM - package
 
-                var txtPackagePurchaseUnit = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemPackagePurchaseUnit, Translation.PackagingUomPurchasing, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_PPU", width: ComboBoxWidthColForm);
+                var txtPackagePurchaseUnit = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemPackagePurchaseUnit, Translation.PackagingUomPurchasing, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_PPU", width: ComboBoxWidthColForm);
 
                 #endregion PUoM - package
 
                 #region PUoM - qty
 
-                var txtPackagePurchaseQty = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemPackagePurchaseQuantity, Translation.QuantityPerPackagingUom, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_PPQ", width: ComboBoxWidthColForm);
+                var txtPackagePurchaseQty = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemPackagePurchaseQuantity, Translation.QuantityPerPackagingUom, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_PPQ", width: ComboBoxWidthColForm);
 
                 #endregion PUoM - qty
 
                 #region SUoM
 
-                var txtSalesUnit = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemSalesUnit, Translation.SalesUnit, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_SU", width: ComboBoxWidthColForm);
+                var txtSalesUnit = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemSalesUnit, Translation.SalesUnit, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_SU", width: ComboBoxWidthColForm);
 
                 #endregion SUoM
 
                 #region SUoM - package
 
-                var txtPackageSalesUnit = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemPackageSalesUnit, Translation.PackagingUomSales, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_PSU", width: ComboBoxWidthColForm);
+                var txtPackageSalesUnit = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemPackageSalesUnit, Translation.PackagingUomSales, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_PSU", width: ComboBoxWidthColForm);
 
                 #endregion SUoM - package
 
                 #region SUoM -qty
 
-                var txtPackageSalesQty = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemPackageSalesQuantity, Translation.QuantityPerPackagingUom, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_PSQ", width: ComboBoxWidthColForm);
+                var txtPackageSalesQty = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemPackageSalesQuantity, Translation.QuantityPerPackagingUom, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_PSQ", width: ComboBoxWidthColForm);
 
                 #endregion SUoM -qty
 
                 #region IUoM
 
-                var txtWarehouseUnit = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemWarehouseUnit, Translation.InventoryUom, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_WHU", width: ComboBoxWidthColForm);
+                var txtWarehouseUnit = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemWarehouseUnit, Translation.InventoryUom, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_WHU", width: ComboBoxWidthColForm);
 
                 #endregion IUoM
 
                 #region Req. stock
 
-                var txtRequiredStock = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemRequiredStock, Translation.RequiredPurchasingUom, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_REQ", width: ComboBoxWidthColForm);
+                var txtRequiredStock = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemRequiredStock, Translation.RequiredPurchasingUom, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_REQ", width: ComboBoxWidthColForm);
 
                 #endregion Req. stock
 
                 #region Min. stock
 
-                var txtMinStock = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemMinimumStock, Translation.Minimum, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_MIN", width: ComboBoxWidthColForm);
+                var txtMinStock = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemMinimumStock, Translation.Minimum, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_MIN", width: ComboBoxWidthColForm);
 
                 #endregion Min. stock
 
                 #region Max. stock
 
-                var txtMaxStock = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemMaximumStock, Translation.Maximum, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_MAX", width: ComboBoxWidthColForm);
+                var txtMaxStock = oForm.EditTexts.AddToPane(Panelevel.Item, EditText.ItemMaximumStock, Translation.Maximum, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_MAX", width: ComboBoxWidthColForm);
 
                 #endregion Max. stock
 
                 #region PTax - Purchase tax
 
-                var cmbPur = oForm.ComboBoxes.AddToPane(Panelevel.Item, ComboBox.ItemPurchaseTax, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_PTAX", width: ComboBoxWidthColForm);
+                var cmbPur = oForm.ComboBoxes.AddToPane(Panelevel.Item, ComboBox.ItemPurchaseTax, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_PTAX", width: ComboBoxWidthColForm);
 
                 #endregion PTax - Purchase tax
 
                 #region STax - Sales tax
 
-                var cmbSal = oForm.ComboBoxes.AddToPane(Panelevel.Item, ComboBox.ItemSalesTax, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_STAX", width: ComboBoxWidthColForm);
+                var cmbSal = oForm.ComboBoxes.AddToPane(Panelevel.Item, ComboBox.ItemSalesTax, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_STAX", width: ComboBoxWidthColForm);
 
                 #endregion STax - Sales tax
 
                 #region Cst - customs group
 
-                var cmbCus = oForm.ComboBoxes.AddToPane(Panelevel.Item, ComboBox.ItemCustomsGroup, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_CUST", width: ComboBoxWidthColForm);
+                var cmbCus = oForm.ComboBoxes.AddToPane(Panelevel.Item, ComboBox.ItemCustomsGroup, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_CUST", width: ComboBoxWidthColForm);
 
                 #endregion Cst - customs group
 
                 #region Item group
 
-                var cmbIg = oForm.ComboBoxes.AddToPane(Panelevel.Item, ComboBox.ItemGroup, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_GROUP", width: ComboBoxWidthColForm);
+                var cmbIg = oForm.ComboBoxes.AddToPane(Panelevel.Item, ComboBox.ItemGroup, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_GROUP", width: ComboBoxWidthColForm);
                 #endregion Item group
 
                 #endregion Fields
@@ -727,33 +727,33 @@ namespace DefaultData.View
 
                 // Business partner fields are wider than item fields, which use 120.
                 const int columnSpan2FolderBP = 160;
-                var cmbBpType = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpType, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPT", width: columnSpan2FolderBP);
-                var cmbBpGroupCus = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpGroupCustomer, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPGC", width: columnSpan2FolderBP);
-                var cmbBpGroupSup = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpGroupSupplier, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPSC", width: columnSpan2FolderBP);
-                var cmbBpCur = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpCurrency, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPV", width: columnSpan2FolderBP);
-                var cmbBpShip = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpShipmentType, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPFA", width: columnSpan2FolderBP);
-                var cmbBpTerritory = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpTerritory, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPOM", width: columnSpan2FolderBP);
-                var cmbBpPro = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpProject, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPPR", width: columnSpan2FolderBP);
-                var cmbBpHoliday = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpHoliday, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPHE", width: columnSpan2FolderBP);
-                var taxTypeCustCombobox = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpTaxTypeCustomer, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPMT", width: columnSpan2FolderBP);
-                var cmbTaxGroupSales = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpTaxGroupCustomer, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPMG", width: columnSpan2FolderBP);
-                var taxTypeSupCombobox = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpTaxTypeSupplier, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPMTL", width: columnSpan2FolderBP);
-                var cmbTaxGroupPurchasing = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpTaxGroupSupplier, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPMGL", width: columnSpan2FolderBP);
-                var cmbBpPl = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpPricelistCustomer, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPPL", width: columnSpan2FolderBP);
-                var cmbBpPlSup = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpPriceListSupplier, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPPLS", width: columnSpan2FolderBP);
-                var cmbLang = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpLanguage, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_BPLANG", width: columnSpan2FolderBP);
+                var cmbBpType = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpType, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPT", width: columnSpan2FolderBP);
+                var cmbBpGroupCus = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpGroupCustomer, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPGC", width: columnSpan2FolderBP);
+                var cmbBpGroupSup = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpGroupSupplier, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPSC", width: columnSpan2FolderBP);
+                var cmbBpCur = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpCurrency, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPV", width: columnSpan2FolderBP);
+                var cmbBpShip = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpShipmentType, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPFA", width: columnSpan2FolderBP);
+                var cmbBpTerritory = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpTerritory, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPOM", width: columnSpan2FolderBP);
+                var cmbBpPro = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpProject, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPPR", width: columnSpan2FolderBP);
+                var cmbBpHoliday = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpHoliday, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPHE", width: columnSpan2FolderBP);
+                var taxTypeCustCombobox = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpTaxTypeCustomer, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPMT", width: columnSpan2FolderBP);
+                var cmbTaxGroupSales = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpTaxGroupCustomer, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPMG", width: columnSpan2FolderBP);
+                var taxTypeSupCombobox = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpTaxTypeSupplier, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPMTL", width: columnSpan2FolderBP);
+                var cmbTaxGroupPurchasing = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpTaxGroupSupplier, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPMGL", width: columnSpan2FolderBP);
+                var cmbBpPl = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpPricelistCustomer, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPPL", width: columnSpan2FolderBP);
+                var cmbBpPlSup = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpPriceListSupplier, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPPLS", width: columnSpan2FolderBP);
+                var cmbLang = oForm.ComboBoxes.AddToPane(Panelevel.BusinessPartner, ComboBox.BpLanguage, true, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_BPLANG", width: columnSpan2FolderBP);
 
                 #endregion Comboboxes
 
                 #region EditTexts
 
-                var txtBpGa = oForm.EditTexts.AddToPane(Panelevel.BusinessPartner, EditText.BpInterestOnArrears, Translation.InterestOnArrearsPercentage, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPRG", width: columnSpan2FolderBP);
-                var txtBpBo = oForm.EditTexts.AddToPane(Panelevel.BusinessPartner, EditText.BpDiscount, Translation.TotalDiscountPercentage, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPSR", width: columnSpan2FolderBP);
-                var txtBpKm = oForm.EditTexts.AddToPane(Panelevel.BusinessPartner, EditText.BpCreditLimit, SboTranslation.CreditLimit, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPKM", width: columnSpan2FolderBP);
-                var txtBpFm = oForm.EditTexts.AddToPane(Panelevel.BusinessPartner, EditText.BpCommitmentLevel, SboTranslation.CommitmentLimit, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPFM", width: columnSpan2FolderBP);
-                var txtBpBlt = oForm.EditTexts.AddToPane(Panelevel.BusinessPartner, EditText.BpBankCountry, Translation.BankCountryCode, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPBL", width: columnSpan2FolderBP);
-                var txtBpBb = oForm.EditTexts.AddToPane(Panelevel.BusinessPartner, EditText.BpBankName, Translation.BankCode, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPBB", width: columnSpan2FolderBP);
-                var txtBpBk = oForm.EditTexts.AddToPane(Panelevel.BusinessPartner, EditText.BpBankAccount, Translation.BankAccount, linkTable: "@BOY_DEFAULT_CONFIG", linkColumn: "U_BOY_FPBK", width: columnSpan2FolderBP);
+                var txtBpGa = oForm.EditTexts.AddToPane(Panelevel.BusinessPartner, EditText.BpInterestOnArrears, Translation.InterestOnArrearsPercentage, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPRG", width: columnSpan2FolderBP);
+                var txtBpBo = oForm.EditTexts.AddToPane(Panelevel.BusinessPartner, EditText.BpDiscount, Translation.TotalDiscountPercentage, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPSR", width: columnSpan2FolderBP);
+                var txtBpKm = oForm.EditTexts.AddToPane(Panelevel.BusinessPartner, EditText.BpCreditLimit, SboTranslation.CreditLimit, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPKM", width: columnSpan2FolderBP);
+                var txtBpFm = oForm.EditTexts.AddToPane(Panelevel.BusinessPartner, EditText.BpCommitmentLevel, SboTranslation.CommitmentLimit, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPFM", width: columnSpan2FolderBP);
+                var txtBpBlt = oForm.EditTexts.AddToPane(Panelevel.BusinessPartner, EditText.BpBankCountry, Translation.BankCountryCode, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPBL", width: columnSpan2FolderBP);
+                var txtBpBb = oForm.EditTexts.AddToPane(Panelevel.BusinessPartner, EditText.BpBankName, Translation.BankCode, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPBB", width: columnSpan2FolderBP);
+                var txtBpBk = oForm.EditTexts.AddToPane(Panelevel.BusinessPartner, EditText.BpBankAccount, Translation.BankAccount, table: "@BOY_DEFAULT_CONFIG", field: "U_BOY_FPBK", width: columnSpan2FolderBP);
 
                 #endregion EditTexts
 
@@ -958,58 +958,58 @@ namespace DefaultData.View
                 var dbDs = eventForm.DBDatasources["@BOY_DEFAULT_CONFIG"];
 
                 var item = new ConfigItem(
-                    isFixedAssetItem: dbDs.GetValueAsString("U_BOY_FIX") == "Y",
-                    isInventoryItem: dbDs.GetValueAsString("U_BOY_INV") == "Y",
-                    isSalesItem: dbDs.GetValueAsString("U_BOY_SAL") == "Y",
-                    isPurchasingitem: dbDs.GetValueAsString("U_BOY_PUR") == "Y",
+                    fixedAssetItem: dbDs.GetValueAsString("U_BOY_FIX") == "Y",
+                    inventoryItem: dbDs.GetValueAsString("U_BOY_INV") == "Y",
+                    salesItem: dbDs.GetValueAsString("U_BOY_SAL") == "Y",
+                    purchaseItem: dbDs.GetValueAsString("U_BOY_PUR") == "Y",
                     type: dbDs.GetValueAsString("U_BOY_ART"),
-                    isPhantomItem: dbDs.GetValueAsString("U_BOY_PHA") == "Y",
+                    phantomItem: dbDs.GetValueAsString("U_BOY_PHA") == "Y",
                     issueMethod: dbDs.GetValueAsString("U_BOY_ISM"),
                     manufacturer: dbDs.GetValueAsInteger("U_BOY_MAN"),
-                    shippingType: dbDs.GetValueAsInteger("U_BOY_SHP"),
+                    shipmentType: dbDs.GetValueAsInteger("U_BOY_SHP"),
                     defaultVendor: dbDs.GetValueAsString("U_BOY_VEN"),
-                    pUnit: dbDs.GetValueAsString("U_BOY_PU"),
-                    pUnitPackage: dbDs.GetValueAsString("U_BOY_PPU"),
-                    pUnitPackageQuantity: dbDs.GetValueAsDouble("U_BOY_PPQ"),
-                    customGroup: dbDs.GetValueAsInteger("U_BOY_CUST"),
-                    pTax: dbDs.GetValueAsString("U_BOY_PTAX"),
+                    purchaseUnit: dbDs.GetValueAsString("U_BOY_PU"),
+                    packagePurchaseUnit: dbDs.GetValueAsString("U_BOY_PPU"),
+                    packagePurchaseQuantity: dbDs.GetValueAsDouble("U_BOY_PPQ"),
+                    customsGroup: dbDs.GetValueAsInteger("U_BOY_CUST"),
+                    purchaseTax: dbDs.GetValueAsString("U_BOY_PTAX"),
                     salesUnit: dbDs.GetValueAsString("U_BOY_SU"),
-                    sUnitPackage: dbDs.GetValueAsString("U_BOY_PSU"),
-                    sUnitPackageQuantity: dbDs.GetValueAsDouble("U_BOY_PSQ"),
-                    sTax: dbDs.GetValueAsString("U_BOY_STAX"),
-                    iUnit: dbDs.GetValueAsString("U_BOY_WHU"),
-                    manageByWH: dbDs.GetValueAsString("U_BOY_MBWH") == "Y",
-                    reqQty: dbDs.GetValueAsDouble("U_BOY_REQ"),
-                    minStock: dbDs.GetValueAsDouble("U_BOY_MIN"),
-                    maxStock: dbDs.GetValueAsDouble("U_BOY_MAX"),
+                    packageSalesUnit: dbDs.GetValueAsString("U_BOY_PSU"),
+                    packageSalesQuantity: dbDs.GetValueAsDouble("U_BOY_PSQ"),
+                    salesTax: dbDs.GetValueAsString("U_BOY_STAX"),
+                    warehouseUnit: dbDs.GetValueAsString("U_BOY_WHU"),
+                    manageByWarehouse: dbDs.GetValueAsString("U_BOY_MBWH") == "Y",
+                    requiredStock: dbDs.GetValueAsDouble("U_BOY_REQ"),
+                    minimumStock: dbDs.GetValueAsDouble("U_BOY_MIN"),
+                    maximumStock: dbDs.GetValueAsDouble("U_BOY_MAX"),
                     itemGroup: dbDs.GetValueAsInteger("U_BOY_GROUP"),
-                    isItemGroupAutoPress: dbDs.GetValueAsBoolean("U_BOY_IGAP")
+                    itemGroupAutoPressPopup: dbDs.GetValueAsBoolean("U_BOY_IGAP")
                 );
 
                 var businesspartner = new ConfigBusinessPartner(
-                    customerType:dbDs.GetValueAsString("U_BOY_FPT"),
+                    type:dbDs.GetValueAsString("U_BOY_FPT"),
                     groupCustomer:dbDs.GetValueAsInteger("U_BOY_FPGC"),
                     groupSupplier:dbDs.GetValueAsInteger("U_BOY_FPSC"),
-                    startCurrency:dbDs.GetValueAsString("U_BOY_FPV"),
-                    shippingType:dbDs.GetValueAsInteger("U_BOY_FPFA"),
-                    teritory: dbDs.GetValueAsString("U_BOY_FPPR"),
-                    zPay: dbDs.GetValueAsString("U_BOY_FPOM"),
-                    licTradNum: string.Empty,
-                    intRate: dbDs.GetValueAsDouble("U_BOY_FPRG"),
-                    priceCust: dbDs.GetValueAsInteger("U_BOY_FPPL"),
-                    priceSupp:dbDs.GetValueAsInteger("U_BOY_FPPLS"),
-                    balDueDeb: dbDs.GetValueAsDouble("U_BOY_FPSR"),
-                    debPayAcc: dbDs.GetValueAsDouble("U_BOY_FPKM"),
-                    creditLine: dbDs.GetValueAsDouble("U_BOY_FPFM"),
+                    currency:dbDs.GetValueAsString("U_BOY_FPV"),
+                    shipmentType:dbDs.GetValueAsInteger("U_BOY_FPFA"),
+                    project: dbDs.GetValueAsString("U_BOY_FPPR"),
+                    territory: dbDs.GetValueAsString("U_BOY_FPOM"),
+                    territoryDescription: string.Empty,
+                    interestOnArrears: dbDs.GetValueAsDouble("U_BOY_FPRG"),
+                    pricelistCustomer: dbDs.GetValueAsInteger("U_BOY_FPPL"),
+                    pricelistSupplier:dbDs.GetValueAsInteger("U_BOY_FPPLS"),
+                    discount: dbDs.GetValueAsDouble("U_BOY_FPSR"),
+                    creditLimit: dbDs.GetValueAsDouble("U_BOY_FPKM"),
+                    commitmentLevel: dbDs.GetValueAsDouble("U_BOY_FPFM"),
                     holidays: dbDs.GetValueAsString("U_BOY_FPHE"),
-                    bankName: dbDs.GetValueAsString("U_BOY_FPBL"),
-                    bank: dbDs.GetValueAsString("U_BOY_FPBB"),
-                    accountNumber: dbDs.GetValueAsString("U_BOY_FPBK"),
-                    typeCustomer: dbDs.GetValueAsString("U_BOY_FPMT"),
-                    groupTypeCustomer: dbDs.GetValueAsString("U_BOY_FPMG"),
+                    bankCountry: dbDs.GetValueAsString("U_BOY_FPBL"),
+                    bankName: dbDs.GetValueAsString("U_BOY_FPBB"),
+                    bankAccount: dbDs.GetValueAsString("U_BOY_FPBK"),
+                    taxTypeCustomer: dbDs.GetValueAsString("U_BOY_FPMT"),
+                    taxGroupCustomer: dbDs.GetValueAsString("U_BOY_FPMG"),
                     taxTypeSupplier: dbDs.GetValueAsString("U_BOY_FPMTL"),
                     taxGroupSupplier: dbDs.GetValueAsString("U_BOY_FPMGL"),
-                    language: dbDs.GetValueAsInteger("U_BOY_BPLANG"));
+                    languageCode: dbDs.GetValueAsInteger("U_BOY_BPLANG"));
 
                 // Item and business partner defaults are saved together as one configuration.
                 var config = new Config(item, businesspartner);

@@ -26,7 +26,7 @@ namespace ExchangeRates.Control {
                     // The check is repeated for every row; without full rights on permission "25"
                     // the loop stops and nothing more is written.
                     var permission = b1Bob.GetSystemPermission(UserInformation.CurrentUser.Username, "25");
-                    if (permission != BoPermission.boper_Full) break;
+                    if (permission != BoPermission.boper_FullWrite) break;
                     
                     var code = record.GetValueAsString("CurrCode");
                     // Taken before the mapping, because the currency must be looked up by its
@@ -34,7 +34,7 @@ namespace ExchangeRates.Control {
                     var initalValue = code.ToUpperInvariant();
                     // The symbol "$" means a different currency in each localization, so it is
                     // mapped per country.
-                    switch (Connection.SboApplication.Company.Localization) {
+                    switch (SBO.UI.Connection.SboApplication.Company.Localization) {
                         case "US":
                             if (code == "$") {
                                 code = "USD";

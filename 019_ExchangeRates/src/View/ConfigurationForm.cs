@@ -286,15 +286,15 @@ namespace ExchangeRates.View
                 // We cannot use B1functions here, since ExchangeRatesProvider is placed in another project
                 Dictionary<string, string> rateSources = new Dictionary<string, string>
                 {
-                    {((int) ExchangeRatesProvider.Ecb).ToString(), "European Central Bank"},
-                    {((int) ExchangeRatesProvider.Nbd).ToString(), "National Bank of Denmark"},
-                    {((int) ExchangeRatesProvider.Boi).ToString(), "Bank of Israel"},
-                    {((int) ExchangeRatesProvider.Westpac).ToString(), "Westpac (NZ)"},
+                    {((int) ExchangeRatesProvider.EuropeanCentralBank).ToString(), "European Central Bank"},
+                    {((int) ExchangeRatesProvider.NationalBankDk).ToString(), "National Bank of Denmark"},
+                    {((int) ExchangeRatesProvider.BankOfIsrael).ToString(), "Bank of Israel"},
+                    {((int) ExchangeRatesProvider.WestPacNz).ToString(), "Westpac (NZ)"},
                     {((int) ExchangeRatesProvider.BankOfCanada).ToString(), "Bank of Canada"},
-                    {((int) ExchangeRatesProvider.Cnb).ToString(), "Czech National Bank"},
+                    {((int) ExchangeRatesProvider.CzechNationalBank).ToString(), "Czech National Bank"},
                     {((int)ExchangeRatesProvider.Nordea).ToString(), "Nordea"},
-                    {((int) ExchangeRatesProvider.Rba).ToString(), "Reserve Bank Of Australia"},
-                    {((int)ExchangeRatesProvider.Estv).ToString(), "Federal Tax administration (Switzerland)"}
+                    {((int) ExchangeRatesProvider.ReserveBankOfAustralia).ToString(), "Reserve Bank Of Australia"},
+                    {((int)ExchangeRatesProvider.FederalTaxadministrationSwitzerland).ToString(), "Federal Tax administration (Switzerland)"}
                 };
 
                 cbSourceOption.SetValidValues(rateSources);

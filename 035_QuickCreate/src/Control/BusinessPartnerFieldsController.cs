@@ -179,8 +179,8 @@ namespace QuickCreate.Control
 
             // Add all relevant udfs
             list.AddRange(UdfHelper.GetUdfsFromTable("OCRD")
-                .Where(udf => udf.UdfType != UdfType.Memo
-                && udf.UdfType != UdfType.Float
+                .Where(udf => udf.UdfType != UdfType.Link
+                && udf.UdfType != UdfType.Unknown
                 && udf.UdfType != UdfType.Image)
                 .Select(udf => new BusinessPartnerField(string.Empty, 999, udf.Alias, udf.Description)));
 

@@ -6,7 +6,6 @@ using QuickCreate.Control;
 using QuickCreate.LRF;
 using QuickCreate.Model;
 using SBO.Logging;
-using SBO.Tools;
 
 namespace QuickCreate.View
 {

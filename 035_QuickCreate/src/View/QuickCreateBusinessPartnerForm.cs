@@ -6,17 +6,13 @@ using SAPbobsCOM;
 using SAPbouiCOM;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
-using SBO.QuariFen.Util;
 using SBO.Businesslogic;
 using SBO.Businesslogic.Control;
 using static SBO.Businesslogic.ValidValuesHelper;
 using SBO.DI;
-using SBO.DI.B1BusinessObjects;
-using SBO.DI.Control;
 using SBO.ID;
 using SBO.UI;
 using SBO.UI.Events;
-using SBO.UI.Extensions;
 using SBO.UI.FormItemCollections;
 using SBO.UI.FormItems;
 using SBO.UI.FormItems.Xml;
@@ -775,39 +771,39 @@ namespace QuickCreate.View
 			BoDataType result;
 			switch (udfType)
 			{
-				case UdfType.DAlpha:
-				case UdfType.DAddress:
-				case UdfType.DPhone:
+				case UdfType.AlphaRegular:
+				case UdfType.AlphaAddress:
+				case UdfType.AlphaPhone:
 					result = BoDataType.dt_SHORT_TEXT;
 					break;
-				case UdfType.DMemo:
+				case UdfType.AlphaText:
 					result = BoDataType.dt_LONG_TEXT;
 					break;
-				case UdfType.DTime:
+				case UdfType.Hour:
 					result = BoDataType.dt_SHORT_NUMBER;
 					break;
-				case UdfType.DDate:
+				case UdfType.Date:
 					result = BoDataType.dt_DATE;
 					break;
-				case UdfType.DNumeric:
+				case UdfType.Numeric:
 					result = BoDataType.dt_LONG_NUMBER;
 					break;
-				case UdfType.DPrice:
+				case UdfType.Price:
 					result = BoDataType.dt_PRICE;
 					break;
-				case UdfType.DMeasure:
+				case UdfType.Measure:
 					result = BoDataType.dt_MEASURE;
 					break;
-				case UdfType.Monetary:
+				case UdfType.Sum:
 					result = BoDataType.dt_SUM;
 					break;
-				case UdfType.DRate:
+				case UdfType.Rate:
 					result = BoDataType.dt_RATE;
 					break;
-				case UdfType.DPercent:
+				case UdfType.Percentage:
 					result = BoDataType.dt_PERCENT;
 					break;
-				case UdfType.DQuantity:
+				case UdfType.Quantity:
 					result = BoDataType.dt_QUANTITY;
 					break;
 				default:
@@ -857,7 +853,7 @@ namespace QuickCreate.View
 		{
 			// Default payment terms come from the company admin info, with the vendor default for
 			// suppliers and the customer default otherwise.
-			AdminInfo adminInfo = Connection.SboCompany.GetCompanyService().GetAdminInfo();
+			AdminInfo adminInfo = SBO.DI.Connection.SboCompany.GetCompanyService().GetAdminInfo();
 			string defaultPaymentTermId;
 			if (defaultCardType == BoCardTypes.cSupplier)
 			{

@@ -2,7 +2,7 @@ using System;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.Businesslogic;
-using SBO.Businesslogic.ValidValuesHelper;
+using static SBO.Businesslogic.ValidValuesHelper;
 using SBO.DI;
 using SBO.Enviroment;
 using SBO.UI;
@@ -364,7 +364,7 @@ namespace QuickCreate.View
 #region Placing of Items
                 // Only the first label gets absolute coordinates; every other item is placed
                 // relative to it, so moving this one label moves the whole layout.
-                labelItemCode.Move(Left: 10, Top: 10);
+                labelItemCode.Move(10, 10);
                 labelItemDescription.PlaceBelow(labelItemCode);
                 labelItemGroup.PlaceBelow(labelItemDescription);
                 labelPriceList.PlaceBelow(labelItemGroup);
@@ -376,14 +376,14 @@ namespace QuickCreate.View
 
                 // The price label, price field and currency share the price list row, to the right
                 // of the price list combo box.
-                labelPrice.PlaceRightTo(comboBoxpriceList, xGap: 2);
+                labelPrice.PlaceRightTo(comboBoxpriceList, 2);
                 editTextPrice.PlaceRightTo(labelPrice);
-                comboBoxCurrency.PlaceRightTo(editTextPrice, xGap: 2);
+                comboBoxCurrency.PlaceRightTo(editTextPrice, 2);
                 
-                labelBarCode.PlaceRightTo(editTextItemCode, xGap: 2);
+                labelBarCode.PlaceRightTo(editTextItemCode, 2);
                 editTextBarCode.PlaceRightTo(labelBarCode);
                 // The three checkboxes form a column to the right of the barcode field.
-                checkBoxInventoryItem.PlaceRightTo(editTextBarCode, xGap: 2);
+                checkBoxInventoryItem.PlaceRightTo(editTextBarCode, 2);
                 
                 checkBoxSalesItem.PlaceBelow(checkBoxInventoryItem);
                 checkBoxPurchaseItem.PlaceBelow(checkBoxSalesItem);

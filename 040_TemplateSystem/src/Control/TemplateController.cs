@@ -130,7 +130,7 @@ namespace TemplateSystem.Control
 				.ToDictionary(configuration => configuration.Code, configuration => configuration.Name);
 		}
 
-		public static void SaveTemplate(string name, string formType, string comments, IEnumerable<Model.Line> lines)
+		public static bool SaveTemplate(string name, string formType, string comments, IEnumerable<Model.Line> lines)
 		{
 			var header = new B1UserTable("BOY_TEMPLATE");
 
@@ -166,6 +166,7 @@ namespace TemplateSystem.Control
 
 			// Refreshed even on failure so the cache matches the tables.
 			RefreshCache();
+			return headerSaved;
 		}
 	}
 }

@@ -215,7 +215,8 @@ namespace TemplateSystem.View
 				// error.
 				if(lines.Count > 0)
 				{
-					TemplateSystem.Control.TemplateController.SaveTemplate(name, formType, comments, lines);
+					// A failed header add has already shown its error; the dialog stays open.
+					if(!TemplateSystem.Control.TemplateController.SaveTemplate(name, formType, comments, lines)) return;
 					Notification.StatusbarSuccess(Translation.TemplateSaved);
 					eventForm.Close();
 					// Counted only after a successful call path, for usage statistics.

@@ -25,6 +25,8 @@ namespace SBO.UI.Dialogs
         /// </summary>
         CrystalReportExportTypes,
         SapSupportedImageTypes,
-        ElderixPluginFile
+        ElderixPluginFile,
+        /// <summary>An exported print layout.</summary>
+        BW
     }
 }

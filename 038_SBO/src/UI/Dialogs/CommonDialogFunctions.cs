@@ -29,6 +29,8 @@ namespace SBO.UI.Dialogs {
           return "Image (*.jpeg, *.jpg, *.bmp)|*.jpeg;*.jpg;*.bmp";
         case CommonDialogFilterTypes.ElderixPluginFile:
           return "Elderix Plugin file (*.bpf)|*.bpf";
+        case CommonDialogFilterTypes.BW:
+          return "Print layout (*.bw)|*.bw";
         default:
           // Any enum value not listed here, including a value cast from an unlisted integer,
           // throws instead of returning an empty filter.

@@ -1,0 +1,55 @@
+using SAPbouiCOM;
+
+[assembly: Tests.AddonModule(typeof(TemplateSystem.Module))]
+
+namespace Tests.TemplateSystem
+{
+    /// <summary>Two business partners: templates are taken from Alfa (C1) and put into Beta (C2).</summary>
+    public sealed class TemplateData
+    {
+        public TemplateData()
+        {
+            AddonFixture.Sql("INSERT INTO OCRD (CardCode, CardName, CardType, Phone1) VALUES ('C1', 'Alfa', 'C', '555'), ('C2', 'Beta', 'S', '')");
+        }
+
+        /// <summary>
+        /// Right-clicks the newest form of a type and picks an entry of its context menu, as the
+        /// client's user does: the pick runs while the menu is open, after the right click's
+        /// before-event (the stand-in's rightclick raises its after-event before showing the menu).
+        /// </summary>
+        public static string RightClickAndPick(AddonFixture addon, string form, string menuUid)
+        {
+            string picked = null;
+            _IApplicationEvents_RightClickEventEventHandler pick = (ref ContextMenuInfo info, out bool bubble) =>
+            {
+                bubble = true;
+                if (info.BeforeAction && picked == null) picked = Client.Execute("menu " + menuUid);
+            };
+            Client.Application.RightClickEvent += pick;
+            try
+            {
+                return addon.Run("rightclick " + form) + picked;
+            }
+            finally
+            {
+                Client.Application.RightClickEvent -= pick;
+            }
+        }
+
+        /// <summary>Opens the create dialog on a form, names the template, ticks the given grid rows and presses Create.</summary>
+        public static string Save(AddonFixture addon, string form, string name, params int[] rows)
+        {
+            var output = RightClickAndPick(addon, form, "BOY_TEMPLATE_SAVE");
+            if (name != "") addon.Run("set BOY_TEMP_SAVE BOY_7 \"" + name + "\"");
+            foreach (var row in rows) addon.Run("set BOY_TEMP_SAVE BOY_9 " + row + " U_BOY_CHK Y");
+            return output + addon.Run("click BOY_TEMP_SAVE BOY_3");
+        }
+
+        /// <summary>Opens the get dialog on a form and presses the given button with the named template chosen.</summary>
+        public static string Load(AddonFixture addon, string form, string name, string button = "BOY_3")
+        {
+            var output = RightClickAndPick(addon, form, "BOY_TEMPLATE_LOAD");
+            return output + addon.Run("select BOY_TEMP_LOAD BOY_2 \"" + name + "\"") + addon.Run("click BOY_TEMP_LOAD " + button);
+        }
+    }
+}
