@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text;
 
-using SBO.Functions;
 using SBO.Enviroment;
 using SBO.QuariFen;
 using System.Reflection;
@@ -210,8 +209,7 @@ namespace FunctionButtons
         public override FeedbackModule ReportFeedback()
         {
             // Every count starts at zero, and a function shows up in the report only if it is
-            // listed here. Activity is defined in Functions but missing from this list, so buttons
-            // using it are never counted.
+            // listed here.
             Dictionary<string, NameAndCount> usageCount = new Dictionary<string, NameAndCount>{
                 {Functions.FormattedSearch, new NameAndCount("Formatted Search", 0)},
                 {Functions.UserdefinedMenu, new NameAndCount("User Defined Menu", 0)},
@@ -226,6 +224,7 @@ namespace FunctionButtons
                 {Functions.BankIn, new NameAndCount("Incoming Payment", 0)},
                 {Functions.BankOut, new NameAndCount("Outgoing Payment", 0)},
                 {Functions.ServiceCall, new NameAndCount("Service Call", 0)},
+                {Functions.Activity, new NameAndCount("Activity", 0)},
                 {Functions.PostingPeriods, new NameAndCount("Posting Periods", 0)},
                 {Functions.Reconciliation, new NameAndCount("Reconciliation", 0)},
                 {Functions.GoodsReceipt, new NameAndCount("Goods Receipt", 0)},
@@ -244,9 +243,9 @@ namespace FunctionButtons
 
             FeedbackModule feedbackModule = new FeedbackModule("BOY_99", "Function buttons");
             List<Configuration> configurations = ConfigurationController.GetConfigurations();
-            feedbackModule.AddEntry(new ModuleEntry("Number of configurations", configurations.Count, Operation.Equals));
+            feedbackModule.AddEntry(new ModuleEntry("Number of configurations", configurations.Count, Operation.Overwrite));
             // Configurations whose form type is not a system form are counted as add-on windows.
-            feedbackModule.AddEntry(new ModuleEntry("Number of configurations on add-on windows", configurations.Count(c => !SystemFormController.IsSystemForm(c.FormType)), Operation.Equals));
+            feedbackModule.AddEntry(new ModuleEntry("Number of configurations on add-on windows", configurations.Count(c => !SystemFormController.IsSystemForm(c.FormType)), Operation.Overwrite));
             foreach (Configuration configuration in configurations)
             {
                 List<ConfigurationButton> buttons = configuration.Buttons;
@@ -261,7 +260,7 @@ namespace FunctionButtons
 
             foreach (NameAndCount nameAndCount in usageCount.Values)
             {
-                feedbackModule.AddEntry(new ModuleEntry(nameAndCount.Name, nameAndCount.Count, Operation.Equals));
+                feedbackModule.AddEntry(new ModuleEntry(nameAndCount.Name, nameAndCount.Count, Operation.Overwrite));
             }
 
             return feedbackModule;

@@ -8,6 +8,7 @@ using KrakIntegration.Control;
 using KrakIntegration.Model;
 using KrakIntegration.View;
 using SAPbobsCOM;
+using Metadata = SBO.DI.Metadata;
 
 namespace KrakIntegration
 {
@@ -92,6 +93,7 @@ namespace KrakIntegration
             _active = true;
 
             AddonData.AddonMenuItemHeader.AddMenuItem("BOY_24_01", "Krak konfiguration");
+            AddonData.AddonMenuItemHeader.AddMenuItem("BOY_24_02", "Hent krak-numre");
         }
 
         public override void RemoveMenuItems()

@@ -1,5 +1,3 @@
-using AddOn;
-using UniversalFunctions.B1Utils;
 
 namespace ValidationSystem
 {

@@ -57,14 +57,12 @@ namespace ValidationSystem
             }
             catch (SqlErrorException ex)
             {
-                // Reset before the message is built, so the ID shown here is always -1. It is also
-                // reset so a later failure cannot report this rule's number.
+                // Reset so a later failure cannot report this rule's number.
                 Module.LastTriedB1ValidationNumber = -1;
                 SqlErrorForm.OpenForm(ex);
             }
             catch (Exception ex)
             {
-                Module.LastTriedB1ValidationNumber = -1;
                 Log.WriteDefaultLogEntry(string.Format("Error in TriggerController: {0}", ex));
                 // Errors that count as suppressed are sent as error data instead of being shown.
                 // Every other error opens a message box naming the rule that failed.
@@ -76,6 +74,8 @@ namespace ValidationSystem
                 {
                     SBO.UI.Notification.MessageBox(LRF.Translation.ErrorDuringUseOfB1ValidationSystem + " ID=" + Module.LastTriedB1ValidationNumber + " : " + ex.Message);
                 }
+
+                Module.LastTriedB1ValidationNumber = -1;
             }
         }
 
@@ -982,7 +982,7 @@ namespace ValidationSystem
 
         /// <summary>
         /// Builds the usage statistics that are reported for this module. Every entry is tagged
-        /// Operation.Median.
+        /// Operation.Overwrite.
         /// </summary>
         public override FeedbackModule ReportFeedback()
         {
@@ -990,15 +990,15 @@ namespace ValidationSystem
 
             ValidationConfigCollection configs = ConfigurationController.GetConfigurations();
             int configCount = configs.Count;
-            // Counts configurations where at least one of their split form types passes
-            // IsSystemForm. For example, three configurations of which one lists such a form give
-            // 1.
+            // Counts configurations where at least one of their split form types is not a system
+            // form (an add-on window). For example, three configurations of which one lists such a
+            // form give 1.
             int configsShownOnAddonForms =
                 configs.Select(x => ConfigurationController.GetSplitFormTypes(x.Trigger.FormType)).Count(
-                    splitFormTypes => splitFormTypes.Count(SystemFormController.IsSystemForm) > 0);
+                    splitFormTypes => splitFormTypes.Count(x => !SystemFormController.IsSystemForm(x)) > 0);
 
-            feedbackModule.AddEntry(new ModuleEntry("Number of configurations", configCount, Operation.Median));
-            feedbackModule.AddEntry(new ModuleEntry("Number of configurations on add-on windows", configsShownOnAddonForms, Operation.Median));
+            feedbackModule.AddEntry(new ModuleEntry("Number of configurations", configCount, Operation.Overwrite));
+            feedbackModule.AddEntry(new ModuleEntry("Number of configurations on add-on windows", configsShownOnAddonForms, Operation.Overwrite));
 
             var events = EventController.GetEventsAsValidValues();
 
@@ -1009,12 +1009,12 @@ namespace ValidationSystem
                 // Event number 999 has no BoEventTypes name, so it is reported under a fixed
                 // label. Every other event uses its enum name.
                 string eventDescription = (eventtype == 999 ? "WhenB1UPFinishedLoading" : type.ToString());
-                feedbackModule.AddEntry(new ModuleEntry("Number of event: " + eventDescription, configs.Count(x => x.Trigger.EventType == type), Operation.Median));
+                feedbackModule.AddEntry(new ModuleEntry("Number of event: " + eventDescription, configs.Count(x => x.Trigger.EventType == type), Operation.Overwrite));
             }
 
-            feedbackModule.AddEntry(new ModuleEntry("Number of No Conditions", configs.Count(x => x.ConditionType == ValidationConditionType.NoCondition), Operation.Median));
-            feedbackModule.AddEntry(new ModuleEntry("Number of Simple Conditions", configs.Count(x => x.ConditionType == ValidationConditionType.Simple), Operation.Median));
-            feedbackModule.AddEntry(new ModuleEntry("Number of SQL Conditions", configs.Count(x=> x.ConditionType == ValidationConditionType.Advanced), Operation.Median));
+            feedbackModule.AddEntry(new ModuleEntry("Number of No Conditions", configs.Count(x => x.ConditionType == ValidationConditionType.NoCondition), Operation.Overwrite));
+            feedbackModule.AddEntry(new ModuleEntry("Number of Simple Conditions", configs.Count(x => x.ConditionType == ValidationConditionType.Simple), Operation.Overwrite));
+            feedbackModule.AddEntry(new ModuleEntry("Number of SQL Conditions", configs.Count(x=> x.ConditionType == ValidationConditionType.Advanced), Operation.Overwrite));
 
             var sqlConfigs = configs.Where(x => x.ConditionType == ValidationConditionType.Advanced);
             // Guarded because Average and Max throw on an empty sequence. With no SQL
@@ -1023,8 +1023,8 @@ namespace ValidationSystem
             {
                 // For example, two SQL conditions of 100 and 300 characters report an average of
                 // 200 and a maximum of 300.
-                feedbackModule.AddEntry(new ModuleEntry("Average length of SQL (chars)", sqlConfigs.Average(x => x.SqlCondition.Sql.Length), Operation.Median));
-                feedbackModule.AddEntry(new ModuleEntry("Max length of SQL (chars)", sqlConfigs.Max(x => x.SqlCondition.Sql.Length), Operation.Median));
+                feedbackModule.AddEntry(new ModuleEntry("Average length of SQL (chars)", sqlConfigs.Average(x => x.SqlCondition.Sql.Length), Operation.Overwrite));
+                feedbackModule.AddEntry(new ModuleEntry("Max length of SQL (chars)", sqlConfigs.Max(x => x.SqlCondition.Sql.Length), Operation.Overwrite));
             }
 
             return feedbackModule;

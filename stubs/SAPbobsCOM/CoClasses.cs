@@ -91,6 +91,28 @@ namespace SAPbobsCOM
         public virtual extern DateTime ValidFrom { get; set; }
         public virtual extern string ValidRemarks { get; set; }
         public virtual extern DateTime ValidTo { get; set; }
+        public virtual extern double DesiredInventory { get; set; }
+        public virtual extern double OrderMultiple { get; set; }
+        public virtual extern double MinOrderQuantity { get; set; }
+        public virtual extern int LeadTime { get; set; }
+        public virtual extern string OrderIntervals { get; set; }
+        public virtual extern BoPlanningSystem PlanningSystem { get; set; }
+        public virtual extern BoProcurementMethod ProcurementMethod { get; set; }
+        public virtual extern int CustomsGroupCode { get; set; }
+        public virtual extern string PurchaseVATGroup { get; set; }
+        public virtual extern string PurchasePackagingUnit { get; set; }
+        public virtual extern string PurchaseUnit { get; set; }
+        public virtual extern double PurchaseFactor1 { get; set; }
+        public virtual extern double PurchaseFactor2 { get; set; }
+        public virtual extern double PurchaseFactor3 { get; set; }
+        public virtual extern double PurchaseFactor4 { get; set; }
+        public virtual extern string SalesUnit { get; set; }
+        public virtual extern string SalesPackagingUnit { get; set; }
+        public virtual extern string SalesVATGroup { get; set; }
+        public virtual extern double SalesFactor1 { get; set; }
+        public virtual extern double SalesFactor2 { get; set; }
+        public virtual extern double SalesFactor3 { get; set; }
+        public virtual extern double SalesFactor4 { get; set; }
         public virtual extern ItemWarehouseInfo WhsInfo { get; }
         public virtual extern Items_Prices PriceList { get; }
         public virtual extern DataBrowser Browser { get; }

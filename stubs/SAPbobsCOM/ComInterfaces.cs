@@ -98,6 +98,28 @@ namespace SAPbobsCOM
         DateTime ValidFrom { get; set; }
         string ValidRemarks { get; set; }
         DateTime ValidTo { get; set; }
+        double DesiredInventory { get; set; }
+        double OrderMultiple { get; set; }
+        double MinOrderQuantity { get; set; }
+        int LeadTime { get; set; }
+        string OrderIntervals { get; set; }
+        BoPlanningSystem PlanningSystem { get; set; }
+        BoProcurementMethod ProcurementMethod { get; set; }
+        int CustomsGroupCode { get; set; }
+        string PurchaseVATGroup { get; set; }
+        string PurchasePackagingUnit { get; set; }
+        string PurchaseUnit { get; set; }
+        double PurchaseFactor1 { get; set; }
+        double PurchaseFactor2 { get; set; }
+        double PurchaseFactor3 { get; set; }
+        double PurchaseFactor4 { get; set; }
+        string SalesUnit { get; set; }
+        string SalesPackagingUnit { get; set; }
+        string SalesVATGroup { get; set; }
+        double SalesFactor1 { get; set; }
+        double SalesFactor2 { get; set; }
+        double SalesFactor3 { get; set; }
+        double SalesFactor4 { get; set; }
         ItemWarehouseInfo WhsInfo { get; }
         Items_Prices PriceList { get; }
         DataBrowser Browser { get; }

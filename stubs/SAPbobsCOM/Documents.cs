@@ -464,12 +464,24 @@ namespace SAPbobsCOM
             {
                 if (line.Count == 0) continue;
                 _lines.Current = line;
-                if (!line.ContainsKey("LineTotal")) line["LineTotal"] = _lines.D("Quantity") * _lines.D("Price") * (1 - _lines.D("DiscPrcnt") / 100);
+                // Price is the unit price (PriceBefDi) less the line's discount; the line total is quantity times price
+                double discount = _lines.D("DiscPrcnt");
+                if (!line.ContainsKey("Price") && line.ContainsKey("PriceBefDi")) line["Price"] = _lines.D("PriceBefDi") * (1 - discount / 100);
+                if (!line.ContainsKey("PriceBefDi") && line.ContainsKey("Price") && discount < 100) line["PriceBefDi"] = _lines.D("Price") / (1 - discount / 100);
+                if (!line.ContainsKey("LineTotal")) line["LineTotal"] = _lines.D("Quantity") * _lines.D("Price");
                 if (!line.ContainsKey("LineStatus")) line["LineStatus"] = "O";
                 line["ObjType"] = S("ObjType");
                 total += _lines.D("LineTotal");
             }
             if (Get("DocTotal") == null) Set("DocTotal", total * (1 - D("DiscPrcnt") / 100));
+        }
+
+        /// <summary>A document's business partner must exist.</summary>
+        public override int Add()
+        {
+            if (S("CardCode") != "" && Company.Scalar("SELECT COUNT(*) FROM OCRD WHERE CardCode = @p0", S("CardCode")) is long n && n == 0)
+                return Company.SetError(-10, "Invalid BP code '" + S("CardCode") + "'");
+            return base.Add();
         }
 
         public int Cancel() { return SetStatus("CANCELED", "Y"); }

@@ -420,6 +420,28 @@ namespace SAPbobsCOM
         public DateTime ValidFrom { get { return Dt("validFrom"); } set { Set("validFrom", value); } }
         public string ValidRemarks { get { return S("validComm"); } set { Set("validComm", value); } }
         public DateTime ValidTo { get { return Dt("validTo"); } set { Set("validTo", value); } }
+        public double DesiredInventory { get { return D("ReorderQty"); } set { Set("ReorderQty", value); } }
+        public double OrderMultiple { get { return D("OrdrMulti"); } set { Set("OrdrMulti", value); } }
+        public double MinOrderQuantity { get { return D("MinOrdrQty"); } set { Set("MinOrdrQty", value); } }
+        public int LeadTime { get { return I("LeadTime"); } set { Set("LeadTime", value); } }
+        public string OrderIntervals { get { return S("OrdrIntrvl"); } set { Set("OrdrIntrvl", value); } }
+        public BoPlanningSystem PlanningSystem { get { return C<BoPlanningSystem>("PlaningSys"); } set { SetChar("PlaningSys", value); } }
+        public BoProcurementMethod ProcurementMethod { get { return C<BoProcurementMethod>("PrcrmntMtd"); } set { SetChar("PrcrmntMtd", value); } }
+        public int CustomsGroupCode { get { return I("CstGrpCode"); } set { Set("CstGrpCode", value); } }
+        public string PurchaseVATGroup { get { return S("VatGroupPu"); } set { Set("VatGroupPu", value); } }
+        public string PurchasePackagingUnit { get { return S("PurPackMsr"); } set { Set("PurPackMsr", value); } }
+        public string PurchaseUnit { get { return S("BuyUnitMsr"); } set { Set("BuyUnitMsr", value); } }
+        public double PurchaseFactor1 { get { return D("PurFactor1"); } set { Set("PurFactor1", value); } }
+        public double PurchaseFactor2 { get { return D("PurFactor2"); } set { Set("PurFactor2", value); } }
+        public double PurchaseFactor3 { get { return D("PurFactor3"); } set { Set("PurFactor3", value); } }
+        public double PurchaseFactor4 { get { return D("PurFactor4"); } set { Set("PurFactor4", value); } }
+        public string SalesUnit { get { return S("SalUnitMsr"); } set { Set("SalUnitMsr", value); } }
+        public string SalesPackagingUnit { get { return S("SalPackMsr"); } set { Set("SalPackMsr", value); } }
+        public string SalesVATGroup { get { return S("VatGourpSa"); } set { Set("VatGourpSa", value); } }
+        public double SalesFactor1 { get { return D("SalFactor1"); } set { Set("SalFactor1", value); } }
+        public double SalesFactor2 { get { return D("SalFactor2"); } set { Set("SalFactor2", value); } }
+        public double SalesFactor3 { get { return D("SalFactor3"); } set { Set("SalFactor3", value); } }
+        public double SalesFactor4 { get { return D("SalFactor4"); } set { Set("SalFactor4", value); } }
 
         public ItemWarehouseInfo WhsInfo { get { return _whs; } }
         public Items_Prices PriceList { get { return _prices; } }

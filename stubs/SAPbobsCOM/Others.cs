@@ -1,6 +1,8 @@
 // Stand-in for the DI API's Messages (internal messages: OALR with recipients in OAIB and data columns
 // in ALR2), Payments (ORCT/OVPM/OPDF), TaxInvoices and ProductionOrders (OWOR with lines WOR1).
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace SAPbobsCOM
@@ -148,11 +150,79 @@ namespace SAPbobsCOM
 
         public bool GetByKey(int DocEntry) { return Load(DocEntry); }
 
+        /// <summary>The document tables a payment's lines pay, by invoice type (13 invoice, 14 credit note,
+        /// 18 and 19 their purchase kinds, 203 and 204 down payments).</summary>
+        static readonly Dictionary<string, string> PaidTables = new Dictionary<string, string>
+        {
+            { "13", "OINV" }, { "14", "ORIN" }, { "18", "OPCH" }, { "19", "ORPC" }, { "203", "ODPI" }, { "204", "ODPO" }
+        };
+
+        /// <summary>Adds the payment as the client posts it: the business partner's name, the sums in local
+        /// currency (a foreign currency payment keeps its sum in TrsfrSumFC, at the day's rate), its journal
+        /// entry (TransId) and the paid amounts and status of the documents it pays.</summary>
+        public override int Add()
+        {
+            if (S("CardName") == "" && S("CardCode") != "") Set("CardName", Convert.ToString(Company.Scalar("SELECT CardName FROM OCRD WHERE CardCode = @p0", S("CardCode"))));
+            if (Get("DocDate") == null) Set("DocDate", DateTime.Today);
+            double rate = 1;
+            bool fc = false;
+            string local = Convert.ToString(Company.Scalar("SELECT MainCurncy FROM OADM"));
+            if (S("DocCurr") != "" && !string.Equals(S("DocCurr"), local, StringComparison.OrdinalIgnoreCase))
+            {
+                var dayRate = Company.Scalar("SELECT Rate FROM ORTT WHERE Currency = @p0 AND date(RateDate) = date(@p1)", S("DocCurr"), Dt("DocDate"));
+                if (dayRate == null) return Company.SetError(-10, "Update the exchange rate for " + S("DocCurr"));
+                rate = Convert.ToDouble(dayRate, CultureInfo.InvariantCulture);
+                fc = true;
+                Set("TrsfrSumFC", TransferSum);
+                Set("TrsfrSum", TransferSum * rate);
+                Set("DocRate", rate);
+            }
+            Set("TransId", Schema.NextNumber(Company, "OJDT", "TransId"));
+            int result = base.Add();
+            if (result != 0) return result;
+            try
+            {
+                PostPaid(rate, fc);
+            }
+            catch (Mono.Data.Sqlite.SqliteException e)
+            {
+                return Fail(e);
+            }
+            return result;
+        }
+
+        void PostPaid(double rate, bool fc)
+        {
+            Company.Execute("INSERT INTO OJDT (TransId, Number, RefDate, Memo) VALUES (@p0, @p0, @p1, @p2)", I("TransId"), Dt("DocDate"), S("Comments"));
+            double left = (CashSum + D("TrsfrSum")) / rate;
+            foreach (var line in _invoices.Rows.Where(r => r.Count > 0))
+            {
+                _invoices.Current = line;
+                string table;
+                if (!PaidTables.TryGetValue(_invoices.S("InvType"), out table)) continue;
+                var doc = Schema.Read(Company, "SELECT DocTotal, DocTotalFC, PaidToDate, PaidFC FROM [" + table + "] WHERE DocEntry = @p0", _invoices.I("DocEntry")).FirstOrDefault();
+                if (doc == null) continue;
+                double total = Convert.ToDouble(doc[fc ? "DocTotalFC" : "DocTotal"] ?? 0.0, CultureInfo.InvariantCulture);
+                double paid = Convert.ToDouble(doc[fc ? "PaidFC" : "PaidToDate"] ?? 0.0, CultureInfo.InvariantCulture);
+                double applied = _invoices.D("SumApplied") != 0 ? _invoices.D("SumApplied") : Math.Min(total - paid, left);
+                left -= applied;
+                Company.Execute("UPDATE [" + table + "] SET PaidToDate = IFNULL(PaidToDate, 0) + @p0, PaidFC = IFNULL(PaidFC, 0) + @p1, " +
+                                "DocStatus = CASE WHEN @p2 >= @p3 - 0.005 THEN 'C' ELSE DocStatus END WHERE DocEntry = @p4",
+                                applied * rate, fc ? applied : 0, paid + applied, total, _invoices.I("DocEntry"));
+                Company.Execute("UPDATE [" + _invoices.Table + "] SET SumApplied = @p0 WHERE DocNum = @p1 AND InvoiceId = @p2", applied, I("DocEntry"), _invoices.I("InvoiceId"));
+            }
+        }
+
         protected override void BeforeAdd()
         {
             if (I("DocNum") == 0) Set("DocNum", Schema.NextNumber(Company, Table, "DocNum"));
-            if (Get("DocDate") == null) Set("DocDate", DateTime.Today);
             Set("DocTotal", CashSum + TransferSum);
+            int id = 0;
+            foreach (var line in _invoices.Rows.Where(r => r.Count > 0))
+            {
+                line["InvoiceId"] = id++;
+                if (!line.ContainsKey("InvType")) line["InvType"] = Table == "OVPM" ? "18" : "13";
+            }
         }
 
         public int Cancel()

@@ -148,7 +148,10 @@ CREATE TABLE IF NOT EXISTS OITM (
     QryGroup63 NVARCHAR, QryGroup64 NVARCHAR, OnHand REAL, IsCommited REAL, OnOrder REAL, TreeType NVARCHAR,
     LeadTime INT, BoMItemCode NVARCHAR, BoMItemName NVARCHAR, BoMType NVARCHAR, BuyUnitMsr NVARCHAR, Code NVARCHAR,
     LastPurCur NVARCHAR, LastPurPrc REAL, LstEvlPric REAL, MinOrdrQty REAL, ObjectKey NVARCHAR, OrdrMulti REAL,
-    PrcrmntMtd NVARCHAR, PRIMARY KEY (ItemCode)
+    PrcrmntMtd NVARCHAR, ReorderQty REAL, OrdrIntrvl NVARCHAR, PlaningSys NVARCHAR, CstGrpCode INT, VatGroupPu NVARCHAR,
+    PurPackMsr NVARCHAR, PurFactor1 REAL, PurFactor2 REAL, PurFactor3 REAL, PurFactor4 REAL, SalUnitMsr NVARCHAR,
+    SalPackMsr NVARCHAR, VatGourpSa NVARCHAR, SalFactor1 REAL, SalFactor2 REAL, SalFactor3 REAL, SalFactor4 REAL,
+    PRIMARY KEY (ItemCode)
 );
 CREATE TABLE IF NOT EXISTS ITM1 (
     ItemCode NVARCHAR, PriceList INT, Currency NVARCHAR, Price REAL, PRIMARY KEY (ItemCode, PriceList)
@@ -182,7 +185,7 @@ CREATE TABLE IF NOT EXISTS OADM (
     FreeZoneNo NVARCHAR, HldCode NVARCHAR, Manager NVARCHAR, MeasureDec INT, MultiLang NVARCHAR, PBSGroupNo NVARCHAR,
     PBSNumber NVARCHAR, PercentDec INT, Phone1 NVARCHAR, Phone2 NVARCHAR, PriceDec INT, PrintHeadr NVARCHAR,
     QtyDec INT, QueryDec INT, RateDec INT, RevOffice NVARCHAR, SumDec INT, TaxIdNum NVARCHAR, TaxIdNum2 NVARCHAR,
-    TaxIdNum3 NVARCHAR, ThousSep NVARCHAR, XmlPath NVARCHAR
+    TaxIdNum3 NVARCHAR, ThousSep NVARCHAR, XmlPath NVARCHAR, UseMltDims NVARCHAR, AllowFuPos NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS CINF (
     LOCALIZATION NVARCHAR, LawsSet NVARCHAR, Version INT, Language INT
@@ -265,7 +268,7 @@ CREATE TABLE IF NOT EXISTS ORCT (
     DocEntry INT, DocNum INT, CardCode NVARCHAR, CardName NVARCHAR, CntctCode INT, DocDate DATETIME,
     DocDueDate DATETIME, DocCurr NVARCHAR, DocTotal REAL, CashSum REAL, TrsfrSum REAL, TrsfrSumFC REAL,
     TrsfrRef NVARCHAR, PrjCode NVARCHAR, SysRate REAL, TransId INT, Comments NVARCHAR, Canceled NVARCHAR,
-    PRIMARY KEY (DocEntry)
+    TaxDate DATETIME, TrsfrAcct NVARCHAR, TrsfrDate DATETIME, DocRate REAL, PRIMARY KEY (DocEntry)
 );
 CREATE TABLE IF NOT EXISTS RCT2 (
     DocNum INT, InvoiceId INT, DocEntry INT, InvType NVARCHAR, SumApplied REAL,
@@ -295,7 +298,7 @@ CREATE TABLE IF NOT EXISTS OPRJ (
 );
 CREATE TABLE IF NOT EXISTS OPYM (
     PayMethCod NVARCHAR, Descript NVARCHAR, Type INT, BankCountr NVARCHAR, BnkDflt NVARCHAR, Branch NVARCHAR,
-    DflAccount NVARCHAR, TrnsType INT
+    DflAccount NVARCHAR, TrnsType NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS OHEM (
     empID INT, firstName NVARCHAR, lastName NVARCHAR, middleName NVARCHAR, userId INT, manager INT, email NVARCHAR,
@@ -459,7 +462,7 @@ CREATE TABLE IF NOT EXISTS OADF (
 );
 CREATE TABLE IF NOT EXISTS OSPP (
     ItemCode NVARCHAR, CardCode NVARCHAR, Price REAL, Currency NVARCHAR, Discount REAL, ListNum INT, AutoUpdt NVARCHAR,
-    PRIMARY KEY (ItemCode, CardCode)
+    EXPAND NVARCHAR, PRIMARY KEY (ItemCode, CardCode)
 );
 CREATE TABLE IF NOT EXISTS SPP1 (
     AutoUpdt NVARCHAR, CardCode NVARCHAR, Currency NVARCHAR, Discount REAL, FromDate DATETIME, ItemCode NVARCHAR,
@@ -539,8 +542,8 @@ CREATE TABLE IF NOT EXISTS ADM1 (
 
 -- A new company database has its company details, settings and the manager user.
 INSERT INTO OADM (CompnyName, MainCurncy, SysCurrncy, SumDec, PriceDec, RateDec, QtyDec, PercentDec, MeasureDec, QueryDec,
-                  DecSep, ThousSep, CurOnRight, DirectRate)
-    SELECT 'Company', 'DKK', 'DKK', 2, 2, 4, 2, 2, 2, 2, '.', ',', 'N', 'Y' WHERE NOT EXISTS (SELECT 1 FROM OADM);
+                  DecSep, ThousSep, CurOnRight, DirectRate, UseMltDims, AllowFuPos)
+    SELECT 'Company', 'DKK', 'DKK', 2, 2, 4, 2, 2, 2, 2, '.', ',', 'N', 'Y', 'N', 'N' WHERE NOT EXISTS (SELECT 1 FROM OADM);
 INSERT INTO ADM1 (Street) SELECT '' WHERE NOT EXISTS (SELECT 1 FROM ADM1);
 INSERT INTO OADP (AttachPath) SELECT '' WHERE NOT EXISTS (SELECT 1 FROM OADP);
 INSERT INTO CINF (Version, LawsSet, LOCALIZATION, Language) SELECT 900000, 'DK', 'DK', 3 WHERE NOT EXISTS (SELECT 1 FROM CINF);

@@ -11,6 +11,7 @@ namespace SAPbouiCOM
     internal static class Actions
     {
         private static readonly HashSet<Form> Closing = new HashSet<Form>();
+        private static Action _contextMenuClosed;
 
         private static ItemEvent Event(BoEventTypes type, bool before, string itemUid = "", string colUid = "", int row = -1)
         {
@@ -204,8 +205,11 @@ namespace SAPbouiCOM
         }
 
         /// <summary>The user clicks an item, a matrix/grid row (row header) or a matrix cell:
-        /// click before/after, then item pressed before, the item's action, item pressed after.</summary>
-        public static void Click(Form form, Item item, int row, string columnUid)
+        /// click before/after, then item pressed before, the item's action, item pressed after. The
+        /// action of button "1" (find, add or update the record) comes between item pressed before and
+        /// after (see FormAction). A click on a
+        /// linked-button column's cell presses its link arrow when <paramref name="link"/>.</summary>
+        public static void Click(Form form, Item item, int row, string columnUid, bool link = true)
         {
             if (!item.Enabled || !item.Visible) throw new ClientException("Item " + item.UniqueID + " is not enabled");
             string col = columnUid ?? (row >= 0 ? (item.Type == BoFormItemTypes.it_GRID ? "RowsHeader" : "0") : "");
@@ -214,15 +218,26 @@ namespace SAPbouiCOM
             if (columnUid != null && item.Type == BoFormItemTypes.it_MATRIX)
             {
                 var column = ((Matrix)item.Specific).Columns.Item(columnUid);
-                if (column.Type == BoFormItemTypes.it_LINKED_BUTTON)
+                if (column.Type == BoFormItemTypes.it_LINKED_BUTTON && link)
                 {
                     Pair(form, BoEventTypes.et_MATRIX_LINK_PRESSED, item.UniqueID, columnUid, row, () => OpenLinked(form, (LinkedButton)column.ExtendedObject, column.GetCell(row - 1)));
                     return;
                 }
             }
             BoFormMode modeBefore = form.Mode;
-            bool pressed = Pair(form, BoEventTypes.et_ITEM_PRESSED, item.UniqueID, col, row, () => Press(form, item, row, columnUid));
-            if (pressed && form.IsOpen && columnUid == null && row < 0) AfterPress(form, item, modeBefore);
+            bool updated = false;
+            bool pressed = Pair(form, BoEventTypes.et_ITEM_PRESSED, item.UniqueID, col, row,
+                () => Press(form, item, row, columnUid) && (columnUid != null || row >= 0 || FormAction(form, item, modeBefore, ref updated)));
+            if (pressed && form.IsOpen && columnUid == null && row < 0) AfterPress(form, item, modeBefore, updated);
+        }
+
+        /// <summary>The user double clicks an item, a matrix/grid row (row header), a cell or (row 0 of a
+        /// matrix) a column title: double click before (may cancel) and after.</summary>
+        public static void DoubleClick(Form form, Item item, int row, string columnUid)
+        {
+            if (!item.Visible) throw new ClientException("Item " + item.UniqueID + " is not visible");
+            string col = columnUid ?? (row >= 0 ? (item.Type == BoFormItemTypes.it_GRID ? "RowsHeader" : "0") : "");
+            Pair(form, BoEventTypes.et_DOUBLE_CLICK, item.UniqueID, col, row, null);
         }
 
         private static bool Press(Form form, Item item, int row, string columnUid)
@@ -275,26 +290,56 @@ namespace SAPbouiCOM
             return true;
         }
 
-        /// <summary>Buttons "1" and "2" act on the form: "1" adds or updates the record (form data events)
-        /// or closes the form in OK mode; "2" closes the form.</summary>
-        private static void AfterPress(Form form, Item item, BoFormMode modeBefore)
+        /// <summary>What button "1" does between item pressed before and after: in find mode it finds the
+        /// record; in add or update mode it saves it (form data events). A record added leaves the form
+        /// empty for the next one, still in add mode; a record updated stays shown in update mode until
+        /// after the event. False when that failed.</summary>
+        private static bool FormAction(Form form, Item item, BoFormMode mode, ref bool updated)
+        {
+            if (item.Type != BoFormItemTypes.it_BUTTON || item.UniqueID != "1") return true;
+            // a form of no business object has no record to find or save
+            if (!form.IsSystem && string.IsNullOrEmpty(form.BusinessObject.Type)) return true;
+            if (mode == BoFormMode.fm_FIND_MODE) return Find(form);
+            if (mode != BoFormMode.fm_ADD_MODE && mode != BoFormMode.fm_UPDATE_MODE) return true;
+            if (!SaveRecord(form, mode)) return false;
+            if (mode == BoFormMode.fm_UPDATE_MODE) return updated = true;
+            NewRecord(form);
+            form.Application.StatusBar.SetText("Operation completed successfully", BoMessageTime.bmt_Short, BoStatusBarMessageType.smt_Success);
+            return true;
+        }
+
+        /// <summary>After item pressed: "2" closes the form, "1" closes it in OK mode and puts an updated
+        /// record in OK mode.</summary>
+        private static void AfterPress(Form form, Item item, BoFormMode modeBefore, bool updated)
         {
             if (item.Type != BoFormItemTypes.it_BUTTON) return;
             if (item.UniqueID == "2") UserClose(form);
             else if (item.UniqueID == "1")
             {
                 if (modeBefore == BoFormMode.fm_OK_MODE) UserClose(form);
-                else if (modeBefore == BoFormMode.fm_ADD_MODE || modeBefore == BoFormMode.fm_UPDATE_MODE) SaveRecord(form, modeBefore);
+                else if (updated) form.Mode = BoFormMode.fm_OK_MODE;
             }
         }
 
-        private static void SaveRecord(Form form, BoFormMode mode)
+        /// <summary>Empties the form for a new record: its DB data sources hold one new record, the matrices
+        /// that show them no rows.</summary>
+        internal static void NewRecord(Form form)
         {
-            if (!form.IsSystem && string.IsNullOrEmpty(form.BusinessObject.Type)) return;
+            foreach (DBDataSource source in form.DataSources.DBDataSources)
+            {
+                source.Clear();
+                source.InsertRecord(0);
+            }
+            foreach (var matrix in form.Items.All.Where(i => i.Type == BoFormItemTypes.it_MATRIX).Select(i => (Matrix)i.Specific))
+                if (matrix.Columns.All.Any(c => c.DataBind.DataBound && c.DataBind.TableName.Length > 0)) matrix.Clear();
+        }
+
+        private static bool SaveRecord(Form form, BoFormMode mode)
+        {
             var eventType = mode == BoFormMode.fm_ADD_MODE ? BoEventTypes.et_FORM_DATA_ADD : BoEventTypes.et_FORM_DATA_UPDATE;
             var application = form.Application;
-            if (!application.RaiseFormDataEvent(form, eventType, true, false, form.BusinessObject.Key)) return;
-            if (!form.IsOpen) return;
+            if (!application.RaiseFormDataEvent(form, eventType, true, false, form.BusinessObject.Key)) return false;
+            if (!form.IsOpen) return false;
             string key;
             try
             {
@@ -304,22 +349,25 @@ namespace SAPbouiCOM
             {
                 application.StatusBar.SetText(ex.Message, BoMessageTime.bmt_Short, BoStatusBarMessageType.smt_Error);
                 application.RaiseFormDataEvent(form, eventType, false, false, form.BusinessObject.Key);
-                return;
+                return false;
             }
             form.BusinessObject.Key = key;
             application.RaiseFormDataEvent(form, eventType, false, true, key);
-            if (!form.IsOpen) return;
-            if (mode == BoFormMode.fm_ADD_MODE)
+            return form.IsOpen;
+        }
+
+        /// <summary>Find: the record whose fields equal the values entered in find mode is shown (form data
+        /// load events); with none the form stays in find mode.</summary>
+        private static bool Find(Form form)
+        {
+            string key = SystemForms.FindRecord(form);
+            if (key == null)
             {
-                foreach (DBDataSource source in form.DataSources.DBDataSources)
-                {
-                    source.Clear();
-                    source.InsertRecord(0);
-                }
-                if (form.Items.Exists("38")) ((Matrix)form.Items.Item("38").Specific).Clear();
-                application.StatusBar.SetText("Operation completed successfully", BoMessageTime.bmt_Short, BoStatusBarMessageType.smt_Success);
+                form.Application.StatusBar.SetText("No matching records found", BoMessageTime.bmt_Short, BoStatusBarMessageType.smt_Warning);
+                return false;
             }
-            else form.Mode = BoFormMode.fm_OK_MODE;
+            LoadRecord(form, key);
+            return true;
         }
 
         private static bool OpenLinked(Form form, LinkedButton link, string key)
@@ -373,19 +421,32 @@ namespace SAPbouiCOM
         }
 
         /// <summary>Right click on the form or an item: right click event before (the add-on adds its
-        /// context menu entries), after; then the context menu is shown.</summary>
+        /// context menu entries), then the context menu is shown. The after event comes when the menu
+        /// closes (CloseContextMenu), after an entry chosen from it.</summary>
         public static void RightClick(Form form, Item item, int row, string columnUid)
         {
+            CloseContextMenu();
             var application = form.Application;
             string itemUid = item?.UniqueID ?? "";
             var removed = new List<string>();
             if (!application.RaiseRightClickEvent(form, itemUid, columnUid, row, true, removed)) return;
-            application.RaiseRightClickEvent(form, itemUid, columnUid, row, false, removed);
+            _contextMenuClosed = () =>
+            {
+                if (form.IsOpen) application.RaiseRightClickEvent(form, itemUid, columnUid, row, false, new List<string>());
+            };
             var entries = new List<MenuItem>();
             entries.AddRange(application.Menus.Item("1280").SubMenus.All);
             entries.AddRange(form.Menu.All);
             entries.RemoveAll(m => removed.Contains(m.UID));
             Client.Print("[context menu] " + (entries.Count == 0 ? "(empty)" : string.Join(", ", entries.Select(m => m.UID + " \"" + m.String + "\""))));
+        }
+
+        /// <summary>Closes the context menu a right click showed, if one is open: right click after.</summary>
+        public static void CloseContextMenu()
+        {
+            var closed = _contextMenuClosed;
+            _contextMenuClosed = null;
+            closed?.Invoke();
         }
 
         private static void CheckEditable(Item item, int row, string columnUid)

@@ -5,8 +5,10 @@
 //   open FORMTYPE [KEY]                       open one of the client's forms (showing record KEY)
 //   set FORM ITEM [ROW COLUMN] VALUE          type a value into an item or a matrix/grid cell
 //   click FORM ITEM [ROW [COLUMN]]            click an item, a matrix/grid row or a matrix cell
+//   doubleclick FORM ITEM [ROW [COLUMN]]      double click an item, a row (row header) or a cell (row 0: column title)
 //   select FORM ITEM [ROW COLUMN] VALUE       pick a combo box value (by value or description)
-//   rightclick FORM [ITEM [ROW COLUMN]]       right click; prints the context menu
+//   rightclick FORM [ITEM [ROW COLUMN]]       right click; prints the context menu, which stays open for
+//                                             a following menu command (it closes before any other command)
 //   close FORM                                close a form as the user does
 //   show FORM                                 print a form's items and values
 //   forms                                     list the open forms
@@ -96,28 +98,36 @@ namespace SAPbouiCOM
         /// <summary>Runs one command line as the client's user and returns what the client printed.</summary>
         public static string Execute(string line)
         {
-            var previous = _capture;
-            _capture = new StringBuilder();
+            StringBuilder previous, capture = new StringBuilder();
+            lock (Lock)
+            {
+                previous = _capture;
+                _capture = capture;
+            }
             try
             {
                 Run(line);
-                return _capture.ToString();
+                lock (Lock) return capture.ToString();
             }
             finally
             {
-                _capture = previous;
+                lock (Lock) _capture = previous;
             }
         }
 
-        /// <summary>Prints a line the client shows.</summary>
+        /// <summary>Prints a line the client shows (from any thread: a worker's lines join the capture).</summary>
         internal static void Print(string text)
         {
-            if (_capture != null) _capture.AppendLine(text);
-            else
+            lock (Lock)
             {
-                Console.Out.WriteLine(text);
-                Console.Out.Flush();
+                if (_capture != null)
+                {
+                    _capture.AppendLine(text);
+                    return;
+                }
             }
+            Console.Out.WriteLine(text);
+            Console.Out.Flush();
         }
 
         internal static int TakeAnswer(int defaultButton)
@@ -140,11 +150,20 @@ namespace SAPbouiCOM
             var args = words.Skip(1).ToList();
             try
             {
+                // an open context menu closes when the user does anything but choose one of its entries
+                if (command != "menu") Actions.CloseContextMenu();
                 switch (command)
                 {
                     case "menu":
                         Need(args, 1, "menu UID");
-                        Actions.Menu(application, args[0]);
+                        try
+                        {
+                            Actions.Menu(application, args[0]);
+                        }
+                        finally
+                        {
+                            Actions.CloseContextMenu();
+                        }
                         break;
                     case "open":
                         Need(args, 1, "open FORMTYPE [KEY]");
@@ -177,6 +196,15 @@ namespace SAPbouiCOM
                         Actions.Click(form, item, args.Count > 2 ? ParseRow(args[2]) : -1, args.Count > 3 ? args[3] : null);
                         break;
                     }
+                    case "doubleclick":
+                    {
+                        Need(args, 2, "doubleclick FORM ITEM [ROW [COLUMN]]");
+                        var form = FindForm(args[0]);
+                        var item = form.Items.Item(args[1]);
+                        Actions.Activate(form);
+                        Actions.DoubleClick(form, item, args.Count > 2 ? ParseRow(args[2]) : -1, args.Count > 3 ? args[3] : null);
+                        break;
+                    }
                     case "rightclick":
                     {
                         Need(args, 1, "rightclick FORM [ITEM [ROW COLUMN]]");
@@ -205,7 +233,7 @@ namespace SAPbouiCOM
                         if (_capture == null) System.Windows.Forms.Application.Exit();
                         return true;
                     default:
-                        Print("[error] Unknown command: " + command + " (menu, open, set, click, select, rightclick, close, show, forms, answer, quit)");
+                        Print("[error] Unknown command: " + command + " (menu, open, set, click, doubleclick, select, rightclick, close, show, forms, answer, quit)");
                         break;
                 }
             }

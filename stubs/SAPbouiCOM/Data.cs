@@ -532,6 +532,7 @@ namespace SAPbouiCOM
     public class DBDataSource
     {
         private readonly List<Dictionary<string, string>> _records = new List<Dictionary<string, string>>();
+        private Dictionary<string, string> _defaults;
 
         internal DBDataSource(string tableName)
         {
@@ -544,12 +545,25 @@ namespace SAPbouiCOM
         public int Size => _records.Count;
         public int Offset { get; set; }
 
+        /// <summary>The field's value as the client gives it: an empty number field is "0".</summary>
         public string GetValue(object field, int recordNumber)
         {
-            string name = Fields.Item(field).Name;
+            var f = Fields.Item(field);
+            string value = Raw(f.Name, recordNumber);
+            return value.Length == 0 && IsNumber(f.Type) ? "0" : value;
+        }
+
+        /// <summary>The value as kept: empty when nothing was entered or read.</summary>
+        internal string Raw(string name, int recordNumber)
+        {
             if (recordNumber < 0 || recordNumber >= _records.Count) throw new ClientException("DBDataSource - Record " + recordNumber + " out of range");
             string value;
-            return _records[recordNumber].TryGetValue(name, out value) ? value : "";
+            return _records[recordNumber].TryGetValue(Fields.Item(name).Name, out value) ? value : "";
+        }
+
+        internal static bool IsNumber(BoFieldsType type)
+        {
+            return type != BoFieldsType.ft_AlphaNumeric && type != BoFieldsType.ft_Text && type != BoFieldsType.ft_Date && type != BoFieldsType.ft_NotDefined;
         }
 
         public void SetValue(object field, int recordNumber, string value)
@@ -559,11 +573,38 @@ namespace SAPbouiCOM
             _records[recordNumber][name] = value ?? "";
         }
 
+        /// <summary>Inserts a new record; its user fields take their default values.</summary>
         public void InsertRecord(int recordNumber)
         {
             var record = Fields.All.ToDictionary(f => f.Name, f => "");
+            foreach (var d in Defaults) record[d.Key] = d.Value;
             if (recordNumber < 0 || recordNumber >= _records.Count) _records.Add(record);
             else _records.Insert(recordNumber, record);
+        }
+
+        /// <summary>Empties the data source to one record with no values (find mode's search criteria).</summary>
+        internal void ClearForFind()
+        {
+            _records.Clear();
+            _records.Add(Fields.All.ToDictionary(f => f.Name, f => ""));
+            Offset = 0;
+        }
+
+        /// <summary>The default values of the table's user fields (CUFD.Dflt) that have a field here.</summary>
+        private Dictionary<string, string> Defaults
+        {
+            get
+            {
+                if (_defaults != null) return _defaults;
+                _defaults = new Dictionary<string, string>();
+                var rows = DiLink.Query("SELECT AliasID, Dflt FROM CUFD WHERE TableID = '" + TableName.Replace("'", "''") + "' AND IFNULL(Dflt, '') <> ''");
+                foreach (var row in rows.Rows)
+                {
+                    var userField = Fields.All.FirstOrDefault(f => f.Name.Equals("U_" + row[0], StringComparison.OrdinalIgnoreCase));
+                    if (userField != null) _defaults[userField.Name] = Convert.ToString(row[1], CultureInfo.InvariantCulture);
+                }
+                return _defaults;
+            }
         }
 
         public void RemoveRecord(int recordNumber)

@@ -11,6 +11,9 @@ namespace SAPbouiCOM
 
     public enum BoCellClickType { ct_Regular = 0, ct_Double = 1, ct_Linked = 2 }
 
+    /// <summary>The client's colours as the RGB values items take (red + green * 256 + blue * 65536).</summary>
+    public enum BoColors { c_Red = 0x0000FF, c_Green = 0x00FF00, c_Blue = 0xFF0000, c_Orange = 0x00A5FF, c_Highlight = 0x00FFFF }
+
     public enum BoColumnSumType { bst_None = 0, bst_Auto = 1, bst_Manual = 2 }
 
     public enum BoColumnDisplayType { cdt_Value = 0, cdt_Description = 1, cdt_both = 2 }

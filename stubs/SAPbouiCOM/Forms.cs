@@ -63,12 +63,31 @@ namespace SAPbouiCOM
                     foreach (var child in DiLink.Query("SELECT TableName FROM UDO1 WHERE Code = '" + creationParams.ObjectType.Replace("'", "''") + "' ORDER BY SonNum").Rows)
                         form.DataSources.DBDataSources.Add("@" + Convert.ToString(child[0]).TrimStart('@'));
                     form.DataSources.DBDataSources.Item(0).InsertRecord(0);
-                    form.Mode = BoFormMode.fm_ADD_MODE;
+                    form.Mode = StartMode(creationParams.ObjectType);
                 }
             }
             _forms.Add(form);
-            if (!string.IsNullOrEmpty(creationParams.XmlData)) XmlBatch.ApplyForm(_application, form, creationParams.XmlData);
+            if (!string.IsNullOrEmpty(creationParams.XmlData))
+            {
+                XmlBatch.ApplyForm(_application, form, creationParams.XmlData);
+                // a user-defined object's form made from XML starts as one made in code: with one record, in
+                // the mode the XML gives, else the object's start mode
+                if (form.BusinessObject.Type.Length > 0 && form.DataSources.DBDataSources.Count > 0 && form.DataSources.DBDataSources.Item(0).Size == 0)
+                {
+                    if (!XmlBatch.GivesMode(creationParams.XmlData)) form.Mode = StartMode(form.BusinessObject.Type);
+                    if (form.Mode == BoFormMode.fm_FIND_MODE) form.DataSources.DBDataSources.Item(0).ClearForFind();
+                    else form.DataSources.DBDataSources.Item(0).InsertRecord(0);
+                }
+            }
             return form;
+        }
+
+        /// <summary>The mode a user-defined object's form opens in: find for master data (OUDO.TYPE 1), as the
+        /// client opens master data, else add.</summary>
+        private static BoFormMode StartMode(string objectType)
+        {
+            var udo = DiLink.Query("SELECT TYPE FROM OUDO WHERE Code = '" + objectType.Replace("'", "''") + "'");
+            return udo.Rows.Count > 0 && Convert.ToString(udo.Rows[0][0], CultureInfo.InvariantCulture) == "1" ? BoFormMode.fm_FIND_MODE : BoFormMode.fm_ADD_MODE;
         }
 
         public Form Add(string formType, int formTypeCount = -1, string uniqueId = "")
@@ -227,12 +246,21 @@ namespace SAPbouiCOM
         public string ReportType { get; set; } = "";
         public bool Frozen => _freezeCount > 0;
 
+        /// <summary>The form's mode. Going into find mode empties the form: its DB data sources hold one
+        /// record with no values (the search criteria), the matrices that show them no rows.</summary>
         public BoFormMode Mode
         {
             get { return _mode; }
             set
             {
+                bool find = value == BoFormMode.fm_FIND_MODE && _mode != BoFormMode.fm_FIND_MODE;
                 _mode = value;
+                if (find)
+                {
+                    foreach (DBDataSource source in DataSources.DBDataSources) source.ClearForFind();
+                    foreach (var matrix in Items.All.Where(i => i.Type == BoFormItemTypes.it_MATRIX).Select(i => (Matrix)i.Specific))
+                        if (matrix.Columns.All.Any(c => c.DataBind.DataBound && c.DataBind.TableName.Length > 0)) matrix.Clear();
+                }
                 Items.OnModeChanged(value);
             }
         }

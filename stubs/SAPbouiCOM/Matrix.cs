@@ -1,7 +1,7 @@
 // Stand-in for the ERP client's UI API (SAPbouiCOM): the matrix item with its columns, cells and
 // row selection. Rows are numbered from 1. A column keeps a value per row; LoadFromDataSource and
 // FlushToDataSource copy rows from and to the DB data source or data table a column is bound to,
-// GetLineData/SetLineData copy one row from and to user data sources.
+// GetLineData/SetLineData copy one row from and to user data sources and DB data sources.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -82,22 +82,43 @@ namespace SAPbouiCOM
             foreach (var column in Columns.All) column.FlushRows(_rowCount, sizedSources);
         }
 
-        /// <summary>Copies row <paramref name="row"/> into the user data sources the columns are bound to.</summary>
+        /// <summary>Copies row <paramref name="row"/> into the data sources the columns are bound to: a user
+        /// data source takes the cell's value; a DB data source's record row-1 takes it and becomes the
+        /// current record (Offset).</summary>
         public void GetLineData(int row)
         {
             CheckRow(row);
             foreach (var column in Columns.All)
-                if (column.DataBind.DataBound && column.DataBind.TableName.Length == 0 && column.DataBind.DataTableUid == null)
+            {
+                if (!column.DataBind.DataBound || column.DataBind.DataTableUid != null) continue;
+                if (column.DataBind.TableName.Length == 0)
+                {
                     Item.Form.DataSources.UserDataSources.Item(column.DataBind.Alias).ValueEx = column.GetCell(row - 1);
+                    continue;
+                }
+                var source = Item.Form.DataSources.DBDataSources.Item(column.DataBind.TableName);
+                while (source.Size < row) source.InsertRecord(source.Size);
+                source.Offset = row - 1;
+                source.SetValue(column.DataBind.Alias, row - 1, column.GetCell(row - 1));
+            }
         }
 
-        /// <summary>Copies the user data sources the columns are bound to into row <paramref name="row"/>.</summary>
+        /// <summary>Copies the data sources the columns are bound to into row <paramref name="row"/>: a user
+        /// data source's value, a DB data source's current record (Offset).</summary>
         public void SetLineData(int row)
         {
             CheckRow(row);
             foreach (var column in Columns.All)
-                if (column.DataBind.DataBound && column.DataBind.TableName.Length == 0 && column.DataBind.DataTableUid == null)
+            {
+                if (!column.DataBind.DataBound || column.DataBind.DataTableUid != null) continue;
+                if (column.DataBind.TableName.Length == 0)
+                {
                     column.SetCell(row - 1, Item.Form.DataSources.UserDataSources.Item(column.DataBind.Alias).ValueEx);
+                    continue;
+                }
+                var source = Item.Form.DataSources.DBDataSources.Item(column.DataBind.TableName);
+                if (source.Offset < source.Size) column.SetCell(row - 1, source.GetValue(column.DataBind.Alias, source.Offset));
+            }
         }
 
         public void SelectRow(int row, bool select, bool multiSelect)
@@ -483,9 +504,12 @@ namespace SAPbouiCOM
             }
         }
 
+        /// <summary>Clicks the cell; a linked click (ct_Linked) on a linked-button column presses its link arrow,
+        /// a double click (ct_Double) raises the double click events.</summary>
         public void Click(BoCellClickType clickType = BoCellClickType.ct_Regular, int modifiers = 0)
         {
-            Actions.Click(_column.Matrix.Item.Form, _column.Matrix.Item, _row, _column.UniqueID);
+            if (clickType == BoCellClickType.ct_Double) Actions.DoubleClick(_column.Matrix.Item.Form, _column.Matrix.Item, _row, _column.UniqueID);
+            else Actions.Click(_column.Matrix.Item.Form, _column.Matrix.Item, _row, _column.UniqueID, clickType == BoCellClickType.ct_Linked);
         }
     }
 

@@ -1,7 +1,8 @@
 // Stand-in for the ERP client's UI API (SAPbouiCOM): the client's own forms and menus. A client
 // form opens on demand (by form type, menu or linked object) with a title, the buttons "1" and "2"
-// and, for the forms listed here, header items and a lines matrix bound to the company database's
-// tables.
+// and, for the forms listed here, header items (edit texts, combo boxes, static texts) and a lines
+// matrix bound to the company database's tables. Records of these forms and of forms of user-defined
+// objects are found, browsed, loaded and saved here.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -14,14 +15,31 @@ namespace SAPbouiCOM
         private class Known
         {
             public string Type, Title, Menu, ObjectType, Table, Key, Lines;
+            // "uid:Field" an edit text, "uid:Field:combo" a combo box, "uid::static" a static text (no field: unbound)
             public string[] Header = new string[0];
+            // "Table:Field": a data source holding the rows whose Field is the record's key; "Table:" all rows
+            public string[] Sources = new string[0];
         }
+
+        /// <summary>The valid values of client combo boxes ("formType/uid"): value=description|… or a query.</summary>
+        private static readonly Dictionary<string, string> ComboValues = new Dictionary<string, string>
+        {
+            { "134/40", "C=Customer|S=Vendor|L=Lead" },
+            { "134/79", "SELECT Code, Name FROM OCRY ORDER BY Code" },
+            { "134/121", "SELECT BankCode, BankName FROM ODSC ORDER BY BankCode" },
+            { "866/13", "1=January|2=February|3=March|4=April|5=May|6=June|7=July|8=August|9=September|10=October|11=November|12=December" },
+        };
 
         private static readonly string[] DocumentHeader = { "4:CardCode", "54:CardName", "8:DocNum", "10:DocDate", "12:DocDueDate", "14:NumAtCard", "16:Comments", "29:DocTotal" };
 
         private static readonly List<Known> Forms = new List<Known>
         {
-            new Known { Type = "134", Title = "Business Partner Master Data", Menu = "2561", ObjectType = "2", Table = "OCRD", Key = "CardCode", Header = new[] { "5:CardCode", "7:CardName", "40:CardType", "43:Phone1", "60:E_Mail" } },
+            new Known
+            {
+                Type = "134", Title = "Business Partner Master Data", Menu = "2561", ObjectType = "2", Table = "OCRD", Key = "CardCode",
+                Header = new[] { "5:CardCode", "7:CardName", "40:CardType:combo", "43:Phone1", "60:E_Mail", "79:BankCountr:combo", "121:BankCode:combo", "89:DflAccount:combo", "119:DflBranch", "210000436::static", "210000435:DflBankKey:combo" },
+                Sources = new[] { "OCRB:CardCode", "OPYM:" }
+            },
             new Known { Type = "150", Title = "Item Master Data", Menu = "3073", ObjectType = "4", Table = "OITM", Key = "ItemCode", Header = new[] { "5:ItemCode", "7:ItemName", "39:ItmsGrpCod" } },
             Document("149", "Sales Quotation", "2049", "23", "OQUT", "QUT1"),
             Document("139", "Sales Order", "2050", "17", "ORDR", "RDR1"),
@@ -31,10 +49,12 @@ namespace SAPbouiCOM
             Document("179", "A/R Credit Memo", "2055", "14", "ORIN", "RIN1"),
             Document("142", "Purchase Order", "2305", "22", "OPOR", "POR1"),
             Document("143", "Goods Receipt PO", "2306", "20", "OPDN", "PDN1"),
-            Document("141", "A/P Invoice", "2308", "18", "OPCH", "PCH1"),
+            Document("141", "A/P Invoice", "2308", "18", "OPCH", "PCH1", "128:PaymentRef"),
+            Document("65300", "A/R Down Payment Invoice", "2071", "203", "ODPI", "DPI1"),
             Document("181", "A/P Credit Memo", "2309", "19", "ORPC", "RPC1"),
-            new Known { Type = "170", Title = "Incoming Payments", Menu = "2817", ObjectType = "24", Table = "ORCT", Key = "DocEntry", Header = new[] { "5:CardCode", "3:DocNum", "10:DocDate" } },
-            new Known { Type = "426", Title = "Outgoing Payments", Menu = "2818", ObjectType = "46", Table = "OVPM", Key = "DocEntry", Header = new[] { "5:CardCode", "3:DocNum", "10:DocDate" } },
+            new Known { Type = "170", Title = "Incoming Payments", Menu = "2817", ObjectType = "24", Table = "ORCT", Key = "DocEntry", Header = new[] { "5:CardCode", "3:DocNum", "10:DocDate", "26:Comments" } },
+            new Known { Type = "426", Title = "Outgoing Payments", Menu = "2818", ObjectType = "46", Table = "OVPM", Key = "DocEntry", Header = new[] { "5:CardCode", "3:DocNum", "10:DocDate", "26:Comments" } },
+            new Known { Type = "866", Title = "Exchange Rates and Indexes", Menu = "3333", Header = new[] { "12::combo", "13::combo" } },
             new Known { Type = "392", Title = "Journal Entry", Menu = "1540", ObjectType = "30", Table = "OJDT", Key = "TransId", Header = new[] { "5:Number", "6:RefDate", "10:Memo" } },
             new Known { Type = "806", Title = "Chart of Accounts", Menu = "1537", ObjectType = "1", Table = "OACT", Key = "AcctCode" },
             new Known { Type = "60100", Title = "Employee Master Data", Menu = "3590", ObjectType = "171", Table = "OHEM", Key = "empID", Header = new[] { "33:empID", "38:firstName", "37:lastName" } },
@@ -47,9 +67,9 @@ namespace SAPbouiCOM
             new Known { Type = "169", Title = "Main Menu" },
         };
 
-        private static Known Document(string type, string title, string menu, string objectType, string table, string lines)
+        private static Known Document(string type, string title, string menu, string objectType, string table, string lines, params string[] header)
         {
-            return new Known { Type = type, Title = title, Menu = menu, ObjectType = objectType, Table = table, Key = "DocEntry", Lines = lines, Header = DocumentHeader };
+            return new Known { Type = type, Title = title, Menu = menu, ObjectType = objectType, Table = table, Key = "DocEntry", Lines = lines, Header = DocumentHeader.Concat(header).ToArray() };
         }
 
         public static string FormTypeOf(BoFormObjectEnum objectType)
@@ -96,24 +116,28 @@ namespace SAPbouiCOM
             form.Items.Add("1", BoFormItemTypes.it_BUTTON).Top = 380;
             form.Items.Add("2", BoFormItemTypes.it_BUTTON).Top = 380;
             ((Button)form.Items.Item("2").Specific).Caption = "Cancel";
+            bool hasTable = known?.Table != null && TryAddSource(form, known.Table);
+            int top = 5;
+            foreach (var entry in known?.Header ?? new string[0])
+            {
+                var parts = entry.Split(':');
+                string kind = parts.Length > 2 ? parts[2] : "edit";
+                var item = form.Items.Add(parts[0], kind == "combo" ? BoFormItemTypes.it_COMBO_BOX : kind == "static" ? BoFormItemTypes.it_STATIC : BoFormItemTypes.it_EDIT);
+                item.Top = top;
+                item.Left = 120;
+                top += 15;
+                if (hasTable && parts[1].Length > 0 && form.DataSources.DBDataSources.Item(known.Table).Fields.Cast<Field>().Any(f => f.Name.Equals(parts[1], StringComparison.OrdinalIgnoreCase)))
+                    item.DataBind.SetBound(true, known.Table, parts[1]);
+                if (kind == "combo") LoadComboValues(form.TypeEx, item);
+            }
             if (known == null || known.Table == null)
             {
                 form.Mode = BoFormMode.fm_OK_MODE;
                 return;
             }
             form.BusinessObject.Type = known.ObjectType;
-            bool hasTable = TryAddSource(form, known.Table);
-            int top = 5;
-            foreach (var entry in known.Header)
-            {
-                var parts = entry.Split(':');
-                var item = form.Items.Add(parts[0], BoFormItemTypes.it_EDIT);
-                item.Top = top;
-                item.Left = 120;
-                top += 15;
-                if (hasTable && form.DataSources.DBDataSources.Item(known.Table).Fields.Cast<Field>().Any(f => f.Name.Equals(parts[1], StringComparison.OrdinalIgnoreCase)))
-                    item.DataBind.SetBound(true, known.Table, parts[1]);
-            }
+            foreach (var source in known.Sources)
+                if (TryAddSource(form, source.Split(':')[0]) && source.EndsWith(":")) form.DataSources.DBDataSources.Item(source.Split(':')[0]).Query();
             if (known.Lines != null && TryAddSource(form, known.Lines))
             {
                 var matrixItem = form.Items.Add("38", BoFormItemTypes.it_MATRIX);
@@ -135,6 +159,21 @@ namespace SAPbouiCOM
             if (hasTable) form.DataSources.DBDataSources.Item(known.Table).InsertRecord(0);
         }
 
+        /// <summary>A client combo box's valid values: fixed ones, the rows of a query, or (year) the years around this one.</summary>
+        private static void LoadComboValues(string formType, Item combo)
+        {
+            string values;
+            if (formType == "866" && combo.UniqueID == "12")
+                for (int year = DateTime.Today.Year - 25; year <= DateTime.Today.Year + 5; year++) combo.ValidValues.Add(year.ToString(CultureInfo.InvariantCulture), year.ToString(CultureInfo.InvariantCulture));
+            else if (!ComboValues.TryGetValue(formType + "/" + combo.UniqueID, out values)) return;
+            else if (values.StartsWith("SELECT", StringComparison.Ordinal))
+                foreach (var row in DiLink.Query(values).Rows)
+                    if (combo.ValidValues.Find(Convert.ToString(row[0], CultureInfo.InvariantCulture)) == null)
+                        combo.ValidValues.Add(Convert.ToString(row[0], CultureInfo.InvariantCulture), Convert.ToString(row[1], CultureInfo.InvariantCulture));
+            else
+                foreach (var value in values.Split('|')) combo.ValidValues.Add(value.Split('=')[0], value.Split('=')[1]);
+        }
+
         private static bool TryAddSource(Form form, string table)
         {
             try
@@ -148,36 +187,104 @@ namespace SAPbouiCOM
             }
         }
 
-        /// <summary>Reads record <paramref name="key"/> into the form's data sources; false when there is no such record.</summary>
-        public static bool LoadRecord(Form form, string key)
+        /// <summary>The data source holding the form's record (the listed form's table, else a user-defined
+        /// object's first data source) and its key field; null when the form has no record.</summary>
+        private static DBDataSource Header(Form form, out string key, out Known known)
         {
-            var known = Forms.FirstOrDefault(f => f.Type == form.TypeEx);
-            if (known == null || known.Table == null) return false;
-            DBDataSource header;
-            try
-            {
-                header = form.DataSources.DBDataSources.Item(known.Table);
-            }
-            catch (ClientException)
-            {
-                return false;
-            }
+            known = Forms.FirstOrDefault(f => f.Type == form.TypeEx && f.Table != null);
+            key = null;
+            var sources = form.DataSources.DBDataSources.Cast<DBDataSource>().ToList();
+            if (sources.Count == 0) return null;
+            var table = known?.Table;
+            var header = table != null ? sources.FirstOrDefault(s => s.TableName.Equals(table, StringComparison.OrdinalIgnoreCase)) : sources[0];
+            if (header == null) return null;
+            var names = header.Fields.Cast<Field>().Select(f => f.Name).ToList();
+            key = known?.Key ?? (names.Contains("DocEntry") && !(names.Contains("Code") && form.BusinessObject.Type.Length > 0) ? "DocEntry" : "Code");
+            return header;
+        }
+
+        /// <summary>The data sources holding the record's lines, each with the field that holds the record's key:
+        /// a listed form's lines table and further tables, a user-defined object's child tables.</summary>
+        private static IEnumerable<KeyValuePair<DBDataSource, string>> Lines(Form form, Known known, string key)
+        {
+            var sources = form.DataSources.DBDataSources.Cast<DBDataSource>().ToList();
+            Func<string, DBDataSource> source = t => sources.FirstOrDefault(s => s.TableName.Equals(t, StringComparison.OrdinalIgnoreCase));
+            if (known == null)
+                return string.IsNullOrEmpty(form.BusinessObject.Type) ? Enumerable.Empty<KeyValuePair<DBDataSource, string>>()
+                    : sources.Skip(1).Where(s => s.TableName.StartsWith("@")).Select(s => new KeyValuePair<DBDataSource, string>(s, key)).ToList();
+            var lines = new List<KeyValuePair<DBDataSource, string>>();
+            if (known.Lines != null && source(known.Lines) != null) lines.Add(new KeyValuePair<DBDataSource, string>(source(known.Lines), key));
+            foreach (var extra in known.Sources.Select(x => x.Split(':')).Where(x => x[1].Length > 0 && source(x[0]) != null))
+                lines.Add(new KeyValuePair<DBDataSource, string>(source(extra[0]), extra[1]));
+            return lines;
+        }
+
+        private static Conditions Equal(string field, string value)
+        {
             var conditions = new ConditionsClass();
             var condition = conditions.Add();
-            condition.Alias = known.Key;
-            condition.CondVal = key;
-            header.Query(conditions);
-            if (known.Lines != null && form.Items.Exists("38"))
-            {
-                var lines = form.DataSources.DBDataSources.Item(known.Lines);
-                var lineConditions = new ConditionsClass();
-                var lineCondition = lineConditions.Add();
-                lineCondition.Alias = known.Key;
-                lineCondition.CondVal = key;
-                lines.Query(lineConditions);
-                ((Matrix)form.Items.Item("38").Specific).LoadFromDataSource();
-            }
+            condition.Alias = field;
+            condition.CondVal = value;
+            return conditions;
+        }
+
+        /// <summary>Reads record <paramref name="key"/> into the form's data sources and its matrices bound to
+        /// them; false when there is no such record.</summary>
+        public static bool LoadRecord(Form form, string key)
+        {
+            string keyField;
+            Known known;
+            var header = Header(form, out keyField, out known);
+            if (header == null || (known == null && !form.IsSystem && string.IsNullOrEmpty(form.BusinessObject.Type))) return false;
+            header.Query(Equal(keyField, key));
+            foreach (var lines in Lines(form, known, keyField)) lines.Key.Query(Equal(lines.Value, key));
+            foreach (var matrix in form.Items.All.Where(i => i.Type == BoFormItemTypes.it_MATRIX).Select(i => (Matrix)i.Specific))
+                if (matrix.Columns.All.Any(c => c.DataBind.DataBound && c.DataBind.TableName.Length > 0)) matrix.LoadFromDataSource();
             return header.Size > 0;
+        }
+
+        /// <summary>Find: the key of the first record (in key order) whose fields equal the values entered in
+        /// find mode, or null.</summary>
+        public static string FindRecord(Form form)
+        {
+            string key;
+            Known known;
+            var header = Header(form, out key, out known);
+            if (header == null || header.Size == 0) return null;
+            int record = Math.Min(header.Offset, header.Size - 1);
+            var conditions = new ConditionsClass();
+            foreach (Field field in header.Fields)
+            {
+                string value = header.Raw(field.Name, record);
+                if (value.Length == 0) continue;
+                if (conditions.Count > 0) conditions.Item(conditions.Count - 1).Relationship = BoConditionRelationship.cr_AND;
+                var condition = conditions.Add();
+                condition.Alias = field.Name;
+                condition.CondVal = field.Type == BoFieldsType.ft_Date ? ValueText.ParseDate(value).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) : value;
+            }
+            var found = DiLink.Query("SELECT [" + key + "] FROM [" + header.TableName + "]" + conditions.ToWhereClause() + " ORDER BY [" + key + "]");
+            return found.Rows.Count == 0 ? null : ValueText.Format(found.Rows[0][0]);
+        }
+
+        /// <summary>The key of the record the browse menu goes to (1288 next, 1289 previous, 1290 first, 1291
+        /// last; next and previous go round), or null when there is no record.</summary>
+        public static string BrowseRecord(Form form, string menuUid)
+        {
+            string key;
+            Known known;
+            var header = Header(form, out key, out known);
+            if (header == null) return null;
+            string current = header.Size == 0 ? "" : header.Raw(key, Math.Min(header.Offset, header.Size - 1));
+            string column = "[" + key + "]", from = " FROM [" + header.TableName + "]", literal = Literal(header.Fields.Item(key), current);
+            Func<string, string> first = sql => { var rows = DiLink.Query(sql).Rows; return rows.Count == 0 ? null : ValueText.Format(rows[0][0]); };
+            string lowest = "SELECT " + column + from + " ORDER BY " + column + " LIMIT 1", highest = "SELECT " + column + from + " ORDER BY " + column + " DESC LIMIT 1";
+            switch (menuUid)
+            {
+                case "1288": return (current.Length > 0 ? first("SELECT " + column + from + " WHERE " + column + " > " + literal + " ORDER BY " + column + " LIMIT 1") : null) ?? first(lowest);
+                case "1289": return (current.Length > 0 ? first("SELECT " + column + from + " WHERE " + column + " < " + literal + " ORDER BY " + column + " DESC LIMIT 1") : null) ?? first(highest);
+                case "1290": return first(lowest);
+                default: return first(highest);
+            }
         }
 
         /// <summary>Writes the record the form shows (its header DB data source, and its lines) to the
@@ -185,42 +292,48 @@ namespace SAPbouiCOM
         /// record's key as the client's object key XML.</summary>
         public static string SaveRecord(Form form, bool add)
         {
-            var known = Forms.FirstOrDefault(f => f.Type == form.TypeEx && f.Table != null);
-            var sources = form.DataSources.DBDataSources.Cast<DBDataSource>().ToList();
-            if (sources.Count == 0) return "";
-            var header = known != null ? sources.FirstOrDefault(s => s.TableName.Equals(known.Table, StringComparison.OrdinalIgnoreCase)) : sources[0];
+            string key;
+            Known known;
+            var header = Header(form, out key, out known);
             if (header == null) return "";
             var names = header.Fields.Cast<Field>().Select(f => f.Name).ToList();
-            string key = known?.Key ?? (names.Contains("DocEntry") && !(names.Contains("Code") && form.BusinessObject.Type.Length > 0) ? "DocEntry" : "Code");
             if (header.Size == 0) header.InsertRecord(0);
             int record = Math.Min(header.Offset, header.Size - 1);
             foreach (var counter in new[] { key, "DocNum" })
-                if (add && names.Contains(counter) && header.Fields.Item(counter).Type == BoFieldsType.ft_Integer && header.GetValue(counter, record).Length == 0)
+                if (add && names.Contains(counter) && header.Fields.Item(counter).Type == BoFieldsType.ft_Integer && (header.Raw(counter, record).Length == 0 || header.Raw(counter, record) == "0"))
                     header.SetValue(counter, record, NextNumber(header.TableName, counter).ToString(CultureInfo.InvariantCulture));
-            string keyValue = header.GetValue(key, record);
+            string keyValue = header.Raw(key, record);
             if (keyValue.Length == 0) throw new ClientException("Enter a value in field " + key);
-            var values = header.Fields.Cast<Field>().Where(f => header.GetValue(f.Name, record).Length > 0).ToList();
             if (add)
+            {
+                var values = header.Fields.Cast<Field>().Where(f => header.Raw(f.Name, record).Length > 0).ToList();
                 DiLink.Execute("INSERT INTO [" + header.TableName + "] (" + string.Join(", ", values.Select(f => "[" + f.Name + "]")) + ") VALUES (" +
-                               string.Join(", ", values.Select(f => Literal(f, header.GetValue(f.Name, record)))) + ")");
+                               string.Join(", ", values.Select(f => Literal(f, header.Raw(f.Name, record)))) + ")");
+            }
             else
-                DiLink.Execute("UPDATE [" + header.TableName + "] SET " + string.Join(", ", values.Select(f => "[" + f.Name + "] = " + Literal(f, header.GetValue(f.Name, record)))) +
+            {
+                // every field is written: one emptied on the form is emptied in the database
+                var values = header.Fields.Cast<Field>().Where(f => f.Name != key).ToList();
+                DiLink.Execute("UPDATE [" + header.TableName + "] SET " + string.Join(", ", values.Select(f => "[" + f.Name + "] = " + (header.Raw(f.Name, record).Length == 0 ? "NULL" : Literal(f, header.Raw(f.Name, record))))) +
                                " WHERE [" + key + "] = " + Literal(header.Fields.Item(key), keyValue));
-            var lines = known?.Lines == null ? null : sources.FirstOrDefault(s => s.TableName.Equals(known.Lines, StringComparison.OrdinalIgnoreCase));
+            }
+            var lines = known?.Lines == null ? null : Lines(form, known, key).Select(l => l.Key).FirstOrDefault(s => s.TableName.Equals(known.Lines, StringComparison.OrdinalIgnoreCase));
             if (known == null && !string.IsNullOrEmpty(form.BusinessObject.Type))
-                foreach (var child in sources.Skip(1).Where(s => s.TableName.StartsWith("@")))
+            {
+                foreach (var m in form.Items.Cast<Item>().Where(i => i.Type == BoFormItemTypes.it_MATRIX)) ((Matrix)m.Specific).FlushToDataSource();
+                foreach (var child in Lines(form, null, key).Select(l => l.Key))
                 {
-                    foreach (var m in form.Items.Cast<Item>().Where(i => i.Type == BoFormItemTypes.it_MATRIX)) ((Matrix)m.Specific).FlushToDataSource();
                     DiLink.Execute("DELETE FROM [" + child.TableName + "] WHERE [" + key + "] = " + Literal(child.Fields.Item(key), keyValue));
                     for (int i = 0; i < child.Size; i++)
                     {
                         child.SetValue(key, i, keyValue);
                         child.SetValue("LineId", i, (i + 1).ToString(CultureInfo.InvariantCulture));
-                        var childValues = child.Fields.Cast<Field>().Where(f => child.GetValue(f.Name, i).Length > 0).ToList();
+                        var childValues = child.Fields.Cast<Field>().Where(f => child.Raw(f.Name, i).Length > 0).ToList();
                         DiLink.Execute("INSERT INTO [" + child.TableName + "] (" + string.Join(", ", childValues.Select(f => "[" + f.Name + "]")) + ") VALUES (" +
-                                       string.Join(", ", childValues.Select(f => Literal(f, child.GetValue(f.Name, i)))) + ")");
+                                       string.Join(", ", childValues.Select(f => Literal(f, child.Raw(f.Name, i)))) + ")");
                     }
                 }
+            }
             if (lines != null)
             {
                 if (form.Items.Exists("38")) ((Matrix)form.Items.Item("38").Specific).FlushToDataSource();
@@ -229,9 +342,9 @@ namespace SAPbouiCOM
                 {
                     lines.SetValue(key, i, keyValue);
                     if (lines.Fields.Cast<Field>().Any(f => f.Name == "LineNum")) lines.SetValue("LineNum", i, i.ToString(CultureInfo.InvariantCulture));
-                    var lineValues = lines.Fields.Cast<Field>().Where(f => lines.GetValue(f.Name, i).Length > 0).ToList();
+                    var lineValues = lines.Fields.Cast<Field>().Where(f => lines.Raw(f.Name, i).Length > 0).ToList();
                     DiLink.Execute("INSERT INTO [" + lines.TableName + "] (" + string.Join(", ", lineValues.Select(f => "[" + f.Name + "]")) + ") VALUES (" +
-                                   string.Join(", ", lineValues.Select(f => Literal(f, lines.GetValue(f.Name, i)))) + ")");
+                                   string.Join(", ", lineValues.Select(f => Literal(f, lines.Raw(f.Name, i)))) + ")");
                 }
             }
             return KeyXml(key, keyValue);
@@ -245,11 +358,13 @@ namespace SAPbouiCOM
             return "<?xml version=\"1.0\" encoding=\"UTF-16\" ?><ObjectParams><" + tag + ">" + System.Security.SecurityElement.Escape(value) + "</" + tag + "></ObjectParams>";
         }
 
-        /// <summary>The object key of record <paramref name="key"/> shown on a form of this type.</summary>
+        /// <summary>The object key of record <paramref name="key"/> shown on the form.</summary>
         public static string KeyXml(Form form, string key)
         {
-            var known = Forms.FirstOrDefault(f => f.Type == form.TypeEx && f.Table != null);
-            return KeyXml(known?.Key ?? "DocEntry", key);
+            string keyField;
+            Known known;
+            Header(form, out keyField, out known);
+            return KeyXml(keyField ?? "DocEntry", key);
         }
 
         private static int NextNumber(string table, string field)
@@ -341,12 +456,15 @@ namespace SAPbouiCOM
                     active.Mode = BoFormMode.fm_FIND_MODE;
                     break;
                 case "1282":
-                    foreach (DBDataSource source in active.DataSources.DBDataSources)
-                    {
-                        source.Clear();
-                        source.InsertRecord(0);
-                    }
+                    Actions.NewRecord(active);
                     active.Mode = BoFormMode.fm_ADD_MODE;
+                    break;
+                case "1288":
+                case "1289":
+                case "1290":
+                case "1291":
+                    string key = SystemForms.BrowseRecord(active, uid);
+                    if (key != null) Actions.LoadRecord(active, key);
                     break;
                 case "1286":
                     Actions.UserClose(active);

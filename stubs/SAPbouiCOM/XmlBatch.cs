@@ -64,6 +64,13 @@ namespace SAPbouiCOM
             ApplyFormElement(application, form, formXml, true);
         }
 
+        /// <summary>True when the XML's form element gives the form's mode.</summary>
+        public static bool GivesMode(string xml)
+        {
+            var formXml = XElement.Parse(xml.TrimStart('\uFEFF')).DescendantsAndSelf().FirstOrDefault(e => Is(e, "form"));
+            return formXml != null && Attr(formXml, "mode", "").Length > 0;
+        }
+
         /// <summary>The form type the XML's form element gives (FormType, else appformnumber), or null.</summary>
         public static string FormTypeOf(string xml)
         {
@@ -277,6 +284,13 @@ namespace SAPbouiCOM
                 grid.SelectionMode = (BoMatrixSelect)Int(specificXml, "SelectionMode", (int)grid.SelectionMode);
                 string dataTable = Attr(specificXml, "DataTable", "");
                 if (dataTable.Length > 0) grid.DataTable = form.DataSources.DataTables.Item(dataTable);
+                foreach (var columns in Children(specificXml, "GridColumns"))
+                foreach (var c in Children(columns, "GridColumn"))
+                {
+                    var state = grid.State(Attr(c, "UniqueID", ""));
+                    state.Type = (BoGridColumnType)Int(c, "Type", (int)state.Type);
+                    state.LinkedObjectType = Attr(c, "LinkedObjectType", state.LinkedObjectType);
+                }
             }
         }
 
@@ -357,6 +371,8 @@ namespace SAPbouiCOM
             {
                 var g = (Grid)s;
                 specific.Add(new XAttribute("SelectionMode", (int)g.SelectionMode), new XAttribute("DataTable", g.DataTable == null ? "" : g.DataTable.UniqueID));
+                specific.Add(new XElement("GridColumns", g.ColumnStates.Select(c => new XElement("GridColumn", new XAttribute("UniqueID", c.Key),
+                    new XAttribute("Type", (int)c.Value.Type), new XAttribute("LinkedObjectType", c.Value.LinkedObjectType)))));
             }
             x.Add(specific);
             return x;

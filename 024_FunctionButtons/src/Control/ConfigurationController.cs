@@ -135,7 +135,7 @@ namespace FunctionButtons.Control
 			// code.
 			if (configuration.Buttons.Any(x => x.Function == "036" && string.IsNullOrEmpty(x.UniversalFunction)))
 			{
-				validationResult.Add(new ValidationResultEntry(LRF.Translation.MissingUfCode));
+				validationResult.Add(new ValidationResultEntry(LRF.Translation.AllLinesWithUniversalFunctionFuntionTypeNeedAUniversalFunctionCode));
 			}
 
 			if (configuration.Buttons.Any(x => x.Function == "042" && string.IsNullOrEmpty(x.MultiButton)))

@@ -186,7 +186,7 @@ namespace FunctionButtons.Control
 
         var matrix = eventForm.Matrixes[matrixLineUid];
         matrix.LoadFromDataSource();
-        matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.AfterLoadFromDataSource);
+        matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
 
         eventForm.UnFreeze();
         eventForm.Update();

@@ -63,7 +63,7 @@ namespace FunctionButtons.View
             {
                 // Buttons are added once the form has finished loading, so items they link to
                 // already exist.
-                if (!pVal.FormTypeEx.StartsWith("UDO") && pVal.IsFormLoading(EventState.Completed))
+                if (!pVal.FormTypeEx.StartsWith("UDO") && pVal.IsFormLoading(EventState.AfterSuccess))
                 {
                     // Adding items and the layout run under one lock, so two events never build
                     // buttons on the same form at once.
@@ -94,7 +94,7 @@ namespace FunctionButtons.View
                     }
                 }
                 else if (!pVal.FormTypeEx.StartsWith("UDO")
-                         && pVal.IsFormLoading(EventState.BeforeCreate)
+                         && pVal.IsFormLoading(EventState.BeforeAction)
                          && B1Form.IsSystemForm(pVal.FormTypeEx, eventForm))
                 {
                     // System forms are resized before they are created, so the extra button column
@@ -104,7 +104,7 @@ namespace FunctionButtons.View
                 else
                 {
                     if (pVal.FormTypeEx.StartsWith("UDO") &&
-                        (pVal.IsUdoFormVisible(EventState.BeforeVisible) || pVal.IsUdoFormVisible(EventState.BeforeCreate)))
+                        (pVal.IsUdoFormVisible(EventState.AfterAction) || pVal.IsUdoFormVisible(EventState.BeforeAction)))
                     {
                         // The first matching event is skipped and the flag set; the second one
                         // resets the flag and builds the buttons, so the pair keeps alternating.
@@ -221,7 +221,7 @@ namespace FunctionButtons.View
         {
             base.EventExternal(pVal, eventForm);
 
-            if (pVal.EventType == ExternalEventType.ContextActive)
+            if (pVal.EventType == ExternalEventType.AddonFormLoaded)
             {
                 TestForNeededChangeFormWidthAndHeight(eventForm, eventForm.TypeEx);
                 // Widening by one pixel makes the client lay the form out again after the resize.

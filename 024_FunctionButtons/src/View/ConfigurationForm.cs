@@ -39,7 +39,7 @@ namespace FunctionButtons.View
             if (pVal.FormTypeEx != FormType) return;
             // Item "1" is the form's Add/Update/OK button. Validation must happen before the
             // action, so that setting BubbleEvent to false stops the save.
-            if (pVal.IsItemPressed("1", EventState.ebs_BeforeAction))
+            if (pVal.IsItemPressed("1", EventState.BeforeAction))
                 if (pVal.IsFormModeAdd || pVal.IsFormModeUpdate)
                 {
                     ValidateConfiguration(pVal, eventForm);
@@ -47,7 +47,7 @@ namespace FunctionButtons.View
                 }
             // After a successful save in add mode the form gets a fresh code so the next
             // configuration can be entered straight away.
-            if (pVal.IsItemPressed("1", EventState.ebs_AfterAction))
+            if (pVal.IsItemPressed("1", EventState.AfterAction))
             {
                 AddUpdateConfiguration(pVal, eventForm);
                 return;
@@ -55,7 +55,7 @@ namespace FunctionButtons.View
             // Import is blocked only before the action, in update mode, so unsaved edits are not
             // overwritten. In other modes this branch does nothing and the Import handler below
             // runs on the pressed event.
-            if (pVal.IsItemPressed(Button.Import, EventState.ebs_BeforeAction))
+            if (pVal.IsItemPressed(Button.Import, EventState.BeforeAction))
             {
                 if (eventForm.Mode == BoFormMode.fm_UPDATE_MODE)
                 {
@@ -106,12 +106,12 @@ namespace FunctionButtons.View
                 }
                 // Before the standard list opens, the custom chooser is told which form, matrix
                 // cell and target type it should write the chosen code back to.
-                if (pVal.IsChooseFromList(Matrix.Lines.Uid, Matrix.Lines.Columns.UniversalFunction, ChooseFromList.UniversalFunction, EventState.ebs_BeforeAction))
+                if (pVal.IsChooseFromList(Matrix.Lines.Uid, Matrix.Lines.Columns.UniversalFunction, ChooseFromList.UniversalFunction, EventState.BeforeAction))
                 {
                     ChooseFromListForm.ReadyForOpen(eventForm.UniqueID, AddTargetType.UniversalFunction, pVal.ItemUID, pVal.ColUID, pVal.Row);
                     return;
                 }
-                if (pVal.IsChooseFromList(Matrix.Lines.Uid, Matrix.Lines.Columns.MultiButton, ChooseFromList.MultiButton, EventState.ebs_BeforeAction))
+                if (pVal.IsChooseFromList(Matrix.Lines.Uid, Matrix.Lines.Columns.MultiButton, ChooseFromList.MultiButton, EventState.BeforeAction))
                 {
                     ChooseFromListForm.ReadyForOpen(eventForm.UniqueID, AddTargetType.MultiButton, pVal.ItemUID, pVal.ColUID, pVal.Row);
                     return;
@@ -137,11 +137,11 @@ namespace FunctionButtons.View
         private static void ValidateConfiguration(B1ItemEvent pVal, B1Form eventForm)
         {
             Configuration configuration = GetConfiguration(eventForm);
-            IValidationResult validationResult = ConfigurationController.ValidateConfiguration(configuration);
+            ValidationResult validationResult = ConfigurationController.ValidateConfiguration(configuration);
             bool bubbleEvent = true;
             if (validationResult.HasEntries)
             {
-                ValidationResultHelper.DisplaySimpleResult(ValidationResultHelper.DisplayType.StatusbarMessageBox, validationResult);
+                ValidationResultHelper.DisplaySimpleResult(ValidationResultHelper.DisplayType.Messagebox, validationResult);
                 bubbleEvent = false;
             }
             if (bubbleEvent && eventForm.Mode == BoFormMode.fm_ADD_MODE)
@@ -414,7 +414,7 @@ namespace FunctionButtons.View
                     if (pVal.IsDataLoad() && pVal.ActionSuccess)
                     {
                         eventForm.EnableMenu("1287", true);
-                        eventForm.Matrixes[Matrix.Lines.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Linenumbers_Changed);
+                        eventForm.Matrixes[Matrix.Lines.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
                     }
                     else if (pVal.IsDataAdd() || pVal.IsDataUpdate() || pVal.IsDataDelete())
                     {
@@ -679,7 +679,7 @@ namespace FunctionButtons.View
                 // An empty form type leaves all fields unchanged.
                 if (formTypeEx != string.Empty)
                 {
-                    var typeInfo = new FormInfo.TypeAndDescription(formTypeEx);
+                    var typeInfo = new SBO.Businesslogic.FormInfo.TypeAndDescription(formTypeEx);
                     B1DBDatasource datasource = eventForm.DBDatasources["@BOY_BUTTONS_EX"];
                     datasource.SetValue("U_BOY_DCR", typeInfo.Description);
                     if (typeInfo.Width != 0)
@@ -713,7 +713,7 @@ namespace FunctionButtons.View
             switch (saveOrnot)
             {
                 case MessageBoxButton.Button1:
-                    string path = OpenFileDialog.ChooseFile(CommonDialogFilterTypes.MultiSetting);
+                    string path = OpenFileDialog.ChooseFile(CommonDialogFilterTypes.Xml);
                     if (!string.IsNullOrEmpty(path))
                     {
                         // The form is switched to add mode before importing, so the imported data
@@ -734,7 +734,7 @@ namespace FunctionButtons.View
                     }
                     break;
                 case MessageBoxButton.Button2:
-                    ImportExportForm.OpenForm(ImportExportForm.MethodType.ImportMultiple);
+                    ImportExportForm.OpenForm(ImportExportForm.Panelevel.Import);
                     break;
             }
         }
@@ -767,7 +767,7 @@ namespace FunctionButtons.View
                         var saveDialog = new System.Windows.Forms.SaveFileDialog
                         {
                             RestoreDirectory = true,
-                            Filter = CommonDialogFunctions.GetFilter(CommonDialogFilterTypes.MultiSetting),
+                            Filter = CommonDialogFunctions.GetFilter(CommonDialogFilterTypes.Xml),
                             FileName = fileName
                         };
 
@@ -795,7 +795,7 @@ namespace FunctionButtons.View
         private static void ExportMultiple()
         {
             ConfigurationController.Refresh();
-            ImportExportForm.OpenForm(ImportExportForm.MethodType.ExportMultiple);
+            ImportExportForm.OpenForm(ImportExportForm.Panelevel.Export);
         }
         /// <summary>
         /// Opens the configuration for the screen the menu was used on. If the given user already
@@ -832,7 +832,7 @@ namespace FunctionButtons.View
             // through the 1282 menu handling in EventMenu.
             B1MenuItem.ActivateMenuItem("1282");
             string formTypeEx = parentForm.TypeEx;
-            var typeInfo = new FormInfo.TypeAndDescription(formTypeEx);
+            var typeInfo = new SBO.Businesslogic.FormInfo.TypeAndDescription(formTypeEx);
             configForm.EditTexts[EditText.FormType].ValueAsString = formTypeEx;
             // The description is shortened to 50 characters.
             configForm.EditTexts[EditText.Description].ValueAsString = typeInfo.Description.ShortenString(50);

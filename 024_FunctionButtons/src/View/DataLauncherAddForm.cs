@@ -311,11 +311,11 @@ namespace FunctionButtons.View
 
             // Row headers are kept narrow, and the function code stays hidden because it is only
             // read when the links are saved.
-            functionsGrid.Columns["RowsHeader"].SetInfo(true, 20);
+            functionsGrid.Columns["RowsHeader"].SetInfo(true, 20, string.Empty);
             functionsGrid.Columns[DataTable.Lines.Columns.Code].Visible = false;
 
             var checkColumn = functionsGrid.CheckBoxColumns[DataTable.Lines.ColumnsIndex.Check];
-            checkColumn.SetInfo(true, 50);
+            checkColumn.SetInfo(true, 50, string.Empty);
 
             var nameColumn = functionsGrid.Columns[DataTable.Lines.Columns.Name];
             nameColumn.SetInfo(false, 200, SboTranslation.Name);

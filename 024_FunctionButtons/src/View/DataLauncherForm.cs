@@ -409,7 +409,7 @@ namespace FunctionButtons.View
                             pVal.Row,
                             sourceForm,
                             data,
-                            DynamicItemDataOutputStyle.AsStringValue);
+                            DynamicItemDataOutputStyle.RawStyle);
 
                         var stringsPresent = true;
 
@@ -880,7 +880,7 @@ namespace FunctionButtons.View
                 dlForm.UserDatasources[UserDatasource.Key]
                     .ValueAsString = key;
 
-                var type = new FormInfo.TypeAndDescription(formType);
+                var type = new SBO.Businesslogic.FormInfo.TypeAndDescription(formType);
                 dlForm.EditTexts[EditText.Type].Value = type.Description;
                 ShowDataLauncherGridData(
                     dlForm,

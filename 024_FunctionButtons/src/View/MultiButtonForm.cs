@@ -7,7 +7,6 @@ using SBO;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.UI;
-using SBO.UI.Constants;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
 using UniversalFunctions.View;
@@ -47,7 +46,7 @@ namespace FunctionButtons.View
                         eventForm.EnableMenu("1287", true);
                         // Row header numbers are rebuilt after load so the displayed order matches
                         // the loaded lines.
-                        eventForm.Matrixes[MultiButtonForm.Matrix.Lines.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.NewSortOrder);
+                        eventForm.Matrixes[MultiButtonForm.Matrix.Lines.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
                     }
                     else if (pVal.IsDataAdd() || pVal.IsDataUpdate() || pVal.IsDataDelete())
                     {
@@ -258,7 +257,7 @@ namespace FunctionButtons.View
                 {
                     Validate(pVal, eventForm);
                 }
-                else if (pVal.IsItemPressed("1", EventState.AfterActionSuccess))
+                else if (pVal.IsItemPressed("1", EventState.AfterSuccess))
                 {
 	                string parentItem = eventForm.UserDatasources[MultiButtonForm.UserdataSource.ParentItem].ValueAsString;
 	                string parentFormUid = eventForm.UserDatasources[MultiButtonForm.UserdataSource.ParentFormUid].ValueAsString;
@@ -314,11 +313,11 @@ namespace FunctionButtons.View
         /// </summary>
         private static void Import(B1Form eventForm)
         {
-            MessageBoxButton answer = Notification.Prompt(SboTranslation.ImportOneOrMultipleConfigurations, SboTranslation.One, SboTranslation.Multiple, SboTranslation.Cancel, MessageBoxButton.OK);
+            MessageBoxButton answer = Notification.Prompt(SboTranslation.ImportOneOrMultipleConfigurations, SboTranslation.One, SboTranslation.Multiple, SboTranslation.Cancel, MessageBoxButton.First);
             switch (answer)
             {
-                case MessageBoxButton.OK:
-                    string file = OpenFileDialog.ChooseFile(CommonDialogFilterTypes.AllFiles);
+                case MessageBoxButton.First:
+                    string file = OpenFileDialog.ChooseFile(CommonDialogFilterTypes.Xml);
                     if (!string.IsNullOrEmpty(file))
                     {
 						if (eventForm.Mode != BoFormMode.fm_ADD_MODE)
@@ -335,8 +334,8 @@ namespace FunctionButtons.View
                         }
                     }
                     break;
-                case MessageBoxButton.Cancel:
-                    MultiButtonImportExportForm.OpenForm(ImportExportFormMode.Import);
+                case MessageBoxButton.Second:
+                    MultiButtonImportExportForm.OpenForm(MultiButtonImportExportForm.Panelevel.Import);
                     break;
             }
         }
@@ -349,10 +348,10 @@ namespace FunctionButtons.View
         {
             if (eventForm.Mode == BoFormMode.fm_OK_MODE || eventForm.Mode == BoFormMode.fm_UPDATE_MODE)
             {
-                MessageBoxButton answer = Notification.Prompt(SboTranslation.ExportThisOrMultipleConfigurations, SboTranslation.This, SboTranslation.Multiple, SboTranslation.Cancel, MessageBoxButton.OK);
+                MessageBoxButton answer = Notification.Prompt(SboTranslation.ExportThisOrMultipleConfigurations, SboTranslation.This, SboTranslation.Multiple, SboTranslation.Cancel, MessageBoxButton.First);
                 switch (answer)
                 {
-                    case MessageBoxButton.OK:
+                    case MessageBoxButton.First:
                         // The default file name is "code - name" with characters not allowed in
                         // file names replaced by '_'. For example, code 5 and name "A/B" give "5 -
                         // A_B".
@@ -364,7 +363,7 @@ namespace FunctionButtons.View
                         var saveFileDialog = new System.Windows.Forms.SaveFileDialog
                                                  {
                                                      RestoreDirectory = true,
-                                                     Filter = CommonDialogFunctions.GetFilter(CommonDialogFilterTypes.AllFiles),
+                                                     Filter = CommonDialogFunctions.GetFilter(CommonDialogFilterTypes.Xml),
                                                      FileName = fileName
                                                  };
                         string file = SaveFileDialog.ChooseFile(saveFileDialog);
@@ -374,7 +373,7 @@ namespace FunctionButtons.View
                             Notification.StatusbarSuccess(SboTranslation.ExportComplete);
                         }
                         break;
-                    case MessageBoxButton.Cancel:
+                    case MessageBoxButton.Second:
                         ExportMultiple();
                         break;
                 }
@@ -391,7 +390,7 @@ namespace FunctionButtons.View
         private static void ExportMultiple()
         {
             MultiButtonController.Refresh();
-            MultiButtonImportExportForm.OpenForm(ImportExportFormMode.Export);
+            MultiButtonImportExportForm.OpenForm(MultiButtonImportExportForm.Panelevel.Export);
         }
 
         /// <summary>

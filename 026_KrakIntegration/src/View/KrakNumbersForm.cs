@@ -7,7 +7,6 @@ using SBO.QuariFen;
 using SBO.DI;
 using SBO.UI;
 using SBO.UI.Events;
-using SBO.UI.FormControl;
 using SBO.UI.FormItems;
 using System.Web.Services.Protocols;
 

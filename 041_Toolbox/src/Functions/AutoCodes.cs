@@ -40,7 +40,7 @@ namespace Toolbox.Functions
                     }
                     // Before the record is added, a code another user took in the meantime is
                     // replaced with a fresh one. The user still has to press Add again.
-                    if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.es_NonEventAndCFLObject))
+                    if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.Before))
                     {
                         string itemCode = eventForm.EditTexts["5"].ValueAsString;
                         // The code is escaped before it is put into the query; N'' lets the
@@ -75,7 +75,7 @@ namespace Toolbox.Functions
                         }
                         SetNextAutoNumberFromSql(eventForm, sql, "5");
                     }
-                    if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.es_NonEventAndCFLObject))
+                    if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.Before))
                     {
                         string cardCode = eventForm.EditTexts["5"].ValueAsString;
                         string bpType = eventForm.ComboBoxes["40"].SelectedValue;

@@ -45,7 +45,7 @@ namespace Toolbox.Functions
 							}
 						}
 						// if user double-clicks on email-address column in contact-tab
-						else if (pVal.IsDoubleClick("107", EventState.Started) && pVal.ColUID == "8" && (int)pVal.Modifiers == 4096 && pVal.Row != 0)
+						else if (pVal.IsDoubleClick("107", EventState.Before) && pVal.ColUID == "8" && (int)pVal.Modifiers == 4096 && pVal.Row != 0)
 						{
 							// fetch value as string from email adress
 							var eMailAdress = eventForm.Matrixes[pVal.ItemUID].Columns[pVal.ColUID].GetValueAsString(pVal.Row);

@@ -2,15 +2,14 @@ using System;
 using SAPbobsCOM;
 using SBO.QuariFen;
 using SBO.DataAccess;
-using SBO.Functions;
 using SBO.UI;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
-using SBO.UI.FormItems.ButtonItems;
 using Toolbox.Control;
 using Toolbox.Model;
 using BoEventTypes = SAPbouiCOM.BoEventTypes;
 using BoFormMode = SAPbouiCOM.BoFormMode;
+using BoModifiersEnum = SAPbouiCOM.BoModifiersEnum;
 
 namespace Toolbox.Functions
 {
@@ -34,12 +33,12 @@ namespace Toolbox.Functions
                 case "150":
                     // The code must be captured before the add, because after the add the form is
                     // back in add mode with the field emptied or renumbered.
-                    if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.e_BEFORE))
+                    if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.Before))
                     {
                         if (config.Items.UseGoToNew)
                             Module.NewCode = eventForm.EditTexts["5"].Value;
                     }
-                    else if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.e_AFTER))
+                    else if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.After))
                     {
                         if (config.Items.UseGoToNew)
                         {
@@ -52,14 +51,14 @@ namespace Toolbox.Functions
                             // the next automatic code can be filled instead.
                             if (config.Items.UseGoToNewCtrlTrigger)
                             {
-                                if (pVal.Modifiers == Modifiers.CTRL_PRESSED)
+                                if (pVal.Modifiers == BoModifiersEnum.mt_CTRL)
                                     GoToNewItemCode(eventForm);
                                 else if (config.Items.UseAutoCodes)
                                     SetNewItemCode(eventForm);
                             }
                             else
                             {
-                                if (pVal.Modifiers != Modifiers.CTRL_PRESSED)
+                                if (pVal.Modifiers != BoModifiersEnum.mt_CTRL)
                                     GoToNewItemCode(eventForm);
                                 else if (config.Items.UseAutoCodes)
                                     SetNewItemCode(eventForm);
@@ -76,12 +75,12 @@ namespace Toolbox.Functions
                 case "60100":
                     // The employee form adds through button "2" and keeps its code in field "33",
                     // unlike the item and partner forms.
-                    if (pVal.IsItemPressed("2", BoFormMode.fm_ADD_MODE, EventState.e_BEFORE))
+                    if (pVal.IsItemPressed("2", BoFormMode.fm_ADD_MODE, EventState.Before))
                     {
                         if (config.HumanResources.UseGoToNew)
                             Module.NewCode = eventForm.EditTexts["33"].Value;
                     }
-                    else if (pVal.IsItemPressed("2", BoFormMode.fm_ADD_MODE, EventState.e_AFTER))
+                    else if (pVal.IsItemPressed("2", BoFormMode.fm_ADD_MODE, EventState.After))
                     {
                         if (config.HumanResources.UseGoToNew)
                         {
@@ -91,12 +90,12 @@ namespace Toolbox.Functions
                             // the form is simply left as it is.
                             if (config.HumanResources.UseGoToNewCtrlTrigger)
                             {
-                                if (pVal.Modifiers == Modifiers.CTRL_PRESSED)
+                                if (pVal.Modifiers == BoModifiersEnum.mt_CTRL)
                                     GoToNewEmployeeCode(eventForm, "2");
                             }
                             else
                             {
-                                if (pVal.Modifiers != Modifiers.CTRL_PRESSED)
+                                if (pVal.Modifiers != BoModifiersEnum.mt_CTRL)
                                     GoToNewEmployeeCode(eventForm, "2");
                             }
 
@@ -106,12 +105,12 @@ namespace Toolbox.Functions
                     break;
 
                 case "134":
-                    if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.e_BEFORE))
+                    if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.Before))
                     {
                         if (config.BusinessPartner.UseGoToNew)
                             Module.NewCode = eventForm.EditTexts["5"].Value;
                     }
-                    else if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.e_AFTER))
+                    else if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.After))
                     {
                         if (config.BusinessPartner.UseGoToNew)
                         {
@@ -119,7 +118,7 @@ namespace Toolbox.Functions
 
                             if (config.BusinessPartner.UseGoToNewCtrlTrigger)
                             {
-                                if (pVal.Modifiers == Modifiers.CTRL_PRESSED)
+                                if (pVal.Modifiers == BoModifiersEnum.mt_CTRL)
                                     GoToNewBusinessPartnerCode(eventForm);
                                 else if (config.BusinessPartner.UseAutoCodes)
                                 {
@@ -132,7 +131,7 @@ namespace Toolbox.Functions
                             }
                             else
                             {
-                                if (pVal.Modifiers != Modifiers.CTRL_PRESSED)
+                                if (pVal.Modifiers != BoModifiersEnum.mt_CTRL)
                                     GoToNewBusinessPartnerCode(eventForm);
                                 else if (config.BusinessPartner.UseAutoCodes)
                                 {
@@ -155,7 +154,7 @@ namespace Toolbox.Functions
                 {
                     // Only acts when HandleFormDataEvent has already stored a DocNum for this add.
                     // A zero means the add failed or its key could not be read.
-                    if (pVal.IsItemPressed("1", EventState.e_AFTER) && pVal.IsFormModeAdd && _docNum != 0)
+                    if (pVal.IsItemPressed("1", EventState.After) && pVal.IsFormModeAdd && _docNum != 0)
                     {
                         try
                         {
@@ -183,7 +182,7 @@ namespace Toolbox.Functions
                         catch (Exception ex)
                         {
                             SBO.Logging.Log.WriteDefaultLogEntry("Error going to new purchase order - " + ex,
-                                                                 SBO.Logging.LogEntryType.leError);
+                                                                 SBO.Logging.LogEntryType.Error);
                         }
                         finally
                         {
@@ -202,7 +201,7 @@ namespace Toolbox.Functions
             {
                 if (config.Documents.IsPartOfGotoSalesConfiguration(pVal.FormTypeEx))
                 {
-                    if (pVal.IsItemPressed("1", EventState.e_AFTER) && pVal.IsFormModeAdd && _docNum != 0)
+                    if (pVal.IsItemPressed("1", EventState.After) && pVal.IsFormModeAdd && _docNum != 0)
                     {
                         try
                         {
@@ -225,7 +224,7 @@ namespace Toolbox.Functions
                         catch (Exception ex)
                         {
                             SBO.Logging.Log.WriteDefaultLogEntry("Error going to new sales order - " + ex,
-                                                                 SBO.Logging.LogEntryType.leError);
+                                                                 SBO.Logging.LogEntryType.Error);
                         }
                         finally
                         {

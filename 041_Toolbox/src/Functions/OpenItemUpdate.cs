@@ -1,13 +1,10 @@
 using System;
 using SAPbouiCOM;
 using SBO.QuariFen;
-using SBO.DI.DocumentCreation;
 using SBO.Enviroment;
-using Toolbox.Model.Data;
 using Toolbox.LRF;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
-using Toolbox.Query;
 using SBO.UI;
 
 namespace Toolbox.Functions {
@@ -76,7 +73,7 @@ namespace Toolbox.Functions {
                                 SboVersionMajor version = SboVersion.Major;
                                 // Static text "10000041" is moved only on versions other than
                                 // 2007A and 2007B.
-                                if (version != SboVersionMajor.Sbo_2007A && version != SboVersionMajor.Sbo_2007B) {
+                                if (version != SboVersionMajor.Sbo2007A && version != SboVersionMajor.Sbo2007B) {
                                     // Static text moves to
                                     eventForm.StaticTexts["10000041"].Move(-width, 0);
                                 }
@@ -88,7 +85,7 @@ namespace Toolbox.Functions {
                                 // Comboboxen flyttes med lidt
                                 eventForm.ComboBoxes["3"].Move(width, 0);
                                 SboVersionMajor version = SboVersion.Major;
-                                if (version != SboVersionMajor.Sbo_2007A && version != SboVersionMajor.Sbo_2007B) {
+                                if (version != SboVersionMajor.Sbo2007A && version != SboVersionMajor.Sbo2007B) {
                                     eventForm.StaticTexts["10000041"].Move(width, 0);
                                 }
                                 // Adds the new button

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using SBO.QuariFen;
 using SBO.UI;
 using SBO.UI.Events;
-using SBO.UI.Extensions.B1DialogExtension;
 using Toolbox.Model;
 using SAPbouiCOM;
 using DialogResult = System.Windows.Forms.DialogResult;

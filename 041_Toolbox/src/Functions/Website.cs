@@ -26,7 +26,7 @@ namespace Toolbox.Functions
                     {
                         // The button is added only once loading has finished, so the field it
                         // resizes and sits beside already exists.
-                        if (config.BusinessPartner.WebsiteButton && pVal.IsFormLoading(EventState.Finished))
+                        if (config.BusinessPartner.WebsiteButton && pVal.IsFormLoading(EventState.After))
                         {
                             AddWebsiteButton(eventForm);
                         }
@@ -34,7 +34,7 @@ namespace Toolbox.Functions
                         {
                             LaunchWebsite(eventForm);
                         }
-                        else if (pVal.IsDoubleClick("394", EventState.Started) && (int) pVal.Modifiers == 4096)
+                        else if (pVal.IsDoubleClick("394", EventState.Before) && (int) pVal.Modifiers == 4096)
                         {
                             LaunchWebsite(eventForm);
                         }

@@ -198,7 +198,7 @@ namespace Toolbox.View
 
 			if (form == null)
 			{
-				form = new B1Form(Translation.ToolboxConfiguration, FormType, SAPbouiCOM.BoFormBorderStyle.fbs_Fixed, 620, 460);
+				form = new B1Form(Translation.ToolboxConfiguration, FormType, SAPbouiCOM.BoFormBorderStyle.fbs_Fixed, 620, 460, true);
 				form.DBDatasources.Add("@BOY_TOOLBOX_CONFIG");
 
 				form.ChooseFromLists.Add(ChooseFromList.DefaultPaymentAccountIn, "1", false, B1Conditions.CommonConditions.Accounts);
@@ -749,7 +749,7 @@ namespace Toolbox.View
                         var autoItemCodeSetup = eventForm.DBDatasources["@BOY_TOOLBOX_CONFIG"].GetValueAsString("U_BOY_SIM");
 						// The parent form's UniqueID lets the sub-dialog find this form again to
 						// return its values.
-						AutoCodeConfigurationForm.OpenForm(eventForm.UniqueID, pVal.IsItemPressed(Button.AutoBpCodeAdvanced) ? AutoCodeConfigTypes.BusinessPartner : AutoCodeConfigTypes.Item, autoBpCodeSetup, autoBpNameSetup, autoBpNameSort, autoItemCodeSetup);
+						AutoCodeConfigurationForm.OpenForm(eventForm.UniqueID, pVal.IsItemPressed(Button.AutoBpCodeAdvanced) ? AutoCodeConfigTypes.BusinessPartner : AutoCodeConfigTypes.Items, autoBpCodeSetup, autoBpNameSetup, autoBpNameSort, autoItemCodeSetup);
                     }
                     else if (pVal.IsItemPressed(Button.Export))
                     {

@@ -50,7 +50,7 @@ namespace ValidationSystem.Control
 			{
 				var lineStaticText = ConfigurationContentCreatorLine.CreateEmptyInstance();
 				lineStaticText.ItemUid = string.Format("{0}_{1}", nextUdfItemCode, counter + 1);
-				lineStaticText.Type = UniversalFunctions.Functions.ContentCreator.Model.ItemType.StaticText;
+				lineStaticText.Type = UniversalFunctions.Functions.ContentCreator.Model.ItemType.Label;
 				lineStaticText.DescriptionAndCaption = udf.Description;
 				lineStaticText.FromPane = paneLevel;
 				lineStaticText.ToPane = paneLevel;
@@ -74,7 +74,7 @@ namespace ValidationSystem.Control
 				var lineItem = ConfigurationContentCreatorLine.CreateEmptyInstance();
 				lineItem.ItemUid = string.Format("{0}_{1}", nextUdfItemCode, counter + 1);
 				// Fields with valid values get a combo box, all others an edit box.
-				lineItem.Type = UdfHelper.GetValidValuesFromUdf(udf.Table, "U_" + udf.Alias).Count == 0 ? UniversalFunctions.Functions.ContentCreator.Model.ItemType.Editbox : UniversalFunctions.Functions.ContentCreator.Model.ItemType.Combobox;
+				lineItem.Type = UdfHelper.GetValidValuesFromUdf(udf.Table, "U_" + udf.Alias).Count == 0 ? UniversalFunctions.Functions.ContentCreator.Model.ItemType.EditText : UniversalFunctions.Functions.ContentCreator.Model.ItemType.Combobox;
 				lineItem.DescriptionAndCaption = udf.Description;
 				lineItem.BindingField = "U_" + udf.Alias;
 				lineItem.BindingTable = udf.Table;
@@ -119,7 +119,7 @@ namespace ValidationSystem.Control
 			configurationMacro.Code = nextCodeMacro;
 			configurationMacro.Name = StringHelper.ShortenString(string.Format("Add Tab (Click) - {0}", addTab.Name), 100);
 			// Function codes are the enum value padded to eight digits, e.g. 5 becomes "00000005".
-			configurationMacro.Function = UniversalFunctions.Functions.Model.Functionality.Macro.GetHashCode().ToString().PadLeft(8, '0');
+			configurationMacro.Function = UniversalFunctions.Module.PaneLevelMacro.GetHashCode().ToString().PadLeft(8, '0');
 			configurationMacro.Macro = new ConfigurationMacro(string.Format("Panelevel({0});", paneLevel), false);
 			UniversalFunctions.Control.UdoController.AddUdoObject(configurationMacro, true);
 			return nextCodeMacro;
@@ -189,12 +189,12 @@ namespace ValidationSystem.Control
 			};
 			CreateUdfItems(addTab, lines, nextUfItemCode, nextPaneLevel);
 			var configuration = Configuration.CreateEmptyInstance();
-			configuration.ContentCreator = new ConfigurationContentCreator(lines, UniversalFunctions.Functions.ContentCreator.Model.RenderMode.ExecuteOnLoad);
+			configuration.ContentCreator = new ConfigurationContentCreator(lines, UniversalFunctions.Functions.ContentCreator.Model.RenderMode.Xml);
 			configuration.Code = nextCodeUf;
 			configuration.Name = StringHelper.ShortenString(string.Format("Add Tab (Load) - {0}", addTab.Name), 100);
 			// Invariant culture keeps the digits of the padded function code the same on every
 			// locale.
-			configuration.Function = UniversalFunctions.Functions.Model.Functionality.Run_Content_Creator.GetHashCode().ToString(CultureInfo.InvariantCulture).PadLeft(8, '0');
+			configuration.Function = UniversalFunctions.Module.PaneLevelContentCreator.GetHashCode().ToString(CultureInfo.InvariantCulture).PadLeft(8, '0');
 			UniversalFunctions.Control.UdoController.AddUdoObject(configuration, true);
 			var nextCodeMacro = CreateMacro(nextPaneLevel, addTab);
 			// Configurations are refreshed before the rules that point at the new codes are saved.
@@ -218,7 +218,7 @@ namespace ValidationSystem.Control
 			var lineTab = ConfigurationContentCreatorLine.CreateEmptyInstance();
 			lineTab.Active = true;
 			lineTab.ItemUid = string.Format("{0}_1", nextUdfItemCode);
-			lineTab.Type = UniversalFunctions.Functions.ContentCreator.Model.ItemType.Tab;
+			lineTab.Type = UniversalFunctions.Functions.ContentCreator.Model.ItemType.Folder;
 			lineTab.DescriptionAndCaption = addTab.Name;
 			lineTab.AffectsFormMode = false;
 			lineTab.GroupWith = addTab.WindowData.MainTabUid;

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using SBO.Businesslogic;
 using SBO.DataAccess;
-using SBO.DataAccess.Model;
 using SBO.UI;
 using ValidationSystem.Model;
 
@@ -25,13 +24,13 @@ namespace ValidationSystem.Control
                     {
                         case DynamicItemDataFormatType.String:
                             throw new ArgumentException("String can't be compared with '<'");
-                        case DynamicItemDataFormatType.Int:
+                        case DynamicItemDataFormatType.Number:
                             conditionResult = Convert.ToInt32(currentValue, CultureInfo.InvariantCulture) < Convert.ToInt32(currentlyAffected.SimpleCondition.Value);
                             break;
                         case DynamicItemDataFormatType.Date:
                             conditionResult = Convert.ToDateTime(currentValue, CultureInfo.InvariantCulture) < Convert.ToDateTime(currentlyAffected.SimpleCondition.Value);
                             break;
-                        case DynamicItemDataFormatType.Float:
+                        case DynamicItemDataFormatType.Currency:
                             conditionResult = Convert.ToDouble(currentValue, CultureInfo.InvariantCulture) < Convert.ToDouble(currentlyAffected.SimpleCondition.Value);
                             break;
                         default:
@@ -46,13 +45,13 @@ namespace ValidationSystem.Control
                         case DynamicItemDataFormatType.String:
                             conditionResult = currentlyAffected.SimpleCondition.Value == currentValue.ToString();
                             break;
-                        case DynamicItemDataFormatType.Int:
+                        case DynamicItemDataFormatType.Number:
                             conditionResult = Convert.ToInt32(currentlyAffected.SimpleCondition.Value) == Convert.ToInt32(currentValue, CultureInfo.InvariantCulture);
                             break;
                         case DynamicItemDataFormatType.Date:
                             conditionResult = Convert.ToDateTime(currentlyAffected.SimpleCondition.Value) == Convert.ToDateTime(currentValue, CultureInfo.InvariantCulture);
                             break;
-                        case DynamicItemDataFormatType.Float:
+                        case DynamicItemDataFormatType.Currency:
                             conditionResult = Convert.ToDouble(currentlyAffected.SimpleCondition.Value) == Convert.ToDouble(currentValue, CultureInfo.InvariantCulture);
                             break;
                         default:
@@ -67,13 +66,13 @@ namespace ValidationSystem.Control
                         case DynamicItemDataFormatType.String:
                             conditionResult = currentlyAffected.SimpleCondition.Value != currentValue.ToString();
                             break;
-                        case DynamicItemDataFormatType.Int:
+                        case DynamicItemDataFormatType.Number:
                             conditionResult = !(Convert.ToInt32(currentlyAffected.SimpleCondition.Value) == Convert.ToInt32(currentValue, CultureInfo.InvariantCulture));
                             break;
                         case DynamicItemDataFormatType.Date:
                             conditionResult = Convert.ToDateTime(currentlyAffected.SimpleCondition.Value) != Convert.ToDateTime(currentValue, CultureInfo.InvariantCulture);
                             break;
-                        case DynamicItemDataFormatType.Float:
+                        case DynamicItemDataFormatType.Currency:
                             conditionResult = !(Convert.ToDouble(currentlyAffected.SimpleCondition.Value) == Convert.ToDouble(currentValue, CultureInfo.InvariantCulture));
                             break;
                         default:
@@ -87,13 +86,13 @@ namespace ValidationSystem.Control
                     {
                         case DynamicItemDataFormatType.String:
                             throw new ArgumentException("String can't be compared with '>'");
-                        case DynamicItemDataFormatType.Int:
+                        case DynamicItemDataFormatType.Number:
                             conditionResult = Convert.ToInt32(currentValue, CultureInfo.InvariantCulture) > Convert.ToInt32(currentlyAffected.SimpleCondition.Value);
                             break;
                         case DynamicItemDataFormatType.Date:
                             conditionResult = Convert.ToDateTime(currentValue, CultureInfo.InvariantCulture) > Convert.ToDateTime(currentlyAffected.SimpleCondition.Value);
                             break;
-                        case DynamicItemDataFormatType.Float:
+                        case DynamicItemDataFormatType.Currency:
                             conditionResult = Convert.ToDouble(currentValue, CultureInfo.InvariantCulture) > Convert.ToDouble(currentlyAffected.SimpleCondition.Value);
                             break;
                         default:
@@ -107,13 +106,13 @@ namespace ValidationSystem.Control
                     {
                         case DynamicItemDataFormatType.String:
                             throw new ArgumentException("String can't be compared with '<='");
-                        case DynamicItemDataFormatType.Int:
+                        case DynamicItemDataFormatType.Number:
                             conditionResult = Convert.ToInt32(currentValue, CultureInfo.InvariantCulture) <= Convert.ToInt32(currentlyAffected.SimpleCondition.Value);
                             break;
                         case DynamicItemDataFormatType.Date:
                             conditionResult = Convert.ToDateTime(currentValue, CultureInfo.InvariantCulture) <= Convert.ToDateTime(currentlyAffected.SimpleCondition.Value);
                             break;
-                        case DynamicItemDataFormatType.Float:
+                        case DynamicItemDataFormatType.Currency:
                             conditionResult = Convert.ToDouble(currentValue, CultureInfo.InvariantCulture) <= Convert.ToDouble(currentlyAffected.SimpleCondition.Value);
                             break;
                         default:
@@ -127,13 +126,13 @@ namespace ValidationSystem.Control
                     {
                         case DynamicItemDataFormatType.String:
                             throw new ArgumentException("String can't be compared with '>='");
-                        case DynamicItemDataFormatType.Int:
+                        case DynamicItemDataFormatType.Number:
                             conditionResult = Convert.ToInt32(currentValue, CultureInfo.InvariantCulture) >= Convert.ToInt32(currentlyAffected.SimpleCondition.Value);
                             break;
                         case DynamicItemDataFormatType.Date:
                             conditionResult = Convert.ToDateTime(currentValue, CultureInfo.InvariantCulture) >= Convert.ToDateTime(currentlyAffected.SimpleCondition.Value);
                             break;
-                        case DynamicItemDataFormatType.Float:
+                        case DynamicItemDataFormatType.Currency:
                             conditionResult = Convert.ToDouble(currentValue, CultureInfo.InvariantCulture) >= Convert.ToDouble(currentlyAffected.SimpleCondition.Value);
                             break;
                         default:
@@ -148,11 +147,11 @@ namespace ValidationSystem.Control
                         case DynamicItemDataFormatType.String:
                             conditionResult = currentValue.ToString().Contains(currentlyAffected.SimpleCondition.Value);
                             break;
-                        case DynamicItemDataFormatType.Int:
+                        case DynamicItemDataFormatType.Number:
                             throw new ArgumentException("Integer type can't use compare type 'Contains'");
                         case DynamicItemDataFormatType.Date:
                             throw new ArgumentException("Date type can't use compare type 'Contains'");
-                        case DynamicItemDataFormatType.Float:
+                        case DynamicItemDataFormatType.Currency:
                             throw new ArgumentException("Float type can't use compare type 'Contains'");
                         default:
                             conditionResult = false;
@@ -166,11 +165,11 @@ namespace ValidationSystem.Control
                         case DynamicItemDataFormatType.String:
                             conditionResult = !currentValue.ToString().Contains(currentlyAffected.SimpleCondition.Value);
                             break;
-                        case DynamicItemDataFormatType.Int:
+                        case DynamicItemDataFormatType.Number:
                             throw new ArgumentException("Integer type can't use compare type 'Not Contains'");
                         case DynamicItemDataFormatType.Date:
                             throw new ArgumentException("Date type can't use compare type 'Not Contains'");
-                        case DynamicItemDataFormatType.Float:
+                        case DynamicItemDataFormatType.Currency:
                             throw new ArgumentException("Float type can't use compare type 'Not Contains'");
                     default:
                             conditionResult = false;
@@ -184,11 +183,11 @@ namespace ValidationSystem.Control
                         case DynamicItemDataFormatType.String:
                             conditionResult = currentValue.ToString().StartsWith(currentlyAffected.SimpleCondition.Value);
                             break;
-                        case DynamicItemDataFormatType.Int:
+                        case DynamicItemDataFormatType.Number:
                             throw new ArgumentException("Integer type can't use compare type 'Starts with'");
                         case DynamicItemDataFormatType.Date:
                             throw new ArgumentException("Date type can't use compare type 'Starts with'");
-                        case DynamicItemDataFormatType.Float:
+                        case DynamicItemDataFormatType.Currency:
                             throw new ArgumentException("Float type can't use compare type 'Starts with'");
                         default:
                             conditionResult = false;
@@ -202,11 +201,11 @@ namespace ValidationSystem.Control
                         case DynamicItemDataFormatType.String:
                             conditionResult = !currentValue.ToString().StartsWith(currentlyAffected.SimpleCondition.Value);
                             break;
-                        case DynamicItemDataFormatType.Int:
+                        case DynamicItemDataFormatType.Number:
                             throw new ArgumentException("Integer type can't use compare type 'Not Starts with'");
                         case DynamicItemDataFormatType.Date:
                             throw new ArgumentException("Date type can't use compare type 'Not Starts with'");
-                        case DynamicItemDataFormatType.Float:
+                        case DynamicItemDataFormatType.Currency:
                             throw new ArgumentException("Float type can't use compare type 'Not Starts with'");
                         default:
                             conditionResult = false;
@@ -220,11 +219,11 @@ namespace ValidationSystem.Control
                         case DynamicItemDataFormatType.String:
                             conditionResult = currentValue.ToString().EndsWith(currentlyAffected.SimpleCondition.Value);
                             break;
-                        case DynamicItemDataFormatType.Int:
+                        case DynamicItemDataFormatType.Number:
                             throw new ArgumentException("Integer type can't use compare type 'End with'");
                         case DynamicItemDataFormatType.Date:
                             throw new ArgumentException("Date type can't use compare type 'End with'");
-                        case DynamicItemDataFormatType.Float:
+                        case DynamicItemDataFormatType.Currency:
                             throw new ArgumentException("Float type can't use compare type 'End with'");
                         default:
                             conditionResult = false;
@@ -238,11 +237,11 @@ namespace ValidationSystem.Control
                         case DynamicItemDataFormatType.String:
                             conditionResult = !currentValue.ToString().EndsWith(currentlyAffected.SimpleCondition.Value);
                             break;
-                        case DynamicItemDataFormatType.Int:
+                        case DynamicItemDataFormatType.Number:
                             throw new ArgumentException("Integer type can't use compare type 'Not end with'");
                         case DynamicItemDataFormatType.Date:
                             throw new ArgumentException("Date type can't use compare type 'Not end with'");
-                        case DynamicItemDataFormatType.Float:
+                        case DynamicItemDataFormatType.Currency:
                             throw new ArgumentException("Float type can't use compare type 'Not end with'");
                         default:
                             conditionResult = false;

@@ -230,7 +230,7 @@ namespace ValidationSystem.Control {
         // renumbered as on a fresh form load.
         var matrix = eventForm.Matrixes[matrixUid];
         matrix.LoadFromDataSource();
-        matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.FormLoad);
+        matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
         eventForm.Update();
 
         GC.Collect();
@@ -532,7 +532,7 @@ namespace ValidationSystem.Control {
 
         fileName = MakeNameFileSafe(fileName);
 
-        SetXmlData(string.Format(@"{0}\{1}", folder, fileName), configuration);
+        SetXmlData(Path.Combine(folder, fileName), configuration);
       }
     }
 

@@ -158,10 +158,10 @@ namespace ValidationSystem.Control
 
         public void HandleStartupEvent(B1Form eventForm)
         {
-            // Startup runs every configuration whose event type is et_ALL_EVENTS, checking only
-            // the user, not form, item or menu.
+            // Startup runs every configuration whose event type is 999 ("When B1UP is finished
+            // loading"), checking only the user, not form, item or menu.
             var validations =
-                ConfigurationController.GetConfigurations().GetConfigsByEvent(BoEventTypes.et_ALL_EVENTS);
+                ConfigurationController.GetConfigurations().GetConfigsByEvent((BoEventTypes)999);
             if (validations.Count > 0)
             {
                 foreach (var validationConfig in validations)
@@ -367,12 +367,12 @@ namespace ValidationSystem.Control
         }
 
         /// <summary>
-        /// Ignore accepts every form mode. Combined settings accept each of their named modes, e.g.
+        /// All accepts every form mode. Combined settings accept each of their named modes, e.g.
         /// AddAndOkAndUpdate passes in add, OK and update mode; any other form mode never passes.
         /// </summary>
         private static bool ProceedForFormMode(ValidationConfig validationConfig, B1Form eventForm)
         {
-            if (validationConfig.Trigger.FormMode != ValidationFormMode.Ignore)
+            if (validationConfig.Trigger.FormMode != ValidationFormMode.All)
             {
                 switch (eventForm.Mode)
                 {

@@ -1,4 +1,3 @@
-using Shared.Enumerations;
 using Shared.Model;
 
 namespace ValidationSystem.Model

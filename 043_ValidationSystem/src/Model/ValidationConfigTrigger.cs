@@ -1,5 +1,4 @@
 using SAPbouiCOM;
-using Shared.Extensions;
 namespace ValidationSystem.Model
 {
     public class ValidationConfigTrigger

@@ -36,7 +36,7 @@ namespace ValidationSystem.View
             pVal.DisableGridColumnSelect(FormType, Grids.Content, "RowsHeader");
             if (pVal.FormTypeEx == FormType)
             {
-                if (pVal.IsItemPressed(Button.AddOk, EventState.ebeAfterAction))
+                if (pVal.IsItemPressed(Button.AddOk, EventState.AfterAction))
                 {
                     // Runs only after the OK press has been handled, so the form state is final
                     // when the tab is built.
@@ -263,8 +263,8 @@ namespace ValidationSystem.View
                 var dataTableRows = new List<B1DataTableRow>();
                 foreach (var field in UdfHelper.GetUdfsFromTable(windowData.Table).ToList())
                 {
-                    // Fields of the Multiple_Values type are never offered in the list.
-                    if (field.UdfType != UdfType.Multiple_Values)
+                    // Fields of a type the mapping does not know (such as multiple values) are never offered.
+                    if (field.UdfType != UdfType.Unknown)
                     {
                         var dataTableColumns = new List<B1DataTableColumn>
                                                {

@@ -9,13 +9,11 @@ using SAPbouiCOM;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.Businesslogic;
-using SBO.Businesslogic.CommonStructures.Structs;
 using SBO.Enviroment;
 using SBO.UI;
 using SBO.UI.Dialogs;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
-using SBO.UI.SBOEnviroment;
 using ValidationSystem.Control;
 using ValidationSystem.LRF;
 using ValidationSystem.Model;
@@ -24,6 +22,8 @@ using Shared.View;
 using Shared;
 using UniversalFunctions.Control;
 using UniversalFunctions.View;
+using ConfigurationController = ValidationSystem.Control.ConfigurationController;
+using ImportExportController = ValidationSystem.Control.ImportExportController;
 
 namespace ValidationSystem.View
 {
@@ -633,13 +633,13 @@ namespace ValidationSystem.View
         private static void Import(B1Form eventForm)
         {
             var promptValue = Notification.Prompt(SboTranslation.ImportOneOrMultipleConfigurations,
-                SboTranslation.One, SboTranslation.Multiple, SboTranslation.Cancel);
+                SboTranslation.One, SboTranslation.Multiple, SboTranslation.Cancel, MessageBoxButton.First);
 
             switch (promptValue)
             {
                 case MessageBoxButton.First:
 
-                    var fileToImport = SBO.UI.Dialogs.OpenFileDialog.ChooseFile(CommonDialogFilterTypes.SboMacroFiles);
+                    var fileToImport = SBO.UI.Dialogs.OpenFileDialog.ChooseFile(CommonDialogFilterTypes.Xml);
 
                     if (!string.IsNullOrEmpty(fileToImport))
                     {
@@ -685,7 +685,7 @@ namespace ValidationSystem.View
             if (eventForm.Mode == BoFormMode.fm_OK_MODE || eventForm.Mode == BoFormMode.fm_UPDATE_MODE)
             {
                 var promptValue = Notification.Prompt(SboTranslation.ExportThisOrMultipleConfigurations,
-                    SboTranslation.This, SboTranslation.Multiple, SboTranslation.Cancel);
+                    SboTranslation.This, SboTranslation.Multiple, SboTranslation.Cancel, MessageBoxButton.First);
 
                 switch (promptValue)
                 {
@@ -705,7 +705,7 @@ namespace ValidationSystem.View
                         var saveFileDialog = new System.Windows.Forms.SaveFileDialog
                         {
                             RestoreDirectory = true,
-                            Filter = CommonDialogFunctions.GetFilter(CommonDialogFilterTypes.SboMacroFiles),
+                            Filter = CommonDialogFunctions.GetFilter(CommonDialogFilterTypes.Xml),
                             FileName = fileName
                         };
 
@@ -767,11 +767,11 @@ namespace ValidationSystem.View
                 {
                     SetDefaultEventOptions(eventForm);
                 }
-                else if (pVal.IsItemPressed("1", EventState.EventBefore) && (pVal.IsFormModeAdd || pVal.IsFormModeUpdate))
+                else if (pVal.IsItemPressed("1", EventState.Before) && (pVal.IsFormModeAdd || pVal.IsFormModeUpdate))
                 {
                     Validate(pVal, eventForm);
                 }
-                else if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.EventAfterSuccess))
+                else if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.AfterSuccess))
                 {
                     AddLineWhenInAddMode(eventForm);
                 }
@@ -824,11 +824,11 @@ namespace ValidationSystem.View
                 {
                     SelectUsers.OpenForm(eventForm, BoFormItemTypes.it_EDIT, EditText.Users);
                 }
-                else if (pVal.IsChooseFromList(EditText.NoConditionThenExecute, ChooseFromList.NoConditionThenExecute, EventState.EventBefore))
+                else if (pVal.IsChooseFromList(EditText.NoConditionThenExecute, ChooseFromList.NoConditionThenExecute, EventState.Before))
                 {
                     TrackTargetsForNoConditionUf(pVal, eventForm);
                 }
-                else if (pVal.IsChooseFromList(EditText.SimpleThenExecute, ChooseFromList.SimpleThenExecute, EventState.EventBefore))
+                else if (pVal.IsChooseFromList(EditText.SimpleThenExecute, ChooseFromList.SimpleThenExecute, EventState.Before))
                 {
                     TrackTargetForSimpleConditionUf(pVal, eventForm);
                 }
@@ -953,7 +953,7 @@ namespace ValidationSystem.View
 
                         //Avoid flickering lines on load - Refresh new row numbers
                         eventForm.Matrixes[Matrix.Lines.Uid]
-                            .UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.LoadForm);
+                            .UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
                     }
                     finally
                     {
@@ -1201,54 +1201,54 @@ namespace ValidationSystem.View
                 //Edit
                 //Left
                 var itemEditName = eventform.EditTexts.Add(EditText.Name, SboTranslation.Name,
-                    tableName: "@BOY_40_CONFIG", alias: "U_BOY_NAME", width: 520);
+                    table: "@BOY_40_CONFIG", field: "U_BOY_NAME", width: 520);
 
                 var itemEditNumber = eventform.EditTexts.Add(EditText.Number, SboTranslation.Number,
-                    tableName: "@BOY_40_CONFIG", alias: "DocNum", width: 50);
+                    table: "@BOY_40_CONFIG", field: "DocNum", width: 50);
 
                 var itemEditSort = eventform.EditTexts.Add(EditText.Sort, Translation.Sort,
-                    tableName: "@BOY_40_CONFIG", alias: "U_BOY_SORT", width: 50);
+                    table: "@BOY_40_CONFIG", field: "U_BOY_SORT", width: 50);
 
                 var itemEditCharPressed = eventform.EditTexts.Add(EditText.CharPressed, Translation.CharPressed,
-                    tableName: "@BOY_40_CONFIG", alias: "U_BOY_CHP", width: 55);
+                    table: "@BOY_40_CONFIG", field: "U_BOY_CHP", width: 55);
 
                 var itemEditColumn = eventform.EditTexts.Add(EditText.Column, SboTranslation.Column,
-                    tableName: "@BOY_40_CONFIG", alias: "U_BOY_COL", width: 200);
+                    table: "@BOY_40_CONFIG", field: "U_BOY_COL", width: 200);
 
                 var itemEditFormType = eventform.EditTexts.Add(EditText.FormType, SboTranslation.Formtype,
-                    tableName: "@BOY_40_CONFIG", alias: "U_BOY_FORM", width: 185);
+                    table: "@BOY_40_CONFIG", field: "U_BOY_FORM", width: 185);
 
                 var itemEditItem = eventform.EditTexts.Add(EditText.Item, SboTranslation.GuiItem,
-                    tableName: "@BOY_40_CONFIG", alias: "U_BOY_ITM", width: 200);
+                    table: "@BOY_40_CONFIG", field: "U_BOY_ITM", width: 200);
 
                 var itemEditRow = eventform.EditTexts.Add(EditText.Row, Translation.Row,
-                    tableName: "@BOY_40_CONFIG", alias: "U_BOY_ROW", width: 200);
+                    table: "@BOY_40_CONFIG", field: "U_BOY_ROW", width: 200);
 
                 var itemEditMenuUid = eventform.EditTexts.Add(EditText.MenuUid, SboTranslation.MenuUid,
-                    tableName: "@BOY_40_CONFIG", alias: "U_BOY_MENU", width: 185);
+                    table: "@BOY_40_CONFIG", field: "U_BOY_MENU", width: 185);
 
                 var itemEditMulti = eventform.EditTexts.AddTextArea(EditText.AdvancedSql, SboTranslation.Sql,
-                    tableName: "@BOY_40_CONFIG", alias: "U_BOY_ASQL", width: 485, height: 175, scrollbars: true);
+                    table: "@BOY_40_CONFIG", field: "U_BOY_ASQL", width: 485, height: 175, scrollbar: true);
 
                 //Condition
                 //Left
                 var itemEditSimpleItem = eventform.EditTexts.Add(EditText.SimpleIfItem, Translation.SimpleItem,
-                    tableName: "@BOY_40_CONFIG", alias: "U_BOY_SITM");
+                    table: "@BOY_40_CONFIG", field: "U_BOY_SITM");
 
                 var itemEditSimpleColumn = eventform.EditTexts.Add(EditText.SimpleIfColumn,
-                    Translation.SimpleColumnOptional, tableName: "@BOY_40_CONFIG", alias: "U_BOY_SCOL");
+                    Translation.SimpleColumnOptional, table: "@BOY_40_CONFIG", field: "U_BOY_SCOL");
 
                 var itemEditSimpleValue = eventform.EditTexts.Add(EditText.SimpleIfValue,
-                    Translation.SimpleValueToCompare, tableName: "@BOY_40_CONFIG", alias: "U_BOY_SVAL");
+                    Translation.SimpleValueToCompare, table: "@BOY_40_CONFIG", field: "U_BOY_SVAL");
 
                 var itemEditSimpleThenExecute = eventform.EditTexts.Add(EditText.SimpleThenExecute,
-                    Translation.SimpleUniversalFunctionToExecute, tableName: "@BOY_40_CONFIG", alias: "U_BOY_SUF");
+                    Translation.SimpleUniversalFunctionToExecute, table: "@BOY_40_CONFIG", field: "U_BOY_SUF");
 
                 itemEditSimpleThenExecute.SetChooseFromList(ChooseFromList.SimpleThenExecute, "Code");
 
                 //Right
                 var itemEditNoConditionThenExecute = eventform.EditTexts.Add(EditText.NoConditionThenExecute,
-                    Translation.UniversalFunctionToExecute, tableName: "@BOY_40_CONFIG", alias: "U_BOY_NUP");
+                    Translation.UniversalFunctionToExecute, table: "@BOY_40_CONFIG", field: "U_BOY_NUP");
                 itemEditNoConditionThenExecute.SetChooseFromList(ChooseFromList.NoConditionThenExecute, "Code");
 
                 //Combo
@@ -1267,10 +1267,10 @@ namespace ValidationSystem.View
 
                 //Users and comments
                 var itemEditUsers = eventform.EditTexts.Add(EditText.Users, SboTranslation.UsersEmptyAll,
-                    tableName: "@BOY_40_CONFIG", alias: "U_BOY_USR", width: 500);
+                    table: "@BOY_40_CONFIG", field: "U_BOY_USR", width: 500);
 
                 var itemEditComment = eventform.EditTexts.AddTextArea(EditText.Comments, SboTranslation.Comments,
-                    tableName: "@BOY_40_CONFIG", alias: "U_BOY_COMM", width: 315, height: 80, scrollbars: false);
+                    table: "@BOY_40_CONFIG", field: "U_BOY_COMM", width: 315, height: 80, scrollbar: false);
 
                 var itemCheckBoxActive = eventform.CheckBoxes.Add(Checkbox.Active, Translation.ActiveWithShortcut,
                     "@BOY_40_CONFIG", "U_BOY_AKT");
@@ -1315,40 +1315,40 @@ namespace ValidationSystem.View
 
                 //Right
                 var itemComboTrigAddChoice = eventform.ComboBoxes.Add(ComboBox.BeforeAction, true,
-                     tableName: "@BOY_40_CONFIG", alias: "U_BOY_BEA", width: 200);
+                     table: "@BOY_40_CONFIG", field: "U_BOY_BEA", width: 200);
 
                 var itemComboTrigFindMode = eventform.ComboBoxes.Add(ComboBox.ActionSuccess, true,
-                     tableName: "@BOY_40_CONFIG", alias: "U_BOY_ACS", width: 200);
+                     table: "@BOY_40_CONFIG", field: "U_BOY_ACS", width: 200);
 
                 var itemComboTrigItemChange = eventform.ComboBoxes.Add(ComboBox.ItemChange, true,
-                     tableName: "@BOY_40_CONFIG", alias: "U_BOY_ITC", width: 200);
+                     table: "@BOY_40_CONFIG", field: "U_BOY_ITC", width: 200);
 
                 var itemComboTrigNotCheckForIncongruence = eventform.ComboBoxes.Add(ComboBox.InnerEvent, true,
-                     tableName: "@BOY_40_CONFIG", alias: "U_BOY_INE", width: 200);
+                     table: "@BOY_40_CONFIG", field: "U_BOY_INE", width: 200);
 
                 var itemComboTrigBubbleEvent = eventform.ComboBoxes.Add(ComboBox.BubbleEvent, true,
-                     tableName: "@BOY_40_CONFIG", alias: "U_BOY_BBE", width: 200);
+                     table: "@BOY_40_CONFIG", field: "U_BOY_BBE", width: 200);
 
                 var itemComboTrigItemChoice = eventform.ComboBoxes.Add(ComboBox.CharPressedModifier, true,
-                     tableName: "@BOY_40_CONFIG", alias: "U_BOY_MODI", width: 50);
+                     table: "@BOY_40_CONFIG", field: "U_BOY_MODI", width: 50);
 
                 var itemComboTrigOnChoice = eventform.ComboBoxes.Add(ComboBox.Event, true,
-                     tableName: "@BOY_40_CONFIG", alias: "U_BOY_EVT", width: 200);
+                     table: "@BOY_40_CONFIG", field: "U_BOY_EVT", width: 200);
 
                 var itemComboTrigPressedMode = eventform.ComboBoxes.Add(ComboBox.FormMode, true,
-                     tableName: "@BOY_40_CONFIG", alias: "U_BOY_MODE", width: 200);
+                     table: "@BOY_40_CONFIG", field: "U_BOY_MODE", width: 200);
 
                 var itemComboCondOnComparerType = eventform.ComboBoxes.Add(ComboBox.SimpleIfComparer, true,
-                     tableName: "@BOY_40_CONFIG", alias: "U_BOY_SCOM");
+                     table: "@BOY_40_CONFIG", field: "U_BOY_SCOM");
 
                 var itemComboCondOnValueType = eventform.ComboBoxes.Add(ComboBox.SimpleIfValueType, true,
-                     tableName: "@BOY_40_CONFIG", alias: "U_BOY_STYP");
+                     table: "@BOY_40_CONFIG", field: "U_BOY_STYP");
 
                 // "BOY_72" is Userdatasource.CommonSql written out. Both must stay the same or the
                 // combo loses its binding.
                 var itemComboCondCommonSql = eventform.ComboBoxes.Add(ComboBox.CommonSql, true,"BOY_72", 151);
 
-                var itemComboCategory = eventform.ComboBoxes.Add(ComboBox.Category, true, tableName: "@BOY_40_CONFIG", alias: "U_BOY_CATE", width: 200);
+                var itemComboCategory = eventform.ComboBoxes.Add(ComboBox.Category, true, table: "@BOY_40_CONFIG", field: "U_BOY_CATE", width: 200);
 
                 //Rectangles
                 var itemRectangleTrigger = eventform.Rectangles.Add(Rectangle.Trigger, 330, 240);
@@ -1362,12 +1362,12 @@ namespace ValidationSystem.View
                     "@BOY_40_CONFIGLINES", "VisOrder");
 
                 matrix.Columns.AddEditText(Matrix.Lines.Columns.ConditionResult, Translation.ConditionResult,
-                    187, bindDataSource: true, dataSourceTable: "@BOY_40_CONFIGLINES",
-                    dataSourceAlias: "U_BOY_RES");
+                    187, true, true, "@BOY_40_CONFIGLINES",
+                    "U_BOY_RES");
 
                 var itemMatrixColumnFunctionToExecute = matrix.Columns.AddLinkedButton(Matrix.Lines.Columns.FunctionToExecute,
-                    Translation.FunctionToExecute, 170, bindDataSource: true, dataSourceTable: "@BOY_40_CONFIGLINES",
-                    dataSourceAlias: "U_BOY_UF");
+                    Translation.FunctionToExecute, 170, true, true, "@BOY_40_CONFIGLINES",
+                    "U_BOY_UF");
 
                 itemMatrixColumnFunctionToExecute.SetChooseFromList(ChooseFromList.AdvancedThenExecute, "Code");
 
@@ -1380,13 +1380,13 @@ namespace ValidationSystem.View
 
                 var itemButtonImport = eventform.Buttons.Add(Button.Import, SboTranslation.Import);
 
-                var itemButtonSelectUsers = eventform.Buttons.Add(Button.SelectUsers, "..", width: 20, optionHeight: 14);
+                var itemButtonSelectUsers = eventform.Buttons.Add(Button.SelectUsers, "..", width: 20, height: 14);
 
-                var itemButtonCommonFormType = eventform.Buttons.Add(Button.CommonFormType, "..", width: 14, optionHeight: 14);
+                var itemButtonCommonFormType = eventform.Buttons.Add(Button.CommonFormType, "..", width: 14, height: 14);
 
-                var itemButtonCommonMenuUid = eventform.Buttons.Add(Button.CommonMenuUid, "..", width: 14, optionHeight: 14);
+                var itemButtonCommonMenuUid = eventform.Buttons.Add(Button.CommonMenuUid, "..", width: 14, height: 14);
 
-                var itemButtonCommonCharPressed = eventform.Buttons.Add(Button.CommonCharPressed, "..", width: 14, optionHeight: 14);
+                var itemButtonCommonCharPressed = eventform.Buttons.Add(Button.CommonCharPressed, "..", width: 14, height: 14);
 
                 //Link Buttons
                 var itemLinkedButtonSimpleThenExecute = eventform.LinkedButtons.Add(LinkedButton.SimpleThenExecute, EditText.SimpleThenExecute);
@@ -1769,7 +1769,6 @@ namespace ValidationSystem.View
         /// </summary>
         private static void FillCommonFormType(B1Form f)
         {
-            var b1Menu = B1MenuItem.MainMenuSections;
 
             var validValuesCommonFormtypes = new Dictionary<string, string>();
 
@@ -1781,7 +1780,7 @@ namespace ValidationSystem.View
             CreateFormTypeValidValue(validValuesCommonFormtypes, string.Empty, "60100");
 
             //Sales - a
-            var menuSales = b1Menu.Sales.String.Replace("&", string.Empty);
+            var menuSales = B1MenuItem.MainMenuSections.Sales.String.Replace("&", string.Empty);
 
             CreateFormTypeValidValue(validValuesCommonFormtypes, menuSales, "149");
             CreateFormTypeValidValue(validValuesCommonFormtypes, menuSales, "139");
@@ -1794,7 +1793,7 @@ namespace ValidationSystem.View
             CreateFormTypeValidValue(validValuesCommonFormtypes, menuSales, "179");
 
             //Purchase - a2
-            var menuPurchase = b1Menu.Purchasing.String.Replace("&", string.Empty);
+            var menuPurchase = B1MenuItem.MainMenuSections.Purchasing.String.Replace("&", string.Empty);
 
             // This form type is listed only when the version check passes.
             if (SboVersion.IsPurchaseQuotationSupported())
@@ -1813,7 +1812,7 @@ namespace ValidationSystem.View
             CreateFormTypeValidValue(validValuesCommonFormtypes, menuPurchase, "992");
 
             //Service - a3
-            var menuService = b1Menu.Service.String.Replace("&", string.Empty);
+            var menuService = B1MenuItem.MainMenuSections.Service.String.Replace("&", string.Empty);
 
             CreateFormTypeValidValue(validValuesCommonFormtypes, menuService, "60150");
             CreateFormTypeValidValue(validValuesCommonFormtypes, menuService, "60110");
@@ -1821,7 +1820,7 @@ namespace ValidationSystem.View
             CreateFormTypeValidValue(validValuesCommonFormtypes, menuService, "60120");
 
             //Inventory - a4
-            var menuInventory = b1Menu.Inventory.String.Replace("&", string.Empty);
+            var menuInventory = B1MenuItem.MainMenuSections.Inventory.String.Replace("&", string.Empty);
 
             CreateFormTypeValidValue(validValuesCommonFormtypes, menuInventory, "721");
             CreateFormTypeValidValue(validValuesCommonFormtypes, menuInventory, "720");
@@ -1832,7 +1831,7 @@ namespace ValidationSystem.View
             CreateFormTypeValidValue(validValuesCommonFormtypes, menuInventory, "155");
 
             //Logistics - a5
-            var menuLogistics = b1Menu.Inventory.String.Replace("&", string.Empty);
+            var menuLogistics = B1MenuItem.MainMenuSections.Inventory.String.Replace("&", string.Empty);
 
             CreateFormTypeValidValue(validValuesCommonFormtypes, menuLogistics, "672");
             CreateFormTypeValidValue(validValuesCommonFormtypes, menuLogistics, "65211");
@@ -1840,13 +1839,13 @@ namespace ValidationSystem.View
             CreateFormTypeValidValue(validValuesCommonFormtypes, menuLogistics, "65213");
 
             //Banking - a7
-            var menuBanking = b1Menu.Banking.String.Replace("&", string.Empty);
+            var menuBanking = B1MenuItem.MainMenuSections.Banking.String.Replace("&", string.Empty);
 
             CreateFormTypeValidValue(validValuesCommonFormtypes, menuBanking, "170");
             CreateFormTypeValidValue(validValuesCommonFormtypes, menuBanking, "426");
 
             //Financials - a8
-            var menuFinancial = b1Menu.Financials.String.Replace("&", string.Empty);
+            var menuFinancial = B1MenuItem.MainMenuSections.Financials.String.Replace("&", string.Empty);
 
             // The company localization decides which of the two form types is listed. "US" gives
             // "390"; any other localization gives "392".
@@ -1854,7 +1853,7 @@ namespace ValidationSystem.View
                     Connection.SboApplication.Company.Localization == "US" ? "390" : "392");
 
             //Mrp - a9
-            var menuPatchManagement = b1Menu.Mrp.String.Replace("&", string.Empty);
+            var menuPatchManagement = B1MenuItem.MainMenuSections.Mrp.String.Replace("&", string.Empty);
 
             CreateFormTypeValidValue(validValuesCommonFormtypes, menuPatchManagement, "65201");
             CreateFormTypeValidValue(validValuesCommonFormtypes, menuPatchManagement, "65000");
@@ -2024,10 +2023,10 @@ namespace ValidationSystem.View
         private static void FillComboboxValueTypes(B1ComboBox combobox)
         {
             var validValues = new Dictionary<string, string> {
-                {Convert.ToInt32(ValidationSystem.Model.ValueTypes.Date).ToString(), SboTranslation.Date},
-                {Convert.ToInt32(ValidationSystem.Model.ValueTypes.Currency).ToString(), SboTranslation.Currency},
-                {Convert.ToInt32(ValidationSystem.Model.ValueTypes.Number).ToString(), SboTranslation.Number},
-                {Convert.ToInt32(ValidationSystem.Model.ValueTypes.String).ToString(), Translation.StringAka0}
+                {Convert.ToInt32(DynamicItemDataFormatType.Date).ToString(), SboTranslation.Date},
+                {Convert.ToInt32(DynamicItemDataFormatType.Currency).ToString(), SboTranslation.Currency},
+                {Convert.ToInt32(DynamicItemDataFormatType.Number).ToString(), SboTranslation.Number},
+                {Convert.ToInt32(DynamicItemDataFormatType.String).ToString(), Translation.StringAka0}
             };
 
             combobox.SetValidValues(validValues);
@@ -2038,15 +2037,15 @@ namespace ValidationSystem.View
             var validValues = new Dictionary<string, string> {
                 {Convert.ToInt32(ValidationSystem.Model.ValidationComparer.Contains).ToString(), SboTranslation.Contains},
                 {Convert.ToInt32(ValidationSystem.Model.ValidationComparer.EndsWith).ToString(), Translation.EndWith},
-                {Convert.ToInt32(ValidationSystem.Model.ValidationComparer.Equals).ToString(), Translation.EqualsWith},
+                {Convert.ToInt32(ValidationSystem.Model.ValidationComparer.Equal).ToString(), Translation.EqualsWith},
                 {Convert.ToInt32(ValidationSystem.Model.ValidationComparer.GreaterThan).ToString(), SboTranslation.GreaterThan},
                 {Convert.ToInt32(ValidationSystem.Model.ValidationComparer.GreaterThanOrEqual).ToString(), SboTranslation.GreaterThanOrEqual},
                 {Convert.ToInt32(ValidationSystem.Model.ValidationComparer.LessThan).ToString(), SboTranslation.LessThan},
                 {Convert.ToInt32(ValidationSystem.Model.ValidationComparer.LessThanOrEqual).ToString(), SboTranslation.LessThanOrEqual},
                 {Convert.ToInt32(ValidationSystem.Model.ValidationComparer.NotContains).ToString(), Translation.DoesNotContain},
                 {Convert.ToInt32(ValidationSystem.Model.ValidationComparer.NotEndsWith).ToString(), Translation.DoesNotEndWith},
-                {Convert.ToInt32(ValidationSystem.Model.ValidationComparer.NotEquals).ToString(), SboTranslation.NotEqual},
-                {Convert.ToInt32(ValidationSystem.Model.ValidationComparer.NotStartsWith).ToString(), Translation.DoesNotStartWith},
+                {Convert.ToInt32(ValidationSystem.Model.ValidationComparer.NotEqual).ToString(), SboTranslation.NotEqual},
+                {Convert.ToInt32(ValidationSystem.Model.ValidationComparer.NotStartWith).ToString(), Translation.DoesNotStartWith},
                 {Convert.ToInt32(ValidationSystem.Model.ValidationComparer.StartsWith).ToString(), SboTranslation.StartsWith}
             };
 
@@ -2172,65 +2171,9 @@ namespace ValidationSystem.View
                             }
 
                             break;
-                        case ValidationComparer.Contains:
-
-                            // The text comparers refuse the Amount, Price and Quantity "AsString"
-                            // formats. Every other format passes.
-                            switch (valueType)
-                            {
-                                case DynamicItemDataFormatType.AmountAsString:
-                                case DynamicItemDataFormatType.PriceAsString:
-                                case DynamicItemDataFormatType.QuantityAsString:
-
-                                    Notification.StatusbarError(Translation.ComparetypeContainsCanOnlyUseFormatTypeString);
-
-                                    return false;
-                            }
-
-                            break;
-                        case ValidationComparer.NotContains:
-
-                            switch (valueType)
-                            {
-                                case DynamicItemDataFormatType.AmountAsString:
-                                case DynamicItemDataFormatType.PriceAsString:
-                                case DynamicItemDataFormatType.QuantityAsString:
-
-                                    Notification.StatusbarError(Translation.ComparetypeNotContainsCanOnlyUseFormatTypeString);
-
-                                    return false;
-                            }
-
-                            break;
-                        case ValidationComparer.StartsWith:
-
-                            switch (valueType)
-                            {
-                                case DynamicItemDataFormatType.AmountAsString:
-                                case DynamicItemDataFormatType.PriceAsString:
-                                case DynamicItemDataFormatType.QuantityAsString:
-
-                                    Notification.StatusbarError(Translation.ComparetypeStartsWithCanOnlyUseFormatTypeString);
-
-                                    return false;
-                            }
-
-                            break;
-                        case ValidationComparer.EndsWith:
-
-                            switch (valueType)
-                            {
-                                case DynamicItemDataFormatType.AmountAsString:
-                                case DynamicItemDataFormatType.PriceAsString:
-                                case DynamicItemDataFormatType.QuantityAsString:
-
-                                    Notification.StatusbarError(Translation.ComparetypeEndsWithCanOnlyUseFormatTypeString);
-
-                                    return false;
-
-                            }
-
-                            break;
+                        // The text comparers (Contains, StartsWith, EndsWith and their negations) refused only
+                        // the Amount, Price and Quantity "AsString" formats, which DynamicItemDataFormatType no
+                        // longer has: every defined format passes.
                     }
 
                     break;

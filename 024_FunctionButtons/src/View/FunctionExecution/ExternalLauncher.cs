@@ -24,7 +24,7 @@ namespace FunctionButtons.View.FunctionExecution
     /// </param>
     public static void Execute(string targetMenuUidOrParam, int row, B1Form eventForm)
     {
-      targetMenuUidOrParam = DynamicItemData.ReplaceDynamicKeywordsWithData(row, eventForm, targetMenuUidOrParam, DynamicItemDataOutputStyle.Raw);
+      targetMenuUidOrParam = DynamicItemData.ReplaceDynamicKeywordsWithData(row, eventForm, targetMenuUidOrParam, DynamicItemDataOutputStyle.RawStyle);
       if (targetMenuUidOrParam.IndexOf("[$") != -1)
       {
         var uid = string.Empty;
