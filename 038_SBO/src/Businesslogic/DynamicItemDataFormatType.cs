@@ -9,6 +9,9 @@ namespace SBO.Businesslogic
         Number,
         Date,
         Currency,
-        NotDefined
+        NotDefined,
+        AmountAsString,
+        PriceAsString,
+        QuantityAsString
     }
 }

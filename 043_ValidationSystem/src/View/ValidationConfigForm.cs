@@ -2171,9 +2171,65 @@ namespace ValidationSystem.View
                             }
 
                             break;
-                        // The text comparers (Contains, StartsWith, EndsWith and their negations) refused only
-                        // the Amount, Price and Quantity "AsString" formats, which DynamicItemDataFormatType no
-                        // longer has: every defined format passes.
+                        case ValidationComparer.Contains:
+
+                            // The text comparers refuse the Amount, Price and Quantity "AsString"
+                            // formats. Every other format passes.
+                            switch (valueType)
+                            {
+                                case DynamicItemDataFormatType.AmountAsString:
+                                case DynamicItemDataFormatType.PriceAsString:
+                                case DynamicItemDataFormatType.QuantityAsString:
+
+                                    Notification.StatusbarError(Translation.ComparetypeContainsCanOnlyUseFormatTypeString);
+
+                                    return false;
+                            }
+
+                            break;
+                        case ValidationComparer.NotContains:
+
+                            switch (valueType)
+                            {
+                                case DynamicItemDataFormatType.AmountAsString:
+                                case DynamicItemDataFormatType.PriceAsString:
+                                case DynamicItemDataFormatType.QuantityAsString:
+
+                                    Notification.StatusbarError(Translation.ComparetypeNotContainsCanOnlyUseFormatTypeString);
+
+                                    return false;
+                            }
+
+                            break;
+                        case ValidationComparer.StartsWith:
+
+                            switch (valueType)
+                            {
+                                case DynamicItemDataFormatType.AmountAsString:
+                                case DynamicItemDataFormatType.PriceAsString:
+                                case DynamicItemDataFormatType.QuantityAsString:
+
+                                    Notification.StatusbarError(Translation.ComparetypeStartsWithCanOnlyUseFormatTypeString);
+
+                                    return false;
+                            }
+
+                            break;
+                        case ValidationComparer.EndsWith:
+
+                            switch (valueType)
+                            {
+                                case DynamicItemDataFormatType.AmountAsString:
+                                case DynamicItemDataFormatType.PriceAsString:
+                                case DynamicItemDataFormatType.QuantityAsString:
+
+                                    Notification.StatusbarError(Translation.ComparetypeEndsWithCanOnlyUseFormatTypeString);
+
+                                    return false;
+
+                            }
+
+                            break;
                     }
 
                     break;
