@@ -83,7 +83,7 @@ namespace Tests.ValidationSystem
             Validation.Rule("Not for the manager", "60100", BoEventTypes.et_VALIDATE, "37", uf, r =>
             {
                 r.Users = "manager";
-                r.UserSetting = Shared.Model.UserSetting.Exclude;
+                r.UserSetting = global::Shared.Model.UserSetting.Exclude;
             });
 
             _addon.Run("open 60100");
