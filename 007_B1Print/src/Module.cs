@@ -18,8 +18,6 @@ namespace B1Print
 	using B1Print.LRF;
 	using B1Print.Model;
 	using B1Print.View;
-	using B1Print.View.Filters;
-	using B1Print.View.Panes.EditForm;
 	using Elderix.Utilities;
 	using SAPbobsCOM;
 	using SAPbouiCOM;
@@ -30,7 +28,6 @@ namespace B1Print
 	using SBO.Logging;
 	using SBO.UI;
 	using SBO.UI.Events;
-	using SBO.UI.Extensions;
 	using UniversalFunctions.Functions.Macro.Control;
 	using UniversalFunctions.Functions.Macro.Model;
 	using B1Print.Control.DI;
@@ -102,6 +99,9 @@ namespace B1Print
 			internal static int NumberOfSingleReportConfigurationImport;
 			internal static int NumberOfSingleReportConfigurationExports;
 
+			internal static int NumberOfMultipleReportConfigurationImports;
+			internal static int NumberOfMultipleReportConfigurationExports;
+
 			internal static int AccountBalanceRuns;
 
 			internal static int GoldenArrowDrillDown;
@@ -120,39 +120,39 @@ namespace B1Print
 			feedbackModule.AddEntry(new ModuleEntry("Dunning Wizard runs", Feedback.DunningWizardRuns, Operation.Sum));
 			feedbackModule.AddEntry(new ModuleEntry("Mass Delivery runs", Feedback.MassDeliveryRuns, Operation.Sum));
 			feedbackModule.AddEntry(new ModuleEntry("Account Balance runs", Feedback.AccountBalanceRuns, Operation.Sum));
-			// If the cache is cold, only the three run counters are sent. Every Constant entry
+			// If the cache is cold, only the three run counters are sent. Every Set entry
 			// below is omitted rather than reported as zero.
 			if (ReportConfigurationController.IsCached)
 			{
 				var configurations = ReportConfigurationController.GetConfigurations();
 				feedbackModule.AddEntry(new ModuleEntry("Crystal Reports",
-				                                        ReportConfigurationController.CrystalReportDefinitions.Count, Operation.Constant));
+				                                        ReportConfigurationController.CrystalReportDefinitions.Count, Operation.Set));
 
-				// Action counts are Constant entries: they describe the current state of the
+				// Action counts are Set entries: they describe the current state of the
 				// configuration and are not accumulated across reports.
 				var reportActions = ReportConfigurationController.ReportActions;
-				feedbackModule.AddEntry(new ModuleEntry("Actions", reportActions.Count, Operation.Constant));
+				feedbackModule.AddEntry(new ModuleEntry("Actions", reportActions.Count, Operation.Set));
 				feedbackModule.AddEntry(new ModuleEntry("Action Email Report",
 				                                        reportActions.Count(c => c.Value.Type == ReportActionType.EmailReport),
-				                                        Operation.Constant));
+				                                        Operation.Set));
 				feedbackModule.AddEntry(new ModuleEntry("Action Sql Action",
 				                                        reportActions.Count(c => c.Value.Type == ReportActionType.SqlAction),
-				                                        Operation.Constant));
+				                                        Operation.Set));
 				feedbackModule.AddEntry(new ModuleEntry("Action Multiple Actions",
 				                                        reportActions.Count(c => c.Value.Type == ReportActionType.MultipleActions),
-				                                        Operation.Constant));
+				                                        Operation.Set));
 				feedbackModule.AddEntry(new ModuleEntry("Action Print Report",
 				                                        reportActions.Count(c => c.Value.Type == ReportActionType.PrintReport),
-				                                        Operation.Constant));
+				                                        Operation.Set));
 				feedbackModule.AddEntry(new ModuleEntry("Action Save Report",
 				                                        reportActions.Count(c => c.Value.Type == ReportActionType.SaveReport),
-				                                        Operation.Constant));
+				                                        Operation.Set));
 				feedbackModule.AddEntry(new ModuleEntry("Action Show Report",
 				                                        reportActions.Count(c => c.Value.Type == ReportActionType.ShowReport),
-				                                        Operation.Constant));
+				                                        Operation.Set));
 				feedbackModule.AddEntry(new ModuleEntry("Action SQL",
 				                                        reportActions.Count(c => c.Value.Type == ReportActionType.SqlAction),
-				                                        Operation.Constant));
+				                                        Operation.Set));
 				feedbackModule.AddEntry(new ModuleEntry("CrystalDefinitionImports", Feedback.NumberOfCrystalDefinitionImports, Operation.Sum));
 				feedbackModule.AddEntry(new ModuleEntry("CrystalDefinitionExports", Feedback.NumberOfCrystalDefinitionExports, Operation.Sum));
 
@@ -165,8 +165,8 @@ namespace B1Print
 				feedbackModule.AddEntry(new ModuleEntry("SingleReportConfigurationImports", Feedback.NumberOfSingleReportConfigurationImport, Operation.Sum));
 				feedbackModule.AddEntry(new ModuleEntry("SingleReportConfigurationExports", Feedback.NumberOfSingleReportConfigurationExports, Operation.Sum));
 
-				feedbackModule.AddEntry(new ModuleEntry("MultipleReportConfigurationImports", Feedback.NumberOfSingleReportConfigurationImport, Operation.Sum));
-				feedbackModule.AddEntry(new ModuleEntry("MultipleReportConfigurationExports", Feedback.NumberOfSingleReportConfigurationExports, Operation.Sum));
+				feedbackModule.AddEntry(new ModuleEntry("MultipleReportConfigurationImports", Feedback.NumberOfMultipleReportConfigurationImports, Operation.Sum));
+				feedbackModule.AddEntry(new ModuleEntry("MultipleReportConfigurationExports", Feedback.NumberOfMultipleReportConfigurationExports, Operation.Sum));
 
 				feedbackModule.AddEntry(new ModuleEntry("SingleMassDeliveryImports", Feedback.NumberOfSingleMassDeliveryImports, Operation.Sum));
 				feedbackModule.AddEntry(new ModuleEntry("SingleMassDeliveryExports", Feedback.NumberOfSingleMassDeliveryExports, Operation.Sum));
@@ -336,7 +336,7 @@ namespace B1Print
                     // category SALES, code 00000006 and form type 133 give "Sales - Invoice
                     // (133)". Because the form type is part of the name, two types with the same
                     // display name still produce separate entries.
-                    feedbackModule.AddEntry(new ModuleEntry(string.Format("{0} - {1} ({2})", surface, typeName, type.Value.FormType), countFromType, Operation.Constant));
+                    feedbackModule.AddEntry(new ModuleEntry(string.Format("{0} - {1} ({2})", surface, typeName, type.Value.FormType), countFromType, Operation.Set));
                 }
 
                 // Schedules are reported by the configuration type of their mass delivery. Each
@@ -349,7 +349,7 @@ namespace B1Print
                     var count = CompanyScheduleController.GetSchedules().Count(s => MassDeliveryController.GetConfiguration(s.MassDelivery).ConfigurationType == typeId);
                     // The entry name is "Schedule - " followed by the type id. For example, three
                     // schedules of type 7 give the entry "Schedule - 7" with a count of 3.
-                    feedbackModule.AddEntry(new ModuleEntry(string.Format("{0} - {1}", "Schedule", typeId), count, Operation.Constant));
+                    feedbackModule.AddEntry(new ModuleEntry(string.Format("{0} - {1}", "Schedule", typeId), count, Operation.Set));
 			    }
 			}
 			return feedbackModule;
@@ -1133,7 +1133,7 @@ namespace B1Print
 						// A form opened from the UDF sidebar is replaced by its parent document,
 						// so the configuration matches the document.
 						var correctedForm = CorrectFormIfPressedFromUdfSidebar(eventForm);
-						var resultPrint = _reportExecutionController.ReactToEvent(correctedForm, ReportEvent.PrintButton);
+						var resultPrint = _reportExecutionController.ReactToEvent(correctedForm, ReportEvent.PrintButton, true, ExecutionSource.Window);
 						// FinalizeExecution runs first, because it shows errors and marks the
 						// document as printed. The block check runs only when the event would
 						// still bubble, so a warning about a block is never shown after an error.
@@ -1147,7 +1147,7 @@ namespace B1Print
 						if (ExternalFormPrintingController.ShouldIgnore(eventForm.TypeEx)) break;
 						
 						var correctedFormPreview = CorrectFormIfPressedFromUdfSidebar(eventForm);
-						var resultPreview = _reportExecutionController.ReactToEvent(correctedFormPreview, ReportEvent.PrintPreviewButton);
+						var resultPreview = _reportExecutionController.ReactToEvent(correctedFormPreview, ReportEvent.PrintPreviewButton, true, ExecutionSource.Window);
 						pVal.BubbleEvent = FinalizeExecution(correctedFormPreview, resultPreview);
 						if (pVal.BubbleEvent)
 						{
@@ -1158,7 +1158,7 @@ namespace B1Print
 						if (ExternalFormPrintingController.ShouldIgnore(eventForm.TypeEx)) break;
 
 						var correctedFormMail = CorrectFormIfPressedFromUdfSidebar(eventForm);
-						var resultMail = _reportExecutionController.ReactToEvent(correctedFormMail, ReportEvent.EmailButton);
+						var resultMail = _reportExecutionController.ReactToEvent(correctedFormMail, ReportEvent.EmailButton, true, ExecutionSource.Window);
 						pVal.BubbleEvent = FinalizeExecution(correctedFormMail, resultMail);
 						if (pVal.BubbleEvent)
 						{
@@ -1169,7 +1169,7 @@ namespace B1Print
 						if (ExternalFormPrintingController.ShouldIgnore(eventForm.TypeEx)) break;
 
 						var correctedFormWord = CorrectFormIfPressedFromUdfSidebar(eventForm);
-						var resultWord = _reportExecutionController.ReactToEvent(correctedFormWord, ReportEvent.WordButton);
+						var resultWord = _reportExecutionController.ReactToEvent(correctedFormWord, ReportEvent.WordButton, true, ExecutionSource.Window);
 						pVal.BubbleEvent = FinalizeExecution(correctedFormWord, resultWord);
 						if (pVal.BubbleEvent)
 						{
@@ -1180,7 +1180,7 @@ namespace B1Print
 						if (ExternalFormPrintingController.ShouldIgnore(eventForm.TypeEx)) break;
 
 						var correctedFormExcel = CorrectFormIfPressedFromUdfSidebar(eventForm);
-						var resultExcel = _reportExecutionController.ReactToEvent(correctedFormExcel, ReportEvent.ExcelButton);
+						var resultExcel = _reportExecutionController.ReactToEvent(correctedFormExcel, ReportEvent.ExcelButton, true, ExecutionSource.Window);
 						pVal.BubbleEvent = FinalizeExecution(correctedFormExcel, resultExcel);
 						if (pVal.BubbleEvent)
 						{
@@ -1191,7 +1191,7 @@ namespace B1Print
 						if (ExternalFormPrintingController.ShouldIgnore(eventForm.TypeEx)) break;
 
 						var correctedFormPdf = CorrectFormIfPressedFromUdfSidebar(eventForm);
-						var resultPdf = _reportExecutionController.ReactToEvent(correctedFormPdf, ReportEvent.PdfButton);
+						var resultPdf = _reportExecutionController.ReactToEvent(correctedFormPdf, ReportEvent.PdfButton, true, ExecutionSource.Window);
 						pVal.BubbleEvent = FinalizeExecution(correctedFormPdf, resultPdf);
 						if (pVal.BubbleEvent)
 						{
@@ -1428,7 +1428,7 @@ namespace B1Print
 					if (configuration != null)
 					{
 						var result = _reportExecutionController.ReactToEvent(eventForm, reportEvent,
-						                                                     configuration);
+						                                                     configuration, true, ExecutionSource.Window);
 						pVal.BubbleEvent = FinalizeExecution(eventForm, result);
 						if (pVal.BubbleEvent)
 						{
@@ -1730,7 +1730,7 @@ namespace B1Print
 					return;
 				}
 
-				var result = _reportExecutionController.ReactToEvent(eventForm, ReportEvent.AddDocument, pVal.ObjectKey);
+				var result = _reportExecutionController.ReactToEvent(eventForm, ReportEvent.AddDocument, pVal.ObjectKey, ExecutionSource.Window);
 				// Any error opens the error form and skips the printed marking entirely.
 				if (result.Errors.Count == 0)
 				{
@@ -1863,19 +1863,19 @@ namespace B1Print
 					ReportEvent reportEvent;
 					switch (e.B1PrintAndDeliverReportEvent)
 					{
-						case B1PrintAndDeliverReportEvent.Print:
+						case B1PrintAndDeliverReportEvent.PrintButton:
 							reportEvent = ReportEvent.PrintButton;
 							break;
-						case B1PrintAndDeliverReportEvent.Preview:
+						case B1PrintAndDeliverReportEvent.PrintPreviewButton:
 							reportEvent = ReportEvent.PrintPreviewButton;
 							break;
-						case B1PrintAndDeliverReportEvent.Add:
+						case B1PrintAndDeliverReportEvent.AddDocument:
 							reportEvent = ReportEvent.AddDocument;
 							break;
-						case B1PrintAndDeliverReportEvent.Email:
+						case B1PrintAndDeliverReportEvent.EmailButton:
 							reportEvent = ReportEvent.EmailButton;
 							break;
-						case B1PrintAndDeliverReportEvent.Pdf:
+						case B1PrintAndDeliverReportEvent.PdfButton:
 							reportEvent = ReportEvent.PdfButton;
 							break;
 						case B1PrintAndDeliverReportEvent.DocumentPrinting:
@@ -1886,7 +1886,7 @@ namespace B1Print
 							throw new ArgumentOutOfRangeException();
 					}
 					var result = _reportExecutionController.ReactToEvent(e.EventForm, reportEvent, reportConfiguration,
-																		 false);
+																		 false, ExecutionSource.Window);
 					// The return value is ignored, because there is no client event to cancel
 					// here. It is called for its error display and printed marking.
 					FinalizeExecution(e.EventForm, result);
@@ -1936,7 +1936,7 @@ namespace B1Print
 			builder.AppendLine();
 			builder.AppendLine(@"If you have problem with “This database” you can try the “This database Compatible Connection”. This will force the Crystal Report to use predefined value that should work on every system.");
 
-			model.HelpButtonItems.Add(new HelpButtonItem("BOY_11", "Report Options", builder.ToString(), "http://service.vendor.example/education/b1-productivity-package/b1-print-and-delivery/e-learning/#c4415"));
+			model.HelpButtonItems.Add(new HelpButtonItem("BOY_11", "Report Options", builder.ToString(), "http://service.vendor.example/education/b1-productivity-package/b1-print-and-delivery/e-learning/#c4415", string.Empty));
 
 			return model;
 		}
@@ -1969,7 +1969,7 @@ namespace B1Print
 			builder.AppendLine();
 			builder.AppendLine("(For a complete press the Full Help button and navigate to appendix 1)");
 
-			model.HelpButtonItems.Add(new HelpButtonItem("BOY_35", "Save Report > File Template", builder.ToString(), "http://service.vendor.example/education/b1-productivity-package/b1-print-and-delivery/e-learning/#c4416"));
+			model.HelpButtonItems.Add(new HelpButtonItem("BOY_35", "Save Report > File Template", builder.ToString(), "http://service.vendor.example/education/b1-productivity-package/b1-print-and-delivery/e-learning/#c4416", string.Empty));
 
 			var builder2 = new StringBuilder();
 			builder2.AppendLine("Here you choose the name of the crystal attachment (Name only - not full path)");
@@ -1996,7 +1996,7 @@ namespace B1Print
 			builder2.AppendLine();
 			builder2.AppendLine("(For a complete press the Full Help button and navigate to appendix 1)");
 
-			model.HelpButtonItems.Add(new HelpButtonItem("BOY_27", "Email Report > Attachment Template", builder2.ToString(), "http://service.vendor.example/education/b1-productivity-package/b1-print-and-delivery/e-learning/#c4416"));
+			model.HelpButtonItems.Add(new HelpButtonItem("BOY_27", "Email Report > Attachment Template", builder2.ToString(), "http://service.vendor.example/education/b1-productivity-package/b1-print-and-delivery/e-learning/#c4416", string.Empty));
 
 			var builder3 = new StringBuilder();
 			builder3.AppendLine("When you send multiple documents in the same action (Multiple report in a single action or multiple action (Mass Delivery/Document Printing) you have the group the emails into one instead of sending multiple emails.");
@@ -2009,7 +2009,7 @@ namespace B1Print
 			builder3.AppendLine("Business Partner Level:");
 			builder3.AppendLine("This will group all emails to the same Business Partner in a batch run. Example if you run the document and select 5 Invoices to Business Panrtner 'Jane Doe' the grouping will result in a single email to 'Jane' with all 5 Invoice Documents attached");
 
-			model.HelpButtonItems.Add(new HelpButtonItem("151", "Email Report > Group email type", builder3.ToString(), "http://service.vendor.example/education/b1-productivity-package/b1-print-and-delivery/e-learning/#c4416"));
+			model.HelpButtonItems.Add(new HelpButtonItem("151", "Email Report > Group email type", builder3.ToString(), "http://service.vendor.example/education/b1-productivity-package/b1-print-and-delivery/e-learning/#c4416", string.Empty));
 
 			return model;
 		}
@@ -2023,7 +2023,7 @@ namespace B1Print
 			sqlHelp.AppendLine();
 			sqlHelp.AppendLine("An example (Invoice document type) could be WHERE T0.CardCode = 'C20000' this would when Mass delivery is run only return the Invoices with CardCode = C20000.");
 
-			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_13", "Mass Delivery Configuration > SQL", sqlHelp.ToString(), "http://service.vendor.example/education/b1-productivity-package/b1-print-and-delivery/e-learning/#c7417"));
+			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_13", "Mass Delivery Configuration > SQL", sqlHelp.ToString(), "http://service.vendor.example/education/b1-productivity-package/b1-print-and-delivery/e-learning/#c7417", string.Empty));
 
 			var customSql = new StringBuilder();
 			customSql.AppendLine("In a custom mass delivery you can make deliveries on any data stored in the SAP Business One database. ");
@@ -2034,33 +2034,33 @@ namespace B1Print
 			customSql.AppendLine();
 			customSql.AppendLine("In addition to the SQL and DI- Field info you can also provide how to get the data via UI (Dynamic Syntax in order to have the delivery work directly of the for in question (if any)");
 
-			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E1", "Custom SQL", customSql.ToString()));
+			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E1", "Custom SQL", customSql.ToString(), string.Empty, string.Empty));
 
 			var customUiFormtype = new StringBuilder();
 			customUiFormtype.AppendLine("In this field you can write the formtype the this mass configuration. This is optional but if you provide the information you will be able to go to the window and interact with the window as it was any and of the out of the box supported delivery types");
 
-			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E4", "Custom - UI Formtype", customUiFormtype.ToString()));
+			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E4", "Custom - UI Formtype", customUiFormtype.ToString(), string.Empty, string.Empty));
 
 			var customUiDockey = new StringBuilder();
 			customUiDockey.AppendLine("In this field you need to provide the dynamic syntax of where on the provided form above the primary key to report against is.");
 			customUiDockey.AppendLine();
 			customUiDockey.AppendLine("Example: If you on a screen have an item with uid = BOY_123 and that item holds the primary key of what you are reporting against you would need to write $[$BOY_123.0.0] in this field");
 
-			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E6", "Custom - UI DocKey", customUiDockey.ToString()));
+			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E6", "Custom - UI DocKey", customUiDockey.ToString(), string.Empty, string.Empty));
 
 			var customUiBpcode = new StringBuilder();
 			customUiBpcode.AppendLine("In this field you need to provide the dynamic syntax of where on the provided form above the BP code (if any) is located. This is optional but needed if you need you Report Action - Email configurations to pick up the emails.");
 			customUiBpcode.AppendLine();
 			customUiBpcode.AppendLine("Example: If you on a screen have an item with uid = BOY_456 and that item holds the BP Code you are reporting against you would need to write $[$BOY_456.0.0] in this field");
 
-			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E8", "Custom - UI Bp Code", customUiBpcode.ToString()));
+			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E8", "Custom - UI Bp Code", customUiBpcode.ToString(), string.Empty, string.Empty));
 
 			var customUiContactCode = new StringBuilder();
 			customUiContactCode.AppendLine("In this field you need to provide the dynamic syntax of where on the provided form above the BP Contact Person Code (if any) is located. This is optional but needed if you need you Report Action - Email configurations to pick up the emails of type 'Selected Document Contact person'.");
 			customUiContactCode.AppendLine();
 			customUiContactCode.AppendLine("Example: If you on a screen have an item with uid = BOY_789 and that item holds the BP Contact person id (The internal number) you are reporting against you would need to write $[$BOY_789.0.0] in this field");
 
-			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E2", "Custom - UI Contact Code", customUiContactCode.ToString()));
+			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E2", "Custom - UI Contact Code", customUiContactCode.ToString(), string.Empty, string.Empty));
 
 			var customUiLanguageCode = new StringBuilder();
 			customUiLanguageCode.AppendLine("In this field you need to provide the dynamic syntax of where on the provided form above the wished language id (if any) of emails sent. This is optional or can be statically typed but needed if you need you Report Action - Email to be able to translate you emails automatically");
@@ -2089,33 +2089,33 @@ namespace B1Print
 			customUiLanguageCode.AppendLine("- 26 = Czech");
 			customUiLanguageCode.AppendLine("- 27 = Slovak");
 
-			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E3", "Custom - UI Language Id", customUiLanguageCode.ToString()));
+			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E3", "Custom - UI Language Id", customUiLanguageCode.ToString(), string.Empty, string.Empty));
 
 			var customDiTable = new StringBuilder();
 			customDiTable.AppendLine("In this field you can write the table of this mass configuration (The main table you used in above SQL). This is required unless you are not using the mass delivery");
 
-			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E5", "Custom - DI Table", customDiTable.ToString()));
+			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E5", "Custom - DI Table", customDiTable.ToString(), string.Empty, string.Empty));
 
 			var customDiDockey = new StringBuilder();
 			customDiDockey.AppendLine("In this field you need to provide the field from the above SQL that represent primary key to report against is.");
 			customDiDockey.AppendLine();
 			customDiDockey.AppendLine("Example: If you on a SQL where column U_KEY holds the primary key of what you are reporting against you would need to write U_KEY in this field");
 
-			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E12", "Custom - Di DocKey", customDiDockey.ToString()));
+			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E12", "Custom - Di DocKey", customDiDockey.ToString(), string.Empty, string.Empty));
 
 			var customDiBpCode = new StringBuilder();
 			customDiBpCode.AppendLine("In this field you need to provide the field from the above SQL that represent the BP code (if any). This is optional but needed if you need you Report Action - Email configurations to pick up the emails.");
 			customDiBpCode.AppendLine();
 			customDiBpCode.AppendLine("Example: If you on a SQL where column U_BP holds the BP Code of what you are reporting against you would need to write U_BP in this field");
 
-			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E13", "Custom - Di Bp Code", customDiBpCode.ToString()));
+			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E13", "Custom - Di Bp Code", customDiBpCode.ToString(), string.Empty, string.Empty));
 
 			var customDiContactCode = new StringBuilder();
 			customDiContactCode.AppendLine("In this field you need to provide the field from the above SQL that represent the BP Contact Person Code (if any). This is optional but needed if you need you Report Action - Email configurations to pick up the emails of type 'Selected Document Contact person'.");
 			customDiContactCode.AppendLine();
 			customDiContactCode.AppendLine("Example: If you on a SQL where column U_CNCTC holds the Contact code (Internal number) you are reporting against you would need to write U_CNTCT in this field");
 
-			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E10", "Custom - Di Contact Code", customDiContactCode.ToString()));
+			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E10", "Custom - Di Contact Code", customDiContactCode.ToString(), string.Empty, string.Empty));
 
 			var customDiLanguageCode = new StringBuilder();
 			customDiLanguageCode.AppendLine("In this field you need to provide the field from the above SQL that represent the wished language id (if any) of emails sent. This is optional or can be statically typed but needed if you need you Report Action - Email to be able to translate you emails automatically");
@@ -2144,7 +2144,7 @@ namespace B1Print
 			customDiLanguageCode.AppendLine("- 26 = Czech");
 			customDiLanguageCode.AppendLine("- 27 = Slovak");
 
-			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E11", "Custom - Di Language Id", customDiLanguageCode.ToString()));
+			configurationEntry.HelpButtonItems.Add(new HelpButtonItem("BOY_E11", "Custom - Di Language Id", customDiLanguageCode.ToString(), string.Empty, string.Empty));
 
 			return configurationEntry;
 		}

@@ -10,6 +10,7 @@ using SBO.DI;
 using SBO.Enviroment;
 using SBO.UI;
 using SAPbouiCOM;
+using Connection = SBO.UI.Connection;
 
 namespace B1Print.Control
 {

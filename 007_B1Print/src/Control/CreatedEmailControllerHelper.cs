@@ -54,7 +54,7 @@ namespace B1Print.Control
                                 reportActionEmail.SmtpConfiguration.Username, reportActionEmail.SmtpConfiguration.Password);
                             break;
                         case EmailDeliveryMethod.Exchange:
-                            ExchangeController.SendEmail(reportActionEmail.ExchangeConfiguration, emails, subject, body, allAttachements, reportActionEmail.OutlookDraft, reportActionEmail.BodyFormat);
+                            ExchangeController.SendEmail(reportActionEmail.ExchangeConfiguration, emails, subject, body, allAttachements, reportActionEmail.ExchangeDraft, reportActionEmail.BodyFormat);
                             break;
                         default:
                             throw new ArgumentOutOfRangeException();
@@ -72,7 +72,7 @@ namespace B1Print.Control
                                 reportActionEmail.SmtpConfigurationServer.Username, reportActionEmail.SmtpConfigurationServer.Password);
                             break;
                         case EmailDeliveryMethod.Exchange:
-                            ExchangeController.SendEmail(reportActionEmail.ExchangeConfigurationServer, emails, subject, body, allAttachements, reportActionEmail.OutlookDraft, reportActionEmail.BodyFormat);
+                            ExchangeController.SendEmail(reportActionEmail.ExchangeConfigurationServer, emails, subject, body, allAttachements, reportActionEmail.ExchangeDraftServer, reportActionEmail.BodyFormat);
                             break;
                         case EmailDeliveryMethod.Undefined:
                         default:

@@ -147,7 +147,7 @@ namespace B1Print.Control
 			catch (Exception ex)
 			{
 				// A failed query is logged and treated as "still in use", so deletion is refused.
-				Log.WriteDefaultLogEntry(ex.Message, LogEntryType.error);
+				Log.WriteDefaultLogEntry(ex.Message, LogEntryType.Error);
 				return false;
 			}
 		}

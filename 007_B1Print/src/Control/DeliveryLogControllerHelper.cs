@@ -3,7 +3,6 @@ using System.Text;
 using B1Print.Model;
 using Elderix.Utilities;
 using SBO.DataAccess;
-using Tables = SBO.DataAccess.Tables;
 
 namespace B1Print.Control {
     public class DeliveryLogControllerHelper {

@@ -5,9 +5,7 @@ using System.Text;
 using B1Print.Model;
 using SBO.DataAccess;
 using SBO.DI;
-using SboLicense.Controller;
 using B1Print.LRF;
-using B1Print.LRF.LanguageConversion;
 
 namespace B1Print.Control
 {

@@ -5,7 +5,6 @@ using B1Print.View;
 using Elderix.Utilities;
 using SBO.QuariFen;
 using SBO.Businesslogic;
-using SBO.CrystalReports;
 using SBO.DataAccess;
 using SBO.UI;
 using SBO.UI.Events;

@@ -11,7 +11,6 @@ using SAPbouiCOM;
 using SBO.Businesslogic;
 using SBO.DataAccess;
 using SBO.Enviroment;
-using SBO.Extensions;
 using SBO.ID;
 using SBO.Logging;
 using SBO.UI;

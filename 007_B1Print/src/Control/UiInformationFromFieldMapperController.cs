@@ -5,7 +5,6 @@ using B1Print.LRF;
 using B1Print.Model;
 using SBO.Businesslogic;
 using SBO.UI;
-using SBO.UI.Extensions;
 using Shared.Control;
 
 namespace B1Print.Control

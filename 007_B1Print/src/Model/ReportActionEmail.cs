@@ -97,7 +97,7 @@ namespace B1Print.Model
         /// falls back to the base body, and that fallback is cached too, so it is not looked up
         /// again.
         /// </summary>
-        public string GetBody(int? lang)
+        public string GetBody(int? lang = null)
         {
             if (lang == null)
                 return _body;
@@ -115,7 +115,7 @@ namespace B1Print.Model
         /// <summary>
         /// Same rules as GetBody, with key "BOY_MAIL_SUBJECT" and the base subject as fallback.
         /// </summary>
-        public string GetSubject(int? lang)
+        public string GetSubject(int? lang = null)
         {
             if (lang == null)
                 return _subject;
@@ -134,7 +134,7 @@ namespace B1Print.Model
         /// Same rules as GetBody, with key "BOY_MAIL_ATTFILE" and the base attachment file template
         /// as fallback.
         /// </summary>
-        public string GetAttachmentFileTemplate(int? lang)
+        public string GetAttachmentFileTemplate(int? lang = null)
         {
             if (lang == null)
                 return _attachmentFileTemplate;

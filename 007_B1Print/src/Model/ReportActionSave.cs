@@ -28,7 +28,7 @@ namespace B1Print.Model
         /// Null language returns the base template; a missing or empty translation falls back to
         /// the base template and is cached too, so the lookup is not repeated.
         /// </summary>
-        public string GetTemplateFileName(int? lang)
+        public string GetTemplateFileName(int? lang = null)
         {
             if (lang == null)
             {

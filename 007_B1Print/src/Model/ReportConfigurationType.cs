@@ -1,7 +1,6 @@
 using B1Print.LRF;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
-using SBO.Functions;
 
 using B1Print.Control.Functions;
 

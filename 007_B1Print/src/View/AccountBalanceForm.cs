@@ -13,13 +13,12 @@ namespace B1Print.View
     using Model;
     using SBO.Businesslogic;
     using SBO.UI;
-    using SBO.UI.Extensions;
     using Control;
     using Control.DI;
     using LRF;
     using SBO.UI.FormItems;
     using SBO.UI.Events;
-    using SBO.UI.B1Conditions;
+    using static SBO.UI.B1Conditions;
 
     public class AccountBalanceForm : ModuleFormAdapter
     {

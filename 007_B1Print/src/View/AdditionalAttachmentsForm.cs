@@ -6,14 +6,12 @@ using B1Print.LRF;
 using B1Print.Model;
 using SAPbouiCOM;
 using SBO.QuariFen;
-using SBO.QuariFen.FormSettings;
 using SBO.QuariFen.LRF;
 using SBO.DI;
 using SBO.UI;
 using SBO.UI.Events;
 using SBO.UI.Dialogs;
 using SBO.UI.FormItems;
-using SBO.UI.Menus;
 
 namespace B1Print.View
 {
@@ -259,7 +257,7 @@ namespace B1Print.View
                 var btnRemove = f.Buttons.Add(Buttons.Remove, SboTranslation.Remove);
 
                 grid.Move(5, 5);
-                grid.PlaceRelatedButtons(ButtonPlacement.Right, btnAdd, btnRemove);
+                grid.PlaceRelatedButtons(btnAdd, btnRemove);
                 f.Buttons.AddOk(Buttons.Ok, SboTranslation.Ok);
                 f.Buttons.AddCancel();
 

@@ -3,7 +3,6 @@ using SAPbouiCOM;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.UI;
-using SBO.UI.Extensions;
 
 namespace B1Print.View
 {

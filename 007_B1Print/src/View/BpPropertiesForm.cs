@@ -1,14 +1,10 @@
-using B1Print.Data;
 using Microsoft.Exchange.WebServices.Data;
 using SAPbouiCOM;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.UI;
-using SBO.UI.Commands;
 using SBO.UI.Events;
-using SBO.UI.Extensions;
 using SBO.UI.FormItems;
-using Application = SBO.QuariFen.Application;
 
 namespace B1Print.View
 {

@@ -61,9 +61,9 @@ namespace B1Print.View
 
         public static void OpenForm(ReportDocument reportDocument, string parentFormUid)
         {
-            CrystalViewer form = new CrystalViewer(reportDocument, parentFormUid);
+            Shared.View.CrystalViewer form = new Shared.View.CrystalViewer(reportDocument, parentFormUid);
 
-            form.OpenForm(FormType, Translation.B1PrintAndDelivery, 1000, 900, SAPbouiCOM.BoFormBorderStyle.fbs_Fixed);
+            form.OpenForm(FormType, Translation.B1PrintAndDelivery, 1000, 900, SAPbouiCOM.BoFormBorderStyle.fbs_Fixed, SBO.QuariFen.Model.DefaultWindowPosition.Centered, SAPbouiCOM.BoFormStateEnum.fs_Restore);
             form.ClickPage += CrystalViewerClickPage;
             form.Email += CrystalViewerEmail;
         }
@@ -72,7 +72,7 @@ namespace B1Print.View
         /// Emailing runs against the document form that opened the viewer; if that form has been
         /// closed, nothing is sent.
         /// </summary>
-        private static void CrystalViewerEmail(EmailEventArgs e)
+        private static void CrystalViewerEmail(Shared.View.EmailEventArgs e)
         {
             B1Form parentForm;
             if (B1Form.IsFormOpen(e.ParentFormUid, false, out parentForm))

@@ -2,7 +2,6 @@ namespace B1Print.View
 {
     using System;
     using SAPbouiCOM;
-    using SAPbouiCOMExt;
     using SBO.QuariFen;
     using SBO.QuariFen.LRF;
     using SBO.UI;

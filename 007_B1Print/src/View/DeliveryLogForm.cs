@@ -4,18 +4,12 @@ using System.Linq;
 using SAPbouiCOM;
 using SBO.Businesslogic;
 using SBO.UI.FormItems;
-using SBO.DAL;
-using SBO.Extension;
 using SBO.UI;
 using SBO.UI.Events;
-using SBO.UI.Forms;
-using SBO.UI.MessageBox;
-using SBO.UI.Service;
 using B1Print.LRF;
 using B1Print.Control;
 using SBO.Enviroment;
 
-using SBO.Core;
 using SBO.ID;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
@@ -69,7 +63,7 @@ namespace B1Print.View
 
                 var comUser = form.ComboBoxes[Combobox.User];
                 comUser.ExpandType = BoExpandType.et_ValueDescription;
-                var userValidValues = ValidValuesHelper.Common.GetUsers(UserValidValueKeyOption.InternalKey, UserValidValueValueOption.UserName);
+                var userValidValues = ValidValuesHelper.Common.GetUsers(UserValidValueKeyOption.InternalKey, UserValidValueValueOption.Username);
                 // Each filter combo gets an extra entry with an empty key in front, labelled
                 // "All". An empty filter value means no restriction on that field.
                 ValidValuesHelper.AddFixedValidValueInFront(new KeyValuePair<string, string>(string.Empty, SboTranslation.All), ref userValidValues);
@@ -252,7 +246,7 @@ namespace B1Print.View
             userCombo.TitleObject.Caption = SboTranslation.User;
             userCombo.TitleObject.Sortable = true;
             userCombo.DisplayType = BoComboDisplayType.cdt_Description;
-            userCombo.SetValidValues(ValidValuesHelper.Common.GetUsers(UserValidValueKeyOption.InternalKey, UserValidValueValueOption.UserName));
+            userCombo.SetValidValues(ValidValuesHelper.Common.GetUsers(UserValidValueKeyOption.InternalKey, UserValidValueValueOption.Username));
 
             var objectTypeCombo = grid.ComboBoxColumns[DataTable.Result.Columns.ObjectType];
             objectTypeCombo.TitleObject.Caption = SboTranslation.Type;

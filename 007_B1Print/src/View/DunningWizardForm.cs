@@ -1,17 +1,15 @@
 using System;
 using System.Collections.Generic;
 using B1Print.Control;
-using B1Print.Extensions;
 using B1Print.LRF;
 using B1Print.Model;
 using SAPbouiCOM;
+using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.Enviroment;
 using SBO.UI;
-using SBO.Utilities;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
-using SBO.Utilities.SboExtensions;
 
 namespace B1Print.View
 {
@@ -98,7 +96,7 @@ namespace B1Print.View
                     {
                         DesignForm(eventForm);
                     }
-                    else if (pVal.IsItemPressed(OptionBtns.ExecuteAndDoAction, EventState.OnItemPressed))
+                    else if (pVal.IsItemPressed(OptionBtns.ExecuteAndDoAction, EventState.After))
                     {
                         if (AllreadyExecuted(eventForm))
                         {
@@ -117,14 +115,14 @@ namespace B1Print.View
                     {
                         eventForm.UserDatasources[Userdatasource.ExecuteAndDoAction].ValueAsBoolean = false;
                     }
-                    else if (pVal.IsItemPressed("12", EventState.OnItemDeselected) &&
+                    else if (pVal.IsItemPressed("12", EventState.Before) &&
                              !HasFinalStep(eventForm))
                     {
                         // Leaving the finish step decides whether the delivery runs at once or
                         // after B1 has executed and closed the form.
                         ShouldRunNowOrWaitForClose(pVal, eventForm);
                     }
-                    else if (pVal.IsItemPressed("1320000158", EventState.OnItemDeselected))
+                    else if (pVal.IsItemPressed("1320000158", EventState.Before))
                     {
                         ShouldRunNowOrWaitForClose(pVal, eventForm);
                     }
@@ -132,23 +130,23 @@ namespace B1Print.View
                     {
                         HandleExecuteAction(eventForm);
                     }
-                    else if (pVal.IsItemPressed(Button.NextButton, EventState.OnItemPressed) &&
+                    else if (pVal.IsItemPressed(Button.NextButton, EventState.After) &&
                              eventForm.PaneLevel == 6)
                     {
                         SetupOptionBtns(eventForm);
                         eventForm.UserDatasources[Userdatasource.RecommendedServiceInvoicesShown].ValueAsBoolean = true;
                     }
-                    else if (pVal.IsItemPressed(Button.NextButton, EventState.OnItemPressed) &&
+                    else if (pVal.IsItemPressed(Button.NextButton, EventState.After) &&
                              eventForm.PaneLevel == 7 && SboVersion.IsDunningWizardAutomaticPostingSupported())
                     {
                         SetupOptionBtns(eventForm);
                     }
-                    else if (pVal.IsItemPressed(Button.NextButton, EventState.OnItemPressed) &&
+                    else if (pVal.IsItemPressed(Button.NextButton, EventState.After) &&
                              eventForm.PaneLevel == 1)
                     {
                         SetupMatrixStatus(eventForm);
                     }
-                    else if (pVal.IsItemPressed("13", EventState.OnItemPressed) &&
+                    else if (pVal.IsItemPressed("13", EventState.After) &&
                              eventForm.PaneLevel == 1)
                     {
                         SetupMatrixStatus(eventForm);

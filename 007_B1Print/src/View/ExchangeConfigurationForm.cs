@@ -8,7 +8,6 @@ using SAPbouiCOM;
 using SBO.QuariFen;
 using SBO.UI;
 using SBO.UI.Events;
-using SBO.UI.Extension;
 using SBO.UI.FormItems;
 using QuariFen = SBO.QuariFen;
 using Translation = B1Print.LRF.Translation;
@@ -315,7 +314,7 @@ namespace B1Print.View
                 codeToRemove.Columns.Add(DataTable.CodesToRemove.Columns.Code, BoFieldsType.ft_AlphaNumeric, 8);
 
                 B1Matrix settingMatrix = form.Matrixes.Add(Matrix.Settings.Uid, 600, 400);
-                settingMatrix.Columns.AddEditText(Matrix.Settings.Columns.Hash, string.Empty, 20);
+                settingMatrix.Columns.AddEditText(Matrix.Settings.Columns.Hash, string.Empty, 20, false, true);
                 settingMatrix.Columns.AddEditText(Matrix.Settings.Columns.Code, QuariFen.LRF.SboTranslation.Code, 50, true, false, "@BOY_85_EXCH_CONF", "Code");
                 settingMatrix.Columns.AddEditText(Matrix.Settings.Columns.Name, QuariFen.LRF.SboTranslation.Name, 50, true, true, "@BOY_85_EXCH_CONF", "Name");
                 settingMatrix.Columns.AddEditText(Matrix.Settings.Columns.Server, Translation.Server, 50, true, true, "@BOY_85_EXCH_CONF", "U_BOY_EXCH_SERVER");

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using B1Print.Control;
 using B1Print.Control.ImportExport;
-using B1Print.Extension;
 using B1Print.LRF;
 using B1Print.Model;
 using SAPbouiCOM;
@@ -14,7 +13,6 @@ using SBO.Businesslogic;
 using SBO.UI;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
-using Shared.SboExtension;
 using SBO.UI.Dialogs;
 
 namespace B1Print.View
@@ -563,10 +561,10 @@ namespace B1Print.View
                 optionUserInclude.Width = 90;
                 optionUserExclude.Width = 90;
 
-                optionUserInclude.ValOn = ((int)MassDeliveryConfigurationUserRule.Include).ToString();
-                optionUserInclude.ValOff = ((int)MassDeliveryConfigurationUserRule.Exclude).ToString();
-                optionUserExclude.ValOn = ((int)MassDeliveryConfigurationUserRule.Exclude).ToString();
-                optionUserExclude.ValOff = ((int)MassDeliveryConfigurationUserRule.Include).ToString();
+                optionUserInclude.ValOn = ((int)Shared.Model.UserSetting.Include).ToString();
+                optionUserInclude.ValOff = ((int)Shared.Model.UserSetting.Exclude).ToString();
+                optionUserExclude.ValOn = ((int)Shared.Model.UserSetting.Exclude).ToString();
+                optionUserExclude.ValOff = ((int)Shared.Model.UserSetting.Include).ToString();
 
                 // Positions are relative. Items are placed after their anchors exist, and later
                 // placements depend on earlier ones, so reordering these calls shifts the layout.

@@ -4,8 +4,6 @@ using SAPbobsCOM;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.UI;
-using SBO.UI.Extensions;
-using B1Print.Data;
 using DropDownPair = System.Collections.Generic.KeyValuePair<string, string>;
 
 namespace B1Print.View

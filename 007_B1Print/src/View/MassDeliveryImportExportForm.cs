@@ -10,7 +10,6 @@ using SBO.QuariFen.LRF;
 using SBO.UI;
 using SBO.UI.Dialogs;
 using SBO.UI.Events;
-using SBO.UI.Extensions;
 using SBO.UI.FormItems;
 
 namespace B1Print.View

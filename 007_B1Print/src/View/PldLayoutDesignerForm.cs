@@ -36,15 +36,15 @@ namespace B1Print.View
             if (pVal.BeforeAction && pVal.MenuUID == "5895" &&
                 ReportConfigurationController.HasConfiguration(eventForm.TypeEx))
             {
-                var confirmation = Notification.Prompt(Translation.WhichLayoutDesignerWouldYouLikeToOpen, Translation.B1Print, Translation.PLD, SboTranslation.Cancel, MessageBoxButton.Ok);
+                var confirmation = Notification.Prompt(Translation.WhichLayoutDesignerWouldYouLikeToOpen, Translation.B1Print, Translation.PLD, SboTranslation.Cancel, MessageBoxButton.First);
                 switch (confirmation)
                 {
-                    case MessageBoxButton.Cancel:
+                    case MessageBoxButton.Second:
                         // Cancel leaves BubbleEvent untouched, so the standard designer opens; the
                         // prompt maps that button to the PLD choice.
                         return;
 
-                    case MessageBoxButton.Ok:
+                    case MessageBoxButton.First:
                         var configurationsCollection = ReportConfigurationController.GetConfigurations();
                         var configuration =
                             configurationsCollection.Where(x => x.Value.Type.FormType == eventForm.TypeEx)

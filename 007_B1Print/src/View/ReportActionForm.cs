@@ -12,13 +12,10 @@ using SBO.Businesslogic;
 using SBO.UI;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
-using B1Print.Model.Import;
-using B1Print.Control.Outlook;
 using System.Drawing;
 using SBO.UI.Dialogs;
 using Shared.Control;
-using Shared.Extensions;
-using Shared.Util;
+using MainConfigurationController = UniversalFunctions.Control.MainConfigurationController;
 
 namespace B1Print.View
 {
@@ -281,7 +278,7 @@ namespace B1Print.View
         {
             B1Form form;
 
-            if (B1Form.IsFormOpen(formUniqueId, true, out form, 0))
+            if (B1Form.IsFormOpen(formUniqueId, true, out form))
             {
                 // Text of 15999 characters or more is cut to its first 15999 characters; for
                 // example a 20000-character body is stored as characters 0 to 15998 with a
@@ -343,7 +340,7 @@ namespace B1Print.View
                 // After a successful add, a form opened from another window returns the new code
                 // there; otherwise the form is readied for the next record with a fresh code on
                 // the first pane.
-                if (pVal.IsItemPressed("1", EventState.AfterActionSuccess) && pVal.IsFormModeAdd)
+                if (pVal.IsItemPressed("1", EventState.ActionSuccess) && pVal.IsFormModeAdd)
                 {
                     string addTargetItemUid = eventForm.UserDatasources[UserDatasources.AddTargetItemUid].ValueAsString;
                     string addTargetFormUid = eventForm.UserDatasources[UserDatasources.AddTargetParentFormUid].ValueAsString;
@@ -524,12 +521,12 @@ namespace B1Print.View
         {
             MessageBoxButton messageBoxButton = Notification.Prompt(SboTranslation.ImportOneOrMultipleConfigurations,
                     SboTranslation.One, SboTranslation.Multiple,
-                    SboTranslation.Cancel);
+                    SboTranslation.Cancel, MessageBoxButton.First);
 
             switch (messageBoxButton)
             {
                 case MessageBoxButton.First:
-                    string fileToOpen = OpenFileDialog.ChooseFile(CommonDialogFilterTypes.SapCode);
+                    string fileToOpen = OpenFileDialog.ChooseFile(CommonDialogFilterTypes.Xml);
                     if (!string.IsNullOrEmpty(fileToOpen))
                     {
                         // Menu 1282 puts the form into add mode so the imported definition becomes
@@ -565,7 +562,7 @@ namespace B1Print.View
         /// </summary>
         private static void ImportLanguageFile(B1Form eventForm)
         {
-            string fileToOpen = OpenFileDialog.ChooseFile(CommonDialogFilterTypes.SapCode);
+            string fileToOpen = OpenFileDialog.ChooseFile(CommonDialogFilterTypes.Xml);
             if (!string.IsNullOrEmpty(fileToOpen))
             {
                 B1DBDatasource datasource =
@@ -598,7 +595,7 @@ namespace B1Print.View
             {
                 MessageBoxButton messageBoxButton = Notification.Prompt(SboTranslation.ExportThisOrMultipleConfigurations,
                     SboTranslation.This, SboTranslation.Multiple,
-                    SboTranslation.Cancel);
+                    SboTranslation.Cancel, MessageBoxButton.First);
 
                 switch (messageBoxButton)
                 {
@@ -618,7 +615,7 @@ namespace B1Print.View
                             new System.Windows.Forms.SaveFileDialog
                             {
                                 RestoreDirectory = true,
-                                Filter = CommonDialogFunctions.GetFilter(CommonDialogFilterTypes.SapCode),
+                                Filter = CommonDialogFunctions.GetFilter(CommonDialogFilterTypes.Xml),
                                 FileName = fileName
                             };
 
@@ -1037,8 +1034,8 @@ namespace B1Print.View
                 ChangePanelevel(eventForm);
                 SetAdditionalAttachmentText(eventForm);
                 eventForm.EnableMenu("1287", true);
-                eventForm.Matrixes[Matrix.Email.Recipients.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.RefreshAfterRowAdd);
-                eventForm.Matrixes[Matrix.MultipleActions.SubActions.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.RefreshAfterRowAdd);
+                eventForm.Matrixes[Matrix.Email.Recipients.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
+                eventForm.Matrixes[Matrix.MultipleActions.SubActions.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
             }
             else if (pVal.ActionSuccess)
             {
@@ -1348,7 +1345,7 @@ namespace B1Print.View
                 "U_BOY_TYPE", 150);
 
             B1EditText remark = f.EditTexts.AddTextArea(EditText.Remarks, SboTranslation.Remarks, "@BOY_85_ACTION",
-                "U_BOY_REMARKS", 260, 30);
+                "U_BOY_REMARKS", 260, 30, true);
 
             //Checkboxes
             B1CheckBox markedAsPrinted = f.CheckBoxes.Add(CheckBox.MarkAsPrinted, Translation.MarkDocumentsAsPrinted, "@BOY_85_ACTION",
@@ -1454,7 +1451,7 @@ namespace B1Print.View
 
             //EditTexts
             B1EditText sqlAction = f.EditTexts.AddTextAreaToPane(Panelevel.SqlAction, EditText.SqlAction.Sql, SboTranslation.SelectAll, "@BOY_85_ACTION",
-                "U_BOY_PRINT_SQL", 500, 315);
+                "U_BOY_PRINT_SQL", 500, 315, true);
 
             sql.PlaceBelow(StaticText.Type, 10);
             sqlAction.PlaceRightTo(sql);
@@ -1482,7 +1479,7 @@ namespace B1Print.View
                 "@BOY_85_ACTION", "U_BOY_MAIL_ATTFILE", 180);
 
             B1EditText messageBody = f.EditTexts.AddTextAreaToPane(Panelevel.EmailReport, EditText.Email.Body, Translation.Body,
-                "@BOY_85_ACTION", "U_BOY_MAIL_BODY", 500, 100);
+                "@BOY_85_ACTION", "U_BOY_MAIL_BODY", 500, 100, true);
 
             B1EditText messageSubject = f.EditTexts.AddToPane(Panelevel.EmailReport, EditText.Email.Subject, Translation.Subject,
                 "@BOY_85_ACTION", "U_BOY_MAIL_SUBJECT", 500);

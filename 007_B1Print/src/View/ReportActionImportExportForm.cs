@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using B1Print.Control;
 using B1Print.Control.ImportExport;
 using B1Print.LRF;
 using B1Print.Model;
@@ -316,14 +317,15 @@ namespace B1Print.View {
 
                 // Export and Import share the OK slot but sit on different panes, so only one is
                 // visible at a time.
-                var export = eventForm.Buttons.AddOk (Button.Export, SboTranslation.Export).Panelevel (Panelevel.Export);
-                var import = eventForm.Buttons.AddOk (Button.Import, SboTranslation.Import).Panelevel (Panelevel.Import);
+                eventForm.Buttons.AddOk (Button.Export, SboTranslation.Export).Panelevel (Panelevel.Export);
+                eventForm.Buttons.AddOk (Button.Import, SboTranslation.Import).Panelevel (Panelevel.Import);
                 eventForm.Buttons.AddCancel ();
                 var all = eventForm.Buttons.Add (Button.All, SboTranslation.All);
                 var none = eventForm.Buttons.AddBottomRight (Button.None, SboTranslation.None);
 
                 var folder = eventForm.EditTexts.Add (EditText.Folder, SboTranslation.Folder,
-                                                      Userdatasource.Folder, 610).Disable ();
+                                                      Userdatasource.Folder, 610);
+                folder.Enabled = false;
 
                 // Both folder captions take the same position because only one pane is shown at a
                 // time.

@@ -11,7 +11,6 @@ using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.UI;
 using SBO.UI.Dialogs;
-using SBO.UI.EventData;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
 
@@ -234,7 +233,7 @@ namespace B1Print.View
         {
             var matrix = eventForm.Matrixes[Matrix.ReportsToUse.Uid];
             var datasource = eventForm.DBDatasources["@BOY_85_REP_CONFIGL"];
-            matrix.Data.Add(false, datasource, createEmptyRow: true, lockedStatus: true);
+            matrix.Data.Add(false, datasource, true, true);
         }
 
         #endregion
@@ -519,7 +518,7 @@ namespace B1Print.View
                 {
                     GetTypesFromCategory(eventForm);
                     eventForm.EnableMenu("1287", true);
-                    eventForm.Matrixes[Matrix.ReportsToUse.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.DataLoaded);
+                    eventForm.Matrixes[Matrix.ReportsToUse.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
 
                     HandleCustomCategory(eventForm);
                 }

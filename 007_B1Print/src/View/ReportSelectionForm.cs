@@ -10,7 +10,6 @@ using SBO.Businesslogic;
 using SBO.UI;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
-using SBO.Businesslogic.Common;
 using SBO.QuariFen.LRF;
 
 namespace B1Print.View
@@ -561,7 +560,7 @@ namespace B1Print.View
 
         /// <summary>
         /// Preselects the type and value the controller finds most likely for this card code. When
-        /// it returns None, the form stays on the first selection type.
+        /// it returns NotDefined, the form stays on the first selection type.
         /// </summary>
         private static void MakeDefaultOpeningSelection(B1Form eventForm, string bpCode)
         {
@@ -570,7 +569,7 @@ namespace B1Print.View
             string udfValue;
             string selectedPropertyValue;
             SelectionType selectedType = ReportSelectionController.GetMostLikelyUsedSelectionFromBusinessPartner(bpCode, out languageCode, out bpGroupCode, out udfValue, out selectedPropertyValue);
-            if (selectedType != SelectionType.None)
+            if (selectedType != SelectionType.NotDefined)
             {
                 // The datasource value and the pane level are set directly, so the pane matches
                 // the type without waiting on a select event.

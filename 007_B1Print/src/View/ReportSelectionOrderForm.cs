@@ -77,7 +77,7 @@ namespace B1Print.View
                     return;
                 }
 
-                if (pVal.IsItemPressed(ItemUid.OK, BoFormMode.fm_UPDATE_MODE))
+                if (pVal.IsItemPressed("1", BoFormMode.fm_UPDATE_MODE))
                 {
                     ValidateAndUpdate(pVal, eventForm);
                     return;

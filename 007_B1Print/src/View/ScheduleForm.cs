@@ -8,7 +8,7 @@ using SBO.Businesslogic;
 using SBO.Enviroment;
 using B1Print.LRF;
 using SBO.UI;
-using SBO.UI.B1Conditions;
+using static SBO.UI.B1Conditions;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
 using B1Print.Control;
@@ -54,21 +54,21 @@ namespace B1Print.View
 			{
 				// Folder clicks are handled before the action, so the pane level is chosen here
 				// instead of the default pane of the clicked folder.
-				if (pVal.IsItemPressed(string.Format("{0}_{1}", Folders.FolderPrefix, PaneLevel.Filter), EventState.es_BeforeAction))
+				if (pVal.IsItemPressed(string.Format("{0}_{1}", Folders.FolderPrefix, PaneLevel.Filter), EventState.BeforeAction))
 				{
 					eventForm.PaneLevel = PaneLevel.Filter;
 					// On the Filter folder the pane depends on which mass delivery configuration
 					// is selected.
 					HandlePaneChange(eventForm);
 				}
-				else if (pVal.IsItemPressed(string.Format("{0}_{1}", Folders.FolderPrefix, PaneLevel.Schedule), EventState.es_BeforeAction))
+				else if (pVal.IsItemPressed(string.Format("{0}_{1}", Folders.FolderPrefix, PaneLevel.Schedule), EventState.BeforeAction))
 				{
 					eventForm.PaneLevel = PaneLevel.Schedule;
 					// On the Schedule folder the pane depends on the selected recurrence type,
 					// levels 5–9.
 					ChangeScheduleRecurrencePane(eventForm);
 				}
-				else if (pVal.IsItemPressed("1", EventState.es_BeforeAction))
+				else if (pVal.IsItemPressed("1", EventState.BeforeAction))
 				{
 					// Validation runs only in Add and Update mode. Find and OK mode pass through
 					// without checks.
@@ -77,7 +77,7 @@ namespace B1Print.View
 						ValidateAndSaveSchedule(pVal, eventForm);
 					}
 				}
-				else if(pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.es_AfterAction))
+				else if(pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.AfterAction))
 				{
 					// After a successful Add, the recurrence fields are cleared, defaults are set
 					// again and a new GUID is assigned, so the next schedule does not reuse the
@@ -89,14 +89,14 @@ namespace B1Print.View
 				{
 					OpenPreviewForm(pVal, eventForm);
 				}
-				else if (pVal.IsComboSelect(ComboBox.SelectMassConfigurtion, EventState.es_AfterAction))
+				else if (pVal.IsComboSelect(ComboBox.SelectMassConfigurtion, EventState.AfterAction))
 				{
 					// Clicking the Filter folder sends the event through the handler above, which
 					// rebuilds the report configuration list and the visible filter fields for the
 					// new configuration.
 					eventForm.Folders[string.Format("{0}_{1}", Folders.FolderPrefix, PaneLevel.Filter)].Click();
 				}
-				else if (pVal.IsComboSelect(ComboBox.RecurrenceType, EventState.es_AfterAction))
+				else if (pVal.IsComboSelect(ComboBox.RecurrenceType, EventState.AfterAction))
 				{
 					ChangeScheduleRecurrencePane(eventForm);
 				}

@@ -2,15 +2,12 @@ using System.Linq;
 using B1Print.Control;
 using B1Print.LRF;
 using B1Print.Model;
-using B1Print.Model.Extensions;
 using SAPbouiCOM;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.UI;
-using SBO.UI.Extensions;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
-using SBO.UI.FormItems.Extensions;
 
 namespace B1Print.View
 {
@@ -43,7 +40,7 @@ namespace B1Print.View
                 {
                     Update(eventForm, pVal);
                 }
-                else if (pVal.IsItemPressed(Button.TestEmail, EventState.No))
+                else if (pVal.IsItemPressed(Button.TestEmail))
                 {
                     TestSmtp(eventForm);
                 }
@@ -229,7 +226,7 @@ namespace B1Print.View
                     codesToRemoveDataTable.Rows.Add();
                     codesToRemoveDataTable.SetValue(DataTable.CodesToRemove.Columns.Code, codesToRemoveDataTable.Rows.Count - 1, code);
 
-                    matrix.Data.RemoveSelected(pVal, formDatasource, true);
+                    matrix.Data.RemoveSelected(pVal, formDatasource, true, SboTranslation.NoLineSelected);
                 }
             }
             else

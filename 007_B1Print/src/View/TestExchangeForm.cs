@@ -10,7 +10,6 @@ using SBO.QuariFen.LRF;
     using SBO.UI.FormItems;
 using SBO.UI.Events;
 using B1Print.Control;
-using BoFormBorderStyle = SBO.UI.BoFormBorderStyle;
 using Exception = System.Exception;
 
 namespace B1Print.View
@@ -78,7 +77,7 @@ namespace B1Print.View
             {
                 // An empty attachment list is passed. Both the subject and the body use the same
                 // fixed text.
-                ExchangeController.SendEmail(_exchangeConfiguration, new BindingList<EmailElement> { new EmailElement(EmailType.TO, emailAdress) }, "Test SMTP email", "Test SMTP email", new System.Collections.Generic.List<string>(), false, EmailBodyFormat.Html);
+                ExchangeController.SendEmail(_exchangeConfiguration, new BindingList<EmailElement> { new EmailElement(EmailType.To, emailAdress) }, "Test SMTP email", "Test SMTP email", new System.Collections.Generic.List<string>(), false, EmailBodyFormat.Html);
 
                 Notification.StatusbarSuccess(Translation.SendEmail);
             }

@@ -54,7 +54,7 @@ namespace B1Print.View
             base.EventItem(pVal, eventForm);
             // Handled before the action so the mail is sent before the OK button's default
             // handling. The form is closed afterwards whether or not sending succeeded.
-            if (pVal.FormTypeEx == FormType && pVal.IsItemPressed(Button.Ok, EventState.bes_BeforeAction))
+            if (pVal.FormTypeEx == FormType && pVal.IsItemPressed(Button.Ok, EventState.BeforeAction))
             {
                 SendTestMail(eventForm);
                 eventForm.Close();

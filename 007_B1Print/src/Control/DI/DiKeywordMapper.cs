@@ -6,7 +6,7 @@ namespace B1Print.Control.DI
     using B1Print.Model;
     using SAPbobsCOM;
     using SBO.Businesslogic;
-    using SBO.Businesslogic.B1DynamicSyntax;
+    using static SBO.Businesslogic.B1DynamicSyntax;
     using SBO.DataAccess;
     using SBO.DI;
     using SBO.ID;

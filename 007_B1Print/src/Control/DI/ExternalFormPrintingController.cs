@@ -167,8 +167,8 @@ namespace B1Print.Control.DI
                     case ReplaceType.Date:
                         value = DataLayer.GetValueAsDateTime(sql).ToString("yyyy-MM-dd");
                         break;
-                    case ReplaceType.Amount:
-                    case ReplaceType.Quantity:
+                    case ReplaceType.Currency:
+                    case ReplaceType.Number:
                         value = DataLayer.GetValueAsDouble(sql).ToString(CultureInfo.InvariantCulture);
                         break;
                     default:
@@ -198,8 +198,8 @@ namespace B1Print.Control.DI
                     case ReplaceType.Date:
                         value = DataLayer.GetValueAsDateTime(sql).ToString("yyyy-MM-dd");
                         break;
-                    case ReplaceType.Amount:
-                    case ReplaceType.Quantity:
+                    case ReplaceType.Currency:
+                    case ReplaceType.Number:
                         value = DataLayer.GetValueAsDouble(sql).ToString(CultureInfo.InvariantCulture);
                         break;
                     default:

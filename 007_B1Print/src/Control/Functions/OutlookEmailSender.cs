@@ -22,8 +22,8 @@ namespace B1Print.Control.Functions
         public static void CreateEmail(IEnumerable<EmailElement> emails, string subject, string body, IEnumerable<string> attachmentPaths, bool draft, Model.EmailBodyFormat emailBodyFormat)
         {
             string to = GetEmailsAsString(emails, EmailType.To);
-            string cc = GetEmailsAsString(emails, EmailType.CC);
-            string bcc = GetEmailsAsString(emails, EmailType.BCC);
+            string cc = GetEmailsAsString(emails, EmailType.Cc);
+            string bcc = GetEmailsAsString(emails, EmailType.Bcc);
 
             try
             {

@@ -8,7 +8,6 @@ using B1Print.Model;
 using Shared.Model;
 using SBO.QuariFen;
 using SBO.DI;
-using SBO.Functions.Clr.Extensions;
 using SBO.UI;
 using SBO.UI.FormItems;
 

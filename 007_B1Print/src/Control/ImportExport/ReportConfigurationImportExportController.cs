@@ -149,7 +149,7 @@ namespace B1Print.Control.ImportExport
                 // The matrix is reloaded from the data source; without it the rows written above
                 // stay hidden.
                 matrix.LoadFromDataSource();
-                matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.ChangeFormMode);
+                matrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
 
                 eventForm.Update();
                 GC.Collect();

@@ -95,7 +95,7 @@ namespace B1Print.Control.ImportExport
 
                 B1Matrix mxS = eventForm.Matrixes[matrixUid];
                 mxS.LoadFromDataSource();
-                mxS.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.reason_DataEntered);
+                mxS.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
 
                 eventForm.Update();
                 GC.Collect();

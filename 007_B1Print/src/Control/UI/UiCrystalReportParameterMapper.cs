@@ -64,7 +64,7 @@ namespace B1Print.Control.UI
 			// replacement on the result.
 			value = UiKeywordMapper.AdjustDocNumInAddSituations(eventForm, formDataObjectKey, value);
 			value = DynamicItemData.ReplaceDynamicKeywordsWithData(0,
-				eventForm, value, DynamicItemDataOutputStyle.Gui, formDataObjectKey);
+				eventForm, value, DynamicItemDataOutputStyle.RawStyle, formDataObjectKey);
 			value = B1DynamicSyntax.HandleSpecialSqlReplacement(value);
 			return value;
 		}

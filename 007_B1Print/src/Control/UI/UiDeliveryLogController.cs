@@ -4,7 +4,6 @@ using B1Print.Model;
 using SBO.Businesslogic;
 using SBO.DI;
 using SBO.Enviroment;
-using SBO.Extensions;
 using SBO.ID;
 using SBO.Logging;
 using SBO.UI;

@@ -68,7 +68,7 @@ namespace B1Print.Control.UI
             // The document number is adjusted before the dynamic keywords are filled in, so
             // add-mode forms resolve it; the SQL replacement runs last on the resolved text.
             string email = UiKeywordMapper.AdjustDocNumInAddSituations(eventForm, formDataObjectKey, directEmail);
-            email = DynamicItemData.ReplaceDynamicKeywordsWithData(0, eventForm, email, DynamicItemDataOutputStyle.SimpleDbSyntax, formDataObjectKey);
+            email = DynamicItemData.ReplaceDynamicKeywordsWithData(0, eventForm, email, DynamicItemDataOutputStyle.RawStyle, formDataObjectKey);
             email = B1DynamicSyntax.HandleSpecialSqlReplacement(email);
             return email;
         }

@@ -5,8 +5,9 @@ using B1Print.Model;
 using SAPbobsCOM;
 using SBO.Businesslogic;
 using SBO.DataAccess;
-using SBO.DI.B1BusinessObjects;
-using SBO.Localization;
+using Documents = SBO.DI.B1BusinessObjects.Documents;
+using Payments = SBO.DI.B1BusinessObjects.Payments;
+using ServiceCalls = SBO.DI.B1BusinessObjects.ServiceCalls;
 using SBO.UI;
 
 namespace B1Print.Control.UI
@@ -28,7 +29,7 @@ namespace B1Print.Control.UI
             // there to correct.
             result = AdjustDocNumInAddSituations(eventForm, formDataObjectKey, result);
 
-            result = DynamicItemData.ReplaceDynamicKeywordsWithData(executingAdapter: 0, form: eventForm, value: result, outputStyle: DynamicItemDataOutputStyle.DecimalSeparatedByComma, crystalKey: formDataObjectKey);
+            result = DynamicItemData.ReplaceDynamicKeywordsWithData(0, eventForm, result, DynamicItemDataOutputStyle.RawStyle, formDataObjectKey);
 
             // The document-specific keywords apply only to sales or purchase forms that have a
             // mapped header table. Their DocEntry is read from that table's data source.

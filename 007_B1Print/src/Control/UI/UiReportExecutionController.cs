@@ -372,7 +372,7 @@ namespace B1Print.Control.UI {
                 }
             }
 
-            postExecutionResult.CreatedEmails.Add(new CreatedEmail(recipientsToUse, subjectToUse, bodyToUse, reportAttachments, additionalAttachments, action, tempFolder, formDataObjectKey: null, runGuid: runGuid));
+            postExecutionResult.CreatedEmails.Add(new CreatedEmail(recipientsToUse, subjectToUse, bodyToUse, reportAttachments, additionalAttachments, action, tempFolder, externalFormPrintingData: null, runGuid: runGuid));
 
             return null;
 		}

@@ -31,7 +31,7 @@ namespace FunctionButtons.View.FunctionExecution
         var tempString = targetMenuUidOrParam.Substring(targetMenuUidOrParam.IndexOf("[$") + 2);
         var uidChange = false;
         var pos = 0;
-        while (!uidChange && pos <= tempString.Length)
+        while (!uidChange && pos < tempString.Length)
         {
           if (tempString.Substring(pos, 1) == "]")
           {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using B1Print.Control.Wizard.Interface;
 using B1Print.Model.Wizard.Interface;
 
 namespace B1Print.Model.Wizard.CrystalReportDefinitions

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using B1Print.Data;
 using B1Print.LRF;
 using SBO.UI;
 
@@ -53,7 +52,7 @@ namespace B1Print.Model.Wizard.ReportActions
                 // The file name uses the $[$5.0.0] placeholder in the attachment folder, with no
                 // subfolder per business partner.
                 return new ReportAction("RA-D007", "Save Dunning Reminder", ReportActionType.SaveReport, "Default Report Action to save a dunning reminder to PDF",
-                    null, null, null, new ReportActionSave(code: "RA-D007", type: ReportExportType.Pdf, path: "$[ATTACHMENT_FOLDER]\\Dunning reminder - $[$5.0.0]", createSubfoldersPerBusinessPartner: false),
+                    null, null, null, new ReportActionSave("RA-D007", ReportExportType.Pdf, "$[ATTACHMENT_FOLDER]\\Dunning reminder - $[$5.0.0]", false),
                     null, null, true);
             }
         }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using B1Print.Control.Wizard;
 
 namespace B1Print.Model.Wizard.ReportActions
 {
@@ -26,8 +25,8 @@ namespace B1Print.Model.Wizard.ReportActions
                                                           false, GroupType.DocLevel, EmailDeliveryMethod.Outlook,
                                                           true, recipients, null, EmailDeliveryMethod.Outlook, true, null,
                                                           null, null,
-                                                          showSendEmailToSapUserCheckBox: true,
-                                                          showEmailCategoryComboBox: true));
+                                                          true,
+                                                          true), null, null, null, null, null, false);
           }
         }
 
@@ -38,9 +37,8 @@ namespace B1Print.Model.Wizard.ReportActions
               // File name pattern matches the e-mail attachment name pattern.
               return new ReportAction("RA-D013", "Save Picklist Report", ReportActionType.SaveReport,
                                       "Default Report Action to save an Picklist to PDF", null, null, null,
-                                      reportActionSave:
                                         new ReportActionSave("RA-D013", ReportExportType.Pdf,
-                                                             @"$[ATTACHMENT_FOLDER]\$[OBJECTNAME] - $[$6.0.0]", false), excludeFormActionsList:true);
+                                                             @"$[ATTACHMENT_FOLDER]\$[OBJECTNAME] - $[$6.0.0]", false), null, null, true);
             }
         }
     }

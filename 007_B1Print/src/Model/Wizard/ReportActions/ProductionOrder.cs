@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using B1Print.Data;
 using SBO.QuariFen;
-using B1Print.Logic.Properties;
 
 namespace B1Print.Model.Wizard.ReportActions
 {
@@ -54,7 +52,7 @@ namespace B1Print.Model.Wizard.ReportActions
                 // The final argument is true for save and false for email, and the save path must
                 // keep the same code "RA-D017" in both places.
                 return new ReportAction("RA-D017", "Save Production Order Report", ReportActionType.SaveReport, "Default Report Action to save a Production Order  to PDF",
-                    null, null, null, new ReportActionSave(code: "RA-D017", type: ReportExportType.Pdf, path: "$[ATTACHMENT_FOLDER]\\$[OBJECTNAME] - $[$18.0.0]", createSubfoldersPerBusinessPartner: false),
+                    null, null, null, new ReportActionSave("RA-D017", ReportExportType.Pdf, "$[ATTACHMENT_FOLDER]\\$[OBJECTNAME] - $[$18.0.0]", false),
                     null, null, true);
             }
         }

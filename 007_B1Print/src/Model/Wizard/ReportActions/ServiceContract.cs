@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using B1Print.Control.Wizard;
 
 namespace B1Print.Model.Wizard.ReportActions
 {
@@ -32,8 +31,8 @@ namespace B1Print.Model.Wizard.ReportActions
                                                           false, GroupType.DocLevel, EmailDeliveryMethod.Outlook,
                                                           true, recipients, null, EmailDeliveryMethod.Outlook, true, null,
                                                           null, null,
-                                                          showSendEmailToSapUserCheckBox: true,
-                                                          showEmailCategoryComboBox: true));
+                                                          true,
+                                                          true), null, null, null, null, null, false);
           }
         }
 
@@ -45,9 +44,8 @@ namespace B1Print.Model.Wizard.ReportActions
               // attachment; not opened after creation.
               return new ReportAction("RA-D025", "Save Service Contract Report", ReportActionType.SaveReport,
                                       "Default Report Action to save a Service Contract to PDF", null, null, null,
-                                      reportActionSave:
                                         new ReportActionSave("RA-D025", ReportExportType.Pdf,
-                                                             @"$[ATTACHMENT_FOLDER]\$[OBJECTNAME_BP] - $[$10.0.0]", false), excludeFormActionsList:true);
+                                                             @"$[ATTACHMENT_FOLDER]\$[OBJECTNAME_BP] - $[$10.0.0]", false), null, null, true);
             }
         }
     }

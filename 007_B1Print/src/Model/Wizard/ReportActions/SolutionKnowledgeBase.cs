@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using B1Print.LRF;
-using B1Print.Model.DynamicDataSources;
 using SBO.DataAccess;
 
 namespace B1Print.Model.Wizard.ReportActions {

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using AddonVersioning;
 using B1Print.Model.Wizard.ReportActions;
-using B1Print.Data;
 using Microsoft.Exchange.WebServices.Data;
-using Elderix.Email;
 
 namespace B1Print.Model.Wizard.ReportConfigurations
 {

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using AddonVersioning;
-using B1Print.Data;
 using B1Print.View;
 using B1Print.Model.Wizard.ReportActions;
 using Microsoft.Exchange.WebServices.Data;
-using Elderix.Email;
 
 namespace B1Print.Model.Wizard.ReportConfigurations
 {

@@ -1,0 +1,105 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Tests.B1Print
+{
+    [Collection("Addon")]
+    public class ExecutionTests : IClassFixture<B1PrintData>
+    {
+        private readonly AddonFixture _addon;
+
+        public ExecutionTests(AddonFixture addon)
+        {
+            _addon = addon;
+        }
+
+        private static int Files(string folder)
+        {
+            return Directory.Exists(folder) ? Directory.GetFiles(folder, "*", SearchOption.AllDirectories).Length : 0;
+        }
+
+        [Fact]
+        public void PrintPdfAndEmailMenusRunTheConfigurationInsteadOfTheClient()
+        {
+            AddonFixture.Sql("UPDATE OINV SET Printed = 'N' WHERE DocEntry = 1");
+            _addon.Run("open 133 1");
+            int prints = Files(B1PrintData.PrintFolder), mails = Files(B1PrintData.MailFolder);
+            Assert.Contains("Printing report", _addon.Run("menu 520"));
+            Assert.Equal("Y", AddonFixture.Value("SELECT Printed FROM OINV WHERE DocEntry = 1"));
+            Assert.Equal(prints + 1, Files(B1PrintData.PrintFolder));
+            File.Delete(B1PrintData.InvoicePdf);
+            _addon.Run("menu 7176");
+            Assert.True(File.Exists(B1PrintData.InvoicePdf));
+            _addon.Run("menu 6657");
+            Assert.True(Files(B1PrintData.MailFolder) > mails);
+        }
+
+        [Fact]
+        public void PreviewShowsTheReportInTheInternalViewer()
+        {
+            AddonFixture.Sql("UPDATE [@BOY_85_ACTION] SET U_BOY_SHOW_VIEWER = 1 WHERE Code = 'RA-D002'");
+            _addon.Run("menu BOY_85_REFRESH");
+            _addon.Run("open 133 1");
+            Assert.Contains("opened: BOY_85_CVCFORM", _addon.Run("menu 519"));
+        }
+
+        [Fact]
+        public void AddModeBlocksOutputAndTheRightClickMenu()
+        {
+            _addon.Run("open 133");
+            Assert.Contains("Cannot execute B1 print and delivery in add or update mode", _addon.Run("menu 520"));
+            Assert.DoesNotContain("BOY_85_RC_HEADER", _addon.Run("rightclick 133"));
+            _addon.Run("close 133");
+        }
+
+        [Fact]
+        public void RightClickMenuRunsTheChosenConfiguration()
+        {
+            _addon.Run("open 133 1");
+            Assert.Contains("BOY_85_RC_HEADER", _addon.Run("rightclick 133"));
+            File.Delete(B1PrintData.InvoicePdf);
+            _addon.Run("menu BOY_85_REPPDF_1");
+            Assert.True(File.Exists(B1PrintData.InvoicePdf));
+        }
+
+        [Fact]
+        public void AddingADocumentRunsTheAddActionAndMarksItPrinted()
+        {
+            AddonFixture.Sql("UPDATE [@BOY_85_REP_CONFIGL] SET U_BOY_ADD = 'RA-D001'");
+            _addon.Run("menu BOY_85_REFRESH");
+            _addon.Run("open 133");
+            _addon.Run("set 133 4 C1");
+            Assert.Contains("Printing report", _addon.Run("click 133 1"));
+            Assert.Equal("Y", AddonFixture.Value("SELECT Printed FROM OINV WHERE DocEntry = (SELECT MAX(DocEntry) FROM OINV)"));
+        }
+
+        [Fact]
+        public void DeliveryLogRecordsEachActionAndShowsIt()
+        {
+            _addon.Run("open 133 1");
+            _addon.Run("menu 520");
+            Assert.Contains(AddonFixture.Rows("SELECT * FROM [@BOY_85_DEL_LOG]"), r => r.EndsWith("|1001|13|C1|Printed on printer Default printer, copies 1"));
+            _addon.Run("menu BOY_85_DEL_LOG");
+            _addon.Run("click BOY_85_DEL_LOG BOY_28");
+            Assert.Contains("Printed on printer", _addon.Run("show BOY_85_DEL_LOG"));
+        }
+
+        [Fact]
+        public void LayoutDesignerMenuOffersTheConfiguration()
+        {
+            _addon.Run("open 133 1");
+            _addon.Run("answer 2");
+            Assert.DoesNotContain("BOY_85_REP_CONFIG", _addon.Run("menu 5895"));
+            Assert.Contains("opened: BOY_85_REP_CONFIG", _addon.Run("menu 5895"));
+        }
+
+        [Fact]
+        public void DocumentPrintingResultGetsSelectButtons()
+        {
+            var form = _addon.Run("open 191") + _addon.Run("show 191");
+            Assert.Contains("\"Select All\"", form);
+            Assert.Contains("\"Select None\"", form);
+        }
+    }
+}

@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using SAPbouiCOM;
+using SBO.QuariFen;
+using UniversalFunctions.Control;
+using UniversalFunctions.Model;
+using WinForms = System.Windows.Forms;
+
+// 017 creates Shared and Universal Functions beside the module; buttons run Universal Functions.
+[assembly: Tests.AddonModule(typeof(Shared.Module))]
+[assembly: Tests.AddonModule(typeof(UniversalFunctions.Module))]
+[assembly: Tests.AddonModule(typeof(FunctionButtons.Module))]
+
+namespace Tests.FunctionButtons
+{
+    /// <summary>A customer C1 and a supplier S1, once the add-on runs (tests/Common).</summary>
+    public sealed class FunctionButtonsData
+    {
+        private static bool _filled;
+
+        public FunctionButtonsData()
+        {
+            new AddonFixture();
+            if (_filled)
+            {
+                return;
+            }
+
+            _filled = true;
+            // The file dialogs open on the user's desktop folder: here the test folder.
+            Directory.CreateDirectory(Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"));
+            File.WriteAllText(Path.Combine(Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"), "user-dirs.dirs"), "XDG_DESKTOP_DIR=\"" + AddonFixture.Folder + "\"\n");
+            AddonFixture.Sql("INSERT INTO OCRD (CardCode, CardName, CardType) VALUES ('C1', 'Alfa', 'C'), ('S1', 'Beta', 'S')");
+        }
+
+        public static string Run(string line)
+        {
+            return Client.Execute(line);
+        }
+
+        /// <summary>Closes every open form of a type, as the user does.</summary>
+        public static void CloseAll(string formType)
+        {
+            while (!Run("close " + formType).StartsWith("[error]"))
+            {
+            }
+        }
+
+        /// <summary>
+        /// Stores a configuration as the configuration form saves one (lines "caption|function[|uf|mb|args|active in OK mode]",
+        /// buttons BOY_99_1, BOY_99_2, ...), then reloads it and the event filter as the form does after saving.
+        /// </summary>
+        public static void Configure(string formType, string users, string userSetting, params string[] lines)
+        {
+            CloseAll(formType);
+            var code = global::FunctionButtons.Control.ConfigurationController.GetNextCode();
+            AddonFixture.Sql($"DELETE FROM [@BOY_BUTTONSL] WHERE Code IN (SELECT Code FROM [@BOY_BUTTONS_EX] WHERE U_BOY_FTEX = '{formType}')");
+            AddonFixture.Sql($"DELETE FROM [@BOY_BUTTONS_EX] WHERE U_BOY_FTEX = '{formType}'");
+            AddonFixture.Sql($"INSERT INTO [@BOY_BUTTONS_EX] (Code, Name, U_BOY_FTEX, U_BOY_USR, U_BOY_USRS, U_BOY_ISAC) VALUES ('{code}', '{code}', '{formType}', '{users}', '{userSetting}', 'Y')");
+            for (int i = 0; i < lines.Length; i++)
+            {
+                var l = (lines[i] + "|||||").Split('|');
+                AddonFixture.Sql("INSERT INTO [@BOY_BUTTONSL] (Code, LineId, U_KUID, U_BOY_K, U_BOY_KF, U_BOY_KU, U_BOY_MB, U_BOY_KM, U_BOY_KS, U_BOY_KT, U_BOY_KO) " +
+                                 $"VALUES ('{code}', {i + 1}, 'BOY_99_{i + 1}', '{l[0]}', '{l[1]}', '{l[2]}', '{l[3]}', '{l[4]}', 'Y', 'Y', '{(l[5] == "" ? "Y" : l[5])}')");
+            }
+
+            global::FunctionButtons.Control.ConfigurationController.Refresh();
+            Addon.SetupEventFilter();
+        }
+
+        /// <summary>A program that writes its arguments to a file of the test folder; the file's name comes out.</summary>
+        public static string Launcher(string name, out string output)
+        {
+            var script = Path.Combine(AddonFixture.Folder, name + ".sh");
+            output = Path.Combine(AddonFixture.Folder, name + ".txt");
+            File.WriteAllText(script, "#!/bin/sh\necho \"$@\" > '" + output + "'\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + script).WaitForExit();
+            return script;
+        }
+
+        /// <summary>What a program of <see cref="Launcher"/> was given (waits a little for it).</summary>
+        public static string Launched(string output)
+        {
+            for (int i = 0; i < 50 && !File.Exists(output); i++) Thread.Sleep(100);
+            Thread.Sleep(100);
+            return File.ReadAllText(output);
+        }
+
+        /// <summary>A Universal Function that shows a message on the status bar.</summary>
+        public static string MessageFunction(string text)
+        {
+            var configuration = global::UniversalFunctions.Model.Configuration.CreateEmptyInstance();
+            configuration.Code = global::UniversalFunctions.Control.ConfigurationController.GetNextCode();
+            configuration.Name = text;
+            configuration.Function = global::UniversalFunctions.Module.GetPaneLevelAsString(2);
+            configuration.Message = new ConfigurationMessage(text, "SS", false);
+            UdoController.AddUdoObject(configuration, false);
+            global::UniversalFunctions.Control.ConfigurationController.Refresh();
+            return configuration.Code;
+        }
+
+        /// <summary>
+        /// Right click on the active form and choose a context menu entry, in the client's order: right
+        /// click before (the add-on adds its entries), the entry's menu event, right click after. The
+        /// stand-in's rightclick command raises both right click events before it shows the menu, so the
+        /// test raises them itself.
+        /// </summary>
+        public static string RightClickAndChoose(string menu)
+        {
+            var form = Client.Application.Forms.ActiveForm;
+            var raise = typeof(Application).GetMethod("RaiseRightClickEvent", BindingFlags.NonPublic | BindingFlags.Instance);
+            raise.Invoke(Client.Application, new object[] { form, "", "", -1, true, new List<string>() });
+            var output = Client.Application.Menus.Exists(menu) ? Client.Application.Menus.Item(menu).String + "\n" + Run("menu " + menu) : "[no entry " + menu + "]";
+            raise.Invoke(Client.Application, new object[] { form, "", "", -1, false, new List<string>() });
+            return output;
+        }
+
+        /// <summary>
+        /// Runs a command that shows a file or folder dialog and answers it with the path, as its user
+        /// does (type the name or pick the folder, press the button).
+        /// </summary>
+        public static string AnswerDialog(string command, string path)
+        {
+            return AnswerDialog(() => Run(command), path);
+        }
+
+        public static string AnswerDialog(Func<string> action, string path)
+        {
+            var answerer = new Thread(() =>
+            {
+                for (int i = 0; i < 300; i++, Thread.Sleep(100))
+                {
+                    try
+                    {
+                        var dialog = WinForms.Application.OpenForms.Cast<WinForms.Form>().FirstOrDefault(f => f.Visible && f.Controls.OfType<WinForms.Button>().Any(b => b.Text == "Open" || b.Text == "Save" || b.Text == "OK"));
+                        if (dialog == null) continue;
+                        dialog.Invoke(new Action(() =>
+                        {
+                            var folder = dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(dialog) as WinForms.FolderBrowserDialog;
+                            if (folder != null) folder.SelectedPath = path;
+                            else dialog.Controls.OfType<WinForms.ComboBox>().First(c => c.DropDownStyle == WinForms.ComboBoxStyle.DropDown).Text = path;
+                            dialog.Controls.OfType<WinForms.Button>().First(b => b.Text == "Open" || b.Text == "Save" || b.Text == "OK").PerformClick();
+                        }));
+                        return;
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // the open forms changed while they were read
+                    }
+                }
+            }) { IsBackground = true };
+            answerer.Start();
+            var output = action();
+            answerer.Join();
+            return output;
+        }
+    }
+}
