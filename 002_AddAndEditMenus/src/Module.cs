@@ -9,6 +9,7 @@ using SBO.Feedback;
 using SBO.Feedback.Control;
 using SBO.Feedback.Model;
 using SBO.DI;
+using Metadata = SBO.DI.Metadata;
 using SBO.UI;
 using SBO.UI.Events;
 using SBO.UI.FormItems;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using AddAndEditMenus.LRF;
 using AddAndEditMenus.Model;
-using SBO.DataAccess.DataLayer;
+using static SBO.DataAccess.DataLayer;
 using SBO.DI;
 using SBO.Enviroment;
 using SBO.UI;

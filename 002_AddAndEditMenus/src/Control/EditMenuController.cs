@@ -5,7 +5,7 @@ using AddAndEditMenus.Model;
 using SBO.Enviroment;
 using SBO.Logging;
 using SBO.UI;
-using SBO.DataAccess.DataLayer;
+using static SBO.DataAccess.DataLayer;
 using SBO.DI;
 using SBO.UI.Events;
 

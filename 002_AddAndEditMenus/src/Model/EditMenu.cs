@@ -1,6 +1,5 @@
 using Shared.Model;
 using SBO;
-using SBO.DataAccess.DataLayer;
 
 namespace AddAndEditMenus.Model
 {

@@ -21,6 +21,7 @@ using BoFormBorderStyle = SAPbouiCOM.BoFormBorderStyle;
 using BoFormMode = SAPbouiCOM.BoFormMode;
 using BoOrderType = SAPbouiCOM.BoOrderType;
 using Button = SBO.UI.FormItems.B1Button;
+using ImportExportController = AddAndEditMenus.Control.ImportExportController;
 using Color = System.Drawing.Color;
 using MenuItem = SBO.UI.B1MenuItem;
 using SboTranslation = SBO.QuariFen.LRF.SboTranslation;
@@ -147,7 +148,7 @@ namespace AddAndEditMenus.View
                     pVal.ColUID == Matrixes.AddNewMenus.Columns.ImagePath &&
                     pVal.Row != 0)
                 {
-                    var filePath = OpenFileDialog.ChooseFile(CommonDialogFilterTypes.Images);
+                    var filePath = OpenFileDialog.ChooseFile(CommonDialogFilterTypes.SapSupportedImageTypes);
                     if (!string.IsNullOrEmpty(filePath))
                     {
                         eventForm.Matrixes[pVal.ItemUID].Columns[pVal.ColUID].SetValue(pVal.Row, filePath);
@@ -332,8 +333,8 @@ namespace AddAndEditMenus.View
                 eventForm.Freeze();
                 B1DBDatasource datasourceExistingMenu = eventForm.DBDatasources["@BOY_60_EEM"];
                 B1Matrix matrixExsitingMenu = eventForm.Matrixes[Matrixes.EditExistingMenus.Uid];
-                matrixExsitingMenu.Data.Add(pVal, datasourceExistingMenu, focusOnNewRow: true,
-                                          focalColumnUid: Matrixes.EditExistingMenus.Columns.MenuUid, allowChange: false);
+                matrixExsitingMenu.Data.Add(pVal, datasourceExistingMenu, false,
+                                          Matrixes.EditExistingMenus.Columns.MenuUid);
             }
             finally
             {
@@ -432,15 +433,15 @@ namespace AddAndEditMenus.View
                 B1DBDatasource datasourceNewMenus = eventForm.DBDatasources["@BOY_60_ANM"];
                 B1Matrix matrixNewMenus = eventForm.Matrixes[Matrixes.AddNewMenus.Uid];
 
-                matrixNewMenus.Data.Add(pVal, datasourceNewMenus, focusOnNewRow: true,
-                                          focalColumnUid: Matrixes.AddNewMenus.Columns.MenuUid, allowChange: false);
+                matrixNewMenus.Data.Add(pVal, datasourceNewMenus, false,
+                                          Matrixes.AddNewMenus.Columns.MenuUid);
 
                 // The suggestion is computed from every Menu UID in the data source, including the
                 // empty row that was just added.
                 IEnumerable<string> menuUidCollection = from row in datasourceNewMenus.Rows
                                                         select row.GetValueAsString("U_BOY_60_MU");
 
-                string suggestedMenuUid = NewMenuUidSuggestionController.GetNextSuggestedMenuUid(menuUidCollection);
+                string suggestedMenuUid = UniversalFunctions.Functions.ContentCreator.Control.NewItemUidController.GetNextSuggestedMenuUid(menuUidCollection);
 
                 // The new row is the last record, Size - 1, so the suggested UID goes into that
                 // row. LoadFromDataSource then shows it before focus moves to the Title cell.
@@ -469,18 +470,23 @@ namespace AddAndEditMenus.View
         /// The outer catch handles errors from the file dialog; the inner catch reports failures
         /// while importing the chosen file.
         /// </summary>
-        private static void Import(B1Form eventForm)
+        private void Import(B1Form eventForm)
         {
             try
             {
-                string fullFileName = OpenFileDialog.ChooseFile(CommonDialogFilterTypes.XmlFiles);
+                string fullFileName = OpenFileDialog.ChooseFile(CommonDialogFilterTypes.Xml);
 
                 if (!string.IsNullOrEmpty(fullFileName))
                 {
                     try
                     {
                         var ioController = new ImportExportController();
+                        // the imported lines replace the saved ones, so these are deleted when "1" is pressed
+                        var addMenuCodes = eventForm.DBDatasources["@BOY_60_ANM"].Rows.Select(row => row.GetValueAsString("Code")).Where(code => code != string.Empty).ToList();
+                        var editMenuCodes = eventForm.DBDatasources["@BOY_60_EEM"].Rows.Select(row => row.GetValueAsString("Code")).Where(code => code != string.Empty).ToList();
                         ioController.ImportFromXml(fullFileName, eventForm, Matrixes.AddNewMenus.Uid, Matrixes.EditExistingMenus.Uid);
+                        _linesToDeleteAddNewMenus.AddRange(addMenuCodes.Except(_linesToDeleteAddNewMenus));
+                        _linesToDeleteEditExistingMenus.AddRange(editMenuCodes.Except(_linesToDeleteEditExistingMenus));
                         // The imported data is only in the form; switching to update mode means it
                         // is written to the tables when "1" is pressed.
                         eventForm.SwitchToUpdate();
@@ -513,7 +519,7 @@ namespace AddAndEditMenus.View
 
             try
             {
-                string fullFileName = SaveFileDialog.ChooseFile(CommonDialogFilterTypes.XmlFiles);
+                string fullFileName = SaveFileDialog.ChooseFile(CommonDialogFilterTypes.Xml);
 
                 if (!string.IsNullOrEmpty(fullFileName))
                 {
@@ -678,50 +684,50 @@ namespace AddAndEditMenus.View
                 B1Matrix matrixAddNew = form.Matrixes.AddToPane(Panelevel.AddNewMenus, Matrixes.AddNewMenus.Uid,
                                                               615, 435, BoMatrixSelect.ms_Auto);
                 matrixAddNew.Columns.AddEditText(Matrixes.AddNewMenus.Columns.Hash,
-                                               width: 20, isEditable: false);
+                                               "#", 20, false, true);
                 matrixAddNew.Columns.AddEditText(Matrixes.AddNewMenus.Columns.MenuUid, SboTranslation.MenuUid,
-                                               60, datasource: "@BOY_60_ANM", datasourceColumnUid: "U_BOY_60_MU");
+                                               60, true, true, "@BOY_60_ANM", "U_BOY_60_MU");
                 matrixAddNew.Columns.AddEditText(Matrixes.AddNewMenus.Columns.Title, SboTranslation.Title,
-                                               100, datasource: "@BOY_60_ANM", datasourceColumnUid: "U_BOY_60_T");
+                                               100, true, true, "@BOY_60_ANM", "U_BOY_60_T");
                 matrixAddNew.Columns.AddEditText(Matrixes.AddNewMenus.Columns.ParentMenuUid, Translation.ParentMenuUid,
-                                               90, datasource: "@BOY_60_ANM", datasourceColumnUid: "U_BOY_60_PMU");
+                                               90, true, true, "@BOY_60_ANM", "U_BOY_60_PMU");
                 matrixAddNew.Columns.AddEditText(Matrixes.AddNewMenus.Columns.Position, Translation.Position,
-                                               50, datasource: "@BOY_60_ANM", datasourceColumnUid: "U_BOY_60_P");
+                                               50, true, true, "@BOY_60_ANM", "U_BOY_60_P");
                 matrixAddNew.Columns.AddEditText(Matrixes.AddNewMenus.Columns.Users, SboTranslation.Users,
-                                               50, datasource: "@BOY_60_ANM", datasourceColumnUid: "U_BOY_60_U");
+                                               50, true, true, "@BOY_60_ANM", "U_BOY_60_U");
                 matrixAddNew.Columns.AddComboBox(Matrixes.AddNewMenus.Columns.UserSettings, Translation.UserSettings,
-                                               80, datasource: "@BOY_60_ANM", datasourceColumnUid: "U_BOY_60_US");
+                                               80, true, true, "@BOY_60_ANM", "U_BOY_60_US");
                 matrixAddNew.Columns.AddEditText(Matrixes.AddNewMenus.Columns.ImagePath, Translation.ImagePath,
-                                               80, datasource: "@BOY_60_ANM", datasourceColumnUid: "U_BOY_60_IP");
+                                               80, true, true, "@BOY_60_ANM", "U_BOY_60_IP");
                 B1Column c = matrixAddNew.Columns.AddLinkedButton(Matrixes.AddNewMenus.Columns.Function, Translation.Function,
-                                                                65, datasource: "@BOY_60_ANM", datasourceColumnUid: "U_BOY_60_F");
+                                                                65, true, true, "@BOY_60_ANM", "U_BOY_60_F");
                 matrixAddNew.Columns.AddEditText(Matrixes.AddNewMenus.Columns.Code,
-                                               width: 0, isEditable: false, isVisible: false, datasource: "@BOY_60_ANM", datasourceColumnUid: "Code");
+                                               "", 0, false, false, "@BOY_60_ANM", "Code");
                 matrixAddNew.Columns.AddComboBox(Matrixes.AddNewMenus.Columns.Category, SboTranslation.Category,
-                                               80, datasource: "@BOY_60_ANM", datasourceColumnUid: "U_BOY_60_CAT");
+                                               80, true, true, "@BOY_60_ANM", "U_BOY_60_CAT");
                 c.SetChooseFromList(ChooseFromLists.UniversalFunction, "Code");
 
                 B1Matrix matrixEditExsisting = form.Matrixes.AddToPane(Panelevel.EditExistingMenus,
                                                                        Matrixes.EditExistingMenus.Uid, 615,
                                                                        435, BoMatrixSelect.ms_Auto);
                 matrixEditExsisting.Columns.AddEditText(Matrixes.EditExistingMenus.Columns.Hash,
-                                                      width: 20, isEditable: false);
+                                                      "#", 20, false, true);
                 matrixEditExsisting.Columns.AddEditText(Matrixes.EditExistingMenus.Columns.MenuUid,
-                                                      caption: SboTranslation.MenuUid, width: 60,
-                                                      datasource: "@BOY_60_EEM",
-                                                      datasourceColumnUid: "U_BOY_60_MU2");
+                                                      SboTranslation.MenuUid, 60, true, true,
+                                                      "@BOY_60_EEM",
+                                                      "U_BOY_60_MU2");
                 matrixEditExsisting.Columns.AddEditText(Matrixes.EditExistingMenus.Columns.OriginalTitle,
-                                                      Translation.OriginalTitle, 60, isEditable: false,
-                                                      datasource: "@BOY_60_EEM",
-                                                      datasourceColumnUid: "U_BOY_60_OT");
+                                                      Translation.OriginalTitle, 60, false, true,
+                                                      "@BOY_60_EEM",
+                                                      "U_BOY_60_OT");
                 matrixEditExsisting.Columns.AddEditText(Matrixes.EditExistingMenus.Columns.NewTitle, Translation.NewTitle,
-                                                      140, datasource: "@BOY_60_EEM",
-                                                      datasourceColumnUid: "U_BOY_60_NT");
+                                                      140, true, true, "@BOY_60_EEM",
+                                                      "U_BOY_60_NT");
                 matrixEditExsisting.Columns.AddComboBox(Matrixes.EditExistingMenus.Columns.Category, SboTranslation.Category,
-                                                      80, datasource: "@BOY_60_EEM",
-                                                      datasourceColumnUid: "U_BOY_60_CAT");
+                                                      80, true, true, "@BOY_60_EEM",
+                                                      "U_BOY_60_CAT");
                 matrixEditExsisting.Columns.AddEditText(Matrixes.EditExistingMenus.Columns.Code,
-                                                      width: 0, isEditable: false, isVisible: false, datasource: "@BOY_60_EEM", datasourceColumnUid: "Code");
+                                                      "", 0, false, false, "@BOY_60_EEM", "Code");
                 matrixEditExsisting.AutoResizeColumns();
 
                 var folderNames = new TabNames
@@ -880,7 +886,7 @@ namespace AddAndEditMenus.View
                 eventForm.Freeze();
 
                 B1Matrix matrixExsiting = eventForm.Matrixes[Matrixes.EditExistingMenus.Uid];
-                int selectedRow = matrixExsiting.GetNextSelectedRow(rowOffset: 0, orderType: BoOrderType.ot_SelectionOrder);
+                int selectedRow = matrixExsiting.GetNextSelectedRow(0, BoOrderType.ot_SelectionOrder);
 
                 if (selectedRow <= 0)
                 {
