@@ -284,4 +284,96 @@ namespace B1TimeTask
             }
         }
     }
+
+    /// <summary>
+    /// Table and column names the report SQL uses (the values of Tables), and the column ids of
+    /// the report grids.
+    /// </summary>
+    public struct Constants
+    {
+        public struct Tasks
+        {
+            public const string TableName = Tables.Task.Uid;
+
+            public struct Columns
+            {
+                public const string Description = Tables.Task.Fields.Description;
+                public const string StartDate = Tables.Task.Fields.Date;
+                public const string EndDate = Tables.Task.Fields.ExpectedBillingDate;
+                public const string Billable = Tables.Task.Fields.BillingType;
+                public const string ConnectedType = Tables.Task.Fields.ConnectedObjectType;
+                public const string CostCenter1 = Tables.Task.Fields.ProfitCentre1;
+                public const string CostCenter2 = Tables.Task.Fields.ProfitCentre2;
+                public const string CostCenter3 = Tables.Task.Fields.ProfitCentre3;
+                public const string CostCenter4 = Tables.Task.Fields.ProfitCentre4;
+                public const string CostCenter5 = Tables.Task.Fields.ProfitCentre5;
+                public const string Owner = Tables.Task.Fields.Owner;
+                public const string TaskType = Tables.Task.Fields.TaskType;
+                public const string BpCode = Tables.Task.Fields.CardCode;
+                public const string Status = Tables.Task.Fields.TaskStatus;
+            }
+        }
+
+        public struct TaskTypes
+        {
+            public const string TableName = Tables.TaskType.Uid;
+        }
+
+        public struct TaskState
+        {
+            public const string TableName = Tables.TaskStatus.Uid;
+        }
+
+        public struct AllocateEmployee
+        {
+            public const string TableName = Tables.AllocatedEmployee.Uid;
+
+            public struct Columns
+            {
+                public const string EmpId = Tables.AllocatedEmployee.Fields.EmployeeId;
+                public const string Hours = Tables.AllocatedEmployee.Fields.AllocatedHours;
+            }
+        }
+
+        public struct TimeRecording
+        {
+            public const string TableName = Tables.Registrations.Uid;
+
+            public struct Columns
+            {
+                public const string TaskFk = Tables.Registrations.Fields.TaskId;
+                public const string EmpFk = Tables.Registrations.Fields.EmployeeId;
+            }
+        }
+
+        public struct B1Values
+        {
+            /// <summary>
+            /// Column ids of the task report grids (the DataTable columns of the report forms).
+            /// </summary>
+            public struct PresentTasksColNames
+            {
+                public const string Id = "BOY_02a";
+                public const string CustomerId = "BOY_02b";
+                public const string Customer = "BOY_02c";
+                public const string Note = "BOY_02d";
+                public const string StartDate = "BOY_02e";
+                public const string FinishDate = "BOY_02f";
+                public const string Status = "BOY_02g";
+                public const string AllocHours = "BOY_02h";
+                public const string RemainingHours = "BOY_02i";
+                public const string Type = "BOY_02j";
+                public const string Billable = "BOY_02k";
+                public const string CostCenter1 = "BOY_02l";
+                public const string CostCenter2 = "BOY_02m";
+                public const string CostCenter3 = "BOY_02n";
+                public const string CostCenter4 = "BOY_02o";
+                public const string CostCenter5 = "BOY_02p";
+                public const string Owner = "BOY_02q";
+                public const string TouchedHours = "BOY_02r";
+                public const string SelectedEmployee = "BOY_02r";
+                public const string GeneralWorkedHours = "BOY_02s";
+            }
+        }
+    }
 }

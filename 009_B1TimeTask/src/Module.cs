@@ -52,12 +52,12 @@ namespace B1TimeTask
             Metadata.UserDefinedTables.Add("BOY_38_CONFIG", "B1TT: Configuration", BoUTBTableType.bott_NoObject, ref metadataChanges);
             // This lines table serves as the child table of the task object in SetupUDO, so it
             // must exist before that object is registered.
-            Metadata.UserDefinedTables.Add("BOY_38_ALLOC_EMP", "B1TT: AllocatedEmployees", BoUTBTableType.bott_MasterDataLines, ref metadataChanges);
-            Metadata.UserDefinedTables.Add("BOY_38_TASK", "B1TT: Task", BoUTBTableType.bott_MasterData, ref metadataChanges);
-            Metadata.UserDefinedTables.Add("BOY_38_TIMEREG_EX", "B1TT: Time registration", BoUTBTableType.bott_MasterData, ref metadataChanges);
+            Metadata.UserDefinedTables.Add("BOY_38_ALLOC_EMP", "B1TT: AllocatedEmployees", BoUTBTableType.bott_DocumentLines, ref metadataChanges);
+            Metadata.UserDefinedTables.Add("BOY_38_TASK", "B1TT: Task", BoUTBTableType.bott_Document, ref metadataChanges);
+            Metadata.UserDefinedTables.Add("BOY_38_TIMEREG_EX", "B1TT: Time registration", BoUTBTableType.bott_Document, ref metadataChanges);
             Metadata.UserDefinedTables.Add("BOY_38_TASK_TYPE", "B1TT: Task types", BoUTBTableType.bott_NoObject, ref metadataChanges);
             Metadata.UserDefinedTables.Add("BOY_38_TASK_STAT", "B1TT: Task status", BoUTBTableType.bott_NoObject, ref metadataChanges);
-            Metadata.UserDefinedTables.Add("BOY_38_WWT", "B1TT: Work week template", BoUTBTableType.bott_MasterData, ref metadataChanges);
+            Metadata.UserDefinedTables.Add("BOY_38_WWT", "B1TT: Work week template", BoUTBTableType.bott_Document, ref metadataChanges);
             Metadata.UserDefinedTables.Add("BOY_38_FAV", "B1TT: Favorites", BoUTBTableType.bott_NoObject, ref metadataChanges);
         }
 
@@ -114,17 +114,17 @@ namespace B1TimeTask
         {
             base.SetupFields(ref metadataChanges);
 //Config Table
-            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_CONFIG", "BOY_DEFBILASD", "Default Billing As Draft", 1, "N", metadataChanges: ref metadataChanges);
-            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_CONFIG", "BOY_AAPPROVE", "Automatic Approval", 1, "N", metadataChanges: ref metadataChanges);
-            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_CONFIG", "BOY_DEFBILTYPE", "Default Billing As Draft", 20, "13", metadataChanges: ref metadataChanges);
+            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_CONFIG", "BOY_DEFBILASD", "Default Billing As Draft", 1, "N", false, metadataChanges: ref metadataChanges);
+            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_CONFIG", "BOY_AAPPROVE", "Automatic Approval", 1, "N", false, metadataChanges: ref metadataChanges);
+            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_CONFIG", "BOY_DEFBILTYPE", "Default Billing Type", 20, "13", false, metadataChanges: ref metadataChanges);
             // The default is stored as the integer value of the enum. Renumbering
             // TransportRegistration would change what existing rows mean.
-            Metadata.UserDefinedFields.AddNumeric("BOY_38_CONFIG", "BOY_TUR", "DefaultTransportUnitReg", 11, Convert.ToInt32(TransportRegistration.No).ToString(), metadataChanges: ref metadataChanges);
+            Metadata.UserDefinedFields.AddNumeric("BOY_38_CONFIG", "BOY_TUR", "DefaultTransportUnitReg", 11, Convert.ToInt32(TransportRegistration.No).ToString(), false, metadataChanges: ref metadataChanges);
             Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_CONFIG", "BOY_TURI", "DefaultTransportUnitRegItem", 20, metadataChanges: ref metadataChanges);
-            Metadata.UserDefinedFields.AddNumeric("BOY_38_CONFIG", "BOY_TTR", "DefaultTransportTimeReg", 11, Convert.ToInt32(TransportTimeRegistration.No).ToString(), metadataChanges: ref metadataChanges);
+            Metadata.UserDefinedFields.AddNumeric("BOY_38_CONFIG", "BOY_TTR", "DefaultTransportTimeReg", 11, Convert.ToInt32(TransportTimeRegistration.No).ToString(), false, metadataChanges: ref metadataChanges);
             Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_CONFIG", "BOY_TTRI", "DefaultTransportTimeRegItem", 20, metadataChanges: ref metadataChanges);
             // Billing type starts as Undefined until it is configured.
-            Metadata.UserDefinedFields.AddNumeric("BOY_38_CONFIG", "BOY_BF", "DefaultBillingFormat", 11, Convert.ToInt32(BillingType.Undefined).ToString(), metadataChanges: ref metadataChanges);
+            Metadata.UserDefinedFields.AddNumeric("BOY_38_CONFIG", "BOY_BF", "DefaultBillingFormat", 11, Convert.ToInt32(BillingType.Undefined).ToString(), false, metadataChanges: ref metadataChanges);
             Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_CONFIG", "BOY_CT", "DefaultConnectionType", 8, metadataChanges: ref metadataChanges);
             // The flag after the default value is passed only for the three status-default fields.
             Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_CONFIG", "BOY_TSHR", "DefaultTaskStatusForHourlyRate", 8, "O", true, metadataChanges: ref metadataChanges);
@@ -139,11 +139,11 @@ namespace B1TimeTask
             Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_CONFIG", "BOY_TITEM", "DefaultTimeItem", 20, metadataChanges: ref metadataChanges);
             Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_CONFIG", "BOY_TASKTYPE", "DefaultTaskType", 8, metadataChanges: ref metadataChanges);
             Metadata.UserDefinedFields.AddText("BOY_38_CONFIG", "BOY_TTAMINS", "TT Administrators", metadataChanges: ref metadataChanges);
-            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_CONFIG", "BOY_OCSARFT", "Owner can see all task regs", 1, "N", metadataChanges: ref metadataChanges);
+            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_CONFIG", "BOY_OCSARFT", "Owner can see all task regs", 1, "N", false, metadataChanges: ref metadataChanges);
 //Task status table
-            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_TASK_STAT", "BOY_CAN_REG", "Can register hours", 1, UserDefinedFieldsValidValues.Common.YesNo, "Y", metadataChanges: ref metadataChanges);
-            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_TASK_STAT", "BOY_CAN_BILL", "Can be billed", 1, UserDefinedFieldsValidValues.Common.YesNo, "Y", metadataChanges: ref metadataChanges);
-            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_TASK_STAT", "BOY_TIE", "Task is editable", 1, UserDefinedFieldsValidValues.Common.YesNo, "Y", metadataChanges: ref metadataChanges);
+            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_TASK_STAT", "BOY_CAN_REG", "Can register hours", 1, UserDefinedFieldsValidValues.Common.YesNo, "Y", false, metadataChanges: ref metadataChanges);
+            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_TASK_STAT", "BOY_CAN_BILL", "Can be billed", 1, UserDefinedFieldsValidValues.Common.YesNo, "Y", false, metadataChanges: ref metadataChanges);
+            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_TASK_STAT", "BOY_TIE", "Task is editable", 1, UserDefinedFieldsValidValues.Common.YesNo, "Y", false, metadataChanges: ref metadataChanges);
 // INV1 table for invoice.
             Metadata.UserDefinedFields.AddText("INV1", "BOY_38_EXT_REM", "External Remarks", metadataChanges: ref metadataChanges);
             Metadata.UserDefinedFields.AddText("INV1", "BOY_38_TIME_REGS", "Time Registrations", metadataChanges: ref metadataChanges);
@@ -183,12 +183,12 @@ namespace B1TimeTask
             Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_TASK", "BOY_STAT", "Status", 8, "BOY_38_TASK_STAT", metadataChanges: ref metadataChanges);
             Metadata.UserDefinedFields.AddPrice("BOY_38_TASK", "BOY_INV_AM", "Invoiced amount", metadataChanges: ref metadataChanges);
             Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_TASK", "BOY_INV_AM_C", "Currency", 3, metadataChanges: ref metadataChanges);
-            Metadata.UserDefinedFields.AddNumeric("BOY_38_TASK", "BOY_USETR", "UseTransportRegistration", 11, Convert.ToInt32(TransportRegistration.No).ToString(), metadataChanges: ref metadataChanges);
-            Metadata.UserDefinedFields.AddNumeric("BOY_38_TASK", "BOY_USETTR", "UseTransportTimeRegistration", 11, Convert.ToInt32(TransportTimeRegistration.No).ToString(), metadataChanges: ref metadataChanges);
+            Metadata.UserDefinedFields.AddNumeric("BOY_38_TASK", "BOY_USETR", "UseTransportRegistration", 11, Convert.ToInt32(TransportRegistration.No).ToString(), false, metadataChanges: ref metadataChanges);
+            Metadata.UserDefinedFields.AddNumeric("BOY_38_TASK", "BOY_USETTR", "UseTransportTimeRegistration", 11, Convert.ToInt32(TransportTimeRegistration.No).ToString(), false, metadataChanges: ref metadataChanges);
             Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_TASK", "BOY_USETRIC", "TransRegistrationItemCode", 20, metadataChanges: ref metadataChanges);
             Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_TASK", "BOY_USETTRIC", "TransTimeRegistrationItemCode", 20, metadataChanges: ref metadataChanges);
             // The owner field defaults to the text "-1".
-            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_TASK", "BOY_OWNER", "Owner", 30, "-1", metadataChanges: ref metadataChanges);
+            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_TASK", "BOY_OWNER", "Owner", 30, "-1", false, metadataChanges: ref metadataChanges);
 //Time registration table
             Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_TIMEREG_EX", "BOY_TASKFK", "Task id", 13, metadataChanges: ref metadataChanges);
             Metadata.UserDefinedFields.AddQuantity("BOY_38_TIMEREG_EX", "BOY_HOURS", "Hours", metadataChanges: ref metadataChanges);
@@ -199,8 +199,8 @@ namespace B1TimeTask
             Metadata.UserDefinedFields.AddDate("BOY_38_TIMEREG_EX", "BOY_DT", "Date", metadataChanges: ref metadataChanges);
             // Both the invoiced and approved flags start as "N", so new registrations are neither
             // invoiced nor approved until they are changed.
-            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_TIMEREG_EX", "BOY_INV", "Is invoiced", 1, "N", metadataChanges: ref metadataChanges);
-            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_TIMEREG_EX", "BOY_APP_EMP", "Approved", 1, "N", metadataChanges: ref metadataChanges);
+            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_TIMEREG_EX", "BOY_INV", "Is invoiced", 1, "N", false, metadataChanges: ref metadataChanges);
+            Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_TIMEREG_EX", "BOY_APP_EMP", "Approved", 1, "N", false, metadataChanges: ref metadataChanges);
             Metadata.UserDefinedFields.AddNumeric("BOY_38_TIMEREG_EX", "BOY_DE", "Invoice DocEntry", 11, metadataChanges: ref metadataChanges);
             Metadata.UserDefinedFields.AddAlphaRegular("BOY_38_TIMEREG_EX", "BOY_DOTY", "Invoice DocType", 11, metadataChanges: ref metadataChanges);
             Metadata.UserDefinedFields.AddQuantity("BOY_38_TIMEREG_EX", "BOY_TRANS", "Transportation", metadataChanges: ref metadataChanges);
@@ -233,7 +233,7 @@ namespace B1TimeTask
             Metadata.UserDefinedFields.AddQuantity("BOY_38_FAV", "BOY_TRANU", "B1TT: Tranport Unit", metadataChanges: ref metadataChanges);
             Metadata.UserDefinedFields.AddQuantity("BOY_38_FAV", "BOY_TRANT", "B1TT: Transport Time", metadataChanges: ref metadataChanges);
 //Item master data
-            Metadata.UserDefinedFields.AddAlphaRegular("OITM", "BOY_38_IISW", StringHelper.ShortenString(LRF.Translation.IncludeInTaskWizard,30), 1, UserDefinedFieldsValidValues.Common.YesNo, "N", metadataChanges: ref metadataChanges);
+            Metadata.UserDefinedFields.AddAlphaRegular("OITM", "BOY_38_IISW", StringHelper.ShortenString(LRF.Translation.IncludeInTaskWizard,30), 1, UserDefinedFieldsValidValues.Common.YesNo, "N", false, metadataChanges: ref metadataChanges);
         }
 
         /// <summary>
@@ -295,6 +295,7 @@ namespace B1TimeTask
             // add-on resource folder.
             currentMenu = B1MenuItem.MainMenu.AddMenuHeader("BOY_38_HEADER", LRF.Translation.B1TimeTask, 99, menuImageFileName);
             currentMenu.AddMenuItem("BOY_38_TASK", LRF.Translation.Task);
+            currentMenu.AddMenuItem("BOY_38_TASK_WIZ", LRF.Translation.TaskCreationWizard);
             currentMenu.AddMenuItem("BOY_38_WK_SH", LRF.Translation.WorkSheetWeek);
             currentMenu.AddMenuItem("BOY_38_TIME_SHORT", LRF.Translation.TimeRegistration);
             // Billing and reports get their own sub-headers under the main header.
@@ -438,7 +439,7 @@ namespace B1TimeTask
         public override void PostLicenseCheck(Status licenseStatus)
         {
             base.PostLicenseCheck(licenseStatus);
-            if (licenseStatus != Status.LicenseValid)
+            if (licenseStatus != Status.Valid)
             {
                 RemoveMenuItems();
             }
@@ -453,7 +454,7 @@ namespace B1TimeTask
             // This loads every task just to count them, so the cost grows with the number of
             // tasks.
             feedbackModule.AddEntry(new ModuleEntry("Number of Tasks", TaskController.GetTasks().Count,Operation.Set));
-            feedbackModule.AddEntry(new ModuleEntry("Billing Wizard runs", Feedback.BillingRuns, Operation.Increase));
+            feedbackModule.AddEntry(new ModuleEntry("Billing Wizard runs", Feedback.BillingRuns, Operation.Sum));
         return feedbackModule;
         }
     }

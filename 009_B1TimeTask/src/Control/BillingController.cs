@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using B1Time_Task;
 using B1TimeTask.Model;
-using B1TimeTask.Repository;
 
 namespace B1TimeTask.Control
 {

@@ -15,6 +15,8 @@ namespace B1TimeTask.Control
     /// </summary>
     public static class ConnectedObjectController
     {
+        public const string TypeCodeBusinessPartner = "2";
+        public const string TypeCodeSalesOrder = "17";
         private static List<IConnectedObject> _existingObjects;
 
         /// <summary>

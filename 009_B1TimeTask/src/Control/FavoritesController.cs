@@ -5,7 +5,6 @@ using B1TimeTask.Model;
 using SBO;
 using SBO.DataAccess;
 using SBO.DI;
-using SBO.DI.Extensions;
 using SBO.Logging;
 
 namespace B1TimeTask.Control
@@ -64,12 +63,12 @@ namespace B1TimeTask.Control
 
                 var results = batchController.AddOrUpdate(favorites.Cast<IB1Object>(), true, true);
 
-                if (results.Any(x => x.ResultType == DatabaseOperationResultType.Error))
+                if (results.Any(x => x.ResultType == DatabaseOperationResultType.Failure))
                 {
                     Transactions.EndAndRollback();
                     // This exception is caught by the catch block below, so callers never see it;
                     // the changes are rolled back there.
-                    throw new Exception("Could not update favorites: " + results.First(x => x.ResultType == DatabaseOperationResultType.Error).Message);
+                    throw new Exception("Could not update favorites: " + results.First(x => x.ResultType == DatabaseOperationResultType.Failure).Message);
                 }
             }
             catch

@@ -14,7 +14,7 @@ namespace B1TimeTask.Control
 		{
 			// Only the column name is formatted in; the item code goes in as a parameter of length
 			// 254.
-			var query = string.Format("SELECT U_{0} FROM OITM WHERE ItemCode = @ItemCode", Model.Item.FieldName_IncludeItemsInWizard);
+			var query = string.Format("SELECT U_{0} FROM OITM WHERE ItemCode = @ItemCode", Tables.ItemMasterData.IncludeInSalesWizard);
             
 			var command = new DataLayerCommand(query);
 			command.AddParameter("@ItemCode", itemCode, 254);

@@ -201,7 +201,7 @@ namespace B1TimeTask.Control
             query.AppendFormat(" WHERE (T0.U_{0} = {1} OR {2})", Registration.FieldName_EmployeeId, employeeId, taskOwnerPermission);
             // MIN over no rows yields NULL; GetValueAsInteger is relied on elsewhere here to treat
             // that as 0.
-            return query.ToString().GetValueAsInteger();
+            return DataLayer.GetValueAsInteger(query.ToString());
         }
 
         /// <summary>
@@ -221,7 +221,7 @@ namespace B1TimeTask.Control
                 taskOwnerPermission = " T1.U_{0} = {1} ".FormatWith(Task.FieldName_Owner, EmployeeController.CurrentEmployee.Id);
             }
             query.AppendFormat(" WHERE (T0.U_{0} = {1} OR {2})", Registration.FieldName_EmployeeId, employeeId, taskOwnerPermission);
-            return query.ToString().GetValueAsInteger();
+            return DataLayer.GetValueAsInteger(query.ToString());
         }
         #endregion
 
@@ -302,7 +302,7 @@ namespace B1TimeTask.Control
             query.AppendFormat(" WHERE (T0.U_{0} = {1} OR {2})", Registration.FieldName_EmployeeId, employeeId, taskOwnerPermission);
             query.AppendFormat(" AND T0.DocEntry > {0} ", currentDocEntry);
 
-            var value = query.ToString().GetValueAsInteger();
+            var value = DataLayer.GetValueAsInteger(query.ToString());
             // Past the last visible record, browsing wraps to the first; when nothing is visible
             // at all, 0 is returned.
             if (value == 0) //Select first entry
@@ -332,7 +332,7 @@ namespace B1TimeTask.Control
             query.AppendFormat(" AND T0.DocEntry < {0} ", currentDocEntry);
             query.Append(" ORDER BY T0.DocEntry DESC");
 
-            var value = query.ToString().GetValueAsInteger();
+            var value = DataLayer.GetValueAsInteger(query.ToString());
             // Before the first visible record, browsing wraps to the last one.
             if(value == 0) //Select last entry
             {

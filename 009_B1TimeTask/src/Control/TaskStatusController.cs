@@ -70,13 +70,13 @@ namespace B1TimeTask.Control
         {
             // Counts only the four seeded codes, so other statuses in the table do not affect the
             // check.
-            var numRecord = "SELECT COUNT(*) FROM [@{0}] WHERE Code IN ('{1}','{2}','{3}','{4}')".FormatWith(
+            var numRecord = DataLayer.GetValueAsInteger("SELECT COUNT(*) FROM [@{0}] WHERE Code IN ('{1}','{2}','{3}','{4}')".FormatWith(
                 TaskStatus.TableName, 
                 DefaultPlannedTaskStatusCode, 
                 DefaultOpenTaskStatusCode,
                 DefaultOpenNotReadyForBillingTaskStatusCode, 
                 DefaultClosedTaskStatusCode
-                ).GetValueAsInteger();
+                ));
 
             // Only an exact count of four skips seeding; with any fewer, each record is added only
             // if missing, so existing ones are kept.

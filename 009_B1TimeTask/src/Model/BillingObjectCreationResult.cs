@@ -64,7 +64,7 @@ namespace B1TimeTask.Model
 
             AddErrorMessage(message);
             // The message goes both to the result's error list and to the log.
-            Log.WriteDefaultLogEntry(message, LogEntryType.LET_Error);
+            Log.WriteDefaultLogEntry(message, LogEntryType.Error);
         }
     }
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SBO.Businesslogic;
-using SBO.Businesslogic.B1WS;
-using SBO.Businesslogic.B1WS.Prod;
 using Elderix.Utilities;
 using SBO.UI;
 using SBO;

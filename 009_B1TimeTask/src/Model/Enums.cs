@@ -34,7 +34,8 @@ namespace B1TimeTask.Model
     {
         Undefined = 0,
         Specification = 1,
-        Summarized = 2
+        Summarized = 2,
+        ConsolidatedPerInternalRemark = 3
     }
 
     /// <summary>

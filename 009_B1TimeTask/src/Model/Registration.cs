@@ -1,5 +1,3 @@
-using SBO.Businesslogic.B1WS;
-using SBO.Businesslogic.B1WS.Prod;
 using Elderix.Utilities;
 using SBO.UI;
 using SBO;
@@ -16,6 +14,29 @@ namespace B1TimeTask.Model
     /// </summary>
     public class Registration
     {
+        public const string TableName = Tables.Registrations.Uid;
+        public const string FieldName_TaskDocEntry = Tables.Registrations.Fields.TaskId;
+        public const string FieldName_EmployeeId = Tables.Registrations.Fields.EmployeeId;
+        public const string FieldName_Hours = Tables.Registrations.Fields.Hours;
+        public const string FieldName_BillableHours = Tables.Registrations.Fields.BillableHours;
+        public const string FieldName_Transportation = Tables.Registrations.Fields.TransportationUnit;
+        public const string FieldName_BillableTransportation = Tables.Registrations.Fields.BillableTransportationUnit;
+        public const string FieldName_TransportationTime = Tables.Registrations.Fields.TransportationTime;
+        public const string FieldName_BillableTransportationTime = Tables.Registrations.Fields.BillableTransportationTime;
+        public const string FieldName_InternalRemark = Tables.Registrations.Fields.InternalRemarks;
+        public const string FieldName_ExternalRemarks = Tables.Registrations.Fields.ExternalRemarks;
+        public const string FieldName_Date = Tables.Registrations.Fields.Date;
+        public const string FieldName_Billed = Tables.Registrations.Fields.Billed;
+        public const string FieldName_IsApproved = Tables.Registrations.Fields.IsApproved;
+        public const string TargetFieldName_TargetDocEntry = Tables.Registrations.Fields.TargetDocEntry;
+        public const string TargetFieldName_TargetDocumentType = Tables.Registrations.Fields.TargetDocType;
+        // The billed flag: Y billed, N open for billing, R removed from billing for good.
+        public const string BilledValue_Billed = "Y";
+        public const string BilledValue_NotBilled = "N";
+        public const string BilledValue_PermanentlyExcludeFromTBilling = "R";
+        public const string IsApprovedValue_Yes = "Y";
+        public const string IsApprovedValue_No = "N";
+
         public Registration(int docEntry, Task task, Employee employee, double hours, double billableHours,
             double tranportation, double billableTransportation, double transportationTime,
             double billableTransportationTime, string internalRemarks, string externalRemarks, DateTime date,

@@ -9,6 +9,10 @@ namespace B1TimeTask.Model
     /// </summary>
     public class Task : IComparable<Task>
     {
+        public const string TableName = Tables.Task.Uid;
+        public const string FieldName_Customer = Tables.Task.Fields.CardCode;
+        public const string FieldName_Owner = Tables.Task.Fields.Owner;
+
         /// <summary>
         /// Task constructor
         /// </summary>

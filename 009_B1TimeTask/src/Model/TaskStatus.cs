@@ -8,6 +8,8 @@ namespace B1TimeTask.Model
     [B1Table("@BOY_38_TASK_STAT")]
     public class TaskStatus : IB1Object
     {
+        public const string TableName = Tables.TaskStatus.Uid;
+
         /// <summary>
         /// Default constructor (needed by B1Factory)
         /// </summary>

@@ -11,9 +11,8 @@ using SAPbouiCOM;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.Businesslogic;
-using SBO.DI.B1BusinessObjects;
 using SBO.UI;
-using SBO.UI.B1Conditions;
+using static SBO.UI.B1Conditions;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
 using Documents = SBO.DI.B1BusinessObjects.Documents;
@@ -284,7 +283,7 @@ namespace B1TimeTask.View
         {
             // The employee choose-from-list returns empID. The value is stored in the
             // SpecificEmployee field, and GetData later reads that field as an integer.
-            int slpCode = pVal.SelectedObjects.GetValueAsInteger("empID");
+            int slpCode = pVal.SelectedObjects.GetValueAsInteger("empID", 0);
             string name = pVal.SelectedObjects.GetValueAsString("firstName")
                           + " " + pVal.SelectedObjects.GetValueAsString("lastName");
             eventForm.EditTexts[EditText.SpecificEmployee].SetDatasourceValue(slpCode);
@@ -442,7 +441,7 @@ namespace B1TimeTask.View
 
                                     // One print window opens per document type that has created
                                     // documents, with the range from the first to the last number.
-                                    DocumentPrinting.OpenSalesAndPurchasingEx(DocumentTypeSalesAndPurchasing.Invoices,
+                                    DocumentPrinting.OpenSalesAndPurchasingEx(DocumentTypeSalesAndPurchasing.SalesInvoice,
                                                                               -2, true, true, DateTime.MinValue, DateTime.MinValue,
                                                                               firstInvoice.ToString(), lastInvoice.ToString(), "1");
                                 }
@@ -459,7 +458,7 @@ namespace B1TimeTask.View
                                     int lastDelivery = Documents.GetDocNumberFromDocEntry(
                                         BoObjectTypes.oDeliveryNotes, result.GetLastDocEntry("15").Value.ToString());
 
-                                    DocumentPrinting.OpenSalesAndPurchasingEx(DocumentTypeSalesAndPurchasing.Deliveries,
+                                    DocumentPrinting.OpenSalesAndPurchasingEx(DocumentTypeSalesAndPurchasing.SalesDelivery,
                                                                               -2, true, true, DateTime.MinValue, DateTime.MinValue,
                                                                               firstDelivery.ToString(), lastDelivery.ToString(), "1");
                                 }

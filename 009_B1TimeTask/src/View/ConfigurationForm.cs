@@ -389,7 +389,7 @@ namespace B1TimeTask.View
 
             if (form == null)
             {
-                form = new B1Form(SboTranslation.Configuration, FormType, SAPbouiCOM.BoFormBorderStyle.fbs_Floating, 520, 400, formResizable: true);
+                form = new B1Form(SboTranslation.Configuration, FormType, SAPbouiCOM.BoFormBorderStyle.fbs_Floating, 520, 400, true);
                 form.DBDatasources.Add(ConfigurationTable);
 
                 if (SboVersion.IsMultipleCostingCodesSupported())
@@ -521,8 +521,8 @@ namespace B1TimeTask.View
                                 defaultTransportationUnitRegSetting,
                                 defaultTransportationTimeReg,
                                 defaultTransportationTimeRegSetting);
-                defaultTransportationUnitRegItemSetting.PlaceRightTo(defaultTransportationUnitRegSetting, columnLocation: 20);
-                defaultTransportationTimeRegItemSetting.PlaceRightTo(defaultTransportationTimeRegSetting, columnLocation: 20);
+                defaultTransportationUnitRegItemSetting.PlaceRightTo(defaultTransportationUnitRegSetting, 20);
+                defaultTransportationTimeRegItemSetting.PlaceRightTo(defaultTransportationTimeRegSetting, 20);
 
 
                 B1LinkedButton defaultTimeItemSettingLinkButton = form.LinkedButtons.AddToPane(Panelevel.Task, LinkedButton.Task.DefaultTimeItem, Edittext.Task.DefaultTimeItem, SAPbouiCOM.BoLinkedObject.lf_Items);
@@ -543,8 +543,8 @@ namespace B1TimeTask.View
                 B1CheckBox ownerCanSeeAllRegistrationsForTask = form.CheckBoxes.AddToPane(Panelevel.Permissions, CheckBox.Permissions.OwnerCanSeeAllRegistrationsForTask, Translation.OwnerOfTaskCanSeeModifyAllRegistrationsMadeOnTheTask, ConfigurationTable, "U_BOY_OCSARFT", 320);
                 managers.Move(10, 30);
                 managersValue.PlaceRightTo(managers);
-                managersButton.PlaceRightTo(managersValue, columnLocation: 1);
-                ownerCanSeeAllRegistrationsForTask.PlaceBelow(managersValue, columnLocation: 5);
+                managersButton.PlaceRightTo(managersValue, 1);
+                ownerCanSeeAllRegistrationsForTask.PlaceBelow(managersValue, 5);
                 
 
                 form.SetTabOrder(defaultBillingFormatSetting,

@@ -78,7 +78,7 @@ namespace B1TimeTask.View
 
                 // BubbleEvent is cleared so the work-week template form opens in place of the
                 // default link target, which was set to G/L accounts when the button was added.
-                if (pVal.IsItemPressed(LinkedButton.WorkWeekTemplate, SBO.UI.Events.EventState.ePRESSED))
+                if (pVal.IsItemPressed(LinkedButton.WorkWeekTemplate, SBO.UI.Events.EventState.Before))
                 {
                     int workWeekTemplateDocEntry = eventForm.EditTexts[EditText.WorkWeekTemplate].ValueAsInteger;
                     WorkWeekTemplateForm.OpenForm(workWeekTemplateDocEntry);
@@ -86,7 +86,7 @@ namespace B1TimeTask.View
                     return;
                 }
 
-                if (pVal.IsItemPressed(Button.SetupRemoteAccess, SBO.UI.Events.EventState.ePRESSED))
+                if (pVal.IsItemPressed(Button.SetupRemoteAccess, SBO.UI.Events.EventState.Before))
                 {
                     OpenRemoteAccess(eventForm);
                     return;
@@ -222,7 +222,7 @@ namespace B1TimeTask.View
                 int topPosition = eventForm.Height - 200;
                 workWeekLabel.Move(10, topPosition);
 
-                eventForm.PlaceItems(SBO.UI.Items.FormItemPlacement.BelowLabel, true, StaticText.WorkWeekTemplate, EditText.WorkWeekTemplate, StaticText.VehicleIdentificationNumber, EditText.VehicleIdentificationNumber);
+                eventForm.PlaceItems(1, true, StaticText.WorkWeekTemplate, EditText.WorkWeekTemplate, StaticText.VehicleIdentificationNumber, EditText.VehicleIdentificationNumber);
                 setupRemoteAccessButton.PlaceBelow(vinEditText, 10);
                 workWeekEditText.LinkToLinkButton(LinkedButton.WorkWeekTemplate);
             }

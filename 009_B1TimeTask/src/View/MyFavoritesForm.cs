@@ -196,7 +196,7 @@ namespace B1TimeTask.View
             {
                 form = new B1Form(Translation.MyFavorites, FormType, BoFormBorderStyle.fbs_Fixed, 900, 400, true);
 
-                form.UserDatasources.Add(Userdatasource.ParentFormUid, BoDataType.dt_SHORT_TEXT);
+                form.UserDatasources.Add(Userdatasource.ParentFormUid, BoDataType.dt_SHORT_TEXT, 254);
                 form.UserDatasources.Add(Userdatasource.EmployeeId, BoDataType.dt_LONG_NUMBER, 11);
                 form.DBDatasources.Add("@BOY_38_FAV");
 
@@ -205,7 +205,7 @@ namespace B1TimeTask.View
 
                 // Add matrix
                 var matrixReport = form.Matrixes.Add(Matrix.MyFavorites.Uid, 770, 310, BoMatrixSelect.ms_Auto);
-                matrixReport.Columns.AddEditText(Matrix.MyFavorites.Columns.Hash, string.Empty, 25, false);
+                matrixReport.Columns.AddEditText(Matrix.MyFavorites.Columns.Hash, string.Empty, 25, false, true);
                 var tc = matrixReport.Columns.AddLinkedButton(Matrix.MyFavorites.Columns.Task, Translation.Task, 60, true, true,
                                              "@BOY_38_FAV", "U_BOY_TASK");
                 tc.SetChooseFromList(ChooseFromList.Task, "DocEntry");

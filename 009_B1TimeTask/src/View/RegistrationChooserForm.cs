@@ -6,7 +6,6 @@ using B1TimeTask.LRF;
 using B1TimeTask.Model;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
-using SBO.Helpers.Extensions;
 using SBO.UI;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
@@ -38,7 +37,7 @@ namespace B1TimeTask.View
             {
                 // OK is handled before the add-on binding runs. If no row was picked, the stored
                 // entry stays 0, nothing is opened and the dialog just closes.
-                if (pVal.IsItemPressed("1", EventState.ET_ITEM_PRESSED_BEFORE_ADDON_BINDING))
+                if (pVal.IsItemPressed("1", EventState.Before))
                 {
                     int docEntry = eventForm.UserDatasources[UserDataSource.SelectedDocEntry].ValueAsInteger;
                     if (docEntry != 0)

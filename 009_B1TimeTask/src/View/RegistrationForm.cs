@@ -9,7 +9,6 @@ using SBO.Enviroment;
 using SBO.UI;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
-using SBO.XFactory;
 using Color = System.Drawing.Color;
 using Task = B1TimeTask.Model.Task;
 using SboTranslation = SBO.QuariFen.LRF.SboTranslation;
@@ -329,13 +328,13 @@ namespace B1TimeTask.View
                     }
                 }
 
-                else if (pVal.IsItemPressed("1", BoFormMode.fm_UPDATE_MODE, EventState.Ignored))
+                else if (pVal.IsItemPressed("1", BoFormMode.fm_UPDATE_MODE, EventState.Before))
                 {
                     // A changed record is saved, and the week sheet that opened this form is
                     // refreshed.
                     UpdateCallingForm(eventForm);
                 }
-                else if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.Ignored))
+                else if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.Before))
                 {
                     var taskDocEntry = eventForm.EditTexts[EditText.TaskDocEntry].GetDataSourceValueAsInteger();
                     if (taskDocEntry > 0)
@@ -446,14 +445,14 @@ namespace B1TimeTask.View
                         eventForm.EditTexts[EditText.Date].SetDatasourceValue(dateOld);
                     }
                 }
-                else if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.Happened))
+                else if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.ActionSuccess))
                 {
                     // After a successful add the form is cleared for the next entry, and focus
                     // moves to the customer field.
                     MakeFormReadyForEntry(eventForm);
                     eventForm.EditTexts[EditText.CustomerName].Click();
                 }
-                else if (pVal.IsItemPressed("1", BoFormMode.fm_FIND_MODE, EventState.Ignored))
+                else if (pVal.IsItemPressed("1", BoFormMode.fm_FIND_MODE, EventState.Before))
                 {
                     var docEntry = eventForm.EditTexts[EditText.DocEntry].ValueAsString;
                     if (string.IsNullOrEmpty(docEntry) == false)

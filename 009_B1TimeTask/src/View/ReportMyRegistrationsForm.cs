@@ -406,11 +406,11 @@ namespace B1TimeTask.View
 
                 // Add user datasources
                 form.UserDatasources.Add(UserdataSource.FilterBpCode, BoDataType.dt_SHORT_TEXT, 15);
-                form.UserDatasources.Add(UserdataSource.FilterMonth, BoDataType.dt_SHORT_TEXT);
-                form.UserDatasources.Add(UserdataSource.FilterYear, BoDataType.dt_SHORT_TEXT);
-                form.UserDatasources.Add(UserdataSource.Task, BoDataType.dt_SHORT_TEXT);
-                form.UserDatasources.Add(UserdataSource.FilterApproved, BoDataType.dt_SHORT_TEXT);
-                form.UserDatasources.Add(UserdataSource.FilterBillable, BoDataType.dt_SHORT_TEXT);
+                form.UserDatasources.Add(UserdataSource.FilterMonth, BoDataType.dt_SHORT_TEXT, 254);
+                form.UserDatasources.Add(UserdataSource.FilterYear, BoDataType.dt_SHORT_TEXT, 254);
+                form.UserDatasources.Add(UserdataSource.Task, BoDataType.dt_SHORT_TEXT, 254);
+                form.UserDatasources.Add(UserdataSource.FilterApproved, BoDataType.dt_SHORT_TEXT, 254);
+                form.UserDatasources.Add(UserdataSource.FilterBillable, BoDataType.dt_SHORT_TEXT, 254);
 
                 // Add data table
 

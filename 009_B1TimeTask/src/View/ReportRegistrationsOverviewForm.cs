@@ -18,6 +18,7 @@ namespace B1TimeTask.View
     using SBO.UI.FormItems;
 
     using Convert = System.Convert;
+    using Enviroment = SBO.Enviroment;
 
     /// <summary>
     ///     Shows an overview of time registrations.

@@ -7,16 +7,11 @@ using SAPbouiCOM;
 using SBO;
 using SBO.QuariFen;
 using SBO.QuariFen.Control;
-using SBO.QuariFen.Helpers.Extensions;
 using SBO.QuariFen.LRF;
-using SBO.DI.DIExtensions;
-using SBO.DI.UDTGenerator;
 using SBO.Logging;
 using SBO.UI;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
-using SBO.QuariFen.Helpers;
-using SBO.UI.LayoutEngine;
 
 
 namespace B1TimeTask.View

@@ -6,7 +6,6 @@ namespace B1TimeTask.View
     using System.Linq;
     using System.Text;
     using B1TimeTask.Control;
-    using B1TimeTask.Fonts;
     using B1TimeTask.LRF;
     using B1TimeTask.Model;
     using Elderix.Utilities;
@@ -76,7 +75,7 @@ namespace B1TimeTask.View
                         ShowHideCardCode(eventForm, connectionType);
                         // The row header numbers are refreshed after loading so the "#" column
                         // matches the loaded rows.
-                        eventForm.Matrixes[Matrix.AllocatedEmployees.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.AfterDataLoad);
+                        eventForm.Matrixes[Matrix.AllocatedEmployees.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
                     }
                     finally
                     {
@@ -418,21 +417,21 @@ namespace B1TimeTask.View
                                                                                 ValidateEnteredHoursForAllocatedEmployee(pVal, eventForm);
                                                                             }
                                                                             else
-                                                                                if (pVal.IsItemPressed(SBO.UI.Button.OkButtonXml, BoFormMode.fm_ADD_MODE, EventState.ActionSuccess))
+                                                                                if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.ActionSuccess))
                                                                                 {
                                                                                     // After a successful add, the form stays in add mode
                                                                                     // and is cleared for the next entry.
                                                                                     ClearScreenAfterAdd(eventForm);
                                                                                 }
                                                                                 else
-                                                                                    if (pVal.IsItemPressed(SBO.UI.Button.OkButtonXml, BoFormMode.fm_OK_MODE, EventState.ActionSuccess))
+                                                                                    if (pVal.IsItemPressed("1", BoFormMode.fm_OK_MODE, EventState.ActionSuccess))
                                                                                     {
                                                                                         // After a successful update, the status captions and
                                                                                         // locks are refreshed to the saved status.
                                                                                         OpenCloseTaskEditablility(eventForm);
                                                                                     }
                                                                                     else
-                                                                                        if (pVal.IsItemPressed(SBO.UI.Button.OkButtonXml, EventState.BeforeClick))
+                                                                                        if (pVal.IsItemPressed("1", EventState.Before))
                                                                                         {
                                                                                             // Validation runs only in add and update mode;
                                                                                             // pressing OK in find or OK mode only searches or
@@ -464,7 +463,7 @@ namespace B1TimeTask.View
                                                                                                         SetConnectedObjectType(eventForm);
 					}
                     else
-                                                                                                        if (pVal.IsComboSelect(ComboBox.TaskStatus, EventState.AfterUpdate) &&
+                                                                                                        if (pVal.IsComboSelect(ComboBox.TaskStatus, EventState.After) &&
                                                                                                             pVal.IsFormModeFind == false)
                     {
                         // Runs after the combo has updated its datasource, so the new status is
@@ -472,7 +471,7 @@ namespace B1TimeTask.View
                         OpenCloseTaskEditablility(eventForm);
                     }
                     else
-                                                                                                            if (pVal.IsItemPressed(LinkedButton.ConnectedObject, EventState.BeforeClick))
+                                                                                                            if (pVal.IsItemPressed(LinkedButton.ConnectedObject, EventState.Before))
                     {
                         // Only sales orders are opened through the universal link button; other
                         // types fall through to the linked button's own object.
@@ -495,8 +494,8 @@ namespace B1TimeTask.View
 				case "9999":
                     // The OK button or a double click on a data row of the result grid both pick a
                     // row; row 0 is the header.
-                    if (pVal.IsItemPressed(SBO.UI.Button.OkButtonXml, EventState.BeforeClick) ||
-                        (pVal.IsDoubleClick("7", EventState.BeforeClick) && pVal.Row != 0))
+                    if (pVal.IsItemPressed("1", EventState.Before) ||
+                        (pVal.IsDoubleClick("7", EventState.Before) && pVal.Row != 0))
                     {
                         // The result list is only taken over when its checkbox "11" is checked and
                         // it lists records from this form's table.
@@ -1328,7 +1327,7 @@ namespace B1TimeTask.View
                     // Find mode plus pressing OK loads the given task.
                     eventForm.Mode = BoFormMode.fm_FIND_MODE;
                     taskIdEditText.ValueAsInteger = taskId.Value;
-                    eventForm.Buttons[SBO.UI.Button.OkButtonXml].Focus();
+                    eventForm.Buttons["1"].Focus();
 
                     var billingType = (BillingType) eventForm.ComboBoxes[ComboBox.BillingType].GetDataSourceValueAsInteger();
 

@@ -2,7 +2,6 @@ namespace B1TimeTask.View
 {
     using System.Collections.Generic;
     using System.Linq;
-    using B1TimeTask.Addon;
     using B1TimeTask.Control;
     using B1TimeTask.LRF;
     using B1TimeTask.Model;

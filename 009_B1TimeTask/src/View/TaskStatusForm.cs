@@ -11,9 +11,7 @@ using SBO.DI;
 using SBO.Logging;
 using SBO.UI;
 using SBO.UI.Events;
-using SBO.UI.Extensions;
 using SBO.UI.FormItems;
-using SBO.UI.Notifications;
 using SAPbouiCOM;
 using SboTranslation = SBO.QuariFen.LRF.SboTranslation;
 
@@ -131,7 +129,7 @@ namespace B1TimeTask.View
 
             // Runs after the OK button has done its own work, and only in update mode, so the
             // matrix holds the user's final edits.
-            if (pVal.IsItemPressed("1", BoFormMode.fm_UPDATE_MODE, EventState.OnAfterAction))
+            if (pVal.IsItemPressed("1", BoFormMode.fm_UPDATE_MODE, EventState.After))
             {
                 UpdateConfiguration(pVal, eventForm);
             }
@@ -196,7 +194,7 @@ namespace B1TimeTask.View
 
             foreach (var taskStatus in deleteCandidates)
             {
-                dict.Add(taskStatus, B1UserTableBatchController.ExecutionDatabaseOperation.Delete);
+                dict.Add(taskStatus, B1UserTableBatchController.ExecutionDatabaseOperation.Remove);
             }
 
             foreach (var taskStatus in taskStatuses)
@@ -213,7 +211,7 @@ namespace B1TimeTask.View
             if (results.Any(x => x.ResultType != DatabaseOperationResultType.Success))
             {
                 pVal.BubbleEvent = false;
-                var compositeValidationResult = new ValidationResult();
+                var compositeValidationResult = new SBO.Businesslogic.ValidationResult();
                 foreach (var result in results)
                 {
                     // Every source in the batch is a TaskStatus, so the cast holds for delete

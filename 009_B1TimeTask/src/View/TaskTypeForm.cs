@@ -61,7 +61,7 @@ namespace B1TimeTask.View
 				{
 					UpdateTaskTypes(eventForm);
 				}
-				else if (pVal.IsItemPressed(SBO.UI.Constants.Form.StandardItemIDs.OK, BoFormMode.fm_UPDATE_MODE))
+				else if (pVal.IsItemPressed("1", BoFormMode.fm_UPDATE_MODE))
 				{
 					UpdateTaskTypes(eventForm);
 					eventForm.SwitchToOK();

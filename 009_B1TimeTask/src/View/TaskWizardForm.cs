@@ -129,7 +129,7 @@ namespace B1TimeTask.View
                     // grid has to be emptied first, because old rows belong to the previous type.
                     SetConnectedObjectType(eventForm);
                     // Clicking the Id column moves focus to the picker column of the fresh row.
-                    grid.Columns[DataTable.ConnectedObjects.ConnectedObjectsGrid.Fields.Id].Click();
+                    grid.Columns[DataTable.ConnectedObjects.ConnectedObjectsGrid.Fields.Id].Click(0, false, 0);
                 }
                 else if (pVal.IsItemPressed(Button.CreateTasks))
                 {
@@ -688,7 +688,7 @@ namespace B1TimeTask.View
             eventForm.PaneLevel = PaneLevel.ConnectedObjects;
 
             B1Grid grid = eventForm.Grids[Grid.ConnectedObjects.ConnectedObjectsGrid];
-            grid.Columns[DataTable.ConnectedObjects.ConnectedObjectsGrid.Fields.Id].Click();
+            grid.Columns[DataTable.ConnectedObjects.ConnectedObjectsGrid.Fields.Id].Click(0, false, 0);
 
             nextButton.Enabled = true;
             backButton.Enabled = true;

@@ -1795,20 +1795,20 @@ namespace B1TimeTask.View
                     {
                         // Left is Yes and saves the entry as approved. Middle is No and saves it
                         // unapproved with a warning. Right is Cancel and saves nothing.
-                        var promptResult = Notification.Prompt(Translation.TheDayYouAreAddingAnEntryForHaveAlreadyBeenApprovedShouldThisRegistrationAutomaticallyBeMarkedAsApproved, SboTranslation.Yes, SboTranslation.No, SboTranslation.Cancel, MessageBoxButton.Left);
+                        var promptResult = Notification.Prompt(Translation.TheDayYouAreAddingAnEntryForHaveAlreadyBeenApprovedShouldThisRegistrationAutomaticallyBeMarkedAsApproved, SboTranslation.Yes, SboTranslation.No, SboTranslation.Cancel, MessageBoxButton.First);
 
                         switch (promptResult)
                         {
-                            case MessageBoxButton.Left:
+                            case MessageBoxButton.First:
                                 approve = true;
                                 Notification.StatusbarWarning(Translation.EntryAutomaticallyApproved);
                                 break;
 
-                            case MessageBoxButton.Middle:
+                            case MessageBoxButton.Second:
                                 Notification.StatusbarWarning(Translation.EntryNotAutomaticallyApprovedPleaseRememberToApproveItLater);
                                 break;
 
-                            case MessageBoxButton.Right:
+                            case MessageBoxButton.Third:
                                 return;
                         }
                     }
@@ -2173,7 +2173,7 @@ namespace B1TimeTask.View
 
                 // Users listed as managers in the configuration may open any employee's
                 // registrations.
-                if (Shared.Control.UserController.IsRelevantForUser(currentUser.Username, managers))
+                if (Shared.Control.UserController.IsRelevantForUser(currentUser.Username, managers, Shared.Model.UserSetting.ViewLockedInformation))
                 {
                     canOnTheFlyEditOthersRegistrations = true;
                 }
