@@ -7,7 +7,6 @@ using SBO.Enviroment;
 using SBO.Feedback.Control;
 using SBO.UI;
 using SBO.UI.Events;
-using SBO.UI.Forms;
 using SAPbobsCOM;
 using SAPbouiCOM;
 using B1Search.View;
@@ -32,7 +31,7 @@ namespace B1Search
         /// <summary>
         /// Usage entries are only added once search customizations are cached. Before that, the
         /// module reports under its code with no entries. The customization count is a plain value,
-        /// while the usage counters are averaged.
+        /// while the usage counters are summed.
         /// </summary>
         public override FeedbackModule ReportFeedback()
         {
@@ -41,10 +40,10 @@ namespace B1Search
             if (SearchCustomizationController.IsCached)
             {
                 tempFeedback.AddEntry(new SBO.Feedback.Model.ModuleEntry("Search customization count", SearchOptionsController.GetCustomSearches().Count()));
-                tempFeedback.AddEntry(new SBO.Feedback.Model.ModuleEntry("Web Searches count", WebSearchController.WebSearches, SBO.Feedback.Model.Operation.Average));
-                tempFeedback.AddEntry(new SBO.Feedback.Model.ModuleEntry("Searches count", SearchForm.FeedbackSearches, SBO.Feedback.Model.Operation.Average));
-                tempFeedback.AddEntry(new SBO.Feedback.Model.ModuleEntry("Link Button Click count", SearchForm.FeedbackLinkButtonClicks, SBO.Feedback.Model.Operation.Average));
-                tempFeedback.AddEntry(new SBO.Feedback.Model.ModuleEntry("Right Click count", SearchForm.FeedbackRightClicks, SBO.Feedback.Model.Operation.Average));
+                tempFeedback.AddEntry(new SBO.Feedback.Model.ModuleEntry("Web Searches count", WebSearchController.WebSearches, SBO.Feedback.Model.Operation.Sum));
+                tempFeedback.AddEntry(new SBO.Feedback.Model.ModuleEntry("Searches count", SearchForm.FeedbackSearches, SBO.Feedback.Model.Operation.Sum));
+                tempFeedback.AddEntry(new SBO.Feedback.Model.ModuleEntry("Link Button Click count", SearchForm.FeedbackLinkButtonClicks, SBO.Feedback.Model.Operation.Sum));
+                tempFeedback.AddEntry(new SBO.Feedback.Model.ModuleEntry("Right Click count", SearchForm.FeedbackRightClicks, SBO.Feedback.Model.Operation.Sum));
             }
 
             return tempFeedback;
@@ -81,7 +80,7 @@ namespace B1Search
             // in SetupUDO.
             UserDefinedTables.Add("BOY_63_0", "B1 Search - Defaults", BoUTBTableType.bott_NoObject, ref metadataChanges);
             UserDefinedTables.Add("BOY_63_CONFIG", "B1 Search Config", BoUTBTableType.bott_NoObject, ref metadataChanges);
-            UserDefinedTables.Add("BOY_63_SCONFIG", "B1 Search Customization", BoUTBTableType.bott_Document, ref metadataChanges);
+            UserDefinedTables.Add("BOY_63_SCONFIG", "B1 Search Customization", BoUTBTableType.bott_MasterData, ref metadataChanges);
         }
 
         public override void SetupFields(ref bool metadataChanges)

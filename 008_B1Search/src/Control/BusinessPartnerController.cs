@@ -33,7 +33,7 @@ namespace B1Search.Control
         {
             // Parameterised, so the card code is never spliced into the SQL text.
             var cmd = new DataLayerCommand("SELECT CardType FROM OCRD WHERE CardCode = @CardCode");
-            cmd.AddParameter("@CardCode", cardCode, BoFieldsType.ft_AlphaNumeric);
+            cmd.AddParameter("@CardCode", cardCode);
             var type = DataLayer.GetValueAsString(cmd);
             switch (type)
             {
@@ -60,42 +60,42 @@ namespace B1Search.Control
         public static string GetCardCodeFromActivity(string objectKey)
         {
             var cmd = new DataLayerCommand("SELECT CardCode FROM OCLG WHERE ClgCode = @Key");
-            cmd.AddParameter("@Key", objectKey, BoFieldsType.ft_AlphaNumeric);
+            cmd.AddParameter("@Key", objectKey);
             return DataLayer.GetValueAsString(cmd);
         }
 
         public static string GetCardCodeFromPurchaseDownPayment(string objectKey)
         {
             var cmd = new DataLayerCommand("SELECT CardCode FROM ODPO WHERE DocEntry = @Key");
-            cmd.AddParameter("@Key", objectKey, BoFieldsType.ft_AlphaNumeric);
+            cmd.AddParameter("@Key", objectKey);
             return DataLayer.GetValueAsString(cmd);
         }
 
         public static string GetCardCodeFromSalesDownPayment(string objectKey)
         {
             var cmd = new DataLayerCommand("SELECT CardCode FROM ODPI WHERE DocEntry = @Key");
-            cmd.AddParameter("@Key", objectKey, BoFieldsType.ft_AlphaNumeric);
+            cmd.AddParameter("@Key", objectKey);
             return DataLayer.GetValueAsString(cmd);
         }
 
         public static string GetCardCodeFromIncomingPayment(string objectKey)
         {
             var cmd = new DataLayerCommand("SELECT CardCode FROM ORCT WHERE DocEntry = @Key");
-            cmd.AddParameter("@Key", objectKey, BoFieldsType.ft_AlphaNumeric);
+            cmd.AddParameter("@Key", objectKey);
             return DataLayer.GetValueAsString(cmd);
         }
 
         public static string GetCardCodeFromOutgoingPayment(string objectKey)
         {
             var cmd = new DataLayerCommand("SELECT CardCode FROM OVPM WHERE DocEntry = @Key");
-            cmd.AddParameter("@Key", objectKey, BoFieldsType.ft_AlphaNumeric);
+            cmd.AddParameter("@Key", objectKey);
             return DataLayer.GetValueAsString(cmd);
         }
 
         public static string GetCardCodeFromSalesOpportunity(string objectKey)
         {
             var cmd = new DataLayerCommand("SELECT CardCode FROM OOPR WHERE OpprId = @Key");
-            cmd.AddParameter("@Key", objectKey, BoFieldsType.ft_AlphaNumeric);
+            cmd.AddParameter("@Key", objectKey);
             return DataLayer.GetValueAsString(cmd);
         }
 
@@ -103,7 +103,7 @@ namespace B1Search.Control
         {
             // Service calls hold the partner in the customer column rather than CardCode.
             var cmd = new DataLayerCommand("SELECT customer FROM OSCL WHERE callID = @Key");
-            cmd.AddParameter("@Key", objectKey, BoFieldsType.ft_AlphaNumeric);
+            cmd.AddParameter("@Key", objectKey);
             return DataLayer.GetValueAsString(cmd);
         }
     }

@@ -17,7 +17,7 @@ namespace B1Search.Control
         public static string GetDocNumFromPurchaseDownPayment(string objectKey)
         {
             var cmd = new DataLayerCommand("SELECT DocNum FROM ODPO WHERE DocEntry = @Key");
-            cmd.AddParameter("@Key", objectKey, BoFieldsType.ft_AlphaNumeric);
+            cmd.AddParameter("@Key", objectKey);
             return DataLayer.GetValueAsString(cmd);
         }
 
@@ -61,28 +61,28 @@ namespace B1Search.Control
         public static string GetDocNumFromSalesDownPayment(string objectKey)
         {
             var cmd = new DataLayerCommand("SELECT DocNum FROM ODPI WHERE DocEntry = @Key");
-            cmd.AddParameter("@Key", objectKey, BoFieldsType.ft_AlphaNumeric);
+            cmd.AddParameter("@Key", objectKey);
             return DataLayer.GetValueAsString(cmd);
         }
 
         public static string GetDocNumFromIncomingPayment(string objectKey)
         {
             var cmd = new DataLayerCommand("SELECT DocNum FROM ORCT WHERE DocEntry = @Key");
-            cmd.AddParameter("@Key", objectKey, BoFieldsType.ft_AlphaNumeric);
+            cmd.AddParameter("@Key", objectKey);
             return DataLayer.GetValueAsString(cmd);
         }
 
         public static string GetDocNumFromOutgoingPayment(string objectKey)
         {
             var cmd = new DataLayerCommand("SELECT DocNum FROM OVPM WHERE DocEntry = @Key");
-            cmd.AddParameter("@Key", objectKey, BoFieldsType.ft_AlphaNumeric);
+            cmd.AddParameter("@Key", objectKey);
             return DataLayer.GetValueAsString(cmd);
         }
 
         public static string GetDocNumFromProduction(string objectKey)
         {
             var cmd = new DataLayerCommand("SELECT DocNum FROM OWOR WHERE DocEntry = @Key");
-            cmd.AddParameter("@Key", objectKey, BoFieldsType.ft_AlphaNumeric);
+            cmd.AddParameter("@Key", objectKey);
             return DataLayer.GetValueAsString(cmd);
         }
 

@@ -227,7 +227,7 @@ namespace B1Search.Control
                         var type = row.GetColumnType(fieldName);
                         switch (type)
                         {
-                            case DataLayerColumnType.Date:
+                            case DataLayerColumnType.DateTime:
                                 return current.Replace(fieldName, row.GetValueAsDateTime(fieldName).ToShortDateString());
                             case DataLayerColumnType.Double:
                                 return current.Replace(fieldName, row.GetValueAsDouble(fieldName).ToString("N"));
@@ -1254,7 +1254,7 @@ namespace B1Search.Control
             StringBuilder statement = new StringBuilder();
             statement.AppendFormat("DECLARE @keyword AS NVARCHAR(100) DECLARE @today AS VARCHAR(100) ");
             statement.AppendFormat("SET @keyword = '%'+@SearchString+'%' SET @today = GETDATE() ");
-            statement.AppendFormat("SELECT DISTINCT TOP " + ConfigurationController.GetConfiguration().SearchResultLimit);
+            statement.AppendFormat("SELECT DISTINCT TOP " + ConfigurationController.GetConfiguration().SearchResultLimit + " ");
             statement.AppendFormat("T0.CardCode, ");
             statement.AppendFormat("T0.CardName ");
             statement.AppendFormat("FROM OCRD T0 ");
@@ -1346,7 +1346,7 @@ namespace B1Search.Control
         /// <returns>Where condition for finding non frozen or valid records at a specific date</returns>
         private static string FrozenAndValidCondition()
         {
-            return "AND (T0.FrozenFor = 'N' OR (T0.FrozenFor = 'Y' AND ((@today NOT BETWEEN T0.FrozenFrom AND T0.FrozenTo) OR (T0.FrozenFrom IS NOT NULL AND T0.FrozenTo IS NOT NULL) OR (T0.FrozenFrom IS NULL AND T0.FrozenTo < @today) OR (T0.FrozenTo IS NULL AND T0.FrozenFrom > @today)))) AND (T0.ValidFor = 'N' OR (T0.ValidFor = 'Y' AND ((@today BETWEEN T0.ValidFrom AND T0.ValidTo) OR (T0.ValidFrom IS NULL AND T0.ValidTo IS NULL) OR (T0.ValidFrom IS NULL AND T0.ValidTo >= @today) OR (T0.ValidTo IS NULL AND T0.ValidFrom <= @today)))) ";
+            return "AND (T0.FrozenFor = 'N' OR (T0.FrozenFor = 'Y' AND ((@today NOT BETWEEN T0.FrozenFrom AND T0.FrozenTo) AND (T0.FrozenFrom IS NOT NULL AND T0.FrozenTo IS NOT NULL) OR (T0.FrozenFrom IS NULL AND T0.FrozenTo < @today) OR (T0.FrozenTo IS NULL AND T0.FrozenFrom > @today)))) AND (T0.ValidFor = 'N' OR (T0.ValidFor = 'Y' AND ((@today BETWEEN T0.ValidFrom AND T0.ValidTo) OR (T0.ValidFrom IS NULL AND T0.ValidTo IS NULL) OR (T0.ValidFrom IS NULL AND T0.ValidTo >= @today) OR (T0.ValidTo IS NULL AND T0.ValidFrom <= @today)))) ";
         }
 
         /// <summary>
@@ -1424,7 +1424,7 @@ namespace B1Search.Control
 
         /// <summary>
         /// Gets all user defined fields of the following types:
-        /// AlphaNumeric, Memo, Date or Search
+        /// AlphaRegular, AlphaText (memo) or Date
         /// </summary>
         private static IEnumerable<string> GetSearchableFieldsFromUdf(string table, string tablePrefix)
         {
@@ -1437,7 +1437,7 @@ namespace B1Search.Control
             }
 
             return _cachedAllUdfs.Where(x => x.Table.ToUpperInvariant() == table.ToUpperInvariant())
-                .Where(udf => udf.UdfType == UdfType.AlphaNumeric || udf.UdfType == UdfType.Memo || udf.UdfType == UdfType.Date || udf.UdfType == UdfType.Search)
+                .Where(udf => udf.UdfType == UdfType.AlphaRegular || udf.UdfType == UdfType.AlphaText || udf.UdfType == UdfType.Date)
                 .Select(udf => tablePrefix + ".U_" + udf.Alias).ToList();
         }
 

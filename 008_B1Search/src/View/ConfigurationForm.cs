@@ -44,7 +44,7 @@ namespace B1Search.View
             {
                 // Checked before the save, in update mode only, so clearing BubbleEvent stops the
                 // row from being written.
-                if (pVal.IsItemPressed("1", BoFormMode.fm_UPDATE_MODE, EventState.es_BEFORE_ACTION))
+                if (pVal.IsItemPressed("1", BoFormMode.fm_UPDATE_MODE, EventState.BeforeAction))
                 {
                     UpdateConfiguration(pVal, eventForm);
                 }

@@ -15,6 +15,8 @@ using SBO.UI.FormItems;
 using UniversalFunctions.Control;
 using SboTranslation = SBO.QuariFen.LRF.SboTranslation;
 using Translation = B1Search.LRF.Translation;
+using ImportExportController = B1Search.Control.ImportExportController;
+using ConfigurationController = UniversalFunctions.Control.ConfigurationController;
 
 namespace B1Search.View
 {

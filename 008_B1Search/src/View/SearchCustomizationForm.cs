@@ -10,11 +10,10 @@ using SBO.UI;
 using SBO.UI.Dialogs;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
-using SBO.UI.Menus;
-using SBO.UI.Notifications;
 using Shared.Control;
 using UniversalFunctions.View;
 using Translation = B1Search.LRF.Translation;
+using ImportExportController = B1Search.Control.ImportExportController;
 
 namespace B1Search.View
 {
@@ -226,7 +225,7 @@ namespace B1Search.View
                 else if (pVal.IsItemPressed(LinkedButtons.UniversalFunction))
                 {
                     var selectedUf = eventForm.EditTexts[EditText.UniversalFunction].ValueAsString;
-                    ConfigurationForm.OpenForm(selectedUf);
+                    UniversalFunctions.View.ConfigurationForm.OpenForm(selectedUf);
                 } // uf from list
                 else if (pVal.IsChooseFromList(EditText.UniversalFunction, ChooseFromList.UniversalFunction))
                 {
@@ -277,7 +276,7 @@ namespace B1Search.View
                     // Closes the list window before opening the configuration form, so the new
                     // function is created in a separate window and not behind the open list.
                     eventForm.Buttons["2"].Click();
-                    ConfigurationForm.OpenForm(_addTargetFormUid, _addTargetItemUid, _addTargetColUid, _addTargetRow);
+                    UniversalFunctions.View.ConfigurationForm.OpenForm(_addTargetFormUid, _addTargetItemUid, _addTargetColUid, _addTargetRow);
                 }
             }
         }
@@ -301,7 +300,7 @@ namespace B1Search.View
             var importOption = Notification.Prompt(SboTranslation.ImportOneOrMultipleConfigurations,
                                                    SboTranslation.One,
                                                    SboTranslation.Multiple,
-                                                   SboTranslation.Cancel);
+                                                   SboTranslation.Cancel, MessageBoxButton.Button1);
 
             switch (importOption)
             {
@@ -348,7 +347,7 @@ namespace B1Search.View
                 var exportOption = Notification.Prompt(SboTranslation.ExportThisOrMultipleConfigurations,
                                                        SboTranslation.This,
                                                        SboTranslation.Multiple,
-                                                       SboTranslation.Cancel);
+                                                       SboTranslation.Cancel, MessageBoxButton.Button1);
 
                 switch (exportOption)
                 {

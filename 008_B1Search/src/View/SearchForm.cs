@@ -861,7 +861,7 @@ namespace B1Search.View
                     }
                     catch (Exception unexpectedDisplayException)
                     {
-                        Notification.MessageBox("Error executing search: {0}", unexpectedDisplayException.Message);
+                        Notification.MessageBox(string.Format("Error executing search: {0}", unexpectedDisplayException.Message));
                     }
                 }
                 finally

@@ -131,7 +131,7 @@ namespace B1Search.View
 
                 //Userdatasources
                 form.UserDatasources.Add(Userdatasource.Search, BoDataType.dt_SHORT_TEXT, 100);
-                form.UserDatasources.Add(Userdatasource.SearchType, BoDataType.dt_SHORT_NUMBER);
+                form.UserDatasources.Add(Userdatasource.SearchType, BoDataType.dt_LONG_TEXT);
 
                 //Search textbox label
                 B1StaticText staticTextSearch = form.StaticTexts.Add(StaticText.Search, SboTranslation.Search, 50);
@@ -182,7 +182,7 @@ namespace B1Search.View
 
                 if (!HasCustomSearchForCockpitAlreadyBeenCreated)
                 {
-                    smallFormHost.UserDatasources.Add(Userdatasource.SearchType, BoDataType.dt_LONG_NUMBER);
+                    smallFormHost.UserDatasources.Add(Userdatasource.SearchType, BoDataType.dt_LONG_TEXT);
 
                     //Search textbox label
                     B1StaticText staticTextSearch = smallFormHost.StaticTexts.Add(StaticText.Search, SboTranslation.Search, 50);
@@ -298,7 +298,7 @@ namespace B1Search.View
             }
         }
 
-        public static void ResizeAndAttachSmallSearchFormToMainMenu(B1Form smallSearchForm)
+        public static void ResizeAndAttachSmallSearchFormToMainMenu(B1Form smallSearchForm = null)
         {
             // Passing null means the already open toolbar form; with none open there is nothing to
             // do.

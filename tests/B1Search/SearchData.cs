@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using SAPbouiCOM;
+using WinForms = System.Windows.Forms;
+
+// 017 creates Shared and Universal Functions beside the module; custom searches run Universal Functions.
+[assembly: Tests.AddonModule(typeof(Shared.Module))]
+[assembly: Tests.AddonModule(typeof(UniversalFunctions.Module))]
+[assembly: Tests.AddonModule(typeof(B1Search.Module))]
+
+namespace Tests.B1Search
+{
+    /// <summary>
+    /// Partners (C1 customer, S1 supplier, C2 frozen, C3 frozen for a period that includes today), an item and
+    /// A/R invoices (101 open, 102 closed) to search for, once the add-on runs (tests/Common).
+    /// </summary>
+    public sealed class SearchData
+    {
+        private static bool _filled;
+
+        public SearchData()
+        {
+            new AddonFixture();
+            if (_filled)
+            {
+                return;
+            }
+
+            _filled = true;
+            AddonFixture.Sql("INSERT INTO OCRD (CardCode, CardName, CardType, frozenFor, validFor, frozenFrom, frozenTo) VALUES ('C1', 'Alfa Kunde', 'C', 'N', 'N', NULL, NULL), " +
+                             "('S1', 'Alfa Lev', 'S', 'N', 'N', NULL, NULL), ('C2', 'Alfa Frozen', 'C', 'Y', 'N', NULL, NULL), ('C3', 'Alfa Paused', 'C', 'Y', 'N', '2020-01-01', '2099-12-31')");
+            AddonFixture.Sql("INSERT INTO OINV (DocEntry, DocNum, CardCode, CardName, DocDate, DocStatus, Comments) VALUES (1, 101, 'C1', 'Alfa Kunde', '2026-01-05', 'O', 'Gamma'), (2, 102, 'C1', 'Alfa Kunde', '2026-01-06', 'C', 'Gamma')");
+        }
+
+        public static string Run(string line)
+        {
+            return Client.Execute(line);
+        }
+
+        /// <summary>Closes every open form of a type, as the user does.</summary>
+        public static void CloseAll(string formType)
+        {
+            while (!Run("close " + formType).StartsWith("[error]"))
+            {
+            }
+        }
+
+        /// <summary>The search form once its search (on a thread of its own) has shown <paramref name="text"/> and ended.</summary>
+        public static string Results(string text)
+        {
+            string shown = "";
+            for (int i = 0; i < 100; i++, Thread.Sleep(100))
+            {
+                shown = Run("show BOY_63_02");
+                if (shown.Contains(text) && !shown.Contains("BOY_3 buttoncombo (disabled)"))
+                {
+                    break;
+                }
+            }
+
+            return shown;
+        }
+
+        /// <summary>A custom search as the customization form stores it, reloaded as the form reloads it after saving.</summary>
+        public static string CustomSearch(string name, string sql, string resultString, string activator = "", string function = "")
+        {
+            var code = global::B1Search.Control.SearchCustomizationController.GetNextCode();
+            AddonFixture.Sql("INSERT INTO [@BOY_63_SCONFIG] (Code, Name, U_BOY_GNAME, U_BOY_STYPE, U_BOY_CANDELETE, U_BOY_ACTIVE, U_BOY_SQL, U_BOY_RESTRING, U_BOU_ACSTRING, U_BOY_UFUNCTION, U_BOY_USR, U_BOY_USRS) " +
+                             $"VALUES ('{code}', '{name}', '{name}', 999, 'Y', 'Y', '{sql.Replace("'", "''")}', '{resultString}', '{activator}', '{function}', '', '0')");
+            global::B1Search.View.SearchCustomizationForm.ReloadToolbarForm();
+            return code;
+        }
+
+        /// <summary>A folder of this test process.</summary>
+        public static string Folder(string name)
+        {
+            var folder = Path.Combine(AddonFixture.Folder, name);
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+    
+        /// <summary>Runs a command that shows a folder dialog and answers it with the folder, as its user does.</summary>
+        public static string AnswerFolderDialog(string command, string path)
+        {
+            var answerer = new Thread(() =>
+            {
+                for (int i = 0; i < 300; i++, Thread.Sleep(100))
+                {
+                    try
+                    {
+                        var dialog = WinForms.Application.OpenForms.Cast<WinForms.Form>().FirstOrDefault(f => f.Visible && f.Controls.OfType<WinForms.Button>().Any(b => b.Text == "OK"));
+                        if (dialog == null) continue;
+                        dialog.Invoke(new Action(() =>
+                        {
+                            ((WinForms.FolderBrowserDialog)dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).SelectedPath = path;
+                            dialog.Controls.OfType<WinForms.Button>().First(b => b.Text == "OK").PerformClick();
+                        }));
+                        return;
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // the open forms changed while they were read
+                    }
+                }
+            }) { IsBackground = true };
+            answerer.Start();
+            var output = Run(command);
+            answerer.Join();
+            return output;
+        }
+    }
+}
