@@ -190,7 +190,7 @@ namespace LetterMerge
             // file controller reports IsCached. Otherwise the report holds just the two merge
             // counters.
             if (LetterMerge.Control.ConfigurationFileController.IsCached)
-                feedbackModule.AddEntry(new ModuleEntry("Number Of Template", SBO.DataAccess.DataLayer.GetValueAsInteger(String.Format("SELECT COUNT(*) FROM [@{0}]", "BOY_20_BFCFG")), Operation.Information_Count));
+                feedbackModule.AddEntry(new ModuleEntry("Number Of Template", SBO.DataAccess.DataLayer.GetValueAsInteger(String.Format("SELECT COUNT(*) FROM [@{0}]", "BOY_20_BFCFG")), Operation.Count));
 
             return feedbackModule;
         }

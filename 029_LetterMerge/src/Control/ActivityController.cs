@@ -14,7 +14,7 @@ namespace LetterMerge.Control
             // target.
             if (!File.Exists(sourceFilePath))
             {
-                throw new Exception(LRF.Translation.FileDoesNotExist);
+                throw new Exception(IXVONIX.Translation.FileDoesNotExist);
             }
 
             var succes = true;

@@ -6,7 +6,6 @@ using LetterMerge.Model;
 using SBO.DataAccess;
 using SBO.DI;
 using SBO.Logging;
-using SBO.Templates;
 
 namespace LetterMerge.Control
 {

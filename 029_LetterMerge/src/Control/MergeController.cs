@@ -210,7 +210,7 @@ namespace LetterMerge.Control
                     Notification.StatusbarWarning(
                         string.Format(
                             "{0} ({1}/{2})",
-                            LRF.Translation.PreparingDataForBp,
+                            IXVONIX.Translation.PreparingDataForBp,
                             counter,
                             rs.RecordCount));
                 }
@@ -224,7 +224,7 @@ namespace LetterMerge.Control
             }
             catch (FileNotFoundException assemblyFileNotFoundException)
             {
-                Notification.MessageBox(LRF.Translation.ErrorMissingDotNetIntegration);
+                Notification.MessageBox(IXVONIX.Translation.ErrorMissingDotNetIntegration);
                 SBO.Logging.Log.DefaultLog.WriteEntry("Error in Letter Merge: " + assemblyFileNotFoundException);
             }
         }
@@ -388,17 +388,17 @@ namespace LetterMerge.Control
             // first problem only.
             if (string.IsNullOrEmpty(source))
             {
-                throw new Exception(LRF.Translation.AFileMustBeChosen);
+                throw new Exception(IXVONIX.Translation.AFileMustBeChosen);
             }
 
             if (!File.Exists(source))
             {
-                throw new Exception(source + " " + LRF.Translation.FileDoesNotExist);
+                throw new Exception(source + " " + IXVONIX.Translation.FileDoesNotExist);
             }
 
             if (!IsValidFileExtension(source))
             {
-                throw new Exception(source + " " + LRF.Translation.InvalidFileExtension);
+                throw new Exception(source + " " + IXVONIX.Translation.InvalidFileExtension);
             }
 
             return source;

@@ -4,7 +4,6 @@ using SBO.UI.Events;
 using SBO.UI;
 using SBO.Enviroment;
 using SAPbouiCOM;
-using SBO.QuariFen.Events;
 
 namespace LetterMerge.View
 {
@@ -83,7 +82,7 @@ namespace LetterMerge.View
                 height = Convert.ToInt32(height * uiChangeDbl);
             }
 
-            eventForm.Buttons.Add(Button.LetterMerge, LetterMerge.LRF.Translation.LetterMerge, width, height);
+            eventForm.Buttons.Add(Button.LetterMerge, LetterMerge.IXVONIX.Translation.LetterMerge, width, height);
             var lang = Addon.CurrentRunningLanguage;
             // In Hebrew the button goes to the right of item 271, otherwise to its left.
             if (lang == BoLanguages.ln_Hebrew)

@@ -55,7 +55,7 @@ namespace LetterMerge.View
                 }
                 else if (pVal.IsItemPressed(BusinessPartnerSelectionForm.Buttons.UpdateTemplate, EventState.After))
                 {
-                    if (eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.Template).Selected != null)
+                    if (eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.Template].Selected != null)
                     {
                         AddUpdateBusinessPartnerSelection(eventForm, true);
                         eventForm.Update();
@@ -87,7 +87,7 @@ namespace LetterMerge.View
                 }
                 else if ((pVal.EventType == BoEventTypes.et_ITEM_PRESSED) && (pVal.ColUID == BusinessPartnerSelectionForm.Grid.Properties.DataTable.Columns.CheckBox) && (pVal.BeforeAction) && pVal.Row != -1)
                 {
-                    eventForm.CheckBoxes.Item(BusinessPartnerSelectionForm.CheckBoxes.IgnoreProperties).Checked = false;
+                    eventForm.CheckBoxes[BusinessPartnerSelectionForm.CheckBoxes.IgnoreProperties].Checked = false;
                 }
             }
         }
@@ -95,7 +95,7 @@ namespace LetterMerge.View
         private static string GetPropertyString(B1Form eventForm)
         {
             var properties = string.Empty;
-            var dt = eventForm.DataTables.Item(BusinessPartnerSelectionForm.Grid.Properties.DataTable.Uid);
+            var dt = eventForm.DataTables[BusinessPartnerSelectionForm.Grid.Properties.DataTable.Uid];
             for (var i = 0; i < dt.Rows.Count; i++)
             {
                 properties += dt.GetValueAsString(BusinessPartnerSelectionForm.Grid.Properties.DataTable.Columns.CheckBox, i);
@@ -106,7 +106,7 @@ namespace LetterMerge.View
 
         private static void SelectAllNoneBusinessPartners(B1Form eventForm)
         {
-            var dt = eventForm.DataTables.Item(BusinessPartnerSelectionForm.Grid.BusinessPartners.DataTable.Uid);
+            var dt = eventForm.DataTables[BusinessPartnerSelectionForm.Grid.BusinessPartners.DataTable.Uid];
             var newValue = false;
             for (var i = 0; !newValue && i < dt.Rows.Count; i++)
             {
@@ -127,7 +127,7 @@ namespace LetterMerge.View
 
         private static void SelectAllNoneProperties(B1Form eventForm)
         {
-            var dt = eventForm.DataTables.Item(BusinessPartnerSelectionForm.Grid.Properties.DataTable.Uid);
+            var dt = eventForm.DataTables[BusinessPartnerSelectionForm.Grid.Properties.DataTable.Uid];
             var newValue = false;
             for (var i = 0; !newValue && i < dt.Rows.Count; i++)
             {
@@ -148,7 +148,7 @@ namespace LetterMerge.View
 
         private static B1Form UpdateParentFormsBpSelectionCombobox(B1Form eventForm)
         {
-            var parentForm = B1Form.GetForm(eventForm.UserDatasources.Item(BusinessPartnerSelectionForm.UserDataSources.Parent).ValueAsString);
+            var parentForm = B1Form.GetForm(eventForm.UserDatasources[BusinessPartnerSelectionForm.UserDataSources.Parent].ValueAsString);
             eventForm.Close();
             parentForm.Select();
             MassLetterMergeForm.RefreshBusinessPartnerSelection(parentForm);
@@ -159,7 +159,7 @@ namespace LetterMerge.View
         private static void SelectBusinessPartners(B1Form eventForm)
         {
             var bps = new List<BusinessPartner>();
-            var dt = eventForm.DataTables.Item(BusinessPartnerSelectionForm.Grid.BusinessPartners.DataTable.Uid);
+            var dt = eventForm.DataTables[BusinessPartnerSelectionForm.Grid.BusinessPartners.DataTable.Uid];
             for (var i = 0; i < dt.Rows.Count; i++)
             {
                 if (dt.GetValueAsString(BusinessPartnerSelectionForm.Grid.BusinessPartners.DataTable.Columns.Include, i) == "Y")
@@ -343,27 +343,27 @@ namespace LetterMerge.View
         {
             var businessPartnerSelectionController = BusinessPartnerSelectionController.Instance;
             var advancedEventForm = BusinessPartnerSelectionForm.DesignForm();
-            advancedEventForm.UserDatasources.Item(BusinessPartnerSelectionForm.UserDataSources.Parent).ValueAsString = eventForm.UniqueID;
-            advancedEventForm.Folders.Item(BusinessPartnerSelectionForm.Folders.FolderPrefix + "_1").Click();
-            var grid = advancedEventForm.Grids.Item(BusinessPartnerSelectionForm.Grid.BusinessPartners.Uid);
+            advancedEventForm.UserDatasources[BusinessPartnerSelectionForm.UserDataSources.Parent].ValueAsString = eventForm.UniqueID;
+            advancedEventForm.Folders[BusinessPartnerSelectionForm.Folders.FolderPrefix + "_1"].Click();
+            var grid = advancedEventForm.Grids[BusinessPartnerSelectionForm.Grid.BusinessPartners.Uid];
             try
             {
                 advancedEventForm.Freeze();
-                var grid2 = advancedEventForm.Grids.Item(BusinessPartnerSelectionForm.Grid.Properties.Uid);
-                var dt = advancedEventForm.DataTables.Item(BusinessPartnerSelectionForm.Grid.Properties.DataTable.Uid);
+                var grid2 = advancedEventForm.Grids[BusinessPartnerSelectionForm.Grid.Properties.Uid];
+                var dt = advancedEventForm.DataTables[BusinessPartnerSelectionForm.Grid.Properties.DataTable.Uid];
                 dt.ExecuteQuery(@"SELECT GroupName AS PROPERTY, 'N' AS CHECKBOX FROM OCQG ORDER BY GroupCode");
 
-                advancedEventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.Template).SetValidValues(businessPartnerSelectionController.GetBusinessPartnerSelectionsAsValidValues());
+                advancedEventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.Template].SetValidValues(businessPartnerSelectionController.GetBusinessPartnerSelectionsAsValidValues());
 
                 var vv1 = ValidValuesHelper.Common.BpGroups;
                 ValidValuesHelper.AddFixedValidValueInFront(new KeyValuePair<string, string>(string.Empty, string.Empty), ref vv1);
-                advancedEventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.BusinessPartnerGroup).SetValidValues(vv1);
+                advancedEventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.BusinessPartnerGroup].SetValidValues(vv1);
 
                 var vv2 = ValidValuesHelper.Common.Countries;
                 ValidValuesHelper.AddFixedValidValueInFront(new KeyValuePair<string, string>(string.Empty, string.Empty), ref vv2);
-                advancedEventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.Country).SetValidValues(vv2);
+                advancedEventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.Country].SetValidValues(vv2);
 
-                var cbType = advancedEventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.BusinessPartnerType);
+                var cbType = advancedEventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.BusinessPartnerType];
                 var vvType = new Dictionary<string, string>
                 {
                     {string.Empty, string.Empty},
@@ -375,42 +375,42 @@ namespace LetterMerge.View
 
                 var vv3 = ValidValuesHelper.Common.Projects;
                 ValidValuesHelper.AddFixedValidValueInFront(new KeyValuePair<string, string>(string.Empty, string.Empty), ref vv3);
-                advancedEventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.Project).SetValidValues(vv3);
+                advancedEventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.Project].SetValidValues(vv3);
 
                 var vv4 = ValidValuesHelper.Common.SalesEmployees;
                 ValidValuesHelper.AddFixedValidValueInFront(new KeyValuePair<string, string>(string.Empty, string.Empty), ref vv4);
-                advancedEventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.SalesEmployee).SetValidValues(vv4);
+                advancedEventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.SalesEmployee].SetValidValues(vv4);
 
-                advancedEventForm.OptionBtns.Item(BusinessPartnerSelectionForm.OptionButtons.Or).Selected = true;
-                advancedEventForm.CheckBoxes.Item(BusinessPartnerSelectionForm.CheckBoxes.IgnoreProperties).Checked = true;
+                advancedEventForm.OptionBtns[BusinessPartnerSelectionForm.OptionButtons.Or].Selected = true;
+                advancedEventForm.CheckBoxes[BusinessPartnerSelectionForm.CheckBoxes.IgnoreProperties].Checked = true;
 
-                advancedEventForm.EditTexts.Item(BusinessPartnerSelectionForm.EditTexts.SqlBox).String = "WHERE...";
+                advancedEventForm.EditTexts[BusinessPartnerSelectionForm.EditTexts.SqlBox].String = "WHERE...";
 
-                grid2.EditTextColumns.Item("RowsHeader").Width = 22;
-                var col2a = grid2.CheckBoxColumns.Item(BusinessPartnerSelectionForm.Grid.Properties.DataTable.Columns.CheckBox);
+                grid2.EditTextColumns["RowsHeader"].Width = 22;
+                var col2a = grid2.CheckBoxColumns[BusinessPartnerSelectionForm.Grid.Properties.DataTable.Columns.CheckBox];
                 col2a.Title = SboTranslation.Include;
                 col2a.Width = col2a.Width - 48;
-                var col2b = grid2.EditTextColumns.Item(BusinessPartnerSelectionForm.Grid.Properties.DataTable.Columns.Property);
+                var col2b = grid2.EditTextColumns[BusinessPartnerSelectionForm.Grid.Properties.DataTable.Columns.Property];
                 col2b.Title = SboTranslation.Property;
                 col2b.Width = col2b.Width + 45;
                 col2b.Editable = false;
 
-                grid.EditTextColumns.Item("RowsHeader").Width = 22;
-                var col1 = grid.EditTextColumns.Item(BusinessPartnerSelectionForm.Grid.BusinessPartners.DataTable.Columns.CardCode);
+                grid.EditTextColumns["RowsHeader"].Width = 22;
+                var col1 = grid.EditTextColumns[BusinessPartnerSelectionForm.Grid.BusinessPartners.DataTable.Columns.CardCode];
                 col1.Title = SboTranslation.BpCode;
                 col1.Editable = false;
                 col1.LinkedObjectType = ((int)BoLinkedObject.lf_BusinessPartner).ToString();
 
-                var col2 = grid.EditTextColumns.Item(BusinessPartnerSelectionForm.Grid.BusinessPartners.DataTable.Columns.CardName);
+                var col2 = grid.EditTextColumns[BusinessPartnerSelectionForm.Grid.BusinessPartners.DataTable.Columns.CardName];
                 col2.Title = SboTranslation.BpName;
                 col2.Editable = false;
                 col2.Width = col2.Width + 25;
 
-                var col3 = grid.CheckBoxColumns.Item(BusinessPartnerSelectionForm.Grid.BusinessPartners.DataTable.Columns.Include);
+                var col3 = grid.CheckBoxColumns[BusinessPartnerSelectionForm.Grid.BusinessPartners.DataTable.Columns.Include];
                 col3.Title = string.Empty;
                 col3.Editable = true;
 
-                var col4 = grid.ComboBoxColumns.Item(BusinessPartnerSelectionForm.Grid.BusinessPartners.DataTable.Columns.CardType);
+                var col4 = grid.ComboBoxColumns[BusinessPartnerSelectionForm.Grid.BusinessPartners.DataTable.Columns.CardType];
                 col4.Title = SboTranslation.BpType;
                 col4.Editable = false;
                 col4.Width = 60;
@@ -437,7 +437,7 @@ namespace LetterMerge.View
 
         private static void RemoveBusinessPartnerSelection(B1Form eventForm)
         {
-            var code = eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.Template).SelectedValue;
+            var code = eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.Template].SelectedValue;
             if (code != string.Empty)
             {
                 if (Notification.Prompt("Are you sure you wish to remove the selected template"))
@@ -447,16 +447,16 @@ namespace LetterMerge.View
                     {
                         Notification.StatusbarSuccess(Translation.TemplateDeleted);
 
-                        eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.Template).Clear();
-                        eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.Template).SetValidValues(businessPartnerSelectionController.GetBusinessPartnerSelectionsAsValidValues());
+                        eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.Template].Clear();
+                        eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.Template].SetValidValues(businessPartnerSelectionController.GetBusinessPartnerSelectionsAsValidValues());
 
-                        if (eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.Template).ValidValues.Count > 0)
+                        if (eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.Template].ValidValues.Count > 0)
                         {
-                            eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.Template).SelectByIndex(0);
+                            eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.Template].SelectByIndex(0);
                         }
                         else
                         {
-                            eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.Template).SetDatasourceValue(string.Empty);
+                            eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.Template].SetDatasourceValue(string.Empty);
                         }
                     }
                     else
@@ -473,13 +473,13 @@ namespace LetterMerge.View
 
         private static void SelectBusinessPartnerSelection(B1Form eventForm)
         {
-            var code = eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.Template).SelectedValue;
-            var dbDatasource = eventForm.DBDatasources.Item("@BOY_20_SKA");
+            var code = eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.Template].SelectedValue;
+            var dbDatasource = eventForm.DBDatasources["@BOY_20_SKA"];
             dbDatasource.Query(new B1Conditions("Code", code));
 
             var i = 0;
             eventForm.Freeze();
-            var dt = eventForm.DataTables.Item(BusinessPartnerSelectionForm.Grid.Properties.DataTable.Uid);
+            var dt = eventForm.DataTables[BusinessPartnerSelectionForm.Grid.Properties.DataTable.Uid];
             foreach (var value in dbDatasource.GetValueAsString("U_BOY_20_EGEN"))
             {
                 dt.SetValue(BusinessPartnerSelectionForm.Grid.Properties.DataTable.Columns.CheckBox, i, value == 'Y' ? "Y" : "N");
@@ -489,21 +489,21 @@ namespace LetterMerge.View
             var uiOpl = dbDatasource.GetValueAsString("U_BOY_20_OPBT");
             if (uiOpl == "S")
             {
-                eventForm.Folders.Item(BusinessPartnerSelectionForm.Folders.FolderPrefix + "_1").Click();
+                eventForm.Folders[BusinessPartnerSelectionForm.Folders.FolderPrefix + "_1"].Click();
             }
             else
             {
-                eventForm.Folders.Item(BusinessPartnerSelectionForm.Folders.FolderPrefix + "_0").Click();
+                eventForm.Folders[BusinessPartnerSelectionForm.Folders.FolderPrefix + "_0"].Click();
             }
 
             var andOr = dbDatasource.GetValueAsString("U_BOY_20_OGEL");
             if (andOr == "O")
             {
-                eventForm.OptionBtns.Item(BusinessPartnerSelectionForm.OptionButtons.Or).Selected = true;
+                eventForm.OptionBtns[BusinessPartnerSelectionForm.OptionButtons.Or].Selected = true;
             }
             else
             {
-                eventForm.OptionBtns.Item(BusinessPartnerSelectionForm.OptionButtons.And).Selected = true;
+                eventForm.OptionBtns[BusinessPartnerSelectionForm.OptionButtons.And].Selected = true;
             }
 
             eventForm.UnFreeze();
@@ -519,7 +519,7 @@ namespace LetterMerge.View
                 try
                 {
                     var bps = BusinessPartnerSelectionController.GetBusinessPartnersFromSql(sql);
-                    var dt = eventForm.DataTables.Item(BusinessPartnerSelectionForm.Grid.BusinessPartners.DataTable.Uid);
+                    var dt = eventForm.DataTables[BusinessPartnerSelectionForm.Grid.BusinessPartners.DataTable.Uid];
 
                     eventForm.Freeze();
                     var i = 0;
@@ -555,8 +555,8 @@ namespace LetterMerge.View
 
         private static void AddUpdateBusinessPartnerSelection(B1Form eventForm, bool doUpdate)
         {
-            var code = eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.Template).SelectedValue;
-            var name = eventForm.EditTexts.Item(BusinessPartnerSelectionForm.EditTexts.BusinessPartnerSelectionName).Value;
+            var code = eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.Template].SelectedValue;
+            var name = eventForm.EditTexts[BusinessPartnerSelectionForm.EditTexts.BusinessPartnerSelectionName].Value;
             if (name != string.Empty)
             {
                 var businessPartnerSelectionController = BusinessPartnerSelectionController.Instance;
@@ -567,16 +567,16 @@ namespace LetterMerge.View
                 {
                     businessPartnerSelection.Code = code;
                     businessPartnerSelection.Name = name;
-                    businessPartnerSelection.BusinessPartnerGroup = eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.BusinessPartnerGroup).Selected.Value;
-                    businessPartnerSelection.Country = eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.Country).Selected.Value;
-                    businessPartnerSelection.BusinessPartnerType = eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.BusinessPartnerType).Selected.Value;
-                    businessPartnerSelection.Project = eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.Project).Selected.Value;
-                    businessPartnerSelection.SalesEmployee = eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.SalesEmployee).Selected.Value;
-                    businessPartnerSelection.SqlBox = eventForm.EditTexts.Item(BusinessPartnerSelectionForm.EditTexts.SqlBox).Value;
+                    businessPartnerSelection.BusinessPartnerGroup = eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.BusinessPartnerGroup].Selected.Value;
+                    businessPartnerSelection.Country = eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.Country].Selected.Value;
+                    businessPartnerSelection.BusinessPartnerType = eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.BusinessPartnerType].Selected.Value;
+                    businessPartnerSelection.Project = eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.Project].Selected.Value;
+                    businessPartnerSelection.SalesEmployee = eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.SalesEmployee].Selected.Value;
+                    businessPartnerSelection.SqlBox = eventForm.EditTexts[BusinessPartnerSelectionForm.EditTexts.SqlBox].Value;
                     businessPartnerSelection.Properties = BusinessPartnerSelectionForm.GetPropertyString(eventForm);
                     businessPartnerSelection.SimpleAdvanced = eventForm.PaneLevel == (int)BusinessPartnerSelectionForm.Panelevel.Simple ? "S" : "A";
-                    businessPartnerSelection.AndOr = eventForm.OptionBtns.Item(BusinessPartnerSelectionForm.OptionButtons.And).Selected ? "A" : "O";
-                    businessPartnerSelection.IgnoreProperties = eventForm.CheckBoxes.Item(BusinessPartnerSelectionForm.CheckBoxes.IgnoreProperties).Checked ? "Y" : "N";
+                    businessPartnerSelection.AndOr = eventForm.OptionBtns[BusinessPartnerSelectionForm.OptionButtons.And].Selected ? "A" : "O";
+                    businessPartnerSelection.IgnoreProperties = eventForm.CheckBoxes[BusinessPartnerSelectionForm.CheckBoxes.IgnoreProperties].Checked ? "Y" : "N";
                     businessPartnerSelection.TemplateSql = BusinessPartnerSelectionForm.GetTemplateSql(eventForm);
                     var res = businessPartnerSelectionController.AddUpdateBusinessPartnerSelection(businessPartnerSelection, doUpdate);
 
@@ -591,7 +591,7 @@ namespace LetterMerge.View
                             Notification.StatusbarSuccess(Translation.NewTemplateSavedWithTheName + " " + name);
                         }
 
-                        var cb = eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.Template);
+                        var cb = eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.Template];
                         cb.Clear();
                         cb.SetValidValues(businessPartnerSelectionController.GetBusinessPartnerSelectionsAsValidValues());
                         cb.SelectByValue(name);
@@ -625,16 +625,16 @@ namespace LetterMerge.View
             string sql;
             if (eventForm.PaneLevel == (int)BusinessPartnerSelectionForm.Panelevel.Advanced)
             {
-                sql = @"SELECT OCRD.CardCode, OCRD.CardName, OCRD.CardType FROM OCRD " + eventForm.EditTexts.Item(BusinessPartnerSelectionForm.EditTexts.SqlBox).Value;
+                sql = @"SELECT OCRD.CardCode, OCRD.CardName, OCRD.CardType FROM OCRD " + eventForm.EditTexts[BusinessPartnerSelectionForm.EditTexts.SqlBox].Value;
             }
             else
             {
                 var whereGroup = string.Empty;
-                var group = eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.BusinessPartnerGroup).SelectedValue;
-                var country = eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.Country).SelectedValue;
-                var type = eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.BusinessPartnerType).SelectedValue;
-                var project = eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.Project).SelectedValue;
-                var slpCode = eventForm.ComboBoxes.Item(BusinessPartnerSelectionForm.ComboBoxes.SalesEmployee).SelectedValue;
+                var group = eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.BusinessPartnerGroup].SelectedValue;
+                var country = eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.Country].SelectedValue;
+                var type = eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.BusinessPartnerType].SelectedValue;
+                var project = eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.Project].SelectedValue;
+                var slpCode = eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.SalesEmployee].SelectedValue;
                 if (group != string.Empty)
                 {
                     whereGroup += @"AND T0.GroupCode = '" + EscapeSqlValue(group) + @"' ";
@@ -661,7 +661,7 @@ namespace LetterMerge.View
                 }
 
                 sql = @"SELECT T0.CardCode, T0.CardName, T0.CardType FROM OCRD T0 WHERE T0.CardCode=T0.CardCode " + whereGroup;
-                if (!eventForm.CheckBoxes.Item(BusinessPartnerSelectionForm.CheckBoxes.IgnoreProperties).Checked)
+                if (!eventForm.CheckBoxes[BusinessPartnerSelectionForm.CheckBoxes.IgnoreProperties].Checked)
                 {
                     var whereGroupProperties = string.Empty;
                     var properties = BusinessPartnerSelectionForm.GetPropertyString(eventForm).ToUpperInvariant();
@@ -669,7 +669,7 @@ namespace LetterMerge.View
                     {
                         whereGroupProperties += @"AND ";
                         var j = 1;
-                        var andOr = eventForm.OptionBtns.Item(BusinessPartnerSelectionForm.OptionButtons.And).Selected ? " AND " : " OR ";
+                        var andOr = eventForm.OptionBtns[BusinessPartnerSelectionForm.OptionButtons.And].Selected ? " AND " : " OR ";
                         var first = true;
                         foreach (var val in properties)
                         {

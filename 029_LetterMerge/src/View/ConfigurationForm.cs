@@ -8,10 +8,8 @@ using SAPbouiCOM;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.UI;
-using SBO.UI.Control;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
-using SBO.UI.Menus;
 using BoFormBorderStyle = SAPbouiCOM.BoFormBorderStyle;
 using BoOrderType = SAPbouiCOM.BoOrderType;
 using SboTranslation = SBO.QuariFen.LRF.SboTranslation;
@@ -269,7 +267,7 @@ namespace LetterMerge.View
 
         private static void BrowseAndSelectFile(B1Form eventForm)
         {
-            var path = Dialogs.OpenFileDialog.ChooseFile(Dialogs.CommonDialogFilterTypes.Word);
+            var path = SBO.UI.Dialogs.OpenFileDialog.ChooseFile(SBO.UI.Dialogs.CommonDialogFilterTypes.Word);
 
             if (!String.IsNullOrEmpty(path))
             {

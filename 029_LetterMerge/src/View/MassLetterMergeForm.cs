@@ -53,7 +53,7 @@ namespace LetterMerge.View
                     && pVal.ItemUID == Grid.Result
                     && pVal.ColUID == DataTable.Result.Coulmns.Merge
                     && pVal.Row == -1) SelectAllNoneBusinessPartners(eventForm);
-                else if (pVal.IsItemPressed(Button.Merge, EventState.ebs_ValidationOK)) Merge(eventForm);
+                else if (pVal.IsItemPressed(Button.Merge, EventState.ActionSuccess)) Merge(eventForm);
                 else if (pVal.IsItemPressed(Button.AdvancedTemplate)) BusinessPartnerSelectionForm.OpenForm(eventForm);
                 else if (pVal.IsComboSelect(ComboBox.BusinessPartnerSelection) && pVal.ItemChanged) SelectBusinessPartnerSelection(eventForm);
                 else if (pVal.EventType == BoEventTypes.et_ITEM_PRESSED && pVal.ItemUID == Checkbox.SaveAsActivity && pVal.BeforeAction) DisableActivityControls(eventForm, eventForm.CheckBoxes[Checkbox.SaveAsActivity].Checked);
@@ -272,7 +272,7 @@ namespace LetterMerge.View
         private static void OpenForm()
         {
             // The returned controller is not used further in this method.
-            ActivityDefaultController activityController = ActivityDefaultController.GetConfiguration();
+            ActivityDefault activityController = ActivityDefaultController.GetConfiguration();
 
             B1Form form = DesignForm();
             try
@@ -349,9 +349,9 @@ namespace LetterMerge.View
 
         private static void SelectFile(B1Form eventForm)
         {
-            // The dialog is filtered to XLSX files. Choosing one also switches the source option
+            // The dialog is filtered to Word files. Choosing one also switches the source option
             // to File ("2"); cancelling leaves both values unchanged.
-            string chosenFile = OpenFileDialog.ChooseFile(CommonDialogFilterTypes.filter_XLSX_Files);
+            string chosenFile = OpenFileDialog.ChooseFile(CommonDialogFilterTypes.Word);
             if (!string.IsNullOrEmpty(chosenFile))
             {
                 eventForm.UserDatasources[UserDataSource.File].ValueAsString = chosenFile;
