@@ -5,9 +5,9 @@ using SBO;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.DI;
+using Metadata = SBO.DI.Metadata;
 using SBO.Feedback.Model;
 using SBO.UI;
-using SBO.UI.Controls;
 using SBO.UI.Events;
 using SBO.Feedback.Control;
 using B1MailChimp.Control;
@@ -87,9 +87,9 @@ namespace B1MailChimp
             var config = ConfigurationController.GetConfiguration();
             f.AddEntry(new ModuleEntry("API Key entered", !String.IsNullOrEmpty(config.ApiKey)));
             f.AddEntry(new ModuleEntry("Server Component Active",ConfigurationController.IsServerComponentEnabled()));
-            f.AddEntry(new ModuleEntry("Report Form Open Count", ReportFormOpenCount, Operation.Add));
-            f.AddEntry(new ModuleEntry("Add Subscribers Run Count", AddSubscribersCount, Operation.Add));
-            f.AddEntry(new ModuleEntry("Properties Form Open Count", PropertiesFormOpenCount, Operation.Add));
+            f.AddEntry(new ModuleEntry("Report Form Open Count", ReportFormOpenCount, Operation.Sum));
+            f.AddEntry(new ModuleEntry("Add Subscribers Run Count", AddSubscribersCount, Operation.Sum));
+            f.AddEntry(new ModuleEntry("Properties Form Open Count", PropertiesFormOpenCount, Operation.Sum));
             return f;
         }
 
@@ -184,7 +184,7 @@ namespace B1MailChimp
         public override void PostLicenseCheck(Status licenseStatus)
         {
             base.PostLicenseCheck(licenseStatus);
-            if(licenseStatus != Status.FullAccess)
+            if(licenseStatus != Status.Valid)
                 RemoveMenuItems();
         }
 

@@ -120,7 +120,17 @@ namespace B1MailChimp.Control
             }
             
             var prot = secure ? "https://" : "http://";
-            return string.Format("{0}{1}{2}", prot, dataCenter, ".api.mailchimp.com/1.3/");
+            return ServiceAddress(string.Format("{0}{1}{2}", prot, dataCenter, ".api.mailchimp.com/1.3/"));
+        }
+
+        /// <summary>
+        /// The setting MAILCHIMP_API_URL (environment variable), when set, replaces the scheme and host of
+        /// the service address, e.g. http://127.0.0.1:8080 reaches a service on this machine.
+        /// </summary>
+        private static string ServiceAddress(string url)
+        {
+            var serviceUrl = Environment.GetEnvironmentVariable("MAILCHIMP_API_URL");
+            return string.IsNullOrEmpty(serviceUrl) ? url : serviceUrl.TrimEnd('/') + new Uri(url).PathAndQuery;
         }
 
         public static bool IsServerComponentEnabled()

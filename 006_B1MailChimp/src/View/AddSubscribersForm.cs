@@ -5,13 +5,13 @@ using B1MailChimp.LRF;
 using SAPbouiCOM;
 using SBO.QuariFen;
 using SBO.Businesslogic;
-using SBO.Forms;
 using SBO.Logging;
 using SBO.UI;
 using SBO.UI.Collections;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
 using BoFormBorderStyle = SAPbouiCOM.BoFormBorderStyle;
+using ValidValues = SBO.UI.Collections.ValidValues;
 using B1MailChimp.Control;
 using B1MailChimp.Model;
 
@@ -48,13 +48,13 @@ namespace B1MailChimp.View
                 { ActivateCompanyLinkedButton(pVal, eventForm); }
                 else if (pVal.IsColumnLinkedButtonPressed(Grid.Add, DataTable.Column.Name))
                 { ActivateEmailLinkedButton(pVal, eventForm); }
-                else if (pVal.IsItemPressed("1", BoFormMode.fm_UPDATE_MODE, EventState.ueBeforeAction))
+                else if (pVal.IsItemPressed("1", BoFormMode.fm_UPDATE_MODE, EventState.BeforeAction))
                 { AddSubscribers(pVal, eventForm); }
                 else if (pVal.IsComboSelect(ComboBox.GroupList))
                 { ShowSelectGroup(eventForm); }
                 else if (pVal.IsComboSelect(ComboBox.List))
                 { UpdateFormOnListSelect(eventForm); }
-                else if (pVal.IsComboSelect(ComboBox.GroupList, EventState.ueBeforeAction))
+                else if (pVal.IsComboSelect(ComboBox.GroupList, EventState.BeforeAction))
                 { HandleSelectGroupChange(eventForm); }
                 else if (pVal.IsItemPressed(RadioButton.Simple))
                 { DisableAdvanced(eventForm); }
@@ -553,7 +553,7 @@ namespace B1MailChimp.View
             if (form == null)
             {
                 form = new B1Form(Translation.AddSubscribers, FormType,
-                                     BoFormBorderStyle.fbs_Fixed, 810, 580);
+                                     BoFormBorderStyle.fbs_Fixed, 810, 580, true);
                 form.UserDatasources.Add(UserDataSource.List, BoDataType.dt_LONG_TEXT, 254);
                 form.UserDatasources.Add(UserDataSource.GroupList, BoDataType.dt_SHORT_TEXT, 30);
                 form.UserDatasources.Add(UserDataSource.GroupSelection, BoDataType.dt_SHORT_TEXT, 30);

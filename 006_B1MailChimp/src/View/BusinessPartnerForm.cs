@@ -56,7 +56,7 @@ namespace B1MailChimp.View
 			{
 				SyncSelectedContact(eventForm);
 			}
-			else if (pVal.IsComboSelect(Matrix.SelectedContact, "U_BOY_18_UNSUB", EventState.In))
+			else if (pVal.IsComboSelect(Matrix.SelectedContact, "U_BOY_18_UNSUB", EventState.BeforeAction))
 			{
 				// Skipped while a sync writes the field itself, so a refresh never asks the user
 				// to confirm.

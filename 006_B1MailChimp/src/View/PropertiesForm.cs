@@ -217,14 +217,14 @@ namespace B1MailChimp.View
                 return;
             }
             // Group folder clicked
-            if (pVal.IsItemPressed(string.Format("{0}_{1}", Folders.FolderPrefix, 2), EventState.ePRE))
+            if (pVal.IsItemPressed(string.Format("{0}_{1}", Folders.FolderPrefix, 2), EventState.BeforeAction))
             {
                 // Handled in the pre phase, so the pane is already set when the folder switches.
                 eventForm.PaneLevel = Panelevels.Group;
                 return;
             }
             // Statistics folder clicked
-            if (pVal.IsItemPressed(string.Format("{0}_{1}", Folders.FolderPrefix, 1), EventState.ePRE))
+            if (pVal.IsItemPressed(string.Format("{0}_{1}", Folders.FolderPrefix, 1), EventState.BeforeAction))
             {
                 // Clearing the grouping selection means returning to the group tab starts again
                 // from the group list pane.
@@ -234,7 +234,7 @@ namespace B1MailChimp.View
             }
 
             // On OK click
-            if (pVal.IsItemPressed("1", BoFormMode.fm_UPDATE_MODE, EventState.ePRE))
+            if (pVal.IsItemPressed("1", BoFormMode.fm_UPDATE_MODE, EventState.BeforeAction))
             {
                 HandleSelectGroupChange(eventForm);
                 // Insert / Update subscription to list
@@ -244,7 +244,7 @@ namespace B1MailChimp.View
 
             // Pre phase of a grouping change: the combo still holds the previous grouping here, so
             // the edits shown for it are saved now. After the change this can no longer be done.
-            if (pVal.IsComboSelect(ComboBox.GroupList, EventState.ePRE))
+            if (pVal.IsComboSelect(ComboBox.GroupList, EventState.BeforeAction))
             {
                 HandleSelectGroupChange(eventForm);
                 return;
@@ -277,7 +277,7 @@ namespace B1MailChimp.View
 
             // This runs only when the after-phase branch above did not match. With several lists,
             // the current list's pending group edits are saved before the list id changes.
-            if (pVal.IsComboSelect(ComboBox.List, EventState.ePRE) && eventForm.UserDatasources[UserDataSource.OnMultipleLists].ValueAsBoolean)
+            if (pVal.IsComboSelect(ComboBox.List, EventState.BeforeAction) && eventForm.UserDatasources[UserDataSource.OnMultipleLists].ValueAsBoolean)
             {
                 // Has a group already been selected, if so save, since it is impossible to otherwise detect a group change
                 HandleSelectGroupChange(eventForm);

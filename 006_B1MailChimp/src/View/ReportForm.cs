@@ -182,10 +182,7 @@ namespace B1MailChimp.View
             Notification.StatusbarWarning(Translation.UpdatingSAPStatus);
             foreach (var listMember in list.members)
             {
-                // This lookup and the one below compare emails case-sensitively, unlike the match
-                // above, so a contact whose SAP email differs only in case is neither flagged nor
-                // found here.
-                var result = sapContacts.FirstOrDefault(s => s.Email == listMember.Email);
+                var result = sapContacts.FirstOrDefault(s => s.Email.ToUpperInvariant() == listMember.Email.ToUpperInvariant());
                 if (result != null)
                 {
                     SBO.DataAccess.DataLayer.ExecuteCommand(String.Format("UPDATE {0} SET U_{1} = 'Y' WHERE CntctCode = {2} ", "OCPR", "BOY_18_UNSUB", result.CntctCode));
@@ -202,7 +199,7 @@ namespace B1MailChimp.View
             dt.Rows.Add(list.members.Count);
             for (int i = 0; i < list.members.Count; i++)
             {
-                var result2 = sapContacts.FirstOrDefault(s => s.Email == list.members[i].Email);
+                var result2 = sapContacts.FirstOrDefault(s => s.Email.ToUpperInvariant() == list.members[i].Email.ToUpperInvariant());
                 dt.SetValue(DataTable.Column.Company, i, result2.CardName);
                 dt.SetValue(DataTable.Column.Name, i, result2.Name);
                 dt.SetValue(DataTable.Column.Email, i, result2.Email);
@@ -241,7 +238,7 @@ namespace B1MailChimp.View
             Notification.StatusbarWarning(Translation.UpdatingSAPStatus);
             foreach (var bounce in bounces)
             {
-                var result = sapContacts.FirstOrDefault(s => s.Email == bounce.Email);
+                var result = sapContacts.FirstOrDefault(s => s.Email.ToUpperInvariant() == bounce.Email.ToUpperInvariant());
                 if (result == null)
                     continue;
                 SBO.DataAccess.DataLayer.ExecuteCommand(string.Format("UPDATE {0} SET U_{1} = 'Y' WHERE CntctCode = {2} ", "OCPR", "BOY_18_BOUNCE", result.CntctCode));
