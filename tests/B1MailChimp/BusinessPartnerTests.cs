@@ -5,7 +5,6 @@ namespace Tests.B1MailChimp
     [Collection("Addon")]
     public class BusinessPartnerTests : IClassFixture<MailChimpData>
     {
-        private const string Waits = "waits for XmlRpcStruct as a Hashtable in the XML-RPC stand-in (a member's merges are read as one)";
         private readonly AddonFixture _addon;
 
         public BusinessPartnerTests(AddonFixture addon)
@@ -15,7 +14,7 @@ namespace Tests.B1MailChimp
             _addon.Run("open 134 L1");
         }
 
-        [Fact(Skip = Waits)]
+        [Fact]
         public void SyncSelectedContactRefreshesItsFlagsAndSendsItsMergeTags()
         {
             MailChimpData.Service.Member("L1", "cid@b.example", "unsubscribed", "NORMAL", "Cid");
@@ -25,7 +24,7 @@ namespace Tests.B1MailChimp
             Assert.Contains("listSubscribe L1 cid@b.example  Html False True True False", MailChimpData.Service.Calls);
         }
 
-        [Fact(Skip = Waits)]
+        [Fact(Skip = "waits for the client stand-in to keep a value chosen in form 134's contact matrix in its data source (BusinessPartnerForm.cs:94 reads it)")]
         public void UnsubscribingAContactUnsubscribesItEverywhereAndResubscribingIsRefused()
         {
             MailChimpData.Service.Member("L1", "cid@b.example", "subscribed");
@@ -36,7 +35,7 @@ namespace Tests.B1MailChimp
             Assert.Contains("You cannot reubscribe a contact person", _addon.Run("select 134 107 1 U_BOY_18_UNSUB N"));
         }
 
-        [Fact(Skip = Waits)]
+        [Fact]
         public void PropertiesShowTheMembershipsOfTheContact()
         {
             MailChimpData.Service.Member("L1", "cid@b.example", "subscribed");

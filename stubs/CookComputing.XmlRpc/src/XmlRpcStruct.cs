@@ -1,9 +1,10 @@
-// Stands in for XML-RPC.NET's struct: named members sent and received as an XML-RPC <struct>.
-using System.Collections.Generic;
+// Stands in for XML-RPC.NET's struct: named members sent and received as an XML-RPC <struct>;
+// callers read it as a Hashtable.
+using System.Collections;
 
 namespace CookComputing.XmlRpc
 {
-    public class XmlRpcStruct : Dictionary<string, object>
+    public class XmlRpcStruct : Hashtable
     {
     }
 }
