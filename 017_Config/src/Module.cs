@@ -17,7 +17,6 @@ using SBO.QuariFen;
 using SBO.QuariFen.Control;
 using SBO.QuariFen.LRF;
 using SBO.QuariFen.Model;
-using SBO.QuariFen.Model.FormInfo;
 using SBO.QuariFen.View;
 using SBO.DI.Metadata;
 using SBO.Enviroment;
@@ -30,7 +29,6 @@ using SBOLicense;
 using Elderix.Plugin;
 using Shared.Model;
 using Shared.View;
-using UnhandledException = SBO.Logging.UnhandledException;
 using AddonEventFilter = SBO.QuariFen.AddonEventFilter;
 using AddonFilterEntry = SBO.QuariFen.AddonFilterEntry;
 
@@ -577,7 +575,7 @@ namespace Config
             // The wizard opens only on a valid license, when no restart is pending, the wizard has
             // never run and no module is active. Otherwise the EULA may be shown instead. Both
             // never open in the same start.
-            if (licenseStatus == Status.ValidLicense)
+            if (licenseStatus == Status.Valid)
             {
                 if (!Addon.RequiresRestart)
                 {
@@ -806,7 +804,7 @@ namespace Config
                 DatabaseInformation dbInfo = DatabaseInformationController.GetDatabaseInformation();
                 if (DatabaseInformationController.CanConnect(dbInfo).CanConnect)
                 {
-                    if (DatabaseController.CheckDatabaseExists(Controller.Plugin.VelreVikDatabaseController.GetConnection()))
+                    if (VELREVIK.Control.DatabaseController.CheckDatabaseExists(Controller.Plugin.VelreVikDatabaseController.GetConnection()))
                     {
                         _isPluginSystemActive = true;
                     }

@@ -15,6 +15,7 @@ using SBO.Logging;
 using SBO.UI;
 using SBO.UI.Events;
 using BoFormMode = SAPbouiCOM.BoFormMode;
+using ConfigurationForm = DefaultData.View.ConfigurationForm;
 
 namespace DefaultData
 {

@@ -83,17 +83,17 @@ namespace ItemPlacementTool
             var ufCount = configs.Count(c => !string.IsNullOrEmpty(c.UniversalFunction));
             var devModeCount = configs.Count(c => c.DevelopmentMode);
 
-            feedbackModule.AddEntry(new ModuleEntry("Number of configurations", configs.Count(), Operation.AddInteger));
-            feedbackModule.AddEntry(new ModuleEntry("Number of configurations on add-on windows", configs.Where(c => !SystemFormController.IsSystemForm(c.FormType)).Count(), Operation.AddInteger));
-            feedbackModule.AddEntry(new ModuleEntry("Override Description Count", overrideDescriptionCount, Operation.AddInteger));
-            feedbackModule.AddEntry(new ModuleEntry("Code Mode Count", codeModeCount, Operation.AddInteger));
-            feedbackModule.AddEntry(new ModuleEntry("Xml Mode Count", xmlModeCount, Operation.AddInteger));
-            feedbackModule.AddEntry(new ModuleEntry("Uf Count", ufCount, Operation.AddInteger));
-            feedbackModule.AddEntry(new ModuleEntry("Dev Mode Count", devModeCount, Operation.AddInteger));
-            feedbackModule.AddEntry(new ModuleEntry("Average System Lines", systemLinesAverage, Operation.AddInteger));
-            feedbackModule.AddEntry(new ModuleEntry("Average Udf Lines", udfLinesAverage, Operation.AddInteger));
-            feedbackModule.AddEntry(new ModuleEntry("Max System Lines", systemLinesMax, Operation.AddInteger));
-            feedbackModule.AddEntry(new ModuleEntry("Max Udf Lines", udfLinesMax, Operation.AddInteger));
+            feedbackModule.AddEntry(new ModuleEntry("Number of configurations", configs.Count(), Operation.Overwrite));
+            feedbackModule.AddEntry(new ModuleEntry("Number of configurations on add-on windows", configs.Where(c => !SystemFormController.IsSystemForm(c.FormType)).Count(), Operation.Overwrite));
+            feedbackModule.AddEntry(new ModuleEntry("Override Description Count", overrideDescriptionCount, Operation.Overwrite));
+            feedbackModule.AddEntry(new ModuleEntry("Code Mode Count", codeModeCount, Operation.Overwrite));
+            feedbackModule.AddEntry(new ModuleEntry("Xml Mode Count", xmlModeCount, Operation.Overwrite));
+            feedbackModule.AddEntry(new ModuleEntry("Uf Count", ufCount, Operation.Overwrite));
+            feedbackModule.AddEntry(new ModuleEntry("Dev Mode Count", devModeCount, Operation.Overwrite));
+            feedbackModule.AddEntry(new ModuleEntry("Average System Lines", systemLinesAverage, Operation.Overwrite));
+            feedbackModule.AddEntry(new ModuleEntry("Average Udf Lines", udfLinesAverage, Operation.Overwrite));
+            feedbackModule.AddEntry(new ModuleEntry("Max System Lines", systemLinesMax, Operation.Overwrite));
+            feedbackModule.AddEntry(new ModuleEntry("Max Udf Lines", udfLinesMax, Operation.Overwrite));
 
             return feedbackModule;
         }
@@ -614,7 +614,7 @@ namespace ItemPlacementTool
         public override void EventExternal(ExternalEvent pVal, B1Form eventForm)
         {
             base.EventExternal(pVal, eventForm);
-            if (pVal.EventType == ExternalEventType.FormLoaded)
+            if (pVal.EventType == ExternalEventType.AddonFormLoaded)
             {
                 InitiateItemPlacementToolExternal(pVal, eventForm);
             }

@@ -120,7 +120,8 @@ namespace SAPbobsCOM
                 }
                 if (folder == "") continue;
                 string target = Path.Combine(folder, name);
-                File.Copy(source, target, _lines.Override == BoYesNoEnum.tYES);
+                // a file already in the attachments folder stays where it is
+                if (!string.Equals(Path.GetFullPath(source), Path.GetFullPath(target), StringComparison.Ordinal)) File.Copy(source, target, _lines.Override == BoYesNoEnum.tYES);
                 line["trgtPath"] = folder;
             }
             _lines.SetCurrentLine(0);

@@ -364,4 +364,13 @@ namespace SAPbobsCOM
 
         public static string Code(ItemTypeEnum type) { return Codes[(int)type].ToString(); }
     }
+
+    internal static class CardTypes
+    {
+        const string Codes = "CSL";
+
+        public static BoCardTypes Get(string code) { return (BoCardTypes)Math.Max(0, Codes.IndexOf(code == "" ? "C" : code, StringComparison.Ordinal)); }
+
+        public static string Code(BoCardTypes type) { return Codes[(int)type].ToString(); }
+    }
 }

@@ -113,6 +113,8 @@ namespace SAPbobsCOM
         public virtual extern double SalesFactor2 { get; set; }
         public virtual extern double SalesFactor3 { get; set; }
         public virtual extern double SalesFactor4 { get; set; }
+        public virtual extern double PurchaseQtyPerPackUnit { get; set; }
+        public virtual extern double SalesQtyPerPackUnit { get; set; }
         public virtual extern ItemWarehouseInfo WhsInfo { get; }
         public virtual extern Items_Prices PriceList { get; }
         public virtual extern DataBrowser Browser { get; }

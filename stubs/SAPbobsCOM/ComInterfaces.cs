@@ -120,6 +120,8 @@ namespace SAPbobsCOM
         double SalesFactor2 { get; set; }
         double SalesFactor3 { get; set; }
         double SalesFactor4 { get; set; }
+        double PurchaseQtyPerPackUnit { get; set; }
+        double SalesQtyPerPackUnit { get; set; }
         ItemWarehouseInfo WhsInfo { get; }
         Items_Prices PriceList { get; }
         DataBrowser Browser { get; }

@@ -111,6 +111,9 @@ namespace SAPbobsCOM
             return m.Success ? m.Groups[1].Value : null;
         }
 
+        /// <summary>The tables the schema makes "like" a table (the marketing documents like OINV, …): they share its fields.</summary>
+        internal static readonly Dictionary<string, string[]> Alike = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase);
+
         /// <summary>Opens the company database file, creating it and the client's tables on first use.</summary>
         internal static SqliteConnection Open(string path)
         {
@@ -129,7 +132,7 @@ namespace SAPbobsCOM
             foreach (Match m in Regex.Matches(schema, @"^CREATE TABLE IF NOT EXISTS (\w+) \((.*?)\n\);", RegexOptions.Multiline | RegexOptions.Singleline))
                 tables[m.Groups[1].Value] = m.Groups[2].Value;
             foreach (Match m in Regex.Matches(schema, @"^-- like (\w+): (.*)$", RegexOptions.Multiline))
-                foreach (var table in m.Groups[2].Value.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                foreach (var table in Alike[m.Groups[1].Value] = m.Groups[2].Value.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     tables[table] = tables[m.Groups[1].Value];
                     Run(db, "CREATE TABLE IF NOT EXISTS " + table + " (" + tables[table] + ")");

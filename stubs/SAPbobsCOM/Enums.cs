@@ -65,15 +65,15 @@ namespace SAPbobsCOM
 
     public enum BoUDOObjType { boud_MasterData = 1, boud_Document = 3 }
 
-    /// <summary>Stored in OCRD.CardType as its character code.</summary>
-    public enum BoCardTypes { cCustomer = 67, cSupplier = 83, cLid = 76 }
+    /// <summary>Stored in OCRD.CardType as 'C', 'S' or 'L' (CardTypes).</summary>
+    public enum BoCardTypes { cCustomer = 0, cSupplier = 1, cLid = 2 }
 
     public enum BoWfTransOpt { wf_RollBack = 0, wf_Commit = 1 }
 
     public enum BoPermission
     {
         boper_Full = 0, boper_ReadOnly = 1, boper_None = 2, boper_Read = 3, boper_ReadAndAdd = 4,
-        boper_FullWrite = 5, boper_Write = 6, boper_NA = 7, boper_Ok_Cancel = 8
+        boper_FullWrite = boper_Full, boper_Write = 6, boper_NA = 7, boper_Ok_Cancel = 8
     }
 
     public enum BoUPTOptions { bou_FullReadNone = 0, bou_FullNone = 1 }

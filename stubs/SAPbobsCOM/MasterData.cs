@@ -224,7 +224,7 @@ namespace SAPbobsCOM
         public string CardCode { get { return S("CardCode"); } set { Set("CardCode", value); } }
         public string CardForeignName { get { return S("CardFName"); } set { Set("CardFName", value); } }
         public string CardName { get { return S("CardName"); } set { Set("CardName", value); } }
-        public BoCardTypes CardType { get { return C<BoCardTypes>("CardType"); } set { SetChar("CardType", value); } }
+        public BoCardTypes CardType { get { return CardTypes.Get(S("CardType")); } set { Set("CardType", CardTypes.Code(value)); } }
         public string Cellular { get { return S("Cellular"); } set { Set("Cellular", value); } }
         public string ChannelBP { get { return S("ChannlBP"); } set { Set("ChannlBP", value); } }
         public string City { get { return S("City"); } set { Set("City", value); } }
@@ -384,6 +384,8 @@ namespace SAPbobsCOM
             _prices = new PriceLines(this);
             LineSets.Add(_whs);
             LineSets.Add(_prices);
+            // a new item has a price line for every price list
+            _prices.Reset(Schema.Read(company, "SELECT ListNum AS PriceList FROM OPLN ORDER BY ListNum"));
         }
 
         public BoYesNoEnum AssetItem { get { return YN("AssetItem"); } set { Set("AssetItem", value); } }
@@ -442,6 +444,8 @@ namespace SAPbobsCOM
         public double SalesFactor2 { get { return D("SalFactor2"); } set { Set("SalFactor2", value); } }
         public double SalesFactor3 { get { return D("SalFactor3"); } set { Set("SalFactor3", value); } }
         public double SalesFactor4 { get { return D("SalFactor4"); } set { Set("SalFactor4", value); } }
+        public double PurchaseQtyPerPackUnit { get { return D("PurPackUn"); } set { Set("PurPackUn", value); } }
+        public double SalesQtyPerPackUnit { get { return D("SalPackUn"); } set { Set("SalPackUn", value); } }
 
         public ItemWarehouseInfo WhsInfo { get { return _whs; } }
         public Items_Prices PriceList { get { return _prices; } }

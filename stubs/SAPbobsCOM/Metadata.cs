@@ -234,7 +234,8 @@ namespace SAPbobsCOM
             if (result == 0)
             {
                 string dflt = DefaultValue == "" ? "" : " DEFAULT '" + DefaultValue.Replace("'", "''") + "'";
-                Company.Execute("ALTER TABLE [" + table + "] ADD COLUMN [" + column + "] " + SqlType(Type, SubType, EditSize) + dflt);
+                foreach (var each in Sharing(table).Where(t => !Schema.Columns(Company, t).ContainsKey(column)))
+                    Company.Execute("ALTER TABLE [" + each + "] ADD COLUMN [" + column + "] " + SqlType(Type, SubType, EditSize) + dflt);
             }
             return result;
         }
@@ -243,9 +244,17 @@ namespace SAPbobsCOM
         {
             string table = TableName, column = "U_" + Name;
             int result = base.Remove();
-            if (result == 0 && Schema.Columns(Company, table).ContainsKey(column))
-                Company.Execute("ALTER TABLE [" + table + "] DROP COLUMN [" + column + "]");
+            if (result == 0)
+                foreach (var each in Sharing(table).Where(t => Schema.Columns(Company, t).ContainsKey(column)))
+                    Company.Execute("ALTER TABLE [" + each + "] DROP COLUMN [" + column + "]");
             return result;
+        }
+
+        /// <summary>The table and those like it (a field on OINV is one on every marketing document).</summary>
+        IEnumerable<string> Sharing(string table)
+        {
+            string[] alike;
+            return new[] { table }.Concat(CompanyClass.Alike.TryGetValue(table, out alike) ? alike.Where(t => Schema.Exists(Company, t)) : new string[0]);
         }
 
         class ValidValueLines : LineSet, ValidValuesMD

@@ -112,6 +112,9 @@ namespace SAPbobsCOM
             _pos = 0;
             try
             {
+                // a statement takes its columns from the schema its connection last read: reading the
+                // catalogue first lets it see the columns another connection (the add-on's) has added since
+                using (var refresh = new SqliteCommand("SELECT 1 FROM sqlite_master LIMIT 1", _db ?? _company.Db)) refresh.ExecuteScalar();
                 Sql.Run(QueryStr, _db ?? _company.Db, Load);
             }
             catch (SqliteException e)

@@ -69,7 +69,7 @@ namespace SAPbobsCOM
         public Recordset GetLocalCurrency() { return Query("SELECT MainCurncy FROM OADM"); }
         public Recordset GetSystemCurrency() { return Query("SELECT SysCurrncy FROM OADM"); }
         public Recordset GetUserList() { return Query("SELECT USER_CODE, U_NAME FROM OUSR ORDER BY USER_CODE"); }
-        public Recordset GetBPList(BoCardTypes CardType) { return Query("SELECT CardCode, CardName FROM OCRD WHERE CardType = @p0 ORDER BY CardCode", ((char)CardType).ToString()); }
+        public Recordset GetBPList(BoCardTypes CardType) { return Query("SELECT CardCode, CardName FROM OCRD WHERE CardType = @p0 ORDER BY CardCode", CardTypes.Code(CardType)); }
         public Recordset GetItemList() { return Query("SELECT ItemCode, ItemName FROM OITM ORDER BY ItemCode"); }
         public Recordset GetWareHouseList() { return Query("SELECT WhsCode, WhsName FROM OWHS ORDER BY WhsCode"); }
         public Recordset GetContactEmployees(string CardCode) { return Query("SELECT Name, CntctCode FROM OCPR WHERE CardCode = @p0", CardCode); }

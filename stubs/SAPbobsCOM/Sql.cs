@@ -506,7 +506,7 @@ namespace SAPbobsCOM
         /// + beside text to ||, DELETE table to DELETE FROM table, sys.name to the catalogue's [sys.name], a
         /// number compared with a column to a number SQLite compares by number (as SQL Server converts the
         /// column), and 'yyyyMMdd' and DateTime.ToString() date literals to 'yyyy-MM-dd[ HH:mm:ss]' (the form
-        /// dates are stored in).
+        /// dates are stored in), and a quoted number compared with YEAR(/MONTH(/DAY( to a number.
         /// </summary>
         public static string Rewrite(string sql, ICollection<string> textVars = null)
         {
@@ -537,6 +537,8 @@ namespace SAPbobsCOM
             s = Top(s);
             s = ConvertCalls(s);
             s = DateCasts(s);
+            // YEAR(x) = '2026': SQL Server compares the number with the quoted number by number
+            s = Regex.Replace(s, @"(\b(?:YEAR|MONTH|DAY)\s*\((?:[^()]|\([^()]*\))*\)\s*(?:=|<>|!=|<=|>=|<|>)\s*)'(\d+)'", "$1$2", I);
             return s;
         }
 

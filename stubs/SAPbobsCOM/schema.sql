@@ -111,7 +111,8 @@ CREATE TABLE IF NOT EXISTS OCRD (
     Indicator NVARCHAR, NNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNNN NVARCHAR, ORDERSBAL NVARCHAR,
     PymCode NVARCHAR, SearchTerm NVARCHAR, VatIdUnCmp NVARCHAR, Block NVARCHAR, County NVARCHAR, DebPayAcct NVARCHAR,
     DpmClear NVARCHAR, HouseBank NVARCHAR, HousBnkAct NVARCHAR, HousBnkBrn NVARCHAR, HousBnkCry NVARCHAR,
-    IntrstRate REAL, SinglePaym NVARCHAR, CollecAuth NVARCHAR, PRIMARY KEY (CardCode)
+    IntrstRate REAL, SinglePaym NVARCHAR, CollecAuth NVARCHAR, UserSign INT,
+    PRIMARY KEY (CardCode)
 );
 CREATE TABLE IF NOT EXISTS CRD1 (
     CardCode NVARCHAR, LineNum INT, Address NVARCHAR, AdresType NVARCHAR, Block NVARCHAR, Building NVARCHAR,
@@ -151,6 +152,7 @@ CREATE TABLE IF NOT EXISTS OITM (
     PrcrmntMtd NVARCHAR, ReorderQty REAL, OrdrIntrvl NVARCHAR, PlaningSys NVARCHAR, CstGrpCode INT, VatGroupPu NVARCHAR,
     PurPackMsr NVARCHAR, PurFactor1 REAL, PurFactor2 REAL, PurFactor3 REAL, PurFactor4 REAL, SalUnitMsr NVARCHAR,
     SalPackMsr NVARCHAR, VatGourpSa NVARCHAR, SalFactor1 REAL, SalFactor2 REAL, SalFactor3 REAL, SalFactor4 REAL,
+    PurPackUn REAL, SalPackUn REAL, SuppCatNum NVARCHAR, UserSign INT, CreateDate DATETIME,
     PRIMARY KEY (ItemCode)
 );
 CREATE TABLE IF NOT EXISTS ITM1 (
@@ -268,7 +270,8 @@ CREATE TABLE IF NOT EXISTS ORCT (
     DocEntry INT, DocNum INT, CardCode NVARCHAR, CardName NVARCHAR, CntctCode INT, DocDate DATETIME,
     DocDueDate DATETIME, DocCurr NVARCHAR, DocTotal REAL, CashSum REAL, TrsfrSum REAL, TrsfrSumFC REAL,
     TrsfrRef NVARCHAR, PrjCode NVARCHAR, SysRate REAL, TransId INT, Comments NVARCHAR, Canceled NVARCHAR,
-    TaxDate DATETIME, TrsfrAcct NVARCHAR, TrsfrDate DATETIME, DocRate REAL, PRIMARY KEY (DocEntry)
+    TaxDate DATETIME, TrsfrAcct NVARCHAR, TrsfrDate DATETIME, DocRate REAL, Address NVARCHAR, PaymentRef NVARCHAR,
+    CounterRef NVARCHAR, JrnlMemo NVARCHAR, UserSign INT, DocType NVARCHAR, PRIMARY KEY (DocEntry)
 );
 CREATE TABLE IF NOT EXISTS RCT2 (
     DocNum INT, InvoiceId INT, DocEntry INT, InvType NVARCHAR, SumApplied REAL,
@@ -277,7 +280,8 @@ CREATE TABLE IF NOT EXISTS RCT2 (
 CREATE TABLE IF NOT EXISTS OWOR (
     DocEntry INT, DocNum INT, ItemCode NVARCHAR, PlannedQty REAL, CmpltQty REAL, RjctQty REAL, DueDate DATETIME,
     PostDate DATETIME, Warehouse NVARCHAR, Status NVARCHAR, Type INT, Series INT, CardCode NVARCHAR,
-    OriginNum NVARCHAR, StartDate DATETIME, PRIMARY KEY (DocEntry)
+    OriginNum NVARCHAR, StartDate DATETIME, Comments NVARCHAR, JrnlMemo NVARCHAR, UserSign INT,
+    PRIMARY KEY (DocEntry)
 );
 CREATE TABLE IF NOT EXISTS WOR1 (
     DocEntry INT, LineNum INT, ItemCode NVARCHAR, PlannedQty REAL, IssuedQty REAL, wareHouse NVARCHAR,
@@ -290,7 +294,7 @@ CREATE TABLE IF NOT EXISTS OJDT (
 -- like RCT2: VPM2 PDF2
 CREATE TABLE IF NOT EXISTS OACT (
     AcctCode NVARCHAR, AcctName NVARCHAR, FormatCode NVARCHAR, ActCurr NVARCHAR, ActType NVARCHAR, DfltVat NVARCHAR,
-    FatherNum INT, Finanse NVARCHAR, GrpLine INT, Levels INT, LocManTran NVARCHAR, OverCode NVARCHAR,
+    FatherNum NVARCHAR, Finanse NVARCHAR, GrpLine INT, Levels INT, LocManTran NVARCHAR, OverCode NVARCHAR,
     PostAble NVARCHAR, Project NVARCHAR, PRIMARY KEY (AcctCode)
 );
 CREATE TABLE IF NOT EXISTS OPRJ (
@@ -302,7 +306,11 @@ CREATE TABLE IF NOT EXISTS OPYM (
 );
 CREATE TABLE IF NOT EXISTS OHEM (
     empID INT, firstName NVARCHAR, lastName NVARCHAR, middleName NVARCHAR, userId INT, manager INT, email NVARCHAR,
-    mobile NVARCHAR, PRIMARY KEY (empID)
+    mobile NVARCHAR, startDate DATETIME, termDate DATETIME, jobTitle NVARCHAR, officeTel NVARCHAR, pager NVARCHAR,
+    homeTel NVARCHAR, fax NVARCHAR, workStreet NVARCHAR, workBlock NVARCHAR, workZip NVARCHAR, workCity NVARCHAR,
+    workCounty NVARCHAR, workState NVARCHAR, workCountr NVARCHAR, homeStreet NVARCHAR, homeBlock NVARCHAR,
+    homeZip NVARCHAR, homeCity NVARCHAR, homeCounty NVARCHAR, homeState NVARCHAR, homeCountr NVARCHAR,
+    govID NVARCHAR, remark NVARCHAR, PRIMARY KEY (empID)
 );
 CREATE TABLE IF NOT EXISTS OSLP (
     SlpCode INT, SlpName NVARCHAR, PRIMARY KEY (SlpCode)
@@ -358,14 +366,18 @@ CREATE TABLE IF NOT EXISTS OTER (
     territryID INT, descript NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS OSCL (
-    callID INT, contctCode NVARCHAR, custmrName NVARCHAR, customer NVARCHAR, subject NVARCHAR
+    callID INT, contctCode NVARCHAR, custmrName NVARCHAR, customer NVARCHAR, subject NVARCHAR, itemCode NVARCHAR,
+    itemName NVARCHAR, descrption NVARCHAR, resolution NVARCHAR, manufSN NVARCHAR, internalSN NVARCHAR,
+    status NVARCHAR, UserSign INT, createDate DATETIME
 );
 CREATE TABLE IF NOT EXISTS OOPR (
-    CardCode NVARCHAR, CardName NVARCHAR, CprCode INT, Name NVARCHAR, OpprId INT, Owner INT, SlpCode INT, WtSumLoc INT
+    CardCode NVARCHAR, CardName NVARCHAR, CprCode INT, Name NVARCHAR, OpprId INT, Owner INT, SlpCode INT,
+    WtSumLoc INT, Memo NVARCHAR, Status NVARCHAR, UserSign INT, OpenDate DATETIME
 );
 CREATE TABLE IF NOT EXISTS OINS (
-    contactCod NVARCHAR, custmrName NVARCHAR, insId INT, internalSN NVARCHAR, repByIns NVARCHAR,
-    replcIns NVARCHAR
+    contactCod NVARCHAR, custmrName NVARCHAR, insId INT, internalSN NVARCHAR, repByIns NVARCHAR, replcIns NVARCHAR,
+    manufSN NVARCHAR, itemCode NVARCHAR, itemName NVARCHAR, Customer NVARCHAR, Status NVARCHAR, deliveryNo INT,
+    invoiceNum INT, userSign INT
 );
 CREATE TABLE IF NOT EXISTS OCST (
     Code NVARCHAR, Country NVARCHAR, Name NVARCHAR
@@ -422,6 +434,12 @@ CREATE TABLE IF NOT EXISTS OHPS (
 CREATE TABLE IF NOT EXISTS OHLD (
     HldCode NVARCHAR
 );
+CREATE TABLE IF NOT EXISTS ODWZ (
+    WizardId INT, WizardName NVARCHAR, CreateDate DATETIME, ToDueDate DATETIME, Status NVARCHAR, PRIMARY KEY (WizardId)
+);
+CREATE TABLE IF NOT EXISTS DWZ2 (
+    WizardId INT, CardCode NVARCHAR, LetterNum INT, LetterLvl INT, ChckLine NVARCHAR
+);
 CREATE TABLE IF NOT EXISTS HLD1 (
     HldCode NVARCHAR, StrDate DATETIME, EndDate DATETIME
 );
@@ -441,9 +459,10 @@ CREATE TABLE IF NOT EXISTS OCLT (
     Code NVARCHAR, Name NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS OCLG (
-    ClgCode INT, CardCode NVARCHAR, CntctCode INT, CntctDate DATETIME, Details NVARCHAR, [Action] NVARCHAR, Notes TEXT,
-    CntctType INT, CntctSbjct NVARCHAR, AttendUser INT, endDate DATETIME, BeginTime DATETIME, ENDTime DATETIME,
-    AtcEntry INT, personal NVARCHAR, inactive NVARCHAR, Closed NVARCHAR, Reminder NVARCHAR, RemQty REAL, RemType INT
+    ClgCode INT, CardCode NVARCHAR, CntctCode INT, CntctDate DATETIME, Details NVARCHAR, [Action] NVARCHAR,
+    Notes TEXT, CntctType INT, CntctSbjct NVARCHAR, AttendUser INT, endDate DATETIME, BeginTime DATETIME,
+    ENDTime DATETIME, AtcEntry INT, personal NVARCHAR, inactive NVARCHAR, Closed NVARCHAR, Reminder NVARCHAR,
+    RemQty REAL, RemType INT, Tel NVARCHAR, UserSign INT
 );
 CREATE TABLE IF NOT EXISTS OBPP (
     PrioCode INT, PrioDesc NVARCHAR
@@ -491,10 +510,11 @@ CREATE TABLE IF NOT EXISTS FCT1 (
     AbsID INT, ItemCode NVARCHAR, Date DATETIME, Quantity REAL, WhsCode NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS OCTR (
-    CntctCode INT, ContractId INT, Descriptio NVARCHAR, cstmrName NVARCHAR
+    CntctCode INT, ContractId INT, Descriptio NVARCHAR, cstmrName NVARCHAR, CstmrCode NVARCHAR, Remarks1 NVARCHAR,
+    Remarks2 NVARCHAR, Status NVARCHAR, Owner INT
 );
 CREATE TABLE IF NOT EXISTS CTR1 (
-    ContractId INT
+    ContractId INT, ItemCode NVARCHAR, ItemName NVARCHAR, ManufSN NVARCHAR, InternalSN NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS OCLS (
     Code NVARCHAR, Name NVARCHAR, Type INT
@@ -515,7 +535,8 @@ CREATE TABLE IF NOT EXISTS CRD2 (
 );
 
 CREATE TABLE IF NOT EXISTS ATC1 (
-    AbsEntry INT, Line INT, srcPath NVARCHAR, trgtPath NVARCHAR, FileName NVARCHAR, FileExt NVARCHAR, Override NVARCHAR, PRIMARY KEY (AbsEntry, Line)
+    AbsEntry INT, Line INT, srcPath NVARCHAR, trgtPath NVARCHAR, FileName NVARCHAR, FileExt NVARCHAR,
+    Override NVARCHAR, Date DATETIME, PRIMARY KEY (AbsEntry, Line)
 );
 
 CREATE TABLE IF NOT EXISTS OUPT (

@@ -60,12 +60,18 @@ namespace SAPbouiCOM
 
         // ---------------- forms ----------------
 
-        /// <summary>Opens a form the client owns: form load before, the form, form load after, visible, activate.</summary>
-        public static Form OpenSystemForm(Application application, string formType, string objectKey)
+        /// <summary>Opens a form the client owns (in find mode when <paramref name="find"/>): form load before,
+        /// the form, form load after, visible, activate.</summary>
+        public static Form OpenSystemForm(Application application, string formType, string objectKey, bool find = false)
         {
             var form = application.Forms.AddEx(new FormCreationParams { FormType = formType, UniqueID = application.Forms.NewUid() });
             form.IsSystem = true;
             SystemForms.Build(form);
+            if (find && form.DataSources.DBDataSources.Count > 0)
+            {
+                form.Mode = BoFormMode.fm_FIND_MODE;
+                form.DataSources.DBDataSources.Item(0).ClearForFind();
+            }
             if (!application.RaiseItemEvent(form, Event(BoEventTypes.et_FORM_LOAD, true)))
             {
                 form.IsOpen = false;
@@ -199,6 +205,7 @@ namespace SAPbouiCOM
             Pair(form, BoEventTypes.et_COMBO_SELECT, item.UniqueID, columnUid, row, () =>
             {
                 slot.Set(chosen.Value);
+                if (columnUid == null) SystemForms.Chosen(item);
                 if (changed && item.AffectsFormMode && form.Mode == BoFormMode.fm_OK_MODE) form.Mode = BoFormMode.fm_UPDATE_MODE;
                 return true;
             }, e => e.ItemChanged = changed);
@@ -208,11 +215,26 @@ namespace SAPbouiCOM
         /// click before/after, then item pressed before, the item's action, item pressed after. The
         /// action of button "1" (find, add or update the record) comes between item pressed before and
         /// after (see FormAction). A click on a
-        /// linked-button column's cell presses its link arrow when <paramref name="link"/>.</summary>
+        /// linked-button column's cell (a grid's: an edit column with a linked object) presses its link
+        /// arrow when <paramref name="link"/>.</summary>
         public static void Click(Form form, Item item, int row, string columnUid, bool link = true)
         {
-            if (!item.Enabled || !item.Visible) throw new ClientException("Item " + item.UniqueID + " is not enabled");
+            var linked = columnUid != null && row >= 0 && link && item.Type == BoFormItemTypes.it_GRID ? ((Grid)item.Specific).Columns.Item(columnUid) as EditTextColumn : null;
+            if (linked != null && linked.LinkedObjectType.Length == 0) linked = null;
+            // a disabled (read-only) grid keeps its link arrows working
+            if (linked != null && !item.Enabled && item.Visible)
+            {
+                PressGridLink((Grid)item.Specific, linked, row);
+                return;
+            }
+            if (!item.Visible || (!item.Enabled && item.Type != BoFormItemTypes.it_GRID)) throw new ClientException("Item " + item.UniqueID + " is not enabled");
             string col = columnUid ?? (row >= 0 ? (item.Type == BoFormItemTypes.it_GRID ? "RowsHeader" : "0") : "");
+            // a disabled (read-only) grid still takes clicks on its rows
+            if (!item.Enabled)
+            {
+                Pair(form, BoEventTypes.et_CLICK, item.UniqueID, col, row, null);
+                return;
+            }
             if (!Pair(form, BoEventTypes.et_CLICK, item.UniqueID, col, row, null)) return;
             if (!form.IsOpen) return;
             if (columnUid != null && item.Type == BoFormItemTypes.it_MATRIX)
@@ -224,11 +246,16 @@ namespace SAPbouiCOM
                     return;
                 }
             }
+            if (linked != null)
+            {
+                PressGridLink((Grid)item.Specific, linked, row);
+                return;
+            }
             BoFormMode modeBefore = form.Mode;
-            bool updated = false;
+            bool saved = false;
             bool pressed = Pair(form, BoEventTypes.et_ITEM_PRESSED, item.UniqueID, col, row,
-                () => Press(form, item, row, columnUid) && (columnUid != null || row >= 0 || FormAction(form, item, modeBefore, ref updated)));
-            if (pressed && form.IsOpen && columnUid == null && row < 0) AfterPress(form, item, modeBefore, updated);
+                () => Press(form, item, row, columnUid) && (columnUid != null || row >= 0 || FormAction(form, item, modeBefore, ref saved)));
+            if (pressed && form.IsOpen && columnUid == null && row < 0) AfterPress(form, item, modeBefore, saved);
         }
 
         /// <summary>The user double clicks an item, a matrix/grid row (row header), a cell or (row 0 of a
@@ -238,6 +265,13 @@ namespace SAPbouiCOM
             if (!item.Visible) throw new ClientException("Item " + item.UniqueID + " is not visible");
             string col = columnUid ?? (row >= 0 ? (item.Type == BoFormItemTypes.it_GRID ? "RowsHeader" : "0") : "");
             Pair(form, BoEventTypes.et_DOUBLE_CLICK, item.UniqueID, col, row, null);
+        }
+
+        /// <summary>The user presses a key in an item or a cell: key down before (may cancel) and after.</summary>
+        public static void Key(Form form, Item item, int row, string columnUid, int charCode)
+        {
+            if (!item.Visible) throw new ClientException("Item " + item.UniqueID + " is not visible");
+            Pair(form, BoEventTypes.et_KEY_DOWN, item.UniqueID, columnUid, row, null, e => e.CharPressed = charCode);
         }
 
         private static bool Press(Form form, Item item, int row, string columnUid)
@@ -291,10 +325,9 @@ namespace SAPbouiCOM
         }
 
         /// <summary>What button "1" does between item pressed before and after: in find mode it finds the
-        /// record; in add or update mode it saves it (form data events). A record added leaves the form
-        /// empty for the next one, still in add mode; a record updated stays shown in update mode until
-        /// after the event. False when that failed.</summary>
-        private static bool FormAction(Form form, Item item, BoFormMode mode, ref bool updated)
+        /// record; in add or update mode it saves it (form data events). The saved record stays shown, in
+        /// its mode, until after the event (see AfterPress). False when that failed.</summary>
+        private static bool FormAction(Form form, Item item, BoFormMode mode, ref bool saved)
         {
             if (item.Type != BoFormItemTypes.it_BUTTON || item.UniqueID != "1") return true;
             // a form of no business object has no record to find or save
@@ -302,22 +335,21 @@ namespace SAPbouiCOM
             if (mode == BoFormMode.fm_FIND_MODE) return Find(form);
             if (mode != BoFormMode.fm_ADD_MODE && mode != BoFormMode.fm_UPDATE_MODE) return true;
             if (!SaveRecord(form, mode)) return false;
-            if (mode == BoFormMode.fm_UPDATE_MODE) return updated = true;
-            NewRecord(form);
-            form.Application.StatusBar.SetText("Operation completed successfully", BoMessageTime.bmt_Short, BoStatusBarMessageType.smt_Success);
-            return true;
+            if (mode == BoFormMode.fm_ADD_MODE) form.Application.StatusBar.SetText("Operation completed successfully", BoMessageTime.bmt_Short, BoStatusBarMessageType.smt_Success);
+            return saved = true;
         }
 
-        /// <summary>After item pressed: "2" closes the form, "1" closes it in OK mode and puts an updated
-        /// record in OK mode.</summary>
-        private static void AfterPress(Form form, Item item, BoFormMode modeBefore, bool updated)
+        /// <summary>After item pressed: "2" closes the form; "1" closes it in OK mode, empties it for the next
+        /// record (still in add mode) after an add and puts an updated record in OK mode.</summary>
+        private static void AfterPress(Form form, Item item, BoFormMode modeBefore, bool saved)
         {
             if (item.Type != BoFormItemTypes.it_BUTTON) return;
             if (item.UniqueID == "2") UserClose(form);
             else if (item.UniqueID == "1")
             {
                 if (modeBefore == BoFormMode.fm_OK_MODE) UserClose(form);
-                else if (updated) form.Mode = BoFormMode.fm_OK_MODE;
+                else if (saved && modeBefore == BoFormMode.fm_UPDATE_MODE) form.Mode = BoFormMode.fm_OK_MODE;
+                else if (saved && form.Mode == BoFormMode.fm_ADD_MODE) NewRecord(form);
             }
         }
 

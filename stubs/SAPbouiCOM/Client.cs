@@ -7,6 +7,7 @@
 //   click FORM ITEM [ROW [COLUMN]]            click an item, a matrix/grid row or a matrix cell
 //   doubleclick FORM ITEM [ROW [COLUMN]]      double click an item, a row (row header) or a cell (row 0: column title)
 //   select FORM ITEM [ROW COLUMN] VALUE       pick a combo box value (by value or description)
+//   key FORM ITEM [ROW COLUMN] CODE           press a key (its character code, e.g. 35 End) in an item or a cell
 //   rightclick FORM [ITEM [ROW COLUMN]]       right click; prints the context menu, which stays open for
 //                                             a following menu command (it closes before any other command)
 //   close FORM                                close a form as the user does
@@ -205,6 +206,14 @@ namespace SAPbouiCOM
                         Actions.DoubleClick(form, item, args.Count > 2 ? ParseRow(args[2]) : -1, args.Count > 3 ? args[3] : null);
                         break;
                     }
+                    case "key":
+                    {
+                        Need(args, 3, "key FORM ITEM [ROW COLUMN] CODE");
+                        var form = FindForm(args[0]);
+                        Actions.Activate(form);
+                        Actions.Key(form, form.Items.Item(args[1]), args.Count >= 5 ? ParseRow(args[2]) : -1, args.Count >= 5 ? args[3] : "", ParseRow(args[args.Count - 1]));
+                        break;
+                    }
                     case "rightclick":
                     {
                         Need(args, 1, "rightclick FORM [ITEM [ROW COLUMN]]");
@@ -233,7 +242,7 @@ namespace SAPbouiCOM
                         if (_capture == null) System.Windows.Forms.Application.Exit();
                         return true;
                     default:
-                        Print("[error] Unknown command: " + command + " (menu, open, set, click, doubleclick, select, rightclick, close, show, forms, answer, quit)");
+                        Print("[error] Unknown command: " + command + " (menu, open, set, click, doubleclick, select, key, rightclick, close, show, forms, answer, quit)");
                         break;
                 }
             }

@@ -53,7 +53,7 @@ namespace SAPbouiCOM
         et_MENU_CLICK = 32, et_FORM_DATA_ADD = 33, et_FORM_DATA_UPDATE = 34, et_FORM_DATA_DELETE = 35,
         et_FORM_DATA_LOAD = 36, et_PICKER_CLICKED = 37, et_GRID_SORT = 38, et_Drag = 39, et_FORM_DRAW = 40,
         et_UDO_FORM_BUILD = 41, et_UDO_FORM_OPEN = 42, et_FORM_VISIBLE = 45, et_UDO_FORM_SHOW = 46,
-        et_COLUMN_LINKED_BUTTON_PRESS = 47, et_PRINT_LAYOUT_KEY = 80
+        et_PRINT_LAYOUT_KEY = 80
     }
 
     public enum BoExpandType { et_ValueOnly = 0, et_DescriptionOnly = 1, et_ValueDescription = 2 }

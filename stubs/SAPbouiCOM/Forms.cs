@@ -63,7 +63,7 @@ namespace SAPbouiCOM
                     foreach (var child in DiLink.Query("SELECT TableName FROM UDO1 WHERE Code = '" + creationParams.ObjectType.Replace("'", "''") + "' ORDER BY SonNum").Rows)
                         form.DataSources.DBDataSources.Add("@" + Convert.ToString(child[0]).TrimStart('@'));
                     form.DataSources.DBDataSources.Item(0).InsertRecord(0);
-                    form.Mode = StartMode(creationParams.ObjectType);
+                    form.Mode = BoFormMode.fm_ADD_MODE;
                 }
             }
             _forms.Add(form);
@@ -71,10 +71,10 @@ namespace SAPbouiCOM
             {
                 XmlBatch.ApplyForm(_application, form, creationParams.XmlData);
                 // a user-defined object's form made from XML starts as one made in code: with one record, in
-                // the mode the XML gives, else the object's start mode
+                // the mode the XML gives, else in add mode
                 if (form.BusinessObject.Type.Length > 0 && form.DataSources.DBDataSources.Count > 0 && form.DataSources.DBDataSources.Item(0).Size == 0)
                 {
-                    if (!XmlBatch.GivesMode(creationParams.XmlData)) form.Mode = StartMode(form.BusinessObject.Type);
+                    if (!XmlBatch.GivesMode(creationParams.XmlData)) form.Mode = BoFormMode.fm_ADD_MODE;
                     if (form.Mode == BoFormMode.fm_FIND_MODE) form.DataSources.DBDataSources.Item(0).ClearForFind();
                     else form.DataSources.DBDataSources.Item(0).InsertRecord(0);
                 }
@@ -82,13 +82,6 @@ namespace SAPbouiCOM
             return form;
         }
 
-        /// <summary>The mode a user-defined object's form opens in: find for master data (OUDO.TYPE 1), as the
-        /// client opens master data, else add.</summary>
-        private static BoFormMode StartMode(string objectType)
-        {
-            var udo = DiLink.Query("SELECT TYPE FROM OUDO WHERE Code = '" + objectType.Replace("'", "''") + "'");
-            return udo.Rows.Count > 0 && Convert.ToString(udo.Rows[0][0], CultureInfo.InvariantCulture) == "1" ? BoFormMode.fm_FIND_MODE : BoFormMode.fm_ADD_MODE;
-        }
 
         public Form Add(string formType, int formTypeCount = -1, string uniqueId = "")
         {

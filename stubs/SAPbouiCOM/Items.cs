@@ -354,6 +354,7 @@ namespace SAPbouiCOM
         public void Select(object index, BoSearchKey searchKey = BoSearchKey.psk_Index)
         {
             _slot.Set(ValidValues.Item(index, searchKey).Value);
+            if (_slot is ItemSlot) SystemForms.Chosen(Item);
         }
     }
 

@@ -15,9 +15,12 @@ namespace SAPbouiCOM
         private class Known
         {
             public string Type, Title, Menu, ObjectType, Table, Key, Lines;
-            // "uid:Field" an edit text, "uid:Field:combo" a combo box, "uid::static" a static text (no field: unbound)
+            // "uid:Field" an edit text, "uid:Field:combo" a combo box, "uid::static" a static text (no field: unbound),
+        // "uid:Field:check" a check box, "uid::folder" a folder, "uid:Field:option:VALUE" an option button (the buttons of
+        // one field are a group)
             public string[] Header = new string[0];
-            // "Table:Field": a data source holding the rows whose Field is the record's key; "Table:" all rows
+            // "Table:Field": a data source holding the rows whose Field is the record's key; "Table:" all rows;
+            // "Table:Field:RowKey": rows written back by their own key when the record is updated
             public string[] Sources = new string[0];
         }
 
@@ -27,20 +30,55 @@ namespace SAPbouiCOM
             { "134/40", "C=Customer|S=Vendor|L=Lead" },
             { "134/79", "SELECT Code, Name FROM OCRY ORDER BY Code" },
             { "134/121", "SELECT BankCode, BankName FROM ODSC ORDER BY BankCode" },
+            { "134/215", "SELECT Code, Name FROM OCRY ORDER BY Code" },
+            { "134/209", "SELECT BankCode, BankName FROM ODSC ORDER BY BankCode" },
+            { "134/16", "SELECT GroupCode, GroupName FROM OCRG ORDER BY GroupCode" },
+            { "134/11", "SELECT CurrCode, CurrName FROM OCRN ORDER BY CurrCode" },
+            { "134/102", "SELECT TrnspCode, TrnspName FROM OSHP ORDER BY TrnspCode" },
+            { "134/430", "SELECT Code, Name FROM OLNG ORDER BY Code" },
+            { "134/81", "SELECT ListNum, ListName FROM OPLN ORDER BY ListNum" },
+            { "134/283", "SELECT HldCode, HldCode FROM OHLD ORDER BY HldCode" },
+            { "134/76", "Y=Liable|N=Exempt|E=EU" },
+            { "150/39", "SELECT ItmsGrpCod, ItmsGrpNam FROM OITB ORDER BY ItmsGrpCod" },
+            { "150/214", "I=Items|L=Labor|T=Travel" },
+            { "150/249", "B=Backflush|M=Manual" },
+            { "150/114", "SELECT FirmCode, FirmName FROM OMRC ORDER BY FirmCode" },
+            { "150/35", "SELECT TrnspCode, TrnspName FROM OSHP ORDER BY TrnspCode" },
+            { "150/149", "SELECT Code, Name FROM OVTG WHERE Category = 'I' ORDER BY Code" },
+            { "150/69", "SELECT Code, Name FROM OVTG WHERE Category = 'O' ORDER BY Code" },
             { "866/13", "1=January|2=February|3=March|4=April|5=May|6=June|7=July|8=August|9=September|10=October|11=November|12=December" },
         };
 
         private static readonly string[] DocumentHeader = { "4:CardCode", "54:CardName", "8:DocNum", "10:DocDate", "12:DocDueDate", "14:NumAtCard", "16:Comments", "29:DocTotal" };
+
+        // the payment's partner is a customer (option 56) or a vendor (57)
+        private static readonly string[] PaymentHeader = { "5:CardCode", "32:CardName", "3:DocNum", "10:DocDate", "26:Comments", "56:DocType:option:C", "57:DocType:option:S" };
 
         private static readonly List<Known> Forms = new List<Known>
         {
             new Known
             {
                 Type = "134", Title = "Business Partner Master Data", Menu = "2561", ObjectType = "2", Table = "OCRD", Key = "CardCode",
-                Header = new[] { "5:CardCode", "7:CardName", "40:CardType:combo", "43:Phone1", "60:E_Mail", "79:BankCountr:combo", "121:BankCode:combo", "89:DflAccount:combo", "119:DflBranch", "210000436::static", "210000435:DflBankKey:combo" },
-                Sources = new[] { "OCRB:CardCode", "OPYM:" }
+                Header = new[]
+                {
+                    "5:CardCode", "7:CardName", "40:CardType:combo", "43:Phone1", "60:E_Mail", "79:BankCountr:combo", "121:BankCode:combo", "89:DflAccount:combo",
+                    "119:DflBranch", "210000436::static", "210000435:DflBankKey:combo", "117:CntctPrsn", "3::folder", "9::folder", "16:GroupCode:combo", "11:Currency:combo",
+                    "102:ShipType:combo", "222:ProjectCod", "345:", "430:LangCode:combo", "97:IntrstRate", "81:ListNum:combo", "83:Discount", "85:CreditLine",
+                    "87:DebtLine", "283::combo", "215:BankCountr:combo", "209:BankCode:combo", "124:DflAccount:combo", "76:VatStatus:combo", "183:ECVatGroup"
+                },
+                Sources = new[] { "OCRB:CardCode", "OPYM:", "OCPR:CardCode:CntctCode" }
             },
-            new Known { Type = "150", Title = "Item Master Data", Menu = "3073", ObjectType = "4", Table = "OITM", Key = "ItemCode", Header = new[] { "5:ItemCode", "7:ItemName", "39:ItmsGrpCod" } },
+            new Known
+            {
+                Type = "150", Title = "Item Master Data", Menu = "3073", ObjectType = "4", Table = "OITM", Key = "ItemCode",
+                Header = new[]
+                {
+                    "5:ItemCode", "7:ItemName", "39:ItmsGrpCod:combo", "163::folder", "214:ItemType:combo", "42:AssetItem:check", "14:InvntItem:check",
+                    "13:SellItem:check", "12:PrchseItem:check", "172:Phantom:check", "249:IssueMthd:combo", "114:FirmCode:combo", "35:ShipType:combo",
+                    "16:CardCode", "20:BuyUnitMsr", "151:", "153:", "117::combo", "149::combo", "55:", "155:", "157:", "69::combo", "251:InvntryUom",
+                    "83:ByWh:check", "88:", "90:MinLevel", "213:MaxLevel"
+                }
+            },
             Document("149", "Sales Quotation", "2049", "23", "OQUT", "QUT1"),
             Document("139", "Sales Order", "2050", "17", "ORDR", "RDR1"),
             Document("140", "Delivery", "2051", "15", "ODLN", "DLN1"),
@@ -52,8 +90,8 @@ namespace SAPbouiCOM
             Document("141", "A/P Invoice", "2308", "18", "OPCH", "PCH1", "128:PaymentRef"),
             Document("65300", "A/R Down Payment Invoice", "2071", "203", "ODPI", "DPI1"),
             Document("181", "A/P Credit Memo", "2309", "19", "ORPC", "RPC1"),
-            new Known { Type = "170", Title = "Incoming Payments", Menu = "2817", ObjectType = "24", Table = "ORCT", Key = "DocEntry", Header = new[] { "5:CardCode", "3:DocNum", "10:DocDate", "26:Comments" } },
-            new Known { Type = "426", Title = "Outgoing Payments", Menu = "2818", ObjectType = "46", Table = "OVPM", Key = "DocEntry", Header = new[] { "5:CardCode", "3:DocNum", "10:DocDate", "26:Comments" } },
+            new Known { Type = "170", Title = "Incoming Payments", Menu = "2817", ObjectType = "24", Table = "ORCT", Key = "DocEntry", Header = PaymentHeader },
+            new Known { Type = "426", Title = "Outgoing Payments", Menu = "2818", ObjectType = "46", Table = "OVPM", Key = "DocEntry", Header = PaymentHeader },
             new Known { Type = "866", Title = "Exchange Rates and Indexes", Menu = "3333", Header = new[] { "12::combo", "13::combo" } },
             new Known { Type = "392", Title = "Journal Entry", Menu = "1540", ObjectType = "30", Table = "OJDT", Key = "TransId", Header = new[] { "5:Number", "6:RefDate", "10:Memo" } },
             new Known { Type = "806", Title = "Chart of Accounts", Menu = "1537", ObjectType = "1", Table = "OACT", Key = "AcctCode" },
@@ -63,6 +101,7 @@ namespace SAPbouiCOM
             new Known { Type = "60110", Title = "Service Call", Menu = "3587", ObjectType = "191", Table = "OSCL", Key = "callID" },
             new Known { Type = "65211", Title = "Production Order", Menu = "4369", ObjectType = "202", Table = "OWOR", Key = "DocEntry" },
             new Known { Type = "62", Title = "Warehouses - Setup", ObjectType = "64", Table = "OWHS", Key = "WhsCode" },
+            new Known { Type = "60213", Title = "Layouts" },
             new Known { Type = "0", Title = "System Message" },
             new Known { Type = "169", Title = "Main Menu" },
         };
@@ -113,6 +152,11 @@ namespace SAPbouiCOM
             form.Title = TitleOf(form.TypeEx);
             form.Width = 560;
             form.Height = 420;
+            if (form.TypeEx == "60213")
+            {
+                LayoutList(form);
+                return;
+            }
             form.Items.Add("1", BoFormItemTypes.it_BUTTON).Top = 380;
             form.Items.Add("2", BoFormItemTypes.it_BUTTON).Top = 380;
             ((Button)form.Items.Item("2").Specific).Caption = "Cancel";
@@ -122,7 +166,10 @@ namespace SAPbouiCOM
             {
                 var parts = entry.Split(':');
                 string kind = parts.Length > 2 ? parts[2] : "edit";
-                var item = form.Items.Add(parts[0], kind == "combo" ? BoFormItemTypes.it_COMBO_BOX : kind == "static" ? BoFormItemTypes.it_STATIC : BoFormItemTypes.it_EDIT);
+                var item = form.Items.Add(parts[0], kind == "combo" ? BoFormItemTypes.it_COMBO_BOX : kind == "static" ? BoFormItemTypes.it_STATIC
+                    : kind == "option" ? BoFormItemTypes.it_OPTION_BUTTON : kind == "check" ? BoFormItemTypes.it_CHECK_BOX
+                    : kind == "folder" ? BoFormItemTypes.it_FOLDER : BoFormItemTypes.it_EDIT);
+                if (kind == "option") item.ValOn = parts[3];
                 item.Top = top;
                 item.Left = 120;
                 top += 15;
@@ -138,6 +185,7 @@ namespace SAPbouiCOM
             form.BusinessObject.Type = known.ObjectType;
             foreach (var source in known.Sources)
                 if (TryAddSource(form, source.Split(':')[0]) && source.EndsWith(":")) form.DataSources.DBDataSources.Item(source.Split(':')[0]).Query();
+            if (form.TypeEx == "134") ContactPersons(form);
             if (known.Lines != null && TryAddSource(form, known.Lines))
             {
                 var matrixItem = form.Items.Add("38", BoFormItemTypes.it_MATRIX);
@@ -146,7 +194,9 @@ namespace SAPbouiCOM
                 matrixItem.Width = 540;
                 var matrix = (Matrix)matrixItem.Specific;
                 var fields = form.DataSources.DBDataSources.Item(known.Lines).Fields.Cast<Field>().Select(f => f.Name).ToList();
-                foreach (var col in new[] { "0:LineNum", "1:ItemCode", "3:Dscription", "11:Quantity", "14:Price", "21:LineTotal" })
+                // the row status (40) and a column for each user field of the lines
+                foreach (var col in new[] { "0:LineNum", "1:ItemCode", "3:Dscription", "11:Quantity", "14:Price", "21:LineTotal", "40:LineStatus" }
+                         .Concat(fields.Where(f => f.StartsWith("U_", StringComparison.OrdinalIgnoreCase)).Select(f => f + ":" + f)))
                 {
                     var parts = col.Split(':');
                     var column = matrix.Columns.Add(parts[0], BoFormItemTypes.it_EDIT);
@@ -159,6 +209,56 @@ namespace SAPbouiCOM
             if (hasTable) form.DataSources.DBDataSources.Item(known.Table).InsertRecord(0);
         }
 
+        /// <summary>The partner's contact persons (pane 3): matrix "107" over OCPR, columns "1" the name, "8" the
+        /// e-mail and the table's user fields (a combo box where the field has valid values).</summary>
+        private static void ContactPersons(Form form)
+        {
+            var item = form.Items.Add("107", BoFormItemTypes.it_MATRIX);
+            item.FromPane = item.ToPane = 3;
+            var matrix = (Matrix)item.Specific;
+            matrix.Columns.Add("1", BoFormItemTypes.it_EDIT).DataBind.SetBound(true, "OCPR", "Name");
+            matrix.Columns.Add("8", BoFormItemTypes.it_EDIT).DataBind.SetBound(true, "OCPR", "E_MailL");
+            foreach (var field in form.DataSources.DBDataSources.Item("OCPR").Fields.Cast<Field>().Where(f => f.Name.StartsWith("U_", StringComparison.OrdinalIgnoreCase)))
+            {
+                var values = DiLink.Query("SELECT FldValue, UFD1.Descr FROM UFD1 JOIN CUFD ON CUFD.TableID = UFD1.TableID AND CUFD.FieldID = UFD1.FieldID " +
+                                          "WHERE UFD1.TableID = 'OCPR' AND CUFD.AliasID = '" + field.Name.Substring(2).Replace("'", "''") + "' ORDER BY IndexID").Rows;
+                var column = matrix.Columns.Add(field.Name, values.Count > 0 ? BoFormItemTypes.it_COMBO_BOX : BoFormItemTypes.it_EDIT);
+                column.DataBind.SetBound(true, "OCPR", field.Name);
+                foreach (var row in values)
+                    column.ValidValues.Add(Convert.ToString(row[0], CultureInfo.InvariantCulture), Convert.ToString(row[1], CultureInfo.InvariantCulture));
+            }
+        }
+
+        /// <summary>The client's layout list: the report types (combo "5", the first chosen), the layouts of the
+        /// chosen type (matrix "2", column "1" the layout's code), OK "17" and Cancel "16".</summary>
+        private static void LayoutList(Form form)
+        {
+            var combo = form.Items.Add("5", BoFormItemTypes.it_COMBO_BOX);
+            foreach (var row in DiLink.Query("SELECT Code, Name FROM RTYP ORDER BY Code").Rows)
+                combo.ValidValues.Add(Convert.ToString(row[0], CultureInfo.InvariantCulture), Convert.ToString(row[1], CultureInfo.InvariantCulture));
+            form.DataSources.DBDataSources.Add("RDOC");
+            var matrixItem = form.Items.Add("2", BoFormItemTypes.it_MATRIX);
+            matrixItem.Top = 20;
+            matrixItem.Height = 340;
+            ((Matrix)matrixItem.Specific).Columns.Add("1", BoFormItemTypes.it_EDIT).DataBind.SetBound(true, "RDOC", "DocCode");
+            form.Items.Add("17", BoFormItemTypes.it_BUTTON).Top = 380;
+            form.Items.Add("16", BoFormItemTypes.it_BUTTON).Top = 380;
+            ((Button)form.Items.Item("17").Specific).Caption = "OK";
+            ((Button)form.Items.Item("16").Specific).Caption = "Cancel";
+            form.Mode = BoFormMode.fm_OK_MODE;
+            if (combo.ValidValues.Count > 0) ((ComboBox)combo.Specific).Select(0);
+        }
+
+        /// <summary>What a client form does itself when a combo box value is chosen: the layout list shows the
+        /// layouts of the chosen report type.</summary>
+        public static void Chosen(Item combo)
+        {
+            var form = combo.Form;
+            if (!form.IsSystem || form.TypeEx != "60213" || combo.UniqueID != "5" || !form.Items.Exists("2")) return;
+            form.DataSources.DBDataSources.Item("RDOC").Query(Equal("TypeCode", combo.Value));
+            ((Matrix)form.Items.Item("2").Specific).LoadFromDataSource();
+        }
+
         /// <summary>A client combo box's valid values: fixed ones, the rows of a query, or (year) the years around this one.</summary>
         private static void LoadComboValues(string formType, Item combo)
         {
@@ -167,9 +267,11 @@ namespace SAPbouiCOM
                 for (int year = DateTime.Today.Year - 25; year <= DateTime.Today.Year + 5; year++) combo.ValidValues.Add(year.ToString(CultureInfo.InvariantCulture), year.ToString(CultureInfo.InvariantCulture));
             else if (!ComboValues.TryGetValue(formType + "/" + combo.UniqueID, out values)) return;
             else if (values.StartsWith("SELECT", StringComparison.Ordinal))
+            {
                 foreach (var row in DiLink.Query(values).Rows)
                     if (combo.ValidValues.Find(Convert.ToString(row[0], CultureInfo.InvariantCulture)) == null)
                         combo.ValidValues.Add(Convert.ToString(row[0], CultureInfo.InvariantCulture), Convert.ToString(row[1], CultureInfo.InvariantCulture));
+            }
             else
                 foreach (var value in values.Split('|')) combo.ValidValues.Add(value.Split('=')[0], value.Split('=')[1]);
         }
@@ -347,6 +449,19 @@ namespace SAPbouiCOM
                                    string.Join(", ", lineValues.Select(f => Literal(f, lines.Raw(f.Name, i)))) + ")");
                 }
             }
+            // rows of further tables that have a key of their own (contact persons) are written back as shown
+            foreach (var extra in (known?.Sources ?? new string[0]).Select(x => x.Split(':')).Where(x => x.Length > 2 && !add))
+            {
+                var rows = form.DataSources.DBDataSources.Cast<DBDataSource>().FirstOrDefault(d => d.TableName.Equals(extra[0], StringComparison.OrdinalIgnoreCase));
+                if (rows == null) continue;
+                foreach (var m in form.Items.All.Where(i => i.Type == BoFormItemTypes.it_MATRIX).Select(i => (Matrix)i.Specific))
+                    if (m.Columns.All.Any(c => c.DataBind.TableName == rows.TableName)) m.FlushToDataSource();
+                var fields = rows.Fields.Cast<Field>().Where(f => f.Name != extra[2]).ToList();
+                for (int i = 0; i < rows.Size; i++)
+                    if (rows.Raw(extra[2], i).Length > 0)
+                        DiLink.Execute("UPDATE [" + rows.TableName + "] SET " + string.Join(", ", fields.Select(f => "[" + f.Name + "] = " + (rows.Raw(f.Name, i).Length == 0 ? "NULL" : Literal(f, rows.Raw(f.Name, i))))) +
+                                       " WHERE [" + extra[2] + "] = " + Literal(rows.Fields.Item(extra[2]), rows.Raw(extra[2], i)));
+            }
             return KeyXml(key, keyValue);
         }
 
@@ -396,6 +511,12 @@ namespace SAPbouiCOM
                 key = Convert.ToString(udo.Rows[0][1], CultureInfo.InvariantCulture) == "3" ? "DocEntry" : "Code";
             }
             var conditions = list.Conditions.Copy();
+            // the list's own conditions in brackets, and the typed key
+            if (conditions.Count > 0)
+            {
+                conditions.Item(0).BracketOpenNum++;
+                conditions.Item(conditions.Count - 1).BracketCloseNum++;
+            }
             var condition = conditions.Add();
             if (conditions.Count > 1) conditions.Item(conditions.Count - 2).Relationship = BoConditionRelationship.cr_AND;
             condition.Alias = key;
@@ -446,7 +567,8 @@ namespace SAPbouiCOM
             string formType = SystemForms.FormTypeOfMenu(uid);
             if (formType != null)
             {
-                Actions.OpenSystemForm(application, formType, null);
+                // the client opens its master data (partners, items, employees) from the menu in find mode
+                Actions.OpenSystemForm(application, formType, null, formType == "134" || formType == "150" || formType == "60100");
                 return;
             }
             if (active == null) return;

@@ -8,7 +8,7 @@ using SBO.Businesslogic;
 using SBO.DI;
 using Xunit;
 
-[assembly: Tests.AddonModule(typeof(AccountBalance.Module))]
+[assembly: Tests.AddonModule(typeof(AccountBalance.Module), "AccountBalance")]
 
 namespace Tests.AccountBalance
 {

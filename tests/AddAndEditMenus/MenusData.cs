@@ -33,12 +33,12 @@ namespace Tests.AddAndEditMenus
         public static string Uf(string text)
         {
             var configuration = Configuration.CreateEmptyInstance();
-            configuration.Code = UniversalFunctions.Control.ConfigurationController.GetNextCode();
+            configuration.Code = global::UniversalFunctions.Control.ConfigurationController.GetNextCode();
             configuration.Name = text;
-            configuration.Function = UniversalFunctions.Module.GetPaneLevelAsString(UniversalFunctions.Module.PaneLevelMessage);
+            configuration.Function = global::UniversalFunctions.Module.GetPaneLevelAsString(global::UniversalFunctions.Module.PaneLevelMessage);
             configuration.Message = new ConfigurationMessage(text, "SS", false);
-            UniversalFunctions.Control.UdoController.AddUdoObject(configuration, false);
-            UniversalFunctions.Control.ConfigurationController.Refresh();
+            global::UniversalFunctions.Control.UdoController.AddUdoObject(configuration, false);
+            global::UniversalFunctions.Control.ConfigurationController.Refresh();
             return configuration.Code;
         }
 

@@ -5,7 +5,7 @@ using SAPbouiCOM;
 using SBO.QuariFen;
 using SBOLicense;
 
-[assembly: Tests.AddonModule(typeof(Tests.B1DocumentManager.DocumentManagerModule))]
+[assembly: Tests.AddonModule(typeof(Tests.B1DocumentManager.DocumentManagerModule), "B1DocumentManager")]
 
 namespace Tests.B1DocumentManager
 {
@@ -53,28 +53,11 @@ namespace Tests.B1DocumentManager
             Directory.CreateDirectory(BpRoot);
             Directory.CreateDirectory(ItemRoot);
             Directory.CreateDirectory(Source);
-            Columns("ATC1", "Date DATETIME");
-            Columns("OOPR", "OpenDate DATETIME", "Memo NVARCHAR", "Status NVARCHAR");
             AddonFixture.Sql("INSERT INTO OCRD (CardCode, CardName, CardType, frozenFor, validFor) VALUES ('C1', 'Alfa', 'C', 'N', 'N'), ('C2', 'O''Neil', 'C', 'N', 'N')");
             AddonFixture.Sql("INSERT INTO OITM (ItemCode, ItemName) VALUES ('I1', 'Bike')");
             AddonFixture.Sql("INSERT INTO OINV (DocEntry, DocNum, CardCode, CardName, DocDate, TaxDate, DocStatus, Comments, UserSign) VALUES (7, 1007, 'C1', 'Alfa', '2024-03-01', '2024-03-01', 'O', 'Spare wheels', 1)");
             AddonFixture.Sql("INSERT INTO OCLG (ClgCode, CardCode, AtcEntry) VALUES (1, 'C1', 5)");
             AddonFixture.Sql("INSERT INTO ATC1 (AbsEntry, Line, trgtPath, FileName, FileExt, Date) VALUES (5, 1, 'C:\\Attachments', 'Offer', 'pdf', '2024-05-02')");
-        }
-
-        /// <summary>
-        /// Columns the client's tables have and the searches read, which the stand-in's schema
-        /// does not have yet.
-        /// </summary>
-        public static void Columns(string table, params string[] columns)
-        {
-            foreach (var column in columns)
-            {
-                if (AddonFixture.Value("SELECT COUNT(*) FROM pragma_table_info('" + table + "') WHERE name = '" + column.Split(' ')[0] + "'") == "0")
-                {
-                    AddonFixture.Sql("ALTER TABLE " + table + " ADD COLUMN " + column);
-                }
-            }
         }
 
         /// <summary>The licence component of the module, set by the test's own call.</summary>
@@ -153,31 +136,10 @@ namespace Tests.B1DocumentManager
             return path;
         }
 
-        /// <summary>
-        /// Right-clicks the newest form of a type and picks an entry of its context menu while the
-        /// menu is open, as the client's user does (the stand-in's rightclick raises its after-event
-        /// before it shows the menu, and the module removes its entries then).
-        /// </summary>
+        /// <summary>Right-clicks the newest form of a type and picks an entry of its context menu, as the client's user does.</summary>
         public static string RightClickAndPick(AddonFixture addon, string form, string menuUid)
         {
-            string picked = null;
-            _IApplicationEvents_RightClickEventEventHandler pick = (ref ContextMenuInfo info, out bool bubble) =>
-            {
-                bubble = true;
-                if (info.BeforeAction && picked == null)
-                {
-                    picked = Client.Execute("menu " + menuUid);
-                }
-            };
-            Client.Application.RightClickEvent += pick;
-            try
-            {
-                return addon.Run("rightclick " + form) + picked;
-            }
-            finally
-            {
-                Client.Application.RightClickEvent -= pick;
-            }
+            return addon.Run("rightclick " + form) + addon.Run("menu " + menuUid);
         }
 
         /// <summary>The files below a root folder, relative to it, with '/' between folders.</summary>

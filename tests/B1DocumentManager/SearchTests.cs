@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
-using SAPbouiCOM;
 using Xunit;
 
 namespace Tests.B1DocumentManager
@@ -101,10 +99,7 @@ namespace Tests.B1DocumentManager
         public void ResultLinkOpensTheRecord()
         {
             Search("click BOY_95_SEARCH BOY_25");
-            var form = Client.Application.Forms.ActiveForm;
-            var raise = typeof(SAPbouiCOM.Application).GetMethod("RaiseItemEvent", BindingFlags.NonPublic | BindingFlags.Instance);
-            // The client stand-in has no typed command for a grid cell's link arrow.
-            raise.Invoke(Client.Application, new object[] { form, new ItemEvent { EventType = BoEventTypes.et_MATRIX_LINK_PRESSED, BeforeAction = true, ItemUID = "BOY_35", ColUID = "BOY_36b", Row = 0 } });
+            _addon.Run("click BOY_95_SEARCH BOY_35 0 BOY_36b");
 
             Assert.Contains("8 edit = \"1007\"", _addon.Run("show 133"));
         }

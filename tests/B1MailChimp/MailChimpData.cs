@@ -12,7 +12,7 @@ using global::B1MailChimp.Control;
 using SBO.QuariFen;
 using SBOLicense;
 
-[assembly: Tests.AddonModule(typeof(Tests.B1MailChimp.MailChimpModule))]
+[assembly: Tests.AddonModule(typeof(Tests.B1MailChimp.MailChimpModule), "B1MailChimp")]
 
 namespace Tests.B1MailChimp
 {

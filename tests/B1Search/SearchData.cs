@@ -7,9 +7,9 @@ using SAPbouiCOM;
 using WinForms = System.Windows.Forms;
 
 // 017 creates Shared and Universal Functions beside the module; custom searches run Universal Functions.
-[assembly: Tests.AddonModule(typeof(Shared.Module))]
-[assembly: Tests.AddonModule(typeof(UniversalFunctions.Module))]
-[assembly: Tests.AddonModule(typeof(B1Search.Module))]
+[assembly: Tests.AddonModule(typeof(Shared.Module), "B1Search")]
+[assembly: Tests.AddonModule(typeof(UniversalFunctions.Module), "B1Search")]
+[assembly: Tests.AddonModule(typeof(B1Search.Module), "B1Search")]
 
 namespace Tests.B1Search
 {

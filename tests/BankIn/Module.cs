@@ -1,4 +1,4 @@
-[assembly: Tests.AddonModule(typeof(BankIn.Module))]
+[assembly: Tests.AddonModule(typeof(BankIn.Module), "BankIn")]
 
 namespace Tests.BankIn
 {

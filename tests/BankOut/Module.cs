@@ -1,4 +1,4 @@
-[assembly: Tests.AddonModule(typeof(BankOut.Module))]
+[assembly: Tests.AddonModule(typeof(BankOut.Module), "BankOut")]
 
 namespace Tests.BankOut
 {

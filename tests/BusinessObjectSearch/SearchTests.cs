@@ -19,11 +19,6 @@ namespace Tests.BusinessObjectSearch
                 return;
             }
             _filled = true;
-            // Columns the client's table has and the search reads, not yet in the stand-in's schema.
-            foreach (var column in new[] { "OpenDate DATETIME", "Memo NVARCHAR", "Status NVARCHAR" })
-            {
-                AddonFixture.Sql("ALTER TABLE OOPR ADD COLUMN " + column);
-            }
             AddonFixture.Sql("INSERT INTO OCRD (CardCode, CardName, CardType, frozenFor, validFor) VALUES ('C1', 'Alfa', 'C', 'N', 'N'), ('C10', 'Alfa North', 'C', 'N', 'N'), ('C2', 'O''Neil', 'C', 'N', 'N')");
             AddonFixture.Sql("INSERT INTO OINV (DocEntry, DocNum, CardCode, CardName, DocDate, TaxDate, DocStatus, Comments) VALUES (7, 1007, 'C1', 'Alfa', '2024-03-01', '2024-03-01', 'O', 'Wheels'), (8, 1008, 'C2', 'O''Neil', '2024-06-01', '2024-06-01', 'C', 'Wheels')");
             AddonFixture.Sql("INSERT INTO OOPR (OpprId, Name, CardCode, CardName, OpenDate, Status) VALUES (3, 'Alfa fleet', 'C1', 'Alfa', '2024-02-01', 'O')");

@@ -42,7 +42,7 @@ namespace Tests.DefaultData
 
             Assert.Contains("214 combobox = \"L\"", form);
             Assert.Contains("13 checkbox \"\" [ ]", form);
-            Assert.Contains("90 edit = \"\"", form);
+            Assert.Contains("90 edit = \"0\"", form);
         }
 
         [Fact]

@@ -6,8 +6,8 @@ using SAPbobsCOM;
 using SBO.DI;
 using SBO.QuariFen;
 
-[assembly: Tests.AddonModule(typeof(ExchangeRates.Module))]
-[assembly: Tests.AddonModule(typeof(Tests.ExchangeRates.RateFeed))]
+[assembly: Tests.AddonModule(typeof(ExchangeRates.Module), "ExchangeRates")]
+[assembly: Tests.AddonModule(typeof(Tests.ExchangeRates.RateFeed), "ExchangeRates")]
 
 namespace Tests.ExchangeRates
 {

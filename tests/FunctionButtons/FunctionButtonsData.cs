@@ -11,9 +11,9 @@ using UniversalFunctions.Model;
 using WinForms = System.Windows.Forms;
 
 // 017 creates Shared and Universal Functions beside the module; buttons run Universal Functions.
-[assembly: Tests.AddonModule(typeof(Shared.Module))]
-[assembly: Tests.AddonModule(typeof(UniversalFunctions.Module))]
-[assembly: Tests.AddonModule(typeof(FunctionButtons.Module))]
+[assembly: Tests.AddonModule(typeof(Shared.Module), "FunctionButtons")]
+[assembly: Tests.AddonModule(typeof(UniversalFunctions.Module), "FunctionButtons")]
+[assembly: Tests.AddonModule(typeof(FunctionButtons.Module), "FunctionButtons")]
 
 namespace Tests.FunctionButtons
 {

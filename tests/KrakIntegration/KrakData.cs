@@ -1,10 +1,9 @@
-using System.Reflection;
 using SAPbouiCOM;
 
 // 017 creates the directory module beside Shared and Quick Create, whose business partner form it adds to.
-[assembly: Tests.AddonModule(typeof(Shared.Module))]
-[assembly: Tests.AddonModule(typeof(QuickCreate.Module))]
-[assembly: Tests.AddonModule(typeof(KrakIntegration.Module))]
+[assembly: Tests.AddonModule(typeof(Shared.Module), "KrakIntegration")]
+[assembly: Tests.AddonModule(typeof(QuickCreate.Module), "KrakIntegration")]
+[assembly: Tests.AddonModule(typeof(KrakIntegration.Module), "KrakIntegration")]
 
 namespace Tests.KrakIntegration
 {
@@ -57,17 +56,12 @@ namespace Tests.KrakIntegration
 
         /// <summary>
         /// Opens the quick-create business partner form as the user does: End (character 35) in the
-        /// code of a new partner, key down before and after as the client raises it.
+        /// code of a new partner.
         /// </summary>
         public static void OpenQuickCreate(AddonFixture addon)
         {
             addon.Run("open 134");
-            var form = Client.Application.Forms.ActiveForm;
-            var raise = typeof(Application).GetMethod("RaiseItemEvent", BindingFlags.NonPublic | BindingFlags.Instance);
-            foreach (var before in new[] { true, false })
-            {
-                raise.Invoke(Client.Application, new object[] { form, new ItemEvent { EventType = BoEventTypes.et_KEY_DOWN, BeforeAction = before, ItemUID = "5", ColUID = "", Row = -1, CharPressed = 35 } });
-            }
+            addon.Run("key " + Client.Application.Forms.ActiveForm.UniqueID + " 5 35");
         }
     }
 }

@@ -2,7 +2,7 @@ using System.IO;
 using SAPbouiCOM;
 using Xunit;
 
-[assembly: Tests.AddonModule(typeof(LetterMerge.Module))]
+[assembly: Tests.AddonModule(typeof(LetterMerge.Module), "LetterMerge")]
 
 namespace Tests.LetterMerge
 {

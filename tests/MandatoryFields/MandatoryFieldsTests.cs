@@ -14,13 +14,9 @@ namespace Tests.MandatoryFields
             _addon = addon;
         }
 
-        // The configuration form (030 View/ConfigurationForm.cs) is left out of the build until the
-        // client stand-in has SAPbouiCOM.BoColors; the two tests that open it wait for it.
-        private const string WaitsForBoColors = "ConfigurationForm.cs waits for SAPbouiCOM.BoColors in the client stand-in";
-
         private static Item ActiveItem(string uid) => Client.Application.Forms.ActiveForm.Items.Item(uid);
 
-        [Fact(Skip = WaitsForBoColors)]
+        [Fact]
         public void ConfigurationFormSavesAConfiguration()
         {
             _addon.Run("menu BOY_MANDATORY_CONFIG");
@@ -35,7 +31,7 @@ namespace Tests.MandatoryFields
             Assert.Equal("4", AddonFixture.Value("SELECT U_BOY_UID FROM [@BOY_MANDATORY_LINES] l JOIN [@BOY_MANDATORY] h ON h.Code = l.Code WHERE h.U_BOY_FTEX = '139' AND U_BOY_UID <> ''"));
         }
 
-        [Fact(Skip = WaitsForBoColors)]
+        [Fact]
         public void RightClickMakesAFieldMandatoryOnTheFly()
         {
             _addon.Run("open 60100");

@@ -1,11 +1,9 @@
-using System.Collections.Generic;
-using System.Reflection;
 using SAPbouiCOM;
 using SBO.QuariFen;
 
 // The add-on starts Shared beside the module (017 creates both); its user field holds the right-click style.
-[assembly: Tests.AddonModule(typeof(Shared.Module))]
-[assembly: Tests.AddonModule(typeof(MandatoryFields.Module))]
+[assembly: Tests.AddonModule(typeof(Shared.Module), "MandatoryFields")]
+[assembly: Tests.AddonModule(typeof(MandatoryFields.Module), "MandatoryFields")]
 
 namespace Tests.MandatoryFields
 {
@@ -28,20 +26,11 @@ namespace Tests.MandatoryFields
             Addon.SetupEventFilter();
         }
 
-        /// <summary>
-        /// Right click on an item of the active form and choose a context menu entry, in the client's
-        /// order: right click before (the add-on adds its entries), the entry's menu event, right click
-        /// after once the menu has closed. The stand-in's rightclick command raises both right click
-        /// events before it shows the menu, so the test raises them itself.
-        /// </summary>
+        /// <summary>Right click on an item of the active form and choose a context menu entry, as the client's user does.</summary>
         public static string RightClickAndChoose(this AddonFixture addon, string item, string menu)
         {
-            var form = Client.Application.Forms.ActiveForm;
-            var raise = typeof(Application).GetMethod("RaiseRightClickEvent", BindingFlags.NonPublic | BindingFlags.Instance);
-            raise.Invoke(Client.Application, new object[] { form, item, "", -1, true, new List<string>() });
-            var output = Client.Application.Menus.Exists(menu) ? addon.Run("menu " + menu) : "[no entry " + menu + "]";
-            raise.Invoke(Client.Application, new object[] { form, item, "", -1, false, new List<string>() });
-            return output;
+            addon.Run("rightclick " + Client.Application.Forms.ActiveForm.UniqueID + " " + item);
+            return Client.Application.Menus.Exists(menu) ? addon.Run("menu " + menu) : "[no entry " + menu + "]";
         }
     }
 }

@@ -63,7 +63,7 @@ namespace Tests.MasterDataManager
         {
             string file = Path.Combine(_folder, "auth.xml");
             Execute("BOY_81_AM", "click @BOY_8", "select @BOY_7 anna", "click @BOY_29", "click @BOY_11", "set @BOY_6 " + file);
-            Assert.Contains("<SystemPermission Id=\"5\">5</SystemPermission>", File.ReadAllText(file));
+            Assert.Contains("<SystemPermission Id=\"5\">0</SystemPermission>", File.ReadAllText(file));
 
             AddonFixture.Sql("DELETE FROM USR3 WHERE UserLink = 3");
             Execute("BOY_81_AM", "set @BOY_5 " + file, "click @BOY_15 1 BOY_17a");

@@ -1,1 +1,1 @@
-[assembly: Tests.AddonModule(typeof(MasterDataManager.Module))]
+[assembly: Tests.AddonModule(typeof(MasterDataManager.Module), "MasterDataManager")]

@@ -4,7 +4,7 @@ using System.Threading;
 using System.Windows.Forms;
 using SAPbouiCOM;
 
-[assembly: Tests.AddonModule(typeof(PLDExtensions.Module))]
+[assembly: Tests.AddonModule(typeof(PLDExtensions.Module), "PLDExtensions")]
 
 namespace Tests.PLDExtensions
 {
@@ -45,28 +45,10 @@ namespace Tests.PLDExtensions
             return addon.Run(command);
         }
 
-        /// <summary>
-        /// Right-clicks the newest form of a type and picks an entry of its context menu, as the
-        /// client's user does: the pick runs while the menu is open, after the right click's
-        /// before-event (the stand-in's rightclick raises its after-event before showing the menu).
-        /// </summary>
+        /// <summary>Right-clicks the newest form of a type and picks an entry of its context menu, as the client's user does.</summary>
         public static string RightClickAndPick(AddonFixture addon, string form, string menuUid)
         {
-            string picked = null;
-            _IApplicationEvents_RightClickEventEventHandler pick = (ref ContextMenuInfo info, out bool bubble) =>
-            {
-                bubble = true;
-                if (info.BeforeAction && picked == null) picked = Client.Execute("menu " + menuUid);
-            };
-            Client.Application.RightClickEvent += pick;
-            try
-            {
-                return addon.Run("rightclick " + form) + picked;
-            }
-            finally
-            {
-                Client.Application.RightClickEvent -= pick;
-            }
+            return addon.Run("rightclick " + form) + addon.Run("menu " + menuUid);
         }
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 
-[assembly: Tests.AddonModule(typeof(RecurringInvoices.Module))]
+[assembly: Tests.AddonModule(typeof(RecurringInvoices.Module), "RecurringInvoices")]
 
 namespace Tests.RecurringInvoices
 {

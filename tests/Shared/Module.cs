@@ -1,1 +1,1 @@
-[assembly: Tests.AddonModule(typeof(Shared.Module))]
+[assembly: Tests.AddonModule(typeof(Shared.Module), "Shared")]

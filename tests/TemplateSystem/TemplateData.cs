@@ -1,6 +1,6 @@
 using SAPbouiCOM;
 
-[assembly: Tests.AddonModule(typeof(TemplateSystem.Module))]
+[assembly: Tests.AddonModule(typeof(TemplateSystem.Module), "TemplateSystem")]
 
 namespace Tests.TemplateSystem
 {
@@ -12,28 +12,10 @@ namespace Tests.TemplateSystem
             AddonFixture.Sql("INSERT INTO OCRD (CardCode, CardName, CardType, Phone1) VALUES ('C1', 'Alfa', 'C', '555'), ('C2', 'Beta', 'S', '')");
         }
 
-        /// <summary>
-        /// Right-clicks the newest form of a type and picks an entry of its context menu, as the
-        /// client's user does: the pick runs while the menu is open, after the right click's
-        /// before-event (the stand-in's rightclick raises its after-event before showing the menu).
-        /// </summary>
+        /// <summary>Right-clicks the newest form of a type and picks an entry of its context menu, as the client's user does.</summary>
         public static string RightClickAndPick(AddonFixture addon, string form, string menuUid)
         {
-            string picked = null;
-            _IApplicationEvents_RightClickEventEventHandler pick = (ref ContextMenuInfo info, out bool bubble) =>
-            {
-                bubble = true;
-                if (info.BeforeAction && picked == null) picked = Client.Execute("menu " + menuUid);
-            };
-            Client.Application.RightClickEvent += pick;
-            try
-            {
-                return addon.Run("rightclick " + form) + picked;
-            }
-            finally
-            {
-                Client.Application.RightClickEvent -= pick;
-            }
+            return addon.Run("rightclick " + form) + addon.Run("menu " + menuUid);
         }
 
         /// <summary>Opens the create dialog on a form, names the template, ticks the given grid rows and presses Create.</summary>

@@ -28,7 +28,7 @@ namespace Tests.TemplateSystem
 
             Assert.Contains("[status Success] Template saved", output);
             Assert.Contains("[form] BOY_TEMP_SAVE closed", output);
-            Assert.Equal("40|C|EDIT;43|555|EDIT", Lines("Alfa lines"));
+            Assert.Equal("40|C|COMBO_BOX;43|555|EDIT", Lines("Alfa lines"));
         }
 
         [Fact]

@@ -20,7 +20,6 @@ namespace Tests.ValidationSystem
         public void TheEditorSavesARule()
         {
             var uf = Validation.Uf("Hello from the editor");
-            Validation.WithoutCachedEditor();
             _addon.Run("menu BOY_40_CONFIG");
             _addon.Run("set BOY_40_CONFIG BOY_15 Greeting");
             _addon.Run("set BOY_40_CONFIG BOY_49 10");
@@ -37,7 +36,6 @@ namespace Tests.ValidationSystem
         [Fact]
         public void ARuleIsCreatedFromAnyWindow()
         {
-            Validation.WithoutCachedEditor();
             _addon.Run("open 134");
             Assert.StartsWith("References item validation events.", _addon.RightClickAndChoose("7", "BOY_40_WTIIV"));
             var editor = _addon.Run("show BOY_40_CONFIG");
@@ -83,9 +81,6 @@ namespace Tests.ValidationSystem
             var changes = false;
             SBO.DI.Metadata.UserDefinedFields.AddAlphaRegular("OCRD", "VS_COLOUR", "Colour", 10, ref changes);
             _addon.Run("open 134");
-            // The client's own tabs of the window, which the new tab is placed after.
-            Client.Application.Forms.ActiveForm.Items.Add("3", BoFormItemTypes.it_FOLDER);
-            Client.Application.Forms.ActiveForm.Items.Add("9", BoFormItemTypes.it_FOLDER);
             _addon.RightClickAndChoose("", "BOY_40_ADD_NEW_TAB");
             _addon.Run("set BOY_40_ADDTAB BOY_40_08 Extras");
             _addon.Run("set BOY_40_ADDTAB BOY_40_04 0 BOY_40_03a Y");
@@ -116,7 +111,6 @@ namespace Tests.ValidationSystem
             var folder = Path.Combine(AddonFixture.Folder, "rules");
             Directory.CreateDirectory(folder);
             var entry = Validation.Rule("Export me", "139", BoEventTypes.et_FORM_LOAD, "", Validation.Uf("Exported"));
-            Validation.WithoutCachedEditor();
             _addon.Run("menu BOY_40_CONFIG");
             // Export on a rule not yet saved exports several.
             Assert.Contains("BOY_40_IE opened", _addon.AnswerDialog("click BOY_40_CONFIG BOY_66", folder));
@@ -141,7 +135,6 @@ namespace Tests.ValidationSystem
             var changes = false;
             SBO.DI.Metadata.UserDefinedTables.Add("BOY_B1UP_CONFIG", "B1UP configuration", SAPbobsCOM.BoUTBTableType.bott_NoObject, ref changes);
             SBO.DI.Metadata.UserDefinedFields.AddAlphaRegular("BOY_B1UP_CONFIG", "BOY_ADVDEV", "Advanced development", 1, ref changes);
-            Validation.WithoutCachedEditor();
             _addon.Run("menu BOY_40_CONFIG");
             Assert.Equal("[no entry BOY_40_DOTNETCODE]", _addon.RightClickAndChoose("BOY_23", "BOY_40_DOTNETCODE"));
             AddonFixture.Sql("INSERT INTO [@BOY_B1UP_CONFIG] (Code, Name, U_BOY_ADVDEV) VALUES ('1', '1', 'Y')");

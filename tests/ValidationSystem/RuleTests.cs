@@ -113,7 +113,6 @@ namespace Tests.ValidationSystem
         [Fact]
         public void TheEditorRefusesARuleWithoutAName()
         {
-            Validation.WithoutCachedEditor();
             _addon.Run("menu BOY_40_CONFIG");
             _addon.Run("set BOY_40_CONFIG BOY_16 139");
             var output = _addon.Run("click BOY_40_CONFIG 1");

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -15,15 +14,6 @@ namespace Tests.ValidationSystem
 {
     internal static class Validation
     {
-        /// <summary>
-        /// Drops the editor's cached layout, so it is built in code again: the client stand-in gives
-        /// a form loaded from XML no data sources of its user-defined object yet.
-        /// </summary>
-        public static void WithoutCachedEditor()
-        {
-            System.IO.File.Delete(System.IO.Path.Combine(Addon.AddonData.GetUserCachedDataFolder(), "BOY_40_CONFIG.xml"));
-        }
-
         /// <summary>A Universal Function (042) that shows its text on the status bar; returns its code.</summary>
         public static string Uf(string text)
         {
@@ -56,19 +46,11 @@ namespace Tests.ValidationSystem
             return int.Parse(AddonFixture.Value($"SELECT MAX(DocEntry) FROM [@BOY_40_CONFIG] WHERE U_BOY_NAME = '{name}'"));
         }
 
-        /// <summary>
-        /// Right click on an item of the active form and choose a context menu entry, in the client's
-        /// order: right click before (the add-on adds its entries), the entry's menu event, right
-        /// click after once the menu has closed. Returns the entry's caption and the client's output.
-        /// </summary>
+        /// <summary>Right click on an item of the active form and choose a context menu entry, as the client's user does.</summary>
         public static string RightClickAndChoose(this AddonFixture addon, string item, string menu)
         {
-            var form = Client.Application.Forms.ActiveForm;
-            var raise = typeof(Application).GetMethod("RaiseRightClickEvent", BindingFlags.NonPublic | BindingFlags.Instance);
-            raise.Invoke(Client.Application, new object[] { form, item, "", -1, true, new List<string>() });
-            var output = Client.Application.Menus.Exists(menu) ? Client.Application.Menus.Item(menu).String + "\n" + addon.Run("menu " + menu) : "[no entry " + menu + "]";
-            raise.Invoke(Client.Application, new object[] { form, item, "", -1, false, new List<string>() });
-            return output;
+            addon.Run("rightclick " + Client.Application.Forms.ActiveForm.UniqueID + " " + item);
+            return Client.Application.Menus.Exists(menu) ? Client.Application.Menus.Item(menu).String + "\n" + addon.Run("menu " + menu) : "[no entry " + menu + "]";
         }
 
         /// <summary>Runs a command that shows a file dialog and answers it with the path, as its user does.</summary>

@@ -1,7 +1,7 @@
 #region
 
 using System.IO;
-using SBO.QuariFen.Addon;
+using static SBO.QuariFen.Addon;
 using SBO.Logging;
 
 #endregion

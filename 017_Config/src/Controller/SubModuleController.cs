@@ -149,7 +149,7 @@ namespace Config.Controller
 
         private static void B1Up4210AskUserForFeedbackParticipation(Config.Model.Configuration configuration, UpdateSource updateSource)
         {
-            if (updateSource == UpdateSource.EntireAddon
+            if (updateSource == UpdateSource.Startup
                  && configuration.GetVersionObject() < new Version(4, 2, 1, 0)) //New version that activate functionality flow in the addon
             {
                 //Show only if users already have used b1up

@@ -190,7 +190,7 @@ namespace Config.View
                     // result is Success.
                     switch(result)
                     {
-                        case DemoActivationResult.UnknownReason:
+                        case DemoActivationResult.Unknown:
                             Notification.MessageBox(string.Format("{0} ({1}). {2}", Translation.CouldNotActivateLicense, Translation.UnknownReason, Translation.SeeEventLogForDetailedError));
                             break;
                         case DemoActivationResult.UnknownComponent:
@@ -212,10 +212,10 @@ namespace Config.View
                             LicenseForm.OpenForm(componentIdentifier);
                             Notification.MessageBox(Translation.DemoActivatedPleaseUpdateAndAssignUsers);
                             break;
-                        case DemoActivationResult.ComponentAllreadyHaveActiveLicense:
+                        case DemoActivationResult.ComponentAllreadyHaveALicense:
                             Notification.MessageBox(string.Format("{0} ({1})", Translation.CouldNotActivateLicense, Translation.ComponentAllreadyHaveALicense));
                             break;
-                        case DemoActivationResult.CouldNotFindParentLicense:
+                        case DemoActivationResult.NoParentLicense:
                             Notification.MessageBox(string.Format("{0} ({1})", Translation.CouldNotActivateLicense, Translation.NoParentLicenseFound));
                             break;
                         default:
@@ -468,7 +468,7 @@ namespace Config.View
             {
                 // The form is 780 by 300. The pane layout below assumes this size, for example the
                 // side buttons at left 620.
-                f = new B1Form(Translation.B1UsabilityConfig, FormType, (BoFormBorderStyle)4, 780, 300);
+                f = new B1Form(Translation.B1UsabilityConfig, FormType, (BoFormBorderStyle)4, 780, 300, true);
                 // Every checkbox and edit text below is bound to a field of this single-row config
                 // table, so saving the form saves the table.
                 f.DBDatasources.Add("@BOY_B1UP_CONFIG");
@@ -568,7 +568,7 @@ namespace Config.View
                 B1StaticText staticText22 = f.StaticTexts.AddToPane(Panelevel.Options, StaticText.EnabledAupdateNotifcation, Translation.EnableUpdateAvaliableNotificationFor, 300);
                 B1StaticText staticText23 = f.StaticTexts.AddToPane(Panelevel.Options, StaticText.Users, Translation.UsersEmptyNone, 120);
                 B1EditText editText4 = f.EditTexts.AddToPane(Panelevel.Options, EditText.Users, SboTranslation.UsersEmptyAll, "@BOY_B1UP_CONFIG", "U_BOY_AUU", 420);
-                B1OptionBtn optionButton1 = f.OptionBtns.AddToPane(Panelevel.Options, RadioButton.UserInclude, SboTranslation.IncludeUsers, "@BOY_B1UP_CONFIG", "U_BOY_AUUS");
+                B1OptionBtn optionButton1 = f.OptionBtns.AddToPane(Panelevel.Options, RadioButton.UserInclude, SboTranslation.IncludeUsers, "@BOY_B1UP_CONFIG", "U_BOY_AUUS", string.Empty);
                 // The last argument groups this button with UserInclude, which makes the two
                 // buttons mutually exclusive.
                 B1OptionBtn optionButton2 = f.OptionBtns.AddToPane(Panelevel.Options, RadioButton.UserExclude, SboTranslation.ExcludeUsers, "@BOY_B1UP_CONFIG", "U_BOY_AUUS", RadioButton.UserInclude);
@@ -605,7 +605,7 @@ namespace Config.View
                 B1Button pluginButton = f.Buttons.AddToPane(Panelevel.Plugins, Button.ManagePlugins, Translation.ManagePlugins, 150);
                 //Placing
                 staticText1.Move(+15, 30);
-                rectangle1.PlaceBelow(staticText1, relativeSpace: 2);
+                rectangle1.PlaceBelow(staticText1, spacing: 2);
                 // The first checkbox of each group is placed 5 to the right of and 20 below its
                 // heading, and the rest follow with PlaceItems. Reordering the argument list
                 // changes the on-screen order.
@@ -614,17 +614,17 @@ namespace Config.View
                                 checkbox1, checkbox2, checkbox3, checkbox4, checkbox16, checkbox12, checkbox10,
                                 checkbox15, checkbox5, checkbox18);
                 staticText2.PlaceRightTo(staticText1);
-                rectangle2.PlaceBelow(staticText2, relativeSpace: 2);
+                rectangle2.PlaceBelow(staticText2, spacing: 2);
                 checkbox9.Move(staticText2.Left + 5, staticText2.Top + 20);
                 f.PlaceItems(Panelevel.B1UsabilityPackage, false, 0, 2, checkbox9, checkbox17, checkbox6, checkbox11, checkbox7, checkbox8);
                 staticText3.PlaceRightTo(staticText2);
-                rectangle3.PlaceBelow(staticText3, relativeSpace: 2);
+                rectangle3.PlaceBelow(staticText3, spacing: 2);
                 checkbox13.Move(staticText3.Left + 5, staticText3.Top + 20);
                 f.PlaceItems(Panelevel.B1UsabilityPackage, false, 0, 2, checkbox13, checkbox14);
-                staticText5.PlaceBelow(checkbox14, relativeSpace: 5);
+                staticText5.PlaceBelow(checkbox14, spacing: 5);
                 staticText6.PlaceBelow(staticText5);
                 staticText4.PlaceBelow(rectangle3);
-                rectangle4.PlaceBelow(staticText4, relativeSpace: 2);
+                rectangle4.PlaceBelow(staticText4, spacing: 2);
                 // The first local-module checkbox and the "no local modules" note share a
                 // position. Which one is visible depends on the localization.
                 checkbox20.Move(staticText4.Left + 5, staticText4.Top + 20);
@@ -633,7 +633,7 @@ namespace Config.View
                 staticText8.PlaceBelow(staticText7);
                 // PANEL 2
                 staticText9.Move(+15, 30);
-                rectangle5.PlaceBelow(staticText9, relativeSpace: 2);
+                rectangle5.PlaceBelow(staticText9, spacing: 2);
                 checkbox22.Move(staticText9.Left + 5, staticText9.Top + 20);
                 f.PlaceItems(3, false, 5, 2, checkbox22, button1, staticText10, checkbox23, button2, staticText11, checkbox24, button3, staticText12, checkbox25, button4, staticText13, checkbox26, button5, staticText14);
                 // Each assign-licence button is placed exactly over its demo button.
@@ -647,10 +647,10 @@ namespace Config.View
 
                 //Plugins
                 pluginInfomation.Move(+15, 30);
-                pluginInfomation1.PlaceBelow(pluginInfomation, relativeSpace: 5);
+                pluginInfomation1.PlaceBelow(pluginInfomation, spacing: 5);
                 pluginInfomation2.PlaceBelow(pluginInfomation1);
-                pluginInfomation3.PlaceBelow(pluginInfomation2, relativeSpace: 5);
-                pluginInfomation4.PlaceBelow(pluginInfomation3, relativeSpace: 5);
+                pluginInfomation3.PlaceBelow(pluginInfomation2, spacing: 5);
+                pluginInfomation4.PlaceBelow(pluginInfomation3, spacing: 5);
                 pluginButton.Move(430, 30);
 
                 // PANEL 3
@@ -660,19 +660,19 @@ namespace Config.View
                 staticText22.PlaceBelow(staticText19);
                 staticText23.PlaceBelow(staticText22);
                 f.PlaceItems(2, true, staticText23, editText4);
-                button18.PlaceRightTo(editText4, relativeSpace: 1);
+                button18.PlaceRightTo(editText4, spacing: 1);
                 optionButton1.PlaceBelow(editText4);
                 optionButton2.PlaceRightTo(optionButton1);
-                setDatabaseInformationButton.PlaceBelow(staticText23, relativeSpace: 20);
+                setDatabaseInformationButton.PlaceBelow(staticText23, spacing: 20);
                 button20.PlaceBelow(setDatabaseInformationButton);
                 button19.PlaceRightTo(button20);
                 help.Move(620, 25);
-                website.PlaceBelow(help, relativeSpace: 5);
-                eventLogButton.PlaceBelow(website, relativeSpace: 5);
-                versionHistory.PlaceBelow(eventLogButton, relativeSpace: 5);
-                checkForUpdate.PlaceBelow(versionHistory, relativeSpace: 5);
-                selectAllButton.PlaceBelow(checkForUpdate, relativeSpace: 5);
-                selectNoneButton.PlaceBelow(selectAllButton, relativeSpace: 5);
+                website.PlaceBelow(help, spacing: 5);
+                eventLogButton.PlaceBelow(website, spacing: 5);
+                versionHistory.PlaceBelow(eventLogButton, spacing: 5);
+                checkForUpdate.PlaceBelow(versionHistory, spacing: 5);
+                selectAllButton.PlaceBelow(checkForUpdate, spacing: 5);
+                selectNoneButton.PlaceBelow(selectAllButton, spacing: 5);
                 // Links the label to the refresh-interval field it describes.
                 staticText19.LinkTo(editText1);
 

@@ -12,7 +12,6 @@ namespace Config.View
     using SBO.UI;
     using SBO.UI.Events;
     using SBO.UI.FormItems;
-    using SBO.UI.PaneLevels;
 
     using SboLog = SBO.Logging.Log;
 
@@ -635,16 +634,16 @@ namespace Config.View
                 {
                     // Only this case and UnknownComponentType point the user to the event log.
                     // NoParentLicense gives no such hint.
-                    case DemoActivationResult.ActivationError:
+                    case DemoActivationResult.Unknown:
                         Notification.MessageBox(string.Format("{0} ({1}). {2}", Translation.CouldNotActivateLicense, Translation.UnknownReason, Translation.SeeEventLogForDetailedError));
                         break;
 
                     // A component that is already licensed is not an error, so re-running the
                     // wizard with the same choices stays quiet.
-                    case DemoActivationResult.AlreadyActive:
+                    case DemoActivationResult.ComponentAllreadyHaveALicense:
                         break;
 
-                    case DemoActivationResult.UnknownComponentType:
+                    case DemoActivationResult.UnknownComponent:
                         Notification.MessageBox(string.Format("{0} ({1}). {2}", Translation.CouldNotActivateLicense, Translation.UnknownComponent, Translation.SeeEventLogForDetailedError));
                         break;
 
@@ -949,7 +948,7 @@ namespace Config.View
             f.UserDatasources.Add(UserdataSource.Eula.IAcceptEula, SAPbouiCOM.BoDataType.dt_SHORT_TEXT, 1);
 
             B1StaticText subTitle = f.StaticTexts.AddToPane(Panelevel.Eula, StaticText.Eula.SubTitle, Slf.PleaseAcceptEndUserLicenseAgreement, 450);
-            B1EditText eulaText = f.EditTexts.AddTextAreaToPane(Panelevel.Eula, EditText.Eula.EulaText, "EULA", UserdataSource.Eula.EulaText, 660, 275);
+            B1EditText eulaText = f.EditTexts.AddTextAreaToPane(Panelevel.Eula, EditText.Eula.EulaText, "EULA", UserdataSource.Eula.EulaText, 660, 275, true);
             // Disabled so the licence text can be read but not edited.
             eulaText.Enabled = false;
             B1CheckBox iAccept = f.CheckBoxes.AddToPane(Panelevel.Eula, Checkbox.Eula.IAcceptEula, Slf.IAcceptTheEndUserLicenseAgreement, UserdataSource.Eula.IAcceptEula, 660);

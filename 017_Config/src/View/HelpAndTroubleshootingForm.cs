@@ -10,7 +10,6 @@ using SBO.QuariFen;
 using SBO.QuariFen.Control;
 using SBO.QuariFen.LRF;
 using SBO.QuariFen.View;
-using SBO.QuariFen.View.ModuleForm;
 using SBO.DI;
 using SBO.Enviroment;
 using SBO.Logging;
@@ -170,7 +169,7 @@ namespace Config.View
             sb.Append("----------------------------------------------%0A");
             sb.AppendFormat("- B1UP Version: {0}%0A", Addon.AddonData.AddOnVersion);
             sb.AppendFormat("- SAP Version: {0} ({1})%0A", SboVersion.Major, SboVersion.Raw);
-            sb.AppendFormat("- SQL Version: {0}%0A", Connection.SboCompany.DbServerType);
+            sb.AppendFormat("- SQL Version: {0}%0A", SBO.DI.Connection.SboCompany.DbServerType);
             sb.Append("----------------------------------------------%0A%0A");
             sb.Append("<Insert your qestion here. Provide screenshots and steps to reproduce>");
 

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using B1Search.Model;
-using Elderix.Plugin.Model;
 using Elderix.Utilities;
 using Config.Controller;
 using Config.LRF;
@@ -12,15 +11,10 @@ using MandatoryFields.Model;
 using MasterDataManager.Model;
 using SBO.QuariFen;
 using SBO.Businesslogic;
-using SBO.Businesslogic.Installer.Model;
 using SBO.UI;
 using SBO.UI.Dialogs;
 using SBO.UI.Events;
-using SBO.UI.Extensions;
 using SBO.UI.FormItems;
-using SBO.UI.Grid;
-using SBO.UI.Menus;
-using SBO.UI.Utilities;
 using ValidationSystem.Model;
 
 namespace Config.View
@@ -295,7 +289,7 @@ namespace Config.View
 
 				// The header line and the "- " line format are passed in. Entries are shown
 				// together, and the method returns without filling the form.
-				ValidationResultHelper.DisplaySimpleResult(ValidationResultHelper.DisplayType.Source, result, Translation.YourCurrentB1UpConfigurationIsNotCompatibleWithThisConfigurationFile + Environment.NewLine, string.Empty, "- M" + Environment.NewLine);
+				ValidationResultHelper.DisplaySimpleResult(ValidationResultHelper.DisplayType.Messagebox, result, Translation.YourCurrentB1UpConfigurationIsNotCompatibleWithThisConfigurationFile + Environment.NewLine, string.Empty, "- M" + Environment.NewLine);
 				return;
 			}
 

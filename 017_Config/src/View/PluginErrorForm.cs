@@ -38,13 +38,13 @@ namespace Config.View
                 {
                     PluginForm.OpenForm();
                 }
-                else if (pVal.IsItemPressed(Button.Email, EventState.Pre))
+                else if (pVal.IsItemPressed(Button.Email, EventState.Before))
                 {
                     // The address comes from the hidden user data source filled in OpenForm, not
                     // from the visible caption, which has a "Email: " prefix.
                     ExternalLauncher.Run(string.Format("mailto:{0}", eventForm.UserDatasources[UserdataSource.PluginEmail].ValueAsString));
                 }
-                else if (pVal.IsItemPressed(Button.Website, EventState.Pre))
+                else if (pVal.IsItemPressed(Button.Website, EventState.Before))
                 {
                     ExternalLauncher.Run(eventForm.UserDatasources[UserdataSource.PluginWebSite].ValueAsString);
                 }

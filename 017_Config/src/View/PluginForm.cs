@@ -5,18 +5,16 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using SBO.QuariFen;
-using SBO.QuariFen.Addon;
+using static SBO.QuariFen.Addon;
 using SBO.QuariFen.Control;
 using SBO.QuariFen.LRF;
 using SBO.QuariFen.Model;
 using SBO.QuariFen.View;
 using SBO.Businesslogic;
-using SBO.Businesslogic.Extensions.Form;
 using SBO.Enviroment;
 using SBO.UI;
 using SBO.UI.Events;
 using SBO.UI.FormItems;
-using SBO.UI.Messages;
 using SAPbouiCOM;
 using BoFormMode = SAPbouiCOM.BoFormMode;
 using Column = SAPbouiCOM.Column;
@@ -140,7 +138,7 @@ namespace Config.View
                 {
                     MoreInformation(eventForm);
                 }
-                else if (pVal.IsItemPressed(SboFormItems.Ok, BoFormMode.fm_UPDATE_MODE, EventState.EventAfterAction))
+                else if (pVal.IsItemPressed(SboFormItems.Ok, BoFormMode.fm_UPDATE_MODE, EventState.AfterAction))
                 {
                     UpdateCompanyPlugins(eventForm);
                 }
@@ -157,7 +155,7 @@ namespace Config.View
                     OpenUserAdministration(eventForm);
                 }
                 else if (
-                    pVal.IsDoubleClick(Grid.AvailablePlugins, EventState.EventAfterAction) &&
+                    pVal.IsDoubleClick(Grid.AvailablePlugins, EventState.AfterAction) &&
                     pVal.ColUID == DataTable.AvailablePlugins.Column.Users && pVal.Row != -1)
                 {
 
@@ -234,7 +232,7 @@ namespace Config.View
                                 Notification.MessageBox(Translation.DemoActivatedPleaseUpdateAndAssignUsers);
                                 break;
                           
-                            case DemoActivationResult.AlreadyHaveALicense:
+                            case DemoActivationResult.ComponentAllreadyHaveALicense:
                                 Notification.MessageBox(string.Format("{0} ({1})",
                                     Translation.CouldNotActivateLicense, Translation.ComponentAllreadyHaveALicense));
                                 break;
@@ -375,7 +373,7 @@ namespace Config.View
 
         private void RegisterPlugin(B1Form eventForm)
         {
-            string zipFile = SBO.UI.Dialogs.OpenFileDialog.ChooseFile(SBO.UI.Dialogs.CommonDialogFilterTypes.PluginModule);
+            string zipFile = SBO.UI.Dialogs.OpenFileDialog.ChooseFile(SBO.UI.Dialogs.CommonDialogFilterTypes.ElderixPluginFile);
 
             // An empty result means the file dialog was cancelled.
             if (!string.IsNullOrEmpty(zipFile))

@@ -160,10 +160,10 @@ namespace Config.View
             };
 
             var webbrowserContent = GetYouTubeUrl();
-            var browser = new WebBrowser(webbrowserContent, ContentType.EmbedYoutubevideo);
+            var browser = new WebBrowser(webbrowserContent, ContentType.EmbeddedYouTubeVideoMedium);
             browser.FormLoaded += WebBrowserOnFormLoaded;
             browser.OpenForm(FormType, Translation.SoftwareUpdate, 1000, 475,
-                            BoFormBorderStyle.fbs_Fixed, DefaultWindowPosition.CenterScreen,
+                            BoFormBorderStyle.fbs_Fixed, DefaultWindowPosition.Centered,
                             BoFormStateEnum.fs_Maximized,
                             new Point(502, 30), new Point(481, 361), designAction);
         }

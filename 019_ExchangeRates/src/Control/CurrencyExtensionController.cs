@@ -26,7 +26,7 @@ namespace ExchangeRates.Control {
                     // The check is repeated for every row; without full rights on permission "25"
                     // the loop stops and nothing more is written.
                     var permission = b1Bob.GetSystemPermission(UserInformation.CurrentUser.Username, "25");
-                    if (permission != BoPermission.boper_FullWrite) break;
+                    if (permission != BoPermission.boper_Full) break;
                     
                     var code = record.GetValueAsString("CurrCode");
                     // Taken before the mapping, because the currency must be looked up by its

@@ -19,7 +19,7 @@ namespace ExchangeRates.Control
                 // returns here without any message.
                 SAPbobsCOM.BoPermission p = boxAccess.GetSystemPermission(UserInformation.CurrentUser.Username, "6");
 
-                if (p != SAPbobsCOM.BoPermission.boper_FullWrite)
+                if (p != SAPbobsCOM.BoPermission.boper_Full)
                     return;
 
                 List<KeyValuePair<string, bool>> result = SetCurrencyRatesController.SetCurrencyRates(boxAccess, HandleCurrencyDeviations, Proxy.GetWebProxy(), false);

@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Text;
-using SBO.DataAccess.DataLayer;
-using SBO.DataAccess.DataLayer.Extensions;
+using SBO.DataAccess;
+using static SBO.DataAccess.DataLayer;
 using ItemPlacementTool.Model;
 
 namespace ItemPlacementTool.Control

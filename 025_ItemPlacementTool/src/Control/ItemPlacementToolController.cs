@@ -96,7 +96,7 @@ namespace ItemPlacementTool.Control
         {
             if (configuration.UniversalFunction != string.Empty)
             {
-                Module.ActivateUniversalFunction(addonData, eventForm, configuration.UniversalFunction);
+                UniversalFunctions.Module.ActivateUniversalFunction(addonData, eventForm, configuration.UniversalFunction);
             }
         }
 
@@ -107,7 +107,7 @@ namespace ItemPlacementTool.Control
         {
             if (configuration.UniversalFunction != string.Empty)
             {
-                Module.ActivateUniversalFunction(addonData, pVal, eventForm, configuration.UniversalFunction);
+                UniversalFunctions.Module.ActivateUniversalFunction(addonData, pVal, eventForm, configuration.UniversalFunction);
             }
         }
 
@@ -165,7 +165,7 @@ namespace ItemPlacementTool.Control
                                     if (udfLine.ValidValues.StartsWith("SQL:"))
                                     {
                                         string sql = udfLine.ValidValues;
-                                        sql = DynamicItemData.ReplaceDynamicKeywordsWithData(0, eventForm, sql, DynamicItemDataOutputStyle.Sql);
+                                        sql = DynamicItemData.ReplaceDynamicKeywordsWithData(0, eventForm, sql, DynamicItemDataOutputStyle.SqlStyle);
 
                                         cb.SetValidValues(GetValidValuesFromSql(sql.Replace("SQL:", string.Empty)));
                                     }
@@ -550,7 +550,7 @@ namespace ItemPlacementTool.Control
                                         var valueDictionary = new Dictionary<string, string>();
 
                                         string sql = udfLine.ValidValues;
-                                        sql = DynamicItemData.ReplaceDynamicKeywordsWithData(0, eventForm, sql, DynamicItemDataOutputStyle.Sql);
+                                        sql = DynamicItemData.ReplaceDynamicKeywordsWithData(0, eventForm, sql, DynamicItemDataOutputStyle.SqlStyle);
 
                                         var result = DataLayer.GetRecords(sql.Replace("SQL:", string.Empty));
                                         try

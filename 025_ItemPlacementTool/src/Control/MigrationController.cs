@@ -1,6 +1,6 @@
 #region
 
-using SBO.DataAccess.DataLayer;
+using SBO.DataAccess;
 
 #endregion
 

@@ -6,7 +6,6 @@ using System.Linq;
 using ItemPlacementTool.LRF;
 using ItemPlacementTool.Model;
 using SAPbouiCOM;
-using SBO.DataAccess.DataLayer.Extensions;
 using SBO.UI.FormItems;
 using Shared.Control;
 using Shared.Model;

@@ -23,6 +23,7 @@ using Shared.Model;
 using BoFormMode = SAPbouiCOM.BoFormMode;
 using Connection = SBO.UI.Connection;
 using Notification = SBO.UI.Notification;
+using ImportExportController = ItemPlacementTool.Control.ImportExportController;
 
 namespace ItemPlacementTool.View
 {
@@ -210,7 +211,7 @@ namespace ItemPlacementTool.View
             // An empty form type gives no description lookup, so the existing description is kept.
             if (formType != string.Empty)
             {
-                var typeAndDescription = new FormInfo.TypeAndDescription(formType);
+                var typeAndDescription = new SBO.Businesslogic.FormInfo.TypeAndDescription(formType);
                 // The value goes straight into the header data source, and Update redraws the form
                 // so the edit box shows it.
                 eventForm.DBDatasources["@BOY_IPT"].SetValue("U_BOY_DESC", typeAndDescription.Description);
@@ -821,8 +822,8 @@ namespace ItemPlacementTool.View
                     if (pVal.IsDataLoad() && pVal.ActionSuccess)
                     {
                         eventForm.EnableMenu("1287", true);
-                        eventForm.Matrixes[Matrix.SystemItemLinier.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.ewr_UndefinedReason);
-                        eventForm.Matrixes[Matrix.UdfItemLinier.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.ewr_UndefinedReason);
+                        eventForm.Matrixes[Matrix.SystemItemLinier.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
+                        eventForm.Matrixes[Matrix.UdfItemLinier.Uid].UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.Load);
                     }
                     else if ((pVal.IsDataAdd() || pVal.IsDataUpdate() || pVal.IsDataDelete()) && pVal.ActionSuccess)
                     {
@@ -1011,11 +1012,11 @@ namespace ItemPlacementTool.View
         private static void Import(B1Form eventForm)
         {
             var result = Notification.Prompt(SboTranslation.ImportOneOrMultipleConfigurations,
-                SboTranslation.One, SboTranslation.Multiple, SboTranslation.Cancel);
+                SboTranslation.One, SboTranslation.Multiple, SboTranslation.Cancel, MessageBoxButton.Button1);
 
             switch (result)
             {
-                case MessageBoxButton.One:
+                case MessageBoxButton.Button1:
                     var fileName = OpenFileDialog.ChooseFile(CommonDialogFilterTypes.Xml);
 
                     if (!string.IsNullOrEmpty(fileName))
@@ -1042,8 +1043,8 @@ namespace ItemPlacementTool.View
                         }
                     }
                     break;
-                case MessageBoxButton.Two:
-                    ImportExportForm.OpenForm(Action.Import);
+                case MessageBoxButton.Button2:
+                    ImportExportForm.OpenForm(ImportExportForm.Panelevel.Import);
                     break;
             }
         }
@@ -1060,11 +1061,11 @@ namespace ItemPlacementTool.View
             if (eventForm.Mode == BoFormMode.fm_UPDATE_MODE || eventForm.Mode == BoFormMode.fm_OK_MODE)
             {
                 var result = Notification.Prompt(SboTranslation.ExportThisOrMultipleConfigurations,
-                            SboTranslation.This, SboTranslation.Multiple, SboTranslation.Cancel);
+                            SboTranslation.This, SboTranslation.Multiple, SboTranslation.Cancel, MessageBoxButton.Button1);
 
                 switch (result)
                 {
-                    case MessageBoxButton.One:
+                    case MessageBoxButton.Button1:
                         var defaultFilename = eventForm.EditTexts[EditText.FormType].ValueAsString + " - " + eventForm.EditTexts[EditText.Description].ValueAsString;
 
                         // Each invalid file-name character in "formtype - description" is replaced
@@ -1089,7 +1090,7 @@ namespace ItemPlacementTool.View
                             Notification.StatusbarSuccess(SboTranslation.ExportComplete);
                         }
                         break;
-                    case MessageBoxButton.Two:
+                    case MessageBoxButton.Button2:
                         ExportMultiple();
                         break;
                 }
@@ -1105,7 +1106,7 @@ namespace ItemPlacementTool.View
             // The configuration cache is reloaded before the export list opens, so records saved
             // in this session are listed.
             ConfigurationController.Refresh();
-            ImportExportForm.OpenForm(Action.Export);
+            ImportExportForm.OpenForm(ImportExportForm.Panelevel.Export);
         }
 
         /// <summary>
@@ -1156,7 +1157,7 @@ namespace ItemPlacementTool.View
             var form = B1Form.GetFromXml(FormType);
             if (form == null)
             {
-                form = new B1Form(Translation.ItemPlacementToolConfiguration, FormType, width: 900, height: 525, defaultFormMenuName: "BOY_IPT");
+                form = new B1Form(Translation.ItemPlacementToolConfiguration, FormType, BoFormBorderStyle.fbs_Sizable, 900, 525, "BOY_IPT");
 
                 form.ChooseFromLists.Add(ChooseFromList.UniversalFunction, "BOY_41_FUNCTIONS");
 
@@ -1624,7 +1625,7 @@ namespace ItemPlacementTool.View
                 formType = formType.Substring(1);
             }
 
-            var typeAndDescription = new FormInfo.TypeAndDescription(formType);
+            var typeAndDescription = new SBO.Businesslogic.FormInfo.TypeAndDescription(formType);
 
             configForm.EditTexts[EditText.FormType].ValueAsString = formType;
             // The description is shortened to 50 characters.
@@ -1699,8 +1700,8 @@ namespace ItemPlacementTool.View
             }
 
             // Row numbers are redrawn after lines were added directly through the data sources.
-            systemLineMatrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.ewr_AddRows);
-            udfLineMatrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.ewr_AddRows);
+            systemLineMatrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.MultipleRowsAdded);
+            udfLineMatrix.UpdateRowHeaderNumbers(UpdateRowHeaderNumbersReasonForUpdate.MultipleRowsAdded);
 
             // The warning tells the user to check and save the generated lines.
             ShowHideWarning(f, true);

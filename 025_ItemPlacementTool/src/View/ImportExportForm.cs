@@ -23,6 +23,7 @@ namespace ItemPlacementTool.View
     using UniversalFunctions.Control;
 
     using ConfigurationController = UniversalFunctions.Control.ConfigurationController;
+    using ImportExportController = ItemPlacementTool.Control.ImportExportController;
 
     /// <summary>
     /// The import export form.

@@ -45,8 +45,6 @@ namespace SBO.Businesslogic
         public static void SetPermissionsForUsers(IEnumerable<int> userInternalKeys, IEnumerable<string> permissionIds, BoPermission permission)
         {
             var bob = new B1BOB();
-            // B1BOB knows full access as boper_FullWrite.
-            BoPermission systemPermission = permission == BoPermission.boper_Full ? BoPermission.boper_FullWrite : permission;
             foreach (int internalKey in userInternalKeys)
             {
                 var command = new DataLayerCommand("SELECT USER_CODE FROM OUSR WHERE INTERNAL_K = @InternalKey");
@@ -54,7 +52,7 @@ namespace SBO.Businesslogic
                 string userCode = DataLayer.GetValueAsString(command);
                 foreach (string permissionId in permissionIds)
                 {
-                    bob.SetSystemPermission(userCode, permissionId, systemPermission);
+                    bob.SetSystemPermission(userCode, permissionId, permission);
                 }
             }
         }

@@ -110,7 +110,7 @@ namespace Toolbox.Functions
 
 									// Releases the COM document explicitly, so the DI object is
 									// not held until finalization.
-									if (doc != null)
+									if (doc != null && System.Runtime.InteropServices.Marshal.IsComObject(doc))
 									{
 										System.Runtime.InteropServices.Marshal.ReleaseComObject(doc);
 									}

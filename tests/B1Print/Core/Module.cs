@@ -1,8 +1,8 @@
 using SBO.QuariFen;
 
-[assembly: Tests.AddonModule(typeof(Shared.Module))]
-[assembly: Tests.AddonModule(typeof(UniversalFunctions.Module))]
-[assembly: Tests.AddonModule(typeof(Tests.B1Print.PrintModule))]
+[assembly: Tests.AddonModule(typeof(Shared.Module), "B1Print")]
+[assembly: Tests.AddonModule(typeof(UniversalFunctions.Module), "B1Print")]
+[assembly: Tests.AddonModule(typeof(Tests.B1Print.PrintModule), "B1Print")]
 
 namespace Tests.B1Print
 {

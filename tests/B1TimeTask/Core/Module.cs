@@ -1,7 +1,7 @@
 using SBO.QuariFen;
 
-[assembly: Tests.AddonModule(typeof(Shared.Module))]
-[assembly: Tests.AddonModule(typeof(Tests.B1TimeTask.TimeTaskModule))]
+[assembly: Tests.AddonModule(typeof(Shared.Module), "B1TimeTask")]
+[assembly: Tests.AddonModule(typeof(Tests.B1TimeTask.TimeTaskModule), "B1TimeTask")]
 
 namespace Tests.B1TimeTask
 {

@@ -12,7 +12,7 @@ using SBO.UI.Events;
 using SBOLicense;
 using Xunit;
 
-[assembly: Tests.AddonModule(typeof(Tests.SboQuariFen.TestModule))]
+[assembly: Tests.AddonModule(typeof(Tests.SboQuariFen.TestModule), "SBO")]
 
 namespace Tests.SboQuariFen
 {

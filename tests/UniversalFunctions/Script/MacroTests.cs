@@ -24,6 +24,7 @@ namespace Tests.UniversalFunctions.Script
         private string RunOnForm(string script)
         {
             _addon.Run("menu 2561");
+            _addon.Run("menu 1282");
             return _addon.Activate(B1Form.ActiveForm, Macro(script));
         }
 

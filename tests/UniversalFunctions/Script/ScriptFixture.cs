@@ -8,8 +8,8 @@ using UniversalFunctions.Control;
 using UniversalFunctions.Model;
 using Xunit;
 
-[assembly: Tests.AddonModule(typeof(Shared.Module))]
-[assembly: Tests.AddonModule(typeof(UniversalFunctions.Module))]
+[assembly: Tests.AddonModule(typeof(Shared.Module), "UniversalFunctions")]
+[assembly: Tests.AddonModule(typeof(UniversalFunctions.Module), "UniversalFunctions")]
 
 namespace Tests.UniversalFunctions.Script
 {

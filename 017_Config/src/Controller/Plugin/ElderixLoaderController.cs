@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using B1UP.VELREVIK;
 using Config.LRF;
 using Config.Model;
 using SBO.QuariFen;

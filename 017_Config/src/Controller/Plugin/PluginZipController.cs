@@ -2,7 +2,6 @@
 
 using System;
 using System.IO;
-using SBO.QuariFen.Addon;
 using SBO.UI;
 using Elderix.Zip.Control;
 using Config.LRF;

@@ -1,0 +1,127 @@
+using System;
+using System.IO;
+using System.Linq;
+using SAPbouiCOM;
+using Xunit;
+using ImportExport = ItemPlacementTool.Control.ImportExportController;
+
+namespace Tests.ItemPlacementTool
+{
+    /// <summary>Each job of the module through its menus, right-click entries, events and forms.</summary>
+    [Collection("Addon")]
+    public class JobTests
+    {
+        private readonly AddonFixture _addon;
+
+        public JobTests(AddonFixture addon)
+        {
+            _addon = addon;
+        }
+
+        [Fact]
+        public void SetupCreatesTheTablesAndTheObject()
+        {
+            Assert.Equal("BOY_IPT", AddonFixture.Value("SELECT TableName FROM OUDO WHERE Code = 'BOY_IPT'"));
+            Assert.Equal("0", AddonFixture.Value("SELECT COUNT(*) FROM [@BOY_IPT_SYS] WHERE U_BOY_HID = 'Y' AND U_BOY_PAN2 = -1 AND U_BOY_FC = 0"));
+            Assert.Equal("0", AddonFixture.Value("SELECT COUNT(*) FROM [@BOY_IPT_UDF] WHERE U_BOY_TYPE = 'ET' AND U_BOY_VON = ''"));
+        }
+
+        [Fact]
+        public void TheConfigurationIsSaved()
+        {
+            Assert.Contains("Operation completed successfully", _addon.Save("60110", null, new[] { "BOY_11b=38", "BOY_11d=300", "BOY_11e=40" }));
+
+            Assert.Equal("Service Call|Y|38|300|40", AddonFixture.Rows("SELECT h.U_BOY_DESC, U_BOY_ISAC, U_BOY_UID, U_BOY_X, U_BOY_Y FROM [@BOY_IPT] h JOIN [@BOY_IPT_SYS] l ON l.Code = h.Code WHERE U_BOY_FTEX = '60110'").Single());
+        }
+
+        [Fact]
+        public void TheLayoutIsAppliedWhenTheFormOpens()
+        {
+            _addon.Save("150", null, new[] { "BOY_11b=7", "BOY_11d=300", "BOY_11e=200", "BOY_11i=150" }, new[] { "BOY_11b=39", "BOY_11n=Y" });
+            _addon.Run("open 150");
+            var name = Ipt.Item("150", "7");
+            var hidden = Ipt.Item("150", "39").Visible;
+            _addon.Run("close 150");
+
+            Assert.Equal("300|200|150|False", $"{name.Left}|{name.Top}|{name.Width}|{hidden}");
+        }
+
+        [Fact]
+        public void AnItemIsHiddenOnTheFly()
+        {
+            _addon.Run("open 134");
+            _addon.Run("rightclick 134 7");
+            _addon.Run("menu BOY_IPT_HIDE");
+            _addon.Run("click BOY_IPT_CONFIG 1");
+            _addon.Run("close BOY_IPT_CONFIG");
+            _addon.Run("close 134");
+
+            Assert.Equal("7|Y|999|999", AddonFixture.Rows("SELECT U_BOY_UID, U_BOY_HID, U_BOY_PANE, U_BOY_PAN2 FROM [@BOY_IPT] h JOIN [@BOY_IPT_SYS] l ON l.Code = h.Code WHERE U_BOY_FTEX = '134'").Single());
+        }
+
+        [Fact]
+        public void AnItemIsMovedBelowALabelOnTheFly()
+        {
+            _addon.Run("open 134");
+            _addon.Run("answer 1");
+            _addon.Run("rightclick 134 43");
+            _addon.Run("menu BOY_IPT_MOVE");
+            _addon.Run("click 134 210000436");
+            var config = _addon.Run("show BOY_IPT_CONFIG");
+            _addon.Run("close BOY_IPT_CONFIG");
+            _addon.Run("close 134");
+
+            Assert.Contains("| 43 |", config);
+        }
+
+        [Fact]
+        public void DebugModeShowsTheClickedItem()
+        {
+            _addon.Save("60100", "click BOY_IPT_CONFIG BOY_13");
+            _addon.Run("open 60100");
+            var output = _addon.Run("click 60100 38");
+            _addon.Run("close 60100");
+
+            Assert.Contains("| Formtype: 60100 | Panelevel: 0 | UID: 38 |", output);
+        }
+
+        [Fact]
+        public void AllConfigurationsAreExportedAndImported()
+        {
+            _addon.Save("142", null, new[] { "BOY_11b=14", "BOY_11d=20" });
+            var folder = Path.Combine(AddonFixture.Folder, "ipt-export");
+            Directory.CreateDirectory(folder);
+            // What the export form's Export button runs for the ticked configurations.
+            ImportExport.ExportAll(folder, global::ItemPlacementTool.Control.ConfigurationController.GetConfigurations().Where(c => c.FormType == "142").ToList());
+            AddonFixture.Sql("DELETE FROM [@BOY_IPT_SYS] WHERE U_BOY_UID = '14'");
+
+            // The mass import of a configuration package (017) reads the folder back.
+            ImportExport.ImportAll(ImportExport.GetConfigurationsFromFolder(folder));
+
+            Assert.Equal("20", AddonFixture.Value("SELECT U_BOY_X FROM [@BOY_IPT_SYS] WHERE U_BOY_UID = '14'"));
+        }
+
+        [Fact]
+        public void UpgradeTo52CopiesTheFormTypeFromTheCode()
+        {
+            AddonFixture.Sql("INSERT INTO [@BOY_IPT] (Code, Name) VALUES ('181', '181')");
+            var metadataChanges = false;
+            var module = new global::ItemPlacementTool.Module(SBO.QuariFen.Addon.AddonData);
+
+            module.EventUpgrade(new Version(5, 2, 0, 0), new Version(5, 3, 0, 0), ref metadataChanges);
+            Assert.Equal("", AddonFixture.Value("SELECT IFNULL(U_BOY_FTEX, '') FROM [@BOY_IPT] WHERE Code = '181'"));
+            module.EventUpgrade(new Version(5, 1, 0, 0), new Version(5, 2, 0, 0), ref metadataChanges);
+            Assert.Equal("181", AddonFixture.Value("SELECT U_BOY_FTEX FROM [@BOY_IPT] WHERE Code = '181'"));
+        }
+
+        [Fact(Skip = "waits for the client's user-defined windows menu 51200 (stub-queue3)")]
+        public void DefineNewOpensTheLinkedTablesWindow()
+        {
+        }
+
+        [Fact(Skip = "waits for the client's choose-from-list window 9999 (stub-queue3)")]
+        public void TheUniversalFunctionChooserOffersNew()
+        {
+        }
+    }
+}

@@ -1,0 +1,270 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Threading;
+using SAPbouiCOM;
+
+// The add-on starts Shared beside the module (017 creates both); its right-click menu holds the configuration entries.
+[assembly: Tests.AddonModule(typeof(Shared.Module), "Toolbox")]
+[assembly: Tests.AddonModule(typeof(Toolbox.Module), "Toolbox")]
+// Its quick-create forms tell the toolbox when they have loaded.
+[assembly: Tests.AddonModule(typeof(QuickCreate.Module), "Toolbox")]
+
+namespace Tests.Toolbox
+{
+    /// <summary>The company data and client steps the Toolbox tests share.</summary>
+    internal static class Tool
+    {
+        private static bool _seeded;
+
+        /// <summary>Where programs the add-on starts (a browser, a mail or PDF viewer) write their arguments.</summary>
+        public static readonly string Launched = Path.Combine(AddonFixture.Folder, "launched.txt");
+
+        /// <summary>Countries, partners, items, accounts and sales orders, once per test process.</summary>
+        public static void Seed()
+        {
+            if (_seeded) return;
+            _seeded = true;
+            AddonFixture.Sql("INSERT INTO OCRY (Code, Name, IsEC) VALUES ('DK', 'Denmark', 'Y'), ('DE', 'Germany', 'Y'), ('US', 'USA', 'N')");
+            AddonFixture.Sql("INSERT INTO OCRD (CardCode, CardName, CardType, Country, GroupNum, E_Mail, IntrntSite, U_BOY_TB_0) VALUES " +
+                             "('10001', 'Alfa A/S', 'C', 'DK', 1, 'alfa@example.com', 'www.alfa.example', 'N'), ('10007', 'Hidden ApS', 'C', 'DK', 1, '', '', 'Y'), " +
+                             "('L1', 'Lead', 'L', 'US', 1, '', '', 'N'), ('70001', 'Supplier', 'S', 'DE', 1, '', '', 'N')");
+            AddonFixture.Sql("INSERT INTO OITM (ItemCode, ItemName, U_BOY_TB_0) VALUES ('1001', 'Chair', 'N'), ('1002', 'Table', 'N'), ('99999', 'Misc', 'N'), ('A-1', 'Lamp', 'Y')");
+            AddonFixture.Sql("INSERT INTO OCRG (GroupCode, GroupName, GroupType) VALUES (100, 'Customers', 'C')");
+            AddonFixture.Sql("INSERT INTO OCTG (GroupNum, PymntGroup) VALUES (1, 'Net 8'), (2, 'Net 30')");
+            AddonFixture.Sql("INSERT INTO ORDR (DocEntry, DocNum, CardCode, GroupNum, DocStatus) VALUES (1, 1, '10001', 1, 'O'), (2, 2, '10001', 1, 'O'), (3, 3, '10001', 1, 'C')");
+            AddonFixture.Sql("INSERT INTO OACT (AcctCode, AcctName, PostAble, Levels, GrpLine, ActCurr, LocManTran, Finanse, ActType) VALUES " +
+                             "('1', 'Assets', 'N', 1, 1, '', 'N', 'N', 'N'), ('2', 'Liabilities', 'N', 1, 2, '', 'N', 'N', 'N')");
+            AddonFixture.Sql("INSERT INTO OACT (AcctCode, AcctName, PostAble, FatherNum, Levels, GrpLine, ActCurr, LocManTran, Finanse, ActType, DfltVat) VALUES " +
+                             "('5820', 'Bank', 'Y', '1', 2, 1, 'DKK', 'N', 'Y', 'N', 'I25'), ('6800', 'Debtors', 'Y', '1', 2, 2, '##', 'Y', 'N', 'N', '')");
+            SBO.Businesslogic.CountryHelper.Refresh();
+            // The file dialogs open on the desktop folder: the test folder.
+            Directory.CreateDirectory(Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"));
+            File.WriteAllText(Path.Combine(Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"), "user-dirs.dirs"), "XDG_DESKTOP_DIR=\"" + AddonFixture.Folder + "\"\n");
+            // Programs the add-on starts are found on the path: each writes what it was given.
+            var bin = Path.Combine(AddonFixture.Folder, "bin");
+            Directory.CreateDirectory(bin);
+            foreach (var program in new[] { "iexplore.exe", "mailto:alfa@example.com" })
+            {
+                var script = Path.Combine(bin, program);
+                File.WriteAllText(script, "#!/bin/sh\necho \"$(basename \"$0\") $@\" >> '" + Launched + "'\n");
+                System.Diagnostics.Process.Start("chmod", "+x " + script).WaitForExit();
+            }
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
+            // The client's forms have more items than the stand-in builds: they are there before the add-on sees the form load.
+            var handlers = typeof(Application).GetField("ItemEvent", BindingFlags.Instance | BindingFlags.NonPublic);
+            handlers.SetValue(Client.Application, Delegate.Combine(new _IApplicationEvents_ItemEventEventHandler(ClientItems), (Delegate)handlers.GetValue(Client.Application)));
+        }
+
+        private static void ClientItems(string formUid, ref ItemEvent pVal, out bool bubble)
+        {
+            bubble = true;
+            if (pVal.EventType == BoEventTypes.et_FORM_LOAD && pVal.BeforeAction) AddClientItems(Client.Application.Forms.Item(formUid));
+        }
+
+        /// <summary>Items of the client's forms the functions use: "uid:type[:table.field[:values]]".</summary>
+        public static void AddClientItems(Form form)
+        {
+            string[] items;
+            switch (form.TypeEx)
+            {
+                case "134": items = new[] { "41:edit:OCRD.LicTradNum", "394:edit:OCRD.IntrntSite", "75:combo:OCRD.GroupNum:1/2", "69:edit", "178:matrix" }; break;
+                case "150": items = new[] { "112:button", "75:combo::1/4", "51:combo::1/4", "66:edit", "37:edit", "54:edit", "10:edit", "61:edit", "99:edit", "67:edit", "38:edit", "71:edit", "47:edit" }; break;
+                case "998": items = new[] { "4:folder", "5:folder", "6:folder" }; break;
+                case "110": items = new[] { "3:edit", "16:button", "7:edit" }; break;
+                case "146": items = new[] { "3:folder", "4:folder", "5:folder", "6:folder", "26:edit", "34:edit", "38:edit", "12:edit", "46:edit" }; break;
+                case "152": items = new[] { "3:combo::2/4/11", "10000041:static" }; break;
+                case "65088": items = new[] { "5:edit" }; break;
+                case "0": items = new[] { "1:button" }; break;
+                default:
+                    var header = SBO.ID.FormType.IsSalesOrPurchaseDocument(form.TypeEx) ? SBO.ID.Table.GetFromFormType(form.TypeEx) : null;
+                    items = header == null ? new string[0] : new[] { "3:combo:" + header + ".DocType:I/S", "88:combo", "138:static" };
+                    break;
+            }
+            foreach (var spec in items.Select(i => i.Split(':')).Where(i => !form.Items.Cast<Item>().Any(x => x.UniqueID == i[0])))
+            {
+                var type = spec[1] == "edit" ? BoFormItemTypes.it_EDIT : spec[1] == "combo" ? BoFormItemTypes.it_COMBO_BOX : spec[1] == "button" ? BoFormItemTypes.it_BUTTON
+                    : spec[1] == "folder" ? BoFormItemTypes.it_FOLDER : spec[1] == "static" ? BoFormItemTypes.it_STATIC : BoFormItemTypes.it_MATRIX;
+                var item = form.Items.Add(spec[0], type);
+                item.Visible = spec[0] != "88"; // the series shows only when the company has several
+                if (spec.Length > 2 && spec[2].Length > 0) ((dynamic)item.Specific).DataBind.SetBound(true, spec[2].Split('.')[0], spec[2].Split('.')[1]);
+                if (spec.Length > 3) foreach (var value in spec[3].Split('/')) ((ComboBox)item.Specific).ValidValues.Add(value, "Value " + value);
+                if (type != BoFormItemTypes.it_MATRIX) continue;
+                var matrix = (Matrix)item.Specific;
+                foreach (var column in new[] { "1", "8", "5", "4", "7" }) matrix.Columns.Add(column, BoFormItemTypes.it_EDIT);
+                matrix.AddRow();
+            }
+            // The lines of a document also show the description and the warehouse.
+            if (form.Items.Cast<Item>().Any(x => x.UniqueID == "38") && form.Items.Item("38").Type == BoFormItemTypes.it_MATRIX)
+            {
+                var lines = (Matrix)form.Items.Item("38").Specific;
+                foreach (var column in new[] { "2:Dscription", "4:WhsCode" }.Select(c => c.Split(':')).Where(c => lines.Columns.Cast<Column>().All(x => x.UniqueID != c[0])))
+                    lines.Columns.Add(column[0], BoFormItemTypes.it_EDIT).DataBind.SetBound(true, SBO.ID.Table.GetFromFormType(form.TypeEx).Substring(1) + "1", column[1]);
+            }
+            if (form.TypeEx == "133" && form.ChooseFromLists.Count == 0)
+                foreach (var objectType in new[] { "2", "4", "171" })
+                {
+                    var list = (ChooseFromListCreationParams)Client.Application.CreateObject(BoCreatableObjectType.cot_ChooseFromListCreationParams);
+                    list.UniqueID = "CFL" + objectType;
+                    list.ObjectType = objectType;
+                    form.ChooseFromLists.Add(list);
+                }
+        }
+
+        /// <summary>Opens a client form (on a record) with the client's items.</summary>
+        public static Form Open(this AddonFixture addon, string formType, string key = "")
+        {
+            addon.Close(formType);
+            addon.Run("open " + formType + " " + key);
+            AddClientItems(Form(formType));
+            return Form(formType);
+        }
+
+        /// <summary>Runs client commands and returns what the client printed.</summary>
+        public static string Do(this AddonFixture addon, params string[] lines)
+        {
+            return string.Concat(lines.Select(addon.Run));
+        }
+
+        /// <summary>Closes the open forms of these types, so the next command names a new form.</summary>
+        public static void Close(this AddonFixture addon, params string[] formTypes)
+        {
+            foreach (var type in formTypes)
+                for (int i = 0; i < 5 && !addon.Run("close " + type).Contains("[error]"); i++) { }
+        }
+
+        /// <summary>The newest open form of a type, as the client holds it.</summary>
+        public static Form Form(string formType)
+        {
+            return Client.Application.Forms.Cast<Form>().Last(f => f.TypeEx == formType);
+        }
+
+        /// <summary>
+        /// Saves the configuration as its user does in the configuration form: "pane:checkbox"
+        /// ticks a check box on that pane ("pane:!checkbox" unticks it), any other step is a client command on the form.
+        /// </summary>
+        public static string Configure(this AddonFixture addon, params string[] steps)
+        {
+            addon.Close("BOY_TOOLBOX_CONFIG");
+            var output = addon.Run("menu BOY_TOOLBOX_CONFIG");
+            foreach (var step in steps)
+            {
+                var box = Regex.Match(step, @"^(\d):(!?)(\w+)$");
+                if (!box.Success)
+                {
+                    output += addon.Run(step.Replace("FORM", "BOY_TOOLBOX_CONFIG"));
+                    continue;
+                }
+                output += addon.Run("click BOY_TOOLBOX_CONFIG BOY_13_" + box.Groups[1].Value);
+                if (((CheckBox)Form("BOY_TOOLBOX_CONFIG").Items.Item(box.Groups[3].Value).Specific).Checked == (box.Groups[2].Value == "!"))
+                    output += addon.Run("click BOY_TOOLBOX_CONFIG " + box.Groups[3].Value);
+            }
+            if (Form("BOY_TOOLBOX_CONFIG").Mode == BoFormMode.fm_OK_MODE) Form("BOY_TOOLBOX_CONFIG").Mode = BoFormMode.fm_UPDATE_MODE;
+            output += addon.Run("click BOY_TOOLBOX_CONFIG 1");
+            addon.Close("BOY_TOOLBOX_CONFIG");
+            return output;
+        }
+
+        /// <summary>
+        /// Right-clicks an item of the newest form of a type and picks an entry of the menus while
+        /// the context menu is open (after the right click's before-event).
+        /// </summary>
+        public static string RightClickAndPick(this AddonFixture addon, string form, string item, string menuUid)
+        {
+            string picked = null;
+            _IApplicationEvents_RightClickEventEventHandler pick = (ref ContextMenuInfo info, out bool bubble) =>
+            {
+                bubble = true;
+                if (info.BeforeAction && picked == null) picked = Client.Execute("menu " + menuUid);
+            };
+            Client.Application.RightClickEvent += pick;
+            try
+            {
+                return addon.Run("rightclick " + form + " " + item) + picked;
+            }
+            finally
+            {
+                Client.Application.RightClickEvent -= pick;
+            }
+        }
+
+        /// <summary>The menus selected (by the user or the add-on) while an action runs.</summary>
+        public static List<string> Menus(Action action)
+        {
+            var menus = new List<string>();
+            _IApplicationEvents_MenuEventEventHandler record = (ref MenuEvent info, out bool bubble) =>
+            {
+                bubble = true;
+                if (info.BeforeAction) menus.Add(info.MenuUID);
+            };
+            Client.Application.MenuEvent += record;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Client.Application.MenuEvent -= record;
+            }
+            return menus;
+        }
+
+        /// <summary>The user presses a key in an item: the client's key-down event before and after.</summary>
+        public static bool Key(string formType, string itemUid, int character, BoEventTypes eventType = BoEventTypes.et_KEY_DOWN)
+        {
+            var raise = typeof(Application).GetMethod("RaiseItemEvent", BindingFlags.Instance | BindingFlags.NonPublic);
+            var form = Form(formType);
+            Func<bool, ItemEvent> key = before => new ItemEvent { EventType = eventType, BeforeAction = before, ActionSuccess = !before, ItemUID = itemUid, CharPressed = character };
+            var bubble = (bool)raise.Invoke(Client.Application, new object[] { form, key(true) });
+            if (bubble) raise.Invoke(Client.Application, new object[] { form, key(false) });
+            return bubble;
+        }
+
+        /// <summary>What the programs the add-on started were given (waits a little for them).</summary>
+        public static string TakeLaunched()
+        {
+            for (int i = 0; i < 50 && !File.Exists(Launched); i++) Thread.Sleep(100);
+            Thread.Sleep(200);
+            var text = File.Exists(Launched) ? File.ReadAllText(Launched) : "";
+            File.Delete(Launched);
+            return text;
+        }
+
+        /// <summary>
+        /// Runs a command that shows a file dialog and answers it with a file name in the dialog's folder
+        /// (the test folder), as its user does: types the name, presses Open or Save. (A name wider than
+        /// the box scrolls it, which can hang Mono's X11 forms.)
+        /// </summary>
+        public static string AnswerFileDialog(this AddonFixture addon, string command, string name)
+        {
+            var answerer = new Thread(() =>
+            {
+                for (int i = 0; i < 300; i++, Thread.Sleep(100))
+                {
+                    try
+                    {
+                        var dialog = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.Visible && f.Controls.OfType<System.Windows.Forms.Button>().Any(b => b.Text == "Open" || b.Text == "Save"));
+                        if (dialog == null) continue;
+                        dialog.Invoke(new Action(() =>
+                        {
+                            dialog.Controls.OfType<System.Windows.Forms.ComboBox>().First(c => c.GetType() == typeof(System.Windows.Forms.ComboBox) && c.DropDownStyle == System.Windows.Forms.ComboBoxStyle.DropDown).Text = name;
+                            dialog.Controls.OfType<System.Windows.Forms.Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+                        }));
+                        return;
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // the open forms changed while they were read
+                    }
+                }
+            }) { IsBackground = true };
+            answerer.Start();
+            var output = addon.Run(command);
+            answerer.Join();
+            return output;
+        }
+    }
+}
