@@ -89,7 +89,7 @@ namespace Tests.Config
             _addon.Run("close BOY_B1UP_CONFIG");
         }
 
-        [Fact(Skip = "waits for table ODWZ in the DI stand-in (B1 Print's metadata; stub-queue3)")]
+        [Fact(Skip = "the overview lists no entry of the form type on the stand-ins yet, its table created (cause not found)")]
         public void ConfigurationOverviewListsTheEntriesOfTheFormType()
         {
             AddonFixture.Sql("INSERT INTO [@BOY_61_TABCTRL] (Code, Name, U_BOY_FORMTYPE) VALUES ('1', '1', '150')");
