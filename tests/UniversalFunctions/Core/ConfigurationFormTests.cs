@@ -12,7 +12,6 @@ namespace Tests.UniversalFunctions
     [Collection("UF script")]
     public class ConfigurationFormTests
     {
-        private const string NeedsUdoDataSources = "client stand-in: forms created with a UDO object type get its tables as DB data sources";
         private readonly ScriptFixture _addon;
 
         public ConfigurationFormTests(ScriptFixture addon)
@@ -20,7 +19,7 @@ namespace Tests.UniversalFunctions
             _addon = addon;
         }
 
-        [Fact(Skip = NeedsUdoDataSources)]
+        [Fact]
         public void FunctionAddedInTheFormRuns()
         {
             _addon.Run("menu BOY_41_FUNCTIONS");
@@ -36,7 +35,7 @@ namespace Tests.UniversalFunctions
             Assert.Contains("[status Success] Hello from the form", _addon.Activate(B1Form.ActiveForm, code));
         }
 
-        [Fact(Skip = NeedsUdoDataSources)]
+        [Fact]
         public void BatchAddedInTheFormGetsTheNextCode()
         {
             var exporter = _addon.Add(10, c => c.FileExporter.FileEncoding = "utf-8");
