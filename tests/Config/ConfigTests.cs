@@ -1,8 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Reflection;
 using Config.Controller;
-using SAPbouiCOM;
 using Xunit;
 
 namespace Tests.Config
@@ -89,16 +85,14 @@ namespace Tests.Config
             _addon.Run("close BOY_B1UP_CONFIG");
         }
 
-        [Fact(Skip = "the overview lists no entry of the form type on the stand-ins yet, its table created (cause not found)")]
+        [Fact]
         public void ConfigurationOverviewListsTheEntriesOfTheFormType()
         {
             AddonFixture.Sql("INSERT INTO [@BOY_61_TABCTRL] (Code, Name, U_BOY_FORMTYPE) VALUES ('1', '1', '150')");
             _addon.Run("open 150");
-            var form = Client.Application.Forms.ActiveForm;
-            var raise = typeof(Application).GetMethod("RaiseRightClickEvent", BindingFlags.NonPublic | BindingFlags.Instance);
-            raise.Invoke(Client.Application, new object[] { form, "", "", -1, true, new List<string>() });
+            _addon.Run("rightclick 150");
             Assert.Contains("BOY_B1UP_CONFIGOVER opened", _addon.Run("menu BOY_B1UP_RCCOV"));
-            Assert.Contains("| 150 | Tab control", _addon.Run("show BOY_B1UP_CONFIGOVER"));
+            Assert.Contains("| Tab control | 150", _addon.Run("show BOY_B1UP_CONFIGOVER"));
             _addon.Run("close BOY_B1UP_CONFIGOVER");
             _addon.Run("close 150");
         }

@@ -131,7 +131,7 @@ namespace B1DocumentManager.View
             var command = new DataLayerCommand(rootType == RootType.BusinessPartner
                                                    ? "SELECT CardName FROM OCRD WHERE CardCode = @Key"
                                                    : "SELECT ItemName FROM OITM WHERE ItemCode = @Key");
-            command.AddParameter("@Key", key ?? string.Empty);
+            command.AddParameter("@Key", key);
             return DataLayer.GetValueAsString(command);
         }
 

@@ -70,7 +70,7 @@ namespace B1DocumentManager.View
                 {
                     eventForm.EditTexts[EditText.Item].SetDatasourceValue(pVal.SelectedObjects.GetValueAsString("ItemCode", 0));
                 }
-                else if (pVal.EventType == BoEventTypes.et_MATRIX_LINK_PRESSED && pVal.BeforeAction && pVal.ItemUID == Grid.Results && pVal.ColUID == DataTable.Results.Columns.Id && pVal.Row != -1)
+                else if (pVal.IsColumnLinkedButtonPressed(Grid.Results, DataTable.Results.Columns.Id))
                 {
                     OpenResult(pVal, eventForm);
                 }
