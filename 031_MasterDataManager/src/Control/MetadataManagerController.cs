@@ -333,8 +333,10 @@ namespace MasterDataManager.Control {
             sql.AppendFormat("T0.[ColAlias] ");
             // KeyId is read as a string and quoted with its quotes doubled. A null id becomes an
             // empty string and matches nothing.
-            sql.AppendFormat("FROM [{0}] T0 WHERE T0.[KeyId] = '{1}' AND T0.[TableName] = '{2}'", "UKD1", (keyId ?? string.Empty).Replace("'", "''"), (tableName ?? string.Empty).Replace("'", "''"));
-            var dataTable = DataLayer.GetRecords(sql.ToString());
+            sql.AppendFormat("FROM [{0}] T0 WHERE T0.[KeyId] = '{1}' AND T0.[TableName] = @TableName", "UKD1", (keyId ?? string.Empty).Replace("'", "''"));
+            var command = new DataLayerCommand(sql.ToString());
+            command.AddParameter("@TableName", tableName);
+            var dataTable = DataLayer.GetRecords(command);
             try {
                 foreach (var row in dataTable.Rows) {
                     returnValues.Add(row.GetValueAsString("ColAlias"));

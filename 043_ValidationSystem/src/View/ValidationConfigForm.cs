@@ -1769,7 +1769,6 @@ namespace ValidationSystem.View
         /// </summary>
         private static void FillCommonFormType(B1Form f)
         {
-
             var validValuesCommonFormtypes = new Dictionary<string, string>();
 
             //Administration
