@@ -56,22 +56,9 @@ namespace Tests.AddAndEditMenus
             return Enumerable.Range(1, cells.Count).FirstOrDefault(r => ((EditText)cells.Item(r).Specific).Value == value);
         }
 
-        /// <summary>Right click on the active form and choose a context menu entry, in the client's order.</summary>
-        public static string RightClickAndChoose(this AddonFixture addon, string menu)
-        {
-            var form = Client.Application.Forms.ActiveForm;
-            var raise = typeof(Application).GetMethod("RaiseRightClickEvent", BindingFlags.NonPublic | BindingFlags.Instance);
-            raise.Invoke(Client.Application, new object[] { form, "", "", -1, true, new System.Collections.Generic.List<string>() });
-            var output = Client.Application.Menus.Exists(menu) ? addon.Run("menu " + menu) : "[no entry " + menu + "]";
-            raise.Invoke(Client.Application, new object[] { form, "", "", -1, false, new System.Collections.Generic.List<string>() });
-            return output;
-        }
-
         /// <summary>Runs a command that shows a file dialog and answers it with the path, as its user does.</summary>
         public static string AnswerDialog(this AddonFixture addon, string command, string path)
         {
-            // the dialog opens in the desktop folder: the test folder
-            System.IO.File.WriteAllText(System.IO.Path.Combine(Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"), "user-dirs.dirs"), "XDG_DESKTOP_DIR=\"" + AddonFixture.Folder + "\"\n");
             new Thread(() =>
             {
                 WinForms.Form dialog;

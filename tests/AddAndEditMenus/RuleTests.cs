@@ -78,7 +78,8 @@ namespace Tests.AddAndEditMenus
         public void SuperusersOpenTheConfigurationFromTheMainMenu()
         {
             _addon.Run("open 169");
-            Assert.Contains("BOY_60_AEM opened", _addon.RightClickAndChoose("BOY_60_AAEMRC"));
+            _addon.Run("rightclick 169");
+            Assert.Contains("BOY_60_AEM opened", _addon.Run("menu BOY_60_AAEMRC"));
             _addon.Run("close BOY_60_AEM");
             _addon.Run("close 169");
         }

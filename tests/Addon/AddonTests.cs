@@ -22,25 +22,25 @@ namespace Tests.Start
         public void MainStartsTheAddonBehindItsLicenseCheck()
         {
             Assert.NotEqual(SboLicenseStatus.Ok, _addon.StatusAfterCheck);
-            Assert.Equal("Setup", AddonFixtureValue("SELECT Code FROM [@BOY_B1UP_CONFIG]"));
+            Assert.Equal("Setup", AddonFixture.Value("SELECT Code FROM [@BOY_B1UP_CONFIG]"));
             Assert.Contains("BOY_B1UP_CONFIG opened", _addon.Run("menu BOY_B1UP_CONFIG"));
             _addon.Run("close BOY_B1UP_CONFIG");
 
-            _addon.SetLicenseStatus(_addon.StatusAfterCheck);
+            AddonFixture.SetLicenseStatus(_addon.StatusAfterCheck);
             try
             {
                 Assert.Contains("You do not have a valid license", _addon.Run("menu BOY_B1UP_CONFIG"));
             }
             finally
             {
-                _addon.SetLicenseStatus(SboLicenseStatus.Ok);
+                AddonFixture.SetLicenseStatus(SboLicenseStatus.Ok);
             }
         }
 
         [Fact]
         public void TheProgramCreatesItsMetadataOnTheFirstStartOnly()
         {
-            var folder = Path.Combine(MainFixture.Folder, "program");
+            var folder = Path.Combine(AddonFixture.Folder, "program");
             Directory.CreateDirectory(folder);
             var first = RunProgram(folder);
             Assert.Contains("Creating table", first);
@@ -51,8 +51,6 @@ namespace Tests.Start
             Assert.DoesNotContain("Creating", second);
             Assert.Contains("Ready to use", second);
         }
-
-        private static string AddonFixtureValue(string sql) => SBO.DI.B1Recordset.GetStringValueFromSQL(sql);
 
         /// <summary>
         /// README's start command on the company database in the folder: once the licence check has

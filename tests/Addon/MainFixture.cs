@@ -19,13 +19,11 @@ namespace Tests.Start
     {
         private readonly Thread _thread;
 
-        public static readonly string Folder = Path.Combine(Path.GetTempPath(), "addon-main-" + Guid.NewGuid().ToString("N"));
-
         public MainFixture()
         {
-            Directory.CreateDirectory(Folder);
-            Environment.SetEnvironmentVariable("COMPANY_DB", Path.Combine(Folder, "company.db"));
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Folder, "config"));
+            Directory.CreateDirectory(AddonFixture.Folder);
+            Environment.SetEnvironmentVariable("COMPANY_DB", Path.Combine(AddonFixture.Folder, "company.db"));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(AddonFixture.Folder, "config"));
             Client.ReadStandardInput = false;
 
             var main = typeof(SBO.MainClass).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
@@ -41,15 +39,10 @@ namespace Tests.Start
             Assert.True(thread.IsAlive, "The add-on did not start (see its event log)");
 
             StatusAfterCheck = SBO.QuariFen.Addon.License.Status;
-            SetLicenseStatus(SboLicenseStatus.Ok);
+            AddonFixture.SetLicenseStatus(SboLicenseStatus.Ok);
         }
 
         public SboLicenseStatus StatusAfterCheck { get; private set; }
-
-        public void SetLicenseStatus(SboLicenseStatus status)
-        {
-            typeof(License).GetProperty("Status").SetValue(SBO.QuariFen.Addon.License, status);
-        }
 
         /// <summary>
         /// Ends the message loop, so that Main returns before the test process unloads (an abort

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using global::B1DocumentManager.Control;
 using global::B1DocumentManager.Model;
-using SBOLicense;
 using Xunit;
 
 namespace Tests.B1DocumentManager
@@ -135,22 +134,6 @@ namespace Tests.B1DocumentManager
             Assert.Contains("File does not exist: /no/such.dotx", result.ErrorMessage);
             Assert.Contains("You can only select one default template", result.ErrorMessage);
             Assert.Equal("0", AddonFixture.Value("SELECT COUNT(*) FROM [@BOY_95_TEMPL]"));
-        }
-
-        [Fact]
-        public void MenusAreIgnoredWithoutValidLicenceComponent()
-        {
-            DocumentData.SetComponentStatus(SboLicenseStatus.NotValid);
-            try
-            {
-                _addon.Run("menu BOY_95_09");
-            }
-            finally
-            {
-                DocumentData.SetComponentStatus(SboLicenseStatus.Valid);
-            }
-
-            Assert.DoesNotContain("BOY_95_DEFAULT", _addon.Run("forms"));
         }
     }
 }

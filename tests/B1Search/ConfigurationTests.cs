@@ -21,10 +21,7 @@ namespace Tests.B1Search
             Run("click BOY_63_03 1");
             Assert.Equal("1", Limit());
 
-            CloseAll("BOY_63_02");
-            Run("set BOY_63_01 BOY_2 Alfa");
-            Run("select BOY_63_01 BOY_3 6");
-            Assert.Contains("| Business Partners (1) |", Results("Business Partners (1)"));
+            Assert.Contains("| Business Partners (1) |", Search("Alfa", "6", "Business Partners (1)"));
 
             Run("set BOY_63_03 BOY_0 100");
             Run("click BOY_63_03 1");

@@ -29,11 +29,8 @@ namespace Tests.B1Search
             CloseAll("BOY_63_SC");
 
             // The toolbar offers it at once.
-            CloseAll("BOY_63_02");
             Assert.Contains("999_" + code + "=Partners by code", Run("show BOY_63_01"));
-            Run("set BOY_63_01 BOY_2 C");
-            Run("select BOY_63_01 BOY_3 999_" + code);
-            var shown = Results("C3: Alfa Paused");
+            var shown = Search("C", "999_" + code, "C3: Alfa Paused");
             Assert.Contains("| Partners (3) | C1: Alfa Kunde", shown);
             Assert.DoesNotContain("S1", shown);
         }

@@ -7,14 +7,6 @@ namespace Tests.B1Search
     [Collection("Addon")]
     public class RightClickTests : IClassFixture<SearchData>
     {
-        private static void Search(string term, string type, string expected)
-        {
-            CloseAll("BOY_63_02");
-            Run("set BOY_63_01 BOY_2 " + term);
-            Run("select BOY_63_01 BOY_3 " + type);
-            Results(expected);
-        }
-
         [Fact]
         public void CustomerResultCreatesASalesDocumentForTheCustomer()
         {

@@ -64,6 +64,15 @@ namespace Tests.B1Search
             return shown;
         }
 
+        /// <summary>A search from the toolbar by a search type: the search form once it shows <paramref name="expected"/>.</summary>
+        public static string Search(string term, string type, string expected)
+        {
+            CloseAll("BOY_63_02");
+            Run("set BOY_63_01 BOY_2 " + term);
+            Run("select BOY_63_01 BOY_3 " + type);
+            return Results(expected);
+        }
+
         /// <summary>A custom search as the customization form stores it, reloaded as the form reloads it after saving.</summary>
         public static string CustomSearch(string name, string sql, string resultString, string activator = "", string function = "")
         {
@@ -81,7 +90,7 @@ namespace Tests.B1Search
             Directory.CreateDirectory(folder);
             return folder;
         }
-    
+
         /// <summary>Runs a command that shows a folder dialog and answers it with the folder, as its user does.</summary>
         public static string AnswerFolderDialog(string command, string path)
         {

@@ -7,18 +7,10 @@ namespace Tests.B1Search
     [Collection("Addon")]
     public class SearchTests : IClassFixture<SearchData>
     {
-        private static string SearchFromToolbar(string term, string type, string expected)
-        {
-            CloseAll("BOY_63_02");
-            Run("set BOY_63_01 BOY_2 " + term);
-            Run("select BOY_63_01 BOY_3 " + type);
-            return Results(expected);
-        }
-
         [Fact]
         public void CheckedSearchesAreSavedAsTheUsersDefaultAndRunByTheToolbar()
         {
-            var shown = SearchFromToolbar("Alfa", "4", "Alfa Kunde");
+            var shown = Search("Alfa", "4", "Alfa Kunde");
             Assert.Contains("| AR Invoices (1) | 101 - ", shown);
             Run("click BOY_63_02 BOY_63P_0");
             Assert.Contains("BOY_63_06 checkbox \"AR Documents\" [x]", Run("show BOY_63_02"));
@@ -35,7 +27,7 @@ namespace Tests.B1Search
         [Fact]
         public void ClosedAndFrozenRecordsAreFoundOnlyWithAlsoClosedData()
         {
-            var shown = SearchFromToolbar("Alfa", "6", "Alfa Lev");
+            var shown = Search("Alfa", "6", "Alfa Lev");
             Assert.DoesNotContain("Alfa Frozen", shown);
             Assert.DoesNotContain("Alfa Paused", shown);
 
@@ -77,7 +69,7 @@ namespace Tests.B1Search
         [Fact]
         public void GoldenArrowOpensTheFoundRecord()
         {
-            SearchFromToolbar("Kunde", "6", "Alfa Kunde");
+            Search("Kunde", "6", "Alfa Kunde");
             Assert.Contains("opened: 134", Run("click BOY_63_02 BOY_5 0 BOY_6b"));
             Assert.Contains("5 edit = \"C1\"", Run("show 134"));
             CloseAll("134");
@@ -94,7 +86,7 @@ namespace Tests.B1Search
             global::UniversalFunctions.Control.UdoController.AddUdoObject(function, false);
             global::UniversalFunctions.Control.ConfigurationController.Refresh();
             var code = CustomSearch("Partner codes", "SELECT CardCode FROM OCRD WHERE CardName LIKE '%{SearchTerm}%'", "{CardCode}", "CardCode", function.Code);
-            SearchFromToolbar("Kunde", "999_" + code, "C1");
+            Search("Kunde", "999_" + code, "C1");
             Assert.Contains("Partner C1", Run("click BOY_63_02 BOY_5 0 BOY_6b"));
         }
     }

@@ -32,11 +32,8 @@ namespace Tests.B1Search
         [Fact]
         public void CustomSearchRunsFromTheToolbar()
         {
-            CloseAll("BOY_63_02");
             var code = CustomSearch("Invoices by remark", "SELECT DocNum FROM OINV WHERE Comments LIKE '%{SearchTerm}%' ORDER BY DocNum", "Invoice {DocNum}");
-            Run("set BOY_63_01 BOY_2 Gamma");
-            Run("select BOY_63_01 BOY_3 999_" + code);
-            var shown = Results("Invoice 102");
+            var shown = Search("Gamma", "999_" + code, "Invoice 102");
             Assert.Contains("| Invoices by remark (2) | Invoice 101", shown);
         }
 

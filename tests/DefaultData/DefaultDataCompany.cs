@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using SAPbouiCOM;
 
@@ -31,8 +30,6 @@ namespace Tests.DefaultData
             AddonFixture.Sql("INSERT INTO OPLN (ListNum, ListName) VALUES (1, 'Base'), (2, 'Retail')");
             AddonFixture.Sql("INSERT INTO OITB (ItmsGrpCod, ItmsGrpNam) VALUES (110, 'Tools')");
             AddonFixture.Sql("INSERT INTO OVTG (Code, Name, Category) VALUES ('S1', 'Sales 25%', 'O'), ('P1', 'Purchase 25%', 'I')");
-            // The file dialogs open on the test folder as the user's desktop.
-            File.WriteAllText(Path.Combine(Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"), "user-dirs.dirs"), "XDG_DESKTOP_DIR=\"" + AddonFixture.Folder + "\"\n");
         }
     }
 

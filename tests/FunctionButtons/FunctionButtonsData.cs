@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -31,9 +30,6 @@ namespace Tests.FunctionButtons
             }
 
             _filled = true;
-            // The file dialogs open on the user's desktop folder: here the test folder.
-            Directory.CreateDirectory(Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"));
-            File.WriteAllText(Path.Combine(Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"), "user-dirs.dirs"), "XDG_DESKTOP_DIR=\"" + AddonFixture.Folder + "\"\n");
             AddonFixture.Sql("INSERT INTO OCRD (CardCode, CardName, CardType) VALUES ('C1', 'Alfa', 'C'), ('S1', 'Beta', 'S')");
         }
 
@@ -103,20 +99,11 @@ namespace Tests.FunctionButtons
             return configuration.Code;
         }
 
-        /// <summary>
-        /// Right click on the active form and choose a context menu entry, in the client's order: right
-        /// click before (the add-on adds its entries), the entry's menu event, right click after. The
-        /// stand-in's rightclick command raises both right click events before it shows the menu, so the
-        /// test raises them itself.
-        /// </summary>
+        /// <summary>Right click on the active form and choose a context menu entry (its caption comes first), as the client's user does.</summary>
         public static string RightClickAndChoose(string menu)
         {
-            var form = Client.Application.Forms.ActiveForm;
-            var raise = typeof(Application).GetMethod("RaiseRightClickEvent", BindingFlags.NonPublic | BindingFlags.Instance);
-            raise.Invoke(Client.Application, new object[] { form, "", "", -1, true, new List<string>() });
-            var output = Client.Application.Menus.Exists(menu) ? Client.Application.Menus.Item(menu).String + "\n" + Run("menu " + menu) : "[no entry " + menu + "]";
-            raise.Invoke(Client.Application, new object[] { form, "", "", -1, false, new List<string>() });
-            return output;
+            Run("rightclick " + Client.Application.Forms.ActiveForm.UniqueID);
+            return Client.Application.Menus.Exists(menu) ? Client.Application.Menus.Item(menu).String + "\n" + Run("menu " + menu) : "[no entry " + menu + "]";
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using global::KrakIntegration.Control;
 using Xunit;
 using static Tests.KrakIntegration.KrakData;
 
@@ -114,14 +113,6 @@ namespace Tests.KrakIntegration
             _addon.Run("close BOY_24_03");
 
             Assert.Equal(new[] { "B1|1001", "B2|1002", "B3|" }, AddonFixture.Rows("SELECT CardCode, IFNULL(U_BOY_24_1, '') FROM OCRD WHERE CardCode IN ('B1', 'B2', 'B3') ORDER BY 1"));
-        }
-
-        [Fact]
-        public void TheCvrHelperKeepsTheDigitsOfACvrNumber()
-        {
-            Assert.Equal(12345678, CvrController.GetCvrDigitsFromString("DK-12 34 56 78"));
-            // No digits: no CVR number.
-            Assert.Equal(0, CvrController.GetCvrDigitsFromString("DK"));
         }
 
         [Fact]

@@ -19,8 +19,6 @@ namespace Tests.PLDExtensions
             AddonFixture.Sql("INSERT INTO RTYP (Code, Name) VALUES ('INV2', 'A/R Invoice'), ('TNN3', 'Delivery')");
             AddonFixture.Sql("INSERT INTO RDOC (DocCode, DocName, TypeCode, Author) VALUES ('INV20001', 'Invoice', 'INV2', 'manager')");
             AddonFixture.Sql("INSERT INTO RITM (DocCode, ItemNum, String) VALUES ('INV20001', 0, 'Invoice'), ('INV20001', 1, 'Total &lt;net&gt;')");
-            // The file dialogs open on the user's desktop folder: here the test folder.
-            System.IO.File.WriteAllText(System.IO.Path.Combine(Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"), "user-dirs.dirs"), "XDG_DESKTOP_DIR=\"" + AddonFixture.Folder + "\"\n");
         }
 
         /// <summary>

@@ -161,7 +161,7 @@ namespace Config.Controller
             }
         }
 
-        private static T Read<T>(string path)
+        internal static T Read<T>(string path)
         {
             using (var stream = File.OpenRead(path))
             {

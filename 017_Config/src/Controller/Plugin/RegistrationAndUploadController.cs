@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Xml.Serialization;
 using Config.Model;
 using Elderix.Zip.Control;
 
@@ -14,10 +13,7 @@ namespace Config.Controller.Plugin
     {
         public static PluginRegistrationXml GetRegistrationXml(string path)
         {
-            using (var stream = File.OpenRead(path))
-            {
-                return (PluginRegistrationXml)new XmlSerializer(typeof(PluginRegistrationXml)).Deserialize(stream);
-            }
+            return ConfigurationPackageController.Read<PluginRegistrationXml>(path);
         }
 
         /// <summary>
