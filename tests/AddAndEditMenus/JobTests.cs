@@ -45,7 +45,7 @@ namespace Tests.AddAndEditMenus
         [Fact]
         public void AnAddedMenuRunsItsUniversalFunction()
         {
-            MenusData.AddMenu("AEM_F", "Greet", "43520", function: MenusData.Uf("Hello from a menu"));
+            MenusData.AddMenu("AEM_F", "Greet", "43520", function: AddonFixture.MessageFunction("Hello from a menu"));
             MenusData.Restart();
             _addon.Run("open 134");
 
@@ -93,7 +93,7 @@ namespace Tests.AddAndEditMenus
         [Fact]
         public void TheUniversalFunctionLookupOffersNew()
         {
-            var uf = MenusData.Uf("Chosen");
+            var uf = AddonFixture.MessageFunction("Chosen");
             _addon.Run("menu BOY_60_AAEM");
             var row = _addon.AddLine("BOY_60_03", "BOY_60_01");
             _addon.Run($"set BOY_60_AEM BOY_60_01 {row} Col_7 {uf}");
@@ -112,11 +112,11 @@ namespace Tests.AddAndEditMenus
             MenusData.AddMenu("AEM_E", "Exported", "43520");
             var file = Path.Combine(AddonFixture.Folder, "menus.xml");
             _addon.Run("menu BOY_60_AAEM");
-            Assert.Contains("Export Complete", _addon.AnswerDialog("click BOY_60_AEM BOY_60_11", "menus.xml"));
+            Assert.Contains("Export Complete", AddonFixture.AnswerDialog("click BOY_60_AEM BOY_60_11", "menus.xml"));
             Assert.Contains("<MenuUid>AEM_E</MenuUid>", File.ReadAllText(file));
             File.WriteAllText(file, File.ReadAllText(file).Replace("AEM_E", "AEM_I"));
 
-            Assert.Contains("Import Complete", _addon.AnswerDialog("click BOY_60_AEM BOY_60_10", "menus.xml"));
+            Assert.Contains("Import Complete", AddonFixture.AnswerDialog("click BOY_60_AEM BOY_60_10", "menus.xml"));
             _addon.Run("click BOY_60_AEM 1");
             _addon.Run("close BOY_60_AEM");
 

@@ -1,11 +1,7 @@
-using System;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using AddAndEditMenus.Control;
 using SAPbouiCOM;
-using UniversalFunctions.Model;
-using WinForms = System.Windows.Forms;
 
 namespace Tests.AddAndEditMenus
 {
@@ -29,19 +25,6 @@ namespace Tests.AddAndEditMenus
             typeof(Application).GetMethod("RaiseAppEvent", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Client.Application, new object[] { BoAppEventTypes.aet_LanguageChanged });
         }
 
-        /// <summary>A Universal Function (042) that shows its text on the status bar; returns its code.</summary>
-        public static string Uf(string text)
-        {
-            var configuration = Configuration.CreateEmptyInstance();
-            configuration.Code = global::UniversalFunctions.Control.ConfigurationController.GetNextCode();
-            configuration.Name = text;
-            configuration.Function = global::UniversalFunctions.Module.GetPaneLevelAsString(global::UniversalFunctions.Module.PaneLevelMessage);
-            configuration.Message = new ConfigurationMessage(text, "SS", false);
-            global::UniversalFunctions.Control.UdoController.AddUdoObject(configuration, false);
-            global::UniversalFunctions.Control.ConfigurationController.Refresh();
-            return configuration.Code;
-        }
-
         /// <summary>Presses a matrix's add-line button; returns the new line's row.</summary>
         public static int AddLine(this AddonFixture addon, string button, string matrix)
         {
@@ -54,26 +37,6 @@ namespace Tests.AddAndEditMenus
         {
             var cells = ((Matrix)Client.Application.Forms.Item("BOY_60_AEM").Items.Item(matrix).Specific).Columns.Item(column).Cells;
             return Enumerable.Range(1, cells.Count).FirstOrDefault(r => ((EditText)cells.Item(r).Specific).Value == value);
-        }
-
-        /// <summary>Runs a command that shows a file dialog and answers it with the path, as its user does.</summary>
-        public static string AnswerDialog(this AddonFixture addon, string command, string path)
-        {
-            new Thread(() =>
-            {
-                WinForms.Form dialog;
-                while ((dialog = WinForms.Application.OpenForms.Cast<WinForms.Form>().FirstOrDefault(f => f.GetType().FullName.Contains("CommonDialog") && f.IsHandleCreated && f.Visible)) == null)
-                {
-                    Thread.Sleep(50);
-                }
-
-                dialog.BeginInvoke(new Action(() =>
-                {
-                    dialog.Controls.OfType<WinForms.ComboBox>().First(c => c.DropDownStyle == WinForms.ComboBoxStyle.DropDown).Text = path;
-                    dialog.Controls.OfType<WinForms.Button>().First(b => b.Text != "Cancel").PerformClick();
-                }));
-            }) { IsBackground = true }.Start();
-            return addon.Run(command);
         }
     }
 }

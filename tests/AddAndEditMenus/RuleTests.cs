@@ -78,8 +78,7 @@ namespace Tests.AddAndEditMenus
         public void SuperusersOpenTheConfigurationFromTheMainMenu()
         {
             _addon.Run("open 169");
-            _addon.Run("rightclick 169");
-            Assert.Contains("BOY_60_AEM opened", _addon.Run("menu BOY_60_AAEMRC"));
+            Assert.Contains("BOY_60_AEM opened", AddonFixture.RightClickAndChoose("", "BOY_60_AAEMRC"));
             _addon.Run("close BOY_60_AEM");
             _addon.Run("close 169");
         }
@@ -90,9 +89,9 @@ namespace Tests.AddAndEditMenus
             var file = Path.Combine(AddonFixture.Folder, "bad.xml");
             _addon.Run("menu BOY_60_AAEM");
             File.WriteAllText(file, "<OTHER/>");
-            Assert.Contains("[message] Could not import configuration", _addon.AnswerDialog("click BOY_60_AEM BOY_60_10", "bad.xml"));
+            Assert.Contains("[message] Could not import configuration", AddonFixture.AnswerDialog("click BOY_60_AEM BOY_60_10", "bad.xml"));
             File.WriteAllText(file, "<BOY_ADD_AND_EDIT_MENUS><AddMenus><AddMenusEntry><Function>NOPE</Function><MenuUid>AEM_U</MenuUid><ParentMenuUid>43520</ParentMenuUid><Title>Unknown</Title></AddMenusEntry></AddMenus></BOY_ADD_AND_EDIT_MENUS>");
-            Assert.Contains("[message] Universal function: NOPE Does not exits", _addon.AnswerDialog("click BOY_60_AEM BOY_60_10", "bad.xml"));
+            Assert.Contains("[message] Universal function: NOPE Does not exits", AddonFixture.AnswerDialog("click BOY_60_AEM BOY_60_10", "bad.xml"));
             _addon.Run("click BOY_60_AEM 1");
             _addon.Run("close BOY_60_AEM");
 

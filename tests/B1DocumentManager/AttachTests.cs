@@ -20,7 +20,7 @@ namespace Tests.B1DocumentManager
             DocumentData.Keyword("1", 1, "REF", "Reference", 3, defaultValue: "R_1");
             var file = DocumentData.SourceFile("contract_v1.txt");
             _addon.Run("open 134 C1");
-            DocumentData.RightClickAndPick(_addon, "134", "BOY_95_05");
+            AddonFixture.RightClickAndChoose("", "BOY_95_05", "134");
             _addon.Run("set BOY_ATTACH BOY_7 \"" + file + "\"");
             var output = _addon.Run("click BOY_ATTACH 1");
 
@@ -38,7 +38,7 @@ namespace Tests.B1DocumentManager
             foreach (var expected in new[] { "C1 - Alfa/offer_DOC-13_1007.txt", "C1 - Alfa/offer_DOC-13_1007-1.txt" })
             {
                 var file = DocumentData.SourceFile("offer.txt");
-                DocumentData.RightClickAndPick(_addon, "133", "BOY_95_05");
+                AddonFixture.RightClickAndChoose("", "BOY_95_05", "133");
                 Assert.Contains("BOY_BD0_1 edit = \"1007\"", _addon.Run("show BOY_ATTACH"));
                 _addon.Run("set BOY_ATTACH BOY_7 \"" + file + "\"");
                 _addon.Run("click BOY_ATTACH BOY_16");
@@ -56,7 +56,7 @@ namespace Tests.B1DocumentManager
             AddonFixture.Sql("INSERT INTO [@BOY_95_TEMPL] (Code, Name, U_BOY_NAME, U_BOY_PATH, U_BOY_ROOT, U_BOY_DEF) VALUES ('00000001', '00000001', 'Manual', '" + template + "', 2, 'N')");
             AddonFixture.Sql("INSERT INTO [@BOY_95_CATC] (Code, Name, U_BOY_FNAME, U_BOY_DESC, U_BOY_TYPE) VALUES ('00000001', '00000001', 'Manuals', 'Manuals', 2)");
             _addon.Run("open 150 I1");
-            DocumentData.RightClickAndPick(_addon, "150", "BOY_95_05");
+            AddonFixture.RightClickAndChoose("", "BOY_95_05", "150");
             _addon.Run("click BOY_ATTACH BOY_16");
             _addon.Run("select BOY_ATTACH BOY_11 Manual");
             _addon.Run("select BOY_ATTACH BOY_14 Manuals");
@@ -72,11 +72,11 @@ namespace Tests.B1DocumentManager
             DocumentData.Folders(DocumentData.BpRoot, DocumentData.ItemRoot, "Y", "N");
             DocumentData.ClearCaches();
             _addon.Run("open 150 I1");
-            Assert.Contains("Root folder is not active", DocumentData.RightClickAndPick(_addon, "150", "BOY_95_05"));
+            Assert.Contains("Root folder is not active", AddonFixture.RightClickAndChoose("", "BOY_95_05", "150"));
             Assert.DoesNotContain("BOY_ATTACH", _addon.Run("forms"));
 
             _addon.Run("open 134 C2");
-            DocumentData.RightClickAndPick(_addon, "134", "BOY_95_05");
+            AddonFixture.RightClickAndChoose("", "BOY_95_05", "134");
             _addon.Run("set BOY_ATTACH BOY_7 /no/such.txt");
             Assert.Contains("[status Error]", _addon.Run("click BOY_ATTACH 1"));
             Assert.Contains("BOY_ATTACH", _addon.Run("forms"));

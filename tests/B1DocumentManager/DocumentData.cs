@@ -136,12 +136,6 @@ namespace Tests.B1DocumentManager
             return path;
         }
 
-        /// <summary>Right-clicks the newest form of a type and picks an entry of its context menu, as the client's user does.</summary>
-        public static string RightClickAndPick(AddonFixture addon, string form, string menuUid)
-        {
-            return addon.Run("rightclick " + form) + addon.Run("menu " + menuUid);
-        }
-
         /// <summary>The files below a root folder, relative to it, with '/' between folders.</summary>
         public static List<string> Files(string root)
         {

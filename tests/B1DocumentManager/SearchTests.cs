@@ -26,7 +26,7 @@ namespace Tests.B1DocumentManager
         private string Search(params string[] commands)
         {
             _addon.Run("open 134 C1");
-            DocumentData.RightClickAndPick(_addon, "134", "BOY_95_03");
+            AddonFixture.RightClickAndChoose("", "BOY_95_03", "134");
             foreach (var command in commands)
             {
                 _addon.Run(command);
@@ -83,7 +83,7 @@ namespace Tests.B1DocumentManager
         {
             AddonFixture.Sql("DELETE FROM [@BOY_95_SEARCHBO]");
             _addon.Run("open 134 C1");
-            DocumentData.RightClickAndPick(_addon, "134", "BOY_95_03");
+            AddonFixture.RightClickAndChoose("", "BOY_95_03", "134");
             _addon.Run("click BOY_95_SEARCH BOY_29");
             // Row 0 is the business partner, row 9 the invoice.
             _addon.Run("click BOY_95_SISFF BOY_3 9 BOY_6");

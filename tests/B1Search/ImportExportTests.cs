@@ -25,7 +25,7 @@ namespace Tests.B1Search
             var folder = Folder("export");
             OpenCustomization();
             // Export on a search not loaded exports several; the form asks for the folder.
-            Assert.Contains("BOY_63_IEF opened", AnswerFolderDialog("click BOY_63_SC BOY_8", folder));
+            Assert.Contains("BOY_63_IEF opened", AddonFixture.AnswerDialog("click BOY_63_SC BOY_8", folder));
             Run("answer 1");
             Assert.Contains("Export Complete", Run("click BOY_63_IEF BOY_12"));
             var file = Directory.GetFiles(folder).Single(f => f.Contains(code));
@@ -37,7 +37,7 @@ namespace Tests.B1Search
             AddonFixture.Sql($"DELETE FROM [@BOY_63_SCONFIG] WHERE Code = '{code}'");
             OpenCustomization();
             Run("answer 2");
-            Assert.Contains("BOY_63_IEF opened", AnswerFolderDialog("click BOY_63_SC BOY_7", import));
+            Assert.Contains("BOY_63_IEF opened", AddonFixture.AnswerDialog("click BOY_63_SC BOY_7", import));
             var list = Run("show BOY_63_IEF");
             Assert.Contains("Exported", list);
             Assert.DoesNotContain("other.xml", list);

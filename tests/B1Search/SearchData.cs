@@ -1,10 +1,6 @@
-using System;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using System.Threading;
 using SAPbouiCOM;
-using WinForms = System.Windows.Forms;
 
 // 017 creates Shared and Universal Functions beside the module; custom searches run Universal Functions.
 [assembly: Tests.AddonModule(typeof(Shared.Module), "B1Search")]
@@ -89,36 +85,6 @@ namespace Tests.B1Search
             var folder = Path.Combine(AddonFixture.Folder, name);
             Directory.CreateDirectory(folder);
             return folder;
-        }
-
-        /// <summary>Runs a command that shows a folder dialog and answers it with the folder, as its user does.</summary>
-        public static string AnswerFolderDialog(string command, string path)
-        {
-            var answerer = new Thread(() =>
-            {
-                for (int i = 0; i < 300; i++, Thread.Sleep(100))
-                {
-                    try
-                    {
-                        var dialog = WinForms.Application.OpenForms.Cast<WinForms.Form>().FirstOrDefault(f => f.Visible && f.Controls.OfType<WinForms.Button>().Any(b => b.Text == "OK"));
-                        if (dialog == null) continue;
-                        dialog.Invoke(new Action(() =>
-                        {
-                            ((WinForms.FolderBrowserDialog)dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).SelectedPath = path;
-                            dialog.Controls.OfType<WinForms.Button>().First(b => b.Text == "OK").PerformClick();
-                        }));
-                        return;
-                    }
-                    catch (InvalidOperationException)
-                    {
-                        // the open forms changed while they were read
-                    }
-                }
-            }) { IsBackground = true };
-            answerer.Start();
-            var output = Run(command);
-            answerer.Join();
-            return output;
         }
     }
 }

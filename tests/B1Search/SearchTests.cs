@@ -78,14 +78,8 @@ namespace Tests.B1Search
         [Fact]
         public void GoldenArrowOfACustomResultRunsItsUniversalFunctionWithTheResult()
         {
-            var function = global::UniversalFunctions.Model.Configuration.CreateEmptyInstance();
-            function.Code = global::UniversalFunctions.Control.ConfigurationController.GetNextCode();
-            function.Name = "Show partner";
-            function.Function = global::UniversalFunctions.Module.GetPaneLevelAsString(2);
-            function.Message = new global::UniversalFunctions.Model.ConfigurationMessage("Partner $[B1SRESULT.STRING]", "SS", false);
-            global::UniversalFunctions.Control.UdoController.AddUdoObject(function, false);
-            global::UniversalFunctions.Control.ConfigurationController.Refresh();
-            var code = CustomSearch("Partner codes", "SELECT CardCode FROM OCRD WHERE CardName LIKE '%{SearchTerm}%'", "{CardCode}", "CardCode", function.Code);
+            var function = AddonFixture.MessageFunction("Partner $[B1SRESULT.STRING]");
+            var code = CustomSearch("Partner codes", "SELECT CardCode FROM OCRD WHERE CardName LIKE '%{SearchTerm}%'", "{CardCode}", "CardCode", function);
             Search("Kunde", "999_" + code, "C1");
             Assert.Contains("Partner C1", Run("click BOY_63_02 BOY_5 0 BOY_6b"));
         }

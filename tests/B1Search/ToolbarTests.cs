@@ -41,8 +41,7 @@ namespace Tests.B1Search
         public void RightClickOffersTheConfigurationToSuperUsers()
         {
             CloseAll("BOY_63_03");
-            Run("rightclick BOY_63_01");
-            Assert.Contains("BOY_63_03 opened", Run("menu BOY_63_CONFIGR"));
+            Assert.Contains("BOY_63_03 opened", AddonFixture.RightClickAndChoose("", "BOY_63_CONFIGR", "BOY_63_01"));
             CloseAll("BOY_63_03");
         }
     }

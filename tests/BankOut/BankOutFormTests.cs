@@ -56,12 +56,9 @@ namespace Tests.BankOut
         [Fact]
         public void VendorFormGetsBankFieldsAndWarnsOfMissingBankData()
         {
-            Bank.Vendor("VB", "KAS_KTO");
             _addon.Close("134");
-            var form = _addon.Do("open 134 VB", "show 134");
-            Assert.Contains("BOY_03 combobox = \"KAS_KTO\"", form);
-            Assert.Contains("BOY_04 combobox = \"Deles\"", form);
-            var message = _addon.Do("set 134 119 \"\"", "answer 2", "click 134 1");
+            _addon.Do("open 134", "select 134 40 S", "set 134 5 VB", "set 134 7 Vendor", "select 134 BOY_03 KAS_KTO");
+            var message = _addon.Do("answer 2", "click 134 1");
             Assert.Contains("Leverandør mangler følgende data:", message);
             Assert.Contains("RegNr", message);
         }

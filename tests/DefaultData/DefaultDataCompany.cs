@@ -2,9 +2,10 @@ using System;
 using System.Linq;
 using SAPbouiCOM;
 
-// The add-on starts Shared beside the module (012 creates both); its user field holds the right-click style.
+// The add-on starts Shared (012) and QuickCreate (017) beside the module: Shared's user field holds the right-click style; QuickCreate's forms raise the loaded events the module fills.
 [assembly: Tests.AddonModule(typeof(Shared.Module), "DefaultData")]
 [assembly: Tests.AddonModule(typeof(DefaultData.Module), "DefaultData")]
+[assembly: Tests.AddonModule(typeof(QuickCreate.Module), "DefaultData")]
 
 namespace Tests.DefaultData
 {

@@ -1,4 +1,5 @@
 using Xunit;
+using static Tests.AddonFixture;
 using static Tests.FunctionButtons.FunctionButtonsData;
 
 namespace Tests.FunctionButtons
@@ -49,7 +50,7 @@ namespace Tests.FunctionButtons
             CloseAll("BOY_BUTTON_CONFIG");
             Run("open 142");
 
-            var added = RightClickAndChoose("BOY_BUTTONS_ADD");
+            var added = RightClickAndChoose("", "BOY_BUTTONS_ADD");
             Assert.StartsWith("Add function buttons to this window", added);
             var form = Run("show BOY_BUTTON_CONFIG");
             Assert.Contains("mode=add", form);
@@ -65,7 +66,7 @@ namespace Tests.FunctionButtons
 
             // The entry opens the configuration with the window's code typed in and presses "1", which loads it where the
             // client opens the form in find mode (the client stand-in opens it in add mode).
-            Assert.StartsWith("Edit function buttons on this window", RightClickAndChoose("BOY_BUTTONS_ADD"));
+            Assert.StartsWith("Edit function buttons on this window", RightClickAndChoose("", "BOY_BUTTONS_ADD"));
             Assert.Contains("BOY_18 edit = \"" + code + "\"", Run("show BOY_BUTTON_CONFIG"));
             CloseAll("BOY_BUTTON_CONFIG");
             CloseAll("142");

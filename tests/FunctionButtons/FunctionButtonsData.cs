@@ -1,13 +1,7 @@
-using System;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using System.Threading;
 using SAPbouiCOM;
 using SBO.QuariFen;
-using UniversalFunctions.Control;
-using UniversalFunctions.Model;
-using WinForms = System.Windows.Forms;
 
 // 017 creates Shared and Universal Functions beside the module; buttons run Universal Functions.
 [assembly: Tests.AddonModule(typeof(Shared.Module), "FunctionButtons")]
@@ -84,66 +78,6 @@ namespace Tests.FunctionButtons
             for (int i = 0; i < 50 && !File.Exists(output); i++) Thread.Sleep(100);
             Thread.Sleep(100);
             return File.ReadAllText(output);
-        }
-
-        /// <summary>A Universal Function that shows a message on the status bar.</summary>
-        public static string MessageFunction(string text)
-        {
-            var configuration = global::UniversalFunctions.Model.Configuration.CreateEmptyInstance();
-            configuration.Code = global::UniversalFunctions.Control.ConfigurationController.GetNextCode();
-            configuration.Name = text;
-            configuration.Function = global::UniversalFunctions.Module.GetPaneLevelAsString(2);
-            configuration.Message = new ConfigurationMessage(text, "SS", false);
-            UdoController.AddUdoObject(configuration, false);
-            global::UniversalFunctions.Control.ConfigurationController.Refresh();
-            return configuration.Code;
-        }
-
-        /// <summary>Right click on the active form and choose a context menu entry (its caption comes first), as the client's user does.</summary>
-        public static string RightClickAndChoose(string menu)
-        {
-            Run("rightclick " + Client.Application.Forms.ActiveForm.UniqueID);
-            return Client.Application.Menus.Exists(menu) ? Client.Application.Menus.Item(menu).String + "\n" + Run("menu " + menu) : "[no entry " + menu + "]";
-        }
-
-        /// <summary>
-        /// Runs a command that shows a file or folder dialog and answers it with the path, as its user
-        /// does (type the name or pick the folder, press the button).
-        /// </summary>
-        public static string AnswerDialog(string command, string path)
-        {
-            return AnswerDialog(() => Run(command), path);
-        }
-
-        public static string AnswerDialog(Func<string> action, string path)
-        {
-            var answerer = new Thread(() =>
-            {
-                for (int i = 0; i < 300; i++, Thread.Sleep(100))
-                {
-                    try
-                    {
-                        var dialog = WinForms.Application.OpenForms.Cast<WinForms.Form>().FirstOrDefault(f => f.Visible && f.Controls.OfType<WinForms.Button>().Any(b => b.Text == "Open" || b.Text == "Save" || b.Text == "OK"));
-                        if (dialog == null) continue;
-                        dialog.Invoke(new Action(() =>
-                        {
-                            var folder = dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(dialog) as WinForms.FolderBrowserDialog;
-                            if (folder != null) folder.SelectedPath = path;
-                            else dialog.Controls.OfType<WinForms.ComboBox>().First(c => c.DropDownStyle == WinForms.ComboBoxStyle.DropDown).Text = path;
-                            dialog.Controls.OfType<WinForms.Button>().First(b => b.Text == "Open" || b.Text == "Save" || b.Text == "OK").PerformClick();
-                        }));
-                        return;
-                    }
-                    catch (InvalidOperationException)
-                    {
-                        // the open forms changed while they were read
-                    }
-                }
-            }) { IsBackground = true };
-            answerer.Start();
-            var output = action();
-            answerer.Join();
-            return output;
         }
     }
 }

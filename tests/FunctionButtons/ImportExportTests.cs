@@ -1,5 +1,6 @@
 using System.IO;
 using Xunit;
+using static Tests.AddonFixture;
 using static Tests.FunctionButtons.FunctionButtonsData;
 
 namespace Tests.FunctionButtons
@@ -70,7 +71,7 @@ namespace Tests.FunctionButtons
             global::FunctionButtons.View.ConfigurationForm.OpenForm(Code("143"));
             Assert.Contains("mode=ok", Run("show BOY_BUTTON_CONFIG"));
 
-            var output = AnswerDialog(() => RightClickAndChoose("BOY_BUTTONS_EXALL"), Folder("all"));
+            var output = AnswerDialog(() => RightClickAndChoose("", "BOY_BUTTONS_EXALL"), Folder("all"));
             Assert.StartsWith("Export All", output);
             Assert.Contains("BOY_99_IE opened", output);
             CloseAll("BOY_99_IE");

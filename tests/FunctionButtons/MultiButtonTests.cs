@@ -1,4 +1,5 @@
 using Xunit;
+using static Tests.AddonFixture;
 using static Tests.FunctionButtons.FunctionButtonsData;
 
 namespace Tests.FunctionButtons

@@ -35,8 +35,8 @@ namespace Tests.MandatoryFields
         public void RightClickMakesAFieldMandatoryOnTheFly()
         {
             _addon.Run("open 60100");
-            Assert.Contains("[no entry BOY_MANDATORY_ADD]", _addon.RightClickAndChoose("1", "BOY_MANDATORY_ADD"));
-            _addon.RightClickAndChoose("38", "BOY_MANDATORY_ADD");
+            Assert.Contains("[no entry BOY_MANDATORY_ADD]", AddonFixture.RightClickAndChoose("1", "BOY_MANDATORY_ADD"));
+            AddonFixture.RightClickAndChoose("38", "BOY_MANDATORY_ADD");
             var shown = _addon.Run("show BOY_MANDATORY_CONFIG");
             _addon.Run("click BOY_MANDATORY_CONFIG 1");
             _addon.Run("close BOY_MANDATORY_CONFIG");

@@ -25,12 +25,5 @@ namespace Tests.MandatoryFields
             global::MandatoryFields.Control.ConfigurationController.Refresh();
             Addon.SetupEventFilter();
         }
-
-        /// <summary>Right click on an item of the active form and choose a context menu entry, as the client's user does.</summary>
-        public static string RightClickAndChoose(this AddonFixture addon, string item, string menu)
-        {
-            addon.Run("rightclick " + Client.Application.Forms.ActiveForm.UniqueID + " " + item);
-            return Client.Application.Menus.Exists(menu) ? addon.Run("menu " + menu) : "[no entry " + menu + "]";
-        }
     }
 }

@@ -1,7 +1,5 @@
 using System.Linq;
-using System.Reflection;
 using System.Threading;
-using System.Windows.Forms;
 using SAPbobsCOM;
 using SBO.DI.Metadata;
 
@@ -40,27 +38,6 @@ namespace Tests.MasterDataManager
             UserDefinedKeys.Add("KIND", "MDM_PLAN", "KIND", false, ref changes);
             UserDefinedKeys.Add("ZONE", "MDM_AREA", "ZONE", true, ref changes);
             UserDefinedObjects.AddMasterDataUdo("MDM_PLAN", "Plan", "MDM_PLAN", false, true, false, new UserDefinedObjectsSearchFields { { "Code", "Code" } }, ref changes);
-        }
-
-        /// <summary>Answers the next folder dialog with the folder, as the user would pick it.</summary>
-        public static void ChooseFolder(string folder)
-        {
-            new Thread(() =>
-            {
-                for (int i = 0; i < 100; i++)
-                {
-                    Thread.Sleep(100);
-                    var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm");
-                    if (dialog == null) continue;
-                    dialog.Invoke(new System.Action(() =>
-                    {
-                        var owner = (FolderBrowserDialog)dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
-                        owner.SelectedPath = folder;
-                        dialog.DialogResult = DialogResult.OK;
-                    }));
-                    return;
-                }
-            }) { IsBackground = true }.Start();
         }
 
         /// <summary>

@@ -29,8 +29,7 @@ namespace Tests.MasterDataManager
             {
                 _addon.Run("click BOY_81_MDMFE " + click);
             }
-            MasterDataManagerData.ChooseFolder(_folder);
-            Assert.Contains("Export done", _addon.Run("click BOY_81_MDMFE BOY_18_07"));
+            Assert.Contains("Export done", AddonFixture.AnswerDialog("click BOY_81_MDMFE BOY_18_07", _folder));
             _addon.Run("close BOY_81_MDMFE");
 
             Assert.Contains("<UdfTable TableName=\"MDM_PLAN\" Description=\"Plans\" Type=\"1\"", File("UdfTables.xml"));
@@ -53,8 +52,7 @@ namespace Tests.MasterDataManager
 
             _addon.Run("answer 1");
             _addon.Run("menu BOY_81_MDM");
-            MasterDataManagerData.ChooseFolder(_folder);
-            _addon.Run("click BOY_81_MDMFI BOY_01");
+            AddonFixture.AnswerDialog("click BOY_81_MDMFI BOY_01", _folder);
             string result = _addon.Run("show BOY_81_MDMFIR");
             _addon.Run("close BOY_81_MDMFIR");
 
@@ -74,9 +72,8 @@ namespace Tests.MasterDataManager
             System.IO.File.WriteAllText(Path.Combine(_folder, "UdfTables.xml"), "<UdfTables />");
             _addon.Run("answer 1");
             _addon.Run("menu BOY_81_MDM");
-            MasterDataManagerData.ChooseFolder(_folder);
 
-            Assert.Contains("Could not find all the files needed to import metadata", _addon.Run("click BOY_81_MDMFI BOY_01"));
+            Assert.Contains("Could not find all the files needed to import metadata", AddonFixture.AnswerDialog("click BOY_81_MDMFI BOY_01", _folder));
             Assert.Contains("Cancel", _addon.Run("answer 3") + _addon.Run("menu BOY_81_MDM"));
             Assert.DoesNotContain("BOY_81_MDM", _addon.Run("forms"));
         }

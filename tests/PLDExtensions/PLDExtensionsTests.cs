@@ -20,7 +20,7 @@ namespace Tests.PLDExtensions
         {
             foreach (var type in new[] { "60500", "60550", "60551", "134" }) _addon.Run("open " + type);
 
-            PrintLayoutDesigner.RightClickAndPick(_addon, "60550", "BOY_PLD_MINIMIZE");
+            AddonFixture.RightClickAndChoose("", "BOY_PLD_MINIMIZE", "60550");
 
             Assert.All(new[] { "60500", "60550", "60551" }, type => Assert.Equal(BoFormStateEnum.fs_Minimized, B1Form.GetFirstFormOfType(type).State));
             Assert.NotEqual(BoFormStateEnum.fs_Minimized, B1Form.GetFirstFormOfType("134").State);
@@ -34,7 +34,7 @@ namespace Tests.PLDExtensions
             _addon.Run("open 60213");
             _addon.Run("click 60213 2 1");
 
-            var output = PrintLayoutDesigner.AnswerFileDialog(_addon, "click 60213 BOY_PLD_2", file);
+            var output = AddonFixture.AnswerDialog("click 60213 BOY_PLD_2", file);
 
             Assert.Contains("[status Success] Export Complete", output);
             Assert.Contains("<LayoutCode>INV20001</LayoutCode>", File.ReadAllText(file));
@@ -49,7 +49,7 @@ namespace Tests.PLDExtensions
                                     "<ReportLayoutItems><ReportLayoutItem><String>Net &amp;lt;sum&amp;gt;</String></ReportLayoutItem></ReportLayoutItems></ReportLayout>");
             _addon.Run("open 60213");
 
-            var output = PrintLayoutDesigner.AnswerFileDialog(_addon, "click 60213 BOY_PLD_1", file);
+            var output = AddonFixture.AnswerDialog("click 60213 BOY_PLD_1", file);
 
             Assert.Contains("[status Success] Import Complete", output);
             var layout = AddonFixture.Rows("SELECT T0.DocName, T0.Author, T1.String FROM RDOC T0 JOIN RITM T1 ON T1.DocCode = T0.DocCode WHERE T0.TypeCode = 'TNN3'");

@@ -52,12 +52,5 @@ namespace Tests.QuickCreate
         {
             Client.Execute("key " + formUid + " " + itemUid + (row < 0 ? "" : " " + row + " " + colUid) + " 35");
         }
-
-        /// <summary>Right click on the active form and choose a context menu entry, as the client's user does.</summary>
-        public static string RightClickAndChoose(AddonFixture addon, string menu)
-        {
-            addon.Run("rightclick " + Client.Application.Forms.ActiveForm.UniqueID);
-            return Client.Application.Menus.Exists(menu) ? addon.Run("menu " + menu) : "[no entry " + menu + "]";
-        }
     }
 }

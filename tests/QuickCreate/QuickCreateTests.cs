@@ -176,7 +176,7 @@ namespace Tests.QuickCreate
         {
             var invoice = Open(_addon, "133");
             PressEnd(invoice, "38", 1, "1");
-            Assert.Contains("BOY_23_QCC opened", RightClickAndChoose(_addon, "BOY_23_QUIC_QCCONFI"));
+            Assert.Contains("BOY_23_QCC opened", AddonFixture.RightClickAndChoose("", "BOY_23_QUIC_QCCONFI"));
             _addon.Run("close BOY_23_QCC");
             _addon.Run("close BOY_23_02");
             _addon.Run("close " + invoice);

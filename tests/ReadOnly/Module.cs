@@ -13,12 +13,5 @@ namespace Tests.ReadOnly
         public static readonly int Grey = ColorTranslator.ToOle(Color.FromArgb(217, 229, 242));
 
         public static Item ActiveItem(string uid) => Client.Application.Forms.ActiveForm.Items.Item(uid);
-
-        /// <summary>Right click on the active form and choose a context menu entry, as the client's user does.</summary>
-        public static string RightClickAndChoose(this AddonFixture addon, string menu)
-        {
-            addon.Run("rightclick " + Client.Application.Forms.ActiveForm.UniqueID);
-            return Client.Application.Menus.Exists(menu) ? addon.Run("menu " + menu) : "[no entry " + menu + "]";
-        }
     }
 }

@@ -34,7 +34,7 @@ namespace Tests.ReadOnly
         public void RightClickConfiguresWhichItemsAreReadOnlyInWhichMode()
         {
             _addon.Run("open 150");
-            _addon.RightClickAndChoose("BOY_A2_MENUREADONLY");
+            AddonFixture.RightClickAndChoose("", "BOY_A2_MENUREADONLY");
             Assert.Contains("7 | Unknown description. See parent form. (Edit)", _addon.Run("show BOY_A2_CONF"));
             Edit("7", "BOY_A2_01c", "BOY_A2_01e");
             Edit("5", "BOY_A2_01d");
@@ -44,7 +44,7 @@ namespace Tests.ReadOnly
             Assert.Equal(new[] { "5|N|Y|N", "7|Y|N|Y" }, AddonFixture.Rows("SELECT U_BOY_ITEMUID, U_BOY_ADD, U_BOY_OK, U_BOY_FIND FROM [@BOY_A2_READONLY] WHERE U_BOY_FORMTYPE = '150' ORDER BY 1"));
 
             // Unticking every mode of an item removes its row.
-            _addon.RightClickAndChoose("BOY_A2_MENUREADONLY");
+            AddonFixture.RightClickAndChoose("", "BOY_A2_MENUREADONLY");
             Edit("5", "BOY_A2_01d");
             _addon.Run("click BOY_A2_CONF 1");
             _addon.Run("close BOY_A2_CONF");
@@ -55,7 +55,7 @@ namespace Tests.ReadOnly
         /// <summary>Configures items of the active form through the right-click grid: "item cell cell ...".</summary>
         private void Configure(params string[] items)
         {
-            _addon.RightClickAndChoose("BOY_A2_MENUREADONLY");
+            AddonFixture.RightClickAndChoose("", "BOY_A2_MENUREADONLY");
             foreach (var item in items)
             {
                 var parts = item.Split(' ');

@@ -12,16 +12,10 @@ namespace Tests.TemplateSystem
             AddonFixture.Sql("INSERT INTO OCRD (CardCode, CardName, CardType, Phone1) VALUES ('C1', 'Alfa', 'C', '555'), ('C2', 'Beta', 'S', '')");
         }
 
-        /// <summary>Right-clicks the newest form of a type and picks an entry of its context menu, as the client's user does.</summary>
-        public static string RightClickAndPick(AddonFixture addon, string form, string menuUid)
-        {
-            return addon.Run("rightclick " + form) + addon.Run("menu " + menuUid);
-        }
-
         /// <summary>Opens the create dialog on a form, names the template, ticks the given grid rows and presses Create.</summary>
         public static string Save(AddonFixture addon, string form, string name, params int[] rows)
         {
-            var output = RightClickAndPick(addon, form, "BOY_TEMPLATE_SAVE");
+            var output = AddonFixture.RightClickAndChoose("", "BOY_TEMPLATE_SAVE", form);
             if (name != "") addon.Run("set BOY_TEMP_SAVE BOY_7 \"" + name + "\"");
             foreach (var row in rows) addon.Run("set BOY_TEMP_SAVE BOY_9 " + row + " U_BOY_CHK Y");
             return output + addon.Run("click BOY_TEMP_SAVE BOY_3");
@@ -30,7 +24,7 @@ namespace Tests.TemplateSystem
         /// <summary>Opens the get dialog on a form and presses the given button with the named template chosen.</summary>
         public static string Load(AddonFixture addon, string form, string name, string button = "BOY_3")
         {
-            var output = RightClickAndPick(addon, form, "BOY_TEMPLATE_LOAD");
+            var output = AddonFixture.RightClickAndChoose("", "BOY_TEMPLATE_LOAD", form);
             return output + addon.Run("select BOY_TEMP_LOAD BOY_2 \"" + name + "\"") + addon.Run("click BOY_TEMP_LOAD " + button);
         }
     }

@@ -59,14 +59,14 @@ namespace Tests.TemplateSystem
         public void FormsOfATypeWithoutTemplatesGetNone()
         {
             _addon.Run("open 426");
-            Assert.Contains("[status Error] No templates exist for this form", TemplateData.RightClickAndPick(_addon, "426", "BOY_TEMPLATE_LOAD"));
+            Assert.Contains("[status Error] No templates exist for this form", AddonFixture.RightClickAndChoose("", "BOY_TEMPLATE_LOAD", "426"));
             Assert.False(B1Form.IsAnyFormOfTypeOpen("BOY_TEMP_LOAD"));
         }
 
         [Fact]
         public void ExcludedFormsGetNoTemplateEntries()
         {
-            Assert.Contains("[error] Menu - Not found", TemplateData.RightClickAndPick(_addon, "F_0", "BOY_TEMPLATE_SAVE"));
+            Assert.Contains("[no entry BOY_TEMPLATE_SAVE]", AddonFixture.RightClickAndChoose("", "BOY_TEMPLATE_SAVE", "F_0"));
         }
 
         [Fact]

@@ -19,7 +19,7 @@ namespace Tests.ValidationSystem
         [Fact]
         public void TheEditorSavesARule()
         {
-            var uf = Validation.Uf("Hello from the editor");
+            var uf = AddonFixture.MessageFunction("Hello from the editor");
             _addon.Run("menu BOY_40_CONFIG");
             _addon.Run("set BOY_40_CONFIG BOY_15 Greeting");
             _addon.Run("set BOY_40_CONFIG BOY_49 10");
@@ -37,7 +37,7 @@ namespace Tests.ValidationSystem
         public void ARuleIsCreatedFromAnyWindow()
         {
             _addon.Run("open 134");
-            Assert.StartsWith("References item validation events.", _addon.RightClickAndChoose("7", "BOY_40_WTIIV"));
+            Assert.StartsWith("References item validation events.", AddonFixture.RightClickAndChoose("7", "BOY_40_WTIIV"));
             var editor = _addon.Run("show BOY_40_CONFIG");
             _addon.Run("close BOY_40_CONFIG");
             _addon.Run("close 134");
@@ -50,11 +50,11 @@ namespace Tests.ValidationSystem
         [Fact]
         public void TheWindowsRulesAreListedForEditing()
         {
-            var uf = Validation.Uf("Item check");
+            var uf = AddonFixture.MessageFunction("Item check");
             Validation.Rule("Item name rule", "150", BoEventTypes.et_VALIDATE, "7", uf);
             Validation.Rule("Item code rule", "150", BoEventTypes.et_VALIDATE, "5", uf);
             _addon.Run("open 150");
-            _addon.RightClickAndChoose("", "BOY_40_EDIT_VAL");
+            AddonFixture.RightClickAndChoose("", "BOY_40_EDIT_VAL");
             var list = _addon.Run("show BOY_40_VAL_OVR");
             _addon.Run("close BOY_40_VAL_OVR");
             _addon.Run("close 150");
@@ -67,7 +67,7 @@ namespace Tests.ValidationSystem
         [Fact]
         public void ARuleRunsItsUniversalFunction()
         {
-            Validation.Rule("Validate last name", "60100", BoEventTypes.et_VALIDATE, "37", Validation.Uf("Last name was validated"));
+            Validation.Rule("Validate last name", "60100", BoEventTypes.et_VALIDATE, "37", AddonFixture.MessageFunction("Last name was validated"));
             _addon.Run("open 60100");
             var output = _addon.Run("set 60100 37 Berg");
             _addon.Run("close 60100");
@@ -81,7 +81,7 @@ namespace Tests.ValidationSystem
             var changes = false;
             SBO.DI.Metadata.UserDefinedFields.AddAlphaRegular("OCRD", "VS_COLOUR", "Colour", 10, ref changes);
             _addon.Run("open 134");
-            _addon.RightClickAndChoose("", "BOY_40_ADD_NEW_TAB");
+            AddonFixture.RightClickAndChoose("", "BOY_40_ADD_NEW_TAB");
             _addon.Run("set BOY_40_ADDTAB BOY_40_08 Extras");
             _addon.Run("set BOY_40_ADDTAB BOY_40_04 0 BOY_40_03a Y");
             _addon.Run("click BOY_40_ADDTAB BOY_40_13");
@@ -91,11 +91,11 @@ namespace Tests.ValidationSystem
 
             _addon.Run("open 134");
             var window = _addon.Run("show 134");
-            _addon.RightClickAndChoose(tab, "BOY_40_EDIT_TAB");
+            AddonFixture.RightClickAndChoose(tab, "BOY_40_EDIT_TAB");
             var edited = _addon.Run("forms");
             _addon.Run("close BOY_41_Config");
             _addon.Run("answer 1");
-            Assert.Contains("Tab Removed", _addon.RightClickAndChoose(tab, "BOY_40_REMOVE_TAB"));
+            Assert.Contains("Tab Removed", AddonFixture.RightClickAndChoose(tab, "BOY_40_REMOVE_TAB"));
             _addon.Run("close 134");
 
             Assert.Contains(tab + " folder \"Extras\"", window);
@@ -110,16 +110,16 @@ namespace Tests.ValidationSystem
         {
             var folder = Path.Combine(AddonFixture.Folder, "rules");
             Directory.CreateDirectory(folder);
-            var entry = Validation.Rule("Export me", "139", BoEventTypes.et_FORM_LOAD, "", Validation.Uf("Exported"));
+            var entry = Validation.Rule("Export me", "139", BoEventTypes.et_FORM_LOAD, "", AddonFixture.MessageFunction("Exported"));
             _addon.Run("menu BOY_40_CONFIG");
             // Export on a rule not yet saved exports several.
-            Assert.Contains("BOY_40_IE opened", _addon.AnswerDialog("click BOY_40_CONFIG BOY_66", folder));
+            Assert.Contains("BOY_40_IE opened", AddonFixture.AnswerDialog("click BOY_40_CONFIG BOY_66", folder));
             _addon.Run("answer 1");
             Assert.Contains("Export Complete", _addon.Run("click BOY_40_IE BOY_12"));
             Assert.True(File.Exists(Path.Combine(folder, "B1Validation - " + entry + " - Export me (139).xml")));
 
             _addon.Run("answer 2");
-            _addon.AnswerDialog("click BOY_40_CONFIG BOY_65", folder);
+            AddonFixture.AnswerDialog("click BOY_40_CONFIG BOY_65", folder);
             Assert.Contains("| Y | Export me | 139 |", _addon.Run("show BOY_40_IE"));
             _addon.Run("answer 1");
             Assert.Contains("Import Complete", _addon.Run("click BOY_40_IE BOY_11"));
@@ -136,9 +136,9 @@ namespace Tests.ValidationSystem
             SBO.DI.Metadata.UserDefinedTables.Add("BOY_B1UP_CONFIG", "B1UP configuration", SAPbobsCOM.BoUTBTableType.bott_NoObject, ref changes);
             SBO.DI.Metadata.UserDefinedFields.AddAlphaRegular("BOY_B1UP_CONFIG", "BOY_ADVDEV", "Advanced development", 1, ref changes);
             _addon.Run("menu BOY_40_CONFIG");
-            Assert.Equal("[no entry BOY_40_DOTNETCODE]", _addon.RightClickAndChoose("BOY_23", "BOY_40_DOTNETCODE"));
+            Assert.Equal("[no entry BOY_40_DOTNETCODE]", AddonFixture.RightClickAndChoose("BOY_23", "BOY_40_DOTNETCODE"));
             AddonFixture.Sql("INSERT INTO [@BOY_B1UP_CONFIG] (Code, Name, U_BOY_ADVDEV) VALUES ('1', '1', 'Y')");
-            Assert.Contains("BOY_B1UP_DOTNET opened", _addon.RightClickAndChoose("BOY_23", "BOY_40_DOTNETCODE"));
+            Assert.Contains("BOY_B1UP_DOTNET opened", AddonFixture.RightClickAndChoose("BOY_23", "BOY_40_DOTNETCODE"));
             _addon.Run("close BOY_B1UP_DOTNET");
             _addon.Run("close BOY_40_CONFIG");
             AddonFixture.Sql("DELETE FROM [@BOY_B1UP_CONFIG]");

@@ -33,7 +33,7 @@ namespace Tests.ValidationSystem
                 r.ConditionType = ValidationConditionType.Simple;
                 r.SimpleCondition.ItemUid = "38";
                 r.SimpleCondition.Value = "Anna";
-                r.SimpleCondition.UniversalFunction = Validation.Uf("Hello Anna");
+                r.SimpleCondition.UniversalFunction = AddonFixture.MessageFunction("Hello Anna");
             });
 
             Assert.DoesNotContain("Hello Anna", FirstName("Bo"));
@@ -43,8 +43,8 @@ namespace Tests.ValidationSystem
         [Fact]
         public void AnSqlConditionRunsTheFunctionOfTheResultItReturns()
         {
-            var first = Validation.Uf("First result");
-            var second = Validation.Uf("Second result");
+            var first = AddonFixture.MessageFunction("First result");
+            var second = AddonFixture.MessageFunction("Second result");
             Validation.Rule("By SQL", "60100", BoEventTypes.et_VALIDATE, "38", "", r =>
             {
                 r.ConditionType = ValidationConditionType.Advanced;
@@ -67,7 +67,7 @@ namespace Tests.ValidationSystem
                 r.SimpleCondition.ItemUid = "38";
                 r.SimpleCondition.ConditionComparer = ValidationComparer.Contains;
                 r.SimpleCondition.ValueType = DynamicItemDataFormatType.Number;
-                r.SimpleCondition.UniversalFunction = Validation.Uf("Never");
+                r.SimpleCondition.UniversalFunction = AddonFixture.MessageFunction("Never");
             });
 
             Assert.Contains(" ID=" + entry + " : Integer type can't use compare type 'Contains'", FirstName("7"));
@@ -78,7 +78,7 @@ namespace Tests.ValidationSystem
         [Fact]
         public void RulesOfAnotherFormModeOrForOtherUsersDoNotRun()
         {
-            var uf = Validation.Uf("Should not run");
+            var uf = AddonFixture.MessageFunction("Should not run");
             Validation.Rule("In OK mode only", "60100", BoEventTypes.et_VALIDATE, "37", uf, r => r.Trigger.FormMode = ValidationFormMode.Ok);
             Validation.Rule("Not for the manager", "60100", BoEventTypes.et_VALIDATE, "37", uf, r =>
             {
@@ -94,7 +94,7 @@ namespace Tests.ValidationSystem
         [Fact]
         public void StartupRulesRunOnceTheAddOnHasLoaded()
         {
-            Validation.Rule("At startup", "169", (BoEventTypes)999, "", Validation.Uf("Good morning"));
+            Validation.Rule("At startup", "169", (BoEventTypes)999, "", AddonFixture.MessageFunction("Good morning"));
             var output = new System.IO.StringWriter();
             var console = System.Console.Out;
             System.Console.SetOut(output);
