@@ -258,7 +258,7 @@ namespace B1TimeTask.View
                             eventForm.UserDatasources["BOY_38_6"].ValueAsDateTime = dbDatasourceRow.GetValueAsDateTime("ShipDate"); // delivery date
                             eventForm.UserDatasources["BOY_38_7"].ValueAsDouble = dbDatasourceRow.GetValueAsDouble("Quantity"); // qty
                             eventForm.UserDatasources["BOY_38_8"].ValueAsString = dbDatasourceRow.GetValueAsString("Dscription"); // description
-                            var taskId = dbDatasourceRow.GetValueAsString("U_BOY_38_TASK_ID"); // existing taskid?
+                            var taskId = dbDatasourceRow.GetValueAsInteger("U_BOY_38_TASK_ID") > 0 ? dbDatasourceRow.GetValueAsString("U_BOY_38_TASK_ID") : string.Empty; // existing taskid? (the numeric field reads 0 on a line without one)
                             eventForm.UserDatasources["BOY_38_5"].ValueAsString = taskId;
 
                             // Linking needs both the line and the whole order to be open; a closed

@@ -142,7 +142,7 @@ namespace B1TimeTask.View
         /// <param name="eventForm">The affected form.</param>
         private static void UpdateConfiguration(B1ItemEvent pVal, B1Form eventForm)
         {
-            // Saves the matrix by deleting the removed codes and adding every current row again in
+            // Saves the matrix by deleting the removed codes and adding or updating every current row in
             // one batch; on any failure the batch is rolled back and the form stays open.
             B1Matrix matrix = eventForm.Matrixes[Matrix.TastStatuses.Uid];
             B1DBDatasource dataSource = eventForm.DBDatasources[TaskStatusTable];
@@ -199,7 +199,7 @@ namespace B1TimeTask.View
 
             foreach (var taskStatus in taskStatuses)
             {
-                dict.Add(taskStatus, B1UserTableBatchController.ExecutionDatabaseOperation.Add );
+                dict.Add(taskStatus, B1UserTableBatchController.ExecutionDatabaseOperation.AddOrUpdate); // Add gave every kept row a new auto code: a second copy
             }
 
             var ctrl = new B1UserTableBatchController();

@@ -54,7 +54,7 @@ namespace Tests.B1TimeTask
             _addon.Run("click BOY_38_TASKSTATUS 1");
 
             Assert.Equal("1", AddonFixture.Value("SELECT COUNT(*) FROM [@BOY_38_TASK_STAT] WHERE Name = 'Review'"));
-            Assert.Equal("1", AddonFixture.Value("SELECT COUNT(*) FROM [@BOY_38_TASK_STAT] WHERE Code = 'P'"));
+            Assert.Equal("1", AddonFixture.Value("SELECT COUNT(*) FROM [@BOY_38_TASK_STAT] WHERE Name = 'Planned'"));
         }
 
         [Fact]
