@@ -266,6 +266,15 @@ namespace SAPbobsCOM
             return true;
         }
 
+        /// <summary>Names the business partner CardCode names (CardName, unless given); false when there is no such partner.</summary>
+        protected bool PartnerName()
+        {
+            if (S("CardCode") == "") return true;
+            var name = Company.Scalar("SELECT IFNULL(CardName, '') FROM OCRD WHERE CardCode = @p0", S("CardCode"));
+            if (S("CardName") == "") Set("CardName", Convert.ToString(name));
+            return name != null;
+        }
+
         /// <summary>Fills what the client fills itself before a new record is written.</summary>
         protected virtual void BeforeAdd() { }
 

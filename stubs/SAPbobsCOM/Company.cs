@@ -132,11 +132,14 @@ namespace SAPbobsCOM
             foreach (Match m in Regex.Matches(schema, @"^CREATE TABLE IF NOT EXISTS (\w+) \((.*?)\n\);", RegexOptions.Multiline | RegexOptions.Singleline))
                 tables[m.Groups[1].Value] = m.Groups[2].Value;
             foreach (Match m in Regex.Matches(schema, @"^-- like (\w+): (.*)$", RegexOptions.Multiline))
-                foreach (var table in Alike[m.Groups[1].Value] = m.Groups[2].Value.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                Alike[m.Groups[1].Value] = m.Groups[2].Value.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                foreach (var table in Alike[m.Groups[1].Value])
                 {
                     tables[table] = tables[m.Groups[1].Value];
                     Run(db, "CREATE TABLE IF NOT EXISTS " + table + " (" + tables[table] + ")");
                 }
+            }
             // a database made from an older schema gets the columns added since
             foreach (var table in tables)
             {

@@ -458,7 +458,6 @@ namespace SAPbobsCOM
             if (S("CANCELED") == "") Set("CANCELED", "N");
             if (Get("DocDate") == null) Set("DocDate", DateTime.Today);
             if (Get("DocDueDate") == null) Set("DocDueDate", Dt("DocDate"));
-            if (S("CardName") == "" && S("CardCode") != "") Set("CardName", Convert.ToString(Company.Scalar("SELECT CardName FROM OCRD WHERE CardCode = @p0", S("CardCode"))));
             double total = 0;
             foreach (var line in _lines.Rows)
             {
@@ -476,11 +475,10 @@ namespace SAPbobsCOM
             if (Get("DocTotal") == null) Set("DocTotal", total * (1 - D("DiscPrcnt") / 100));
         }
 
-        /// <summary>A document's business partner must exist.</summary>
+        /// <summary>A document's business partner must exist; it names the document's partner.</summary>
         public override int Add()
         {
-            if (S("CardCode") != "" && Company.Scalar("SELECT COUNT(*) FROM OCRD WHERE CardCode = @p0", S("CardCode")) is long n && n == 0)
-                return Company.SetError(-10, "Invalid BP code '" + S("CardCode") + "'");
+            if (!PartnerName()) return Company.SetError(-10, "Invalid BP code '" + S("CardCode") + "'");
             return base.Add();
         }
 

@@ -162,7 +162,7 @@ namespace SAPbobsCOM
         /// entry (TransId) and the paid amounts and status of the documents it pays.</summary>
         public override int Add()
         {
-            if (S("CardName") == "" && S("CardCode") != "") Set("CardName", Convert.ToString(Company.Scalar("SELECT CardName FROM OCRD WHERE CardCode = @p0", S("CardCode"))));
+            PartnerName();
             if (Get("DocDate") == null) Set("DocDate", DateTime.Today);
             double rate = 1;
             bool fc = false;

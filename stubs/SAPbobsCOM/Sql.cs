@@ -75,7 +75,7 @@ namespace SAPbobsCOM
         /// <summary>
         /// Runs a T-SQL batch: DECLARE and SET @v = expression keep variables (bound as parameters), IF/ELSE,
         /// WHILE, BEGIN … END, EXEC ('dynamic sql'), stored procedures (CREATE/DROP PROCEDURE, EXEC name args),
-        /// SELECT @v = …, SELECT … INTO table, ALTER TABLE with several columns and cursors are followed here,
+        /// SELECT @v = …, SELECT … INTO table, a query in brackets, ALTER TABLE with several columns and cursors are followed here,
         /// every other statement is handed to 'run' rewritten for SQLite with the variables bound.
         /// </summary>
         public static void Run(string batch, SqliteConnection db, Action<SqliteCommand> run)
@@ -226,6 +226,13 @@ namespace SAPbobsCOM
                 int end = StatementEnd(s, pos + m.Length, false);
                 if (exec) Fetch(m.Groups[1].Value, Split(s.Substring(pos + m.Length, end - pos - m.Length)), b);
                 pos = end;
+            }
+            else if (At(s, pos, @"\((?=\s*SELECT\b)", out m))
+            {
+                // a query in brackets runs as the query
+                int end = StatementEnd(s, pos + 1, true), inner = 0;
+                Statement(s.Substring(pos + 1, end - pos - 1), ref inner, b, exec);
+                pos = Math.Min(end + 1, s.Length);
             }
             else
             {
@@ -475,6 +482,9 @@ namespace SAPbobsCOM
                 if (c == '[') bracket = true;
                 if (c == ']') bracket = false;
                 if (bracket) continue;
+                // a query in brackets after a finished value (SET @v = 'x' (SELECT …)) is a statement of its own
+                if (c == '(' && depth == 0 && "')0123456789".IndexOf(s.Substring(from, i - from).TrimEnd().LastOrDefault()) >= 0 &&
+                    new Regex(@"\G\(\s*SELECT\b", I).IsMatch(s, i)) return i;
                 if (c == '(') depth++;
                 else if (c == ')' && --depth < 0) return i;
                 else if (depth == 0 && c == ';') return i;

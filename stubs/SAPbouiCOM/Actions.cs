@@ -67,11 +67,7 @@ namespace SAPbouiCOM
             var form = application.Forms.AddEx(new FormCreationParams { FormType = formType, UniqueID = application.Forms.NewUid() });
             form.IsSystem = true;
             SystemForms.Build(form);
-            if (find && form.DataSources.DBDataSources.Count > 0)
-            {
-                form.Mode = BoFormMode.fm_FIND_MODE;
-                form.DataSources.DBDataSources.Item(0).ClearForFind();
-            }
+            if (find && form.DataSources.DBDataSources.Count > 0) form.Mode = BoFormMode.fm_FIND_MODE;
             if (!application.RaiseItemEvent(form, Event(BoEventTypes.et_FORM_LOAD, true)))
             {
                 form.IsOpen = false;
@@ -151,8 +147,9 @@ namespace SAPbouiCOM
 
         // ---------------- items ----------------
 
-        /// <summary>The user types a value into an item (or a matrix cell): validate before (may cancel),
-        /// validate after, lost focus. Editing a record shown in OK mode puts the form in update mode.</summary>
+        /// <summary>The user types a value into an item (or a matrix cell): validate before (may cancel), the
+        /// value into a client form's DB data source (see KeepInSource), validate after, lost focus. Editing a
+        /// record shown in OK mode puts the form in update mode.</summary>
         public static void Set(Form form, Item item, int row, string columnUid, string value)
         {
             CheckEditable(item, row, columnUid);
@@ -163,7 +160,11 @@ namespace SAPbouiCOM
             slot.Set(value);
             if (changed && item.AffectsFormMode && form.Mode == BoFormMode.fm_OK_MODE) form.Mode = BoFormMode.fm_UPDATE_MODE;
             string cfl = ChooseFromListOf(item, columnUid);
-            bool valid = Pair(form, BoEventTypes.et_VALIDATE, item.UniqueID, columnUid, row, null, e => e.ItemChanged = changed);
+            bool valid = Pair(form, BoEventTypes.et_VALIDATE, item.UniqueID, columnUid, row, () =>
+            {
+                KeepInSource(form, item, row, columnUid, value);
+                return true;
+            }, e => e.ItemChanged = changed);
             if (!valid) return;
             if (cfl.Length > 0 && value.Length > 0) ChooseFromList(form, item, row, columnUid, cfl, value);
             After(form, BoEventTypes.et_LOST_FOCUS, item.UniqueID, columnUid, row);
@@ -182,6 +183,17 @@ namespace SAPbouiCOM
                 e.ChooseFromListUID = cflUid;
                 e.SelectedObjects = selected;
             });
+        }
+
+        /// <summary>A client form keeps the record of a DB data source in step with the matrix cell (bound to it)
+        /// that its user changes.</summary>
+        private static void KeepInSource(Form form, Item item, int row, string columnUid, string value)
+        {
+            if (!form.IsSystem || columnUid == null || item.Type != BoFormItemTypes.it_MATRIX) return;
+            var bind = ((Matrix)item.Specific).Columns.Item(columnUid).DataBind;
+            if (!bind.DataBound || bind.TableName.Length == 0) return;
+            var source = form.DataSources.DBDataSources.Item(bind.TableName);
+            if (row <= source.Size) source.SetValue(bind.Alias, row - 1, value);
         }
 
         private static ItemEvent Before(BoEventTypes type, string itemUid, string colUid, int row, Action<ItemEvent> fill)
@@ -205,6 +217,7 @@ namespace SAPbouiCOM
             Pair(form, BoEventTypes.et_COMBO_SELECT, item.UniqueID, columnUid, row, () =>
             {
                 slot.Set(chosen.Value);
+                KeepInSource(form, item, row, columnUid, chosen.Value);
                 if (columnUid == null) SystemForms.Chosen(item);
                 if (changed && item.AffectsFormMode && form.Mode == BoFormMode.fm_OK_MODE) form.Mode = BoFormMode.fm_UPDATE_MODE;
                 return true;
@@ -212,9 +225,9 @@ namespace SAPbouiCOM
         }
 
         /// <summary>The user clicks an item, a matrix/grid row (row header) or a matrix cell:
-        /// click before/after, then item pressed before, the item's action, item pressed after. The
-        /// action of button "1" (find, add or update the record) comes between item pressed before and
-        /// after (see FormAction). A click on a
+        /// click before/after (a clicked edit text becomes the active item), then item pressed before, the
+        /// item's action, item pressed after. The action of button "1" (find, add or update the record)
+        /// comes between item pressed before and after (see FormAction). A click on a
         /// linked-button column's cell (a grid's: an edit column with a linked object) presses its link
         /// arrow when <paramref name="link"/>.</summary>
         public static void Click(Form form, Item item, int row, string columnUid, bool link = true)
@@ -229,14 +242,9 @@ namespace SAPbouiCOM
             }
             if (!item.Visible || (!item.Enabled && item.Type != BoFormItemTypes.it_GRID)) throw new ClientException("Item " + item.UniqueID + " is not enabled");
             string col = columnUid ?? (row >= 0 ? (item.Type == BoFormItemTypes.it_GRID ? "RowsHeader" : "0") : "");
-            // a disabled (read-only) grid still takes clicks on its rows
-            if (!item.Enabled)
-            {
-                Pair(form, BoEventTypes.et_CLICK, item.UniqueID, col, row, null);
-                return;
-            }
             if (!Pair(form, BoEventTypes.et_CLICK, item.UniqueID, col, row, null)) return;
             if (!form.IsOpen) return;
+            if (item.Type == BoFormItemTypes.it_EDIT || item.Type == BoFormItemTypes.it_EXTEDIT) form.ActiveItem = item.UniqueID;
             if (columnUid != null && item.Type == BoFormItemTypes.it_MATRIX)
             {
                 var column = ((Matrix)item.Specific).Columns.Item(columnUid);
@@ -290,6 +298,9 @@ namespace SAPbouiCOM
                 case BoFormItemTypes.it_FOLDER:
                     SelectFolder(form, item);
                     return true;
+                case BoFormItemTypes.it_BUTTON:
+                    SystemForms.Pressed(form, item);
+                    return true;
                 case BoFormItemTypes.it_LINKED_BUTTON:
                     var target = string.IsNullOrEmpty(item.LinkTo) ? "" : form.Items.Item(item.LinkTo).Value;
                     return OpenLinked(form, (LinkedButton)item.Specific, target);
@@ -312,7 +323,8 @@ namespace SAPbouiCOM
                     return true;
                 case BoFormItemTypes.it_GRID:
                     var grid = (Grid)item.Specific;
-                    if (columnUid != null && row >= 0 && grid.State(columnUid).Type == BoGridColumnType.gct_CheckBox)
+                    // a disabled (read-only) grid still takes clicks and presses on its rows, but no edits
+                    if (columnUid != null && row >= 0 && item.Enabled && grid.State(columnUid).Type == BoGridColumnType.gct_CheckBox)
                     {
                         var checkColumn = (CheckBoxColumn)grid.Columns.Item(columnUid);
                         checkColumn.Check(row, !checkColumn.IsChecked(row));
@@ -325,8 +337,8 @@ namespace SAPbouiCOM
         }
 
         /// <summary>What button "1" does between item pressed before and after: in find mode it finds the
-        /// record; in add or update mode it saves it (form data events). The saved record stays shown, in
-        /// its mode, until after the event (see AfterPress). False when that failed.</summary>
+        /// record; in add or update mode it saves it (form data events). An updated record is shown in OK mode
+        /// from then on; an added one stays in add mode until after the event (see AfterPress). False when that failed.</summary>
         private static bool FormAction(Form form, Item item, BoFormMode mode, ref bool saved)
         {
             if (item.Type != BoFormItemTypes.it_BUTTON || item.UniqueID != "1") return true;
@@ -336,19 +348,19 @@ namespace SAPbouiCOM
             if (mode != BoFormMode.fm_ADD_MODE && mode != BoFormMode.fm_UPDATE_MODE) return true;
             if (!SaveRecord(form, mode)) return false;
             if (mode == BoFormMode.fm_ADD_MODE) form.Application.StatusBar.SetText("Operation completed successfully", BoMessageTime.bmt_Short, BoStatusBarMessageType.smt_Success);
+            else form.Mode = BoFormMode.fm_OK_MODE;
             return saved = true;
         }
 
         /// <summary>After item pressed: "2" closes the form; "1" closes it in OK mode, empties it for the next
-        /// record (still in add mode) after an add and puts an updated record in OK mode.</summary>
+        /// record (still in add mode) after an add.</summary>
         private static void AfterPress(Form form, Item item, BoFormMode modeBefore, bool saved)
         {
-            if (item.Type != BoFormItemTypes.it_BUTTON) return;
+            if (item.Type != BoFormItemTypes.it_BUTTON || SystemForms.Executed(form, item)) return;
             if (item.UniqueID == "2") UserClose(form);
             else if (item.UniqueID == "1")
             {
                 if (modeBefore == BoFormMode.fm_OK_MODE) UserClose(form);
-                else if (saved && modeBefore == BoFormMode.fm_UPDATE_MODE) form.Mode = BoFormMode.fm_OK_MODE;
                 else if (saved && form.Mode == BoFormMode.fm_ADD_MODE) NewRecord(form);
             }
         }
@@ -362,8 +374,7 @@ namespace SAPbouiCOM
                 source.Clear();
                 source.InsertRecord(0);
             }
-            foreach (var matrix in form.Items.All.Where(i => i.Type == BoFormItemTypes.it_MATRIX).Select(i => (Matrix)i.Specific))
-                if (matrix.Columns.All.Any(c => c.DataBind.DataBound && c.DataBind.TableName.Length > 0)) matrix.Clear();
+            foreach (var matrix in form.BoundMatrices) matrix.Clear();
         }
 
         private static bool SaveRecord(Form form, BoFormMode mode)

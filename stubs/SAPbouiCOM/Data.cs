@@ -503,8 +503,7 @@ namespace SAPbouiCOM
 
         public DBDataSource Add(string tableName)
         {
-            var existing = _sources.FirstOrDefault(s => string.Equals(s.TableName, tableName, StringComparison.OrdinalIgnoreCase));
-            if (existing != null) throw new ClientException("DBDataSource - Already exists: " + tableName);
+            if (Find(tableName) != null) throw new ClientException("DBDataSource - Already exists: " + tableName);
             var source = new DBDataSource(tableName);
             _sources.Add(source);
             return source;
@@ -513,7 +512,7 @@ namespace SAPbouiCOM
         public DBDataSource Item(object index)
         {
             DBDataSource source;
-            if (index is string) source = _sources.FirstOrDefault(s => string.Equals(s.TableName, (string)index, StringComparison.OrdinalIgnoreCase));
+            if (index is string) source = Find((string)index);
             else
             {
                 int i = Convert.ToInt32(index, CultureInfo.InvariantCulture);
@@ -527,6 +526,9 @@ namespace SAPbouiCOM
         {
             return _sources.ToList().GetEnumerator();
         }
+
+        /// <summary>The data source of the table, or null.</summary>
+        internal DBDataSource Find(string tableName) => _sources.FirstOrDefault(s => string.Equals(s.TableName, tableName, StringComparison.OrdinalIgnoreCase));
     }
 
     public class DBDataSource
@@ -561,7 +563,7 @@ namespace SAPbouiCOM
             return _records[recordNumber].TryGetValue(Fields.Item(name).Name, out value) ? value : "";
         }
 
-        internal static bool IsNumber(BoFieldsType type)
+        private static bool IsNumber(BoFieldsType type)
         {
             return type != BoFieldsType.ft_AlphaNumeric && type != BoFieldsType.ft_Text && type != BoFieldsType.ft_Date && type != BoFieldsType.ft_NotDefined;
         }
@@ -573,13 +575,15 @@ namespace SAPbouiCOM
             _records[recordNumber][name] = value ?? "";
         }
 
-        /// <summary>Inserts a new record; its user fields take their default values.</summary>
+        /// <summary>Inserts a new record, which becomes the current record (Offset); its user fields take their
+        /// default values.</summary>
         public void InsertRecord(int recordNumber)
         {
             var record = Fields.All.ToDictionary(f => f.Name, f => "");
             foreach (var d in Defaults) record[d.Key] = d.Value;
-            if (recordNumber < 0 || recordNumber >= _records.Count) _records.Add(record);
-            else _records.Insert(recordNumber, record);
+            if (recordNumber < 0 || recordNumber >= _records.Count) recordNumber = _records.Count;
+            _records.Insert(recordNumber, record);
+            Offset = recordNumber;
         }
 
         /// <summary>Empties the data source to one record with no values (find mode's search criteria).</summary>

@@ -53,35 +53,28 @@ namespace SAPbouiCOM
             string type = !string.IsNullOrEmpty(creationParams.FormType) ? creationParams.FormType
                 : (string.IsNullOrEmpty(creationParams.XmlData) ? null : XmlBatch.FormTypeOf(creationParams.XmlData)) ?? uid;
             var form = new Form(_application, uid, type, TypeCountOf(type)) { BorderStyle = creationParams.BorderStyle, Modal = creationParams.Modality == BoFormModality.fm_Modal };
-            if (!string.IsNullOrEmpty(creationParams.ObjectType)) form.BusinessObject.Type = creationParams.ObjectType;
             if (!string.IsNullOrEmpty(creationParams.ObjectType))
             {
+                form.BusinessObject.Type = creationParams.ObjectType;
                 var udo = DiLink.Query("SELECT TableName FROM OUDO WHERE Code = '" + creationParams.ObjectType.Replace("'", "''") + "'");
                 if (udo.Rows.Count > 0)
                 {
                     form.DataSources.DBDataSources.Add("@" + Convert.ToString(udo.Rows[0][0]).TrimStart('@'));
                     foreach (var child in DiLink.Query("SELECT TableName FROM UDO1 WHERE Code = '" + creationParams.ObjectType.Replace("'", "''") + "' ORDER BY SonNum").Rows)
                         form.DataSources.DBDataSources.Add("@" + Convert.ToString(child[0]).TrimStart('@'));
-                    form.DataSources.DBDataSources.Item(0).InsertRecord(0);
-                    form.Mode = BoFormMode.fm_ADD_MODE;
                 }
             }
             _forms.Add(form);
-            if (!string.IsNullOrEmpty(creationParams.XmlData))
+            if (!string.IsNullOrEmpty(creationParams.XmlData)) XmlBatch.ApplyForm(_application, form, creationParams.XmlData);
+            // a user-defined object's form starts with one record, in the mode its XML gives, else in add mode
+            if (form.BusinessObject.Type.Length > 0 && form.DataSources.DBDataSources.Count > 0 && form.DataSources.DBDataSources.Item(0).Size == 0)
             {
-                XmlBatch.ApplyForm(_application, form, creationParams.XmlData);
-                // a user-defined object's form made from XML starts as one made in code: with one record, in
-                // the mode the XML gives, else in add mode
-                if (form.BusinessObject.Type.Length > 0 && form.DataSources.DBDataSources.Count > 0 && form.DataSources.DBDataSources.Item(0).Size == 0)
-                {
-                    if (!XmlBatch.GivesMode(creationParams.XmlData)) form.Mode = BoFormMode.fm_ADD_MODE;
-                    if (form.Mode == BoFormMode.fm_FIND_MODE) form.DataSources.DBDataSources.Item(0).ClearForFind();
-                    else form.DataSources.DBDataSources.Item(0).InsertRecord(0);
-                }
+                if (string.IsNullOrEmpty(creationParams.XmlData) || !XmlBatch.GivesMode(creationParams.XmlData)) form.Mode = BoFormMode.fm_ADD_MODE;
+                if (form.Mode == BoFormMode.fm_FIND_MODE) form.DataSources.DBDataSources.Item(0).ClearForFind();
+                else form.DataSources.DBDataSources.Item(0).InsertRecord(0);
             }
             return form;
         }
-
 
         public Form Add(string formType, int formTypeCount = -1, string uniqueId = "")
         {
@@ -251,12 +244,15 @@ namespace SAPbouiCOM
                 if (find)
                 {
                     foreach (DBDataSource source in DataSources.DBDataSources) source.ClearForFind();
-                    foreach (var matrix in Items.All.Where(i => i.Type == BoFormItemTypes.it_MATRIX).Select(i => (Matrix)i.Specific))
-                        if (matrix.Columns.All.Any(c => c.DataBind.DataBound && c.DataBind.TableName.Length > 0)) matrix.Clear();
+                    foreach (var matrix in BoundMatrices) matrix.Clear();
                 }
                 Items.OnModeChanged(value);
             }
         }
+
+        /// <summary>The matrices that show DB data sources (a column bound to a table).</summary>
+        internal IEnumerable<Matrix> BoundMatrices => Items.All.Where(i => i.Type == BoFormItemTypes.it_MATRIX).Select(i => (Matrix)i.Specific)
+            .Where(m => m.Columns.All.Any(c => c.DataBind.DataBound && c.DataBind.TableName.Length > 0)).ToList();
 
         public Items Items { get; }
         public DataSources DataSources { get; }

@@ -300,7 +300,7 @@ namespace SAPbouiCOM
         public string Value
         {
             get => _slot.Get();
-            set => _slot.Set(value);
+            set => Set(value);
         }
 
         /// <summary>Opens the value's picker (calendar, calculator); the client shows nothing here.</summary>
@@ -312,7 +312,14 @@ namespace SAPbouiCOM
         public string String
         {
             get => _slot.Get();
-            set => _slot.Set(value);
+            set => Set(value);
+        }
+
+        /// <summary>A value set by code counts as typed: a changed one puts a record shown in OK mode in update mode.</summary>
+        private void Set(string value)
+        {
+            if (_slot.Get() != (value ?? "") && Item.AffectsFormMode && Item.Form.Mode == BoFormMode.fm_OK_MODE) Item.Form.Mode = BoFormMode.fm_UPDATE_MODE;
+            _slot.Set(value);
         }
     }
 

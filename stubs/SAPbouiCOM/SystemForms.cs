@@ -16,12 +16,14 @@ namespace SAPbouiCOM
         {
             public string Type, Title, Menu, ObjectType, Table, Key, Lines;
             // "uid:Field" an edit text, "uid:Field:combo" a combo box, "uid::static" a static text (no field: unbound),
-        // "uid:Field:check" a check box, "uid::folder" a folder, "uid:Field:option:VALUE" an option button (the buttons of
-        // one field are a group)
+            // "uid:Field:check" a check box, "uid::folder" a folder, "uid:Field:option:VALUE" an option button (the buttons of
+            // one field are a group)
             public string[] Header = new string[0];
             // "Table:Field": a data source holding the rows whose Field is the record's key; "Table:" all rows;
             // "Table:Field:RowKey": rows written back by their own key when the record is updated
             public string[] Sources = new string[0];
+            // "uid:Table:col=Field,…" a matrix over a data source; "pane:uid,…" items shown on one pane only
+            public string[] Matrices = new string[0], Panes = new string[0];
         }
 
         /// <summary>The valid values of client combo boxes ("formType/uid"): value=description|… or a query.</summary>
@@ -101,6 +103,17 @@ namespace SAPbouiCOM
             new Known { Type = "60110", Title = "Service Call", Menu = "3587", ObjectType = "191", Table = "OSCL", Key = "callID" },
             new Known { Type = "65211", Title = "Production Order", Menu = "4369", ObjectType = "202", Table = "OWOR", Key = "DocEntry" },
             new Known { Type = "62", Title = "Warehouses - Setup", ObjectType = "64", Table = "OWHS", Key = "WhsCode" },
+            new Known
+            {
+                Type = "60014", Title = "Dunning Wizard", Menu = "2063", Table = "ODWZ", Key = "WizardId",
+                // 75 save parameters, 76 save recommendation as draft, 77 print letters and exit, 230000096 execute, print later: one group;
+                // Next 80, Back 13, execute 12 and 1320000158
+                Header = new[] { "21:WizardName", "22:CreateDate", "75::option:S", "76::option:R", "77::option:P", "230000096::option:E",
+                                 "80::button", "13::button", "12::button", "1320000158::button" },
+                Sources = new[] { "DWZ2:WizardId" },
+                Matrices = new[] { "10:ODWZ:1=WizardName,4=Status", "67:DWZ2:18=CardCode" },
+                Panes = new[] { "1:10", "2:21,22", "6:67", "7:75,76,77,230000096,12,1320000158" }
+            },
             new Known { Type = "60213", Title = "Layouts" },
             new Known { Type = "0", Title = "System Message" },
             new Known { Type = "169", Title = "Main Menu" },
@@ -160,6 +173,11 @@ namespace SAPbouiCOM
             form.Items.Add("1", BoFormItemTypes.it_BUTTON).Top = 380;
             form.Items.Add("2", BoFormItemTypes.it_BUTTON).Top = 380;
             ((Button)form.Items.Item("2").Specific).Caption = "Cancel";
+            if (form.TypeEx.StartsWith("UDT_", StringComparison.Ordinal))
+            {
+                UserTable(form, form.TypeEx.Substring(4));
+                return;
+            }
             bool hasTable = known?.Table != null && TryAddSource(form, known.Table);
             int top = 5;
             foreach (var entry in known?.Header ?? new string[0])
@@ -168,8 +186,11 @@ namespace SAPbouiCOM
                 string kind = parts.Length > 2 ? parts[2] : "edit";
                 var item = form.Items.Add(parts[0], kind == "combo" ? BoFormItemTypes.it_COMBO_BOX : kind == "static" ? BoFormItemTypes.it_STATIC
                     : kind == "option" ? BoFormItemTypes.it_OPTION_BUTTON : kind == "check" ? BoFormItemTypes.it_CHECK_BOX
-                    : kind == "folder" ? BoFormItemTypes.it_FOLDER : BoFormItemTypes.it_EDIT);
+                    : kind == "folder" ? BoFormItemTypes.it_FOLDER : kind == "button" ? BoFormItemTypes.it_BUTTON : BoFormItemTypes.it_EDIT);
                 if (kind == "option") item.ValOn = parts[3];
+                // unbound option buttons are one group
+                var firstOption = form.Items.All.FirstOrDefault(i => i.Type == BoFormItemTypes.it_OPTION_BUTTON && i != item && !i.DataBind.DataBound);
+                if (kind == "option" && parts[1].Length == 0 && firstOption != null) ((OptionBtn)item.Specific).GroupWith(firstOption.UniqueID);
                 item.Top = top;
                 item.Left = 120;
                 top += 15;
@@ -182,10 +203,19 @@ namespace SAPbouiCOM
                 form.Mode = BoFormMode.fm_OK_MODE;
                 return;
             }
-            form.BusinessObject.Type = known.ObjectType;
+            form.BusinessObject.Type = known.ObjectType ?? "";
             foreach (var source in known.Sources)
                 if (TryAddSource(form, source.Split(':')[0]) && source.EndsWith(":")) form.DataSources.DBDataSources.Item(source.Split(':')[0]).Query();
             if (form.TypeEx == "134") ContactPersons(form);
+            foreach (var parts in known.Matrices.Select(m => m.Split(':')))
+            {
+                var matrix = (Matrix)form.Items.Add(parts[0], BoFormItemTypes.it_MATRIX).Specific;
+                foreach (var col in parts[2].Split(',').Select(c => c.Split('=')))
+                    matrix.Columns.Add(col[0], BoFormItemTypes.it_EDIT).DataBind.SetBound(true, parts[1], col[1]);
+            }
+            foreach (var pane in known.Panes.Select(p => p.Split(':')))
+                foreach (var uid in pane[1].Split(','))
+                    form.Items.Item(uid).FromPane = form.Items.Item(uid).ToPane = int.Parse(pane[0], CultureInfo.InvariantCulture);
             if (known.Lines != null && TryAddSource(form, known.Lines))
             {
                 var matrixItem = form.Items.Add("38", BoFormItemTypes.it_MATRIX);
@@ -207,6 +237,18 @@ namespace SAPbouiCOM
             }
             form.Mode = BoFormMode.fm_ADD_MODE;
             if (hasTable) form.DataSources.DBDataSources.Item(known.Table).InsertRecord(0);
+        }
+
+        /// <summary>A user table's window (form type UDT_NAME, from menu 51200): matrix "3" over the table's rows, a
+        /// column for each field ("Code", "Name", the user fields), and an empty row for a new entry.</summary>
+        private static void UserTable(Form form, string name)
+        {
+            var rows = form.DataSources.DBDataSources.Add("@" + name);
+            rows.Query();
+            rows.InsertRecord(rows.Size);
+            var matrix = (Matrix)form.Items.Add("3", BoFormItemTypes.it_MATRIX).Specific;
+            foreach (Field field in rows.Fields) matrix.Columns.Add(field.Name, BoFormItemTypes.it_EDIT).DataBind.SetBound(true, rows.TableName, field.Name);
+            matrix.LoadFromDataSource();
         }
 
         /// <summary>The partner's contact persons (pane 3): matrix "107" over OCPR, columns "1" the name, "8" the
@@ -257,6 +299,27 @@ namespace SAPbouiCOM
             if (!form.IsSystem || form.TypeEx != "60213" || combo.UniqueID != "5" || !form.Items.Exists("2")) return;
             form.DataSources.DBDataSources.Item("RDOC").Query(Equal("TypeCode", combo.Value));
             ((Matrix)form.Items.Item("2").Specific).LoadFromDataSource();
+        }
+
+        /// <summary>What the dunning wizard (60014) does itself when a button is pressed: Next (80) and Back (13) go to
+        /// the next or previous pane (1 to 7).</summary>
+        public static void Pressed(Form form, Item button)
+        {
+            if (form.TypeEx == "60014" && button.UniqueID == "80") form.PaneLevel = Math.Min(7, form.PaneLevel + 1);
+            if (form.TypeEx == "60014" && button.UniqueID == "13") form.PaneLevel = Math.Max(1, form.PaneLevel - 1);
+        }
+
+        /// <summary>After the dunning wizard's execute (12, 1320000158): the chosen option becomes the loaded wizard's
+        /// status (77, print letters, leaves it) and the wizard closes; false for any other button.</summary>
+        public static bool Executed(Form form, Item button)
+        {
+            if (form.TypeEx != "60014" || (button.UniqueID != "12" && button.UniqueID != "1320000158")) return false;
+            var chosen = new[] { "75", "76", "230000096" }.Select(u => form.Items.Item(u)).FirstOrDefault(o => ((OptionBtn)o.Specific).Selected);
+            var wizard = form.DataSources.DBDataSources.Item("ODWZ");
+            if (chosen != null && wizard.Size > 0)
+                DiLink.Execute("UPDATE ODWZ SET Status = '" + chosen.ValOn + "' WHERE WizardId = " + Literal(wizard.Fields.Item("WizardId"), wizard.Raw("WizardId", 0)));
+            Actions.CloseForm(form);
+            return true;
         }
 
         /// <summary>A client combo box's valid values: fixed ones, the rows of a query, or (year) the years around this one.</summary>
@@ -310,7 +373,7 @@ namespace SAPbouiCOM
         private static IEnumerable<KeyValuePair<DBDataSource, string>> Lines(Form form, Known known, string key)
         {
             var sources = form.DataSources.DBDataSources.Cast<DBDataSource>().ToList();
-            Func<string, DBDataSource> source = t => sources.FirstOrDefault(s => s.TableName.Equals(t, StringComparison.OrdinalIgnoreCase));
+            Func<string, DBDataSource> source = form.DataSources.DBDataSources.Find;
             if (known == null)
                 return string.IsNullOrEmpty(form.BusinessObject.Type) ? Enumerable.Empty<KeyValuePair<DBDataSource, string>>()
                     : sources.Skip(1).Where(s => s.TableName.StartsWith("@")).Select(s => new KeyValuePair<DBDataSource, string>(s, key)).ToList();
@@ -340,8 +403,7 @@ namespace SAPbouiCOM
             if (header == null || (known == null && !form.IsSystem && string.IsNullOrEmpty(form.BusinessObject.Type))) return false;
             header.Query(Equal(keyField, key));
             foreach (var lines in Lines(form, known, keyField)) lines.Key.Query(Equal(lines.Value, key));
-            foreach (var matrix in form.Items.All.Where(i => i.Type == BoFormItemTypes.it_MATRIX).Select(i => (Matrix)i.Specific))
-                if (matrix.Columns.All.Any(c => c.DataBind.DataBound && c.DataBind.TableName.Length > 0)) matrix.LoadFromDataSource();
+            foreach (var matrix in form.BoundMatrices) matrix.LoadFromDataSource();
             return header.Size > 0;
         }
 
@@ -394,6 +456,7 @@ namespace SAPbouiCOM
         /// record's key as the client's object key XML.</summary>
         public static string SaveRecord(Form form, bool add)
         {
+            if (form.TypeEx.StartsWith("UDT_", StringComparison.Ordinal)) return SaveUserTable(form);
             string key;
             Known known;
             var header = Header(form, out key, out known);
@@ -406,20 +469,9 @@ namespace SAPbouiCOM
                     header.SetValue(counter, record, NextNumber(header.TableName, counter).ToString(CultureInfo.InvariantCulture));
             string keyValue = header.Raw(key, record);
             if (keyValue.Length == 0) throw new ClientException("Enter a value in field " + key);
-            if (add)
-            {
-                var values = header.Fields.Cast<Field>().Where(f => header.Raw(f.Name, record).Length > 0).ToList();
-                DiLink.Execute("INSERT INTO [" + header.TableName + "] (" + string.Join(", ", values.Select(f => "[" + f.Name + "]")) + ") VALUES (" +
-                               string.Join(", ", values.Select(f => Literal(f, header.Raw(f.Name, record)))) + ")");
-            }
-            else
-            {
-                // every field is written: one emptied on the form is emptied in the database
-                var values = header.Fields.Cast<Field>().Where(f => f.Name != key).ToList();
-                DiLink.Execute("UPDATE [" + header.TableName + "] SET " + string.Join(", ", values.Select(f => "[" + f.Name + "] = " + (header.Raw(f.Name, record).Length == 0 ? "NULL" : Literal(f, header.Raw(f.Name, record))))) +
-                               " WHERE [" + key + "] = " + Literal(header.Fields.Item(key), keyValue));
-            }
-            var lines = known?.Lines == null ? null : Lines(form, known, key).Select(l => l.Key).FirstOrDefault(s => s.TableName.Equals(known.Lines, StringComparison.OrdinalIgnoreCase));
+            if (add) Insert(header, record);
+            else Update(header, record, key);
+            var lines = known?.Lines == null ? null : form.DataSources.DBDataSources.Find(known.Lines);
             if (known == null && !string.IsNullOrEmpty(form.BusinessObject.Type))
             {
                 foreach (var m in form.Items.Cast<Item>().Where(i => i.Type == BoFormItemTypes.it_MATRIX)) ((Matrix)m.Specific).FlushToDataSource();
@@ -430,9 +482,7 @@ namespace SAPbouiCOM
                     {
                         child.SetValue(key, i, keyValue);
                         child.SetValue("LineId", i, (i + 1).ToString(CultureInfo.InvariantCulture));
-                        var childValues = child.Fields.Cast<Field>().Where(f => child.Raw(f.Name, i).Length > 0).ToList();
-                        DiLink.Execute("INSERT INTO [" + child.TableName + "] (" + string.Join(", ", childValues.Select(f => "[" + f.Name + "]")) + ") VALUES (" +
-                                       string.Join(", ", childValues.Select(f => Literal(f, child.Raw(f.Name, i)))) + ")");
+                        Insert(child, i);
                     }
                 }
             }
@@ -444,25 +494,48 @@ namespace SAPbouiCOM
                 {
                     lines.SetValue(key, i, keyValue);
                     if (lines.Fields.Cast<Field>().Any(f => f.Name == "LineNum")) lines.SetValue("LineNum", i, i.ToString(CultureInfo.InvariantCulture));
-                    var lineValues = lines.Fields.Cast<Field>().Where(f => lines.Raw(f.Name, i).Length > 0).ToList();
-                    DiLink.Execute("INSERT INTO [" + lines.TableName + "] (" + string.Join(", ", lineValues.Select(f => "[" + f.Name + "]")) + ") VALUES (" +
-                                   string.Join(", ", lineValues.Select(f => Literal(f, lines.Raw(f.Name, i)))) + ")");
+                    Insert(lines, i);
                 }
             }
             // rows of further tables that have a key of their own (contact persons) are written back as shown
             foreach (var extra in (known?.Sources ?? new string[0]).Select(x => x.Split(':')).Where(x => x.Length > 2 && !add))
             {
-                var rows = form.DataSources.DBDataSources.Cast<DBDataSource>().FirstOrDefault(d => d.TableName.Equals(extra[0], StringComparison.OrdinalIgnoreCase));
+                var rows = form.DataSources.DBDataSources.Find(extra[0]);
                 if (rows == null) continue;
                 foreach (var m in form.Items.All.Where(i => i.Type == BoFormItemTypes.it_MATRIX).Select(i => (Matrix)i.Specific))
                     if (m.Columns.All.Any(c => c.DataBind.TableName == rows.TableName)) m.FlushToDataSource();
-                var fields = rows.Fields.Cast<Field>().Where(f => f.Name != extra[2]).ToList();
                 for (int i = 0; i < rows.Size; i++)
-                    if (rows.Raw(extra[2], i).Length > 0)
-                        DiLink.Execute("UPDATE [" + rows.TableName + "] SET " + string.Join(", ", fields.Select(f => "[" + f.Name + "] = " + (rows.Raw(f.Name, i).Length == 0 ? "NULL" : Literal(f, rows.Raw(f.Name, i))))) +
-                                       " WHERE [" + extra[2] + "] = " + Literal(rows.Fields.Item(extra[2]), rows.Raw(extra[2], i)));
+                    if (rows.Raw(extra[2], i).Length > 0) Update(rows, i, extra[2]);
             }
             return KeyXml(key, keyValue);
+        }
+
+        /// <summary>A user table's window writes the table's rows back as shown (a row with no code is left out).</summary>
+        private static string SaveUserTable(Form form)
+        {
+            ((Matrix)form.Items.Item("3").Specific).FlushToDataSource();
+            var rows = form.DataSources.DBDataSources.Item(0);
+            DiLink.Execute("DELETE FROM [" + rows.TableName + "]");
+            for (int i = 0; i < rows.Size; i++)
+                if (rows.Raw("Code", i).Length > 0) Insert(rows, i);
+            return "";
+        }
+
+        /// <summary>Writes record <paramref name="record"/> of the data source as a new row of its table.</summary>
+        private static void Insert(DBDataSource source, int record)
+        {
+            var values = source.Fields.Cast<Field>().Where(f => source.Raw(f.Name, record).Length > 0).ToList();
+            DiLink.Execute("INSERT INTO [" + source.TableName + "] (" + string.Join(", ", values.Select(f => "[" + f.Name + "]")) + ") VALUES (" +
+                           string.Join(", ", values.Select(f => Literal(f, source.Raw(f.Name, record)))) + ")");
+        }
+
+        /// <summary>Writes record <paramref name="record"/> of the data source over its row (found by <paramref name="key"/>):
+        /// every field, so one emptied on the form is emptied in the database.</summary>
+        private static void Update(DBDataSource source, int record, string key)
+        {
+            var values = source.Fields.Cast<Field>().Where(f => f.Name != key).ToList();
+            DiLink.Execute("UPDATE [" + source.TableName + "] SET " + string.Join(", ", values.Select(f => "[" + f.Name + "] = " + (source.Raw(f.Name, record).Length == 0 ? "NULL" : Literal(f, source.Raw(f.Name, record))))) +
+                           " WHERE [" + key + "] = " + Literal(source.Fields.Item(key), source.Raw(key, record)));
         }
 
         /// <summary>The client's object key: the key field as XML (the journal entry's TransId as JdtNum,
@@ -537,13 +610,13 @@ namespace SAPbouiCOM
             { "43544", "Human Resources" }, { "43545", "Reports" }, { "43523", "Add-Ons" }, { "3333", "Exchange Rates and Indexes" },
             { "1281", "Find" }, { "1282", "Add" }, { "1283", "Remove" }, { "1284", "Cancel" }, { "1286", "Close" }, { "1288", "Next Record" },
             { "1289", "Previous Record" }, { "1290", "First Record" }, { "1291", "Last Record" }, { "1292", "Add Row" }, { "1293", "Delete Row" },
-            { "519", "Print Preview" }, { "520", "Print" }, { "526", "Exit" },
+            { "519", "Print Preview" }, { "520", "Print" }, { "526", "Exit" }, { "51200", "User-Defined Windows" },
         };
 
         private static readonly HashSet<string> Popups = new HashSet<string>
         {
             "512", "768", "40960", "1280", "5888", "43520", "4864", "1024", "43564", "3328", "1536", "2560", "2048", "2304", "43535",
-            "43537", "3072", "4352", "43543", "3584", "43544", "43545", "43523", "43540", "43525"
+            "43537", "3072", "4352", "43543", "3584", "43544", "43545", "43523", "43540", "43525", "51200"
         };
 
         public static void Create(Menus root)
@@ -552,18 +625,28 @@ namespace SAPbouiCOM
                 root.AddEx(new MenuCreationParams { UniqueID = uid, String = Titles[uid], Type = BoMenuType.mt_POPUP });
         }
 
-        /// <summary>A client menu an add-on names before anyone showed it: created where the client has it.</summary>
+        /// <summary>A client menu an add-on names before anyone showed it: created where the client has it. The
+        /// user-defined windows (51200, under Tools) hold an entry "NAME - Description" for each user table of no object.</summary>
         public static MenuItem OnDemand(Application application, string uid)
         {
             string title;
             if (!Titles.TryGetValue(uid, out title)) title = "Menu " + uid;
-            var parent = application.Menus.Item("43520").SubMenus;
-            return parent.AddEx(new MenuCreationParams { UniqueID = uid, String = title, Type = Popups.Contains(uid) ? BoMenuType.mt_POPUP : BoMenuType.mt_STRING });
+            var parent = application.Menus.Item(uid == "51200" ? "4864" : "43520").SubMenus;
+            var menu = parent.AddEx(new MenuCreationParams { UniqueID = uid, String = title, Type = Popups.Contains(uid) ? BoMenuType.mt_POPUP : BoMenuType.mt_STRING });
+            if (uid == "51200")
+                foreach (var row in DiLink.Query("SELECT TableName, Descr FROM OUTB WHERE IFNULL(ObjectType, 0) = 0 ORDER BY TableName").Rows)
+                    menu.SubMenus.AddEx(new MenuCreationParams { UniqueID = (51201 + menu.SubMenus.Count).ToString(CultureInfo.InvariantCulture), String = row[0] + " - " + row[1] });
+            return menu;
         }
 
         /// <summary>What the client does for its own menu entries.</summary>
         public static void Perform(Application application, string uid, Form active)
         {
+            if (application.Menus.Contains(uid) && application.Menus.Item(uid).Parent.Owner?.UID == "51200")
+            {
+                Actions.OpenSystemForm(application, "UDT_" + application.Menus.Item(uid).String.Split(' ')[0], null);
+                return;
+            }
             string formType = SystemForms.FormTypeOfMenu(uid);
             if (formType != null)
             {

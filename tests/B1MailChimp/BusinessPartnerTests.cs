@@ -24,7 +24,7 @@ namespace Tests.B1MailChimp
             Assert.Contains("listSubscribe L1 cid@b.example  Html False True True False", MailChimpData.Service.Calls);
         }
 
-        [Fact(Skip = "waits for the client stand-in to keep a value chosen in form 134's contact matrix in its data source (BusinessPartnerForm.cs:94 reads it)")]
+        [Fact]
         public void UnsubscribingAContactUnsubscribesItEverywhereAndResubscribingIsRefused()
         {
             MailChimpData.Service.Member("L1", "cid@b.example", "subscribed");

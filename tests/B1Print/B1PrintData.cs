@@ -36,7 +36,7 @@ namespace Tests.B1Print
             AddonFixture.Sql("INSERT INTO OCRD (CardCode, CardName, CardType, E_Mail) VALUES ('C1', 'Alfa', 'C', 'alfa@example.com')");
             AddonFixture.Sql("INSERT INTO OINV (DocEntry, DocNum, CardCode, CardName, DocDate, ObjType, Printed) VALUES (1, 1001, 'C1', 'Alfa', '2024-03-01', '13', 'N')");
             var addon = new AddonFixture();
-            foreach (var line in new[] { "menu BOY_85_Wizard", "set BOY_85_SWIZARD BOY_16 " + SharedFolder, "click BOY_85_SWIZARD BOY_35", "click BOY_85_SWIZARD BOY_89", "close BOY_SBO_DBIFI", "click BOY_85_SWIZARD BOY_50" })
+            foreach (var line in new[] { "menu BOY_85_Wizard", "set BOY_85_SWIZARD BOY_16 " + SharedFolder, "click BOY_85_SWIZARD BOY_35", "click BOY_85_SWIZARD BOY_114", "click BOY_85_SWIZARD BOY_89", "close BOY_SBO_DBIFI", "click BOY_85_SWIZARD BOY_50" })
             {
                 addon.Run(line);
             }

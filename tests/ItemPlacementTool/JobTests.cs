@@ -114,14 +114,56 @@ namespace Tests.ItemPlacementTool
             Assert.Equal("181", AddonFixture.Value("SELECT U_BOY_FTEX FROM [@BOY_IPT] WHERE Code = '181'"));
         }
 
-        [Fact(Skip = "waits for the client's user-defined windows menu 51200 (stub-queue3)")]
+        [Fact]
         public void DefineNewOpensTheLinkedTablesWindow()
         {
+            var changed = false;
+            SBO.DI.Metadata.UserDefinedTables.Add("BOY_SIZES", "Sizes", SAPbobsCOM.BoUTBTableType.bott_NoObject, ref changed);
+            var field = (SAPbobsCOM.UserFieldsMD)SBO.DI.Connection.SboCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oUserFields);
+            field.TableName = "ORDR";
+            field.Name = "BOY_SIZE";
+            field.Description = "Size";
+            field.LinkedTable = "BOY_SIZES";
+            field.Add();
+            _addon.Run("menu BOY_IPT_CONFIG");
+            _addon.Run("set BOY_IPT_CONFIG BOY_55 139");
+            _addon.Run("click BOY_IPT_CONFIG BOY_7");
+            foreach (var cell in new[] { "BOY_12b BOY_SZ", "BOY_12h ORDR", "BOY_12r U_BOY_SIZE" })
+            {
+                _addon.Run("set BOY_IPT_CONFIG BOY_12 1 " + cell);
+            }
+
+            _addon.Run("select BOY_IPT_CONFIG BOY_12 1 BOY_12g CB");
+            _addon.Run("click BOY_IPT_CONFIG 1");
+            _addon.Run("close BOY_IPT_CONFIG");
+
+            // "Define new" opens the table's window; the code saved there is chosen back on the order.
+            _addon.Run("open 139");
+            _addon.Run("select 139 BOY_SZ -DefNew-");
+            _addon.Run("set UDT_BOY_SIZES 3 1 Code XL");
+            _addon.Run("click UDT_BOY_SIZES 1");
+            var chosen = Ipt.Item("139", "BOY_SZ").Specific.Selected.Value;
+            _addon.Run("close UDT_BOY_SIZES");
+            _addon.Run("close 139");
+
+            Assert.Equal("XL|XL", AddonFixture.Value("SELECT Code FROM [@BOY_SIZES]") + "|" + chosen);
         }
 
-        [Fact(Skip = "waits for the client's choose-from-list window 9999 (stub-queue3)")]
+        [Fact]
         public void TheUniversalFunctionChooserOffersNew()
         {
+            _addon.Run("menu BOY_IPT_CONFIG");
+            _addon.Run("set BOY_IPT_CONFIG BOY_20 NOSUCH");
+            // The client opens its choose-from-list window (form type 9999) here; the module adds its New button.
+            _addon.Run("open 9999");
+            _addon.Run("click 9999 BOY_IPT_1");
+            var functions = Client.Application.Forms.ActiveForm;
+            var result = functions.DataSources.UserDataSources.Item("BOY_91").ValueEx + "|" + Client.Application.Forms.Cast<Form>().Any(f => f.TypeEx == "9999");
+            _addon.Run("close " + functions.UniqueID);
+            _addon.Run("close BOY_IPT_CONFIG");
+
+            // The list window is closed, the function form waits for a new function for the item.
+            Assert.Equal("BOY_20|False", result);
         }
     }
 }

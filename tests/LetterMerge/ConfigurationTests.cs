@@ -32,13 +32,13 @@ namespace Tests.LetterMerge
             Run("close BOY_20_LMC");
         }
 
-        [Fact(Skip = "waits for the client stand-in: DBDataSource.InsertRecord moves Offset to the new record (stub-queue3)")]
+        [Fact]
         public void AnAddedFileIsSavedAsATemplate()
         {
             Run("menu BOY_20_01");
             Run("set BOY_20_LMC BOY_05 " + TextFile);
             Run("click BOY_20_LMC BOY_03");
-            Run("set BOY_20_LMC BOY_01 4 C5 Added");
+            Run("set BOY_20_LMC BOY_01 5 C5 Added");
             Run("click BOY_20_LMC 1");
             Assert.Equal(TextFile, AddonFixture.Value("SELECT U_BOY_PATH FROM [@BOY_20_BFCFG] WHERE U_BOY_DESC = 'Added'"));
             Run("close BOY_20_LMC");

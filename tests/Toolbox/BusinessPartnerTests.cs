@@ -62,7 +62,7 @@ namespace Tests.Toolbox
             _addon.Close("134");
         }
 
-        [Fact(Skip = "Stand-in: after a successful update the item pressed after-event must come in OK mode, as the client's does")]
+        [Fact]
         public void NewPaymentTermsGoToTheOpenSalesOrders()
         {
             Configure("1:BOY_49");

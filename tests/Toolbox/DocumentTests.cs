@@ -73,7 +73,7 @@ namespace Tests.Toolbox
             _addon.Close("133");
         }
     
-        [Fact(Skip = "Stand-in: clicking an edit item (B1Item.Focus clicks it) must make it the form's active item, as the client's does")]
+        [Fact]
         public void FormsStartInTheNameField()
         {
             _addon.Configure("1:BOY_52", "2:BOY_53", "3:BOY_51");

@@ -128,6 +128,7 @@ namespace B1Print.View
                     }
                     else if (pVal.EventType == BoEventTypes.et_FORM_UNLOAD && _catchClose)
                     {
+                        _catchClose = false; // The unload after-event hands over the active form, not the wizard
                         HandleExecuteAction(eventForm);
                     }
                     else if (pVal.IsItemPressed(Button.NextButton, EventState.After) &&

@@ -9,7 +9,7 @@ namespace SBO.Businesslogic
         /// Fills the item-to-field maps, keyed by upper-cased header table and then by upper-cased
         /// item uid, in the form GenerateDataForNewVersionOfGetInformationMethod writes them. The
         /// marketing documents share one screen layout, so every document table gets the same map
-        /// of its header items.
+        /// of its header items; the business partner form (OCRD) maps its code and name.
         /// </summary>
         private static void BuildDataStructure(Dictionary<string, Dictionary<string, string>> data)
         {
@@ -36,6 +36,8 @@ namespace SBO.Businesslogic
                     {"29".ToUpperInvariant(), "DocTotal"},
                 });
             }
+
+            data.Add("OCRD", new Dictionary<string, string> { { "5", "CardCode" }, { "7", "CardName" } });
         }
     }
 }
