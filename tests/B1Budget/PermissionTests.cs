@@ -11,9 +11,9 @@ namespace Tests.B1Budget
             AddonFixture.Sql("DELETE FROM UPT1 WHERE PermId LIKE 'BOY_B1B%'");
             AddonFixture.Sql("DELETE FROM OUPT WHERE PermId LIKE 'BOY_B1B%'");
             // As the add-on does when a superuser starts it.
-            BudgetModule.Instance.SetupUserPermissionTree();
+            AddonFixture.Module(typeof(global::B1Budget.Module)).SetupUserPermissionTree();
             AddonFixture.Sql("UPDATE USR3 SET Permission = 'F' WHERE UserLink = 2 AND PermId = 'BOY_B1B_SETUP'");
-            BudgetModule.Instance.SetupUserPermissionTree();
+            AddonFixture.Module(typeof(global::B1Budget.Module)).SetupUserPermissionTree();
 
             Assert.Equal(new[] { "BOY_B1B_DIST|BOY_90_BUD_DIS", "BOY_B1B_ENTRY|BOY_90_BF", "BOY_B1B_ENTRY|BOY_90_BS", "BOY_B1B_ENTRY|BOY_90_BSD", "BOY_B1B_REPORT|BOY_90_BUD_REPORT", "BOY_B1B_SETUP|BOY_90_BSF" },
                          AddonFixture.Rows("SELECT PermId, FormType FROM UPT1 WHERE PermId LIKE 'BOY_B1B%' ORDER BY PermId, FormType"));

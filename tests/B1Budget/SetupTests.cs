@@ -82,14 +82,14 @@ namespace Tests.B1Budget
         [Fact]
         public void MenusAreIgnoredWithoutValidLicenceComponent()
         {
-            BudgetData.SetComponentStatus(SboLicenseStatus.NotValid);
+            AddonFixture.SetComponentStatus("BOY_BUDGET", SboLicenseStatus.NotValid);
             try
             {
                 _addon.Run("menu BOY_90_BUDGET_SETUP");
             }
             finally
             {
-                BudgetData.SetComponentStatus(SboLicenseStatus.Valid);
+                AddonFixture.SetComponentStatus("BOY_BUDGET", SboLicenseStatus.Valid);
             }
 
             Assert.DoesNotContain("BOY_90_BSF", _addon.Run("forms"));

@@ -5,31 +5,10 @@ using SAPbouiCOM;
 using SBO.QuariFen;
 using SBOLicense;
 
-[assembly: Tests.AddonModule(typeof(Tests.B1DocumentManager.DocumentManagerModule), "B1DocumentManager")]
+[assembly: Tests.AddonModule(typeof(B1DocumentManager.Module), "B1DocumentManager", "BOY_95_B1DM")]
 
 namespace Tests.B1DocumentManager
 {
-    /// <summary>
-    /// The module as 017_Config creates it: licensed, with its own product identifier.
-    /// </summary>
-    public class DocumentManagerModule : global::B1DocumentManager.Module
-    {
-        public DocumentManagerModule(AddonData addonData) : base(addonData)
-        {
-            ModuleLicenseCheck = true;
-            ModuleProductIdentifier = "BOY_95_B1DM";
-            Instance = this;
-        }
-
-        public static DocumentManagerModule Instance { get; private set; }
-
-        /// <summary>017 hands in the module itself, whose forms sit beside it.</summary>
-        public override void RegisterModuleFormsAutomatically(IModule callingModule)
-        {
-            base.RegisterModuleFormsAutomatically(new global::B1DocumentManager.Module(AddonData));
-        }
-    }
-
     /// <summary>
     /// Sets the module's licence component valid (the test's own call), makes the two root
     /// folders and fills the company once: customers, an item, an invoice and an activity with an
@@ -44,7 +23,7 @@ namespace Tests.B1DocumentManager
 
         public DocumentData()
         {
-            SetComponentStatus(SboLicenseStatus.Valid);
+            AddonFixture.SetComponentStatus("BOY_95_B1DM", SboLicenseStatus.Valid);
             if (_filled)
             {
                 return;
@@ -58,17 +37,6 @@ namespace Tests.B1DocumentManager
             AddonFixture.Sql("INSERT INTO OINV (DocEntry, DocNum, CardCode, CardName, DocDate, TaxDate, DocStatus, Comments, UserSign) VALUES (7, 1007, 'C1', 'Alfa', '2024-03-01', '2024-03-01', 'O', 'Spare wheels', 1)");
             AddonFixture.Sql("INSERT INTO OCLG (ClgCode, CardCode, AtcEntry) VALUES (1, 'C1', 5)");
             AddonFixture.Sql("INSERT INTO ATC1 (AbsEntry, Line, trgtPath, FileName, FileExt, Date) VALUES (5, 1, 'C:\\Attachments', 'Offer', 'pdf', '2024-05-02')");
-        }
-
-        /// <summary>The licence component of the module, set by the test's own call.</summary>
-        public static void SetComponentStatus(SboLicenseStatus status)
-        {
-            var components = Addon.License.Components;
-            if (!components.ContainsKey("BOY_95_B1DM"))
-            {
-                components["BOY_95_B1DM"] = new LicenseComponent();
-            }
-            typeof(LicenseComponent).GetProperty("Status").SetValue(components["BOY_95_B1DM"], status);
         }
 
         /// <summary>

@@ -12,29 +12,10 @@ using global::B1MailChimp.Control;
 using SBO.QuariFen;
 using SBOLicense;
 
-[assembly: Tests.AddonModule(typeof(Tests.B1MailChimp.MailChimpModule), "B1MailChimp")]
+[assembly: Tests.AddonModule(typeof(B1MailChimp.Module), "B1MailChimp", "BOY_MAILCHIMP")]
 
 namespace Tests.B1MailChimp
 {
-    /// <summary>The module as 017_Config creates it: licensed, with its own product identifier.</summary>
-    public class MailChimpModule : global::B1MailChimp.Module
-    {
-        public MailChimpModule(AddonData addonData) : base(addonData)
-        {
-            ModuleLicenseCheck = true;
-            ModuleProductIdentifier = "BOY_MAILCHIMP";
-            Instance = this;
-        }
-
-        public static MailChimpModule Instance { get; private set; }
-
-        /// <summary>The forms are found in the assembly of the module handed in: 017 hands in the module itself.</summary>
-        public override void RegisterModuleFormsAutomatically(IModule callingModule)
-        {
-            base.RegisterModuleFormsAutomatically(new global::B1MailChimp.Module(AddonData));
-        }
-    }
-
     /// <summary>
     /// The mailing-list service on this machine: an XML-RPC listener keeping lists, members (status, reason,
     /// merges), one interest grouping and the merge vars per list; the add-on reaches it through the setting
@@ -190,10 +171,7 @@ namespace Tests.B1MailChimp
 
         public MailChimpData()
         {
-            var components = Addon.License.Components;
-            if (!components.ContainsKey("BOY_MAILCHIMP"))
-                components["BOY_MAILCHIMP"] = new LicenseComponent();
-            typeof(LicenseComponent).GetProperty("Status").SetValue(components["BOY_MAILCHIMP"], SboLicenseStatus.Valid);
+            AddonFixture.SetComponentStatus("BOY_MAILCHIMP", SboLicenseStatus.Valid);
             Environment.SetEnvironmentVariable("MAILCHIMP_API_URL", Service.Url);
             if (AddonFixture.Value("SELECT COUNT(*) FROM OCRD WHERE CardCode = 'C1'") != "0")
                 return;

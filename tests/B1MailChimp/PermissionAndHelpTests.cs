@@ -19,7 +19,7 @@ namespace Tests.B1MailChimp
             AddonFixture.Sql("DELETE FROM UPT1 WHERE PermId LIKE 'BOY_B1MAILCHIMP%'");
             AddonFixture.Sql("DELETE FROM OUPT WHERE PermId LIKE 'BOY_B1MAILCHIMP%'");
             // As the add-on does when a superuser starts it.
-            MailChimpModule.Instance.SetupUserPermissionTree();
+            AddonFixture.Module(typeof(global::B1MailChimp.Module)).SetupUserPermissionTree();
 
             Assert.Equal(new[] { "BOY_B1MAILCHIMP_ASF|BOY_18_ADDSUB", "BOY_B1MAILCHIMP_CF|BOY_18_CONF", "BOY_B1MAILCHIMP_PF|BOY_18_PROF", "BOY_B1MAILCHIMP_RF|BOY_18_REPORT" },
                          AddonFixture.Rows("SELECT PermId, FormType FROM UPT1 WHERE PermId LIKE 'BOY_B1MAILCHIMP%' ORDER BY PermId"));

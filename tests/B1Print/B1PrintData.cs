@@ -22,7 +22,7 @@ namespace Tests.B1Print
 
         public B1PrintData()
         {
-            SetComponentStatus(SboLicenseStatus.Valid);
+            AddonFixture.SetComponentStatus("BOY_PRINT", SboLicenseStatus.Valid);
             Environment.SetEnvironmentVariable("CRYSTAL_PRINT_DIR", PrintFolder);
             if (_filled)
             {
@@ -40,17 +40,5 @@ namespace Tests.B1Print
             {
                 addon.Run(line);
             }
-        }
-
-        /// <summary>The licence component of the module, set by the test's own call.</summary>
-        public static void SetComponentStatus(SboLicenseStatus status)
-        {
-            var components = Addon.License.Components;
-            if (!components.ContainsKey("BOY_PRINT"))
-            {
-                components["BOY_PRINT"] = new LicenseComponent();
-            }
-            typeof(LicenseComponent).GetProperty("Status").SetValue(components["BOY_PRINT"], status);
-        }
-    }
+        }    }
 }

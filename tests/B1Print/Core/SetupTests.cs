@@ -45,9 +45,9 @@ namespace Tests.B1Print
             _addon.Run("open 133 1");
             var arguments = new FunctionActivationArguments("BOY") { CurrentForm = B1Form.GetFirstFormOfType("133") };
             File.Delete(B1PrintData.InvoicePdf);
-            B1PrintData.SetComponentStatus(SboLicenseStatus.NotValid);
+            AddonFixture.SetComponentStatus("BOY_PRINT", SboLicenseStatus.NotValid);
             B1PrintAndDeliveryLaunchController.B1PrintAndDeliveryCommand(arguments, "1|PDF");
-            B1PrintData.SetComponentStatus(SboLicenseStatus.Valid);
+            AddonFixture.SetComponentStatus("BOY_PRINT", SboLicenseStatus.Valid);
             Assert.False(File.Exists(B1PrintData.InvoicePdf));
             B1PrintAndDeliveryLaunchController.B1PrintAndDeliveryCommand(arguments, "1|PDF");
             Assert.True(File.Exists(B1PrintData.InvoicePdf));

@@ -18,14 +18,14 @@ namespace Tests.B1TimeTask
         public void MenusAreIgnoredWithoutValidLicenceComponent()
         {
             Assert.NotEqual(SboLicenseStatus.Ok, AddonFixture.StatusAfterCheck);
-            TimeTaskData.SetComponentStatus(SboLicenseStatus.NotValid);
+            AddonFixture.SetComponentStatus("BOY_38_B1TT", SboLicenseStatus.NotValid);
             try
             {
                 _addon.Run("menu BOY_38_TASK");
             }
             finally
             {
-                TimeTaskData.SetComponentStatus(SboLicenseStatus.Valid);
+                AddonFixture.SetComponentStatus("BOY_38_B1TT", SboLicenseStatus.Valid);
             }
 
             Assert.DoesNotContain("BOY_38_TASK", _addon.Run("forms"));

@@ -13,7 +13,7 @@ namespace Tests.B1TimeTask
     {
         public TimeTaskData()
         {
-            SetComponentStatus(SboLicenseStatus.Valid);
+            AddonFixture.SetComponentStatus("BOY_38_B1TT", SboLicenseStatus.Valid);
             // The client has the module's INV1 fields on every marketing document's lines (stand-in request queued).
             foreach (var table in new[] { "RDR1", "DLN1", "DRF1" })
             {
@@ -70,17 +70,5 @@ namespace Tests.B1TimeTask
             AddonFixture.Sql(string.Format("INSERT INTO [@BOY_38_ALLOC_EMP] (DocEntry, LineId, U_BOY_EMPID, U_BOY_HOURS) VALUES ({0}, 1, 1, 10)", docEntry));
             addon.Run("menu BOY_38_TT_REFRESH");
             return docEntry;
-        }
-
-        /// <summary>The licence component of the module, set by the test's own call.</summary>
-        public static void SetComponentStatus(SboLicenseStatus status)
-        {
-            var components = Addon.License.Components;
-            if (!components.ContainsKey("BOY_38_B1TT"))
-            {
-                components["BOY_38_B1TT"] = new LicenseComponent();
-            }
-            typeof(LicenseComponent).GetProperty("Status").SetValue(components["BOY_38_B1TT"], status);
-        }
-    }
+        }    }
 }
