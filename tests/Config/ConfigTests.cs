@@ -5,7 +5,7 @@ namespace Tests.Config
 {
     /// <summary>
     /// Once: the configuration form switches every module of the usability package on (all but
-    /// Account Balance), so that each creates its tables.
+    /// Account Balance) and B1 Print, so that each creates its tables.
     /// </summary>
     public class ConfigData
     {
@@ -14,9 +14,13 @@ namespace Tests.Config
         public ConfigData(AddonFixture addon)
         {
             if (_done) return;
+            // B1 Print too (its licence component set by the test's own call): the overview reads its tables.
+            AddonFixture.SetComponentStatus("BOY_PRINT", SBOLicense.SboLicenseStatus.Valid);
             addon.Run("menu BOY_B1UP_CONFIG");
             addon.Run("click BOY_B1UP_CONFIG BOY_94");
             addon.Run("click BOY_B1UP_CONFIG BOY_7");
+            addon.Run("click BOY_B1UP_CONFIG BOY_14_2");
+            addon.Run("click BOY_B1UP_CONFIG BOY_32");
             addon.Run("click BOY_B1UP_CONFIG 1");
             addon.Run("close BOY_B1UP_CONFIG");
             _done = true;

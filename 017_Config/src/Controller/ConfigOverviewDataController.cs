@@ -118,9 +118,7 @@ namespace Config.Controller
             AddB1Search(searchModel, result);
             AddMakeItemsReadOnly(searchModel, result);
             AddTabControl(searchModel, result);
-            // B1 Print is a licensed component: its tables exist only once its module is switched on.
-            if (Module.SubModules.GetByUid("BOY_B1PRINT").Activated)
-                AddB1PrintAndDelivery(searchModel, result);
+            AddB1PrintAndDelivery(searchModel, result);
 
             return result;
         }
