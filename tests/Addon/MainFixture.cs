@@ -27,17 +27,7 @@ namespace Tests.Start
             Client.ReadStandardInput = false;
 
             var main = typeof(SBO.MainClass).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
-            var thread = _thread = new Thread(() => main.Invoke(null, null)) { IsBackground = true };
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            // The add-on runs on a temporary licence until its own check has ended.
-            while (thread.IsAlive && (SBO.QuariFen.Addon.License == null || SBO.QuariFen.Addon.License.IsLicenseTemporary))
-            {
-                Thread.Sleep(100);
-            }
-
-            Assert.True(thread.IsAlive, "The add-on did not start (see its event log)");
-
+            _thread = AddonFixture.Start(() => main.Invoke(null, null));
             StatusAfterCheck = SBO.QuariFen.Addon.License.Status;
             AddonFixture.SetLicenseStatus(SboLicenseStatus.Ok);
         }

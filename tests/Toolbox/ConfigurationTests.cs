@@ -32,10 +32,10 @@ namespace Tests.Toolbox
             var file = Path.Combine(AddonFixture.Folder, "toolbox.xml");
             _addon.Configure("1:BOY_23", "set FORM BOY_30 12");
             _addon.Do("menu BOY_TOOLBOX_CONFIG");
-            Assert.Contains("Export complete", _addon.AnswerFileDialog("click BOY_TOOLBOX_CONFIG BOY_66", "toolbox.xml"));
+            Assert.Contains("Export complete", AddonFixture.AnswerDialog("click BOY_TOOLBOX_CONFIG BOY_66", "toolbox.xml"));
             File.WriteAllText(file, File.ReadAllText(file).Replace("<BpPasswordLenght>12<", "<BpPasswordLenght>20<"));
 
-            Assert.Contains("Import complete", _addon.AnswerFileDialog("click BOY_TOOLBOX_CONFIG BOY_65", "toolbox.xml"));
+            Assert.Contains("Import complete", AddonFixture.AnswerDialog("click BOY_TOOLBOX_CONFIG BOY_65", "toolbox.xml"));
             _addon.Do("click BOY_TOOLBOX_CONFIG 1");
             _addon.Close("BOY_TOOLBOX_CONFIG");
             Assert.Equal("20", Stored("U_BOY_PWL"));
@@ -43,7 +43,7 @@ namespace Tests.Toolbox
             // A file of another kind changes nothing.
             File.WriteAllText(file, "<OTHER><BpPasswordLenght>30</BpPasswordLenght></OTHER>");
             _addon.Do("menu BOY_TOOLBOX_CONFIG");
-            Assert.Contains("does not appear to be a valid", _addon.AnswerFileDialog("click BOY_TOOLBOX_CONFIG BOY_65", "toolbox.xml"));
+            Assert.Contains("does not appear to be a valid", AddonFixture.AnswerDialog("click BOY_TOOLBOX_CONFIG BOY_65", "toolbox.xml"));
             Assert.Equal("20", Tool.Form("BOY_TOOLBOX_CONFIG").DataSources.DBDataSources.Item("@BOY_TOOLBOX_CONFIG").GetValue("U_BOY_PWL", 0));
             _addon.Close("BOY_TOOLBOX_CONFIG");
         }

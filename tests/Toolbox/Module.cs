@@ -232,39 +232,5 @@ namespace Tests.Toolbox
             File.Delete(Launched);
             return text;
         }
-
-        /// <summary>
-        /// Runs a command that shows a file dialog and answers it with a file name in the dialog's folder
-        /// (the test folder), as its user does: types the name, presses Open or Save. (A name wider than
-        /// the box scrolls it, which can hang Mono's X11 forms.)
-        /// </summary>
-        public static string AnswerFileDialog(this AddonFixture addon, string command, string name)
-        {
-            var answerer = new Thread(() =>
-            {
-                for (int i = 0; i < 300; i++, Thread.Sleep(100))
-                {
-                    try
-                    {
-                        var dialog = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.Visible && f.Controls.OfType<System.Windows.Forms.Button>().Any(b => b.Text == "Open" || b.Text == "Save"));
-                        if (dialog == null) continue;
-                        dialog.Invoke(new Action(() =>
-                        {
-                            dialog.Controls.OfType<System.Windows.Forms.ComboBox>().First(c => c.GetType() == typeof(System.Windows.Forms.ComboBox) && c.DropDownStyle == System.Windows.Forms.ComboBoxStyle.DropDown).Text = name;
-                            dialog.Controls.OfType<System.Windows.Forms.Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
-                        }));
-                        return;
-                    }
-                    catch (InvalidOperationException)
-                    {
-                        // the open forms changed while they were read
-                    }
-                }
-            }) { IsBackground = true };
-            answerer.Start();
-            var output = addon.Run(command);
-            answerer.Join();
-            return output;
-        }
     }
 }
