@@ -102,6 +102,8 @@ namespace SAPbobsCOM
             if (string.IsNullOrEmpty(UserName))
                 UserName = Convert.ToString(Scalar("SELECT USER_CODE FROM OUSR ORDER BY INTERNAL_K LIMIT 1"));
             CompanyDB = Path.GetFileNameWithoutExtension(_db.DataSource ?? DatabasePath);
+            // the database server the company lives on (the SQL Server stand-in): setting COMPANY_SERVER
+            if (string.IsNullOrEmpty(Server)) Server = Environment.GetEnvironmentVariable("COMPANY_SERVER");
             return SetError(0, "");
         }
 

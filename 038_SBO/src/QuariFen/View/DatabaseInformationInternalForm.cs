@@ -68,7 +68,7 @@ namespace SBO.QuariFen.View
             var form = B1Form.GetFromXml(FormType);
             if (form != null) return form;
 
-            form = new B1Form(SboTranslation.DatabaseInformation, FormType, BoFormBorderStyle.fbs_Fixed, width: 330, height: 140);
+            form = new B1Form(SboTranslation.DatabaseInformation, FormType, BoFormBorderStyle.fbs_Fixed, width: 330, height: 140, addOkAndCancelButtons: true);
 
             form.UserDatasources.Add(Userdatasource.Username, BoDataType.dt_SHORT_TEXT, 254);
             form.UserDatasources.Add(Userdatasource.Password, BoDataType.dt_SHORT_TEXT, 254);
