@@ -26,31 +26,31 @@ namespace SBOLicense
         /// Stands in while the licence check runs. It grants nothing: until the server's licence
         /// has been read it counts as not answered (Timeout).
         /// </summary>
-        public static License CreateTemporaryValidLicense()
+        public static License CreateTemporaryValidLicense(string productIdentifier, string productName)
         {
-            var license = CreateLicense(SboLicenseStatus.Timeout, "License check has not finished");
+            var license = CreateLicense(SboLicenseStatus.Timeout, "License check has not finished", productIdentifier, productName);
             license.IsLicenseTemporary = true;
             return license;
         }
 
-        public static License CreateNotValidLicense(string reason)
+        public static License CreateNotValidLicense(string productIdentifier, string productName, string reason)
         {
-            return CreateLicense(SboLicenseStatus.NotValid, reason);
+            return CreateLicense(SboLicenseStatus.NotValid, reason, productIdentifier, productName);
         }
 
-        public static License CreateLicenseDoesNotExistLicense(string reason)
+        public static License CreateLicenseDoesNotExistLicense(string productIdentifier, string productName, string reason)
         {
-            return CreateLicense(SboLicenseStatus.LicenseDoesNotExist, reason);
+            return CreateLicense(SboLicenseStatus.LicenseDoesNotExist, reason, productIdentifier, productName);
         }
 
-        public static License CreateTimeoutLicense(string reason)
+        public static License CreateTimeoutLicense(string productIdentifier, string productName, string reason)
         {
-            return CreateLicense(SboLicenseStatus.Timeout, reason);
+            return CreateLicense(SboLicenseStatus.Timeout, reason, productIdentifier, productName);
         }
 
-        private static License CreateLicense(SboLicenseStatus status, string reason)
+        private static License CreateLicense(SboLicenseStatus status, string reason, string productIdentifier = null, string productName = null)
         {
-            return new License { Status = status, InvalidReasonText = reason };
+            return new License { Status = status, InvalidReasonText = reason, ProductIdentifier = productIdentifier, ProductName = productName };
         }
 
         public static void SetLicenseAsTimedOut(License license)
