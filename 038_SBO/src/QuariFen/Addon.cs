@@ -278,7 +278,7 @@ namespace SBO.QuariFen
 					// A temporary valid licence is set first so modules work while the online
 					// check runs in the background. The event dispatchers treat any status other
 					// than Ok as unlicensed.
-					License = LicenseController.CreateTemporaryValidLicense();
+					License = LicenseController.CreateTemporaryValidLicense(AddonData.ProductIdentifier, AddonData.AddonHumanName);
 
 					var timer = new System.Timers.Timer(TimeSpan.FromMinutes(5).TotalMilliseconds);
 					timer.Elapsed += SecondaryCheckOfLicense;
@@ -290,7 +290,7 @@ namespace SBO.QuariFen
 				}
 				else
 				{
-					License = LicenseController.CreateNotValidLicense("No License check");
+					License = LicenseController.CreateNotValidLicense(AddonData.ProductIdentifier, AddonData.AddonHumanName, "No License check");
 				}
 
 				StartMemoryCleaner();
@@ -413,7 +413,7 @@ namespace SBO.QuariFen
 
 		internal static void DoASecondLicenseCheck()
 		{
-			License = LicenseController.CreateTemporaryValidLicense();
+			License = LicenseController.CreateTemporaryValidLicense(AddonData.ProductIdentifier, AddonData.AddonHumanName);
 
 			// Each call creates a new five-minute timer. A timer is not kept or disposed after it
 			// stops.
@@ -947,7 +947,7 @@ namespace SBO.QuariFen
 					if(encryptedString == string.Empty)
 					{
 						//License does not exist
-						License = LicenseController.CreateLicenseDoesNotExistLicense(SboTranslation.LicenseDoesNotExist);
+						License = LicenseController.CreateLicenseDoesNotExistLicense(AddonData.ProductIdentifier, AddonData.AddonHumanName, SboTranslation.LicenseDoesNotExist);
 						Log.WriteDefaultLogEntry("License check: Got empty result from license server -> License does not exist", LogEntryType.Warning);
 
 						var status = CreateDemoLicenseForm.OpenForm(AddonData.ProductIdentifier);
@@ -974,7 +974,7 @@ namespace SBO.QuariFen
 
 				    if (encryptedString == string.Empty)
 				    {
-				        License = LicenseController.CreateTimeoutLicense(String.Format("{0} (Reason: {1})",
+				        License = LicenseController.CreateTimeoutLicense(AddonData.ProductIdentifier, AddonData.AddonHumanName, String.Format("{0} (Reason: {1})",
 				                                                                       String.Format(
 				                                                                           SboTranslation.
 				                                                                               CouldNotRetreiveALicense,
@@ -1102,7 +1102,7 @@ namespace SBO.QuariFen
 			}
 			catch (Exception exception)
 			{
-				License = LicenseController.CreateNotValidLicense(exception.Message);
+				License = LicenseController.CreateNotValidLicense(AddonData.ProductIdentifier, AddonData.AddonHumanName, exception.Message);
 				Log.WriteDefaultLogEntry("License check: failed to pass license check - " + License.InvalidReasonText, LogEntryType.Warning);
 				Log.WriteDefaultLogEntry(exception.ToString(), LogEntryType.Warning);
 				Notification.MessageBox(String.Format(SboTranslation.FailedToPassLicenseCheck, AddonData.ProductIdentifier, License.InvalidReasonText, installationId));
