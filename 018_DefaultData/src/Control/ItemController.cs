@@ -61,9 +61,9 @@ namespace DefaultData.Control
                     itemSetter.SetEditTextValue("153", config.PackagePurchaseQuantity, 0);
                 }
                 itemSetter.SetComboBoxValue("117", config.CustomsGroup, -1);
-                // "-1" means no purchase tax. The combo is written directly without a pane switch,
+                // Blank means no purchase tax. The combo is written directly without a pane switch,
                 // and only while it is visible.
-                if (config.PurchaseTax != "-1")
+                if (!string.IsNullOrEmpty(config.PurchaseTax))
                 {
                     var purchaseTaxCombo = eventForm.ComboBoxes["149"];
                     if (purchaseTaxCombo.Visible)
@@ -78,7 +78,7 @@ namespace DefaultData.Control
                 {
                     itemSetter.SetEditTextValue("157", config.PackageSalesQuantity, 0);
                 }
-                if (config.SalesTax != "-1")
+                if (!string.IsNullOrEmpty(config.SalesTax))
                 {
                     var salesTaxCombo = eventForm.ComboBoxes["69"];
                     if (salesTaxCombo.Visible)

@@ -113,7 +113,7 @@ namespace DefaultData.Model
         public int CustomsGroup { get; internal set; }
 
         /// <summary>
-        /// "-1" means no purchase tax and is skipped.
+        /// Blank means no purchase tax and is skipped.
         /// </summary>
         [B1Field("U_BOY_PTAX")]
         public string PurchaseTax { get; internal set; }
@@ -131,7 +131,7 @@ namespace DefaultData.Model
         public double PackageSalesQuantity { get; internal set; }
 
         /// <summary>
-        /// "-1" means no sales tax and is skipped.
+        /// Blank means no sales tax and is skipped.
         /// </summary>
         [B1Field("U_BOY_STAX")]
         public string SalesTax { get; internal set; }
