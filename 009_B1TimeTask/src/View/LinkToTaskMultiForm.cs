@@ -184,6 +184,7 @@ namespace B1TimeTask.View
                     // allLines.First(). Anything that runs between the two must leave at least one
                     // line in the list.
                     TaskController.CreateTaskFromWizard(ref allLines);
+                    TaskController.RefreshCache();
 
                     var parentFormUid = eventForm.UserDatasources[UserdataSource.ParentFormUid].ValueAsString;
                     if (B1Form.IsFormOpen(parentFormUid, false))

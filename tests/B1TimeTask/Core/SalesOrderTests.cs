@@ -61,6 +61,27 @@ namespace Tests.B1TimeTask
         }
 
         [Fact]
+        public void LinkToTaskRightAfterTheMultiLinkChoosesTheTaskItCreated()
+        {
+            var order = Order("O", "NULL", "NULL");
+            _addon.Run("open 139 " + order);
+            _addon.Run("rightclick 139");
+            _addon.Run("menu BOY_38_ORDER_LINE_ADDM");
+            _addon.Run("set BOY_38_LTTM BOY_G1 0 BOY_DT1c Y");
+            _addon.Run("set BOY_38_LTTM BOY_G1 0 BOY_DT1h 1");
+            _addon.Run("answer 1");
+            _addon.Run("click BOY_38_LTTM BOY_BT1");
+            _addon.Run("rightclick 139 38 2 1");
+            _addon.Run("menu BOY_38_ORDER_LINE_ADD");
+            _addon.Run("click BOY_TASK_CHOOSE BOY_2 0");
+            _addon.Run("click BOY_TASK_CHOOSE 1");
+
+            var lines = AddonFixture.Rows("SELECT U_BOY_38_TASK_ID FROM RDR1 WHERE DocEntry = " + order);
+            Assert.NotEqual("", lines[0]);
+            Assert.Equal(new[] { lines[0], lines[0] }, lines);
+        }
+
+        [Fact]
         public void RemoveLinkToTaskClearsTheTaskOfTheLine()
         {
             var order = Order("O", TimeTaskData.Task(_addon, "Cabling").ToString());
