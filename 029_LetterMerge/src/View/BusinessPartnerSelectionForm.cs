@@ -594,7 +594,7 @@ namespace LetterMerge.View
                         var cb = eventForm.ComboBoxes[BusinessPartnerSelectionForm.ComboBoxes.Template];
                         cb.Clear();
                         cb.SetValidValues(businessPartnerSelectionController.GetBusinessPartnerSelectionsAsValidValues());
-                        cb.SelectByValue(name);
+                        cb.SelectByValue(businessPartnerSelection.Code);
                     }
                     else
                     {
