@@ -72,7 +72,7 @@ namespace SAPbobsCOM
         public Recordset GetBPList(BoCardTypes CardType) { return Query("SELECT CardCode, CardName FROM OCRD WHERE CardType = @p0 ORDER BY CardCode", CardTypes.Code(CardType)); }
         public Recordset GetItemList() { return Query("SELECT ItemCode, ItemName FROM OITM ORDER BY ItemCode"); }
         public Recordset GetWareHouseList() { return Query("SELECT WhsCode, WhsName FROM OWHS ORDER BY WhsCode"); }
-        public Recordset GetContactEmployees(string CardCode) { return Query("SELECT Name, CntctCode FROM OCPR WHERE CardCode = @p0", CardCode); }
+        public Recordset GetContactEmployees(string CardCode) { return Query("SELECT CntctCode, Name FROM OCPR WHERE CardCode = @p0", CardCode); }
         public Recordset GetTableList() { return Query("SELECT name AS TableName FROM sqlite_master WHERE type = 'table' ORDER BY name"); }
         public Recordset GetTableFieldList(string TableName) { return Query("SELECT name AS FieldName, type AS FieldType FROM pragma_table_info(@p0)", TableName); }
 
