@@ -1583,7 +1583,7 @@ namespace RecurringInvoices.View
                 // Only a new customer choice selects the default contact; loading a saved template
                 // keeps the stored contact person.
                 if (selectDefault)
-                    contactPersonCode.SelectByValue(bp.ContactPerson);
+                    contactPersonCode.SelectByDescription(bp.ContactPerson);
             }
             else
             {
