@@ -463,6 +463,12 @@ namespace SAPbobsCOM
             {
                 if (line.Count == 0) continue;
                 _lines.Current = line;
+                // A line with an item but no price, total or base document gets the price of the partner's price list
+                if (!line.ContainsKey("Price") && !line.ContainsKey("PriceBefDi") && !line.ContainsKey("LineTotal") && !line.ContainsKey("BaseEntry"))
+                {
+                    var listPrice = Company.Scalar("SELECT Price FROM ITM1 WHERE ItemCode = @p0 AND PriceList = (SELECT ListNum FROM OCRD WHERE CardCode = @p1)", _lines.S("ItemCode"), S("CardCode"));
+                    if (listPrice != null) line["PriceBefDi"] = listPrice;
+                }
                 // Price is the unit price (PriceBefDi) less the line's discount; the line total is quantity times price
                 double discount = _lines.D("DiscPrcnt");
                 if (!line.ContainsKey("Price") && line.ContainsKey("PriceBefDi")) line["Price"] = _lines.D("PriceBefDi") * (1 - discount / 100);

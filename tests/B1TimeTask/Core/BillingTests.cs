@@ -31,7 +31,7 @@ namespace Tests.B1TimeTask
             _addon.Run("answer 1");
             Assert.Contains("Creating of invoices completed", _addon.Run("click BOY_38_BILL_WIZ BOY_28"));
             var invoice = AddonFixture.Value("SELECT MAX(DocEntry) FROM OINV WHERE CardCode = 'C2'");
-            Assert.Equal(new[] { "TIME|4|" + task }, AddonFixture.Rows("SELECT ItemCode, Quantity, U_BOY_38_TASK_ID FROM INV1 WHERE DocEntry = " + invoice));
+            Assert.Equal(new[] { "TIME|4|100|400|" + task }, AddonFixture.Rows("SELECT ItemCode, Quantity, Price, LineTotal, U_BOY_38_TASK_ID FROM INV1 WHERE DocEntry = " + invoice));
             Assert.Equal("Y|" + invoice + "|13", AddonFixture.Value("SELECT U_BOY_INV || '|' || U_BOY_DE || '|' || U_BOY_DOTY FROM [@BOY_38_TIMEREG_EX] WHERE U_BOY_TASKFK = '" + task + "'"));
         }
 
