@@ -33,6 +33,14 @@ namespace SAPbouiCOM
         internal int FocusRow { get; set; } = -1;
         internal int FocusColumn { get; set; } = -1;
 
+        /// <summary>The column (of a client matrix: document lines, addresses) whose entry in the last row makes the client
+        /// add an empty row for the next entry; the empty row at the end is no row of the data source. Null for a matrix
+        /// that holds the rows it is given.</summary>
+        internal string NewRowColumn { get; set; }
+
+        /// <summary>What the client fills in a row when its entry in NewRowColumn makes it a row (before the next row is added).</summary>
+        internal Action<int> RowEntered { get; set; }
+
         /// <summary>Adds <paramref name="count"/> rows after row <paramref name="position"/> (-1: at the end).</summary>
         public void AddRow(int count = 1, int position = -1)
         {
@@ -51,21 +59,27 @@ namespace SAPbouiCOM
             for (int i = 0; i < _selected.Count; i++) if (_selected[i] > row) _selected[i]--;
         }
 
+        /// <summary>Removes the rows (a client matrix keeps its empty row for the next entry).</summary>
         public void Clear()
         {
             foreach (var column in Columns.All) column.ClearRows();
             _rowCount = 0;
             _selected.Clear();
+            if (NewRowColumn != null) AddRow();
         }
 
-        /// <summary>Fills the rows from the data source the bound columns share.</summary>
+        /// <summary>Fills the rows from the data source the bound columns share (then a client matrix's empty row).</summary>
         public void LoadFromDataSource()
         {
+            string newRowColumn = NewRowColumn;
+            NewRowColumn = null;
             Clear();
+            NewRowColumn = newRowColumn;
             int rows = 0;
             foreach (var column in Columns.All) rows = Math.Max(rows, column.SourceRowCount());
             AddRow(rows, -1);
             foreach (var column in Columns.All) column.LoadRows(rows);
+            if (NewRowColumn != null) AddRow();
         }
 
         public void LoadFromDataSourceEx(bool keepSelection = false)
@@ -79,7 +93,9 @@ namespace SAPbouiCOM
         public void FlushToDataSource()
         {
             var sizedSources = new HashSet<object>();
-            foreach (var column in Columns.All) column.FlushRows(_rowCount, sizedSources);
+            int rows = _rowCount;
+            if (NewRowColumn != null && rows > 0 && Columns.Item(NewRowColumn).GetCell(rows - 1).Length == 0) rows--;
+            foreach (var column in Columns.All) column.FlushRows(rows, sizedSources);
         }
 
         /// <summary>Copies row <paramref name="row"/> into the data sources the columns are bound to: a user
@@ -525,6 +541,16 @@ namespace SAPbouiCOM
         }
 
         public string Get() => _column.GetCell(_row - 1);
-        public void Set(string value) => _column.SetCell(_row - 1, value);
+
+        /// <summary>Sets the cell; an entry in the new-row column of a client matrix's last row makes that row a row and adds
+        /// an empty one.</summary>
+        public void Set(string value)
+        {
+            _column.SetCell(_row - 1, value);
+            var matrix = _column.Matrix;
+            if (_column.UniqueID != matrix.NewRowColumn || _row != matrix.RowCount || string.IsNullOrEmpty(value)) return;
+            matrix.RowEntered?.Invoke(_row);
+            matrix.AddRow();
+        }
     }
 }

@@ -1,7 +1,8 @@
 // Stand-in for the ERP client's UI API (SAPbouiCOM): the client's own forms and menus. A client
 // form opens on demand (by form type, menu or linked object) with a title, the buttons "1" and "2"
-// and, for the forms listed here, header items (edit texts, combo boxes, static texts) and a lines
-// matrix bound to the company database's tables. Records of these forms and of forms of user-defined
+// and, for the forms listed here, the items the jobs read (edit texts, combo boxes, static texts,
+// buttons, folders, matrices) bound to the company database's tables; a document's lines matrix
+// takes typed lines. Records of these forms and of forms of user-defined
 // objects are found, browsed, loaded and saved here.
 using System;
 using System.Collections.Generic;
@@ -17,13 +18,16 @@ namespace SAPbouiCOM
             public string Type, Title, Menu, ObjectType, Table, Key, Lines;
             // "uid:Field" an edit text, "uid:Field:combo" a combo box, "uid::static" a static text (no field: unbound),
             // "uid:Field:check" a check box, "uid::folder" a folder, "uid:Field:option:VALUE" an option button (the buttons of
-            // one field are a group)
+            // one field are a group), "uid::button[:CAPTION]" a button
             public string[] Header = new string[0];
             // "Table:Field": a data source holding the rows whose Field is the record's key; "Table:" all rows;
             // "Table:Field:RowKey": rows written back by their own key when the record is updated
             public string[] Sources = new string[0];
-            // "uid:Table:col=Field,…" a matrix over a data source; "pane:uid,…" items shown on one pane only
+            // "uid:Table:col=Field,…[:COL]" a matrix over a data source (no table: unbound columns) that, with COL, adds
+            // an empty row when COL of its last row is filled; "pane:uid,…" items shown on one pane only
             public string[] Matrices = new string[0], Panes = new string[0];
+            // "uid:top:height" items the client draws larger than a line
+            public string[] Sizes = new string[0];
         }
 
         /// <summary>The valid values of client combo boxes ("formType/uid"): value=description|… or a query.</summary>
@@ -41,6 +45,7 @@ namespace SAPbouiCOM
             { "134/81", "SELECT ListNum, ListName FROM OPLN ORDER BY ListNum" },
             { "134/283", "SELECT HldCode, HldCode FROM OHLD ORDER BY HldCode" },
             { "134/76", "Y=Liable|N=Exempt|E=EU" },
+            { "134/75", "SELECT GroupNum, PymntGroup FROM OCTG ORDER BY GroupNum" },
             { "150/39", "SELECT ItmsGrpCod, ItmsGrpNam FROM OITB ORDER BY ItmsGrpCod" },
             { "150/214", "I=Items|L=Labor|T=Travel" },
             { "150/249", "B=Backflush|M=Manual" },
@@ -48,10 +53,26 @@ namespace SAPbouiCOM
             { "150/35", "SELECT TrnspCode, TrnspName FROM OSHP ORDER BY TrnspCode" },
             { "150/149", "SELECT Code, Name FROM OVTG WHERE Category = 'I' ORDER BY Code" },
             { "150/69", "SELECT Code, Name FROM OVTG WHERE Category = 'O' ORDER BY Code" },
+            { "150/75", "SELECT UnitCode, UnitName FROM OLGT ORDER BY UnitCode" },
+            { "150/51", "SELECT UnitCode, UnitName FROM OLGT ORDER BY UnitCode" },
+            { "document/3", "I=Item|S=Service" },
+            { "document/20", "SELECT SlpCode, SlpName FROM OSLP ORDER BY SlpCode" },
+            { "document/47", "SELECT GroupNum, PymntGroup FROM OCTG ORDER BY GroupNum" },
+            { "document/157", "SELECT PrjCode, PrjName FROM OPRJ ORDER BY PrjCode" },
+            { "document/121", "SELECT TrnspCode, TrnspName FROM OSHP ORDER BY TrnspCode" },
+            { "document/120", "SELECT Code, Name FROM OIDC ORDER BY Code" },
             { "866/13", "1=January|2=February|3=March|4=April|5=May|6=June|7=July|8=August|9=September|10=October|11=November|12=December" },
         };
 
-        private static readonly string[] DocumentHeader = { "4:CardCode", "54:CardName", "8:DocNum", "10:DocDate", "12:DocDueDate", "14:NumAtCard", "16:Comments", "29:DocTotal" };
+        // item or service document (3), contact person (85), sales employee (20), project (157), payment terms (47), numbering
+        // series (88), shipping type (121), indicator (120), discount (24), the accounting folder (138)
+        private static readonly string[] DocumentHeader = { "4:CardCode", "54:CardName", "8:DocNum", "10:DocDate", "12:DocDueDate", "14:NumAtCard", "16:Comments", "29:DocTotal",
+            "3:DocType:combo", "85:CntctCode:combo", "20:SlpCode:combo", "157:Project:combo", "47:GroupNum:combo", "88:Series:combo", "121:TrnspCode:combo",
+            "120:Indicator:combo", "24:DiscPrcnt", "138::folder" };
+
+        // the payment means: folders checks (3, matrix 28 with the amount 7), bank transfer (4: account 26, sum 34), credit card (5) and
+        // cash (6: sum 38); the outgoing form's account 32, the overall amount 12 and in foreign currency 46
+        private static readonly string[] PaymentMeansHeader = { "3::folder", "4::folder", "5::folder", "6::folder", "26:", "32:", "34:", "38:", "12:", "46:" };
 
         // the payment's partner is a customer (option 56) or a vendor (57)
         private static readonly string[] PaymentHeader = { "5:CardCode", "32:CardName", "3:DocNum", "10:DocDate", "26:Comments", "56:DocType:option:C", "57:DocType:option:S" };
@@ -66,9 +87,14 @@ namespace SAPbouiCOM
                     "5:CardCode", "7:CardName", "40:CardType:combo", "43:Phone1", "60:E_Mail", "79:BankCountr:combo", "121:BankCode:combo", "89:DflAccount:combo",
                     "119:DflBranch", "210000436::static", "210000435:DflBankKey:combo", "117:CntctPrsn", "3::folder", "9::folder", "16:GroupCode:combo", "11:Currency:combo",
                     "102:ShipType:combo", "222:ProjectCod", "345:", "430:LangCode:combo", "97:IntrstRate", "81:ListNum:combo", "83:Discount", "85:CreditLine",
-                    "87:DebtLine", "283::combo", "215:BankCountr:combo", "209:BankCode:combo", "124:DflAccount:combo", "76:VatStatus:combo", "183:ECVatGroup"
+                    "87:DebtLine", "283::combo", "215:BankCountr:combo", "209:BankCode:combo", "124:DflAccount:combo", "76:VatStatus:combo", "183:ECVatGroup",
+                    "41:LicTradNum", "394:IntrntSite", "75:GroupNum:combo", "115::button:Set as Default", "271::button"
                 },
-                Sources = new[] { "OCRB:CardCode", "OPYM:", "OCPR:CardCode:CntctCode" }
+                Sources = new[] { "OCRB:CardCode", "OPYM:", "OCPR:CardCode:CntctCode", "CRD1:CardCode" },
+                // the addresses: their list (69) and their fields (178: name, street, city, zip code, state, country)
+                Matrices = new[] { "69::", "178:CRD1:1=Address,2=Street,4=City,5=ZipCode,7=State,8=Country:1" },
+                // "Set as Default" (115) under the contact persons
+                Panes = new[] { "3:115" }
             },
             new Known
             {
@@ -78,7 +104,10 @@ namespace SAPbouiCOM
                     "5:ItemCode", "7:ItemName", "39:ItmsGrpCod:combo", "163::folder", "214:ItemType:combo", "42:AssetItem:check", "14:InvntItem:check",
                     "13:SellItem:check", "12:PrchseItem:check", "172:Phantom:check", "249:IssueMthd:combo", "114:FirmCode:combo", "35:ShipType:combo",
                     "16:CardCode", "20:BuyUnitMsr", "151:", "153:", "117::combo", "149::combo", "55:", "155:", "157:", "69::combo", "251:InvntryUom",
-                    "83:ByWh:check", "88:", "90:MinLevel", "213:MaxLevel"
+                    "83:ByWh:check", "88:", "90:MinLevel", "213:MaxLevel",
+                    // the sales (66, 54, 61, 67, 71; volume unit 75) and purchase (37, 10, 99, 38, 47; volume unit 51)
+                    // dimensions beside button 112
+                    "112::button", "66:", "54:", "61:", "67:", "71:", "75::combo", "37:", "10:", "99:", "38:", "47:", "51::combo"
                 }
             },
             Document("149", "Sales Quotation", "2049", "23", "OQUT", "QUT1"),
@@ -115,6 +144,17 @@ namespace SAPbouiCOM
                 Panes = new[] { "1:10", "2:21,22", "6:67", "7:75,76,77,230000096,12,1320000158" }
             },
             new Known { Type = "60213", Title = "Layouts" },
+            new Known { Type = "146", Title = "Payment Means", Header = PaymentMeansHeader, Matrices = new[] { "28::7=:7" } },
+            new Known { Type = "196", Title = "Payment Means", Header = PaymentMeansHeader, Matrices = new[] { "28::7=:7" } },
+            // the report type (3, the first chosen) and its caption (10000041)
+            new Known { Type = "152", Title = "Open Items List", Header = new[] { "3::combo", "10000041::static" } },
+            // the folders of the table format (4), the row format (5) and the document (6)
+            new Known { Type = "998", Title = "Form Settings", Header = new[] { "4::folder", "5::folder", "6::folder" } },
+            // the query (3), the button beside it (16) and the result (7) below
+            new Known { Type = "110", Title = "Query Generator", Header = new[] { "3:", "16::button", "7:" }, Sizes = new[] { "7:150:200" } },
+            new Known { Type = "65088", Title = "Line Details", Header = new[] { "5:" } },
+            // the documents of the printing selection (A/R invoices): matrix 3, row number 0, number 1, customer 4, key 6
+            new Known { Type = "191", Title = "Document Printing", Sources = new[] { "OINV:" }, Matrices = new[] { "3:OINV:0=,1=DocNum,4=CardCode,6=DocEntry" } },
             new Known { Type = "0", Title = "System Message" },
             new Known { Type = "169", Title = "Main Menu" },
         };
@@ -188,34 +228,55 @@ namespace SAPbouiCOM
                     : kind == "option" ? BoFormItemTypes.it_OPTION_BUTTON : kind == "check" ? BoFormItemTypes.it_CHECK_BOX
                     : kind == "folder" ? BoFormItemTypes.it_FOLDER : kind == "button" ? BoFormItemTypes.it_BUTTON : BoFormItemTypes.it_EDIT);
                 if (kind == "option") item.ValOn = parts[3];
+                if (kind == "button" && parts.Length > 3) item.Caption = parts[3];
                 // unbound option buttons are one group
                 var firstOption = form.Items.All.FirstOrDefault(i => i.Type == BoFormItemTypes.it_OPTION_BUTTON && i != item && !i.DataBind.DataBound);
                 if (kind == "option" && parts[1].Length == 0 && firstOption != null) ((OptionBtn)item.Specific).GroupWith(firstOption.UniqueID);
+                // the folders of a form are one group
+                var firstFolder = form.Items.All.FirstOrDefault(i => i.Type == BoFormItemTypes.it_FOLDER && i != item);
+                if (kind == "folder" && firstFolder != null) ((Folder)item.Specific).GroupWith(firstFolder.UniqueID);
                 item.Top = top;
                 item.Left = 120;
                 top += 15;
                 if (hasTable && parts[1].Length > 0 && form.DataSources.DBDataSources.Item(known.Table).Fields.Cast<Field>().Any(f => f.Name.Equals(parts[1], StringComparison.OrdinalIgnoreCase)))
                     item.DataBind.SetBound(true, known.Table, parts[1]);
-                if (kind == "combo") LoadComboValues(form.TypeEx, item);
+                if (kind == "combo") LoadComboValues(known, item);
             }
-            if (known == null || known.Table == null)
+            if (known == null)
             {
                 form.Mode = BoFormMode.fm_OK_MODE;
                 return;
             }
-            form.BusinessObject.Type = known.ObjectType ?? "";
+            if (known.Table != null) form.BusinessObject.Type = known.ObjectType ?? "";
             foreach (var source in known.Sources)
                 if (TryAddSource(form, source.Split(':')[0]) && source.EndsWith(":")) form.DataSources.DBDataSources.Item(source.Split(':')[0]).Query();
             if (form.TypeEx == "134") ContactPersons(form);
             foreach (var parts in known.Matrices.Select(m => m.Split(':')))
             {
                 var matrix = (Matrix)form.Items.Add(parts[0], BoFormItemTypes.it_MATRIX).Specific;
-                foreach (var col in parts[2].Split(',').Select(c => c.Split('=')))
-                    matrix.Columns.Add(col[0], BoFormItemTypes.it_EDIT).DataBind.SetBound(true, parts[1], col[1]);
+                foreach (var col in parts[2].Split(',').Where(c => c.Length > 0).Select(c => c.Split('=')))
+                {
+                    var column = matrix.Columns.Add(col[0], BoFormItemTypes.it_EDIT);
+                    if (parts[1].Length > 0 && col[1].Length > 0) column.DataBind.SetBound(true, parts[1], col[1]);
+                }
+                if (parts.Length > 3) matrix.NewRowColumn = parts[3];
+                matrix.Clear();
             }
             foreach (var pane in known.Panes.Select(p => p.Split(':')))
                 foreach (var uid in pane[1].Split(','))
                     form.Items.Item(uid).FromPane = form.Items.Item(uid).ToPane = int.Parse(pane[0], CultureInfo.InvariantCulture);
+            foreach (var size in known.Sizes.Select(p => p.Split(':')))
+            {
+                form.Items.Item(size[0]).Top = int.Parse(size[1], CultureInfo.InvariantCulture);
+                form.Items.Item(size[0]).Height = int.Parse(size[2], CultureInfo.InvariantCulture);
+            }
+            if (known.Table == null)
+            {
+                form.Mode = BoFormMode.fm_OK_MODE;
+                foreach (var matrix in form.BoundMatrices) matrix.LoadFromDataSource();
+                if (form.TypeEx == "152") ((ComboBox)form.Items.Item("3").Specific).Select(0);
+                return;
+            }
             if (known.Lines != null && TryAddSource(form, known.Lines))
             {
                 var matrixItem = form.Items.Add("38", BoFormItemTypes.it_MATRIX);
@@ -224,8 +285,11 @@ namespace SAPbouiCOM
                 matrixItem.Width = 540;
                 var matrix = (Matrix)matrixItem.Specific;
                 var fields = form.DataSources.DBDataSources.Item(known.Lines).Fields.Cast<Field>().Select(f => f.Name).ToList();
-                // the row status (40) and a column for each user field of the lines
-                foreach (var col in new[] { "0:LineNum", "1:ItemCode", "3:Dscription", "11:Quantity", "14:Price", "21:LineTotal", "40:LineStatus" }
+                // the partner's catalog number (2), the bar code (4), discount (15), tax code (18), warehouse (24), sales employee
+                // (27), distribution rule (30), project (31), the row status (40), the row type (257) and a column for each user
+                // field of the lines
+                foreach (var col in new[] { "0:LineNum", "1:ItemCode", "2:SubCatNum", "3:Dscription", "4:CodeBars", "11:Quantity", "14:Price", "15:DiscPrcnt",
+                                            "18:VatGroup", "21:LineTotal", "24:WhsCode", "27:SlpCode", "30:OcrCode", "31:Project", "40:LineStatus", "257:LineType" }
                          .Concat(fields.Where(f => f.StartsWith("U_", StringComparison.OrdinalIgnoreCase)).Select(f => f + ":" + f)))
                 {
                     var parts = col.Split(':');
@@ -234,9 +298,44 @@ namespace SAPbouiCOM
                     var field = fields.FirstOrDefault(f => f.Equals(parts[1], StringComparison.OrdinalIgnoreCase));
                     if (field != null) column.DataBind.SetBound(true, known.Lines, field);
                 }
+                // a line is typed into the empty row at the end; entering its item adds the next
+                matrix.NewRowColumn = "1";
+                matrix.RowEntered = row => EnteredLine(matrix, row);
+                matrix.Clear();
+                if (known.ObjectType != null)
+                    foreach (var objectType in new[] { "2", "4", "171" })
+                        form.ChooseFromLists.Add(new ChooseFromListCreationParams { UniqueID = objectType, ObjectType = objectType });
             }
             form.Mode = BoFormMode.fm_ADD_MODE;
             if (hasTable) form.DataSources.DBDataSources.Item(known.Table).InsertRecord(0);
+            if (hasTable && known.Lines != null) NewDocument(form, known);
+        }
+
+        /// <summary>A new document is an item document (3) in the first numbering series of its object (88).</summary>
+        private static void NewDocument(Form form, Known known)
+        {
+            var header = form.DataSources.DBDataSources.Item(known.Table);
+            header.SetValue("DocType", header.Offset, "I");
+            var series = form.Items.Item("88").ValidValues;
+            if (series.Count > 0) header.SetValue("Series", header.Offset, series.Item(0).Value);
+        }
+
+        /// <summary>What the client fills in a document line when its item is entered, where the line has none yet: the
+        /// row type (257, a regular line), the item's description (3) and the quantity 1 (11).</summary>
+        private static void EnteredLine(Matrix matrix, int row)
+        {
+            Action<string, Func<string>> fill = (uid, value) =>
+            {
+                var column = matrix.Columns.Item(uid);
+                if (column.GetCell(row - 1).Length == 0) column.SetCell(row - 1, value());
+            };
+            fill("257", () => "R");
+            fill("3", () =>
+            {
+                var item = DiLink.Query("SELECT ItemName FROM OITM WHERE ItemCode = '" + matrix.Columns.Item("1").GetCell(row - 1).Replace("'", "''") + "'").Rows;
+                return item.Count == 0 ? "" : Convert.ToString(item[0][0], CultureInfo.InvariantCulture);
+            });
+            fill("11", () => "1");
         }
 
         /// <summary>A user table's window (form type UDT_NAME, from menu 51200): matrix "3" over the table's rows, a
@@ -322,13 +421,18 @@ namespace SAPbouiCOM
             return true;
         }
 
-        /// <summary>A client combo box's valid values: fixed ones, the rows of a query, or (year) the years around this one.</summary>
-        private static void LoadComboValues(string formType, Item combo)
+        /// <summary>A client combo box's valid values: fixed ones, the rows of a query, (year) the years around this one, a
+        /// document's numbering series or (open items list) the kinds of document.</summary>
+        private static void LoadComboValues(Known known, Item combo)
         {
-            string values;
+            string values, formType = known.Type;
             if (formType == "866" && combo.UniqueID == "12")
                 for (int year = DateTime.Today.Year - 25; year <= DateTime.Today.Year + 5; year++) combo.ValidValues.Add(year.ToString(CultureInfo.InvariantCulture), year.ToString(CultureInfo.InvariantCulture));
-            else if (!ComboValues.TryGetValue(formType + "/" + combo.UniqueID, out values)) return;
+            else if (known.Lines != null && combo.UniqueID == "88") combo.ValidValues.LoadSeries(known.ObjectType, BoSeriesMode.sf_Add);
+            else if (formType == "152" && combo.UniqueID == "3")
+                foreach (var document in Forms.Where(f => f.Lines != null))
+                    combo.ValidValues.Add((combo.ValidValues.Count + 1).ToString(CultureInfo.InvariantCulture), document.Title);
+            else if (!ComboValues.TryGetValue(formType + "/" + combo.UniqueID, out values) && (known.Lines == null || !ComboValues.TryGetValue("document/" + combo.UniqueID, out values))) return;
             else if (values.StartsWith("SELECT", StringComparison.Ordinal))
             {
                 foreach (var row in DiLink.Query(values).Rows)

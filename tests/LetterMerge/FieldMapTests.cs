@@ -17,7 +17,7 @@ namespace Tests.LetterMerge
 
         private static string MergeFields(string cardCode)
         {
-            OpenPartner(cardCode, "");
+            OpenPartner(cardCode);
             Run("click 134 BOY_20_LM");
             Run("select BOY_20_LM BOY_02 T4");
             Run("click BOY_20_LM BOY_20");

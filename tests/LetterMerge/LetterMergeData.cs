@@ -1,5 +1,4 @@
 using System.IO;
-using SAPbouiCOM;
 using Xunit;
 
 [assembly: Tests.AddonModule(typeof(LetterMerge.Module), "LetterMerge")]
@@ -50,17 +49,11 @@ namespace Tests.LetterMerge
             AddonFixture.Sql("INSERT INTO CRD1 (CardCode, Address, AdresType, City) VALUES ('C1', 'B1', 'B', 'Oslo')");
         }
 
-        /// <summary>Opens the partner on form 134 and gives the form the contact person field "117" the client shows (not yet on the stand-in's 134).</summary>
-        public static void OpenPartner(string cardCode, string contact)
+        /// <summary>Opens the partner on form 134 and empties its contact person field "117", so the merge form chooses none.</summary>
+        public static void OpenPartner(string cardCode)
         {
             Run("open 134 " + cardCode);
-            var form = Client.Application.Forms.ActiveForm;
-            if (!System.Linq.Enumerable.Any(System.Linq.Enumerable.Range(0, form.Items.Count), i => form.Items.Item(i).UniqueID == "117"))
-            {
-                form.Items.Add("117", BoFormItemTypes.it_EDIT);
-            }
-
-            ((EditText)form.Items.Item("117").Specific).Value = contact;
+            Run("set 134 117 \"\"");
         }
 
         /// <summary>The text of the one merged document the attachments folder holds, read and then removed.</summary>
@@ -74,7 +67,7 @@ namespace Tests.LetterMerge
 
         public static string Run(string line)
         {
-            return Client.Execute(line);
+            return SAPbouiCOM.Client.Execute(line);
         }
     }
 }

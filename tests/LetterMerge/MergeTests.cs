@@ -10,7 +10,7 @@ namespace Tests.LetterMerge
         [Fact]
         public void SingleMergeFillsTheTemplateAndSavesAnActivityWithTheMergedDocument()
         {
-            OpenPartner("C1", "");
+            OpenPartner("C1");
             Assert.Contains("BOY_20_LM opened", Run("click 134 BOY_20_LM"));
             Assert.Contains("BOY_01 edit = \"C1\"", Run("show BOY_20_LM"));
             Run("click BOY_20_LM BOY_30");
@@ -26,7 +26,7 @@ namespace Tests.LetterMerge
         [Fact]
         public void TheTemplateFileCanBeAttachedToTheActivity()
         {
-            OpenPartner("C2", "");
+            OpenPartner("C2");
             Run("click 134 BOY_20_LM");
             Run("click BOY_20_LM BOY_37");
             Run("select BOY_20_LM BOY_25 1");
@@ -40,13 +40,23 @@ namespace Tests.LetterMerge
         [Fact]
         public void AMissingOrNonWordTemplateIsRefused()
         {
-            OpenPartner("C1", "");
+            OpenPartner("C1");
             Run("click 134 BOY_20_LM");
             Run("select BOY_20_LM BOY_02 T2");
             Assert.Contains("a.doc The specified file does not exist", Run("click BOY_20_LM BOY_05"));
             Run("select BOY_20_LM BOY_02 T3");
             Assert.Contains("letter.txt Invalid file extension", Run("click BOY_20_LM BOY_05"));
             Run("close BOY_20_LM");
+            Run("close 134");
+        }
+
+        [Fact]
+        public void PartnerFormGetsTheButtonLeftOfItsOwn()
+        {
+            var output = Run("open 134 C1");
+            var form = SAPbouiCOM.Client.Application.Forms.ActiveForm;
+            Assert.Equal(form.Items.Item("271").Top, form.Items.Item("BOY_20_LM").Top);
+            Assert.DoesNotContain("[message]", output);
             Run("close 134");
         }
 

@@ -36,15 +36,7 @@ namespace Tests.QuickCreate
         public static string Open(AddonFixture addon, string formType)
         {
             addon.Run("open " + formType);
-            var form = Client.Application.Forms.ActiveForm;
-            if (formType == "133")
-            {
-                // The client's document has its empty last line; the stand-in's opens with none.
-                form.DataSources.DBDataSources.Item("INV1").InsertRecord(0);
-                ((Matrix)form.Items.Item("38").Specific).AddRow();
-            }
-
-            return form.UniqueID;
+            return Client.Application.Forms.ActiveForm.UniqueID;
         }
 
         /// <summary>The user presses End (character 35) in an item or a matrix cell of a form.</summary>

@@ -1,4 +1,3 @@
-using SAPbouiCOM;
 using Xunit;
 
 namespace Tests.RecurringInvoices
@@ -14,33 +13,33 @@ namespace Tests.RecurringInvoices
             Company.Fill();
         }
 
-        /// <summary>
-        /// Opens A/R invoice 500 on form 133 with the header items and line columns the client's
-        /// invoice form has and the client stand-in leaves out.
-        /// </summary>
+        /// <summary>Opens A/R invoice 500 (of items or of services) on form 133.</summary>
         private void OpenInvoice(string docType)
         {
             AddonFixture.Sql("DELETE FROM OINV WHERE DocEntry = 500");
             AddonFixture.Sql("DELETE FROM INV1 WHERE DocEntry = 500");
             AddonFixture.Sql("INSERT INTO OINV (DocEntry, DocNum, DocType, CardCode, CardName, NumAtCard, Comments, CntctCode, SlpCode, Project, GroupNum, Series, DiscPrcnt, TrnspCode, Indicator, DocCur) " +
                              "VALUES (500, 500, '" + docType + "', 'C100', 'Alfa A/S', 'REF-9', 'Support [Month]', 11, 3, '', 1, 7, 5, 2, 'IN', 'DKK')");
-            AddonFixture.Sql("INSERT INTO INV1 (DocEntry, LineNum, ItemCode, Dscription, Quantity, PriceBefDi, Price, DiscPrcnt, VatGroup, Currency, WhsCode, OcrCode, Project, SlpCode, LineTotal) VALUES " +
-                             "(500, 0, 'SUP', 'Support agreement', 2, 100, 90, 10, 'S1', 'DKK', '01', '', '', 3, 180), " +
-                             "(500, 1, 'HOST', 'Hosting', 1, 40, 40, 0, 'S1', 'DKK', '01', '', '', 3, 40)");
+            AddonFixture.Sql("INSERT INTO INV1 (DocEntry, LineNum, LineType, ItemCode, Dscription, Quantity, PriceBefDi, Price, DiscPrcnt, VatGroup, Currency, WhsCode, OcrCode, Project, SlpCode, LineTotal) VALUES " +
+                             "(500, 0, 'R', 'SUP', 'Support agreement', 2, 100, 90, 10, 'S1', 'DKK', '01', '', '', 3, 180), " +
+                             "(500, 1, 'R', 'HOST', 'Hosting', 1, 40, 40, 0, 'S1', 'DKK', '01', '', '', 3, 40)");
             _addon.Run("open 133 500");
-            var form = Client.Application.Forms.ActiveForm;
-            foreach (var header in new[] { "3:DocType", "85:CntctCode", "20:SlpCode", "47:GroupNum", "88:Series", "121:TrnspCode", "120:Indicator" })
+        }
+
+        [Fact]
+        public void InvoiceWithTwoLinesIsTypedThroughItsForm()
+        {
+            _addon.Run("open 133");
+            foreach (var line in new[] { "set 133 4 C100", "set 133 38 1 1 SUP", "set 133 38 1 11 2", "set 133 38 1 14 100", "set 133 38 2 1 HOST", "set 133 38 2 14 40" })
             {
-                ((ComboBox)form.Items.Add(header.Split(':')[0], BoFormItemTypes.it_COMBO_BOX).Specific).DataBind.SetBound(true, "OINV", header.Split(':')[1]);
+                _addon.Run(line);
             }
-            ((EditText)form.Items.Add("157", BoFormItemTypes.it_EDIT).Specific).DataBind.SetBound(true, "OINV", "Project");
-            ((EditText)form.Items.Add("24", BoFormItemTypes.it_EDIT).Specific).DataBind.SetBound(true, "OINV", "DiscPrcnt");
-            var matrix = (Matrix)form.Items.Item("38").Specific;
-            foreach (var line in new[] { "257:ItemCode", "18:VatGroup", "24:WhsCode", "30:OcrCode", "31:Project", "27:SlpCode", "15:DiscPrcnt" })
-            {
-                matrix.Columns.Add(line.Split(':')[0], BoFormItemTypes.it_EDIT).DataBind.SetBound(true, "INV1", line.Split(':')[1]);
-            }
-            matrix.LoadFromDataSource();
+            Assert.Contains("Operation completed successfully", _addon.Run("click 133 1"));
+            _addon.CloseAll("133");
+
+            var docEntry = AddonFixture.Value("SELECT MAX(DocEntry) FROM OINV WHERE CardCode = 'C100'");
+            Assert.Equal(new[] { "0|R|SUP|Support agreement|2|100", "1|R|HOST|Hosting|1|40" },
+                AddonFixture.Rows("SELECT LineNum, LineType, ItemCode, Dscription, Quantity, Price FROM INV1 WHERE DocEntry = " + docEntry + " ORDER BY LineNum"));
         }
 
         [Fact]

@@ -54,11 +54,11 @@ namespace Tests.Toolbox
         {
             Configure("1:BOY_46");
             _addon.Open("134");
-            _addon.Do("set 134 178 1 1 \"Strandvej 5\"", "set 134 178 1 5 2900");
+            _addon.Do("set 134 178 1 2 \"Strandvej 5\"", "set 134 178 1 5 2900");
             Assert.Contains("Address export successfull", _addon.RightClickAndPick("134", "69", "BOY_TOOLBOX_ADSE"));
             _addon.Open("134");
             Assert.Contains("Address import successful", _addon.RightClickAndPick("134", "69", "BOY_TOOLBOX_ADSI"));
-            Assert.Equal("Strandvej 5|2900", Addresses.Columns.Item("1").Cells.Item(1).Specific.Value + "|" + Addresses.Columns.Item("5").Cells.Item(1).Specific.Value);
+            Assert.Equal("Strandvej 5|2900", Addresses.Columns.Item("2").Cells.Item(1).Specific.Value + "|" + Addresses.Columns.Item("5").Cells.Item(1).Specific.Value);
             _addon.Close("134");
         }
 
@@ -106,6 +106,16 @@ namespace Tests.Toolbox
                 Assert.Equal(2, service.Calls);
                 Assert.Equal("US123", AddonFixture.Value("SELECT LicTradNum FROM OCRD WHERE CardCode = 'L1'"));
             }
+            _addon.Close("134");
+        }
+
+        [Fact]
+        public void CheckAfterTheVatCheckRunsOnSave()
+        {
+            Configure("1:BOY_50", "1:BOY_73", "select FORM BOY_74 E");
+            _addon.Open("134");
+            Assert.Contains("No contact person was entered", _addon.Do("set 134 5 C7", "set 134 7 Seven", "click 134 1"));
+            Assert.Equal("0", AddonFixture.Value("SELECT COUNT(*) FROM OCRD WHERE CardCode = 'C7'"));
             _addon.Close("134");
         }
 

@@ -63,13 +63,13 @@ namespace Tests.Toolbox
             AddonFixture.Sql("INSERT INTO OSLP (SlpCode, SlpName, U_BOY_50_BRKO) VALUES (4, 'Sales', 'manager')");
             _addon.Configure("1:BOY_55", "2:BOY_56");
             _addon.Open("133");
-            Assert.Equal("U_BOY_TB_0=N", Conditions("CFL2"));
-            Assert.Equal("U_BOY_TB_0=N", Conditions("CFL4"));
-            Assert.Equal("", Conditions("CFL171"));
+            Assert.Equal("U_BOY_TB_0=N", Conditions("2"));
+            Assert.Equal("U_BOY_TB_0=N", Conditions("4"));
+            Assert.Equal("", Conditions("171"));
 
             _addon.Configure("1:BOY_67");
             _addon.Open("133");
-            Assert.Equal("SlpCode=4 U_BOY_TB_0=N", Conditions("CFL2"));
+            Assert.Equal("SlpCode=4 U_BOY_TB_0=N", Conditions("2"));
             _addon.Close("133");
         }
 

@@ -23,7 +23,7 @@ namespace Tests.Toolbox
         /// <summary>Where programs the add-on starts (a browser, a mail or PDF viewer) write their arguments.</summary>
         public static readonly string Launched = Path.Combine(AddonFixture.Folder, "launched.txt");
 
-        /// <summary>Countries, partners, items, accounts and sales orders, once per test process.</summary>
+        /// <summary>Countries, partners, items, units, accounts, sales orders and their numbering series, once per test process.</summary>
         public static void Seed()
         {
             if (_seeded) return;
@@ -33,6 +33,8 @@ namespace Tests.Toolbox
                              "('10001', 'Alfa A/S', 'C', 'DK', 1, 'alfa@example.com', 'www.alfa.example', 'N'), ('10007', 'Hidden ApS', 'C', 'DK', 1, '', '', 'Y'), " +
                              "('L1', 'Lead', 'L', 'US', 1, '', '', 'N'), ('70001', 'Supplier', 'S', 'DE', 1, '', '', 'N')");
             AddonFixture.Sql("INSERT INTO OITM (ItemCode, ItemName, U_BOY_TB_0) VALUES ('1001', 'Chair', 'N'), ('1002', 'Table', 'N'), ('99999', 'Misc', 'N'), ('A-1', 'Lamp', 'Y')");
+            AddonFixture.Sql("INSERT INTO OLGT (UnitCode, UnitName) VALUES (1, 'cm'), (4, 'm')");
+            AddonFixture.Sql("INSERT INTO NNM1 (ObjectCode, Series, SeriesName) VALUES ('17', 1, 'Primary')");
             AddonFixture.Sql("INSERT INTO OCRG (GroupCode, GroupName, GroupType) VALUES (100, 'Customers', 'C')");
             AddonFixture.Sql("INSERT INTO OCTG (GroupNum, PymntGroup) VALUES (1, 'Net 8'), (2, 'Net 30')");
             AddonFixture.Sql("INSERT INTO ORDR (DocEntry, DocNum, CardCode, GroupNum, DocStatus) VALUES (1, 1, '10001', 1, 'O'), (2, 2, '10001', 1, 'O'), (3, 3, '10001', 1, 'C')");
@@ -54,72 +56,13 @@ namespace Tests.Toolbox
                 System.Diagnostics.Process.Start("chmod", "+x " + script).WaitForExit();
             }
             Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
-            // The client's forms have more items than the stand-in builds: they are there before the add-on sees the form load.
-            var handlers = typeof(Application).GetField("ItemEvent", BindingFlags.Instance | BindingFlags.NonPublic);
-            handlers.SetValue(Client.Application, Delegate.Combine(new _IApplicationEvents_ItemEventEventHandler(ClientItems), (Delegate)handlers.GetValue(Client.Application)));
         }
 
-        private static void ClientItems(string formUid, ref ItemEvent pVal, out bool bubble)
-        {
-            bubble = true;
-            if (pVal.EventType == BoEventTypes.et_FORM_LOAD && pVal.BeforeAction) AddClientItems(Client.Application.Forms.Item(formUid));
-        }
-
-        /// <summary>Items of the client's forms the functions use: "uid:type[:table.field[:values]]".</summary>
-        public static void AddClientItems(Form form)
-        {
-            string[] items;
-            switch (form.TypeEx)
-            {
-                case "134": items = new[] { "41:edit:OCRD.LicTradNum", "394:edit:OCRD.IntrntSite", "75:combo:OCRD.GroupNum:1/2", "69:edit", "178:matrix" }; break;
-                case "150": items = new[] { "112:button", "75:combo::1/4", "51:combo::1/4", "66:edit", "37:edit", "54:edit", "10:edit", "61:edit", "99:edit", "67:edit", "38:edit", "71:edit", "47:edit" }; break;
-                case "998": items = new[] { "4:folder", "5:folder", "6:folder" }; break;
-                case "110": items = new[] { "3:edit", "16:button", "7:edit" }; break;
-                case "146": items = new[] { "3:folder", "4:folder", "5:folder", "6:folder", "26:edit", "34:edit", "38:edit", "12:edit", "46:edit" }; break;
-                case "152": items = new[] { "3:combo::2/4/11", "10000041:static" }; break;
-                case "65088": items = new[] { "5:edit" }; break;
-                case "0": items = new[] { "1:button" }; break;
-                default:
-                    var header = SBO.ID.FormType.IsSalesOrPurchaseDocument(form.TypeEx) ? SBO.ID.Table.GetFromFormType(form.TypeEx) : null;
-                    items = header == null ? new string[0] : new[] { "3:combo:" + header + ".DocType:I/S", "88:combo", "138:static" };
-                    break;
-            }
-            foreach (var spec in items.Select(i => i.Split(':')).Where(i => !form.Items.Cast<Item>().Any(x => x.UniqueID == i[0])))
-            {
-                var type = spec[1] == "edit" ? BoFormItemTypes.it_EDIT : spec[1] == "combo" ? BoFormItemTypes.it_COMBO_BOX : spec[1] == "button" ? BoFormItemTypes.it_BUTTON
-                    : spec[1] == "folder" ? BoFormItemTypes.it_FOLDER : spec[1] == "static" ? BoFormItemTypes.it_STATIC : BoFormItemTypes.it_MATRIX;
-                var item = form.Items.Add(spec[0], type);
-                item.Visible = spec[0] != "88"; // the series shows only when the company has several
-                if (spec.Length > 2 && spec[2].Length > 0) ((dynamic)item.Specific).DataBind.SetBound(true, spec[2].Split('.')[0], spec[2].Split('.')[1]);
-                if (spec.Length > 3) foreach (var value in spec[3].Split('/')) ((ComboBox)item.Specific).ValidValues.Add(value, "Value " + value);
-                if (type != BoFormItemTypes.it_MATRIX) continue;
-                var matrix = (Matrix)item.Specific;
-                foreach (var column in new[] { "1", "8", "5", "4", "7" }) matrix.Columns.Add(column, BoFormItemTypes.it_EDIT);
-                matrix.AddRow();
-            }
-            // The lines of a document also show the description and the warehouse.
-            if (form.Items.Cast<Item>().Any(x => x.UniqueID == "38") && form.Items.Item("38").Type == BoFormItemTypes.it_MATRIX)
-            {
-                var lines = (Matrix)form.Items.Item("38").Specific;
-                foreach (var column in new[] { "2:Dscription", "4:WhsCode" }.Select(c => c.Split(':')).Where(c => lines.Columns.Cast<Column>().All(x => x.UniqueID != c[0])))
-                    lines.Columns.Add(column[0], BoFormItemTypes.it_EDIT).DataBind.SetBound(true, SBO.ID.Table.GetFromFormType(form.TypeEx).Substring(1) + "1", column[1]);
-            }
-            if (form.TypeEx == "133" && form.ChooseFromLists.Count == 0)
-                foreach (var objectType in new[] { "2", "4", "171" })
-                {
-                    var list = (ChooseFromListCreationParams)Client.Application.CreateObject(BoCreatableObjectType.cot_ChooseFromListCreationParams);
-                    list.UniqueID = "CFL" + objectType;
-                    list.ObjectType = objectType;
-                    form.ChooseFromLists.Add(list);
-                }
-        }
-
-        /// <summary>Opens a client form (on a record) with the client's items.</summary>
+        /// <summary>Opens a client form (on a record).</summary>
         public static Form Open(this AddonFixture addon, string formType, string key = "")
         {
             addon.Close(formType);
             addon.Run("open " + formType + " " + key);
-            AddClientItems(Form(formType));
             return Form(formType);
         }
 

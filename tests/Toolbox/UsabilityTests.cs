@@ -31,8 +31,6 @@ namespace Tests.Toolbox
         {
             _addon.Configure("7:BOY_70");
             var form = _addon.Open("110");
-            form.Items.Item("7").Top = 150;
-            form.Items.Item("7").Height = 200;
             _addon.Do("click 110 BOY_UP_MB");
             Assert.Equal(64, form.Items.Item("3").Height);
             Assert.Equal(150, form.Items.Item("7").Height);
