@@ -366,7 +366,7 @@ namespace SAPbouiCOM
         }
 
         /// <summary>Empties the form for a new record: its DB data sources hold one new record, the matrices
-        /// that show them no rows.</summary>
+        /// that show them no rows (a client matrix its empty row), a client document its defaults.</summary>
         internal static void NewRecord(Form form)
         {
             foreach (DBDataSource source in form.DataSources.DBDataSources)
@@ -375,6 +375,7 @@ namespace SAPbouiCOM
                 source.InsertRecord(0);
             }
             foreach (var matrix in form.BoundMatrices) matrix.Clear();
+            if (form.IsSystem) SystemForms.NewRecord(form);
         }
 
         private static bool SaveRecord(Form form, BoFormMode mode)

@@ -308,13 +308,15 @@ namespace SAPbouiCOM
             }
             form.Mode = BoFormMode.fm_ADD_MODE;
             if (hasTable) form.DataSources.DBDataSources.Item(known.Table).InsertRecord(0);
-            if (hasTable && known.Lines != null) NewDocument(form, known);
+            if (hasTable) NewRecord(form);
         }
 
         /// <summary>A new document is an item document (3) in the first numbering series of its object (88).</summary>
-        private static void NewDocument(Form form, Known known)
+        internal static void NewRecord(Form form)
         {
-            var header = form.DataSources.DBDataSources.Item(known.Table);
+            var known = Forms.FirstOrDefault(f => f.Type == form.TypeEx && f.Lines != null);
+            var header = known == null ? null : form.DataSources.DBDataSources.Find(known.Table);
+            if (header == null || header.Size == 0) return;
             header.SetValue("DocType", header.Offset, "I");
             var series = form.Items.Item("88").ValidValues;
             if (series.Count > 0) header.SetValue("Series", header.Offset, series.Item(0).Value);
