@@ -49,11 +49,11 @@ namespace Tests.LetterMerge
             AddonFixture.Sql("INSERT INTO CRD1 (CardCode, Address, AdresType, City) VALUES ('C1', 'B1', 'B', 'Oslo')");
         }
 
-        /// <summary>Opens the partner on form 134 and empties its contact person field "117", so the merge form chooses none.</summary>
-        public static void OpenPartner(string cardCode)
+        /// <summary>Opens the partner on form 134 and types its contact person into field "117" (none by default).</summary>
+        public static void OpenPartner(string cardCode, string contact = "")
         {
             Run("open 134 " + cardCode);
-            Run("set 134 117 \"\"");
+            Run("set 134 117 \"" + contact + "\"");
         }
 
         /// <summary>The text of the one merged document the attachments folder holds, read and then removed.</summary>
