@@ -304,7 +304,7 @@ namespace B1Print.View
 
             if (form == null)
             {
-                form = new B1Form(Translation.ManageExchangeServer, FormType, BoFormBorderStyle.fbs_Fixed, 720, 480);
+                form = new B1Form(Translation.ManageExchangeServer, FormType, BoFormBorderStyle.fbs_Fixed, 720, 480, true);
                 form.DBDatasources.Add("@BOY_85_EXCH_CONF");
 
                 form.UserDatasources.Add(Userdatasource.ParentFormUid, BoDataType.dt_SHORT_TEXT, 254);
