@@ -19,6 +19,25 @@ namespace Tests.VELREVIKControl
         }
 
         [Fact]
+        public void ConnectCreatesTheDatabaseAndItsTables()
+        {
+            SqlServer.Start();
+            var server = new DatabaseInformation(SqlServer.User, SqlServer.Password, SqlServer.Name, false, 10);
+            var connection = DatabaseController.ConnectToDatabase(server, false);
+            Assert.True(DatabaseController.CheckDatabaseExists(server));
+            Assert.All(new[] { "Plugins", "Config", "Schedules", "Company", "ExtendedStorage" }, table => Assert.True(DatabaseController.DoesTableExist("VELREVIK", table)));
+            var insert = new SqlCommand("INSERT INTO [ExtendedStorage] ([Key], [Value]) VALUES (@key, @value)", connection);
+            insert.Parameters.AddWithValue("@key", "k");
+            insert.Parameters.AddWithValue("@value", "stored");
+            DatabaseController.ExecuteSqlCommand(insert);
+            var select = new SqlCommand("SELECT [Value] FROM [ExtendedStorage] WHERE [Key] = @key", connection);
+            select.Parameters.AddWithValue("@key", "k");
+            Assert.Equal("stored", DatabaseController.ExecuteSqlScalar(select));
+            // the other tests connect afresh
+            DatabaseController.ClearCache();
+        }
+
+        [Fact]
         public void ConnectToUnreachableServerThrowsWhenNotHandled()
         {
             var ex = Assert.Throws<Exception>(() => DatabaseController.ConnectToDatabase(Unreachable, false));
