@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Config.Model;
 using SBO.QuariFen;
@@ -9,11 +10,12 @@ namespace Config.Controller.Plugin
     {
         /// <summary>
         /// Every plugin lives in its own folder named by its identifier under the user folder's
-        /// Plugins folder.
+        /// Plugins folder. The path is joined with the system's separator: the runtime looks for the
+        /// libraries a loaded plugin library references in the folder the path names.
         /// </summary>
         public static string GetDllPath(DatabasePlugin databasePlugin, string dllName)
         {
-            return string.Format("{0}\\Plugins\\{1}\\{2}", Addon.AddonData.GetUserFolder(), databasePlugin.Identifier, dllName);
+            return Path.Combine(Addon.AddonData.GetUserFolder(), "Plugins", databasePlugin.Identifier, dllName);
         }
 
         public static List<string> GetDllsPath(DatabasePlugin databasePlugin)

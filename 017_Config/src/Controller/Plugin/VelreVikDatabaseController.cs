@@ -10,7 +10,8 @@ namespace Config.Controller.Plugin
 {
     /// <summary>
     /// Reads and writes the plugin registry (binaries and metadata) in the table Plugins of the
-    /// separate SQL database VELREVIK, reached with the credentials stored for the company.
+    /// separate SQL database VELREVIK, reached with the credentials stored for the company. The flag
+    /// columns are nvarchar(1) holding 'Y' or 'N' (013 gives Is64BitPlugin the default 'N').
     /// </summary>
     public static class VelreVikDatabaseController
     {
@@ -40,7 +41,7 @@ namespace Config.Controller.Plugin
                         plugins.Add(new DatabasePlugin(Convert.ToString(reader[0]), Convert.ToString(reader[1]), Convert.ToString(reader[2]),
                             Convert.ToString(reader[3]), Convert.ToString(reader[4]), new Version(Convert.ToString(reader[5])),
                             new Version(Convert.ToString(reader[6])), Convert.ToString(reader[7]), Convert.ToString(reader[8]),
-                            Convert.ToBoolean(reader[9]), Convert.ToBoolean(reader[10]), Convert.ToBoolean(reader[11])));
+                            Convert.ToString(reader[9]) == "Y", Convert.ToString(reader[10]) == "Y", Convert.ToString(reader[11]) == "Y"));
                     }
                 }
             }
@@ -88,12 +89,12 @@ namespace Config.Controller.Plugin
             command.Parameters.AddWithValue("@dlls", registration.PluginDlls);
             command.Parameters.AddWithValue("@description", registration.PluginDescription ?? string.Empty);
             command.Parameters.AddWithValue("@moreInformation", registration.PluginMoreInformation ?? string.Empty);
-            command.Parameters.AddWithValue("@requireLicense", registration.PluginRequireLicense);
+            command.Parameters.AddWithValue("@requireLicense", registration.PluginRequireLicense ? "Y" : "N");
             command.Parameters.AddWithValue("@partnerName", registration.PartnerName ?? string.Empty);
             command.Parameters.AddWithValue("@partnerEmail", registration.PartnerEmail ?? string.Empty);
             command.Parameters.AddWithValue("@parentMinVersion", registration.ParentMinVersion);
-            command.Parameters.AddWithValue("@isElderixPlugin", registration.IsElderixPlugin);
-            command.Parameters.AddWithValue("@is64BitPlugin", registration.Is64BitPlugin);
+            command.Parameters.AddWithValue("@isElderixPlugin", registration.IsElderixPlugin ? "Y" : "N");
+            command.Parameters.AddWithValue("@is64BitPlugin", registration.Is64BitPlugin ? "Y" : "N");
             DatabaseController.ExecuteSqlCommand(command);
         }
     }
