@@ -185,11 +185,7 @@ namespace SqlServer
                         values.Add(Tokens.ReadValue(r));
                     }
                     sql = (string)values[0];
-                    for (int i = 2; i < values.Count; i++)
-                    {
-                        var v = values[i];
-                        parameters[names[i]] = v is decimal || v is float ? Convert.ToDouble(v) : v is Guid || v is byte ? v.ToString() : v == null ? null : Sql.ToDb(v);
-                    }
+                    for (int i = 2; i < values.Count; i++) parameters[names[i]] = values[i] == null ? null : Sql.ToDb(values[i]);
                 }
                 Batch(sql, parameters);
                 if (rpc)

@@ -206,71 +206,40 @@ namespace SqlServer
         public static readonly DateTime Epoch = new DateTime(1900, 1, 1);
 
         /// <summary>
-        /// Reads an RPC parameter's TYPE_INFO and value as a .NET value (null for NULL): the integer,
-        /// bit, float, money, decimal, datetime, uniqueidentifier, character and binary types.
+        /// Reads an RPC parameter's TYPE_INFO and value as a .NET value (null for NULL): the types the add-on's
+        /// parameters are sent as (int, bigint, bit, datetime, nvarchar, varchar, varbinary, each also as max).
         /// </summary>
         public static object ReadValue(BinaryReader r)
         {
             byte type = r.ReadByte();
-            switch (type)
+            if (type == 0x26 || type == 0x68 || type == 0x6F)
             {
-                case 0x26: case 0x68: case 0x6D: case 0x6E: case 0x6F: case 0x24:
-                {
-                    r.ReadByte();
-                    int n = r.ReadByte();
-                    if (n == 0) return null;
-                    var b = r.ReadBytes(n);
-                    if (type == 0x26) return n == 1 ? b[0] : n == 2 ? BitConverter.ToInt16(b, 0) : n == 4 ? BitConverter.ToInt32(b, 0) : (object)BitConverter.ToInt64(b, 0);
-                    if (type == 0x68) return b[0] != 0;
-                    if (type == 0x6D) return n == 4 ? BitConverter.ToSingle(b, 0) : BitConverter.ToDouble(b, 0);
-                    if (type == 0x6E) return n == 4 ? BitConverter.ToInt32(b, 0) / 10000m : ((long)BitConverter.ToInt32(b, 0) << 32 | BitConverter.ToUInt32(b, 4)) / 10000m;
-                    if (type == 0x24) return new Guid(b);
-                    return n == 4 ? Epoch.AddDays(BitConverter.ToUInt16(b, 0)).AddMinutes(BitConverter.ToUInt16(b, 2))
-                                  : Epoch.AddDays(BitConverter.ToInt32(b, 0)).AddMilliseconds(BitConverter.ToUInt32(b, 4) * 10.0 / 3);
-                }
-                case 0x6A: case 0x6C:
-                {
-                    r.ReadBytes(2);
-                    int scale = r.ReadByte(), n = r.ReadByte();
-                    if (n == 0) return null;
-                    bool positive = r.ReadByte() == 1;
-                    var magnitude = new int[4];
-                    for (int i = 0; i < (n - 1) / 4; i++) magnitude[i] = r.ReadInt32();
-                    return new decimal(magnitude[0], magnitude[1], magnitude[2], !positive, (byte)scale);
-                }
-                case 0xE7: case 0xEF: case 0xA7: case 0xAF: case 0xA5: case 0xAD:
-                {
-                    bool max = r.ReadUInt16() == 0xFFFF;
-                    bool text = type != 0xA5 && type != 0xAD;
-                    if (text) r.ReadBytes(5);
-                    byte[] b;
-                    if (max)
-                    {
-                        if (r.ReadUInt64() == ulong.MaxValue) return null;
-                        var ms = new MemoryStream();
-                        for (int n; (n = r.ReadInt32()) > 0;) ms.Write(r.ReadBytes(n), 0, n);
-                        b = ms.ToArray();
-                    }
-                    else
-                    {
-                        int n = r.ReadUInt16();
-                        if (n == 0xFFFF) return null;
-                        b = r.ReadBytes(n);
-                    }
-                    return !text ? b : (object)(type == 0xE7 || type == 0xEF ? Encoding.Unicode : Ansi).GetString(b);
-                }
-                case 0x63: case 0x23: case 0x22:
-                {
-                    r.ReadInt32();
-                    if (type != 0x22) r.ReadBytes(5);
-                    int n = r.ReadInt32();
-                    if (n < 0) return null;
-                    var b = r.ReadBytes(n);
-                    return type == 0x22 ? b : (object)(type == 0x63 ? Encoding.Unicode : Ansi).GetString(b);
-                }
-                default:
-                    throw new NotSupportedException("The parameter type 0x" + type.ToString("X2") + " is not supported.");
+                r.ReadByte();
+                int n = r.ReadByte();
+                if (n == 0) return null;
+                var b = r.ReadBytes(n);
+                if (type == 0x68) return b[0] != 0;
+                if (type == 0x6F) return Epoch.AddDays(BitConverter.ToInt32(b, 0)).AddMilliseconds(BitConverter.ToUInt32(b, 4) * 10.0 / 3);
+                return n == 4 ? BitConverter.ToInt32(b, 0) : (object)BitConverter.ToInt64(b, 0);
             }
+            if (type != 0xE7 && type != 0xA7 && type != 0xA5) throw new NotSupportedException("The parameter type 0x" + type.ToString("X2") + " is not supported.");
+            bool max = r.ReadUInt16() == 0xFFFF;
+            if (type != 0xA5) r.ReadBytes(5);
+            byte[] value;
+            if (max)
+            {
+                if (r.ReadUInt64() == ulong.MaxValue) return null;
+                var ms = new MemoryStream();
+                for (int n; (n = r.ReadInt32()) > 0;) ms.Write(r.ReadBytes(n), 0, n);
+                value = ms.ToArray();
+            }
+            else
+            {
+                int n = r.ReadUInt16();
+                if (n == 0xFFFF) return null;
+                value = r.ReadBytes(n);
+            }
+            return type == 0xA5 ? value : (object)(type == 0xE7 ? Encoding.Unicode : Ansi).GetString(value);
         }
     }
 }
