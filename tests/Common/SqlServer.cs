@@ -12,7 +12,8 @@ namespace Tests
     /// password; its databases are the files in the company database's folder (AddonFixture.Folder, so the
     /// company database is one of them, as on the company's server) or, without one, in a fresh folder. It
     /// stops when the test process ends. The add-on reaches it as the company's server: AddonFixture sets
-    /// COMPANY_SERVER to Name. EnterCredentials (SqlServerCredentials.cs) types its login into the add-on.
+    /// COMPANY_SERVER to Name. EnterCredentials (SqlServerCredentials.cs) types its login into the add-on;
+    /// RegisterCompany registers the company for the schedules, as the server's configuration tool does.
     /// </summary>
     public static partial class SqlServer
     {
