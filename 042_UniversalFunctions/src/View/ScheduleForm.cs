@@ -182,12 +182,12 @@ namespace UniversalFunctions.View
                 {
                     ValidateAndSaveSchedule(pVal, eventForm);
                 }
-                else if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.Both))
+                else if (pVal.IsItemPressed("1", BoFormMode.fm_ADD_MODE, EventState.AfterAction))
                 {
                     ClearExistingData(eventForm);
                     SetDefault(eventForm);
                 }
-                else if (pVal.IsComboSelect(ComboBox.RecurrenceType, EventState.Both))
+                else if (pVal.IsComboSelect(ComboBox.RecurrenceType, EventState.AfterAction))
                 {
                     ChangeScheduleRecurrencePane(eventForm);
                 }
