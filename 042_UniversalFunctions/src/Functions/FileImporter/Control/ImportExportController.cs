@@ -1,6 +1,5 @@
 using System;
 using System.Xml;
-using SBO.QuariFen.View;
 using Shared.Control;
 using UniversalFunctions.LRF;
 using UniversalFunctions.Model;
@@ -22,7 +21,6 @@ namespace UniversalFunctions.Functions.FileImporter.Control
             // opens and the import is stopped with an exception.
             if (!ExtendedStorageController.IsReadyForConnection())
             {
-                DatabaseInformationInternalForm.OpenForm();
                 throw new Exception(Translation.PleaseFillOutToImportUFFI);
             }
 
@@ -60,7 +58,6 @@ namespace UniversalFunctions.Functions.FileImporter.Control
         {
             if(!ExtendedStorageController.IsReadyForConnection())
             {
-                DatabaseInformationInternalForm.OpenForm();
                 throw new Exception(Translation.PleaseFillOutToImportUFFI);
             }
             
