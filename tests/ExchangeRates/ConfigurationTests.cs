@@ -1,4 +1,4 @@
-using System;
+using Shared.Control;
 using Xunit;
 
 namespace Tests.ExchangeRates
@@ -47,16 +47,21 @@ namespace Tests.ExchangeRates
         }
 
         [Fact]
-        public void ServerScheduleCannotBeSwitchedOnUntilTheServerCanBeReached()
+        public void ServerScheduleIsSavedOnTheServerAndShownAgain()
         {
-            var output = RateFeed.Form(_addon, false, "click BOY_25", "show");
-            Assert.Contains("You have not provided credentials for connecting to the SQL server", output);
-            Assert.Contains("BOY_25 checkbox \"Enabled\" [ ]", output);
-            Assert.Contains("pane=0", output);
+            SqlServer.EnterCredentials();
+            SqlServer.RegisterCompany();
+            RateFeed.Form(_addon, true, "click BOY_25", "set BOY_20 6", "set BOY_21 30", "set BOY_31 error@example.com");
 
-            // Saved without a schedule, the setup keeps the schedule id the form gave it.
-            RateFeed.Form(_addon, true, "set BOY_7 0");
-            Assert.True(Guid.TryParse(AddonFixture.Value("SELECT U_BOY_CONFID FROM [@BOY_EXCHANGE_CONFIG] WHERE Code = 'Setup'"), out _));
+            // the run time is kept on the server only, under the schedule id of the setup row
+            var form = RateFeed.Form(_addon, false, "show");
+            Assert.Contains("BOY_25 checkbox \"Enabled\" [x]", form);
+            Assert.Contains("BOY_20 edit = \"6\"", form);
+            Assert.Contains("BOY_21 edit = \"30\"", form);
+
+            // switched off, the schedule is removed from the server
+            RateFeed.Form(_addon, true, "click BOY_25");
+            Assert.Empty(ScheduleController.GetSchedules());
         }
     }
 }

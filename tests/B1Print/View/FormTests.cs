@@ -85,10 +85,18 @@ namespace Tests.B1Print
         }
 
         [Fact]
-        public void SchedulesNeedDatabaseCredentials()
+        public void ScheduleIsSavedOnTheServerAndShownAgain()
         {
-            Assert.Contains("You have not provided credentials", Run("menu BOY_85_SCHEDULES"));
-            Assert.DoesNotContain("BOY_85_SFPRINT", Run("forms"));
+            SqlServer.EnterCredentials();
+            SqlServer.RegisterCompany();
+            Run("menu BOY_85_SCHEDULES", "set BOY_85_SFPRINT BOY_30 Monthly", "select BOY_85_SFPRINT BOY_2 DP-008", "select BOY_85_SFPRINT BOY_4 1", "set BOY_85_SFPRINT BOY_82 error@example.com",
+                "click BOY_85_SFPRINT BOY_35_4", "select BOY_85_SFPRINT BOY_57 5", "set BOY_85_SFPRINT BOY_71 15", "click BOY_85_SFPRINT 1", "close BOY_85_SFPRINT");
+
+            // the recurrence is kept on the server only, and read back when the schedule is found
+            var form = Run("menu BOY_85_SCHEDULES", "menu 1281", "set BOY_85_SFPRINT BOY_30 Monthly", "click BOY_85_SFPRINT 1", "click BOY_85_SFPRINT BOY_35_4", "show BOY_85_SFPRINT");
+            Run("close BOY_85_SFPRINT");
+            Assert.Contains("BOY_57 combobox = \"5\"", form);
+            Assert.Contains("BOY_71 edit = \"15\"", form);
         }
 
         [Fact]

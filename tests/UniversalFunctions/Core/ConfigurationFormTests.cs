@@ -1,3 +1,4 @@
+using System.IO;
 using SBO.UI;
 using Tests.UniversalFunctions.Script;
 using Xunit;
@@ -5,9 +6,8 @@ using Xunit;
 namespace Tests.UniversalFunctions
 {
     /// <summary>
-    /// The configuration, batch and schedule forms. The first two are forms of user-defined
-    /// objects: the client gives such forms the object's tables as data sources, which the client
-    /// stand-in does not do yet, so their tests wait for it.
+    /// The configuration, batch and schedule forms. A schedule's timing and a File Importer's code are
+    /// kept in the add-on's VELREVIK database on the SQL Server beside the company (tests/Common SqlServer).
     /// </summary>
     [Collection("UF script")]
     public class ConfigurationFormTests
@@ -50,11 +50,63 @@ namespace Tests.UniversalFunctions
         }
 
         [Fact]
-        public void SchedulesAreRefusedWithoutTheSchedulerServer()
+        public void ScheduleIsSavedOnTheServerAndShownAgain()
         {
-            var output = _addon.Run("menu BOY_41_UFSCHEDULES");
-            Assert.Contains("You have not provided credentials for connecting to the SQL server", output);
-            Assert.DoesNotContain("BOY_41_UFSCHEDULE", _addon.Run("forms"));
+            SqlServer.EnterCredentials();
+            SqlServer.RegisterCompany();
+            var exporter = _addon.Add(10, c => c.FileExporter.FileEncoding = "utf-8");
+            _addon.Sql("INSERT INTO [@BOY_41_UFBATCHES] (Code, Name, U_BOY_UNI, U_BOY_ACTIVE, U_BOY_SHOWIF, U_BOY_LOGGING, U_BOY_USETTINGS) VALUES ('UFB-S1', 'Export', '" + exporter + "', 'Y', 'Y', 'N', '0')");
+            _addon.Run("menu BOY_41_UFSCHEDULES");
+            foreach (var command in new[] { "set BOY_30 Weekly", "set BOY_100 UFB-S1", "set BOY_82 error@example.com", "click BOY_35_4", "set BOY_58 5", "set BOY_59 30", "select BOY_57 4", "click BOY_63", "click 1" })
+            {
+                _addon.Run(command.Insert(command.IndexOf(' '), " BOY_41_UFSCHEDULE"));
+            }
+            _addon.Run("close BOY_41_UFSCHEDULE");
+
+            // the run time and recurrence are kept on the server only, and read back when the schedule is found
+            _addon.Run("menu BOY_41_UFSCHEDULES");
+            _addon.Run("menu 1281");
+            _addon.Run("set BOY_41_UFSCHEDULE BOY_30 Weekly");
+            _addon.Run("click BOY_41_UFSCHEDULE 1");
+            _addon.Run("click BOY_41_UFSCHEDULE BOY_35_4");
+            var form = _addon.Run("show BOY_41_UFSCHEDULE");
+            _addon.Run("close BOY_41_UFSCHEDULE");
+            Assert.Contains("BOY_58 edit = \"5\"", form);
+            Assert.Contains("BOY_57 combobox = \"4\"", form);
+            Assert.Contains("BOY_63 checkbox \"Tuesday\" [x]", form);
+        }
+
+        [Fact]
+        public void FileImporterCodeIsStoredOnTheServerAndShownAgain()
+        {
+            // 017's main settings with advanced development on, which offers the File Importer type
+            var changes = false;
+            SBO.DI.Metadata.UserDefinedTables.Add("BOY_B1UP_CONFIG", "B1UP configuration", SAPbobsCOM.BoUTBTableType.bott_NoObject, ref changes);
+            SBO.DI.Metadata.UserDefinedFields.AddAlphaRegular("BOY_B1UP_CONFIG", "BOY_ADVDEV", "Advanced development", 1, ref changes);
+            _addon.Sql("INSERT INTO [@BOY_B1UP_CONFIG] (Code, Name, U_BOY_ADVDEV) VALUES ('1', '1', 'Y')");
+            var file = Path.Combine(_addon.Folder, "importer.xml");
+            File.WriteAllText(file, "<BOY_UNIVERSALFUNCTION><Code>UF-900</Code><Name>Order import</Name><FunctionType>00000011</FunctionType>" +
+                "<FileImportRoot><FileImportCode>// reads the orders</FileImportCode><FileImportWorkFolder>in</FileImportWorkFolder><FileImportSuccessFolder>done</FileImportSuccessFolder>" +
+                "<FileImportErrorFolder>failed</FileImportErrorFolder><FileImportLogFolder>log</FileImportLogFolder></FileImportRoot></BOY_UNIVERSALFUNCTION>");
+            SqlServer.EnterCredentials();
+            // a form opened before advanced development was on does not offer the type
+            while (!_addon.Run("close BOY_41_Config").StartsWith("[error]"))
+            {
+            }
+            _addon.Run("menu BOY_41_FUNCTIONS");
+            AddonFixture.AnswerDialog("click BOY_41_Config BOY_51", file);
+            _addon.Run("click BOY_41_Config 1");
+            _addon.Run("close BOY_41_Config");
+
+            _addon.Run("menu BOY_41_FUNCTIONS");
+            _addon.Run("menu 1281");
+            _addon.Run("set BOY_41_Config BOY_6 \"Order import\"");
+            _addon.Run("click BOY_41_Config 1");
+            var form = _addon.Run("show BOY_41_Config");
+            _addon.Run("close BOY_41_Config");
+            _addon.Sql("DELETE FROM [@BOY_B1UP_CONFIG]");
+            Assert.Contains("BOY_210 extedit = \"// reads the orders\"", form);
+            Assert.Contains("BOY_212 edit = \"in\"", form);
         }
     }
 }

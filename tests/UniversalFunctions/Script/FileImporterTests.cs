@@ -1,11 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Elderix.Utilities.FileHandler.Model;
 using Shared.Control;
-using Shared.Model;
 using UniversalFunctions.Control;
 using UniversalFunctions.Model;
 using Xunit;
@@ -37,23 +34,15 @@ namespace Tests.UniversalFunctions.Script
         }
 
         /// <summary>
-        /// A File Importer keeps its code in the extended storage of a SQL Server beside the
-        /// company, and is only saved once that server answers; none runs here, so the test puts
-        /// the function in the configuration cache and its code in the storage cache, as saving
-        /// and that server would.
+        /// A File Importer stored through the module's UDO code, which keeps its code in extended storage on
+        /// the SQL Server beside the company.
         /// </summary>
-        private string ImportFunction(string storedCode)
+        private string ImportFunction()
         {
             Directory.CreateDirectory(Folder("work"));
-            var configuration = Configuration.CreateEmptyInstance();
-            configuration.Code = "FI-" + Guid.NewGuid().ToString("N").ToUpperInvariant();
-            configuration.Function = global::UniversalFunctions.Module.GetPaneLevelAsString(11);
-            configuration.FileImporter = new ConfigurationFileImporter(Guid.NewGuid().ToString(), Folder("work"), Folder("done"), Folder("failed"), Folder("log"), "*.txt",
-                "System.dll;" + _addon.Dll("UniversalFunctions") + ";" + _addon.Dll("Elderix.Utilities"));
-            ConfigurationController.GetConfigurations()[configuration.Code] = configuration;
-            typeof(ExtendedStorageController).GetField("_extendedStorages", BindingFlags.NonPublic | BindingFlags.Static)
-                .SetValue(null, new List<ExtendedStorage> { new ExtendedStorage(storedCode == null ? "other" : configuration.FileImporter.GuidOfCSharpCode, storedCode) });
-            return configuration.Code;
+            SqlServer.EnterCredentials();
+            return _addon.Add(11, c => c.FileImporter = new ConfigurationFileImporter(string.Empty, Folder("work"), Folder("done"), Folder("failed"), Folder("log"), "*.txt",
+                "System.dll;" + _addon.Dll("UniversalFunctions") + ";" + _addon.Dll("Elderix.Utilities")) { TemporaryImportExportCodeStorage = Importer });
         }
 
         private FileHandlerResult Import(string code)
@@ -64,7 +53,7 @@ namespace Tests.UniversalFunctions.Script
         [Fact]
         public void FileImporterRunsItsCodeOnEachFileAndMovesTheFile()
         {
-            var code = ImportFunction(Importer);
+            var code = ImportFunction();
             File.WriteAllText(Path.Combine(Folder("work"), "a.txt"), "OK 1");
             File.WriteAllText(Path.Combine(Folder("work"), "b.txt"), "bad");
             File.WriteAllText(Path.Combine(Folder("work"), "c.csv"), "other");
@@ -80,7 +69,8 @@ namespace Tests.UniversalFunctions.Script
         [Fact]
         public void WithoutItsStoredCodeTheImporterTouchesNoFile()
         {
-            var code = ImportFunction(null);
+            var code = ImportFunction();
+            ExtendedStorageController.DeleteExtendedStorageValue(ConfigurationController.GetConfiguration(code).FileImporter.GuidOfCSharpCode);
             File.WriteAllText(Path.Combine(Folder("work"), "d.txt"), "OK 2");
 
             var entry = Assert.Single(Import(code).FileHandlerResultCollection);
