@@ -463,8 +463,10 @@ namespace UniversalFunctions.View
 
             pVal.SetupAutoNumberControl(eventForm, FormType, EditText.Name);
 
-            // The batch list is refreshed on every menu event, before the menu ID is checked.
+            // The batch list is refreshed and the company's schedule list read again on every menu
+            // event, before the menu ID is checked.
             UniversalFunctionBatchController.Refresh(); // always get newest Univeral function configurations
+            UniversalFunctionScheduleController.ResetCache();
 
             switch (pVal.MenuUID)
             {

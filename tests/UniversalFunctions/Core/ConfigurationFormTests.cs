@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using SBO.UI;
 using Tests.UniversalFunctions.Script;
 using Xunit;
@@ -56,6 +57,9 @@ namespace Tests.UniversalFunctions
             SqlServer.RegisterCompany();
             var exporter = _addon.Add(10, c => c.FileExporter.FileEncoding = "utf-8");
             _addon.Sql("INSERT INTO [@BOY_41_UFBATCHES] (Code, Name, U_BOY_UNI, U_BOY_ACTIVE, U_BOY_SHOWIF, U_BOY_LOGGING, U_BOY_USETTINGS) VALUES ('UFB-S1', 'Export', '" + exporter + "', 'Y', 'Y', 'N', '0')");
+            // no schedule uses the batch yet: its removal is only confirmed (and declined here)
+            _addon.Run("answer 2");
+            Assert.Contains("Are you sure you want to remove", RemoveBatch("UFB-S1"));
             _addon.Run("menu BOY_41_UFSCHEDULES");
             foreach (var command in new[] { "set BOY_30 Weekly", "set BOY_100 UFB-S1", "set BOY_82 error@example.com", "click BOY_35_4", "set BOY_58 5", "set BOY_59 30", "select BOY_57 4", "click BOY_63", "click 1" })
             {
@@ -74,6 +78,14 @@ namespace Tests.UniversalFunctions
             Assert.Contains("BOY_58 edit = \"5\"", form);
             Assert.Contains("BOY_57 combobox = \"4\"", form);
             Assert.Contains("BOY_63 checkbox \"Tuesday\" [x]", form);
+
+            // the batch it runs is not removed while the schedule uses it
+            Assert.Contains("This configuration is used by a schedule", RemoveBatch("UFB-S1"));
+        }
+
+        private string RemoveBatch(string code)
+        {
+            return string.Concat(new[] { "menu BOY_41_UFBATCH", "menu 1281", "set BOY_41_BATCHCFFORM BOY_E1 " + code, "click BOY_41_BATCHCFFORM 1", "menu 1283", "close BOY_41_BATCHCFFORM" }.Select(_addon.Run));
         }
 
         [Fact]
