@@ -53,12 +53,14 @@ namespace SAPbouiCOM
             string type = !string.IsNullOrEmpty(creationParams.FormType) ? creationParams.FormType
                 : (string.IsNullOrEmpty(creationParams.XmlData) ? null : XmlBatch.FormTypeOf(creationParams.XmlData)) ?? uid;
             var form = new Form(_application, uid, type, TypeCountOf(type)) { BorderStyle = creationParams.BorderStyle, Modal = creationParams.Modality == BoFormModality.fm_Modal };
+            bool masterData = false;
             if (!string.IsNullOrEmpty(creationParams.ObjectType))
             {
                 form.BusinessObject.Type = creationParams.ObjectType;
-                var udo = DiLink.Query("SELECT TableName FROM OUDO WHERE Code = '" + creationParams.ObjectType.Replace("'", "''") + "'");
+                var udo = DiLink.Query("SELECT TableName, TYPE FROM OUDO WHERE Code = '" + creationParams.ObjectType.Replace("'", "''") + "'");
                 if (udo.Rows.Count > 0)
                 {
+                    masterData = Convert.ToInt32(udo.Rows[0][1], CultureInfo.InvariantCulture) == 1;
                     form.DataSources.DBDataSources.Add("@" + Convert.ToString(udo.Rows[0][0]).TrimStart('@'));
                     foreach (var child in DiLink.Query("SELECT TableName FROM UDO1 WHERE Code = '" + creationParams.ObjectType.Replace("'", "''") + "' ORDER BY SonNum").Rows)
                         form.DataSources.DBDataSources.Add("@" + Convert.ToString(child[0]).TrimStart('@'));
@@ -66,10 +68,11 @@ namespace SAPbouiCOM
             }
             _forms.Add(form);
             if (!string.IsNullOrEmpty(creationParams.XmlData)) XmlBatch.ApplyForm(_application, form, creationParams.XmlData);
-            // a user-defined object's form starts with one record, in the mode its XML gives, else in add mode
+            // a user-defined object's form starts with one record, in the mode its XML gives, else as the client's
+            // own forms: a master data object's in find mode, a document's in add mode
             if (form.BusinessObject.Type.Length > 0 && form.DataSources.DBDataSources.Count > 0 && form.DataSources.DBDataSources.Item(0).Size == 0)
             {
-                if (string.IsNullOrEmpty(creationParams.XmlData) || !XmlBatch.GivesMode(creationParams.XmlData)) form.Mode = BoFormMode.fm_ADD_MODE;
+                if (string.IsNullOrEmpty(creationParams.XmlData) || !XmlBatch.GivesMode(creationParams.XmlData)) form.Mode = masterData ? BoFormMode.fm_FIND_MODE : BoFormMode.fm_ADD_MODE;
                 if (form.Mode == BoFormMode.fm_FIND_MODE) form.DataSources.DBDataSources.Item(0).ClearForFind();
                 else form.DataSources.DBDataSources.Item(0).InsertRecord(0);
             }

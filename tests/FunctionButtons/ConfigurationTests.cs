@@ -12,6 +12,7 @@ namespace Tests.FunctionButtons
         {
             CloseAll("BOY_BUTTON_CONFIG");
             Run("menu BOY_BUTTONS_CONFIG");
+            Run("menu 1282");
             Run("set BOY_BUTTON_CONFIG BOY_55 " + formType);
             Run("click BOY_BUTTON_CONFIG BOY_B1");
             Run("set BOY_BUTTON_CONFIG BOY_M1 1 BOY_M1a " + caption);
@@ -64,10 +65,12 @@ namespace Tests.FunctionButtons
             CloseAll("BOY_BUTTON_CONFIG");
             var code = AddonFixture.Value("SELECT Code FROM [@BOY_BUTTONS_EX] WHERE U_BOY_FTEX = '142'");
 
-            // The entry opens the configuration with the window's code typed in and presses "1", which loads it where the
-            // client opens the form in find mode (the client stand-in opens it in add mode).
+            // The entry opens the configuration (in find mode), types the window's code and presses "1", which loads it.
             Assert.StartsWith("Edit function buttons on this window", RightClickAndChoose("", "BOY_BUTTONS_ADD"));
-            Assert.Contains("BOY_18 edit = \"" + code + "\"", Run("show BOY_BUTTON_CONFIG"));
+            form = Run("show BOY_BUTTON_CONFIG");
+            Assert.Contains("mode=ok", form);
+            Assert.Contains("BOY_18 edit = \"" + code + "\"", form);
+            Assert.Contains("| Payment | 007 |", form);
             CloseAll("BOY_BUTTON_CONFIG");
             CloseAll("142");
         }

@@ -23,7 +23,7 @@ namespace Tests.ItemPlacementTool
         {
             Assert.Equal("BOY_IPT", AddonFixture.Value("SELECT TableName FROM OUDO WHERE Code = 'BOY_IPT'"));
             Assert.Equal("0", AddonFixture.Value("SELECT COUNT(*) FROM [@BOY_IPT_SYS] WHERE U_BOY_HID = 'Y' AND U_BOY_PAN2 = -1 AND U_BOY_FC = 0"));
-            Assert.Equal("0", AddonFixture.Value("SELECT COUNT(*) FROM [@BOY_IPT_UDF] WHERE U_BOY_TYPE = 'ET' AND U_BOY_VON = ''"));
+            Assert.Equal("ET", AddonFixture.Value("SELECT Dflt FROM CUFD WHERE TableID = '@BOY_IPT_UDF' AND AliasID = 'BOY_TYPE'"));
         }
 
         [Fact]
@@ -57,6 +57,20 @@ namespace Tests.ItemPlacementTool
             _addon.Run("close 134");
 
             Assert.Equal("7|Y|999|999", AddonFixture.Rows("SELECT U_BOY_UID, U_BOY_HID, U_BOY_PANE, U_BOY_PAN2 FROM [@BOY_IPT] h JOIN [@BOY_IPT_SYS] l ON l.Code = h.Code WHERE U_BOY_FTEX = '134'").Single());
+        }
+
+        [Fact]
+        public void AnItemIsHiddenOnTheFlyInTheStoredConfiguration()
+        {
+            _addon.Save("149", null, new[] { "BOY_11b=14", "BOY_11d=300" });
+            _addon.Run("open 149");
+            _addon.Run("rightclick 149 16");
+            _addon.Run("menu BOY_IPT_HIDE");
+            _addon.Run("click BOY_IPT_CONFIG 1");
+            _addon.Run("close BOY_IPT_CONFIG");
+            _addon.Run("close 149");
+
+            Assert.Equal(new[] { "14|N|300", "16|Y|" }, AddonFixture.Rows("SELECT U_BOY_UID, U_BOY_HID, U_BOY_X FROM [@BOY_IPT] h JOIN [@BOY_IPT_SYS] l ON l.Code = h.Code WHERE U_BOY_FTEX = '149' ORDER BY U_BOY_UID"));
         }
 
         [Fact]
@@ -126,8 +140,8 @@ namespace Tests.ItemPlacementTool
             field.LinkedTable = "BOY_SIZES";
             field.Add();
             _addon.Run("menu BOY_IPT_CONFIG");
+            _addon.Run("menu 1282");
             _addon.Run("set BOY_IPT_CONFIG BOY_55 139");
-            _addon.Run("click BOY_IPT_CONFIG BOY_7");
             foreach (var cell in new[] { "BOY_12b BOY_SZ", "BOY_12h ORDR", "BOY_12r U_BOY_SIZE" })
             {
                 _addon.Run("set BOY_IPT_CONFIG BOY_12 1 " + cell);
