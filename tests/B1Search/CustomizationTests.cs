@@ -19,6 +19,7 @@ namespace Tests.B1Search
         public void CustomSearchIsAddedOnTheFormAndRunsItsSql()
         {
             OpenCustomization();
+            Run("menu 1282");
             Run("set BOY_63_SC BOY_5 \"Partners by code\"");
             Run("set BOY_63_SC BOY_10 Partners");
             Run("set BOY_63_SC BOY_15 \"SELECT CardCode, CardName FROM OCRD WHERE CardCode LIKE '{SearchTerm}%' AND CardType = 'C'\"");
@@ -39,6 +40,7 @@ namespace Tests.B1Search
         public void NameGroupSqlAndResultStringMustBeFilled()
         {
             OpenCustomization();
+            Run("menu 1282");
             Run("set BOY_63_SC BOY_5 Unfinished");
             Assert.Contains("Code, Name and Group name need to be filled!", Run("click BOY_63_SC 1"));
             Run("set BOY_63_SC BOY_10 Unfinished");

@@ -20,6 +20,7 @@ namespace Tests.MandatoryFields
         public void ConfigurationFormSavesAConfiguration()
         {
             _addon.Run("menu BOY_MANDATORY_CONFIG");
+            _addon.Run("menu 1282");
             _addon.Run("set BOY_MANDATORY_CONFIG BOY_55 139");
             _addon.Run("click BOY_MANDATORY_CONFIG BOY_5");
             _addon.Run("set BOY_MANDATORY_CONFIG BOY_11 1 BOY_11b 4");

@@ -23,6 +23,7 @@ namespace Tests.Shared
             try
             {
                 _addon.Run("menu BOY_B1UP_CONFIGCATE");
+                _addon.Run("menu 1282");
                 _addon.Run("set BOY_B1UP_CONFIGCATE BOY_E1 FIN");
                 _addon.Run("set BOY_B1UP_CONFIGCATE BOY_E3 Finance");
                 _addon.Run("set BOY_B1UP_CONFIGCATE BOY_E2 \"Finance set-ups\"");

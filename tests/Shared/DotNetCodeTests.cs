@@ -21,6 +21,7 @@ namespace Tests.Shared
         public void StoredSnippetCompilesAndReplacesItsKeyWithItsResult()
         {
             DotNetCodeForm.OpenForm();
+            _addon.Run("menu 1282");
             _addon.Run("set BOY_B1UP_DOTNET BOY_E1 GREET");
             _addon.Run("set BOY_B1UP_DOTNET BOY_E2 Greeting");
             _addon.Run("set BOY_B1UP_DOTNET BOY_E3 \"return \"\"Hello \"\" + (20 + 22);\"");

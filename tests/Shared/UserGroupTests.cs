@@ -20,6 +20,7 @@ namespace Tests.Shared
         public void UserGroupFormSavesGroupWithItsUsers()
         {
             _addon.Run("menu BOY_B1UP_SHARED");
+            _addon.Run("menu 1282");
             _addon.Run("set BOY_B1UP_USERGROUP BOY_4 BUYERS");
             _addon.Run("set BOY_B1UP_USERGROUP BOY_5 Buyers");
             _addon.Run("click BOY_B1UP_USERGROUP BOY_9");
@@ -36,6 +37,7 @@ namespace Tests.Shared
         public void GroupIsRefusedWithoutNameOrUsersOrWithAUserCode()
         {
             _addon.Run("menu BOY_B1UP_SHARED");
+            _addon.Run("menu 1282");
             var empty = _addon.Run("click BOY_B1UP_USERGROUP 1");
             _addon.Run("set BOY_B1UP_USERGROUP BOY_4 manager");
             _addon.Run("set BOY_B1UP_USERGROUP BOY_5 Managers");

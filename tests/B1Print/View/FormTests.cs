@@ -25,7 +25,7 @@ namespace Tests.B1Print
         [Fact]
         public void ReportActionFormAddsAnAction()
         {
-            Run("menu BOY_85_REPORT_ACTION", "set BOY_85_REPORT_ACTION BOY_24 RA-T01", "set BOY_85_REPORT_ACTION BOY_25 Test", "select BOY_85_REPORT_ACTION BOY_38 3");
+            Run("menu BOY_85_REPORT_ACTION", "menu 1282", "set BOY_85_REPORT_ACTION BOY_24 RA-T01", "set BOY_85_REPORT_ACTION BOY_25 Test", "select BOY_85_REPORT_ACTION BOY_38 3");
             Assert.Contains("File template is missing", Run("click BOY_85_REPORT_ACTION 1"));
             Run("set BOY_85_REPORT_ACTION BOY_35 Test", "click BOY_85_REPORT_ACTION 1");
             Assert.Equal("Test|3", AddonFixture.Value("SELECT Name || '|' || U_BOY_TYPE FROM [@BOY_85_ACTION] WHERE Code = 'RA-T01'"));
@@ -46,7 +46,7 @@ namespace Tests.B1Print
         public void ReportDefinitionFormAddsADefinition()
         {
             var report = Path.Combine(B1PrintData.SharedFolder, "Documents.rpt");
-            Run("menu BOY_85_REPORT_DEF", "set BOY_85_REP_DEF BOY_6 CR-T01", "set BOY_85_REP_DEF BOY_7 Test", "set BOY_85_REP_DEF BOY_9 " + report, "click BOY_85_REP_DEF 1");
+            Run("menu BOY_85_REPORT_DEF", "menu 1282", "set BOY_85_REP_DEF BOY_6 CR-T01", "set BOY_85_REP_DEF BOY_7 Test", "set BOY_85_REP_DEF BOY_9 " + report, "click BOY_85_REP_DEF 1");
             Assert.Equal(new[] { "CR-T01|Test" }, AddonFixture.Rows("SELECT Code, Name FROM [@BOY_85_REP_DEF] WHERE Code = 'CR-T01'"));
         }
 
@@ -80,7 +80,7 @@ namespace Tests.B1Print
         [Fact]
         public void MassDeliveryConfigurationFormAddsAConfiguration()
         {
-            Run("menu BOY_85_NO_CDPCONFIG", "set BOY_85_CDPC BOY_8 MD-T01", "set BOY_85_CDPC BOY_9 Test", "select BOY_85_CDPC BOY_11 00000006", "click BOY_85_CDPC 1");
+            Run("menu BOY_85_NO_CDPCONFIG", "menu 1282", "set BOY_85_CDPC BOY_8 MD-T01", "set BOY_85_CDPC BOY_9 Test", "select BOY_85_CDPC BOY_11 00000006", "click BOY_85_CDPC 1");
             Assert.Equal(new[] { "MD-T01|Test" }, AddonFixture.Rows("SELECT Code, Name FROM [@BOY_85_CUSTOMPRINT] WHERE Code = 'MD-T01'"));
         }
 

@@ -23,6 +23,7 @@ namespace Tests.UniversalFunctions
         public void FunctionAddedInTheFormRuns()
         {
             _addon.Run("menu BOY_41_FUNCTIONS");
+            _addon.Run("menu 1282");
             _addon.Run("set BOY_41_Config BOY_6 \"Form message\"");
             _addon.Run("select BOY_41_Config BOY_8 00000002");
             _addon.Run("select BOY_41_Config BOY_13 SS");
@@ -40,6 +41,7 @@ namespace Tests.UniversalFunctions
         {
             var exporter = _addon.Add(10, c => c.FileExporter.FileEncoding = "utf-8");
             _addon.Run("menu BOY_41_UFBATCH");
+            _addon.Run("menu 1282");
             _addon.Run("set BOY_41_BATCHCFFORM BOY_E2 Nightly");
             _addon.Run("set BOY_41_BATCHCFFORM BOY_E6 " + exporter);
             _addon.Run("set BOY_41_BATCHCFFORM BOY_E4 \"SELECT CardCode FROM OCRD\"");
