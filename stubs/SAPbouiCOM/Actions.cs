@@ -260,10 +260,9 @@ namespace SAPbouiCOM
                 return;
             }
             BoFormMode modeBefore = form.Mode;
-            bool saved = false;
             bool pressed = Pair(form, BoEventTypes.et_ITEM_PRESSED, item.UniqueID, col, row,
-                () => Press(form, item, row, columnUid) && (columnUid != null || row >= 0 || FormAction(form, item, modeBefore, ref saved)));
-            if (pressed && form.IsOpen && columnUid == null && row < 0) AfterPress(form, item, modeBefore, saved);
+                () => Press(form, item, row, columnUid) && (columnUid != null || row >= 0 || FormAction(form, item, modeBefore)));
+            if (pressed && form.IsOpen && columnUid == null && row < 0) AfterPress(form, item, modeBefore);
         }
 
         /// <summary>The user double clicks an item, a matrix/grid row (row header), a cell or (row 0 of a
@@ -338,8 +337,8 @@ namespace SAPbouiCOM
 
         /// <summary>What button "1" does between item pressed before and after: in find mode it finds the
         /// record; in add or update mode it saves it (form data events). An updated record is shown in OK mode
-        /// from then on; an added one stays in add mode until after the event (see AfterPress). False when that failed.</summary>
-        private static bool FormAction(Form form, Item item, BoFormMode mode, ref bool saved)
+        /// from then on; after an add the form stays in add mode, emptied for the next record. False when that failed.</summary>
+        private static bool FormAction(Form form, Item item, BoFormMode mode)
         {
             if (item.Type != BoFormItemTypes.it_BUTTON || item.UniqueID != "1") return true;
             // a form of no business object has no record to find or save
@@ -347,22 +346,20 @@ namespace SAPbouiCOM
             if (mode == BoFormMode.fm_FIND_MODE) return Find(form);
             if (mode != BoFormMode.fm_ADD_MODE && mode != BoFormMode.fm_UPDATE_MODE) return true;
             if (!SaveRecord(form, mode)) return false;
-            if (mode == BoFormMode.fm_ADD_MODE) form.Application.StatusBar.SetText("Operation completed successfully", BoMessageTime.bmt_Short, BoStatusBarMessageType.smt_Success);
-            else form.Mode = BoFormMode.fm_OK_MODE;
-            return saved = true;
+            if (mode != BoFormMode.fm_ADD_MODE) form.Mode = BoFormMode.fm_OK_MODE;
+            else
+            {
+                form.Application.StatusBar.SetText("Operation completed successfully", BoMessageTime.bmt_Short, BoStatusBarMessageType.smt_Success);
+                if (form.Mode == BoFormMode.fm_ADD_MODE) NewRecord(form);
+            }
+            return true;
         }
 
-        /// <summary>After item pressed: "2" closes the form; "1" closes it in OK mode, empties it for the next
-        /// record (still in add mode) after an add.</summary>
-        private static void AfterPress(Form form, Item item, BoFormMode modeBefore, bool saved)
+        /// <summary>After item pressed: "2" closes the form; "1" closes it in OK mode.</summary>
+        private static void AfterPress(Form form, Item item, BoFormMode modeBefore)
         {
             if (item.Type != BoFormItemTypes.it_BUTTON || SystemForms.Executed(form, item)) return;
-            if (item.UniqueID == "2") UserClose(form);
-            else if (item.UniqueID == "1")
-            {
-                if (modeBefore == BoFormMode.fm_OK_MODE) UserClose(form);
-                else if (saved && form.Mode == BoFormMode.fm_ADD_MODE) NewRecord(form);
-            }
+            if (item.UniqueID == "2" || (item.UniqueID == "1" && modeBefore == BoFormMode.fm_OK_MODE)) UserClose(form);
         }
 
         /// <summary>Empties the form for a new record: its DB data sources hold one new record, the matrices
