@@ -225,7 +225,8 @@ namespace SAPbouiCOM
         }
 
         /// <summary>The user clicks an item, a matrix/grid row (row header) or a matrix cell:
-        /// click before/after (a clicked edit text becomes the active item), then item pressed before, the
+        /// click before/after (a clicked edit text becomes the active item; a clicked check box shows the state
+        /// opposite to the one clicked on in between, see CheckFlip), then item pressed before, the
         /// item's action, item pressed after. The action of button "1" (find, add or update the record)
         /// comes between item pressed before and after (see FormAction). A click on a
         /// linked-button column's cell (a grid's: an edit column with a linked object) presses its link
@@ -242,7 +243,7 @@ namespace SAPbouiCOM
             }
             if (!item.Visible || (!item.Enabled && item.Type != BoFormItemTypes.it_GRID)) throw new ClientException("Item " + item.UniqueID + " is not enabled");
             string col = columnUid ?? (row >= 0 ? (item.Type == BoFormItemTypes.it_GRID ? "RowsHeader" : "0") : "");
-            if (!Pair(form, BoEventTypes.et_CLICK, item.UniqueID, col, row, null)) return;
+            if (!Pair(form, BoEventTypes.et_CLICK, item.UniqueID, col, row, CheckFlip(form, item, row, columnUid))) return;
             if (!form.IsOpen) return;
             if (item.Type == BoFormItemTypes.it_EDIT || item.Type == BoFormItemTypes.it_EXTEDIT) form.ActiveItem = item.UniqueID;
             if (columnUid != null && item.Type == BoFormItemTypes.it_MATRIX)
@@ -285,11 +286,6 @@ namespace SAPbouiCOM
         {
             switch (item.Type)
             {
-                case BoFormItemTypes.it_CHECK_BOX:
-                    var check = (CheckBox)item.Specific;
-                    check.Checked = !check.Checked;
-                    ModeOnEdit(form, item);
-                    return true;
                 case BoFormItemTypes.it_OPTION_BUTTON:
                     ((OptionBtn)item.Specific).Select();
                     ModeOnEdit(form, item);
@@ -308,28 +304,16 @@ namespace SAPbouiCOM
                     if (row < 1) return true;
                     if (columnUid != null)
                     {
-                        var column = matrix.Columns.Item(columnUid);
-                        if (column.Type == BoFormItemTypes.it_CHECK_BOX)
-                        {
-                            var cell = (CheckBox)column.Cells.Item(row).Specific;
-                            cell.Checked = !cell.Checked;
-                            ModeOnEdit(form, item);
-                        }
                         matrix.FocusRow = row;
-                        matrix.FocusColumn = matrix.Columns.IndexOf(column);
+                        matrix.FocusColumn = matrix.Columns.IndexOf(matrix.Columns.Item(columnUid));
                     }
                     else if (matrix.SelectionMode != BoMatrixSelect.ms_None) matrix.SelectRow(row, true, false);
                     return true;
                 case BoFormItemTypes.it_GRID:
                     var grid = (Grid)item.Specific;
-                    // a disabled (read-only) grid still takes clicks and presses on its rows, but no edits
-                    if (columnUid != null && row >= 0 && item.Enabled && grid.State(columnUid).Type == BoGridColumnType.gct_CheckBox)
-                    {
-                        var checkColumn = (CheckBoxColumn)grid.Columns.Item(columnUid);
-                        checkColumn.Check(row, !checkColumn.IsChecked(row));
-                        ModeOnEdit(form, item);
-                    }
-                    else if (row >= 0 && grid.SelectionMode != BoMatrixSelect.ms_None) grid.Rows.SelectedRows.Add(row);
+                    // a check box cell of an enabled grid takes the click (CheckFlip) instead of selecting its row
+                    bool checkCell = columnUid != null && item.Enabled && grid.State(columnUid).Type == BoGridColumnType.gct_CheckBox;
+                    if (!checkCell && row >= 0 && grid.SelectionMode != BoMatrixSelect.ms_None) grid.Rows.SelectedRows.Add(row);
                     return true;
             }
             return true;
@@ -453,6 +437,42 @@ namespace SAPbouiCOM
                     if (!group.Contains(i) && group.Any(g => g.GroupWithUid == i.UniqueID || i.GroupWithUid == g.UniqueID)) grown = group.Add(i);
             }
             return group.Contains(b);
+        }
+
+        /// <summary>What a click on a check box (or a matrix's or an enabled grid's check box cell) does between the
+        /// click's before and after events: it shows the state opposite to the one its user clicked on, so a value
+        /// that the before-event wrote stays. Null for anything else.</summary>
+        private static Func<bool> CheckFlip(Form form, Item item, int row, string columnUid)
+        {
+            Action<bool> check = null;
+            bool now = false;
+            if (columnUid == null && item.Type == BoFormItemTypes.it_CHECK_BOX)
+            {
+                var box = (CheckBox)item.Specific;
+                now = box.Checked;
+                check = to => box.Checked = to;
+            }
+            else if (columnUid != null && item.Type == BoFormItemTypes.it_MATRIX && row >= 1 && row <= ((Matrix)item.Specific).RowCount
+                     && ((Matrix)item.Specific).Columns.Item(columnUid).Type == BoFormItemTypes.it_CHECK_BOX)
+            {
+                var cell = (CheckBox)((Matrix)item.Specific).Columns.Item(columnUid).Cells.Item(row).Specific;
+                now = cell.Checked;
+                check = to => cell.Checked = to;
+            }
+            // a disabled (read-only) grid still takes clicks and presses on its rows, but no edits
+            else if (columnUid != null && item.Type == BoFormItemTypes.it_GRID && row >= 0 && item.Enabled && ((Grid)item.Specific).State(columnUid).Type == BoGridColumnType.gct_CheckBox)
+            {
+                var column = (CheckBoxColumn)((Grid)item.Specific).Columns.Item(columnUid);
+                now = column.IsChecked(row);
+                check = to => column.Check(row, to);
+            }
+            if (check == null) return null;
+            return () =>
+            {
+                check(!now);
+                ModeOnEdit(form, item);
+                return true;
+            };
         }
 
         private static void ModeOnEdit(Form form, Item item)
