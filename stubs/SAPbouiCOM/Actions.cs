@@ -481,7 +481,8 @@ namespace SAPbouiCOM
         }
 
         /// <summary>Right click on the form or an item: right click event before (the add-on adds its
-        /// context menu entries), then the context menu is shown. The after event comes when the menu
+        /// context menu entries), then the context menu is shown: the entries under the Edit (768) and Data
+        /// (1280) menus, a submenu's in brackets, and the form's own. The after event comes when the menu
         /// closes (CloseContextMenu), after an entry chosen from it.</summary>
         public static void RightClick(Form form, Item item, int row, string columnUid)
         {
@@ -495,10 +496,17 @@ namespace SAPbouiCOM
                 if (form.IsOpen) application.RaiseRightClickEvent(form, itemUid, columnUid, row, false, new List<string>());
             };
             var entries = new List<MenuItem>();
+            entries.AddRange(application.Menus.Item("768").SubMenus.All);
             entries.AddRange(application.Menus.Item("1280").SubMenus.All);
             entries.AddRange(form.Menu.All);
-            entries.RemoveAll(m => removed.Contains(m.UID));
-            Client.Print("[context menu] " + (entries.Count == 0 ? "(empty)" : string.Join(", ", entries.Select(m => m.UID + " \"" + m.String + "\""))));
+            string shown = ContextMenu(entries, removed);
+            Client.Print("[context menu] " + (shown.Length == 0 ? "(empty)" : shown));
+        }
+
+        private static string ContextMenu(IEnumerable<MenuItem> entries, List<string> removed)
+        {
+            return string.Join(", ", entries.Where(m => !removed.Contains(m.UID))
+                .Select(m => m.UID + " \"" + m.String + "\"" + (m.SubMenus.Count > 0 ? " (" + ContextMenu(m.SubMenus.All, removed) + ")" : "")));
         }
 
         /// <summary>Closes the context menu a right click showed, if one is open: right click after.</summary>

@@ -43,6 +43,17 @@ namespace Tests.FunctionButtons
         }
 
         [Fact]
+        public void RightClickShowsTheEntryThatAddsButtons()
+        {
+            CloseAll("60110");
+            Run("open 60110");
+            var menu = Run("rightclick 60110");
+            CloseAll("60110");
+
+            Assert.Contains("BOY_BUTTONS_ADD \"Add function buttons to this window\"", menu);
+        }
+
+        [Fact]
         public void RightClickOnAWindowOpensItsConfiguration()
         {
             AddonFixture.Sql("DELETE FROM [@BOY_BUTTONS_EX] WHERE U_BOY_FTEX = '142'");
