@@ -350,7 +350,8 @@ namespace SAPbouiCOM
 
         public void SetText(string text, BoMessageTime seconds = BoMessageTime.bmt_Short, BoStatusBarMessageType type = BoStatusBarMessageType.smt_Error)
         {
-            Client.Print("[status " + type.ToString().Substring(4) + "] " + text);
+            // any value is taken (a value outside the type prints as its number)
+            Client.Print("[status " + type.ToString().Replace("smt_", "") + "] " + text);
             _application.RaiseStatusBarEvent(text, type);
         }
 

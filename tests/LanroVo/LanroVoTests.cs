@@ -155,6 +155,16 @@ namespace Tests.LanroVo
         }
 
         [Fact]
+        public void TheOrderRecommendationsCloseWithoutAnError()
+        {
+            Client.Execute("menu CALRALOR_MATLPLAN_ORDER_REC");
+            var form = _f.Form("CALRALOR_MPlan_OrdRec");
+            var shown = Client.Execute("close " + form.UniqueID);
+
+            Assert.Equal("[status -1] \n[form] " + form.UniqueID + " closed\n", shown);
+        }
+
+        [Fact]
         public void RightClickOnARecommendationOffersLookups()
         {
             _f.Generate();
