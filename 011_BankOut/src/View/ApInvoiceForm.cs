@@ -21,9 +21,9 @@ namespace BankOut.View
         {
             base.EventItem(pVal, eventForm);
 
-            // Fires only after item "1" is pressed while the form is in add or update mode, so
-            // pressing it in find or OK mode validates nothing.
-            if (pVal.FormTypeEx == FormType && pVal.IsItemPressed("1", EventState.After) && (eventForm.Mode == SAPbouiCOM.BoFormMode.fm_ADD_MODE || eventForm.Mode == SAPbouiCOM.BoFormMode.fm_UPDATE_MODE))
+            // Fires before item "1" saves while the form is in add or update mode (a "no" to the
+            // validator's question cancels the save), so pressing it in find or OK mode validates nothing.
+            if (pVal.FormTypeEx == FormType && pVal.IsItemPressed("1", EventState.Before) && (eventForm.Mode == SAPbouiCOM.BoFormMode.fm_ADD_MODE || eventForm.Mode == SAPbouiCOM.BoFormMode.fm_UPDATE_MODE))
             {
                 Control.ValidatorController.ValidatePurchaseInvoice(pVal, eventForm);
             }

@@ -30,9 +30,9 @@ namespace BankOut.View
                 if (pVal.IsFormLoading() && eventForm.Mode != SAPbouiCOM.BoFormMode.fm_EDIT_MODE)
                     DesignForm(eventForm);
 
-                // Validation runs after item "1" is pressed, and only in add or update mode, so a
-                // press in find or OK mode checks nothing.
-                if (pVal.IsItemPressed("1", EventState.After))
+                // Validation runs before item "1" saves (a "no" to its question cancels the save), and
+                // only in add or update mode, so a press in find or OK mode checks nothing.
+                if (pVal.IsItemPressed("1", EventState.Before))
                     if (eventForm.Mode == SAPbouiCOM.BoFormMode.fm_ADD_MODE || eventForm.Mode == SAPbouiCOM.BoFormMode.fm_UPDATE_MODE)
                         ValidateData(pVal, eventForm);
             }
