@@ -225,7 +225,8 @@ namespace SAPbouiCOM
         }
 
         /// <summary>The user clicks an item, a matrix/grid row (row header) or a matrix cell:
-        /// click before/after (a clicked edit text becomes the active item), then item pressed before, the
+        /// click before/after (a clicked edit text becomes the active item; a clicked check box shows the state
+        /// opposite to the one clicked on in between, see CheckFlip), then item pressed before, the
         /// item's action, item pressed after. The action of button "1" (find, add or update the record)
         /// comes between item pressed before and after (see FormAction). A click on a
         /// linked-button column's cell (a grid's: an edit column with a linked object) presses its link
@@ -242,7 +243,7 @@ namespace SAPbouiCOM
             }
             if (!item.Visible || (!item.Enabled && item.Type != BoFormItemTypes.it_GRID)) throw new ClientException("Item " + item.UniqueID + " is not enabled");
             string col = columnUid ?? (row >= 0 ? (item.Type == BoFormItemTypes.it_GRID ? "RowsHeader" : "0") : "");
-            if (!Pair(form, BoEventTypes.et_CLICK, item.UniqueID, col, row, null)) return;
+            if (!Pair(form, BoEventTypes.et_CLICK, item.UniqueID, col, row, CheckFlip(form, item, row, columnUid))) return;
             if (!form.IsOpen) return;
             if (item.Type == BoFormItemTypes.it_EDIT || item.Type == BoFormItemTypes.it_EXTEDIT) form.ActiveItem = item.UniqueID;
             if (columnUid != null && item.Type == BoFormItemTypes.it_MATRIX)
@@ -260,10 +261,9 @@ namespace SAPbouiCOM
                 return;
             }
             BoFormMode modeBefore = form.Mode;
-            bool saved = false;
             bool pressed = Pair(form, BoEventTypes.et_ITEM_PRESSED, item.UniqueID, col, row,
-                () => Press(form, item, row, columnUid) && (columnUid != null || row >= 0 || FormAction(form, item, modeBefore, ref saved)));
-            if (pressed && form.IsOpen && columnUid == null && row < 0) AfterPress(form, item, modeBefore, saved);
+                () => Press(form, item, row, columnUid) && (columnUid != null || row >= 0 || FormAction(form, item, modeBefore)));
+            if (pressed && form.IsOpen && columnUid == null && row < 0) AfterPress(form, item, modeBefore);
         }
 
         /// <summary>The user double clicks an item, a matrix/grid row (row header), a cell or (row 0 of a
@@ -286,11 +286,6 @@ namespace SAPbouiCOM
         {
             switch (item.Type)
             {
-                case BoFormItemTypes.it_CHECK_BOX:
-                    var check = (CheckBox)item.Specific;
-                    check.Checked = !check.Checked;
-                    ModeOnEdit(form, item);
-                    return true;
                 case BoFormItemTypes.it_OPTION_BUTTON:
                     ((OptionBtn)item.Specific).Select();
                     ModeOnEdit(form, item);
@@ -309,28 +304,16 @@ namespace SAPbouiCOM
                     if (row < 1) return true;
                     if (columnUid != null)
                     {
-                        var column = matrix.Columns.Item(columnUid);
-                        if (column.Type == BoFormItemTypes.it_CHECK_BOX)
-                        {
-                            var cell = (CheckBox)column.Cells.Item(row).Specific;
-                            cell.Checked = !cell.Checked;
-                            ModeOnEdit(form, item);
-                        }
                         matrix.FocusRow = row;
-                        matrix.FocusColumn = matrix.Columns.IndexOf(column);
+                        matrix.FocusColumn = matrix.Columns.IndexOf(matrix.Columns.Item(columnUid));
                     }
                     else if (matrix.SelectionMode != BoMatrixSelect.ms_None) matrix.SelectRow(row, true, false);
                     return true;
                 case BoFormItemTypes.it_GRID:
                     var grid = (Grid)item.Specific;
-                    // a disabled (read-only) grid still takes clicks and presses on its rows, but no edits
-                    if (columnUid != null && row >= 0 && item.Enabled && grid.State(columnUid).Type == BoGridColumnType.gct_CheckBox)
-                    {
-                        var checkColumn = (CheckBoxColumn)grid.Columns.Item(columnUid);
-                        checkColumn.Check(row, !checkColumn.IsChecked(row));
-                        ModeOnEdit(form, item);
-                    }
-                    else if (row >= 0 && grid.SelectionMode != BoMatrixSelect.ms_None) grid.Rows.SelectedRows.Add(row);
+                    // a check box cell of an enabled grid takes the click (CheckFlip) instead of selecting its row
+                    bool checkCell = columnUid != null && item.Enabled && grid.State(columnUid).Type == BoGridColumnType.gct_CheckBox;
+                    if (!checkCell && row >= 0 && grid.SelectionMode != BoMatrixSelect.ms_None) grid.Rows.SelectedRows.Add(row);
                     return true;
             }
             return true;
@@ -338,8 +321,8 @@ namespace SAPbouiCOM
 
         /// <summary>What button "1" does between item pressed before and after: in find mode it finds the
         /// record; in add or update mode it saves it (form data events). An updated record is shown in OK mode
-        /// from then on; an added one stays in add mode until after the event (see AfterPress). False when that failed.</summary>
-        private static bool FormAction(Form form, Item item, BoFormMode mode, ref bool saved)
+        /// from then on; after an add the form stays in add mode, emptied for the next record. False when that failed.</summary>
+        private static bool FormAction(Form form, Item item, BoFormMode mode)
         {
             if (item.Type != BoFormItemTypes.it_BUTTON || item.UniqueID != "1") return true;
             // a form of no business object has no record to find or save
@@ -347,22 +330,20 @@ namespace SAPbouiCOM
             if (mode == BoFormMode.fm_FIND_MODE) return Find(form);
             if (mode != BoFormMode.fm_ADD_MODE && mode != BoFormMode.fm_UPDATE_MODE) return true;
             if (!SaveRecord(form, mode)) return false;
-            if (mode == BoFormMode.fm_ADD_MODE) form.Application.StatusBar.SetText("Operation completed successfully", BoMessageTime.bmt_Short, BoStatusBarMessageType.smt_Success);
-            else form.Mode = BoFormMode.fm_OK_MODE;
-            return saved = true;
+            if (mode != BoFormMode.fm_ADD_MODE) form.Mode = BoFormMode.fm_OK_MODE;
+            else
+            {
+                form.Application.StatusBar.SetText("Operation completed successfully", BoMessageTime.bmt_Short, BoStatusBarMessageType.smt_Success);
+                if (form.Mode == BoFormMode.fm_ADD_MODE) NewRecord(form);
+            }
+            return true;
         }
 
-        /// <summary>After item pressed: "2" closes the form; "1" closes it in OK mode, empties it for the next
-        /// record (still in add mode) after an add.</summary>
-        private static void AfterPress(Form form, Item item, BoFormMode modeBefore, bool saved)
+        /// <summary>After item pressed: "2" closes the form; "1" closes it in OK mode.</summary>
+        private static void AfterPress(Form form, Item item, BoFormMode modeBefore)
         {
             if (item.Type != BoFormItemTypes.it_BUTTON || SystemForms.Executed(form, item)) return;
-            if (item.UniqueID == "2") UserClose(form);
-            else if (item.UniqueID == "1")
-            {
-                if (modeBefore == BoFormMode.fm_OK_MODE) UserClose(form);
-                else if (saved && form.Mode == BoFormMode.fm_ADD_MODE) NewRecord(form);
-            }
+            if (item.UniqueID == "2" || (item.UniqueID == "1" && modeBefore == BoFormMode.fm_OK_MODE)) UserClose(form);
         }
 
         /// <summary>Empties the form for a new record: its DB data sources hold one new record, the matrices
@@ -459,13 +440,50 @@ namespace SAPbouiCOM
             return group.Contains(b);
         }
 
+        /// <summary>What a click on a check box (or a matrix's or an enabled grid's check box cell) does between the
+        /// click's before and after events: it shows the state opposite to the one its user clicked on, so a value
+        /// that the before-event wrote stays. Null for anything else.</summary>
+        private static Func<bool> CheckFlip(Form form, Item item, int row, string columnUid)
+        {
+            Action<bool> check = null;
+            bool now = false;
+            if (columnUid == null && item.Type == BoFormItemTypes.it_CHECK_BOX)
+            {
+                var box = (CheckBox)item.Specific;
+                now = box.Checked;
+                check = to => box.Checked = to;
+            }
+            else if (columnUid != null && item.Type == BoFormItemTypes.it_MATRIX && row >= 1 && row <= ((Matrix)item.Specific).RowCount
+                     && ((Matrix)item.Specific).Columns.Item(columnUid).Type == BoFormItemTypes.it_CHECK_BOX)
+            {
+                var cell = (CheckBox)((Matrix)item.Specific).Columns.Item(columnUid).Cells.Item(row).Specific;
+                now = cell.Checked;
+                check = to => cell.Checked = to;
+            }
+            // a disabled (read-only) grid still takes clicks and presses on its rows, but no edits
+            else if (columnUid != null && item.Type == BoFormItemTypes.it_GRID && row >= 0 && item.Enabled && ((Grid)item.Specific).State(columnUid).Type == BoGridColumnType.gct_CheckBox)
+            {
+                var column = (CheckBoxColumn)((Grid)item.Specific).Columns.Item(columnUid);
+                now = column.IsChecked(row);
+                check = to => column.Check(row, to);
+            }
+            if (check == null) return null;
+            return () =>
+            {
+                check(!now);
+                ModeOnEdit(form, item);
+                return true;
+            };
+        }
+
         private static void ModeOnEdit(Form form, Item item)
         {
             if (item.AffectsFormMode && form.Mode == BoFormMode.fm_OK_MODE) form.Mode = BoFormMode.fm_UPDATE_MODE;
         }
 
         /// <summary>Right click on the form or an item: right click event before (the add-on adds its
-        /// context menu entries), then the context menu is shown. The after event comes when the menu
+        /// context menu entries), then the context menu is shown: the entries under the Edit (768) and Data
+        /// (1280) menus, a submenu's in brackets, and the form's own. The after event comes when the menu
         /// closes (CloseContextMenu), after an entry chosen from it.</summary>
         public static void RightClick(Form form, Item item, int row, string columnUid)
         {
@@ -479,10 +497,17 @@ namespace SAPbouiCOM
                 if (form.IsOpen) application.RaiseRightClickEvent(form, itemUid, columnUid, row, false, new List<string>());
             };
             var entries = new List<MenuItem>();
+            entries.AddRange(application.Menus.Item("768").SubMenus.All);
             entries.AddRange(application.Menus.Item("1280").SubMenus.All);
             entries.AddRange(form.Menu.All);
-            entries.RemoveAll(m => removed.Contains(m.UID));
-            Client.Print("[context menu] " + (entries.Count == 0 ? "(empty)" : string.Join(", ", entries.Select(m => m.UID + " \"" + m.String + "\""))));
+            string shown = ContextMenu(entries, removed);
+            Client.Print("[context menu] " + (shown.Length == 0 ? "(empty)" : shown));
+        }
+
+        private static string ContextMenu(IEnumerable<MenuItem> entries, List<string> removed)
+        {
+            return string.Join(", ", entries.Where(m => !removed.Contains(m.UID))
+                .Select(m => m.UID + " \"" + m.String + "\"" + (m.SubMenus.Count > 0 ? " (" + ContextMenu(m.SubMenus.All, removed) + ")" : "")));
         }
 
         /// <summary>Closes the context menu a right click showed, if one is open: right click after.</summary>
