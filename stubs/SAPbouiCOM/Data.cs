@@ -395,6 +395,8 @@ namespace SAPbouiCOM
         /// <summary>A value as the column's type holds it: int, double, DateTime or string.</summary>
         internal object Convert(object value)
         {
+            // the client takes an enumeration's value as its number
+            if (value is Enum) value = System.Convert.ToInt32(value, CultureInfo.InvariantCulture);
             switch (Type)
             {
                 case BoFieldsType.ft_Integer:
