@@ -241,7 +241,7 @@ namespace SqlServer
         static string ToSqlite(string code, Dictionary<string, object> parameters)
         {
             code = Regex.Replace(code, @"\bON\s+\[PRIMARY\]", "", I);
-            code = Regex.Replace(code, @"(?<=[\]\w]\s+)\[(bigint|int|smallint|tinyint|bit|n?varchar|n?char|n?text|varbinary|binary|image|datetime2?|date|time|float|real|decimal|numeric|money|uniqueidentifier)\]", "$1", I);
+            code = Regex.Replace(code, @"(?<=[\]\w]\s+)\[(int|n?varchar|n?char|varbinary|datetime)\]", "$1", I);
             code = Regex.Replace(code, @"\(\s*max\s*\)", "", I);
             code = Regex.Replace(code, @"\b(?:big)?int\s+IDENTITY\s*\(\s*\d+\s*,\s*\d+\s*\)(?:\s+NOT\s+NULL)?\s+PRIMARY\s+KEY\b", "INTEGER PRIMARY KEY AUTOINCREMENT", I);
             code = Regex.Replace(code, @"\bALTER\s+TABLE\s+(\S+)\s+ADD\s+CONSTRAINT\s+(\S+)\s+UNIQUE\s*\(", "CREATE UNIQUE INDEX $2 ON $1(", I);
