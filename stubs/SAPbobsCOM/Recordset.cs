@@ -5,10 +5,14 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
 using System.Text;
 using Mono.Data.Sqlite;
+
+// the client stand-in runs its own queries with parameters
+[assembly: InternalsVisibleTo("Interop.SAPbouiCOM")]
 
 namespace SAPbobsCOM
 {
@@ -108,6 +112,12 @@ namespace SAPbobsCOM
         /// <summary>Runs the statement; a failing statement throws, as the client does.</summary>
         public void DoQuery(string QueryStr)
         {
+            DoQuery(QueryStr, new object[0]);
+        }
+
+        /// <summary>Runs the statement with its values as the parameters @p0, @p1, … (the client stand-in's own queries).</summary>
+        internal void DoQuery(string QueryStr, params object[] args)
+        {
             _rows.Clear();
             _pos = 0;
             try
@@ -115,7 +125,11 @@ namespace SAPbobsCOM
                 // a statement takes its columns from the schema its connection last read: reading the
                 // catalogue first lets it see the columns another connection (the add-on's) has added since
                 using (var refresh = new SqliteCommand("SELECT 1 FROM sqlite_master LIMIT 1", _db ?? _company.Db)) refresh.ExecuteScalar();
-                Sql.Run(QueryStr, _db ?? _company.Db, Load);
+                Sql.Run(QueryStr, _db ?? _company.Db, cmd =>
+                {
+                    for (int i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("@p" + i, Sql.ToDb(args[i]));
+                    Load(cmd);
+                });
             }
             catch (SqliteException e)
             {

@@ -66,11 +66,12 @@ namespace SAPbouiCOM
             }
         }
 
-        /// <summary>Runs a query (the add-on's SQL dialect) and returns its columns and rows.</summary>
-        public static QueryResult Query(string sql)
+        /// <summary>Runs a query (the add-on's SQL dialect) with its values as the parameters @p0, @p1, … and returns its
+        /// columns and rows.</summary>
+        public static QueryResult Query(string sql, params object[] args)
         {
-            var recordset = (SAPbobsCOM.Recordset)Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
-            recordset.DoQuery(sql);
+            var recordset = (SAPbobsCOM.RecordsetClass)Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            recordset.DoQuery(sql, args);
             var result = new QueryResult();
             var fields = recordset.Fields;
             for (int i = 0; i < fields.Count; i++)
@@ -85,11 +86,11 @@ namespace SAPbouiCOM
             return result;
         }
 
-        /// <summary>Runs a statement that returns no rows.</summary>
-        public static void Execute(string sql)
+        /// <summary>Runs a statement that returns no rows, with its values as the parameters @p0, @p1, ….</summary>
+        public static void Execute(string sql, params object[] args)
         {
-            var recordset = (SAPbobsCOM.Recordset)Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
-            recordset.DoQuery(sql);
+            var recordset = (SAPbobsCOM.RecordsetClass)Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            recordset.DoQuery(sql, args);
         }
 
         /// <summary>The columns of a table of the company database.</summary>
