@@ -230,8 +230,9 @@ namespace SAPbouiCOM
         /// item's action, item pressed after. The action of button "1" (find, add or update the record)
         /// comes between item pressed before and after (see FormAction). A click on a
         /// linked-button column's cell (a grid's: an edit column with a linked object) presses its link
-        /// arrow when <paramref name="link"/>.</summary>
-        public static void Click(Form form, Item item, int row, string columnUid, bool link = true)
+        /// arrow when <paramref name="link"/>. A click on a matrix row's header or number column (0) selects the row, with
+        /// the shift key in <paramref name="modifiers"/> a range (see Matrix.ClickRow).</summary>
+        public static void Click(Form form, Item item, int row, string columnUid, bool link = true, int modifiers = 0)
         {
             var linked = columnUid != null && row >= 0 && link && item.Type == BoFormItemTypes.it_GRID ? ((Grid)item.Specific).Columns.Item(columnUid) as EditTextColumn : null;
             if (linked != null && linked.LinkedObjectType.Length == 0) linked = null;
@@ -262,7 +263,7 @@ namespace SAPbouiCOM
             }
             BoFormMode modeBefore = form.Mode;
             bool pressed = Pair(form, BoEventTypes.et_ITEM_PRESSED, item.UniqueID, col, row,
-                () => Press(form, item, row, columnUid) && (columnUid != null || row >= 0 || FormAction(form, item, modeBefore)));
+                () => Press(form, item, row, columnUid, modifiers) && (columnUid != null || row >= 0 || FormAction(form, item, modeBefore)));
             if (pressed && form.IsOpen && columnUid == null && row < 0) AfterPress(form, item, modeBefore);
         }
 
@@ -282,7 +283,7 @@ namespace SAPbouiCOM
             Pair(form, BoEventTypes.et_KEY_DOWN, item.UniqueID, columnUid, row, null, e => e.CharPressed = charCode);
         }
 
-        private static bool Press(Form form, Item item, int row, string columnUid)
+        private static bool Press(Form form, Item item, int row, string columnUid, int modifiers)
         {
             switch (item.Type)
             {
@@ -307,7 +308,7 @@ namespace SAPbouiCOM
                         matrix.FocusRow = row;
                         matrix.FocusColumn = matrix.Columns.IndexOf(matrix.Columns.Item(columnUid));
                     }
-                    else if (matrix.SelectionMode != BoMatrixSelect.ms_None) matrix.SelectRow(row, true, false);
+                    if ((columnUid == null || columnUid == "0") && matrix.SelectionMode != BoMatrixSelect.ms_None) matrix.ClickRow(row, modifiers);
                     return true;
                 case BoFormItemTypes.it_GRID:
                     var grid = (Grid)item.Specific;

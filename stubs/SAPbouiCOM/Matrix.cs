@@ -145,6 +145,17 @@ namespace SAPbouiCOM
             else _selected.Remove(row);
         }
 
+        /// <summary>A click on a row's header or number column (0): the row alone is selected, or with the shift key (the
+        /// client's modifier 512) in a matrix that selects several rows, the rows from the one selected last to it.</summary>
+        internal void ClickRow(int row, int modifiers)
+        {
+            CheckRow(row);
+            bool range = (modifiers & 512) != 0 && (SelectionMode == BoMatrixSelect.ms_Auto || SelectionMode == BoMatrixSelect.ms_Extended);
+            int from = range && _selected.Count > 0 ? _selected[_selected.Count - 1] : row;
+            _selected.Clear();
+            for (int r = Math.Min(from, row); r <= Math.Max(from, row); r++) _selected.Add(r);
+        }
+
         public void ClearSelections()
         {
             _selected.Clear();
@@ -520,12 +531,12 @@ namespace SAPbouiCOM
             }
         }
 
-        /// <summary>Clicks the cell; a linked click (ct_Linked) on a linked-button column presses its link arrow,
-        /// a double click (ct_Double) raises the double click events.</summary>
+        /// <summary>Clicks the cell (with the modifier keys, e.g. 512 shift); a linked click (ct_Linked) on a linked-button
+        /// column presses its link arrow, a double click (ct_Double) raises the double click events.</summary>
         public void Click(BoCellClickType clickType = BoCellClickType.ct_Regular, int modifiers = 0)
         {
             if (clickType == BoCellClickType.ct_Double) Actions.DoubleClick(_column.Matrix.Item.Form, _column.Matrix.Item, _row, _column.UniqueID);
-            else Actions.Click(_column.Matrix.Item.Form, _column.Matrix.Item, _row, _column.UniqueID, clickType == BoCellClickType.ct_Linked);
+            else Actions.Click(_column.Matrix.Item.Form, _column.Matrix.Item, _row, _column.UniqueID, clickType == BoCellClickType.ct_Linked, modifiers);
         }
     }
 

@@ -61,6 +61,7 @@ namespace SAPbouiCOM
             { "document/157", "SELECT PrjCode, PrjName FROM OPRJ ORDER BY PrjCode" },
             { "document/121", "SELECT TrnspCode, TrnspName FROM OSHP ORDER BY TrnspCode" },
             { "document/120", "SELECT Code, Name FROM OIDC ORDER BY Code" },
+            { "184/3", "23=Sales Quotation|17=Sales Order|15=Delivery|16=Returns|203=A/R Down Payment Invoice|13=A/R Invoice|14=A/R Credit Memo" },
             { "866/13", "1=January|2=February|3=March|4=April|5=May|6=June|7=July|8=August|9=September|10=October|11=November|12=December" },
         };
 
@@ -153,8 +154,12 @@ namespace SAPbouiCOM
             // the query (3), the button beside it (16) and the result (7) below
             new Known { Type = "110", Title = "Query Generator", Header = new[] { "3:", "16::button", "7:" }, Sizes = new[] { "7:150:200" } },
             new Known { Type = "65088", Title = "Line Details", Header = new[] { "5:" } },
-            // the documents of the printing selection (A/R invoices): matrix 3, row number 0, number 1, customer 4, key 6
-            new Known { Type = "191", Title = "Document Printing", Sources = new[] { "OINV:" }, Matrices = new[] { "3:OINV:0=,1=DocNum,4=CardCode,6=DocEntry" } },
+            // the document printing selection (menu 2058): the document type (3: the sales documents in the client's order, which the
+            // add-on chooses by index), its series (25), only open (6) and only not printed (5), the date (7, 9) and number (11, 13)
+            // ranges and the copies (22); OK (1) lists the documents in the results (191)
+            new Known { Type = "184", Title = "Document Printing - Selection Criteria", Menu = "2058", Header = new[] { "3::combo", "25::combo", "6::check", "5::check", "7:", "9:", "11:", "13:", "22:" } },
+            // the documents the selection lists (see ListDocuments): matrix 3, row number 0, number 1, customer 4, key 6
+            new Known { Type = "191", Title = "Document Printing", Matrices = new[] { "3::0=,1=,4=,6=" } },
             new Known { Type = "0", Title = "System Message" },
             new Known { Type = "169", Title = "Main Menu" },
         };
@@ -393,10 +398,19 @@ namespace SAPbouiCOM
         }
 
         /// <summary>What a client form does itself when a combo box value is chosen: the layout list shows the
-        /// layouts of the chosen report type.</summary>
+        /// layouts of the chosen report type; the document printing selection offers the series of the chosen type
+        /// (25: -2 all of them, the first chosen).</summary>
         public static void Chosen(Item combo)
         {
             var form = combo.Form;
+            if (form.IsSystem && form.TypeEx == "184" && combo.UniqueID == "3")
+            {
+                var series = form.Items.Item("25");
+                series.ValidValues.Clear();
+                series.ValidValues.Add("-2", "All");
+                series.ValidValues.LoadSeries(combo.Value, BoSeriesMode.sf_View);
+                ((ComboBox)series.Specific).Select(0);
+            }
             if (!form.IsSystem || form.TypeEx != "60213" || combo.UniqueID != "5" || !form.Items.Exists("2")) return;
             form.DataSources.DBDataSources.Item("RDOC").Query(Equal("TypeCode", combo.Value));
             ((Matrix)form.Items.Item("2").Specific).LoadFromDataSource();
@@ -411,9 +425,15 @@ namespace SAPbouiCOM
         }
 
         /// <summary>After the dunning wizard's execute (12, 1320000158): the chosen option becomes the loaded wizard's
-        /// status (77, print letters, leaves it) and the wizard closes; false for any other button.</summary>
+        /// status (77, print letters, leaves it) and the wizard closes; after the document printing selection's OK (1)
+        /// its documents are listed; false for any other button.</summary>
         public static bool Executed(Form form, Item button)
         {
+            if (form.TypeEx == "184" && button.UniqueID == "1")
+            {
+                ListDocuments(form);
+                return true;
+            }
             if (form.TypeEx != "60014" || (button.UniqueID != "12" && button.UniqueID != "1320000158")) return false;
             var chosen = new[] { "75", "76", "230000096" }.Select(u => form.Items.Item(u)).FirstOrDefault(o => ((OptionBtn)o.Specific).Selected);
             var wizard = form.DataSources.DBDataSources.Item("ODWZ");
@@ -421,6 +441,34 @@ namespace SAPbouiCOM
                 DiLink.Execute("UPDATE ODWZ SET Status = '" + chosen.ValOn + "' WHERE WizardId = " + Literal(wizard.Fields.Item("WizardId"), wizard.Raw("WizardId", 0)));
             Actions.CloseForm(form);
             return true;
+        }
+
+        /// <summary>The document printing results (191) list, by number, the documents of the selection's type and series
+        /// (-2 all) within its date and number ranges, with "only not printed" (5) those not printed yet; the selection stays open.</summary>
+        private static void ListDocuments(Form selection)
+        {
+            Func<string, string> text = uid => selection.Items.Item(uid).Value;
+            // dates as the add-on formats them for the client (dd.MM.yy) or as stored
+            Func<string, DateTime?> date = uid => text(uid).Length == 0 ? (DateTime?)null : DateTime.TryParseExact(text(uid), "dd.MM.yy", CultureInfo.InvariantCulture,
+                DateTimeStyles.None, out var shown) ? shown : ValueText.ParseDate(text(uid));
+            Func<string, object> number = uid => text(uid).Length == 0 ? null : (object)long.Parse(text(uid), CultureInfo.InvariantCulture);
+            var table = Forms.FirstOrDefault(f => f.Lines != null && f.ObjectType == text("3"))?.Table;
+            if (table == null) throw new ClientException("Choose a document type");
+            var found = DiLink.Query("SELECT * FROM [" + table + "] WHERE (@p0 = -2 OR Series = @p0) AND (@p1 IS NULL OR DocDate >= @p1) AND (@p2 IS NULL OR DocDate < @p2)" +
+                                     " AND (@p3 IS NULL OR DocNum >= @p3) AND (@p4 IS NULL OR DocNum <= @p4) AND (@p5 = 0 OR IFNULL(Printed, 'N') = 'N') ORDER BY DocNum",
+                                     text("25").Length == 0 ? -2 : int.Parse(text("25"), CultureInfo.InvariantCulture), date("7"), date("9")?.AddDays(1), number("11"), number("13"),
+                                     ((CheckBox)selection.Items.Item("5").Specific).Checked);
+            var results = Actions.OpenSystemForm(selection.Application, "191", null);
+            var documents = results.DataSources.DBDataSources.Add(table);
+            foreach (var row in found.Rows)
+            {
+                documents.InsertRecord(documents.Size);
+                for (int i = 0; i < row.Length; i++) documents.SetValue(found.Columns[i].Name, documents.Size - 1, ValueText.Format(row[i]));
+            }
+            var matrix = (Matrix)results.Items.Item("3").Specific;
+            foreach (var column in new[] { "1:DocNum", "4:CardCode", "6:DocEntry" }.Select(c => c.Split(':')))
+                matrix.Columns.Item(column[0]).DataBind.SetBound(true, table, column[1]);
+            matrix.LoadFromDataSource();
         }
 
         /// <summary>A client combo box's valid values: fixed ones, the rows of a query, (year) the years around this one, a

@@ -14,12 +14,12 @@ namespace Tests.RecurringInvoices
             Company.Fill();
         }
 
-        /// <summary>Opens the wizard on a template day, without document printing afterwards.</summary>
-        private void OpenWizard(string year, string month, string day)
+        /// <summary>Opens the wizard on a template day, with or without document printing afterwards.</summary>
+        private void OpenWizard(string year, string month, string day, bool print = false)
         {
             _addon.CloseAll("BOY_ABON_FAK");
             _addon.Run("menu BOY_ABON_FAK");
-            if (_addon.Run("show BOY_ABON_FAK").Contains("BOY_10 checkbox \"Open document printing after invoicing\" [x]"))
+            if (_addon.Run("show BOY_ABON_FAK").Contains("BOY_10 checkbox \"Open document printing after invoicing\" [x]") != print)
             {
                 _addon.Run("click BOY_ABON_FAK BOY_10");
             }
@@ -62,6 +62,23 @@ namespace Tests.RecurringInvoices
                 "20|C100|03/20/2024 00:00:00|Support March 2024|Ref March|7|5|3|1|11|SUP|Old text|2|90|10|S1|01",
                 "21|C200|03/20/2024 00:00:00|Support March 2024|Ref March|7|5|3|1|11|SUP|Old text|2|90|10|S1|01",
             }, Invoices("20, 21"));
+        }
+
+        [Fact]
+        public void NewInvoicesAreListedForPrinting()
+        {
+            Company.Template(200, "C100", 27, "SEP");
+            Company.Template(201, "C200", 27, "SEP");
+            OpenWizard("2024", "09", "27", print: true);
+            Assert.Contains("Invoicing wizard complete opening document printing", Invoice(1));
+
+            var results = _addon.Run("click 184 1") + _addon.Run("show 191");
+
+            Assert.Contains("3 matrix rows=2", results);
+            foreach (var invoice in AddonFixture.Rows("SELECT T1.DocNum, T1.CardCode, T1.DocEntry FROM [@BOY_ABON_HIST] T0 JOIN OINV T1 ON T1.DocEntry = T0.U_BOY_TE WHERE T0.U_BOY_BE IN (200, 201)"))
+            {
+                Assert.Contains(results.Split('\n'), line => line.TrimEnd().EndsWith(" | " + invoice.Replace("|", " | ")));
+            }
         }
 
         [Fact]

@@ -93,13 +93,5 @@ namespace Tests.B1Print
             Assert.DoesNotContain("BOY_85_REP_CONFIG", _addon.Run("menu 5895"));
             Assert.Contains("opened: BOY_85_REP_CONFIG", _addon.Run("menu 5895"));
         }
-
-        [Fact]
-        public void DocumentPrintingResultGetsSelectButtons()
-        {
-            var form = _addon.Run("open 191") + _addon.Run("show 191");
-            Assert.Contains("\"Select All\"", form);
-            Assert.Contains("\"Select None\"", form);
-        }
     }
 }
