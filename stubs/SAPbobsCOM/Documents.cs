@@ -1,7 +1,10 @@
 // Stand-in for the DI API's marketing documents (Documents with Lines, SpecialLines, Expenses and
 // AddressExtension): a document is a header row in its table (OINV, ORDR, …) with line rows (INV1, …).
-// Property to column names follow the add-on's own document readers and property maps.
+// Property to column names follow the add-on's own document readers and property maps. Add fills what the
+// client fills (an open item document with open regular lines, prices from the partner's price list, totals);
+// the client stand-in's document windows save by the same rule.
 using System;
+using System.Collections.Generic;
 
 namespace SAPbobsCOM
 {
@@ -449,36 +452,47 @@ namespace SAPbobsCOM
 
         public bool GetByKey(int DocEntry) { return Load(DocEntry); }
 
-        /// <summary>Numbers the document and fills the totals and status the client fills.</summary>
+        /// <summary>Numbers the document and fills the dates, totals and status the client fills.</summary>
         protected override void BeforeAdd()
         {
             if (I("DocNum") == 0) Set("DocNum", Schema.NextNumber(Company, Table, "DocNum"));
             if (S("ObjType") == "") Set("ObjType", ((int)_type).ToString());
-            if (S("DocStatus") == "") Set("DocStatus", "O");
-            if (S("CANCELED") == "") Set("CANCELED", "N");
             if (Get("DocDate") == null) Set("DocDate", DateTime.Today);
             if (Get("DocDueDate") == null) Set("DocDueDate", Dt("DocDate"));
+            Fill(Company, this, _lines.Rows);
+        }
+
+        /// <summary>What the DI API and the client's document windows fill in a document they add, where it has none: an open
+        /// item document, not cancelled; open regular lines in the document's currency, their prices and totals; the document's total.</summary>
+        internal static void Fill(CompanyClass company, RowAccess header, IEnumerable<Row> lines)
+        {
+            if (header.S("DocType") == "") header.Set("DocType", "I");
+            if (header.S("DocStatus") == "") header.Set("DocStatus", "O");
+            if (header.S("CANCELED") == "") header.Set("CANCELED", "N");
+            var line = new RowAccess();
             double total = 0;
-            foreach (var line in _lines.Rows)
+            foreach (var row in lines)
             {
-                if (line.Count == 0) continue;
-                _lines.Current = line;
+                if (row.Count == 0) continue;
+                line.Current = row;
                 // A line with an item but no price, total or base document gets the price of the partner's price list
-                if (!line.ContainsKey("Price") && !line.ContainsKey("PriceBefDi") && !line.ContainsKey("LineTotal") && !line.ContainsKey("BaseEntry"))
+                if (!row.ContainsKey("Price") && !row.ContainsKey("PriceBefDi") && !row.ContainsKey("LineTotal") && !row.ContainsKey("BaseEntry"))
                 {
-                    var listPrice = Company.Scalar("SELECT Price FROM ITM1 WHERE ItemCode = @p0 AND PriceList = (SELECT ListNum FROM OCRD WHERE CardCode = @p1)", _lines.S("ItemCode"), S("CardCode"));
-                    if (listPrice != null) line["PriceBefDi"] = listPrice;
+                    var listPrice = company.Scalar("SELECT Price FROM ITM1 WHERE ItemCode = @p0 AND PriceList = (SELECT ListNum FROM OCRD WHERE CardCode = @p1)", line.S("ItemCode"), header.S("CardCode"));
+                    if (listPrice != null) row["PriceBefDi"] = listPrice;
                 }
                 // Price is the unit price (PriceBefDi) less the line's discount; the line total is quantity times price
-                double discount = _lines.D("DiscPrcnt");
-                if (!line.ContainsKey("Price") && line.ContainsKey("PriceBefDi")) line["Price"] = _lines.D("PriceBefDi") * (1 - discount / 100);
-                if (!line.ContainsKey("PriceBefDi") && line.ContainsKey("Price") && discount < 100) line["PriceBefDi"] = _lines.D("Price") / (1 - discount / 100);
-                if (!line.ContainsKey("LineTotal")) line["LineTotal"] = _lines.D("Quantity") * _lines.D("Price");
-                if (!line.ContainsKey("LineStatus")) line["LineStatus"] = "O";
-                line["ObjType"] = S("ObjType");
-                total += _lines.D("LineTotal");
+                double discount = line.D("DiscPrcnt");
+                if (!row.ContainsKey("Price") && row.ContainsKey("PriceBefDi")) row["Price"] = line.D("PriceBefDi") * (1 - discount / 100);
+                if (!row.ContainsKey("PriceBefDi") && row.ContainsKey("Price") && discount < 100) row["PriceBefDi"] = line.D("Price") / (1 - discount / 100);
+                if (!row.ContainsKey("LineTotal")) row["LineTotal"] = line.D("Quantity") * line.D("Price");
+                if (!row.ContainsKey("LineStatus")) row["LineStatus"] = "O";
+                if (!row.ContainsKey("LineType")) row["LineType"] = "R";
+                if (!row.ContainsKey("Currency") && header.S("DocCur") != "") row["Currency"] = header.S("DocCur");
+                row["ObjType"] = header.S("ObjType");
+                total += line.D("LineTotal");
             }
-            if (Get("DocTotal") == null) Set("DocTotal", total * (1 - D("DiscPrcnt") / 100));
+            if (header.Get("DocTotal") == null) header.Set("DocTotal", total * (1 - header.D("DiscPrcnt") / 100));
         }
 
         /// <summary>A document's business partner must exist; it names the document's partner.</summary>

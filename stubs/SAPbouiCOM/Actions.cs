@@ -148,7 +148,8 @@ namespace SAPbouiCOM
         // ---------------- items ----------------
 
         /// <summary>The user types a value into an item (or a matrix cell): validate before (may cancel), the
-        /// value into a client form's DB data source (see KeepInSource), validate after, lost focus. Editing a
+        /// value into a client form's DB data source (see KeepInSource) and what the client form fills from it
+        /// (SystemForms.Validated), validate after, lost focus. Editing a
         /// record shown in OK mode puts the form in update mode.</summary>
         public static void Set(Form form, Item item, int row, string columnUid, string value)
         {
@@ -163,6 +164,7 @@ namespace SAPbouiCOM
             bool valid = Pair(form, BoEventTypes.et_VALIDATE, item.UniqueID, columnUid, row, () =>
             {
                 KeepInSource(form, item, row, columnUid, value);
+                if (changed && columnUid == null) SystemForms.Validated(item);
                 return true;
             }, e => e.ItemChanged = changed);
             if (!valid) return;

@@ -54,7 +54,7 @@ namespace SAPbouiCOM
             return "cookie=" + cookie + ";database=" + DatabasePath + ";user=" + user;
         }
 
-        private static SAPbobsCOM.Company Company
+        internal static SAPbobsCOM.Company Company
         {
             get
             {

@@ -2,8 +2,9 @@
 // form opens on demand (by form type, menu or linked object) with a title, the buttons "1" and "2"
 // and, for the forms listed here, the items the jobs read (edit texts, combo boxes, static texts,
 // buttons, folders, matrices) bound to the company database's tables; a document's lines matrix
-// takes typed lines. Records of these forms and of forms of user-defined
-// objects are found, browsed, loaded and saved here.
+// takes typed lines (38 items, 39 services), a typed partner fills its name, currency and contact
+// persons, and a document is saved as the DI API adds one (status, prices, totals). Records of these
+// forms and of forms of user-defined objects are found, browsed, loaded and saved here.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -302,6 +303,17 @@ namespace SAPbouiCOM
                 matrix.NewRowColumn = "1";
                 matrix.RowEntered = row => EnteredLine(matrix, row);
                 matrix.Clear();
+                // a service document's lines (shown instead of 38): the row number (0), the description (1), the G/L account (94)
+                var servicesItem = form.Items.Add("39", BoFormItemTypes.it_MATRIX);
+                servicesItem.Top = matrixItem.Top;
+                servicesItem.Height = 200;
+                servicesItem.Width = 540;
+                servicesItem.Visible = false;
+                var services = (Matrix)servicesItem.Specific;
+                foreach (var col in new[] { "0:LineNum", "1:Dscription", "94:AcctCode" }.Select(c => c.Split(':')))
+                    services.Columns.Add(col[0], BoFormItemTypes.it_EDIT).DataBind.SetBound(true, known.Lines, col[1]);
+                services.NewRowColumn = "1";
+                services.Clear();
                 if (known.ObjectType != null)
                     foreach (var objectType in new[] { "2", "4", "171" })
                         form.ChooseFromLists.Add(new ChooseFromListCreationParams { UniqueID = objectType, ObjectType = objectType });
@@ -311,15 +323,52 @@ namespace SAPbouiCOM
             if (hasTable) NewRecord(form);
         }
 
-        /// <summary>A new document is an item document (3) in the first numbering series of its object (88).</summary>
+        /// <summary>A new document is an item document (3, its lines in 38) in the first numbering series of its object (88),
+        /// with no contact persons (85) until its partner is entered.</summary>
         internal static void NewRecord(Form form)
         {
             var known = Forms.FirstOrDefault(f => f.Type == form.TypeEx && f.Lines != null);
             var header = known == null ? null : form.DataSources.DBDataSources.Find(known.Table);
             if (header == null || header.Size == 0) return;
             header.SetValue("DocType", header.Offset, "I");
+            ShowLines(form, "I");
             var series = form.Items.Item("88").ValidValues;
             if (series.Count > 0) header.SetValue("Series", header.Offset, series.Item(0).Value);
+            Partner(form, header, null);
+        }
+
+        /// <summary>A document shows its lines in matrix 38, a service document (type "S") in 39.</summary>
+        private static void ShowLines(Form form, string docType)
+        {
+            if (!form.Items.Exists("39")) return;
+            form.Items.Item("38").Visible = docType != "S";
+            form.Items.Item("39").Visible = docType == "S";
+        }
+
+        /// <summary>What a client document does itself when its partner (4) is typed: it shows the partner's name (54), takes
+        /// the partner's currency (the local one for a partner of all currencies "##") and offers its contact persons (85),
+        /// the partner's default one chosen.</summary>
+        public static void Validated(Item item)
+        {
+            var form = item.Form;
+            var known = Forms.FirstOrDefault(f => f.Type == form.TypeEx && f.Lines != null);
+            if (!form.IsSystem || known == null || item.UniqueID != "4" || form.Mode == BoFormMode.fm_FIND_MODE) return;
+            Partner(form, form.DataSources.DBDataSources.Item(known.Table), item.Value);
+        }
+
+        private static void Partner(Form form, DBDataSource header, string cardCode)
+        {
+            var contacts = form.Items.Item("85").ValidValues;
+            while (contacts.Count > 0) contacts.Remove(0);
+            if (cardCode == null) return;
+            var partner = DiLink.Query("SELECT CardName, CASE WHEN IFNULL(Currency, '##') = '##' THEN (SELECT MainCurncy FROM OADM) ELSE Currency END, " +
+                                       "(SELECT CntctCode FROM OCPR WHERE OCPR.CardCode = OCRD.CardCode AND OCPR.Name = OCRD.CntctPrsn) FROM OCRD WHERE CardCode = @p0", cardCode).Rows;
+            if (partner.Count == 0) return;
+            header.SetValue("CardName", header.Offset, ValueText.Format(partner[0][0]));
+            header.SetValue("DocCur", header.Offset, ValueText.Format(partner[0][1]));
+            foreach (var row in DiLink.Query("SELECT CntctCode, Name FROM OCPR WHERE CardCode = @p0 ORDER BY CntctCode", cardCode).Rows)
+                contacts.Add(ValueText.Format(row[0]), ValueText.Format(row[1]));
+            header.SetValue("CntctCode", header.Offset, ValueText.Format(partner[0][2]));
         }
 
         /// <summary>What the client fills in a document line when its item is entered, where the line has none yet: the
@@ -392,11 +441,12 @@ namespace SAPbouiCOM
             if (combo.ValidValues.Count > 0) ((ComboBox)combo.Specific).Select(0);
         }
 
-        /// <summary>What a client form does itself when a combo box value is chosen: the layout list shows the
-        /// layouts of the chosen report type.</summary>
+        /// <summary>What a client form does itself when a combo box value is chosen: a document shows the lines of its type
+        /// (3), the layout list shows the layouts of the chosen report type.</summary>
         public static void Chosen(Item combo)
         {
             var form = combo.Form;
+            if (form.IsSystem && combo.UniqueID == "3") ShowLines(form, combo.Value);
             if (!form.IsSystem || form.TypeEx != "60213" || combo.UniqueID != "5" || !form.Items.Exists("2")) return;
             form.DataSources.DBDataSources.Item("RDOC").Query(Equal("TypeCode", combo.Value));
             ((Matrix)form.Items.Item("2").Specific).LoadFromDataSource();
@@ -510,6 +560,7 @@ namespace SAPbouiCOM
             header.Query(Equal(keyField, key));
             foreach (var lines in Lines(form, known, keyField)) lines.Key.Query(Equal(lines.Value, key));
             foreach (var matrix in form.BoundMatrices) matrix.LoadFromDataSource();
+            if (known?.Lines != null && header.Size > 0) ShowLines(form, header.Raw("DocType", 0));
             return header.Size > 0;
         }
 
@@ -575,9 +626,10 @@ namespace SAPbouiCOM
                     header.SetValue(counter, record, NextNumber(header.TableName, counter).ToString(CultureInfo.InvariantCulture));
             string keyValue = header.Raw(key, record);
             if (keyValue.Length == 0) throw new ClientException("Enter a value in field " + key);
+            var lines = known?.Lines == null ? null : form.DataSources.DBDataSources.Find(known.Lines);
+            if (lines != null) FillDocument(form, header, record, lines, known.ObjectType);
             if (add) Insert(header, record);
             else Update(header, record, key);
-            var lines = known?.Lines == null ? null : form.DataSources.DBDataSources.Find(known.Lines);
             if (known == null && !string.IsNullOrEmpty(form.BusinessObject.Type))
             {
                 foreach (var m in form.Items.Cast<Item>().Where(i => i.Type == BoFormItemTypes.it_MATRIX)) ((Matrix)m.Specific).FlushToDataSource();
@@ -594,7 +646,6 @@ namespace SAPbouiCOM
             }
             if (lines != null)
             {
-                if (form.Items.Exists("38")) ((Matrix)form.Items.Item("38").Specific).FlushToDataSource();
                 DiLink.Execute("DELETE FROM [" + lines.TableName + "] WHERE [" + key + "] = " + Literal(lines.Fields.Item(key), keyValue));
                 for (int i = 0; i < lines.Size; i++)
                 {
@@ -614,6 +665,30 @@ namespace SAPbouiCOM
                     if (rows.Raw(extra[2], i).Length > 0) Update(rows, i, extra[2]);
             }
             return KeyXml(key, keyValue);
+        }
+
+        /// <summary>A document takes the lines of the matrix of its type (38 items, 39 services) and what the client fills in a
+        /// document it saves, by the DI API's rule: an open document, open regular lines, a line's price from the partner's
+        /// price list, the totals.</summary>
+        private static void FillDocument(Form form, DBDataSource header, int record, DBDataSource lines, string objectType)
+        {
+            if (form.Items.Exists("38")) ((Matrix)form.Items.Item(header.Raw("DocType", record) == "S" ? "39" : "38").Specific).FlushToDataSource();
+            Func<DBDataSource, int, SAPbobsCOM.Row> read = (source, i) =>
+            {
+                var row = new SAPbobsCOM.Row();
+                foreach (Field f in source.Fields) if (source.Raw(f.Name, i).Length > 0) row[f.Name] = source.Raw(f.Name, i);
+                return row;
+            };
+            Action<DBDataSource, int, SAPbobsCOM.Row> write = (source, i, row) =>
+            {
+                foreach (Field f in source.Fields) if (row.ContainsKey(f.Name)) source.SetValue(f.Name, i, ValueText.Format(row[f.Name]));
+            };
+            var document = read(header, record);
+            if (!document.ContainsKey("ObjType")) document["ObjType"] = objectType;
+            var rows = Enumerable.Range(0, lines.Size).Select(i => read(lines, i)).ToList();
+            SAPbobsCOM.DocumentObject.Fill((SAPbobsCOM.CompanyClass)DiLink.Company, new SAPbobsCOM.RowAccess { Current = document }, rows);
+            write(header, record, document);
+            for (int i = 0; i < rows.Count; i++) write(lines, i, rows[i]);
         }
 
         /// <summary>A user table's window writes the table's rows back as shown (a row with no code is left out).</summary>

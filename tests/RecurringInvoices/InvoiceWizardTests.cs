@@ -62,6 +62,16 @@ namespace Tests.RecurringInvoices
                 "20|C100|03/20/2024 00:00:00|Support March 2024|Ref March|7|5|3|1|11|SUP|Old text|2|90|10|S1|01",
                 "21|C200|03/20/2024 00:00:00|Support March 2024|Ref March|7|5|3|1|11|SUP|Old text|2|90|10|S1|01",
             }, Invoices("20, 21"));
+
+            // an invoice of the wizard is an item invoice of regular lines: it is saved as a template again
+            _addon.Run("open 133 " + AddonFixture.Value("SELECT U_BOY_TE FROM [@BOY_ABON_HIST] WHERE U_BOY_BE = 20"));
+            _addon.Run("rightclick 133");
+            _addon.Run("menu BOY_ABON_SAVE");
+            _addon.Run("set BOY_ABON_MAIN BOY_38 17");
+            _addon.Run("click BOY_ABON_MAIN 1");
+            _addon.CloseAll("BOY_ABON_MAIN");
+            _addon.CloseAll("133");
+            Assert.Equal(new[] { "C100|SUP|Old text|2|90" }, AddonFixture.Rows("SELECT T0.U_BOY_FP, T1.U_BOY_ART, T1.U_BOY_DESC, T1.U_BOY_AMO, T1.U_BOY_PRI FROM [@BOY_ABON] T0 JOIN [@BOY_ABON_LINES] T1 ON T1.DocEntry = T0.DocEntry WHERE T0.U_BOY_DAG = 17"));
         }
 
         [Fact]

@@ -27,19 +27,28 @@ namespace Tests.RecurringInvoices
         }
 
         [Fact]
-        public void InvoiceWithTwoLinesIsTypedThroughItsForm()
+        public void InvoiceTypedWithoutPricesIsSavedAsTemplateWithThePartnersPrices()
         {
             _addon.Run("open 133");
-            foreach (var line in new[] { "set 133 4 C100", "set 133 38 1 1 SUP", "set 133 38 1 11 2", "set 133 38 1 14 100", "set 133 38 2 1 HOST", "set 133 38 2 14 40" })
+            foreach (var line in new[] { "set 133 4 C100", "set 133 38 1 1 SUP", "set 133 38 1 11 2", "set 133 38 2 1 HOST" })
             {
                 _addon.Run(line);
             }
             Assert.Contains("Operation completed successfully", _addon.Run("click 133 1"));
+            _addon.Run("menu 1291");
+            _addon.Run("rightclick 133");
+            _addon.Run("menu BOY_ABON_SAVE");
+            _addon.Run("set BOY_ABON_MAIN BOY_38 16");
+            var output = _addon.Run("click BOY_ABON_MAIN 1");
+            _addon.CloseAll("BOY_ABON_MAIN");
             _addon.CloseAll("133");
 
-            var docEntry = AddonFixture.Value("SELECT MAX(DocEntry) FROM OINV WHERE CardCode = 'C100'");
-            Assert.Equal(new[] { "0|R|SUP|Support agreement|2|100", "1|R|HOST|Hosting|1|40" },
-                AddonFixture.Rows("SELECT LineNum, LineType, ItemCode, Dscription, Quantity, Price FROM INV1 WHERE DocEntry = " + docEntry + " ORDER BY LineNum"));
+            Assert.Contains("Operation completed successfully", output);
+            Assert.Equal(new[] { "Alfa A/S|DKK|11|O|240" }, AddonFixture.Rows("SELECT CardName, DocCur, CntctCode, DocStatus, DocTotal FROM OINV WHERE DocEntry = (SELECT MAX(DocEntry) FROM OINV)"));
+            var docEntry = AddonFixture.Value("SELECT DocEntry FROM [@BOY_ABON] WHERE U_BOY_DAG = 16");
+            Assert.Equal(new[] { "C100|Alfa A/S|11|240" }, AddonFixture.Rows("SELECT U_BOY_FP, U_BOY_FPN, U_BOY_CONT, U_BOY_TOT FROM [@BOY_ABON] WHERE DocEntry = " + docEntry));
+            Assert.Equal(new[] { "SUP|Support agreement|2|100|DKK|200", "HOST|Hosting|1|40|DKK|40" },
+                AddonFixture.Rows("SELECT U_BOY_ART, U_BOY_DESC, U_BOY_AMO, U_BOY_PRI, U_BOY_CUR, U_BOY_TOT FROM [@BOY_ABON_LINES] WHERE DocEntry = " + docEntry + " ORDER BY LineId"));
         }
 
         [Fact]

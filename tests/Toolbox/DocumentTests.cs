@@ -20,7 +20,7 @@ namespace Tests.Toolbox
         {
             _addon.Configure("3:BOY_43", "set FORM BOY_45 \"[CardCode] [CardName] [DocNum] and some more text to make it long\"");
             _addon.Open("133");
-            _addon.Do("set 133 4 10001", "set 133 54 \"Alfa A/S\"", "click 133 1");
+            _addon.Do("set 133 4 10001", "click 133 1");
             var memo = AddonFixture.Value("SELECT JrnlMemo FROM OINV WHERE CardCode = '10001' ORDER BY DocEntry DESC LIMIT 1");
             var docNum = AddonFixture.Value("SELECT DocNum FROM OINV WHERE CardCode = '10001' ORDER BY DocEntry DESC LIMIT 1");
             Assert.Equal(("10001 Alfa A/S " + docNum + " and some more text to make it long").Substring(0, 50), memo);
@@ -40,6 +40,16 @@ namespace Tests.Toolbox
 
             var menus = Tool.Menus(() => Assert.False(Tool.Key("133", "4", 13)));
             Assert.Contains("5902", menus);
+            _addon.Close("133");
+        }
+
+        [Fact]
+        public void LineSearchOnAServiceDocumentSearchesTheDescriptions()
+        {
+            _addon.Configure("3:BOY_34");
+            _addon.Open("133");
+            _addon.Do("select 133 3 S", "set 133 4 10001", "set 133 39 1 1 Consulting", "set 133 39 2 1 Travel", "click 133 1", "menu 1291");
+            Assert.Contains("Line found on position: 2", _addon.Do("set 133 BOY_97_4 travel", "click 133 BOY_97_2"));
             _addon.Close("133");
         }
 

@@ -16,7 +16,14 @@ namespace Tests.B1TimeTask
         [Fact]
         public void LinkToTaskMultiCreatesTasksForIncludedOrderLines()
         {
-            _addon.Run("open 139 1");
+            _addon.Run("open 139");
+            foreach (var line in new[] { "set 139 4 C2", "set 139 38 1 1 TIME", "set 139 38 1 11 10", "set 139 38 2 1 TIME", "set 139 38 2 3 Setup", "set 139 38 2 11 2" })
+            {
+                _addon.Run(line);
+            }
+            _addon.Run("click 139 1");
+            _addon.Run("menu 1291");
+            var order = AddonFixture.Value("SELECT MAX(DocEntry) FROM ORDR");
             Assert.Contains("BOY_38_ORDER_LINE_ADDM", _addon.Run("rightclick 139"));
             _addon.Run("menu BOY_38_ORDER_LINE_ADDM");
             _addon.Run("set BOY_38_LTTM BOY_G1 0 BOY_DT1c Y");
@@ -25,9 +32,9 @@ namespace Tests.B1TimeTask
             _addon.Run("set BOY_38_LTTM BOY_G1 0 BOY_DT1h 1");
             _addon.Run("answer 1");
             Assert.Contains("Tasks were created successfully", _addon.Run("click BOY_38_LTTM BOY_BT1"));
-            var task = AddonFixture.Value("SELECT DocEntry FROM [@BOY_38_TASK] WHERE U_BOY_CONNOBJ = '17' AND U_BOY_CONNOBJID = '1'");
+            var task = AddonFixture.Value("SELECT DocEntry FROM [@BOY_38_TASK] WHERE U_BOY_CONNOBJ = '17' AND U_BOY_CONNOBJID = '" + order + "'");
             Assert.Equal("Hours|1|10.0", AddonFixture.Value("SELECT U_BOY_NAME || '|' || U_BOY_BILLT || '|' || U_BOY_HOURS FROM [@BOY_38_TASK] WHERE DocEntry = " + task));
-            Assert.Equal(task, AddonFixture.Value("SELECT U_BOY_38_TASK_ID FROM RDR1 WHERE DocEntry = 1 AND LineNum = 0"));
+            Assert.Equal(task, AddonFixture.Value("SELECT U_BOY_38_TASK_ID FROM RDR1 WHERE DocEntry = " + order + " AND LineNum = 0"));
         }
 
         [Fact]
