@@ -67,6 +67,7 @@ namespace SAPbouiCOM
             var form = application.Forms.AddEx(new FormCreationParams { FormType = formType, UniqueID = application.Forms.NewUid() });
             form.IsSystem = true;
             SystemForms.Build(form);
+            foreach (var item in form.Items.All) item.OfClient = true;
             if (find && form.DataSources.DBDataSources.Count > 0) form.Mode = BoFormMode.fm_FIND_MODE;
             if (!application.RaiseItemEvent(form, Event(BoEventTypes.et_FORM_LOAD, true)))
             {
@@ -91,6 +92,26 @@ namespace SAPbouiCOM
             bool success = SystemForms.LoadRecord(form, objectKey);
             form.Mode = BoFormMode.fm_OK_MODE;
             application.RaiseFormDataEvent(form, BoEventTypes.et_FORM_DATA_LOAD, false, success, form.BusinessObject.Key);
+        }
+
+        /// <summary>Remove (1283): once its user confirms, the client deletes the record the form shows (form data delete
+        /// events around it), then shows the next record, else empties the form for a new one.</summary>
+        public static void RemoveRecord(Form form)
+        {
+            var application = form.Application;
+            string key = SystemForms.ShownKey(form);
+            if (key == null || application.MessageBox("Removing this record cannot be undone. Continue?", 1, "Yes", "No") != 1) return;
+            string objectKey = SystemForms.KeyXml(form, key);
+            if (!application.RaiseFormDataEvent(form, BoEventTypes.et_FORM_DATA_DELETE, true, false, objectKey)) return;
+            SystemForms.DeleteRecord(form, key);
+            application.RaiseFormDataEvent(form, BoEventTypes.et_FORM_DATA_DELETE, false, true, objectKey);
+            string next = SystemForms.BrowseRecord(form, "1288");
+            if (next != null) LoadRecord(form, next);
+            else
+            {
+                NewRecord(form);
+                form.Mode = BoFormMode.fm_ADD_MODE;
+            }
         }
 
         /// <summary>The user closes the form: close before (may cancel), close after, unload.</summary>

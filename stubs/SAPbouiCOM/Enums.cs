@@ -5,7 +5,7 @@ namespace SAPbouiCOM
 
     public enum BoAutoFormMode { afm_All = -1, afm_Ok = 1, afm_Add = 2, afm_Find = 4, afm_View = 8, afm_Update = 16 }
 
-    public enum BoAutoManagedAttr { ama_Editable = 0, ama_Visible = 1 }
+    public enum BoAutoManagedAttr { ama_Visible = 1, ama_Editable = 2 }
 
     public enum BoButtonTypes { bt_Caption = 0, bt_Image = 1 }
 

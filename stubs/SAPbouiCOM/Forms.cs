@@ -236,13 +236,16 @@ namespace SAPbouiCOM
         public bool Frozen => _freezeCount > 0;
 
         /// <summary>The form's mode. Going into find mode empties the form: its DB data sources hold one
-        /// record with no values (the search criteria), the matrices that show them no rows.</summary>
+        /// record with no values (the search criteria), the matrices that show them no rows. On the client's own
+        /// forms and on those set AutoManaged, entering another mode (OK and update are one) sets the items'
+        /// states for it (Items.OnModeEntered).</summary>
         public BoFormMode Mode
         {
             get { return _mode; }
             set
             {
                 bool find = value == BoFormMode.fm_FIND_MODE && _mode != BoFormMode.fm_FIND_MODE;
+                int entered = (IsSystem || AutoManaged) && AutoMode(value) != AutoMode(_mode) ? AutoMode(value) : 0;
                 _mode = value;
                 if (find)
                 {
@@ -250,6 +253,21 @@ namespace SAPbouiCOM
                     foreach (var matrix in BoundMatrices) matrix.Clear();
                 }
                 Items.OnModeChanged(value);
+                if (entered != 0) Items.OnModeEntered(entered);
+            }
+        }
+
+        /// <summary>The BoAutoFormMode bit of a mode (0 for none): update mode is the OK mode edited.</summary>
+        private static int AutoMode(BoFormMode mode)
+        {
+            switch (mode)
+            {
+                case BoFormMode.fm_OK_MODE:
+                case BoFormMode.fm_UPDATE_MODE: return (int)BoAutoFormMode.afm_Ok;
+                case BoFormMode.fm_ADD_MODE: return (int)BoAutoFormMode.afm_Add;
+                case BoFormMode.fm_FIND_MODE: return (int)BoAutoFormMode.afm_Find;
+                case BoFormMode.fm_VIEW_MODE: return (int)BoAutoFormMode.afm_View;
+                default: return 0;
             }
         }
 

@@ -1,7 +1,8 @@
 // Stand-in for the ERP client's UI API (SAPbouiCOM): a form's items and their specific objects
 // (edit text, static text, combo box, check box, option button, button, button combo, linked
 // button, folder, picture, pane combo box). An item keeps its own value or, when bound, reads and
-// writes its user data source or DB data source.
+// writes its user data source or DB data source. On a form whose modes the client manages, the
+// items take the state each mode gives them (OnModeEntered).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -68,6 +69,17 @@ namespace SAPbouiCOM
             _items.Remove(item);
         }
 
+        /// <summary>The form entered a mode (its BoAutoFormMode bit): the client sets the items of its own windows back to
+        /// the state the mode gives them (enabled), then each item with auto-managed attributes takes the state they give it.</summary>
+        internal void OnModeEntered(int mode)
+        {
+            foreach (var item in _items)
+            {
+                if (item.OfClient) item.Enabled = true;
+                item.ApplyAutoManaged(mode);
+            }
+        }
+
         /// <summary>The client names the add button "1" after the form's mode.</summary>
         internal void OnModeChanged(BoFormMode mode)
         {
@@ -121,6 +133,10 @@ namespace SAPbouiCOM
         internal string GroupWithUid { get; set; } = "";
         internal bool FolderSelected { get; set; }
         internal Dictionary<string, string> ColumnDescriptions { get; } = new Dictionary<string, string>();
+        /// <summary>An item the client built on its own window (not an add-on's).</summary>
+        internal bool OfClient { get; set; }
+        // the auto-managed attributes: by attribute, the behaviour set for each form mode bit
+        private readonly Dictionary<BoAutoManagedAttr, Dictionary<int, BoModeVisualBehavior>> _autoManaged = new Dictionary<BoAutoManagedAttr, Dictionary<int, BoModeVisualBehavior>>();
 
         public string UniqueID { get; }
         public BoFormItemTypes Type { get; }
@@ -178,8 +194,26 @@ namespace SAPbouiCOM
         {
         }
 
+        /// <summary>How the item is (editable, visible) in the form modes of the mask (BoAutoFormMode bits, -1 all): on a form whose
+        /// modes the client manages (its own, or one set AutoManaged) the item takes that state whenever the form enters such a
+        /// mode; mvb_Default, and a mode not set, gives it the client's default there (enabled, visible).</summary>
         public void SetAutoManagedAttribute(BoAutoManagedAttr attribute, int formModes, BoModeVisualBehavior behavior)
         {
+            Dictionary<int, BoModeVisualBehavior> modes;
+            if (!_autoManaged.TryGetValue(attribute, out modes)) _autoManaged[attribute] = modes = new Dictionary<int, BoModeVisualBehavior>();
+            foreach (int mode in new[] { 1, 2, 4, 8 })
+                if ((formModes & mode) != 0) modes[mode] = behavior;
+        }
+
+        internal void ApplyAutoManaged(int mode)
+        {
+            foreach (var attribute in _autoManaged)
+            {
+                BoModeVisualBehavior behavior;
+                bool on = !attribute.Value.TryGetValue(mode, out behavior) || behavior != BoModeVisualBehavior.mvb_False;
+                if (attribute.Key == BoAutoManagedAttr.ama_Editable) Enabled = on;
+                else Visible = on;
+            }
         }
 
         public override string ToString()

@@ -3,7 +3,7 @@
 // and, for the forms listed here, the items the jobs read (edit texts, combo boxes, static texts,
 // buttons, folders, matrices) bound to the company database's tables; a document's lines matrix
 // takes typed lines. Records of these forms and of forms of user-defined
-// objects are found, browsed, loaded and saved here.
+// objects are found, browsed, loaded, saved and removed here.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -16,6 +16,8 @@ namespace SAPbouiCOM
         private class Known
         {
             public string Type, Title, Menu, ObjectType, Table, Key, Lines;
+            // the table of another form's record that the items show and that form saves (the payment means: the payment's)
+            public string Record;
             // "uid:Field" an edit text, "uid:Field:combo" a combo box, "uid::static" a static text (no field: unbound),
             // "uid:Field:check" a check box, "uid::folder" a folder, "uid:Field:option:VALUE" an option button (the buttons of
             // one field are a group), "uid::button[:CAPTION]" a button
@@ -71,8 +73,9 @@ namespace SAPbouiCOM
             "120:Indicator:combo", "24:DiscPrcnt", "138::folder" };
 
         // the payment means: folders checks (3, matrix 28 with the amount 7), bank transfer (4: account 26, sum 34), credit card (5) and
-        // cash (6: sum 38); the outgoing form's account 32, the overall amount 12 and in foreign currency 46
-        private static readonly string[] PaymentMeansHeader = { "3::folder", "4::folder", "5::folder", "6::folder", "26:", "32:", "34:", "38:", "12:", "46:" };
+        // cash (6: sum 38); the outgoing form's account 32, the overall amount 12 and in foreign currency 46; bound to the payment
+        private static readonly string[] PaymentMeansHeader = { "3::folder", "4::folder", "5::folder", "6::folder", "26:TrsfrAcct", "32:CashAcct", "34:TrsfrSum",
+            "38:CashSum", "12:DocTotal", "46:DocTotalFC" };
 
         // the payment's partner is a customer (option 56) or a vendor (57)
         private static readonly string[] PaymentHeader = { "5:CardCode", "32:CardName", "3:DocNum", "10:DocDate", "26:Comments", "56:DocType:option:C", "57:DocType:option:S" };
@@ -144,8 +147,8 @@ namespace SAPbouiCOM
                 Panes = new[] { "1:10", "2:21,22", "6:67", "7:75,76,77,230000096,12,1320000158" }
             },
             new Known { Type = "60213", Title = "Layouts" },
-            new Known { Type = "146", Title = "Payment Means", Header = PaymentMeansHeader, Matrices = new[] { "28::7=:7" } },
-            new Known { Type = "196", Title = "Payment Means", Header = PaymentMeansHeader, Matrices = new[] { "28::7=:7" } },
+            new Known { Type = "146", Title = "Payment Means", Record = "ORCT", Header = PaymentMeansHeader, Matrices = new[] { "28::7=:7" } },
+            new Known { Type = "196", Title = "Payment Means", Record = "OVPM", Header = PaymentMeansHeader, Matrices = new[] { "28::7=:7" } },
             // the report type (3, the first chosen) and its caption (10000041)
             new Known { Type = "152", Title = "Open Items List", Header = new[] { "3::combo", "10000041::static" } },
             // the folders of the table format (4), the row format (5) and the document (6)
@@ -218,7 +221,8 @@ namespace SAPbouiCOM
                 UserTable(form, form.TypeEx.Substring(4));
                 return;
             }
-            bool hasTable = known?.Table != null && TryAddSource(form, known.Table);
+            string bound = known?.Table ?? known?.Record;
+            bool hasTable = bound != null && TryAddSource(form, bound);
             int top = 5;
             foreach (var entry in known?.Header ?? new string[0])
             {
@@ -238,8 +242,8 @@ namespace SAPbouiCOM
                 item.Top = top;
                 item.Left = 120;
                 top += 15;
-                if (hasTable && parts[1].Length > 0 && form.DataSources.DBDataSources.Item(known.Table).Fields.Cast<Field>().Any(f => f.Name.Equals(parts[1], StringComparison.OrdinalIgnoreCase)))
-                    item.DataBind.SetBound(true, known.Table, parts[1]);
+                if (hasTable && parts[1].Length > 0 && form.DataSources.DBDataSources.Item(bound).Fields.Cast<Field>().Any(f => f.Name.Equals(parts[1], StringComparison.OrdinalIgnoreCase)))
+                    item.DataBind.SetBound(true, bound, parts[1]);
                 if (kind == "combo") LoadComboValues(known, item);
             }
             if (known == null)
@@ -272,6 +276,7 @@ namespace SAPbouiCOM
             }
             if (known.Table == null)
             {
+                if (hasTable) form.DataSources.DBDataSources.Item(bound).InsertRecord(0);
                 form.Mode = BoFormMode.fm_OK_MODE;
                 foreach (var matrix in form.BoundMatrices) matrix.LoadFromDataSource();
                 if (form.TypeEx == "152") ((ComboBox)form.Items.Item("3").Specific).Select(0);
@@ -311,9 +316,12 @@ namespace SAPbouiCOM
             if (hasTable) NewRecord(form);
         }
 
-        /// <summary>A new document is an item document (3) in the first numbering series of its object (88).</summary>
+        /// <summary>A new document is an item document (3) in the first numbering series of its object (88).
+        /// A new business partner is a customer (40).</summary>
         internal static void NewRecord(Form form)
         {
+            var partner = form.TypeEx == "134" ? form.DataSources.DBDataSources.Find("OCRD") : null;
+            if (partner != null && partner.Size > 0) partner.SetValue("CardType", partner.Offset, "C");
             var known = Forms.FirstOrDefault(f => f.Type == form.TypeEx && f.Lines != null);
             var header = known == null ? null : form.DataSources.DBDataSources.Find(known.Table);
             if (header == null || header.Size == 0) return;
@@ -464,6 +472,8 @@ namespace SAPbouiCOM
         {
             known = Forms.FirstOrDefault(f => f.Type == form.TypeEx && f.Table != null);
             key = null;
+            // the payment means show the payment's record, which the payment's form keeps
+            if (known == null && Forms.Any(f => f.Type == form.TypeEx && f.Record != null)) return null;
             var sources = form.DataSources.DBDataSources.Cast<DBDataSource>().ToList();
             if (sources.Count == 0) return null;
             var table = known?.Table;
@@ -511,6 +521,27 @@ namespace SAPbouiCOM
             foreach (var lines in Lines(form, known, keyField)) lines.Key.Query(Equal(lines.Value, key));
             foreach (var matrix in form.BoundMatrices) matrix.LoadFromDataSource();
             return header.Size > 0;
+        }
+
+        /// <summary>The key of the record a business object's form shows (in OK or update mode), or null.</summary>
+        public static string ShownKey(Form form)
+        {
+            string key;
+            Known known;
+            var header = Header(form, out key, out known);
+            if (header == null || header.Size == 0 || form.BusinessObject.Type.Length == 0 || (form.Mode != BoFormMode.fm_OK_MODE && form.Mode != BoFormMode.fm_UPDATE_MODE)) return null;
+            string value = header.Raw(key, Math.Min(header.Offset, header.Size - 1));
+            return value.Length == 0 ? null : value;
+        }
+
+        /// <summary>Deletes record <paramref name="keyValue"/> of the form from the company database: its row and its lines' rows.</summary>
+        public static void DeleteRecord(Form form, string keyValue)
+        {
+            string key;
+            Known known;
+            var header = Header(form, out key, out known);
+            foreach (var lines in Lines(form, known, key)) DiLink.Execute("DELETE FROM [" + lines.Key.TableName + "] WHERE [" + lines.Value + "] = @p0", keyValue);
+            DiLink.Execute("DELETE FROM [" + header.TableName + "] WHERE [" + key + "] = @p0", keyValue);
         }
 
         /// <summary>Find: the key of the first record (in key order) whose fields equal the values entered in
@@ -769,6 +800,9 @@ namespace SAPbouiCOM
                 case "1282":
                     Actions.NewRecord(active);
                     active.Mode = BoFormMode.fm_ADD_MODE;
+                    break;
+                case "1283":
+                    Actions.RemoveRecord(active);
                     break;
                 case "1288":
                 case "1289":

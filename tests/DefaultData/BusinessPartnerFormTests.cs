@@ -12,18 +12,18 @@ namespace Tests.DefaultData
             _addon = addon;
         }
 
+        /// <summary>The client opens a new partner as a customer: the first partner of a window gets the customer defaults.</summary>
         [Fact]
         public void AddedBusinessPartnerCarriesTheDefaults()
         {
-            _addon.Configure("select BOY_55 C", "select BOY_56 100", "select BOY_57 0", "select BOY_58 EUR", "set BOY_64 5", "set BOY_65 1000");
+            _addon.Configure("select BOY_55 C", "select BOY_56 100", "select BOY_57 101", "select BOY_58 EUR", "set BOY_64 5", "set BOY_65 1000");
             _addon.Run("open 134");
-            _addon.Run("select 134 40 C");
             _addon.Run("set 134 5 C900");
             _addon.Run("set 134 7 Nine");
             _addon.Run("click 134 1");
             _addon.CloseAll("134");
 
-            Assert.Equal(new[] { "C|EUR|5|1000" }, AddonFixture.Rows("SELECT CardType, Currency, Discount, CreditLine FROM OCRD WHERE CardCode = 'C900'"));
+            Assert.Equal(new[] { "C|100|EUR|5|1000" }, AddonFixture.Rows("SELECT CardType, GroupCode, Currency, Discount, CreditLine FROM OCRD WHERE CardCode = 'C900'"));
         }
 
         [Theory]

@@ -18,7 +18,6 @@ namespace Tests.DefaultData
         {
             _addon.Configure("select BOY_55 C", "select BOY_56 100", "select BOY_57 0", "select BOY_58 EUR", "set BOY_64 5", "set BOY_65 1000");
             _addon.Run("open 134");
-            _addon.Run("select 134 40 C");
             foreach (var code in new[] { "C910", "C911" })
             {
                 _addon.Run("set 134 5 " + code);

@@ -164,6 +164,39 @@ namespace Tests.ItemPlacementTool
         }
 
         [Fact]
+        public void APlacedUserFieldIsReadOnlyInOkMode()
+        {
+            var field = (SAPbobsCOM.UserFieldsMD)SBO.DI.Connection.SboCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oUserFields);
+            field.TableName = "OCRD";
+            field.Name = "BOY_RATING";
+            field.Description = "Rating";
+            field.Add();
+            AddonFixture.Sql("INSERT INTO OCRD (CardCode, CardName, CardType) VALUES ('IPT1', 'Placed', 'C')");
+            _addon.Run("menu BOY_IPT_CONFIG");
+            _addon.Run("menu 1282");
+            _addon.Run("set BOY_IPT_CONFIG BOY_55 134");
+            // rendered in code; the field is not editable in OK mode (BOY_12u)
+            _addon.Run("select BOY_IPT_CONFIG BOY_60 2");
+            foreach (var cell in new[] { "BOY_12b BOY_RATE", "BOY_12h OCRD", "BOY_12r U_BOY_RATING" })
+            {
+                _addon.Run("set BOY_IPT_CONFIG BOY_12 1 " + cell);
+            }
+
+            _addon.Run("click BOY_IPT_CONFIG BOY_12 1 BOY_12u");
+            _addon.Run("click BOY_IPT_CONFIG 1");
+            _addon.Run("close BOY_IPT_CONFIG");
+
+            _addon.Run("open 134 IPT1");
+            var inOk = _addon.Run("set 134 BOY_RATE 5");
+            _addon.Run("menu 1282");
+            var inAdd = Ipt.Item("134", "BOY_RATE").Enabled;
+            _addon.Run("close 134");
+
+            Assert.Contains("[error] Item BOY_RATE is not enabled", inOk);
+            Assert.True(inAdd);
+        }
+
+        [Fact]
         public void TheUniversalFunctionChooserOffersNew()
         {
             _addon.Run("menu BOY_IPT_CONFIG");

@@ -85,6 +85,27 @@ namespace Tests.ReadOnly
             _addon.Run("close 134");
         }
 
+        /// <summary>The client enables its own items again when a record is shown; 036 locks only those of the new mode.</summary>
+        [Fact]
+        public void AnItemLockedForAddOnlyIsEditableWhenARecordIsShown()
+        {
+            AddonFixture.Sql("INSERT INTO OCRD (CardCode, CardName, CardType) VALUES ('C8', 'Eight', 'C')");
+            _addon.Run("open 134");
+            Configure("60 BOY_A2_01c");
+            _addon.Run("close 134");
+
+            _addon.Run("open 134");
+            Assert.False(ActiveItem("60").Enabled);
+            _addon.Run("menu 1281");
+            _addon.Run("set 134 5 C8");
+            _addon.Run("click 134 1");
+            _addon.Run("set 134 60 eight@example.com");
+            _addon.Run("click 134 1");
+            _addon.Run("close 134");
+
+            Assert.Equal("eight@example.com", AddonFixture.Value("SELECT E_Mail FROM OCRD WHERE CardCode = 'C8'"));
+        }
+
         [Fact]
         public void ItemsAreReadOnlyOnlyForTheUsersConfigured()
         {

@@ -50,10 +50,11 @@ namespace Tests.Toolbox
             Assert.Contains("Assets 5820 - Bank [Cash account short] [Type n short] DKK I25 6800 - Debtors [Control account short] [Type n short] Multi Liabilities", text);
         }
 
+        /// <summary>With the automatic transfer sum on, as it is by default.</summary>
         [Fact]
         public void IncomingPaymentMeansOpenOnTheConfiguredTabWithTheAccount()
         {
-            _addon.Configure("5:BOY_5", "5:!BOY_58", "select FORM BOY_17 4", "set FORM BOY_18 5820");
+            _addon.Configure("5:BOY_5", "5:BOY_58", "select FORM BOY_17 4", "set FORM BOY_18 5820");
             var form = _addon.Open("146");
             Assert.True(((SAPbouiCOM.Folder)form.Items.Item("4").Specific).Selected);
             Assert.Equal("5820", ((SAPbouiCOM.EditText)form.Items.Item("26").Specific).Value);
