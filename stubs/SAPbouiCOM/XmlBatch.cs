@@ -1,6 +1,6 @@
 // Stand-in for the ERP client's UI API (SAPbouiCOM): the client's XML batch (LoadBatchActions,
 // FormCreationParams.XmlData, Form.GetAsXML). Forms are added, updated (data sources, items,
-// folder groups, choose-from-lists) and removed; menus are added and removed.
+// folder groups, choose-from-lists with their conditions) and removed; menus are added and removed.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -162,7 +162,7 @@ namespace SAPbouiCOM
                     form.ChooseFromLists.Add(new ChooseFromListCreationParams
                     {
                         UniqueID = Attr(cfl, "UniqueID", ""), ObjectType = Attr(cfl, "ObjectType", ""), MultiSelection = Attr(cfl, "MultiSelection", "0") == "1"
-                    });
+                    }).SetConditions(LoadConditions(cfl));
             foreach (var items in Children(formXml, "items"))
             foreach (var action in Children(items, "action"))
             {
@@ -294,6 +294,25 @@ namespace SAPbouiCOM
             }
         }
 
+        /// <summary>A choose-from-list's conditions, as its element "conditions" holds them (one "condition" each).</summary>
+        private static Conditions LoadConditions(XElement cfl)
+        {
+            var conditions = new ConditionsClass();
+            foreach (var all in Children(cfl, "conditions"))
+            foreach (var c in Children(all, "condition"))
+            {
+                var condition = conditions.Add();
+                condition.BracketOpenNum = Int(c, "bracket_open_num", 0);
+                condition.Alias = Attr(c, "alias", "");
+                condition.Operation = (BoConditionOperation)Int(c, "operation", (int)BoConditionOperation.co_EQUAL);
+                condition.CondVal = Attr(c, "cond_value", "");
+                condition.CondEndVal = Attr(c, "cond_end_val", "");
+                condition.BracketCloseNum = Int(c, "bracket_close_num", 0);
+                condition.Relationship = (BoConditionRelationship)Int(c, "relationship", 0);
+            }
+            return conditions;
+        }
+
         private static void LoadValidValues(ValidValues values, XElement parent)
         {
             foreach (var vv in Children(parent, "ValidValues"))
@@ -322,7 +341,10 @@ namespace SAPbouiCOM
                     form.DataSources.UserDataSources.Cast<UserDataSource>().Select(u => new XElement("datasource", new XAttribute("uid", u.UID), new XAttribute("type", (int)u.DataType), new XAttribute("size", u.Length))))));
             formXml.Add(sources);
             formXml.Add(new XElement("ChooseFromListCollection", new XElement("action", new XAttribute("type", "add"),
-                form.ChooseFromLists.Cast<ChooseFromList>().Select(c => new XElement("ChooseFromList", new XAttribute("UniqueID", c.UniqueID), new XAttribute("ObjectType", c.ObjectType), new XAttribute("MultiSelection", c.MultiSelection ? 1 : 0))))));
+                form.ChooseFromLists.Cast<ChooseFromList>().Select(c => new XElement("ChooseFromList", new XAttribute("UniqueID", c.UniqueID), new XAttribute("ObjectType", c.ObjectType), new XAttribute("MultiSelection", c.MultiSelection ? 1 : 0),
+                    new XElement("conditions", c.Conditions.Cast<Condition>().Select(x => new XElement("condition", new XAttribute("bracket_open_num", x.BracketOpenNum), new XAttribute("alias", x.Alias),
+                        new XAttribute("operation", (int)x.Operation), new XAttribute("cond_value", x.CondVal), new XAttribute("cond_end_val", x.CondEndVal),
+                        new XAttribute("bracket_close_num", x.BracketCloseNum), new XAttribute("relationship", (int)x.Relationship)))))))));
             formXml.Add(new XElement("items", new XElement("action", new XAttribute("type", "add"), form.Items.All.Select(ItemToXml))));
             var groups = form.Items.All.Where(i => i.GroupWithUid.Length > 0).ToList();
             if (groups.Count > 0)
