@@ -561,7 +561,8 @@ CREATE TABLE IF NOT EXISTS ADM1 (
     State NVARCHAR, ZipCode NVARCHAR, IntrntAdrs NVARCHAR
 );
 
--- A new company database has its company details, settings and the manager user.
+-- A new company database has its company details, settings, the manager user and the 64 partner properties,
+-- named as the client names them until the company renames them.
 INSERT INTO OADM (CompnyName, MainCurncy, SysCurrncy, SumDec, PriceDec, RateDec, QtyDec, PercentDec, MeasureDec, QueryDec,
                   DecSep, ThousSep, CurOnRight, DirectRate, UseMltDims, AllowFuPos)
     SELECT 'Company', 'DKK', 'DKK', 2, 2, 4, 2, 2, 2, 2, '.', ',', 'N', 'Y', 'N', 'N' WHERE NOT EXISTS (SELECT 1 FROM OADM);
@@ -569,3 +570,5 @@ INSERT INTO ADM1 (Street) SELECT '' WHERE NOT EXISTS (SELECT 1 FROM ADM1);
 INSERT INTO OADP (AttachPath) SELECT '' WHERE NOT EXISTS (SELECT 1 FROM OADP);
 INSERT INTO CINF (Version, LawsSet, LOCALIZATION, Language) SELECT 900000, 'DK', 'DK', 3 WHERE NOT EXISTS (SELECT 1 FROM CINF);
 INSERT INTO OUSR (INTERNAL_K, USERID, USER_CODE, U_NAME, SUPERUSER, GROUPS) SELECT 1, 1, 'manager', 'Manager', 'Y', 0 WHERE NOT EXISTS (SELECT 1 FROM OUSR);
+INSERT INTO OCQG (GroupCode, GroupName) WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 64)
+    SELECT i, 'Business Partner Property ' || i FROM n WHERE NOT EXISTS (SELECT 1 FROM OCQG);

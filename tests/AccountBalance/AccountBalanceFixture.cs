@@ -41,7 +41,6 @@ namespace Tests.AccountBalance
             Sql("INSERT INTO OADF (Code, Format) VALUES ('1', '$1$N$3 $2')");
             Sql("INSERT INTO OCRY (Code, Name, AddrFormat, IsEC, TaxIdDigts) VALUES ('DK', 'Denmark', 1, 'Y', 8)");
             Sql("INSERT INTO OCRG (GroupCode, GroupName, GroupType) VALUES (100, 'Customers', 'C')");
-            Sql("INSERT INTO OCQG (GroupCode, GroupName) VALUES (1, 'Wholesale'), (2, 'Retail'), (3, 'Export')");
             Sql("INSERT INTO OCRD (CardCode, CardName, CardType, GroupCode, Address, ZipCode, City, Country, QryGroup1, QryGroup2) VALUES " +
                 "('10001', 'Alfa A/S', 'C', 100, 'Strandvej 5', '2900', 'Hellerup', 'DK', 'N', 'Y'), " +
                 "('10002', 'Beta ApS', 'C', 100, 'Vestergade 9', '8000', 'Aarhus', 'DK', 'Y', 'N'), " +
