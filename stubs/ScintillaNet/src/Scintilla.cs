@@ -1,5 +1,6 @@
-// Stands in for the ScintillaNet code editor control: a multi-line TextBox. Styles colour the whole text or
-// select a range; markers, margins, indentation, snippets, auto-complete and lexing are kept as settings.
+// Stands in for the ScintillaNet code editor control: a multi-line TextBox that opens at the size its layout
+// gives it, without scrolling. Styles colour the whole text or select a range; markers, margins, indentation,
+// snippets, auto-complete and lexing are kept as settings.
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -51,6 +52,16 @@ namespace ScintillaNet
         internal string[] TextLines
         {
             get { return base.Lines; }
+        }
+
+        /// <summary>
+        /// Every size its layout gives it counts as asked for: the editor opens at that size without
+        /// scrolling to its caret (a text box given no height of its own is cut to one line while its
+        /// window is made, and scrolls that line to the caret then).
+        /// </summary>
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            base.SetBoundsCore(x, y, width, height, specified | BoundsSpecified.Height);
         }
 
         public void BeginInit()

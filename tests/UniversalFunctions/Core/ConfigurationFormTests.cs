@@ -1,8 +1,10 @@
-using System.IO;
+using System;
 using System.Linq;
+using System.Threading;
 using SBO.UI;
 using Tests.UniversalFunctions.Script;
 using Xunit;
+using WinForms = System.Windows.Forms;
 
 namespace Tests.UniversalFunctions
 {
@@ -91,25 +93,38 @@ namespace Tests.UniversalFunctions
         }
 
         [Fact]
-        public void FileImporterCodeIsStoredOnTheServerAndShownAgain()
+        public void FileImporterCodeIsWrittenInTheEditorStoredOnTheServerAndShownAgain()
         {
             // 017's main settings with advanced development on, which offers the File Importer type
             var changes = false;
             SBO.DI.Metadata.UserDefinedTables.Add("BOY_B1UP_CONFIG", "B1UP configuration", SAPbobsCOM.BoUTBTableType.bott_NoObject, ref changes);
             SBO.DI.Metadata.UserDefinedFields.AddAlphaRegular("BOY_B1UP_CONFIG", "BOY_ADVDEV", "Advanced development", 1, ref changes);
             _addon.Sql("INSERT INTO [@BOY_B1UP_CONFIG] (Code, Name, U_BOY_ADVDEV) VALUES ('1', '1', 'Y')");
-            var file = Path.Combine(_addon.Folder, "importer.xml");
-            File.WriteAllText(file, "<BOY_UNIVERSALFUNCTION><Code>UF-900</Code><Name>Order import</Name><FunctionType>00000011</FunctionType>" +
-                "<FileImportRoot><FileImportCode>// reads the orders</FileImportCode><FileImportWorkFolder>in</FileImportWorkFolder><FileImportSuccessFolder>done</FileImportSuccessFolder>" +
-                "<FileImportErrorFolder>failed</FileImportErrorFolder><FileImportLogFolder>log</FileImportLogFolder></FileImportRoot></BOY_UNIVERSALFUNCTION>");
             SqlServer.EnterCredentials();
             // a form opened before advanced development was on does not offer the type
             while (!_addon.Run("close BOY_41_Config").StartsWith("[error]"))
             {
             }
             _addon.Run("menu BOY_41_FUNCTIONS");
-            AddonFixture.AnswerDialog("click BOY_41_Config BOY_51", file);
+            _addon.Run("menu 1282");
+            _addon.Run("set BOY_41_Config BOY_6 \"Order import\"");
+            _addon.Run("select BOY_41_Config BOY_8 00000011");
+            foreach (var folder in new[] { "BOY_212 in", "BOY_213 done", "BOY_214 failed", "BOY_215 log" })
+            {
+                _addon.Run("set BOY_41_Config " + folder);
+            }
             _addon.Run("click BOY_41_Config 1");
+            _addon.Run("menu 1281");
+            _addon.Run("set BOY_41_Config BOY_6 \"Order import\"");
+            _addon.Run("click BOY_41_Config 1");
+
+            // the editor opens on a thread of its own, once for each change of the code, saved each time
+            foreach (var code in new[] { "// reads the orders", "// reads the orders and lines", "// reads the orders, lines and notes" })
+            {
+                _addon.Run("click BOY_41_Config BOY_225");
+                Edit(code);
+                _addon.Run("click BOY_41_Config 1");
+            }
             _addon.Run("close BOY_41_Config");
 
             _addon.Run("menu BOY_41_FUNCTIONS");
@@ -119,8 +134,26 @@ namespace Tests.UniversalFunctions
             var form = _addon.Run("show BOY_41_Config");
             _addon.Run("close BOY_41_Config");
             _addon.Sql("DELETE FROM [@BOY_B1UP_CONFIG]");
-            Assert.Contains("BOY_210 extedit = \"// reads the orders\"", form);
+            Assert.Contains("BOY_210 extedit = \"// reads the orders, lines and notes\"", form);
             Assert.Contains("BOY_212 edit = \"in\"", form);
+        }
+
+        /// <summary>The code editor's window once it shows: its text replaced by the code, Save pressed, the window closed.</summary>
+        private static void Edit(string code)
+        {
+            WinForms.Form editor = null;
+            for (int i = 0; i < 300 && editor == null; i++, Thread.Sleep(100))
+            {
+                editor = WinForms.Application.OpenForms.Cast<WinForms.Form>().FirstOrDefault(f => f.Visible && f.Controls.OfType<WinForms.TextBox>().Any(t => t.Multiline));
+            }
+
+            Assert.NotNull(editor);
+            editor.Invoke(new Action(() =>
+            {
+                editor.Controls.OfType<WinForms.TextBox>().Single(t => t.Multiline).Text = code;
+                editor.Controls.OfType<WinForms.Panel>().Single().Controls.OfType<WinForms.Button>().Single(b => b.Text == "Save").PerformClick();
+                editor.Close();
+            }));
         }
     }
 }
