@@ -1,6 +1,6 @@
 // Stand-in for the ERP client's UI API (SAPbouiCOM): the client's XML batch (LoadBatchActions,
 // FormCreationParams.XmlData, Form.GetAsXML). Forms are added, updated (data sources, items,
-// folder groups, choose-from-lists with their conditions) and removed; menus are added and removed.
+// folder groups, choose-from-lists with their conditions, items' states per form mode) and removed; menus are added and removed.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -210,6 +210,12 @@ namespace SAPbouiCOM
             item.AffectsFormMode = Attr(x, "AffectsFormMode", "1") != "0";
             item.TextStyle = Int(x, "text_style", item.TextStyle);
             item.FontSize = Int(x, "font_size", item.FontSize);
+            // its state per form mode: attribute 1 visible, 2 editable, each mode's behaviour (BoModeVisualBehavior)
+            foreach (var managed in Children(x, "AutoManagedAttribute"))
+            foreach (var attribute in Children(managed, "Attribute"))
+            foreach (var mode in new[] { "modeOk:1", "modeAdd:2", "modeFind:4" }.Select(m => m.Split(':')))
+                if (attribute.Attribute(mode[0]) != null)
+                    item.SetAutoManagedAttribute((BoAutoManagedAttr)Int(attribute, "id", 1), int.Parse(mode[1], CultureInfo.InvariantCulture), (BoModeVisualBehavior)Int(attribute, mode[0], 2));
             var specificXml = Children(x, "specific").FirstOrDefault();
             if (specificXml == null) return;
             item.Caption = Attr(specificXml, "caption", item.Caption);

@@ -8,19 +8,9 @@ namespace Tests.FunctionButtons
     [Collection("Addon")]
     public class MultiButtonTests : IClassFixture<FunctionButtonsData>
     {
-        /// <summary>
-        /// The form is built in code each time: the client stand-in gives a UDO form loaded from its cached XML no empty
-        /// record when the form is put in add mode (the client does), which the form's new code needs.
-        /// </summary>
-        private static void ClearCachedForm()
-        {
-            CloseAll("BOY_99_MBC");
-            System.IO.File.Delete(System.IO.Path.Combine(SBO.QuariFen.Addon.AddonData.GetUserCachedDataFolder(), "BOY_99_MBC.xml"));
-        }
-
         private static void NewMultiButton(string name)
         {
-            ClearCachedForm();
+            CloseAll("BOY_99_MBC");
             global::FunctionButtons.View.MultiButtonForm.OpenForm(string.Empty);
             Run("set BOY_99_MBC BOY_E2 " + name);
             Run("click BOY_99_MBC BOY_B1");
@@ -93,7 +83,7 @@ namespace Tests.FunctionButtons
         public void ChooserOfAConfigurationLineOffersANewMultiButton()
         {
             CloseAll("BOY_BUTTON_CONFIG");
-            ClearCachedForm();
+            CloseAll("BOY_99_MBC");
             Run("menu BOY_BUTTONS_CONFIG");
             Run("click BOY_BUTTON_CONFIG BOY_B1");
             Run("set BOY_BUTTON_CONFIG BOY_M1 1 BOY_M1mb NEW");

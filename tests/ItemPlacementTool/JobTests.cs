@@ -175,8 +175,7 @@ namespace Tests.ItemPlacementTool
             _addon.Run("menu BOY_IPT_CONFIG");
             _addon.Run("menu 1282");
             _addon.Run("set BOY_IPT_CONFIG BOY_55 134");
-            // rendered in code; the field is not editable in OK mode (BOY_12u)
-            _addon.Run("select BOY_IPT_CONFIG BOY_60 2");
+            // the field is not editable in OK mode (BOY_12u)
             foreach (var cell in new[] { "BOY_12b BOY_RATE", "BOY_12h OCRD", "BOY_12r U_BOY_RATING" })
             {
                 _addon.Run("set BOY_IPT_CONFIG BOY_12 1 " + cell);
