@@ -12,51 +12,6 @@ using WinForms = System.Windows.Forms;
 namespace Tests.Config
 {
     /// <summary>
-    /// The add-on started once more, as the fixture starts it, in an application domain of its own (the add-on
-    /// and the client keep their state in static members): on the same company database, user folder and SQL
-    /// server (the process's settings), with the licence state set by the test's own call once its check has
-    /// completed.
-    /// </summary>
-    public sealed class NextStart : MarshalByRefObject
-    {
-        private Thread _thread;
-
-        public static NextStart Create()
-        {
-            var domain = AppDomain.CreateDomain("next start", null, AppDomain.CurrentDomain.SetupInformation);
-            var next = (NextStart)domain.CreateInstanceAndUnwrap(typeof(NextStart).Assembly.FullName, typeof(NextStart).FullName);
-            next.Start();
-            return next;
-        }
-
-        private void Start()
-        {
-            Client.ReadStandardInput = false;
-            var addonData = new AddonData("TORLAVIK", "B1 Usability Package", true, true);
-            var modules = new AddonModules { new global::Config.Module(addonData), new global::Shared.Module(addonData) };
-            _thread = AddonFixture.Start(() => Addon.Start(addonData, modules));
-            AddonFixture.SetLicenseStatus(SboLicenseStatus.Ok);
-        }
-
-        public string Run(string line)
-        {
-            return Client.Execute(line);
-        }
-
-        public void SetComponentStatus(string product, SboLicenseStatus status)
-        {
-            AddonFixture.SetComponentStatus(product, status);
-        }
-
-        /// <summary>Ends the message loop, so that the start returns before its domain unloads.</summary>
-        public void Stop()
-        {
-            WinForms.Application.Exit();
-            _thread.Join(TimeSpan.FromSeconds(20));
-        }
-    }
-
-    /// <summary>
     /// Once: two plug-in packages made by NorbeTo (014) from their projects, 022 and 028 (with 027, its
     /// library), imported through Manage plugins on the SQL Server stand-in and activated, then the next start.
     /// Afterwards the stored login is replaced by one the server refuses, as the part's other tests expect none.
@@ -84,7 +39,7 @@ namespace Tests.Config
             addon.Run("click BOY_B1UP_PLUGIN 1");
             addon.Run("close BOY_B1UP_PLUGIN");
             addon.Run("close BOY_B1UP_CONFIG");
-            Next = NextStart.Create();
+            Next = NextStart.Create(typeof(global::Config.Module), typeof(global::Shared.Module));
         }
 
         public void Dispose()

@@ -1,56 +1,8 @@
-using System;
-using System.IO;
-using System.Threading;
-using SAPbouiCOM;
-using SBO.QuariFen;
-using SBOLicense;
 using Tests.UniversalFunctions.Script;
 using Xunit;
-using WinForms = System.Windows.Forms;
 
 namespace Tests.UniversalFunctions
 {
-    /// <summary>
-    /// The add-on started once more with the shared and Universal Functions modules, as Tests.Config.NextStart
-    /// starts it: in an application domain of its own, on the same company database and user folder. The
-    /// domain has its own copy of the assemblies, the add-on's folder: it gets the first start's install
-    /// timestamp, so that the start finds the same installation and keeps the user's cached data.
-    /// </summary>
-    public sealed class NextStart : MarshalByRefObject
-    {
-        private Thread _thread;
-
-        public static NextStart Create()
-        {
-            var domain = AppDomain.CreateDomain("next start", null, AppDomain.CurrentDomain.SetupInformation);
-            var next = (NextStart)domain.CreateInstanceAndUnwrap(typeof(NextStart).Assembly.FullName, typeof(NextStart).FullName);
-            next.Start(Addon.AddonData.AddonPath);
-            return next;
-        }
-
-        private void Start(string firstAddonFolder)
-        {
-            File.Copy(Path.Combine(firstAddonFolder, "Timestamp.ini"), Path.Combine(Path.GetDirectoryName(typeof(NextStart).Assembly.Location), "Timestamp.ini"), true);
-            Client.ReadStandardInput = false;
-            var addonData = new AddonData("TORLAVIK", "B1 Usability Package", true, true);
-            var modules = new AddonModules { new global::Shared.Module(addonData), new global::UniversalFunctions.Module(addonData) };
-            _thread = AddonFixture.Start(() => Addon.Start(addonData, modules));
-            AddonFixture.SetLicenseStatus(SboLicenseStatus.Ok);
-        }
-
-        public string Run(string line)
-        {
-            return Client.Execute(line);
-        }
-
-        /// <summary>Ends the message loop, so that the start returns before its domain unloads.</summary>
-        public void Stop()
-        {
-            WinForms.Application.Exit();
-            _thread.Join(TimeSpan.FromSeconds(20));
-        }
-    }
-
     [Collection("UF script")]
     public class NextStartTests
     {
@@ -70,7 +22,7 @@ namespace Tests.UniversalFunctions
             _addon.Run("menu BOY_41_UFBATCH");
             _addon.Run("close BOY_41_BATCHCFFORM");
 
-            var next = NextStart.Create();
+            var next = NextStart.Create(typeof(global::Shared.Module), typeof(global::UniversalFunctions.Module));
             try
             {
                 next.Run("menu BOY_41_UFBATCH");
