@@ -205,6 +205,7 @@ namespace SAPbouiCOM
                 if ((formModes & mode) != 0) modes[mode] = behavior;
         }
 
+        /// <summary>The form entered a mode (its BoAutoFormMode bit): the item takes the state its attributes give it there.</summary>
         internal void ApplyAutoManaged(int mode)
         {
             foreach (var attribute in _autoManaged)

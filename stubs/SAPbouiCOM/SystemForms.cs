@@ -371,7 +371,7 @@ namespace SAPbouiCOM
         private static void Partner(Form form, DBDataSource header, string cardCode)
         {
             var contacts = form.Items.Item("85").ValidValues;
-            while (contacts.Count > 0) contacts.Remove(0);
+            contacts.Clear();
             if (cardCode == null) return;
             var partner = DiLink.Query("SELECT CardName, CASE WHEN IFNULL(Currency, '##') = '##' THEN (SELECT MainCurncy FROM OADM) ELSE Currency END, " +
                                        "(SELECT CntctCode FROM OCPR WHERE OCPR.CardCode = OCRD.CardCode AND OCPR.Name = OCRD.CntctPrsn) FROM OCRD WHERE CardCode = @p0", cardCode).Rows;
