@@ -52,6 +52,26 @@ namespace Tests.RecurringInvoices
         }
 
         [Fact]
+        public void InvoiceOfAPartnerWithoutContactPersonsIsSavedAsTemplateWithItsLines()
+        {
+            AddonFixture.Sql("INSERT INTO OCRD (CardCode, CardName, CardType, Currency, ECVatGroup, SlpCode, GroupNum, ListNum, Discount, CntctPrsn) VALUES ('C300', 'Gamma I/S', 'C', 'DKK', 'S1', 3, 1, 1, 0, '')");
+            _addon.Run("open 133");
+            _addon.Run("set 133 4 C300");
+            _addon.Run("set 133 38 1 1 HOST");
+            _addon.Run("click 133 1");
+            _addon.Run("menu 1291");
+            _addon.Run("rightclick 133");
+            _addon.Run("menu BOY_ABON_SAVE");
+            _addon.Run("set BOY_ABON_MAIN BOY_38 18");
+            var output = _addon.Run("click BOY_ABON_MAIN 1");
+            _addon.CloseAll("BOY_ABON_MAIN");
+            _addon.CloseAll("133");
+
+            Assert.Contains("Operation completed successfully", output);
+            Assert.Equal(new[] { "C300|HOST|Hosting" }, AddonFixture.Rows("SELECT U_BOY_FP, U_BOY_ART, U_BOY_DESC FROM [@BOY_ABON] JOIN [@BOY_ABON_LINES] USING (DocEntry) WHERE U_BOY_DAG = 18"));
+        }
+
+        [Fact]
         public void InvoiceIsSavedAsTemplate()
         {
             OpenInvoice("I");

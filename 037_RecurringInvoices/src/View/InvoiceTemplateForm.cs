@@ -1589,7 +1589,7 @@ namespace RecurringInvoices.View
             {
                 var validDictionary = new Dictionary<string, string> { { "-1", string.Empty } };
                 contactPersonCode.SetValidValues(validDictionary);
-                contactPersonCode.SelectByValue(string.Empty);
+                contactPersonCode.SelectByValue("-1");
 
                 // Outside Add mode, loading a customer with no contact person must not leave the
                 // form looking changed, so it is returned to OK mode.
