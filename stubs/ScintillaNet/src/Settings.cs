@@ -1,5 +1,5 @@
 // Stands in for ScintillaNet's editor settings (styles, margins, indentation, snippets, auto-complete, undo,
-// lexing, configuration); a TextBox cannot draw them, so most are kept as values.
+// lexing, configuration); the editor does not draw them, so most are kept as values.
 using System.Collections.Generic;
 using System.Drawing;
 
@@ -89,18 +89,11 @@ namespace ScintillaNet
         public bool SingleLineAccept { get; set; }
     }
 
+    /// <summary>The editor keeps no undo steps, so its buffer is always empty.</summary>
     public class UndoRedo
     {
-        private readonly Scintilla _editor;
-
-        internal UndoRedo(Scintilla editor)
-        {
-            _editor = editor;
-        }
-
         public void EmptyUndoBuffer()
         {
-            _editor.ClearUndo();
         }
     }
 

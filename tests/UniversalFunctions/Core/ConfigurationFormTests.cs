@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using SBO.UI;
 using Tests.UniversalFunctions.Script;
@@ -118,11 +119,14 @@ namespace Tests.UniversalFunctions
             _addon.Run("set BOY_41_Config BOY_6 \"Order import\"");
             _addon.Run("click BOY_41_Config 1");
 
-            // the editor opens on a thread of its own, once for each change of the code, saved each time
-            foreach (var code in new[] { "// reads the orders", "// reads the orders and lines", "// reads the orders, lines and notes" })
+            // the editor opens on a thread of its own, once for each change of the code, saved each time; the last code
+            // is typed with a line wider than the window and more lines than it shows, so the editor scrolls to its caret
+            var code = "// reads the orders, lines and notes: " + string.Join(", ", Enumerable.Range(1, 30).Select(i => "column " + i)) +
+                string.Concat(Enumerable.Range(1, 60).Select(i => "\nvar line" + i + " = " + i + ";"));
+            foreach (var typed in new[] { "// reads the orders", "// reads the orders and lines", code })
             {
                 _addon.Run("click BOY_41_Config BOY_225");
-                Edit(code);
+                Edit(typed);
                 _addon.Run("click BOY_41_Config 1");
             }
             _addon.Run("close BOY_41_Config");
@@ -134,26 +138,42 @@ namespace Tests.UniversalFunctions
             var form = _addon.Run("show BOY_41_Config");
             _addon.Run("close BOY_41_Config");
             _addon.Sql("DELETE FROM [@BOY_B1UP_CONFIG]");
-            Assert.Contains("BOY_210 extedit = \"// reads the orders, lines and notes\"", form);
+            Assert.Contains("BOY_210 extedit = \"" + code + "\"", form.Replace("\r\n", "\n"));
             Assert.Contains("BOY_212 edit = \"in\"", form);
         }
 
-        /// <summary>The code editor's window once it shows: its text replaced by the code, Save pressed, the window closed.</summary>
+        /// <summary>The code editor's window once it shows: its text cleared, the code typed key by key, Save pressed, the window closed.</summary>
         private static void Edit(string code)
         {
             WinForms.Form editor = null;
             for (int i = 0; i < 300 && editor == null; i++, Thread.Sleep(100))
             {
-                editor = WinForms.Application.OpenForms.Cast<WinForms.Form>().FirstOrDefault(f => f.Visible && f.Controls.OfType<WinForms.TextBox>().Any(t => t.Multiline));
+                editor = WinForms.Application.OpenForms.Cast<WinForms.Form>().FirstOrDefault(f => f.Visible && f.Controls.OfType<ScintillaNet.Scintilla>().Any());
             }
 
             Assert.NotNull(editor);
-            editor.Invoke(new Action(() =>
+            var box = editor.Controls.OfType<ScintillaNet.Scintilla>().Single();
+            var wndProc = typeof(WinForms.Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+            OnEditorThread(editor, () => box.Text = string.Empty);
+            foreach (var key in code.Replace('\n', '\r'))
             {
-                editor.Controls.OfType<WinForms.TextBox>().Single(t => t.Multiline).Text = code;
+                // a typed key reaches the editor's window as its character message (WM_CHAR)
+                OnEditorThread(editor, () => wndProc.Invoke(box, new object[] { WinForms.Message.Create(box.Handle, 0x102, (IntPtr)key, IntPtr.Zero) }));
+            }
+
+            OnEditorThread(editor, () =>
+            {
                 editor.Controls.OfType<WinForms.Panel>().Single().Controls.OfType<WinForms.Button>().Single(b => b.Text == "Save").PerformClick();
                 editor.Close();
-            }));
+            });
+        }
+
+        /// <summary>Runs the action on the editor's thread; fails when the editor does not answer within 10 s.</summary>
+        private static void OnEditorThread(WinForms.Form editor, Action action)
+        {
+            var done = editor.BeginInvoke(action);
+            Assert.True(done.AsyncWaitHandle.WaitOne(10000), "The editor does not answer");
+            editor.EndInvoke(done);
         }
     }
 }
