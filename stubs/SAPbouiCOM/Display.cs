@@ -67,7 +67,7 @@ namespace SAPbouiCOM
             text.Append("    # | ").AppendLine(string.Join(" | ", columns.Select(c => c.UniqueID + (c.Title.Length > 0 && c.Title != c.UniqueID ? " \"" + c.Title + "\"" : ""))));
             for (int row = 1; row <= matrix.RowCount; row++)
                 text.Append("    ").Append(row).Append(matrix.IsRowSelected(row) ? "*" : "").Append(" | ")
-                    .AppendLine(string.Join(" | ", columns.Select(c => c.GetCell(row - 1))));
+                    .AppendLine(string.Join(" | ", columns.Select(c => c.ShownCell(row - 1))));
         }
 
         private static void Grid(StringBuilder text, Grid grid)

@@ -416,6 +416,12 @@ namespace SAPbouiCOM
 
         internal string GetCell(int index) => _values[index];
 
+        /// <summary>What a cell shows of the value it keeps (a document line's row type: a regular line "R" shows empty);
+        /// null where it shows the value itself.</summary>
+        internal Func<string, string> Shows { get; set; }
+
+        internal string ShownCell(int index) => Shows == null ? _values[index] : Shows(_values[index]);
+
         internal void SetCell(int index, string value) => _values[index] = value ?? "";
 
         internal void InsertRows(int index, int count)
@@ -551,7 +557,7 @@ namespace SAPbouiCOM
             _row = row;
         }
 
-        public string Get() => _column.GetCell(_row - 1);
+        public string Get() => _column.ShownCell(_row - 1);
 
         /// <summary>Sets the cell; an entry in the new-row column of a client matrix's last row makes that row a row and adds
         /// an empty one.</summary>

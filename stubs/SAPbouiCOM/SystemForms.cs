@@ -309,6 +309,8 @@ namespace SAPbouiCOM
                     var field = fields.FirstOrDefault(f => f.Equals(parts[1], StringComparison.OrdinalIgnoreCase));
                     if (field != null) column.DataBind.SetBound(true, known.Lines, field);
                 }
+                // a regular line keeps its row type "R" in its data but shows it empty
+                matrix.Columns.Item("257").Shows = value => value == "R" ? "" : value;
                 // a line is typed into the empty row at the end; entering its item adds the next
                 matrix.NewRowColumn = "1";
                 matrix.RowEntered = row => EnteredLine(matrix, row);
@@ -384,7 +386,7 @@ namespace SAPbouiCOM
         }
 
         /// <summary>What the client fills in a document line when its item is entered, where the line has none yet: the
-        /// row type (257, a regular line), the item's description (3) and the quantity 1 (11).</summary>
+        /// row type (257, a regular line, shown empty), the item's description (3) and the quantity 1 (11).</summary>
         private static void EnteredLine(Matrix matrix, int row)
         {
             Action<string, Func<string>> fill = (uid, value) =>

@@ -63,6 +63,19 @@ namespace Tests.MandatoryFields
         }
 
         [Fact]
+        public void TypedInvoiceWithAnEmptyMandatoryLineColumnIsRefused()
+        {
+            Mandatory.Configure("133", lines: new[] { "38:Project::31" });
+            _addon.Run("open 133");
+            _addon.Run("set 133 38 1 1 I1");
+            _addon.Run("set 133 38 2 1 I2");
+
+            Assert.Contains("The following fields are mandatory | Project", _addon.Run("click 133 1"));
+            _addon.Run("close 133");
+            Assert.Equal("0", AddonFixture.Value("SELECT COUNT(*) FROM OINV"));
+        }
+
+        [Fact]
         public void MandatoryFieldsAreMarkedWithTheirColour()
         {
             Mandatory.Configure("150", color: 255, lines: new[] { "7:Name" });

@@ -10,7 +10,7 @@ namespace Tests.MandatoryFields
     internal static class Mandatory
     {
         /// <summary>
-        /// Writes a configuration (lines "item:description[:empty values]") as the configuration form
+        /// Writes a configuration (lines "item:description[:empty values[:column]]") as the configuration form
         /// saves one, then reloads it and the event filter as the form does after saving.
         /// </summary>
         public static void Configure(string formType, string warn = "N", string users = "", int color = 0, string active = "Y", string add = "Y", params string[] lines)
@@ -20,7 +20,7 @@ namespace Tests.MandatoryFields
             for (int i = 0; i < lines.Length; i++)
             {
                 var l = (lines[i] + "::").Split(':');
-                AddonFixture.Sql($"INSERT INTO [@BOY_MANDATORY_LINES] (Code, LineId, U_BOY_UID, U_BOY_DESC, U_BOY_EMPT, U_BOY_COL, U_BOY_ILR) VALUES ('T{formType}', {i + 1}, '{l[0]}', '{l[1]}', '{l[2]}', '', 'Y')");
+                AddonFixture.Sql($"INSERT INTO [@BOY_MANDATORY_LINES] (Code, LineId, U_BOY_UID, U_BOY_DESC, U_BOY_EMPT, U_BOY_COL, U_BOY_ILR) VALUES ('T{formType}', {i + 1}, '{l[0]}', '{l[1]}', '{l[2]}', '{l[3]}', 'Y')");
             }
             global::MandatoryFields.Control.ConfigurationController.Refresh();
             Addon.SetupEventFilter();

@@ -178,6 +178,20 @@ namespace Tests.UniversalFunctions
         }
 
         [Fact]
+        public void MustHaveValueChecksTheTypedLinesOfADocument()
+        {
+            var code = _addon.Add(1, c => c.MustHaveSpecificValue.Lines.Add(new ConfigurationMustHaveSpecificValueLine("38", "31", "Project", true, "", "", SBO.Businesslogic.DynamicItemDataFormatType.String)));
+            _addon.Run("open 133");
+            _addon.Run("set 133 38 1 1 A1");
+            _addon.Run("set 133 38 2 1 A2");
+            bool bubbleEvent;
+            var shown = Execute(B1Form.ActiveForm, code, out bubbleEvent);
+            _addon.Run("close 133");
+            Assert.False(bubbleEvent, shown);
+            Assert.Contains("[status Error] The following fields must have values:  Project", shown);
+        }
+
+        [Fact]
         public void LineLoopSqlConditionPicksTheActionPerLine()
         {
             var message = _addon.Add(2, c => c.Message = new ConfigurationMessage("Big lines $[LLRESULT.NUMBER]", "MSG", false));
