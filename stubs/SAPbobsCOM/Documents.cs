@@ -457,15 +457,17 @@ namespace SAPbobsCOM
         {
             if (I("DocNum") == 0) Set("DocNum", Schema.NextNumber(Company, Table, "DocNum"));
             if (S("ObjType") == "") Set("ObjType", ((int)_type).ToString());
-            if (Get("DocDate") == null) Set("DocDate", DateTime.Today);
-            if (Get("DocDueDate") == null) Set("DocDueDate", Dt("DocDate"));
             Fill(Company, this, _lines.Rows);
         }
 
         /// <summary>What the DI API and the client's document windows fill in a document they add, where it has none: an open
-        /// item document, not cancelled; open regular lines in the document's currency, their prices and totals; the document's total.</summary>
+        /// item document, not cancelled, posted today, due by the partner's payment terms, with no header discount; open regular
+        /// lines in the document's currency, their prices and totals; the document's total.</summary>
         internal static void Fill(CompanyClass company, RowAccess header, IEnumerable<Row> lines)
         {
+            if (header.Get("DocDate") == null) header.Set("DocDate", DateTime.Today);
+            if (header.Get("DocDueDate") == null) header.Set("DocDueDate", SBObobObject.DueDate(company, header.S("CardCode"), header.Dt("DocDate")));
+            if (header.Get("DiscPrcnt") == null) header.Set("DiscPrcnt", 0.0);
             if (header.S("DocType") == "") header.Set("DocType", "I");
             if (header.S("DocStatus") == "") header.Set("DocStatus", "O");
             if (header.S("CANCELED") == "") header.Set("CANCELED", "N");

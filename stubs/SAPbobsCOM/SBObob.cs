@@ -121,10 +121,14 @@ namespace SAPbobsCOM
         /// <summary>The reference date moved by the partner's payment terms (extra months, then extra days).</summary>
         public Recordset GetDueDate(string CardCode, DateTime RefDate)
         {
-            var terms = Schema.Read(_company, "SELECT T1.ExtraMonth, T1.ExtraDays FROM OCRD T0 JOIN OCTG T1 ON T0.GroupNum = T1.GroupNum WHERE T0.CardCode = @p0", CardCode).FirstOrDefault();
-            var due = RefDate;
-            if (terms != null) due = due.AddMonths(Convert.ToInt32(terms["ExtraMonth"] ?? 0)).AddDays(Convert.ToInt32(terms["ExtraDays"] ?? 0));
-            return Query("SELECT @p0 AS DueDate", due);
+            return Query("SELECT @p0 AS DueDate", DueDate(_company, CardCode, RefDate));
+        }
+
+        /// <summary>GetDueDate's date, which a document added without a due date gets.</summary>
+        internal static DateTime DueDate(CompanyClass company, string cardCode, DateTime refDate)
+        {
+            var terms = Schema.Read(company, "SELECT T1.ExtraMonth, T1.ExtraDays FROM OCRD T0 JOIN OCTG T1 ON T0.GroupNum = T1.GroupNum WHERE T0.CardCode = @p0", cardCode).FirstOrDefault();
+            return terms == null ? refDate : refDate.AddMonths(Convert.ToInt32(terms["ExtraMonth"] ?? 0)).AddDays(Convert.ToInt32(terms["ExtraDays"] ?? 0));
         }
 
         public Recordset GetObjectKeyBySingleValue(BoObjectTypes Object, string PropertyName, string Value, BoQueryConditions Condition)

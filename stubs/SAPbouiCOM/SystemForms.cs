@@ -748,15 +748,16 @@ namespace SAPbouiCOM
         }
 
         /// <summary>A document takes the lines of the matrix of its type (38 items, 39 services) and what the client fills in a
-        /// document it saves, by the DI API's rule: an open document, open regular lines, a line's price from the partner's
-        /// price list, the totals.</summary>
+        /// document it saves, by the DI API's rule: an open document, its posting and due dates and header discount, open regular
+        /// lines, a line's price from the partner's price list, the totals.</summary>
         private static void FillDocument(Form form, DBDataSource header, int record, DBDataSource lines, string objectType)
         {
             if (form.Items.Exists("38")) ((Matrix)form.Items.Item(header.Raw("DocType", record) == "S" ? "39" : "38").Specific).FlushToDataSource();
             Func<DBDataSource, int, SAPbobsCOM.Row> read = (source, i) =>
             {
                 var row = new SAPbobsCOM.Row();
-                foreach (Field f in source.Fields) if (source.Raw(f.Name, i).Length > 0) row[f.Name] = source.Raw(f.Name, i);
+                foreach (Field f in source.Fields)
+                    if (source.Raw(f.Name, i).Length > 0) row[f.Name] = f.Type == BoFieldsType.ft_Date ? (object)ValueText.ParseDate(source.Raw(f.Name, i)) : source.Raw(f.Name, i);
                 return row;
             };
             Action<DBDataSource, int, SAPbobsCOM.Row> write = (source, i, row) =>

@@ -33,6 +33,20 @@ namespace Tests.B1Budget
         }
 
         [Fact]
+        public void InvoiceTypedTodayCountsInTheActual()
+        {
+            foreach (var line in new[] { "open 133", "set 133 4 C2", "set 133 38 1 1 I1", "set 133 38 1 14 300", "click 133 1", "close 133" })
+            {
+                _addon.Run(line);
+            }
+            BudgetData.OpenScenario(_addon, BudgetData.Budget("This year", 2, year: System.DateTime.Today.Year));
+            _addon.Run("set BOY_90_BS BOY_14 1 U_BOY_TOTAL 1000");
+            _addon.Run("click BOY_90_BS 1");
+
+            Assert.Contains("| Y | C2 | Beta | 1 | 1000 | 300 |", _addon.Run("show BOY_90_BS"));
+        }
+
+        [Fact]
         public void LineSetToZeroIsRemovedWithItsMonths()
         {
             BudgetData.OpenScenario(_addon, BudgetData.Budget("Customers", 2));
