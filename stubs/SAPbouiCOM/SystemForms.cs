@@ -309,6 +309,8 @@ namespace SAPbouiCOM
                     var field = fields.FirstOrDefault(f => f.Equals(parts[1], StringComparison.OrdinalIgnoreCase));
                     if (field != null) column.DataBind.SetBound(true, known.Lines, field);
                 }
+                // a regular line keeps its row type "R" in its data but shows it empty
+                matrix.Columns.Item("257").Shows = value => value == "R" ? "" : value;
                 // a line is typed into the empty row at the end; entering its item adds the next
                 matrix.NewRowColumn = "1";
                 matrix.RowEntered = row => EnteredLine(matrix, row);
@@ -384,7 +386,7 @@ namespace SAPbouiCOM
         }
 
         /// <summary>What the client fills in a document line when its item is entered, where the line has none yet: the
-        /// row type (257, a regular line), the item's description (3) and the quantity 1 (11).</summary>
+        /// row type (257, a regular line, shown empty), the item's description (3) and the quantity 1 (11).</summary>
         private static void EnteredLine(Matrix matrix, int row)
         {
             Action<string, Func<string>> fill = (uid, value) =>
@@ -746,15 +748,16 @@ namespace SAPbouiCOM
         }
 
         /// <summary>A document takes the lines of the matrix of its type (38 items, 39 services) and what the client fills in a
-        /// document it saves, by the DI API's rule: an open document, open regular lines, a line's price from the partner's
-        /// price list, the totals.</summary>
+        /// document it saves, by the DI API's rule: an open document, its posting and due dates and header discount, open regular
+        /// lines, a line's price from the partner's price list, the totals.</summary>
         private static void FillDocument(Form form, DBDataSource header, int record, DBDataSource lines, string objectType)
         {
             if (form.Items.Exists("38")) ((Matrix)form.Items.Item(header.Raw("DocType", record) == "S" ? "39" : "38").Specific).FlushToDataSource();
             Func<DBDataSource, int, SAPbobsCOM.Row> read = (source, i) =>
             {
                 var row = new SAPbobsCOM.Row();
-                foreach (Field f in source.Fields) if (source.Raw(f.Name, i).Length > 0) row[f.Name] = source.Raw(f.Name, i);
+                foreach (Field f in source.Fields)
+                    if (source.Raw(f.Name, i).Length > 0) row[f.Name] = f.Type == BoFieldsType.ft_Date ? (object)ValueText.ParseDate(source.Raw(f.Name, i)) : source.Raw(f.Name, i);
                 return row;
             };
             Action<DBDataSource, int, SAPbobsCOM.Row> write = (source, i, row) =>
