@@ -271,7 +271,8 @@ CREATE TABLE IF NOT EXISTS ORCT (
     DocDueDate DATETIME, DocCurr NVARCHAR, DocTotal REAL, CashSum REAL, TrsfrSum REAL, TrsfrSumFC REAL,
     TrsfrRef NVARCHAR, PrjCode NVARCHAR, SysRate REAL, TransId INT, Comments NVARCHAR, Canceled NVARCHAR,
     TaxDate DATETIME, TrsfrAcct NVARCHAR, TrsfrDate DATETIME, DocRate REAL, Address NVARCHAR, PaymentRef NVARCHAR,
-    CounterRef NVARCHAR, JrnlMemo NVARCHAR, UserSign INT, DocType NVARCHAR, CashAcct NVARCHAR, DocTotalFC REAL, PRIMARY KEY (DocEntry)
+    CounterRef NVARCHAR, JrnlMemo NVARCHAR, UserSign INT, DocType NVARCHAR, CashAcct NVARCHAR, DocTotalFC REAL, PayNoDoc NVARCHAR,
+    NoDocSum REAL, PRIMARY KEY (DocEntry)
 );
 CREATE TABLE IF NOT EXISTS RCT2 (
     DocNum INT, InvoiceId INT, DocEntry INT, InvType NVARCHAR, SumApplied REAL,

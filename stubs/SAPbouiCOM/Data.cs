@@ -511,6 +511,9 @@ namespace SAPbouiCOM
             return source;
         }
 
+        /// <summary>Shows another form's data source (a window that works on that form's record).</summary>
+        internal void Add(DBDataSource source) => _sources.Add(source);
+
         public DBDataSource Item(object index)
         {
             DBDataSource source;
@@ -549,12 +552,15 @@ namespace SAPbouiCOM
         public int Size => _records.Count;
         public int Offset { get; set; }
 
-        /// <summary>The field's value as the client gives it: an empty number field is "0".</summary>
+        /// <summary>Number fields the client shows empty until they are set (the payment means' sums).</summary>
+        internal HashSet<string> Unset { get; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>The field's value as the client gives it: an empty number field is "0", unless it is one left unset.</summary>
         public string GetValue(object field, int recordNumber)
         {
             var f = Fields.Item(field);
             string value = Raw(f.Name, recordNumber);
-            return value.Length == 0 && IsNumber(f.Type) ? "0" : value;
+            return value.Length == 0 && IsNumber(f.Type) && !Unset.Contains(f.Name) ? "0" : value;
         }
 
         /// <summary>The value as kept: empty when nothing was entered or read.</summary>

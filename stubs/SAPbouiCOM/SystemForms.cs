@@ -79,8 +79,9 @@ namespace SAPbouiCOM
         private static readonly string[] PaymentMeansHeader = { "3::folder", "4::folder", "5::folder", "6::folder", "26:TrsfrAcct", "32:CashAcct", "34:TrsfrSum",
             "38:CashSum", "12:DocTotal", "46:DocTotalFC" };
 
-        // the payment's partner is a customer (option 56) or a vendor (57)
-        private static readonly string[] PaymentHeader = { "5:CardCode", "32:CardName", "3:DocNum", "10:DocDate", "26:Comments", "56:DocType:option:C", "57:DocType:option:S" };
+        // the payment's partner is a customer (option 56) or a vendor (57); a payment on account (37) of an amount (13)
+        private static readonly string[] PaymentHeader = { "5:CardCode", "32:CardName", "3:DocNum", "10:DocDate", "26:Comments", "56:DocType:option:C", "57:DocType:option:S",
+            "37:PayNoDoc:check", "13:NoDocSum" };
 
         private static readonly List<Known> Forms = new List<Known>
         {
@@ -228,7 +229,9 @@ namespace SAPbouiCOM
                 return;
             }
             string bound = known?.Table ?? known?.Record;
-            bool hasTable = bound != null && TryAddSource(form, bound);
+            var payment = known?.Record == null ? null : Payment(form, known.Record);
+            if (payment != null) form.DataSources.DBDataSources.Add(payment);
+            bool hasTable = bound != null && (payment != null || TryAddSource(form, bound));
             int top = 5;
             foreach (var entry in known?.Header ?? new string[0])
             {
@@ -282,7 +285,9 @@ namespace SAPbouiCOM
             }
             if (known.Table == null)
             {
-                if (hasTable) form.DataSources.DBDataSources.Item(bound).InsertRecord(0);
+                if (hasTable && payment == null) form.DataSources.DBDataSources.Item(bound).InsertRecord(0);
+                string currency = payment?.Raw("DocCurr", payment.Offset) ?? "";
+                if (payment != null) form.Items.Item("46").Visible = currency.Length > 0 && DiLink.Query("SELECT 1 FROM OADM WHERE MainCurncy <> @p0", currency).Rows.Count > 0;
                 form.Mode = BoFormMode.fm_OK_MODE;
                 foreach (var matrix in form.BoundMatrices) matrix.LoadFromDataSource();
                 if (form.TypeEx == "152") ((ComboBox)form.Items.Item("3").Specific).Select(0);
@@ -331,6 +336,22 @@ namespace SAPbouiCOM
             form.Mode = BoFormMode.fm_ADD_MODE;
             if (hasTable) form.DataSources.DBDataSources.Item(known.Table).InsertRecord(0);
             if (hasTable) NewRecord(form);
+        }
+
+        /// <summary>The payment means (146, 196) are opened from their payment (170, 426: the form before them) and work on its
+        /// record: they show the amount being paid (12: of a new payment the amount on account 13, where 37 is ticked), the
+        /// total in foreign currency (46) only for a payment in one, and the sums (34, 38) empty until set. Null when they
+        /// follow no payment.</summary>
+        private static DBDataSource Payment(Form form, string table)
+        {
+            var forms = form.Application.Forms;
+            var before = forms.Count > 1 ? forms.Item(forms.Count - 2) : null;
+            var payment = before != null && before.IsSystem && Forms.Any(f => f.Type == before.TypeEx && f.Table == table) ? before.DataSources.DBDataSources.Find(table) : null;
+            if (payment == null || payment.Size == 0) return null;
+            if (before.Mode == BoFormMode.fm_ADD_MODE)
+                payment.SetValue("DocTotal", payment.Offset, payment.Raw("PayNoDoc", payment.Offset) == "Y" ? payment.Raw("NoDocSum", payment.Offset) : "");
+            payment.Unset.UnionWith(new[] { "TrsfrSum", "CashSum" });
+            return payment;
         }
 
         /// <summary>A new document is an item document (3, its lines in 38) in the first numbering series of its object (88),
@@ -869,7 +890,7 @@ namespace SAPbouiCOM
             { "43544", "Human Resources" }, { "43545", "Reports" }, { "43523", "Add-Ons" }, { "3333", "Exchange Rates and Indexes" },
             { "1281", "Find" }, { "1282", "Add" }, { "1283", "Remove" }, { "1284", "Cancel" }, { "1286", "Close" }, { "1288", "Next Record" },
             { "1289", "Previous Record" }, { "1290", "First Record" }, { "1291", "Last Record" }, { "1292", "Add Row" }, { "1293", "Delete Row" },
-            { "519", "Print Preview" }, { "520", "Print" }, { "526", "Exit" }, { "51200", "User-Defined Windows" },
+            { "519", "Print Preview" }, { "520", "Print" }, { "526", "Exit" }, { "51200", "User-Defined Windows" }, { "5892", "Payment Means" },
         };
 
         private static readonly HashSet<string> Popups = new HashSet<string>
@@ -935,6 +956,10 @@ namespace SAPbouiCOM
                     break;
                 case "1286":
                     Actions.UserClose(active);
+                    break;
+                // the payment means of the incoming (170) or outgoing (426) payment shown
+                case "5892":
+                    if (active.TypeEx == "170" || active.TypeEx == "426") Actions.OpenSystemForm(application, active.TypeEx == "170" ? "146" : "196", null);
                     break;
                 case "519":
                 case "520":

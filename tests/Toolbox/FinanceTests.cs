@@ -60,5 +60,16 @@ namespace Tests.Toolbox
             Assert.Equal("5820", ((SAPbouiCOM.EditText)form.Items.Item("26").Specific).Value);
             _addon.Close("146");
         }
+
+        /// <summary>A payment on account typed in the incoming payment: its payment means take the amount paid as the transfer sum.</summary>
+        [Fact]
+        public void PaymentMeansOfAPaymentTakeItsTotalAsTheTransferSum()
+        {
+            _addon.Configure("5:BOY_5", "5:BOY_58", "select FORM BOY_17 4");
+            var payment = _addon.Open("170").UniqueID;
+            _addon.Do($"set {payment} 5 10001", $"click {payment} 37", $"set {payment} 13 1250.5", "menu 5892");
+            Assert.Equal("1250.5", ((SAPbouiCOM.EditText)Tool.Form("146").Items.Item("34").Specific).Value);
+            _addon.Close("146", "170");
+        }
     }
 }
