@@ -254,7 +254,7 @@ namespace SAPbouiCOM
         /// comes between item pressed before and after (see FormAction). A click on a
         /// linked-button column's cell (a grid's: an edit column with a linked object) presses its link
         /// arrow when <paramref name="link"/>. A click on a matrix row's header or number column (0) selects the row, with
-        /// the shift key in <paramref name="modifiers"/> a range (see Matrix.ClickRow).</summary>
+        /// the shift key in <paramref name="modifiers"/> a range (see Matrix.ClickRow). The events carry the modifier keys held.</summary>
         public static void Click(Form form, Item item, int row, string columnUid, bool link = true, int modifiers = 0)
         {
             var linked = columnUid != null && row >= 0 && link && item.Type == BoFormItemTypes.it_GRID ? ((Grid)item.Specific).Columns.Item(columnUid) as EditTextColumn : null;
@@ -267,7 +267,8 @@ namespace SAPbouiCOM
             }
             if (!item.Visible || (!item.Enabled && item.Type != BoFormItemTypes.it_GRID)) throw new ClientException("Item " + item.UniqueID + " is not enabled");
             string col = columnUid ?? (row >= 0 ? (item.Type == BoFormItemTypes.it_GRID ? "RowsHeader" : "0") : "");
-            if (!Pair(form, BoEventTypes.et_CLICK, item.UniqueID, col, row, CheckFlip(form, item, row, columnUid))) return;
+            Action<ItemEvent> held = e => e.Modifiers = (BoModifiersEnum)modifiers;
+            if (!Pair(form, BoEventTypes.et_CLICK, item.UniqueID, col, row, CheckFlip(form, item, row, columnUid), held)) return;
             if (!form.IsOpen) return;
             if (item.Type == BoFormItemTypes.it_EDIT || item.Type == BoFormItemTypes.it_EXTEDIT) form.ActiveItem = item.UniqueID;
             if (columnUid != null && item.Type == BoFormItemTypes.it_MATRIX)
@@ -275,7 +276,7 @@ namespace SAPbouiCOM
                 var column = ((Matrix)item.Specific).Columns.Item(columnUid);
                 if (column.Type == BoFormItemTypes.it_LINKED_BUTTON && link)
                 {
-                    Pair(form, BoEventTypes.et_MATRIX_LINK_PRESSED, item.UniqueID, columnUid, row, () => OpenLinked(form, (LinkedButton)column.ExtendedObject, column.GetCell(row - 1)));
+                    Pair(form, BoEventTypes.et_MATRIX_LINK_PRESSED, item.UniqueID, columnUid, row, () => OpenLinked(form, (LinkedButton)column.ExtendedObject, column.GetCell(row - 1)), held);
                     return;
                 }
             }
@@ -286,24 +287,24 @@ namespace SAPbouiCOM
             }
             BoFormMode modeBefore = form.Mode;
             bool pressed = Pair(form, BoEventTypes.et_ITEM_PRESSED, item.UniqueID, col, row,
-                () => Press(form, item, row, columnUid, modifiers) && (columnUid != null || row >= 0 || FormAction(form, item, modeBefore)));
+                () => Press(form, item, row, columnUid, modifiers) && (columnUid != null || row >= 0 || FormAction(form, item, modeBefore)), held);
             if (pressed && form.IsOpen && columnUid == null && row < 0) AfterPress(form, item, modeBefore);
         }
 
         /// <summary>The user double clicks an item, a matrix/grid row (row header), a cell or (row 0 of a
-        /// matrix) a column title: double click before (may cancel) and after.</summary>
-        public static void DoubleClick(Form form, Item item, int row, string columnUid)
+        /// matrix) a column title: double click before (may cancel) and after, with the modifier keys held.</summary>
+        public static void DoubleClick(Form form, Item item, int row, string columnUid, int modifiers = 0)
         {
             if (!item.Visible) throw new ClientException("Item " + item.UniqueID + " is not visible");
             string col = columnUid ?? (row >= 0 ? (item.Type == BoFormItemTypes.it_GRID ? "RowsHeader" : "0") : "");
-            Pair(form, BoEventTypes.et_DOUBLE_CLICK, item.UniqueID, col, row, null);
+            Pair(form, BoEventTypes.et_DOUBLE_CLICK, item.UniqueID, col, row, null, e => e.Modifiers = (BoModifiersEnum)modifiers);
         }
 
-        /// <summary>The user presses a key in an item or a cell: key down before (may cancel) and after.</summary>
-        public static void Key(Form form, Item item, int row, string columnUid, int charCode)
+        /// <summary>The user presses a key in an item or a cell (with the modifier keys held): key down before (may cancel) and after.</summary>
+        public static void Key(Form form, Item item, int row, string columnUid, int charCode, int modifiers = 0)
         {
             if (!item.Visible) throw new ClientException("Item " + item.UniqueID + " is not visible");
-            Pair(form, BoEventTypes.et_KEY_DOWN, item.UniqueID, columnUid, row, null, e => e.CharPressed = charCode);
+            Pair(form, BoEventTypes.et_KEY_DOWN, item.UniqueID, columnUid, row, null, e => { e.CharPressed = charCode; e.Modifiers = (BoModifiersEnum)modifiers; });
         }
 
         private static bool Press(Form form, Item item, int row, string columnUid, int modifiers)

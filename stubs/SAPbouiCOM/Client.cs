@@ -4,10 +4,10 @@
 //   menu UID                                  select a menu entry (the client's or the active form's own)
 //   open FORMTYPE [KEY]                       open one of the client's forms (showing record KEY)
 //   set FORM ITEM [ROW COLUMN] VALUE          type a value into an item or a matrix/grid cell
-//   click FORM ITEM [ROW [COLUMN]]            click an item, a matrix/grid row or a matrix cell
-//   doubleclick FORM ITEM [ROW [COLUMN]]      double click an item, a row (row header) or a cell (row 0: column title)
+//   click FORM ITEM [ROW [COLUMN]] [MOD]      click an item, a matrix/grid row or a matrix cell
+//   doubleclick FORM ITEM [ROW [COL]] [MOD]   double click an item, a row (row header) or a cell (row 0: column title)
 //   select FORM ITEM [ROW COLUMN] VALUE       pick a combo box value (by value or description)
-//   key FORM ITEM [ROW COLUMN] CODE           press a key (its character code, e.g. 35 End) in an item or a cell
+//   key FORM ITEM [ROW COLUMN] CODE [MOD]     press a key (its character code, e.g. 35 End) in an item or a cell
 //   rightclick FORM [ITEM [ROW COLUMN]]       right click; prints the context menu, which stays open for
 //                                             a following menu command (it closes before any other command)
 //   close FORM                                close a form as the user does
@@ -16,7 +16,8 @@
 //   answer N                                  button N answers the next message box
 //   quit                                      end the client (application event shutdown)
 // FORM is a form's unique ID or type (the newest form of that type); words with spaces go in
-// double quotes. Once the add-on has connected and runs its message loop, lines are read from
+// double quotes. MOD is a modifier key held meanwhile: shift, ctrl or alt (the item events'
+// Modifiers). Once the add-on has connected and runs its message loop, lines are read from
 // standard input and run on the add-on's UI thread; the end of input acts as quit. Tests run a
 // line with Client.Execute and get the printed text back.
 using System;
@@ -190,28 +191,31 @@ namespace SAPbouiCOM
                     }
                     case "click":
                     {
-                        Need(args, 2, "click FORM ITEM [ROW [COLUMN]]");
+                        int held = Held(args);
+                        Need(args, 2, "click FORM ITEM [ROW [COLUMN]] [MOD]");
                         var form = FindForm(args[0]);
                         var item = form.Items.Item(args[1]);
                         Actions.Activate(form);
-                        Actions.Click(form, item, args.Count > 2 ? ParseRow(args[2]) : -1, args.Count > 3 ? args[3] : null);
+                        Actions.Click(form, item, args.Count > 2 ? ParseRow(args[2]) : -1, args.Count > 3 ? args[3] : null, true, held);
                         break;
                     }
                     case "doubleclick":
                     {
-                        Need(args, 2, "doubleclick FORM ITEM [ROW [COLUMN]]");
+                        int held = Held(args);
+                        Need(args, 2, "doubleclick FORM ITEM [ROW [COLUMN]] [MOD]");
                         var form = FindForm(args[0]);
                         var item = form.Items.Item(args[1]);
                         Actions.Activate(form);
-                        Actions.DoubleClick(form, item, args.Count > 2 ? ParseRow(args[2]) : -1, args.Count > 3 ? args[3] : null);
+                        Actions.DoubleClick(form, item, args.Count > 2 ? ParseRow(args[2]) : -1, args.Count > 3 ? args[3] : null, held);
                         break;
                     }
                     case "key":
                     {
-                        Need(args, 3, "key FORM ITEM [ROW COLUMN] CODE");
+                        int held = Held(args);
+                        Need(args, 3, "key FORM ITEM [ROW COLUMN] CODE [MOD]");
                         var form = FindForm(args[0]);
                         Actions.Activate(form);
-                        Actions.Key(form, form.Items.Item(args[1]), args.Count >= 5 ? ParseRow(args[2]) : -1, args.Count >= 5 ? args[3] : "", ParseRow(args[args.Count - 1]));
+                        Actions.Key(form, form.Items.Item(args[1]), args.Count >= 5 ? ParseRow(args[2]) : -1, args.Count >= 5 ? args[3] : "", ParseRow(args[args.Count - 1]), held);
                         break;
                     }
                     case "rightclick":
@@ -264,6 +268,15 @@ namespace SAPbouiCOM
         private static int ParseRow(string text)
         {
             return int.Parse(text, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Takes a held modifier key (shift, ctrl or alt) off the end of the words: its client value, else 0.</summary>
+        private static int Held(List<string> args)
+        {
+            BoModifiersEnum held;
+            if (args.Count < 3 || !Enum.TryParse("mt_" + args[args.Count - 1], true, out held)) return 0;
+            args.RemoveAt(args.Count - 1);
+            return (int)held;
         }
 
         private static void Need(List<string> args, int count, string usage)

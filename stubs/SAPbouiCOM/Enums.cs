@@ -131,7 +131,7 @@ namespace SAPbouiCOM
 
     public enum BoMessageTime { bmt_Short = 0, bmt_Medium = 1, bmt_Long = 2 }
 
-    public enum BoModifiersEnum { mt_None = 0, mt_SHIFT = 1, mt_CTRL = 2, mt_ALT = 4 }
+    public enum BoModifiersEnum { mt_None = 0, mt_SHIFT = 512, mt_ALT = 2048, mt_CTRL = 4096 }
 
     public enum BoOrderType { ot_RowOrder = 0, ot_SelectionOrder = 1 }
 

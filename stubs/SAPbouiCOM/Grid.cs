@@ -175,8 +175,8 @@ namespace SAPbouiCOM
         /// <summary>Clicks the column's cell in row <paramref name="rowIndex"/> as the user would.</summary>
         public void Click(int rowIndex, bool doubleClick = false, int modifiers = 0)
         {
-            if (doubleClick) Actions.DoubleClick(Grid.Item.Form, Grid.Item, rowIndex, UniqueID);
-            else Actions.Click(Grid.Item.Form, Grid.Item, rowIndex, UniqueID);
+            if (doubleClick) Actions.DoubleClick(Grid.Item.Form, Grid.Item, rowIndex, UniqueID, modifiers);
+            else Actions.Click(Grid.Item.Form, Grid.Item, rowIndex, UniqueID, true, modifiers);
         }
     }
 

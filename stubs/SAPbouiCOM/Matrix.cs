@@ -535,7 +535,7 @@ namespace SAPbouiCOM
         /// column presses its link arrow, a double click (ct_Double) raises the double click events.</summary>
         public void Click(BoCellClickType clickType = BoCellClickType.ct_Regular, int modifiers = 0)
         {
-            if (clickType == BoCellClickType.ct_Double) Actions.DoubleClick(_column.Matrix.Item.Form, _column.Matrix.Item, _row, _column.UniqueID);
+            if (clickType == BoCellClickType.ct_Double) Actions.DoubleClick(_column.Matrix.Item.Form, _column.Matrix.Item, _row, _column.UniqueID, modifiers);
             else Actions.Click(_column.Matrix.Item.Form, _column.Matrix.Item, _row, _column.UniqueID, clickType == BoCellClickType.ct_Linked, modifiers);
         }
     }

@@ -48,6 +48,20 @@ namespace Tests.Toolbox
         }
 
         [Fact]
+        public void GoToNewWithTheCtrlTriggerShowsTheAddedItemOnlyWithCtrl()
+        {
+            _addon.Configure("2:BOY_6", "2:BOY_7");
+            _addon.Open("150");
+            _addon.Do("set 150 5 2002", "set 150 7 Stool", "click 150 1");
+            Assert.Equal(BoFormMode.fm_ADD_MODE, Tool.Form("150").Mode);
+            _addon.Do("set 150 5 2003", "set 150 7 Bench", "click 150 1 ctrl");
+            Assert.Equal(BoFormMode.fm_OK_MODE, Tool.Form("150").Mode);
+            Assert.Equal("2003", Value("150", "5"));
+            _addon.Configure("2:!BOY_7");
+            _addon.Close("150");
+        }
+
+        [Fact]
         public void SalesUnitsAreCopiedToPurchase()
         {
             _addon.Configure("2:BOY_22");

@@ -92,6 +92,21 @@ namespace Tests.ValidationSystem
         }
 
         [Fact]
+        public void AKeyRuleWithAModifierRunsOnlyWithItHeld()
+        {
+            Validation.Rule("Ctrl+Enter", "60100", BoEventTypes.et_KEY_DOWN, "38", AddonFixture.MessageFunction("Ctrl and Enter"), r =>
+            {
+                r.Trigger.CharPressed = 13;
+                r.Trigger.CharPressedModifiers = BoModifiersEnum.mt_CTRL;
+            });
+
+            _addon.Run("open 60100");
+            Assert.DoesNotContain("Ctrl and Enter", _addon.Run("key 60100 38 13"));
+            Assert.Contains("Ctrl and Enter", _addon.Run("key 60100 38 13 ctrl"));
+            _addon.Run("close 60100");
+        }
+
+        [Fact]
         public void StartupRulesRunOnceTheAddOnHasLoaded()
         {
             Validation.Rule("At startup", "169", (BoEventTypes)999, "", AddonFixture.MessageFunction("Good morning"));
