@@ -26,6 +26,19 @@ namespace Tests.RecurringInvoices
             _addon.Run("open 133 500");
         }
 
+        /// <summary>Shows the last invoice on 133 and saves it as a template for day <paramref name="day"/>; what the save printed.</summary>
+        private string SaveLastInvoiceAsTemplate(int day)
+        {
+            _addon.Run("menu 1291");
+            _addon.Run("rightclick 133");
+            _addon.Run("menu BOY_ABON_SAVE");
+            _addon.Run("set BOY_ABON_MAIN BOY_38 " + day);
+            var output = _addon.Run("click BOY_ABON_MAIN 1");
+            _addon.CloseAll("BOY_ABON_MAIN");
+            _addon.CloseAll("133");
+            return output;
+        }
+
         [Fact]
         public void InvoiceTypedWithoutPricesIsSavedAsTemplateWithThePartnersPrices()
         {
@@ -35,13 +48,7 @@ namespace Tests.RecurringInvoices
                 _addon.Run(line);
             }
             Assert.Contains("Operation completed successfully", _addon.Run("click 133 1"));
-            _addon.Run("menu 1291");
-            _addon.Run("rightclick 133");
-            _addon.Run("menu BOY_ABON_SAVE");
-            _addon.Run("set BOY_ABON_MAIN BOY_38 16");
-            var output = _addon.Run("click BOY_ABON_MAIN 1");
-            _addon.CloseAll("BOY_ABON_MAIN");
-            _addon.CloseAll("133");
+            var output = SaveLastInvoiceAsTemplate(16);
 
             Assert.Contains("Operation completed successfully", output);
             Assert.Equal(new[] { "Alfa A/S|DKK|11|O|240" }, AddonFixture.Rows("SELECT CardName, DocCur, CntctCode, DocStatus, DocTotal FROM OINV WHERE DocEntry = (SELECT MAX(DocEntry) FROM OINV)"));
@@ -59,13 +66,7 @@ namespace Tests.RecurringInvoices
             _addon.Run("set 133 4 C300");
             _addon.Run("set 133 38 1 1 HOST");
             _addon.Run("click 133 1");
-            _addon.Run("menu 1291");
-            _addon.Run("rightclick 133");
-            _addon.Run("menu BOY_ABON_SAVE");
-            _addon.Run("set BOY_ABON_MAIN BOY_38 18");
-            var output = _addon.Run("click BOY_ABON_MAIN 1");
-            _addon.CloseAll("BOY_ABON_MAIN");
-            _addon.CloseAll("133");
+            var output = SaveLastInvoiceAsTemplate(18);
 
             Assert.Contains("Operation completed successfully", output);
             Assert.Equal(new[] { "C300|HOST|Hosting" }, AddonFixture.Rows("SELECT U_BOY_FP, U_BOY_ART, U_BOY_DESC FROM [@BOY_ABON] JOIN [@BOY_ABON_LINES] USING (DocEntry) WHERE U_BOY_DAG = 18"));
