@@ -4,6 +4,7 @@ using System.Linq;
 using Elderix.Utilities.FileHandler.Model;
 using Shared.Control;
 using UniversalFunctions.Control;
+using UniversalFunctions.Functions.FileImporter.Control;
 using UniversalFunctions.Model;
 using Xunit;
 
@@ -37,12 +38,12 @@ namespace Tests.UniversalFunctions.Script
         /// A File Importer stored through the module's UDO code, which keeps its code in extended storage on
         /// the SQL Server beside the company.
         /// </summary>
-        private string ImportFunction()
+        private string ImportFunction(string references = null, string importer = Importer)
         {
             Directory.CreateDirectory(Folder("work"));
             SqlServer.EnterCredentials();
             return _addon.Add(11, c => c.FileImporter = new ConfigurationFileImporter(string.Empty, Folder("work"), Folder("done"), Folder("failed"), Folder("log"), "*.txt",
-                "System.dll;" + _addon.Dll("UniversalFunctions") + ";" + _addon.Dll("Elderix.Utilities")) { TemporaryImportExportCodeStorage = Importer });
+                references ?? "System.dll;" + _addon.Dll("UniversalFunctions") + ";" + _addon.Dll("Elderix.Utilities")) { TemporaryImportExportCodeStorage = importer });
         }
 
         private FileHandlerResult Import(string code)
@@ -64,6 +65,19 @@ namespace Tests.UniversalFunctions.Script
             Assert.True(File.Exists(Path.Combine(Folder("done"), "a.txt")));
             Assert.True(File.Exists(Path.Combine(Folder("failed"), "b.txt")));
             Assert.Equal(new[] { "c.csv" }, Directory.GetFiles(Folder("work")).Select(Path.GetFileName));
+        }
+
+        [Fact]
+        public void TheEditorsTemplateCompilesWithItsDefaultReferencesAndImportsAFile()
+        {
+            var code = ImportFunction(CSharpImportTemplateController.GetDefaultReferences(), CSharpImportTemplateController.GetImportTemplate());
+            File.WriteAllText(Path.Combine(Folder("work"), "e.txt"), "OK 3");
+
+            // the template's code ends on its error result
+            var entry = Assert.Single(Import(code).FileHandlerResultCollection);
+
+            Assert.Equal("Some error message", entry.Message);
+            Assert.True(File.Exists(Path.Combine(Folder("failed"), "e.txt")));
         }
 
         [Fact]

@@ -171,13 +171,10 @@ namespace UniversalFunctions.Functions.FileExporter.Control
                 GenerateInMemory = false
             };
 
-            // CodeBase is a URI, so its directory name starts with "file:\" and that prefix is
-            // stripped on the next line.
-            var path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-            if (path != null)
+            // CodeBase is a URI; its local path is the add-in's file.
+            string currentLocation = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
+            if (currentLocation != null)
             {
-                string currentLocation = path.Replace("file:\\", string.Empty);
-
                 // fix path
                 string[] splitReferences = references.Split(new[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string reference in splitReferences)

@@ -69,10 +69,9 @@ namespace UniversalFunctions.Functions.FileExporter.Control
 
         public static string GetDefaultReferences()
         {
-            string executingDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-            if (executingDirectory != null)
+            string directory = Path.GetDirectoryName(new System.Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
+            if (directory != null)
             {
-                string directory = executingDirectory.Replace("file:\\", string.Empty);
                 var sb = new StringBuilder();
                 sb.Append("System.dll;");
                 sb.Append(directory + "\\Interop.SAPbobsCOM.dll;");

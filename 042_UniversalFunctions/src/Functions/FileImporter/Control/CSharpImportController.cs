@@ -56,13 +56,10 @@ namespace UniversalFunctions.Functions.FileImporter.Control
         {
             var cp = new CompilerParameters { GenerateExecutable = false, GenerateInMemory = false };
 
-            string dllPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-            if (dllPath != null)
+            // CodeBase is a URI; its local path is the add-on's file.
+            string path = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
+            if (path != null)
             {
-                // CodeBase is a URI, so after GetDirectoryName the result still carries a "file:\"
-                // prefix that has to be removed before it can be used as a path.
-                var path = dllPath.Replace(@"file:\", string.Empty);
-
                 // References is split without a null check, so a null list throws here.
                 var referenceList = references.Split(new[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (var reference in referenceList)

@@ -43,10 +43,8 @@ namespace UniversalFunctions.Functions.FileImporter.Control {
         }
 
         public static string GetDefaultReferences() {
-            var dll = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-            if (dll != null) {
-                var assemblyDll = dll.Replace(@"file:\", string.Empty);
-
+            var assemblyDll = System.IO.Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
+            if (assemblyDll != null) {
                 var sb = new StringBuilder();
                 // The list is separated by ";" with no trailing separator. Framework assemblies
                 // are named bare, while add-on assemblies use full paths from the add-on's own
