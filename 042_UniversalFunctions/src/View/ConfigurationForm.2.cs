@@ -91,6 +91,12 @@ namespace UniversalFunctions.View
                 B1DBDatasource dbSource = form.DBDatasources["@BOY_41_FUNCTIONS"];
                 dbSource.SetValue("U_" + cSharpField, code);
                 dbSource.SetValue("U_BOY_FE_CODER", references);
+                // The code changed outside the form's own fields, so a record in OK mode is moved
+                // to update mode and the change can be saved.
+                if (form.Mode == BoFormMode.fm_OK_MODE)
+                {
+                    form.SwitchToUpdate();
+                }
             }
             else
             {

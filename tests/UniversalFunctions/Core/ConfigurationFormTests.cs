@@ -143,7 +143,7 @@ namespace Tests.UniversalFunctions
         }
 
         /// <summary>The code editor's window once it shows: its text cleared, the code typed key by key, Save pressed, the window closed.</summary>
-        private static void Edit(string code)
+        internal static void Edit(string code)
         {
             WinForms.Form editor = null;
             for (int i = 0; i < 300 && editor == null; i++, Thread.Sleep(100))

@@ -109,6 +109,24 @@ namespace Tests.UniversalFunctions.Script
         }
 
         [Fact]
+        public void BodyCodeSavedFromItsEditorIsStoredByTheFormsButton()
+        {
+            var code = Exporter("@NAME", ConfigurationFileExporterType.Single, fe => fe.LogFolder = _addon.Folder);
+            _addon.Run("menu BOY_41_FUNCTIONS");
+            _addon.Run("menu 1281");
+            _addon.Run("set BOY_41_Config BOY_6 \"Script test " + code + "\"");
+            _addon.Run("click BOY_41_Config 1");
+
+            // the record shown is in OK mode: only the code changes, in the editor
+            _addon.Run("click BOY_41_Config BOY_231");
+            ConfigurationFormTests.Edit("// the body's data");
+            _addon.Run("click BOY_41_Config 1");
+            _addon.Run("close BOY_41_Config");
+
+            Assert.Equal("// the body's data", _addon.Value("SELECT U_BOY_FE_BODYDATAC FROM [@BOY_41_FUNCTIONS] WHERE Code = '" + code + "'"));
+        }
+
+        [Fact]
         public void AnUnknownTemplateKeyFailsTheExportBeforeAnythingIsWritten()
         {
             _addon.Sql("INSERT INTO ORDR (DocEntry, DocNum) VALUES (701, 81)");
