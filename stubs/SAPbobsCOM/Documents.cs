@@ -461,11 +461,13 @@ namespace SAPbobsCOM
         }
 
         /// <summary>What the DI API and the client's document windows fill in a document they add, where it has none: an open
-        /// item document, not cancelled, posted today, due by the partner's payment terms, with no header discount; open regular
-        /// lines in the document's currency, their prices and totals; the document's total.</summary>
+        /// item document, not cancelled, posted today, with the partner's payment terms and due by them, with no header discount;
+        /// open regular lines in the document's currency, dated the document's posting date, their prices and totals; the
+        /// document's total.</summary>
         internal static void Fill(CompanyClass company, RowAccess header, IEnumerable<Row> lines)
         {
             if (header.Get("DocDate") == null) header.Set("DocDate", DateTime.Today);
+            if (header.Get("GroupNum") == null) header.Set("GroupNum", company.Scalar("SELECT GroupNum FROM OCRD WHERE CardCode = @p0", header.S("CardCode")));
             if (header.Get("DocDueDate") == null) header.Set("DocDueDate", SBObobObject.DueDate(company, header.S("CardCode"), header.Dt("DocDate")));
             if (header.Get("DiscPrcnt") == null) header.Set("DiscPrcnt", 0.0);
             if (header.S("DocType") == "") header.Set("DocType", "I");
@@ -491,6 +493,7 @@ namespace SAPbobsCOM
                 if (!row.ContainsKey("LineStatus")) row["LineStatus"] = "O";
                 if (!row.ContainsKey("LineType")) row["LineType"] = "R";
                 if (!row.ContainsKey("Currency") && header.S("DocCur") != "") row["Currency"] = header.S("DocCur");
+                if (!row.ContainsKey("DocDate")) row["DocDate"] = header.Get("DocDate");
                 row["ObjType"] = header.S("ObjType");
                 total += line.D("LineTotal");
             }

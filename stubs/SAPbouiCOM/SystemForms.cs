@@ -381,8 +381,8 @@ namespace SAPbouiCOM
         }
 
         /// <summary>What a client document does itself when its partner (4) is typed: it shows the partner's name (54), takes
-        /// the partner's currency (the local one for a partner of all currencies "##") and offers its contact persons (85),
-        /// the partner's default one chosen.</summary>
+        /// the partner's currency (the local one for a partner of all currencies "##") and payment terms (47) and offers its
+        /// contact persons (85), the partner's default one chosen.</summary>
         public static void Validated(Item item)
         {
             var form = item.Form;
@@ -397,10 +397,11 @@ namespace SAPbouiCOM
             contacts.Clear();
             if (cardCode == null) return;
             var partner = DiLink.Query("SELECT CardName, CASE WHEN IFNULL(Currency, '##') = '##' THEN (SELECT MainCurncy FROM OADM) ELSE Currency END, " +
-                                       "(SELECT CntctCode FROM OCPR WHERE OCPR.CardCode = OCRD.CardCode AND OCPR.Name = OCRD.CntctPrsn) FROM OCRD WHERE CardCode = @p0", cardCode).Rows;
+                                       "(SELECT CntctCode FROM OCPR WHERE OCPR.CardCode = OCRD.CardCode AND OCPR.Name = OCRD.CntctPrsn), GroupNum FROM OCRD WHERE CardCode = @p0", cardCode).Rows;
             if (partner.Count == 0) return;
             header.SetValue("CardName", header.Offset, ValueText.Format(partner[0][0]));
             header.SetValue("DocCur", header.Offset, ValueText.Format(partner[0][1]));
+            header.SetValue("GroupNum", header.Offset, ValueText.Format(partner[0][3]));
             foreach (var row in DiLink.Query("SELECT CntctCode, Name FROM OCPR WHERE CardCode = @p0 ORDER BY CntctCode", cardCode).Rows)
                 contacts.Add(ValueText.Format(row[0]), ValueText.Format(row[1]));
             header.SetValue("CntctCode", header.Offset, ValueText.Format(partner[0][2]));

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Tests.B1Budget
@@ -44,6 +45,28 @@ namespace Tests.B1Budget
             _addon.Run("click BOY_90_BS 1");
 
             Assert.Contains("| Y | C2 | Beta | 1 | 1000 | 300 |", _addon.Run("show BOY_90_BS"));
+        }
+
+        [Fact]
+        public void InvoiceTypedTodayCountsInTheItemGroupActualAsInTheItemActual()
+        {
+            foreach (var line in new[] { "open 133", "set 133 4 C1", "set 133 38 1 1 I1", "set 133 38 1 14 450", "click 133 1", "close 133" })
+            {
+                _addon.Run(line);
+            }
+            var shown = new[] { 4, 3 }.Select(type =>
+            {
+                BudgetData.OpenScenario(_addon, BudgetData.Budget("This year", type, year: System.DateTime.Today.Year));
+                _addon.Run("set BOY_90_BS BOY_14 0 U_BOY_TOTAL 1000");
+                _addon.Run("click BOY_90_BS 1");
+                var actual = _addon.Run("show BOY_90_BS").Split('\n').Single(row => row.Contains("| Y |")).Split('|')[6];
+                BudgetData.Reset(_addon);
+                return actual;
+            }).ToArray();
+
+            // I1 is group 10's one item: both actuals count its lines invoiced this year, these 450 and those other tests type
+            Assert.NotEqual(" 0 ", shown[0]);
+            Assert.Equal(shown[0], shown[1]);
         }
 
         [Fact]

@@ -75,6 +75,31 @@ namespace Tests.B1Print
         }
 
         [Fact]
+        public void PaymentTermsKeywordNamesThePaymentTermsOfTheTypedDocumentsPartner()
+        {
+            AddonFixture.Sql("INSERT INTO OCTG (GroupNum, PymntGroup) VALUES (3, 'Net 30')");
+            AddonFixture.Sql("INSERT INTO OCRD (CardCode, CardName, CardType, GroupNum) VALUES ('C2', 'Beta', 'C', 3)");
+            var saveFile = AddonFixture.Value("SELECT U_BOY_SAVE_FILE FROM [@BOY_85_ACTION] WHERE Code = 'RA-D003'");
+            AddonFixture.Sql("UPDATE [@BOY_85_ACTION] SET U_BOY_SAVE_FILE = '$[ATTACHMENT_FOLDER]\\$[DOCUMENT_PAYMENTTERMS]' WHERE Code = 'RA-D003'");
+            try
+            {
+                foreach (var line in new[] { "menu BOY_85_REFRESH", "open 133", "set 133 4 C2", "click 133 1", "close 133" })
+                {
+                    _addon.Run(line);
+                }
+                _addon.Run("open 133 " + AddonFixture.Value("SELECT MAX(DocEntry) FROM OINV"));
+                _addon.Run("menu 7176");
+                Assert.True(File.Exists(Path.Combine(B1PrintData.AttachFolder, "Net 30.pdf")));
+            }
+            finally
+            {
+                // the other tests save invoice 1001's PDF by this action's own file name
+                AddonFixture.Sql("UPDATE [@BOY_85_ACTION] SET U_BOY_SAVE_FILE = '" + saveFile + "' WHERE Code = 'RA-D003'");
+                _addon.Run("menu BOY_85_REFRESH");
+            }
+        }
+
+        [Fact]
         public void DeliveryLogRecordsEachActionAndShowsIt()
         {
             _addon.Run("open 133 1");
