@@ -25,7 +25,8 @@ namespace Tests.B1TimeTask
 
             Assert.Contains("| " + task + " - Week |", _addon.Run("show BOY_38_WEEK"));
             Assert.Equal("2.5|N", AddonFixture.Value("SELECT U_BOY_HOURS || '|' || U_BOY_APP_EMP FROM [@BOY_38_TIMEREG_EX] WHERE U_BOY_TASKFK = '" + task + "'"));
-            _addon.Run("click BOY_38_WEEK BOY_38");
+            // the approve buttons BOY_38 to BOY_44 stand for Monday to Sunday; the registration is today's
+            _addon.Run("click BOY_38_WEEK BOY_" + (38 + ((int)System.DateTime.Today.DayOfWeek + 6) % 7));
             Assert.Equal("Y", AddonFixture.Value("SELECT U_BOY_APP_EMP FROM [@BOY_38_TIMEREG_EX] WHERE U_BOY_TASKFK = '" + task + "'"));
         }
     }
