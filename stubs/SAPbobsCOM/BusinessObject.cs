@@ -275,6 +275,14 @@ namespace SAPbobsCOM
             return name != null;
         }
 
+        /// <summary>What the DI API and the client's partner (134) and item (150) windows fill in a partner or item they add, where
+        /// it has none: an active record, neither frozen nor limited to a period.</summary>
+        internal static void Active(RowAccess record)
+        {
+            foreach (var column in new[] { "frozenFor", "validFor" })
+                if (record.S(column) == "") record.Set(column, "N");
+        }
+
         /// <summary>Fills what the client fills itself before a new record is written.</summary>
         protected virtual void BeforeAdd() { }
 

@@ -306,6 +306,7 @@ namespace SAPbobsCOM
         protected override void BeforeAdd()
         {
             if (S("CardType") == "") Set("CardType", "C");
+            Active(this);
         }
     }
 
@@ -454,6 +455,8 @@ namespace SAPbobsCOM
         public BoYesNoEnum this[int Index] { get { return YN("QryGroup" + Index); } set { Set("QryGroup" + Index, value); } }
 
         public bool GetByKey(string ItemCode) { return Load(ItemCode); }
+
+        protected override void BeforeAdd() { Active(this); }
     }
 
     internal class WarehouseInfoLines : LineSet, ItemWarehouseInfo

@@ -729,6 +729,13 @@ namespace SAPbouiCOM
             if (keyValue.Length == 0) throw new ClientException("Enter a value in field " + key);
             var lines = known?.Lines == null ? null : form.DataSources.DBDataSources.Find(known.Lines);
             if (lines != null) FillDocument(form, header, record, lines, known.ObjectType);
+            if (add && (known?.Table == "OCRD" || known?.Table == "OITM"))
+            {
+                var data = new SAPbobsCOM.RowAccess { Current = new SAPbobsCOM.Row() };
+                foreach (var name in names) data.Current[name] = header.Raw(name, record);
+                SAPbobsCOM.BusinessObject.Active(data);
+                foreach (var name in names) header.SetValue(name, record, (string)data.Current[name]);
+            }
             if (add) Insert(header, record);
             else Update(header, record, key);
             if (known == null && !string.IsNullOrEmpty(form.BusinessObject.Type))

@@ -39,6 +39,17 @@ namespace Tests.B1Search
         }
 
         [Fact]
+        public void APartnerTypedInTheClientIsFoundWithoutClosedData()
+        {
+            Run("open 134");
+            Run("set 134 5 D1");
+            Run("set 134 7 \"Delta Typed\"");
+            Run("click 134 1");
+            CloseAll("134");
+            Assert.Contains("| Business Partners (1) | D1 - Delta Typed", Search("Delta", "6", "Delta Typed"));
+        }
+
+        [Fact]
         public void NormalSearchWithoutDefaultsFindsEveryKindOfRecord()
         {
             AddonFixture.Sql("DELETE FROM [@BOY_63_0]");
