@@ -33,13 +33,19 @@ namespace Tests.B1Budget
             Assert.Contains("| Y | C1 | Alfa | 1 | 1200 | 1250 |", _addon.Run("show BOY_90_BS"));
         }
 
-        [Fact]
-        public void InvoiceTypedTodayCountsInTheActual()
+        /// <summary>An invoice typed today in the client's window 133: one line of item I1 at the price given.</summary>
+        private void TypeInvoice(string cardCode, int price)
         {
-            foreach (var line in new[] { "open 133", "set 133 4 C2", "set 133 38 1 1 I1", "set 133 38 1 14 300", "click 133 1", "close 133" })
+            foreach (var line in new[] { "open 133", "set 133 4 " + cardCode, "set 133 38 1 1 I1", "set 133 38 1 14 " + price, "click 133 1", "close 133" })
             {
                 _addon.Run(line);
             }
+        }
+
+        [Fact]
+        public void InvoiceTypedTodayCountsInTheActual()
+        {
+            TypeInvoice("C2", 300);
             BudgetData.OpenScenario(_addon, BudgetData.Budget("This year", 2, year: System.DateTime.Today.Year));
             _addon.Run("set BOY_90_BS BOY_14 1 U_BOY_TOTAL 1000");
             _addon.Run("click BOY_90_BS 1");
@@ -50,10 +56,7 @@ namespace Tests.B1Budget
         [Fact]
         public void InvoiceTypedTodayCountsInTheItemGroupActualAsInTheItemActual()
         {
-            foreach (var line in new[] { "open 133", "set 133 4 C1", "set 133 38 1 1 I1", "set 133 38 1 14 450", "click 133 1", "close 133" })
-            {
-                _addon.Run(line);
-            }
+            TypeInvoice("C1", 450);
             var shown = new[] { 4, 3 }.Select(type =>
             {
                 BudgetData.OpenScenario(_addon, BudgetData.Budget("This year", type, year: System.DateTime.Today.Year));
