@@ -18,6 +18,7 @@ using UniversalFunctions.Control;
 using UniversalFunctions.Functions;
 using UniversalFunctions.Functions.ContentCreator.Control;
 using UniversalFunctions.Functions.ContentCreator.Model;
+using UniversalFunctions.Functions.FileExporter.Control;
 using UniversalFunctions.Functions.FileImporter.Control;
 using UniversalFunctions.Functions.Macro.Scripter.Control;
 using UniversalFunctions.Functions.Macro.Scripter.Model;
@@ -56,6 +57,10 @@ namespace UniversalFunctions.View
             }
 
             _codeReferences = dbSource.GetValueAsString("U_BOY_FE_CODER");
+            if (string.IsNullOrEmpty(_codeReferences))
+            {
+                _codeReferences = CSharpTemplateController.GetDefaultReferences();
+            }
             _cSharpField = cSharpField;
 
             // The editor runs on its own STA thread with its own message loop, so the SAP UI stays

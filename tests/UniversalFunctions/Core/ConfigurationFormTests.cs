@@ -145,6 +145,12 @@ namespace Tests.UniversalFunctions
         /// <summary>The code editor's window once it shows: its text cleared, the code typed key by key, Save pressed, the window closed.</summary>
         internal static void Edit(string code)
         {
+            Edit(offered => code);
+        }
+
+        /// <summary>Types over the editor's code what <paramref name="fill"/> makes of the code it offers, and saves.</summary>
+        internal static void Edit(Func<string, string> fill)
+        {
             WinForms.Form editor = null;
             for (int i = 0; i < 300 && editor == null; i++, Thread.Sleep(100))
             {
@@ -154,7 +160,8 @@ namespace Tests.UniversalFunctions
             Assert.NotNull(editor);
             var box = editor.Controls.OfType<ScintillaNet.Scintilla>().Single();
             var wndProc = typeof(WinForms.Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
-            OnEditorThread(editor, () => box.Text = string.Empty);
+            string code = null;
+            OnEditorThread(editor, () => { code = fill(box.Text); box.Text = string.Empty; });
             foreach (var key in code.Replace('\n', '\r'))
             {
                 // a typed key reaches the editor's window as its character message (WM_CHAR)

@@ -127,6 +127,25 @@ namespace Tests.UniversalFunctions.Script
         }
 
         [Fact]
+        public void BodyTemplateOfferedByTheEditorRunsWithTheReferencesItOffers()
+        {
+            var code = Exporter("@CODE", ConfigurationFileExporterType.Single, fe => fe.LogFolder = _addon.Folder);
+            _addon.Run("menu BOY_41_FUNCTIONS");
+            _addon.Run("menu 1281");
+            _addon.Run("set BOY_41_Config BOY_6 \"Script test " + code + "\"");
+            _addon.Run("click BOY_41_Config 1");
+
+            _addon.Run("click BOY_41_Config BOY_231");
+            ConfigurationFormTests.Edit(offered => offered.Replace("      {", "      { paramters.SourceData.Add(\"Code\", \"K\" + paramters.Key);"));
+            _addon.Run("click BOY_41_Config 1");
+            _addon.Run("close BOY_41_Config");
+
+            var status = Export(code, "88").Single();
+            Assert.True(status.Success, status.Message);
+            Assert.Equal("K88\n", File.ReadAllText(Path.Combine(_addon.Folder, "export-88.txt")));
+        }
+
+        [Fact]
         public void AnUnknownTemplateKeyFailsTheExportBeforeAnythingIsWritten()
         {
             _addon.Sql("INSERT INTO ORDR (DocEntry, DocNum) VALUES (701, 81)");

@@ -28,7 +28,7 @@ namespace UniversalFunctions.Functions.FileExporter.Control
 
             stringBuilder.AppendLine("   public class CustomClass : IHeaderSourceData");
             stringBuilder.AppendLine("   {");
-            stringBuilder.AppendLine("      public void CreateHeaderSourceData(HeaderSourceDataParamters paramters)");
+            stringBuilder.AppendLine("      public void CreateHeaderSourceData(HeaderSourceDataParameters paramters)");
             stringBuilder.AppendLine("      {");
             stringBuilder.AppendLine("          ");
             stringBuilder.AppendLine("      }");
