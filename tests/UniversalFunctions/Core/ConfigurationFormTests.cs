@@ -126,7 +126,7 @@ namespace Tests.UniversalFunctions
             foreach (var typed in new[] { "// reads the orders", "// reads the orders and lines", code })
             {
                 _addon.Run("click BOY_41_Config BOY_225");
-                Edit(typed);
+                Edit(offered => typed);
                 _addon.Run("click BOY_41_Config 1");
             }
             _addon.Run("close BOY_41_Config");
@@ -142,13 +142,7 @@ namespace Tests.UniversalFunctions
             Assert.Contains("BOY_212 edit = \"in\"", form);
         }
 
-        /// <summary>The code editor's window once it shows: its text cleared, the code typed key by key, Save pressed, the window closed.</summary>
-        internal static void Edit(string code)
-        {
-            Edit(offered => code);
-        }
-
-        /// <summary>Types over the editor's code what <paramref name="fill"/> makes of the code it offers, and saves.</summary>
+        /// <summary>The code editor's window once it shows: its text cleared, what <paramref name="fill"/> makes of the code it offered typed key by key, Save pressed, the window closed.</summary>
         internal static void Edit(Func<string, string> fill)
         {
             WinForms.Form editor = null;

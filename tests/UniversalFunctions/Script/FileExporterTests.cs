@@ -108,10 +108,10 @@ namespace Tests.UniversalFunctions.Script
             Assert.Equal("77", File.ReadAllText(Path.Combine(_addon.Folder, "handled-77")));
         }
 
-        [Fact]
-        public void BodyCodeSavedFromItsEditorIsStoredByTheFormsButton()
+        /// <summary>An exporter with this template, opened in the form, whose body code is typed in its editor and saved with the form's button.</summary>
+        private string ExporterWithBodyCodeFromItsEditor(string template, System.Func<string, string> fill)
         {
-            var code = Exporter("@NAME", ConfigurationFileExporterType.Single, fe => fe.LogFolder = _addon.Folder);
+            var code = Exporter(template, ConfigurationFileExporterType.Single, fe => fe.LogFolder = _addon.Folder);
             _addon.Run("menu BOY_41_FUNCTIONS");
             _addon.Run("menu 1281");
             _addon.Run("set BOY_41_Config BOY_6 \"Script test " + code + "\"");
@@ -119,9 +119,16 @@ namespace Tests.UniversalFunctions.Script
 
             // the record shown is in OK mode: only the code changes, in the editor
             _addon.Run("click BOY_41_Config BOY_231");
-            ConfigurationFormTests.Edit("// the body's data");
+            ConfigurationFormTests.Edit(fill);
             _addon.Run("click BOY_41_Config 1");
             _addon.Run("close BOY_41_Config");
+            return code;
+        }
+
+        [Fact]
+        public void BodyCodeSavedFromItsEditorIsStoredByTheFormsButton()
+        {
+            var code = ExporterWithBodyCodeFromItsEditor("@NAME", offered => "// the body's data");
 
             Assert.Equal("// the body's data", _addon.Value("SELECT U_BOY_FE_BODYDATAC FROM [@BOY_41_FUNCTIONS] WHERE Code = '" + code + "'"));
         }
@@ -129,16 +136,7 @@ namespace Tests.UniversalFunctions.Script
         [Fact]
         public void BodyTemplateOfferedByTheEditorRunsWithTheReferencesItOffers()
         {
-            var code = Exporter("@CODE", ConfigurationFileExporterType.Single, fe => fe.LogFolder = _addon.Folder);
-            _addon.Run("menu BOY_41_FUNCTIONS");
-            _addon.Run("menu 1281");
-            _addon.Run("set BOY_41_Config BOY_6 \"Script test " + code + "\"");
-            _addon.Run("click BOY_41_Config 1");
-
-            _addon.Run("click BOY_41_Config BOY_231");
-            ConfigurationFormTests.Edit(offered => offered.Replace("      {", "      { paramters.SourceData.Add(\"Code\", \"K\" + paramters.Key);"));
-            _addon.Run("click BOY_41_Config 1");
-            _addon.Run("close BOY_41_Config");
+            var code = ExporterWithBodyCodeFromItsEditor("@CODE", offered => offered.Replace("      {", "      { paramters.SourceData.Add(\"Code\", \"K\" + paramters.Key);"));
 
             var status = Export(code, "88").Single();
             Assert.True(status.Success, status.Message);
