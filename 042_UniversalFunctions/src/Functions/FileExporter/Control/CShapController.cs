@@ -171,7 +171,7 @@ namespace UniversalFunctions.Functions.FileExporter.Control
                 GenerateInMemory = false
             };
 
-            // CodeBase is a URI; its local path is the add-in's file.
+            // CodeBase is a URI; its local path is the add-on's file.
             string currentLocation = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
             if (currentLocation != null)
             {
