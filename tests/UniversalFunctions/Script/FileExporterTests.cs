@@ -108,8 +108,10 @@ namespace Tests.UniversalFunctions.Script
             Assert.Equal("77", File.ReadAllText(Path.Combine(_addon.Folder, "handled-77")));
         }
 
-        /// <summary>An exporter with this template, opened in the form, whose body code is typed in its editor and saved with the form's button.</summary>
-        private string ExporterWithBodyCodeFromItsEditor(string template, System.Func<string, string> fill)
+        private static readonly string[] BodyEditor = { "click BOY_41_Config BOY_231" };
+
+        /// <summary>An exporter with this template, opened in the form, whose code is typed in the editor these steps open, saved with the steps back and the form's button.</summary>
+        private string ExporterWithCodeFromAnEditor(string template, string[] toTheEditor, System.Func<string, string> fill, params string[] backToTheForm)
         {
             var code = Exporter(template, ConfigurationFileExporterType.Single, fe => fe.LogFolder = _addon.Folder);
             _addon.Run("menu BOY_41_FUNCTIONS");
@@ -118,8 +120,9 @@ namespace Tests.UniversalFunctions.Script
             _addon.Run("click BOY_41_Config 1");
 
             // the record shown is in OK mode: only the code changes, in the editor
-            _addon.Run("click BOY_41_Config BOY_231");
+            foreach (var step in toTheEditor) _addon.Run(step);
             ConfigurationFormTests.Edit(fill);
+            foreach (var step in backToTheForm) _addon.Run(step);
             _addon.Run("click BOY_41_Config 1");
             _addon.Run("close BOY_41_Config");
             return code;
@@ -128,7 +131,7 @@ namespace Tests.UniversalFunctions.Script
         [Fact]
         public void BodyCodeSavedFromItsEditorIsStoredByTheFormsButton()
         {
-            var code = ExporterWithBodyCodeFromItsEditor("@NAME", offered => "// the body's data");
+            var code = ExporterWithCodeFromAnEditor("@NAME", BodyEditor, offered => "// the body's data");
 
             Assert.Equal("// the body's data", _addon.Value("SELECT U_BOY_FE_BODYDATAC FROM [@BOY_41_FUNCTIONS] WHERE Code = '" + code + "'"));
         }
@@ -136,11 +139,25 @@ namespace Tests.UniversalFunctions.Script
         [Fact]
         public void BodyTemplateOfferedByTheEditorRunsWithTheReferencesItOffers()
         {
-            var code = ExporterWithBodyCodeFromItsEditor("@CODE", offered => offered.Replace("      {", "      { paramters.SourceData.Add(\"Code\", \"K\" + paramters.Key);"));
+            var code = ExporterWithCodeFromAnEditor("@CODE", BodyEditor, offered => offered.Replace("      {", "      { paramters.SourceData.Add(\"Code\", \"K\" + paramters.Key);"));
 
             var status = Export(code, "88").Single();
             Assert.True(status.Success, status.Message);
             Assert.Equal("K88\n", File.ReadAllText(Path.Combine(_addon.Folder, "export-88.txt")));
+        }
+
+        [Fact]
+        public void LineTemplateOfferedByTheEditorRunsWithTheReferencesItOffers()
+        {
+            var code = ExporterWithCodeFromAnEditor("#foreach (@L in @LINES)\r#BEGIN\rline @L.Get('NO')\r#END",
+                new[] { "click BOY_41_Config BOY_195", "click BOY_41_FE_LSF BOY_2", "set BOY_41_FE_LSF BOY_11 0 BOY_6 Lines",
+                        "select BOY_41_FE_LSF BOY_11 0 BOY_8 2", "doubleclick BOY_41_FE_LSF BOY_11 0 BOY_7" },
+                offered => offered.Replace("      {", "      { for (int i = 1; i <= 2; i++) { var c = new SourceDataCollection(); c.Add(\"No\", paramters.Key + i); paramters.SourceData.Add(new Dictionary<string, SourceDataCollection> { { \"line\", c } }); }"),
+                "click BOY_41_FE_LSF BOY_10");
+
+            var status = Export(code, "88").Single();
+            Assert.True(status.Success, status.Message);
+            Assert.Equal("line 881\nline 882\n", File.ReadAllText(Path.Combine(_addon.Folder, "export-88.txt")));
         }
 
         [Fact]

@@ -154,6 +154,10 @@ namespace UniversalFunctions.Functions.FileExporter.View
                         {
                             sourceData = CSharpTemplateController.GetLineDataTemplateCSharp();
                         }
+                        if (string.IsNullOrEmpty(codeReference))
+                        {
+                            codeReference = CSharpTemplateController.GetDefaultReferences();
+                        }
 
                         // These fields hand the arguments to ShowForm, which takes none. Opening a
                         // second editor before the first thread has read them overwrites what the
