@@ -154,6 +154,9 @@ namespace UniversalFunctions.Functions.FileExporter.View
                         {
                             sourceData = CSharpTemplateController.GetLineDataTemplateCSharp();
                         }
+
+                        // A new setup has no references stored; its editor starts from the default
+                        // ones, as the body, header and footer editors do.
                         if (string.IsNullOrEmpty(codeReference))
                         {
                             codeReference = CSharpTemplateController.GetDefaultReferences();
