@@ -664,8 +664,8 @@ namespace AccountBalance.Control
 												for (i = 0; i < charset.Length; i++)
 												{
 													// A non-digit character throws here. The catch below
-													// shows a message and returns from GenerateReport at
-													// once, so no PDF is closed or opened for the run.
+													// closes the PDF, shows a message and returns from
+													// GenerateReport, so no PDF is opened for the run.
 													var temp1 = System.Convert.ToInt32(charset[i].ToString());
 													var temp2 = temp1 * pattern[i];
 
@@ -698,6 +698,7 @@ namespace AccountBalance.Control
 											}
 											catch
 											{
+												document.Close();
 												Notification.MessageBox(Translation.PayInFormWithBpAlphaNumericNumbersNotSupported);
 												return;
 											}
@@ -876,11 +877,9 @@ namespace AccountBalance.Control
 												{
 													string tempStr = runningTotal.ToString("N");
 													// The amount is split into whole and decimal parts
-													// at ",". This needs the current culture to format
-													// "N" with a comma as decimal separator, e.g.
-													// 1.234,50 gives "1.234" and "50". Any other format
-													// leaves one element, and index 1 throws.
-													string[] splittedValue = tempStr.Split(",".ToCharArray());
+													// at the current culture's decimal separator, e.g.
+													// 1.234,50 gives "1.234" and "50".
+													string[] splittedValue = tempStr.Split(new[] { CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator }, StringSplitOptions.None);
 
 													string firstPart = splittedValue[0];
 													string secondPart = splittedValue[1];
