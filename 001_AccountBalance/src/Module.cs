@@ -194,8 +194,8 @@ namespace AccountBalance
             {
                 // Parsing uses the invariant culture, so the result does not depend on the user's
                 // regional settings.
-                var value = Convert.ToInt32(strValue, CultureInfo.InvariantCulture);
-                if (value < min || value > max)
+                int value;
+                if (!int.TryParse(strValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out value) || value < min || value > max)
                 {
                     Notification.StatusbarError(errorMessage);
                     pVal.BubbleEvent = false;
