@@ -265,7 +265,7 @@ namespace AccountBalance.View
                     MainForm.StaticText.AntalLinierPrSide);
                 excludeDocument.PlaceBelow(MainForm.CheckBox.OnlyOpenTransactions);
                 //Show due sum
-                form.CheckBoxes[MainForm.CheckBox.Forfaldsbeløb].PlaceBelow(MainForm.CheckBox.OnlyOpenTransactions);
+                form.CheckBoxes[MainForm.CheckBox.Forfaldsbeløb].PlaceBelow(MainForm.CheckBox.ExcludeDocThatAreNotYetDue);
                 ShowBpWithNoTransactionsButPrimo.PlaceBelow(MainForm.CheckBox.Forfaldsbeløb);
                 form.CheckBoxes[MainForm.CheckBox.Fik].PlaceBelow(
                     ShowBpWithNoTransactionsButPrimo);
