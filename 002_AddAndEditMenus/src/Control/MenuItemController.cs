@@ -91,15 +91,22 @@ namespace AddAndEditMenus.Control
 
         public static void SetNewMenuTitles()
         {
-            // The first menu that cannot be found ends the loop, so later renames in the list are
-            // not applied.
+            // A menu that cannot be found is logged and skipped, so later renames in the list are
+            // still applied.
             try
             {
                 var editMenus = EditMenuController.GetEditMenus();
 
                 foreach (var editMenu in editMenus)
                 {
-                    B1MenuItem.GetMenuItem(editMenu.MenuUid).String = editMenu.NewTitle;
+                    try
+                    {
+                        B1MenuItem.GetMenuItem(editMenu.MenuUid).String = editMenu.NewTitle;
+                    }
+                    catch (MenuItemNotFoundException ex)
+                    {
+                        Log.WriteDefaultLogEntry(string.Format("Unable to rename menu ({0})", ex.Message), LogEntryType.Information);
+                    }
                 }
             }
             catch (MenuItemNotFoundException ex)
