@@ -44,6 +44,7 @@ namespace AddAndEditMenus.View
                 {
                     // A single click only marks the row; the value is written back on Select or on
                     // a double-click.
+                    eventForm.Grids[Grid.MenuItems].Rows.SelectedRows.Clear();
                     eventForm.Grids[Grid.MenuItems].Rows.SelectedRows.Add(pVal.Row);
                 }
                 else if (pVal.IsDoubleClick(Grid.MenuItems) && pVal.Row != -1)
