@@ -159,7 +159,7 @@ namespace B1DocumentManager.Control
                     // is the one HandleEvents copies back.
                     eventForm.ChooseFromLists.Add(chooseFromListUid, "61");
                     itemProfitCenter.SetChooseFromList(chooseFromListUid, "PrcCode");
-                    boLinked = SAPbouiCOM.BoLinkedObject.lf_LoadingFactors;
+                    boLinked = SAPbouiCOM.BoLinkedObject.lf_ProfitCenter;
                     itemProfitCenter.TabOrder = 999;
 
                     dataItem = itemProfitCenter;
