@@ -113,7 +113,9 @@ namespace B1DocumentManager.Control
 
             if (!String.IsNullOrEmpty(name))
             {
-                folderName = key + " - " + name;
+                // Separators in the name are replaced as well, so a name such as "Firma A/S" stays
+                // one folder.
+                folderName = key + " - " + Path.GetInvalidFileNameChars().Aggregate(name, (current, illegalChar) => current.Replace(illegalChar, '-'));
             }
             else
             {
