@@ -136,12 +136,15 @@ namespace B1MailChimp.Control
 
             Model.Raw.MCListMemberInfo.data_item[] dataInfo = listMemberInfo.data;
 
-            // Only the first item's email is checked for null; an empty reply or a null first
-            // email yields no members.
-            if (dataInfo.Count() != 0 && dataInfo[0].email != null)
+            // Items whose email is null are skipped; an empty reply yields no members.
+            if (dataInfo.Count() != 0)
             {
                 for (int index = 0; index < dataInfo.Count(); index++)
                 {
+                    if (dataInfo[index].email == null)
+                    {
+                        continue;
+                    }
 
                     #region Process Merge Tags
 
