@@ -38,9 +38,9 @@ namespace B1MailChimp.Control {
                    reader.Close();
                }
 
-               // Permissions flagged as full access by default are actually given read-only rights
+               // Permissions flagged as full access by default are given full access rights
                // here.
-               B1PermissionTree.SetPermissionsForUsers(users, _permissionIdList, BoPermission.boper_ReadOnly);
+               B1PermissionTree.SetPermissionsForUsers(users, _permissionIdList, BoPermission.boper_Full);
            }
         }
 
