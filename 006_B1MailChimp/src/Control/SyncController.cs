@@ -45,7 +45,11 @@ namespace B1MailChimp.Control
             // Cleared on completion even when DoSync threw, so a failed sync does not block later
             // ones.
             _mailChimpToSapDoingSync = false;
-            if (Addon.AddonData.ConnectedToUi) Notification.StatusbarSuccess(Translation.MailChimpSynchronizationComplete);
+            if (Addon.AddonData.ConnectedToUi)
+            {
+                if (e.Error != null) Notification.StatusbarError(e.Error.Message);
+                else Notification.StatusbarSuccess(Translation.MailChimpSynchronizationComplete);
+            }
         }
     }
 }
