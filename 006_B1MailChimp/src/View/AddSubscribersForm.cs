@@ -343,7 +343,7 @@ namespace B1MailChimp.View
                     {
                         Notification.MessageBox(string.Format(Translation.InvalidEmailText, ex.Message));
                     }
-                    else if (ex.Message.ToUpperInvariant().Contains("Invalid MailChimp List ID"))
+                    else if (ex.Message.ToUpperInvariant().Contains("Invalid MailChimp List ID".ToUpperInvariant()))
                     {
                         Log.WriteDefaultLogEntry("MailChimp subscribe error: " + ex);
                         Notification.MessageBox("MailChimp could not find the selected list... did you remove it?: " + ex.Message);
@@ -441,6 +441,8 @@ namespace B1MailChimp.View
         private static void PopulateGrid(B1Form f)
         {
             Notification.StatusbarWarning(Translation.PleaseWaitWhileCollectingDataFromMailchimp);
+            try
+            {
             f.Freeze();
             B1DataTable t = f.DataTables[DataTable.Uid];
             t.Clear();
@@ -486,7 +488,11 @@ namespace B1MailChimp.View
             }
 
             FormatGrid(f);
+            }
+            finally
+            {
             f.UnFreeze();
+            }
             Notification.StatusbarWarning(Translation.Ready);
         }
         private static void FormatGrid(B1Form form)
