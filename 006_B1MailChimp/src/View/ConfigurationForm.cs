@@ -272,7 +272,7 @@ namespace B1MailChimp.View {
 
             //CompnayId is set wrongly in VelreVikSettings. 
             // The following settings makes sure it gets correctly added
-            var schedule = new ScheduleModel(null, ComponentName, ComponentName, RecuringTypeEnum.Minutely, EndTypeEnum.NoEnd,
+            var schedule = new ScheduleModel(null, ComponentName, ComponentName, RecuringTypeEnum.Daily, EndTypeEnum.NoEnd,
                 runTime, DateTime.MaxValue, 0, false, false, false, false, false, false, false, 1, ScheduleController.GetCompanyId(), successEmail, errorEmail, id, ServerPath);
 
             // Insert or update is decided by looking up the configuration id, so each
