@@ -226,6 +226,7 @@ namespace B1MailChimp.View
             // Statistics folder clicked
             if (pVal.IsItemPressed(string.Format("{0}_{1}", Folders.FolderPrefix, 1), EventState.BeforeAction))
             {
+                HandleSelectGroupChange(eventForm);
                 // Clearing the grouping selection means returning to the group tab starts again
                 // from the group list pane.
                 eventForm.ComboBoxes[ComboBox.GroupList].SetDatasourceValue(string.Empty);
@@ -935,6 +936,10 @@ namespace B1MailChimp.View
                     if (!string.IsNullOrEmpty(select))
                     {
                         cb.SetDatasourceValue(select);
+                    }
+                    else
+                    {
+                        cb.SetDatasourceValue(string.Empty);
                     }
                 }
             }
