@@ -153,6 +153,9 @@ namespace B1Print.Control
         private static string AddPropertiesToSqlString(string properties, string andOr)
         {
 
+            if (properties.IndexOf('Y') < 0)
+                return string.Empty;
+
             // Adding properties
             // Choice whether to use AND or OR
             string condition = " AND ";
