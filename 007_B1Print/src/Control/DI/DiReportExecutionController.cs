@@ -98,7 +98,7 @@ namespace B1Print.Control.DI
             {
                 _cachedReports = new Dictionary<string, Report>();
                 this._inBatchRun = true;
-                
+                this._cachedBatchPrinterSettings = null;
             }
         }
 
@@ -183,6 +183,11 @@ namespace B1Print.Control.DI
         {
             var result = new ExecutionResult(false, new List<ExecutionError>(), null);
 
+            if (this._inBatchRun == false)
+            {
+                this._printerselectionCancel = false;
+            }
+
             ReportConfiguration reportConfiguration;
 
             if (overriddenConfigurationToUse != null)
@@ -230,7 +235,7 @@ namespace B1Print.Control.DI
 
         /// <summary>
         /// Runs every configuration line that reacts to the event and has a report definition. The
-        /// result's executed flag reflects the outcome of the last line that was tried.
+        /// result's executed flag is set when at least one line was performed.
         /// </summary>
         private ExecutionResult Execute(string eventFormType, ReportEvent reportEvent, ExternalFormPrintingData externalFormPrintingData, PostExecutionResult postExecutionResult, string runGuid, ExecutionSource executionSource, EventParameters eventParameters)
         {
@@ -242,7 +247,7 @@ namespace B1Print.Control.DI
 
             foreach (ReportConfigurationLine configurationLine in eventParameters.ReportConfiguration.Lines.Where(configurationLine => configurationLine != null && configurationLine.ShouldReactOnEvent(reportEvent) && configurationLine.CrystalReportDefinition != null))
             {
-                atLeastTryToPerformOne = true;
+                bool linePerformed = true;
 
                 CreateNotification(Translation.GettingReportToUse, NotificationType.Warning);
 
@@ -270,12 +275,12 @@ namespace B1Print.Control.DI
                     }
                     else
                     {
-                        atLeastTryToPerformOne = false;
+                        linePerformed = false;
                     }
                 }
                 catch (Exception exception)
                 {
-                    atLeastTryToPerformOne = false;
+                    linePerformed = false;
 
                     // Failures that happen once an action is chosen are collected so the other
                     // lines still run. Failures before that point, such as mapping or loading,
@@ -309,6 +314,8 @@ namespace B1Print.Control.DI
                         }
                     }
                 }
+
+                atLeastTryToPerformOne = atLeastTryToPerformOne || linePerformed;
             }
 
             return new ExecutionResult(atLeastTryToPerformOne, errors, markAsPrinted, eventParameters);
