@@ -18,8 +18,8 @@ namespace B1Print.Control
 
         public static string ReplaceEmailKeywords(string input)
         {
-            // Dates are handled before times; each pass replaces only the first keyword found,
-            // though every identical copy of that keyword is replaced too.
+            // Dates are handled before times; each pass replaces every keyword found,
+            // including every identical copy of each keyword.
             input = ReplacteDateFormat(input);
             input = ReplacteTimeFormat(input);
             return input;
@@ -30,8 +30,8 @@ namespace B1Print.Control
             var regex = new Regex(DateFormat, RegexOptions.IgnoreCase);
             MatchCollection matches = regex.Matches(input);
 
-            // Returns on the first match, so a second, different DateFormat keyword stays in the
-            // text.
+            // Each match is replaced in turn, so every different DateFormat keyword in the text
+            // is handled.
             foreach (Match match in matches)
             {
                 string keyword = match.Value;
@@ -43,7 +43,8 @@ namespace B1Print.Control
                 if (date.ToUpperInvariant() == "TODAY")
                 {
                     string value = input.Replace(keyword, DateTime.Now.ToString(format));
-                    return value;
+                    input = value;
+                    continue;
                 }
 
                 try
@@ -52,7 +53,8 @@ namespace B1Print.Control
                     // 05.03; any other date throws.
                     DateTime dateTime = DateTime.ParseExact(date, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None);
                     string value = input.Replace(keyword, dateTime.ToString(format));
-                    return value;
+                    input = value;
+                    continue;
                 }
                 catch
                 {
@@ -81,7 +83,8 @@ namespace B1Print.Control
                 {
                     DateTime dateTime = DateTime.ParseExact(date, "HHmm", CultureInfo.InvariantCulture, DateTimeStyles.None);
                     string value = input.Replace(keyword, dateTime.ToString(format, CultureInfo.InvariantCulture));
-                    return value;
+                    input = value;
+                    continue;
                 }
                 catch
                 {
@@ -89,9 +92,10 @@ namespace B1Print.Control
 
                 try
                 {
-                    DateTime dateTime = DateTime.ParseExact(date, "Hmm", CultureInfo.InvariantCulture, DateTimeStyles.None);
+                    DateTime dateTime = DateTime.ParseExact(date.PadLeft(4, '0'), "HHmm", CultureInfo.InvariantCulture, DateTimeStyles.None);
                     string value = input.Replace(keyword, dateTime.ToString(format, CultureInfo.InvariantCulture));
-                    return value;
+                    input = value;
+                    continue;
                 }
                 catch
                 {
@@ -101,7 +105,8 @@ namespace B1Print.Control
                 {
                     DateTime dateTime = DateTime.ParseExact(date, "HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.None);
                     string value = input.Replace(keyword, dateTime.ToString(format, CultureInfo.InvariantCulture));
-                    return value;
+                    input = value;
+                    continue;
                 }
                 catch
                 {
@@ -111,7 +116,8 @@ namespace B1Print.Control
                 {
                     DateTime dateTime = DateTime.ParseExact(date, "H:mm", CultureInfo.InvariantCulture, DateTimeStyles.None);
                     string value = input.Replace(keyword, dateTime.ToString(format, CultureInfo.InvariantCulture));
-                    return value;
+                    input = value;
+                    continue;
                 }
                 catch
                 {
