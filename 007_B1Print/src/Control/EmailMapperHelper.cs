@@ -40,7 +40,14 @@ namespace B1Print.Control
                 // The query text is the remainder of the input unchanged, so its case and spacing
                 // are kept. Only the prefix check ignores case.
                 IDataLayerReader r = DataLayer.GetRecords(input.Substring((SqlMultiPrefixKeyword.Length)));
-                l.AddRange(r.Rows.Select(row => row.GetValueAsString(0)));
+                try
+                {
+                    l.AddRange(r.Rows.Select(row => row.GetValueAsString(0)));
+                }
+                finally
+                {
+                    r.Close();
+                }
             }
             return l;
         }
