@@ -102,6 +102,7 @@ namespace B1Print.Control
                     throw new ApplicationException("Could not remove Exchange Server config: " + GetLastError.ErrorNumberAndDescription);
                 }
             }
+            Refresh();
             // Forces a collection, presumably to release the user-table object.
             GC.Collect();
         }
