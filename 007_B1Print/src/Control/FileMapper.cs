@@ -19,15 +19,16 @@ namespace B1Print.Control
         {
             // Forward slashes are replaced first, so they never act as directory separators.
             wantedFileName = wantedFileName.Replace("/", "_");
-            // A bare file name gives an empty directory, and the result then starts with "\\". A
-            // root path gives a null directory, and the Aggregate below would then throw.
-            string dir = Path.GetDirectoryName(wantedFileName);            
-            string fileName = Path.GetFileName(wantedFileName);
+            // A bare file name gives an empty directory, and the result then starts with "\\". The
+            // split is done at the last backslash so that invalid characters reach the replacements below.
+            int separatorIndex = wantedFileName.LastIndexOf('\\');
+            string dir = separatorIndex >= 0 ? wantedFileName.Substring(0, separatorIndex) : string.Empty;
+            string fileName = wantedFileName.Substring(separatorIndex + 1);
 
             fileName = Path.GetInvalidFileNameChars().Aggregate(fileName, (current, invalidFilenameChar) => current.Replace(invalidFilenameChar.ToString(), replaceChar));
             dir = Path.GetInvalidPathChars().Aggregate(dir, (current, invalidPathChar) => current.Replace(invalidPathChar.ToString(), replaceChar));
 
-            // Prevents a doubled separator when the directory is a root such as "C:\\".
+            // Prevents a doubled separator when the directory already ends with one.
             if (dir.EndsWith("\\"))
             {
                 return dir + fileName;
