@@ -4,7 +4,7 @@ using SBO.Businesslogic;
 
 namespace B1Print.Control {
     /// <summary>
-    /// Registers the add-on permission tree and gives ordinary users read-only access to newly
+    /// Registers the add-on permission tree and gives ordinary users full access to newly
     /// created nodes.
     /// </summary>
     public abstract class PermissionTreeController {
@@ -15,7 +15,7 @@ namespace B1Print.Control {
             _permissionIdList = new List <string> ();
             Add ("BOY_B1PRINT", Translation.B1PrintAndDelivery, string.Empty, true);
             Add ("BOY_B1PRINT_AB", Translation.AccountBalance, "BOY_B1PRINT", true, "BOY_85_ACCTBAL", "SBO_85_PROP");
-            Add("BOY_B1PRINT", Translation.CrystalReportDefinition, "BOY_B1PRINT", true, "BOY_85_REP_DEF");
+            Add("BOY_B1PRINT_RD", Translation.CrystalReportDefinition, "BOY_B1PRINT", true, "BOY_85_REP_DEF");
             Add ("BOY_B1PRINT_RA", Translation.ReportAction, "BOY_B1PRINT", true, "BOY_85_REPORT_ACTION", "BOY_85_SEL_PRINTER");
             Add ("BOY_B1PRINT_RC", Translation.ReportConfiguration, "BOY_B1PRINT", true, "BOY_85_REP_CONFIG");
             Add ("BOY_B1PRINT_RS", Translation.ReportSelection, "BOY_B1PRINT", true, "BOY_85_REP_SEL");
@@ -41,7 +41,7 @@ namespace B1Print.Control {
                 userRecords.Close ();
             }
 
-            B1PermissionTree.SetPermissionsForUsers (users, _permissionIdList, SAPbobsCOM.BoPermission.boper_ReadOnly);
+            B1PermissionTree.SetPermissionsForUsers (users, _permissionIdList, SAPbobsCOM.BoPermission.boper_Full);
         }
         
         /// <summary>
