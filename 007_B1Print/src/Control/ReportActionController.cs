@@ -63,6 +63,8 @@ namespace B1Print.Control
                             reportAction.ReportActionPrint.NumberOfCopies;
                         udoConfiguration[@"U_BOY_PRINT_NAME"].ValueAsString =
                             reportAction.ReportActionPrint.PrinterName;
+                        udoConfiguration[@"U_BOY_PRINT_DIALOG"].ValueAsString =
+                            reportAction.ReportActionPrint.UsePrinterDialog ? @"Y" : @"N";
                         break;
 
                     case ReportActionType.SaveReport:
@@ -84,6 +86,8 @@ namespace B1Print.Control
                         udoConfiguration[@"U_BOY_MAIL_ATTTYPE"].ValueAsInteger =
                             (int)reportAction.ReportActionEmail.AttachmentType;
                         udoConfiguration[@"U_BOY_MAIL_BODY"].ValueAsString = reportAction.ReportActionEmail.GetBody(null);
+                        udoConfiguration[@"U_BOY_MAIL_BODYFOR"].ValueAsInteger =
+                            (int)reportAction.ReportActionEmail.BodyFormat;
                         udoConfiguration[@"U_BOY_MAIL_DELI"].ValueAsInteger =
                             (int)reportAction.ReportActionEmail.DeliveryMethod;
                         udoConfiguration[@"U_BOY_MAIL_GROUP"].ValueAsString = reportAction.ReportActionEmail.GroupEmails
@@ -130,6 +134,7 @@ namespace B1Print.Control
                             line[@"U_BOY_DIRECTMAILEX"].ValueAsString = recipient.DirectEmail;
                             line[@"U_BOY_EMAILTYPE"].ValueAsInteger = (int)recipient.EmailType;
                             line[@"U_BOY_TO_CC_BCC"].ValueAsInteger = (int)recipient.Type;
+                            line[@"U_BOY_EMAILCAT"].ValueAsString = recipient.EmailCategory;
                         }
                         break;
 
