@@ -332,10 +332,10 @@ namespace B1Print.Control
             if (configurationLine.PdfAction != null) return true;
             break;
           case ReportEvent.WordButton:
-            if (configurationLine.PdfAction != null) return true;
+            if (configurationLine.WordAction != null) return true;
             break;
           case ReportEvent.ExcelButton:
-            if (configurationLine.PdfAction != null) return true;
+            if (configurationLine.ExcelAction != null) return true;
             break;
           case ReportEvent.DocumentPrinting:
             if (configurationLine.DocumentPrintingAction != null) return true;
