@@ -224,9 +224,9 @@ namespace B1Print.Control
 
         /// <summary>
         /// Writes one order row. A null UdfUid is stored as an empty string, so reads never see
-        /// null from this path.
+        /// null from this path. Returns false when the add failed.
         /// </summary>
-        static void AddSelectionOrder(ReportSelectionOrderElement reportSelectionOrderElement)
+        static bool AddSelectionOrder(ReportSelectionOrderElement reportSelectionOrderElement)
         {
             // Add the selection order element
             B1UserTable orderUT = new B1UserTable("BOY_85_BP_SELORDER");
@@ -240,11 +240,11 @@ namespace B1Print.Control
             {
                 orderUT["U_BOY_UDF_UID"].ValueAsString = string.Empty;
             }
-            // The return value is ignored, so a failed add does not throw here.
-            orderUT.AddWithAutoCode(true);
+            bool added = orderUT.AddWithAutoCode(true);
 
             // Clean up
             GC.Collect();
+            return added;
         }
 
 
@@ -837,9 +837,11 @@ namespace B1Print.Control
                 // Add current
                 foreach (ReportSelectionOrderElement orderElement in orderElements)
                 {
-                    // AddSelectionOrder ignores the result of its add, so a failed row does not
-                    // roll back the transaction.
-                    AddSelectionOrder(orderElement);
+                    // A failed add throws, so a failed row rolls back the transaction.
+                    if (AddSelectionOrder(orderElement) == false)
+                    {
+                        throw new Exception("Unable to save selection order: " + GetLastError.ErrorNumberAndDescription);
+                    }
                 }
 
                 // End transaction
