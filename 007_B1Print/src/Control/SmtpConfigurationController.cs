@@ -89,6 +89,7 @@ namespace B1Print.Control
                     throw new System.ApplicationException("Could not remove SMTP: " + GetLastError.ErrorNumberAndDescription);
                 }
             }
+            Refresh();
             // Forces collection to release DI API objects held by the user table wrapper.
             GC.Collect();
         }
