@@ -134,7 +134,7 @@ namespace B1Print.Control.UI {
 			bool markAsPrinted = false;
 
 			foreach (ReportConfigurationLine configurationLine in eventParameters.ReportConfiguration.Lines.Where(configurationLine => configurationLine != null && configurationLine.ShouldReactOnEvent(reportEvent) && configurationLine.CrystalReportDefinition != null)) {
-				executed = true;
+				bool lineExecuted = true;
 				CreateNotification(LRF.Translation.GettingReportToUse, NotificationType.Warning);
 
 				ReportAction actionToPerform = null;
@@ -153,10 +153,10 @@ namespace B1Print.Control.UI {
 
 						PerformAction(actionToPerform, report, eventForm, postExecutionResult, runGuid, eventParameters);
 					} else {
-						executed = false;
+						lineExecuted = false;
 					}
 				} catch (Exception ex) {
-					executed = false;
+					lineExecuted = false;
 
 					if (actionToPerform != null) {
 						executionErrors.Add(new ExecutionError(string.Format("Error performing action: [{0}] ({1})", actionToPerform, ex.Message), ex));
@@ -169,6 +169,8 @@ namespace B1Print.Control.UI {
 						report.ReportDocument.Dispose();
 					}
 				}
+
+				executed = executed || lineExecuted;
 			}
 
 			return new ExecutionResult(executed, executionErrors, markAsPrinted, eventParameters);
