@@ -25,7 +25,7 @@ namespace B1Print.Control
             // case.
             if (dynamicSyntaxEntries.Any(x => x.Table == table))
             {
-                var dynamicSyntaxEntriesForType = dynamicSyntaxEntries.Where(x => x.Table == table).ToList();
+                var dynamicSyntaxEntriesForType = dynamicSyntaxEntries.Where(x => x.Table == table && x.FormType == formType).ToList();
                 var dynamicSyntaxEntry = dynamicSyntaxEntriesForType.FirstOrDefault(x => x.ItemUid.ToUpperInvariant() == itemUid.ToUpperInvariant());
                 if (dynamicSyntaxEntry != null)
                 {
