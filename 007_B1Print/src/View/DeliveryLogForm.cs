@@ -397,7 +397,7 @@ namespace B1Print.View
 
                 var dtResult = f.DataTables.Add(DataTable.Result.Uid);
                 dtResult.Columns.Add(DataTable.Result.Columns.Action, BoFieldsType.ft_AlphaNumeric, 8);
-                dtResult.Columns.Add(DataTable.Result.Columns.ObjectType, BoFieldsType.ft_AlphaNumeric, 8);
+                dtResult.Columns.Add(DataTable.Result.Columns.ObjectType, BoFieldsType.ft_AlphaNumeric, 20);
                 dtResult.Columns.Add(DataTable.Result.Columns.PrimaryKey, BoFieldsType.ft_AlphaNumeric, 50);
                 dtResult.Columns.Add(DataTable.Result.Columns.Id, BoFieldsType.ft_AlphaNumeric, 50);
                 dtResult.Columns.Add(DataTable.Result.Columns.Date, BoFieldsType.ft_Date, -1);
@@ -544,8 +544,8 @@ namespace B1Print.View
                 }
                 else if (pVal.IsChooseFromList(EditText.Number, ChooseFromList.NumberProductionOrder))
                 {
-                    // For production orders, DocNum fills both the key and the shown number.
-                    DeliveryLogForm.ChooseDocument(eventForm, pVal, "DocNum");
+                    // For production orders, DocEntry is the key and DocNum the shown number.
+                    DeliveryLogForm.ChooseDocument(eventForm, pVal, "DocEntry", "DocNum");
                 }
                 else if (pVal.IsChooseFromList(EditText.Number, ChooseFromList.BomCode))
                 {
