@@ -225,8 +225,9 @@ namespace B1Print.View
                 }
 
                 WorkerClass workerClass = new WorkerClass(eventForm, selectedLines, reportEvent);
-                // The batch runs off the UI thread; the worker sets the executing flag itself, so
-                // a click that comes before the thread starts is not blocked.
+                // The batch runs off the UI thread; the executing flag is set here before the
+                // thread starts, so a click that comes before the thread starts is blocked.
+                eventForm.UserDatasources[Userdatasource.IsCurrentlyExecuting].ValueAsString = "Y";
                 System.Threading.Thread workerThread = new System.Threading.Thread(workerClass.Generer);
                 workerThread.Start();
 
