@@ -353,7 +353,7 @@ namespace B1Print.View
                 resultDatatable.Columns.Add(DataTable.Result.Columns.DocKey, BoFieldsType.ft_AlphaNumeric, 254);
                 resultDatatable.Columns.Add(DataTable.Result.Columns.LanguageId, BoFieldsType.ft_AlphaNumeric, 254);
                 resultDatatable.Columns.Add(DataTable.Result.Columns.BpCode, BoFieldsType.ft_AlphaNumeric, 254);
-                resultDatatable.Columns.Add(DataTable.Result.Columns.ContactId, BoFieldsType.ft_Date, 254);
+                resultDatatable.Columns.Add(DataTable.Result.Columns.ContactId, BoFieldsType.ft_AlphaNumeric, 254);
 
                 B1Grid resultGrid = eventForm.Grids.Add(Grid.Result, resultDatatable, 770, 520);
                 resultGrid.Move(5, 5);
