@@ -245,9 +245,9 @@ namespace B1Print.View
 
 			if (recurringType == RecuringTypeEnum.Monthly)
 			{
-				// The range allows 0 as a day in the month, and 0 is also the value
+				// The range rejects 0 as a day in the month, and 0 is also the value
 				// ClearExistingData writes.
-				if (dayInMonth < 0 || dayInMonth > 31)
+				if (dayInMonth < 1 || dayInMonth > 31)
 				{
 					Notification.StatusbarError(Translation.InvalidServerDayInTheMonth);
 					pVal.BubbleEvent = false;
