@@ -36,7 +36,7 @@ namespace B1Print.View
                 {
                     RemoveLine(eventForm, pVal);
                 }
-                else if (pVal.IsItemPressed("1", BoFormMode.fm_UPDATE_MODE, EventState.After))
+                else if (pVal.IsItemPressed("1", BoFormMode.fm_UPDATE_MODE, EventState.Before))
                 {
                     Update(eventForm, pVal);
                 }
