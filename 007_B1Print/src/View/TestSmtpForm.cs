@@ -5,6 +5,7 @@ using B1Print.Model;
 using Elderix.Utilities;
 using Elderix.Utilities.Smtp;
 using SAPbouiCOM;
+using BoFormBorderStyle = SAPbouiCOM.BoFormBorderStyle;
 using SBO.QuariFen;
 using SBO.QuariFen.LRF;
 using SBO.UI;
