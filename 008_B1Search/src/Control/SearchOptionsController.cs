@@ -57,9 +57,12 @@ namespace B1Search.Control
             var businessPartners = table["U_BOY_63_BPS"].ValueAsString == "Y";
             var alsoClosed = table["U_BOY_63_ALSOCLOSED"].ValueAsString == "Y";
             var onlyMyData = table["U_BOY_63_ONLYMYDATA"].ValueAsString == "Y";
-            // The to-date comes back exactly as stored, so an open-ended range that SaveTo wrote
-            // as DateTime.MinValue reads back as MinValue.
-            var dateRange = new DateRange(table["U_BOY_63_FROM_DATE"].ValueAsDateTimeEx, table["U_BOY_63_TO_DATE"].ValueAsDateTimeEx);
+            // An open-ended range that SaveTo wrote as DateTime.MinValue reads back as
+            // DateTime.MaxValue.
+            var toDate = table["U_BOY_63_TO_DATE"].ValueAsDateTimeEx;
+            if (toDate == DateTime.MinValue)
+                toDate = DateTime.MaxValue;
+            var dateRange = new DateRange(table["U_BOY_63_FROM_DATE"].ValueAsDateTimeEx, toDate);
             // The stored list ends with ';', so "A;B;" splits into "A", "B" and "". The empty
             // entries are dropped on the next line.
             var customSearches = table["U_BOY_63_CUSTOMSE"].ValueAsString.Split(';');
