@@ -339,9 +339,8 @@ namespace B1Search.View
             //Search type
             B1Item typeItem = smallSearchForm.Items[Buttons.Search]; //"Search"
             typeItem.PlaceRightTo(EditText.Search, 1);
-            // Scales the combo's current width, so every call enlarges it again when the factor is
-            // above 1.
-            typeItem.Width = Convert.ToInt32(typeItem.Width * fontSize);
+            // Scales the combo's design width of 60 with the client font factor.
+            typeItem.Width = Convert.ToInt32(60 * fontSize);
             typeItem.Height = Convert.ToInt32(14 * fontSize);
 
             //Focus search
@@ -372,7 +371,7 @@ namespace B1Search.View
                 // Leaves 200 units of the host form's width for the label and the button.
                 searchBox.Width = smallFormHost.Width - 200;
 
-                B1Button submitButton = smallFormHost.Buttons[Buttons.Search];
+                B1Item submitButton = smallFormHost.Items[Buttons.Search];
                 submitButton.PlaceRightTo(EditText.Search, 1);
 
                 smallFormHost.EditTexts[EditText.Search].Focus();
