@@ -40,12 +40,12 @@ namespace B1TimeTask.Control
             sql.AppendFormat(" AND (TS0.U_{0} = {1})) AS '{2}',", Constants.TimeRecording.Columns.EmpFk, employeeId, Constants.B1Values.PresentTasksColNames.TouchedHours);
 
             sql.AppendFormat(" CASE ");
-            sql.AppendFormat(" WHEN(ISNULL(T3.U_{0}, 0) < (SELECT SUM(TS0.U_{0}) ", Constants.AllocateEmployee.Columns.Hours);
+            sql.AppendFormat(" WHEN(ISNULL(T3.U_{0}, 0) > (SELECT ISNULL(SUM(TS0.U_{0}), 0) ", Constants.AllocateEmployee.Columns.Hours);
             sql.AppendFormat(" FROM [@{0}] TS0 ", Constants.TimeRecording.TableName);
             sql.AppendFormat(" WHERE TS0.U_{0} = T0.DocEntry ", Constants.TimeRecording.Columns.TaskFk);
             sql.AppendFormat(" AND (TS0.U_{0} = {1})))", Constants.TimeRecording.Columns.EmpFk, employeeId);
 
-            sql.AppendFormat(" THEN (ISNULL(T3.U_{0}, 0) - (SELECT SUM(TS0.U_{0}) ", Constants.AllocateEmployee.Columns.Hours);
+            sql.AppendFormat(" THEN (ISNULL(T3.U_{0}, 0) - (SELECT ISNULL(SUM(TS0.U_{0}), 0) ", Constants.AllocateEmployee.Columns.Hours);
             sql.AppendFormat(" FROM [@{0}] TS0 ", Constants.TimeRecording.TableName);
             sql.AppendFormat(" WHERE TS0.U_{0} = T0.DocEntry ", Constants.TimeRecording.Columns.TaskFk);
             sql.AppendFormat(" AND (TS0.U_{0} = {1})))", Constants.TimeRecording.Columns.EmpFk, employeeId);
@@ -135,12 +135,12 @@ namespace B1TimeTask.Control
             sql.AppendFormat(" AND (TS0.U_{0} = {1})) AS '{2}',", Constants.TimeRecording.Columns.EmpFk, employeeId, Constants.B1Values.PresentTasksColNames.TouchedHours);
 
             sql.AppendFormat(" CASE ");
-            sql.AppendFormat(" WHEN(ISNULL(T3.U_{0}, 0) < (SELECT SUM(TS0.U_{0}) ", Constants.AllocateEmployee.Columns.Hours);
+            sql.AppendFormat(" WHEN(ISNULL(T3.U_{0}, 0) > (SELECT ISNULL(SUM(TS0.U_{0}), 0) ", Constants.AllocateEmployee.Columns.Hours);
             sql.AppendFormat(" FROM [@{0}] TS0 ", Constants.TimeRecording.TableName);
             sql.AppendFormat(" WHERE TS0.U_{0} = T0.DocEntry ", Constants.TimeRecording.Columns.TaskFk);
             sql.AppendFormat(" AND (TS0.U_{0} = {1})))", Constants.TimeRecording.Columns.EmpFk, employeeId);
 
-            sql.AppendFormat(" THEN (ISNULL(T3.U_{0}, 0) - (SELECT SUM(TS0.U_{0}) ", Constants.AllocateEmployee.Columns.Hours);
+            sql.AppendFormat(" THEN (ISNULL(T3.U_{0}, 0) - (SELECT ISNULL(SUM(TS0.U_{0}), 0) ", Constants.AllocateEmployee.Columns.Hours);
             sql.AppendFormat(" FROM [@{0}] TS0 ", Constants.TimeRecording.TableName);
             sql.AppendFormat(" WHERE TS0.U_{0} = T0.DocEntry ", Constants.TimeRecording.Columns.TaskFk);
             sql.AppendFormat(" AND (TS0.U_{0} = {1})))", Constants.TimeRecording.Columns.EmpFk, employeeId);
@@ -238,7 +238,7 @@ namespace B1TimeTask.Control
             sql.AppendFormat(" WHERE TS0.U_{0} = T0.DocEntry ", Constants.TimeRecording.Columns.TaskFk);
             sql.AppendFormat(" AND 1 = CASE WHEN T3.U_BOY_EMPID IS NULL AND @SelectedEmployee = 0 THEN 1 ELSE CASE WHEN TS0.U_BOY_EMPFK = ISNULL(T3.U_BOY_EMPID, @SelectedEmployee) THEN 1 ELSE 2 END END) AS '{0}',", Constants.B1Values.PresentTasksColNames.GeneralWorkedHours);
 
-            sql.AppendFormat(" (ISNULL(T3.U_{0}, 0) - (SELECT SUM(TS0.U_{0}) ", Constants.AllocateEmployee.Columns.Hours);
+            sql.AppendFormat(" (ISNULL(T3.U_{0}, 0) - (SELECT ISNULL(SUM(TS0.U_{0}), 0) ", Constants.AllocateEmployee.Columns.Hours);
             sql.AppendFormat(" FROM [@{0}] TS0 ", Constants.TimeRecording.TableName);
             sql.AppendFormat(" WHERE TS0.U_{0} = T0.DocEntry ", Constants.TimeRecording.Columns.TaskFk);
             sql.AppendFormat(" AND 1 = CASE WHEN T3.U_BOY_EMPID IS NULL AND @SelectedEmployee = 0 THEN 1 ELSE CASE WHEN TS0.U_BOY_EMPFK = ISNULL(T3.U_BOY_EMPID, @SelectedEmployee) THEN 1 ELSE 2 END END");
