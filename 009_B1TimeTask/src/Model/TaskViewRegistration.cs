@@ -48,8 +48,9 @@ namespace B1TimeTask.Model
                     InternalComment += e.InternalRemark + System.Environment.NewLine;
                 }
             }
-            // The result of Remove is discarded, so DocEntries keeps its trailing separator.
-            DocEntries.Remove(DocEntries.LastIndexOf(";") - 1);
+            // Drop the trailing separator; with no entries DocEntries stays null.
+            if (DocEntries != null)
+                DocEntries = DocEntries.Remove(DocEntries.LastIndexOf(";"));
         }
 
         public string DocEntries { get; private set; }
