@@ -113,7 +113,7 @@ namespace B1TimeTask.View
                 string cardCode = row.GetValueAsString(LinkToTaskMultiForm.DataTable.Lines.Columns.CardCode);
                 string name = row.GetValueAsString(LinkToTaskMultiForm.DataTable.Lines.Columns.Name);
                 string description = row.GetValueAsString(LinkToTaskMultiForm.DataTable.Lines.Columns.Description);
-                double budgetHours = row.GetValueAsInteger(LinkToTaskMultiForm.DataTable.Lines.Columns.BudgetHours);
+                double budgetHours = row.GetValueAsDouble(LinkToTaskMultiForm.DataTable.Lines.Columns.BudgetHours);
                 BillingType billingType = (BillingType)row.GetValueAsInteger(LinkToTaskMultiForm.DataTable.Lines.Columns.BillingType);
                 TransportRegistration transportRegistration = (TransportRegistration)row.GetValueAsInteger(LinkToTaskMultiForm.DataTable.Lines.Columns.TransportRegistration);
                 string transportRegistrationItem = row.GetValueAsString(LinkToTaskMultiForm.DataTable.Lines.Columns.TransportRegistrationItem);

@@ -29,6 +29,11 @@ namespace SBO.UI.FormItems
             return _dataTable.GetValueAsInteger(columnUid, _rowIndex);
         }
 
+        public double GetValueAsDouble(string columnUid)
+        {
+            return _dataTable.GetValueAsDouble(columnUid, _rowIndex);
+        }
+
         public System.DateTime GetValueAsDateTime(string columnUid)
         {
             return _dataTable.GetValueAsDateTime(columnUid, _rowIndex);
