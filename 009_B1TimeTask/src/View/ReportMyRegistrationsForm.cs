@@ -76,9 +76,9 @@ namespace B1TimeTask.View
                 else if(pVal.IsChooseFromList(EditText.Task, ChooseFromList.Task))
                 {
                     // The task edit text is bound to the Task user datasource, so this writes
-                    // DocNum into the value that the query compares with T2.DocEntry.
+                    // DocEntry into the value that the query compares with T2.DocEntry.
                     eventForm.EditTexts[EditText.Task].SetDatasourceValue(
-                        pVal.SelectedObjects.GetValueAsString("DocNum", 0));
+                        pVal.SelectedObjects.GetValueAsString("DocEntry", 0));
 
                     RefreshView(eventForm);
                 }
