@@ -255,9 +255,9 @@ namespace B1TimeTask.View
                 }
                 else if (pVal.IsChooseFromList("BOY_10", "BOY_13"))
                 {
-                    // The task's DocNum is written through the edit text, whose bound data source
+                    // The task's DocEntry is written through the edit text, whose bound data source
                     // is the one RefreshView reads as the task filter.
-                    eventForm.EditTexts["BOY_10"].SetDatasourceValue(pVal.SelectedObjects.GetValueAsString("DocNum"));
+                    eventForm.EditTexts["BOY_10"].SetDatasourceValue(pVal.SelectedObjects.GetValueAsString("DocEntry"));
                     RefreshView(eventForm);
                     return;
                 }
