@@ -97,6 +97,7 @@ namespace B1TimeTask.View
                         // Clearing it to zero makes the next add on the same form skip the
                         // write-back, so the line is not linked to a second task.
                         eventForm.UserDatasources[UserDatasource.SalesOrderDocEntry].ValueAsInteger = 0;
+                        eventForm.UserDatasources[UserDatasource.SalesOrderLineNum].ValueAsString = string.Empty;
                     }
                     // The task cache is refreshed after every add, update and delete so lookups
                     // elsewhere see the change.
