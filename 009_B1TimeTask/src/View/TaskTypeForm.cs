@@ -22,7 +22,7 @@ namespace B1TimeTask.View
 
 		/// <summary>
 		/// Codes of removed rows that were already stored; they are passed to the controller on the
-		/// next save and kept for the life of this instance.
+		/// next save and cleared when the form is opened or saved.
 		/// </summary>
 		readonly List<string> _codesToDelete;
 
@@ -37,6 +37,7 @@ namespace B1TimeTask.View
 
 			if (pVal.MenuUID == FormType && pVal.BeforeAction)
 			{
+				_codesToDelete.Clear();
 				OpenForm();
 			}
 		}
@@ -92,6 +93,7 @@ namespace B1TimeTask.View
 				}
 			}
 			TaskTypeController.UpdateTaskTypes(TaskTypes, _codesToDelete);
+			_codesToDelete.Clear();
 			// Reloads the grid from the database, so the rows show the stored codes and names.
 			SetData(eventForm);
 		}
