@@ -471,7 +471,7 @@ namespace B1TimeTask.View
                 // int, or Convert.ToInt32 throws.
                 if (!String.IsNullOrEmpty(employeeId))
                 {
-                    double hours = employeesDataTable.GetValueAsInteger(DataTable.AllocatedEmployees.AllocatedEmployeesGrid.Fields.Hours, i);
+                    double hours = employeesDataTable.GetValueAsDouble(DataTable.AllocatedEmployees.AllocatedEmployeesGrid.Fields.Hours, i);
 
                     Employee employee = EmployeeController.GetEmployeeById(Convert.ToInt32(employeeId));
 
