@@ -57,7 +57,7 @@ namespace BankIn.Control.Formats
                 int cardCodeLength = configuration.CardCodeMinLenght;
                 // Tries longer customer codes until one exists; code and invoice number together
                 // may not exceed 14 characters. The result stays empty when none is found.
-                while (!cardCodeFound && ((cardCodeLength + configuration.InvoiceLenght) <= 14))
+                while (!cardCodeFound && ((cardCodeLength + configuration.InvoiceLenght) <= 14) && ((configuration.CardCodeStart - 1 + cardCodeLength) <= data.Length))
                 {
                     string cardCodeText = data.Substring(configuration.CardCodeStart - 1, cardCodeLength);
                     if (BusinessPartners.Exist(cardCodeText))
