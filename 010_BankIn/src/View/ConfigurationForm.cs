@@ -143,6 +143,11 @@ namespace BankIn.View
             // refreshes the form so it shows the new account.
             eventForm.DBDatasources["@BOY_BANK_CONFIG"].SetValue("U_BOY_ACCT", account);
             eventForm.Update();
+
+            if (pVal.IsFormModeOK)
+            {
+                eventForm.SwitchToUpdate();
+            }
         }
 
         private static void ChooseFile(B1ItemEvent pVal, B1Form eventForm)
