@@ -91,8 +91,8 @@ namespace BankOut. View {
 			pVal.BubbleEvent = false;
 
 			string Nr = eventForm.EditTexts[ EditText.Nummer ].String;
-			// The configuration value is read through CheckBoxes using the combo box uid.
-			string selectedConfiguration = eventForm.CheckBoxes[ ComboBox.Konfiguration ].ItemValue;
+			// The configuration value is read from the configuration combo box.
+			string selectedConfiguration = eventForm.ComboBoxes[ ComboBox.Konfiguration ].SelectedValue;
 			string Bankkonto = eventForm.EditTexts[ EditText.Bankkonto ].String;
 			string Udlæsningsdato = eventForm.EditTexts[ EditText.Udlæsningsdato ].String;
 			string Kommentar = eventForm.EditTexts[ EditText.Kommentar ].String;
