@@ -130,7 +130,7 @@ namespace BankOut.Control.Type
                     // reaches this point.
                     var e18 = string.Format("\"{0}\"", trnsType);
                     var e21 = trsRef;
-                    if (e21.Length < 15)
+                    while (e21.Length < 15)
                         e21 = '0' + e21;
                     var e22 = string.Format("\"{0}\"", e21);
 
