@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
@@ -475,22 +476,25 @@ namespace VELREVIK.Control
         /// <summary>
         /// Example with TrustedConnection, Username "u", ServerUrl "srv", Timeout 15 and
         /// initalCatalog true: "user
-        /// id=u;Trusted_Connection=True;server=srv;database=VELREVIK;connection timeout=15". Values
-        /// are inserted as given, so a ';' inside one would start another keyword.
+        /// id=u;Trusted_Connection=True;server=srv;database=VELREVIK;connection timeout=15". User,
+        /// password and server values are quoted where needed, so a ';' stays inside its value.
         /// </summary>
         private static string CreateConnectionString(DatabaseInformation databaseInformation, bool initalCatalog)
         {
             var connectionString = new StringBuilder();
-            connectionString.AppendFormat("user id={0};", databaseInformation.Username);
+            DbConnectionStringBuilder.AppendKeyValuePair(connectionString, "user id", databaseInformation.Username);
+            connectionString.Append(";");
             if (databaseInformation.TrustedConnection)
             {
                 connectionString.AppendFormat("Trusted_Connection=True;");
             }
             else
             {
-                connectionString.AppendFormat("password={0};", databaseInformation.Password);
+                DbConnectionStringBuilder.AppendKeyValuePair(connectionString, "password", databaseInformation.Password);
+                connectionString.Append(";");
             }
-            connectionString.AppendFormat("server={0};", databaseInformation.ServerUrl);
+            DbConnectionStringBuilder.AppendKeyValuePair(connectionString, "server", databaseInformation.ServerUrl);
+            connectionString.Append(";");
             if (initalCatalog)
             {
                 connectionString.AppendFormat("database={0};", Tables.DatabaseName);
