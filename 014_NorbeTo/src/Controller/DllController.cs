@@ -22,8 +22,17 @@ namespace NorbeTo.Controller {
         }
 
         private static bool IsPartnerDll(string file) {
-            Assembly asm = Assembly.LoadFrom(file);
-            Type[] types = asm.GetTypes();
+            Type[] types;
+            try {
+                Assembly asm = Assembly.LoadFrom(file);
+                types = asm.GetTypes();
+            } catch (ReflectionTypeLoadException ex) {
+                types = ex.Types.Where(t => t != null).ToArray();
+            } catch (BadImageFormatException) {
+                return false;
+            } catch (FileLoadException) {
+                return false;
+            }
 
             foreach (Type type in types) {
                 if (type.BaseType != null && type.BaseType.FullName == "Elderix.Plugin.PluginAdapter")
@@ -41,8 +50,17 @@ namespace NorbeTo.Controller {
         }
 
         private static bool IsElderixDll(string file) {
-            Assembly asm = Assembly.LoadFrom(file);
-            Type[] types = asm.GetTypes();
+            Type[] types;
+            try {
+                Assembly asm = Assembly.LoadFrom(file);
+                types = asm.GetTypes();
+            } catch (ReflectionTypeLoadException ex) {
+                types = ex.Types.Where(t => t != null).ToArray();
+            } catch (BadImageFormatException) {
+                return false;
+            } catch (FileLoadException) {
+                return false;
+            }
             
             foreach (Type type in types) {
                 if (type.BaseType != null && type.BaseType.FullName == "SBO.QuariFen.ModuleAdapter")
