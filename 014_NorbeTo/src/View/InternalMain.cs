@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Security;
 using System.Text;
 using System.Windows.Forms;
 using Elderix.Zip.Control;
@@ -767,16 +768,16 @@ namespace NorbeTo.View
 
                     pluginDllFile.AppendFormat(@"<?xml version=""1.0"" encoding=""UTF-8"" ?>");
                     pluginDllFile.AppendFormat(@"<Plugin>");
-                    pluginDllFile.AppendFormat(@"<PluginIdentifier>{0}</PluginIdentifier>", TbPluginIdentifier.Text);
-                    pluginDllFile.AppendFormat(@"<PluginName>{0}</PluginName>", TbPluginName.Text);
-                    pluginDllFile.AppendFormat(@"<PluginDescription>{0}</PluginDescription>", TbPluginDescription.Text);
+                    pluginDllFile.AppendFormat(@"<PluginIdentifier>{0}</PluginIdentifier>", SecurityElement.Escape(TbPluginIdentifier.Text));
+                    pluginDllFile.AppendFormat(@"<PluginName>{0}</PluginName>", SecurityElement.Escape(TbPluginName.Text));
+                    pluginDllFile.AppendFormat(@"<PluginDescription>{0}</PluginDescription>", SecurityElement.Escape(TbPluginDescription.Text));
                     pluginDllFile.AppendFormat(@"<PluginVersion>{0}.{1}.{2}.{3}</PluginVersion>", PVersionMajor.Text,
                                                PVersionMinor.Text, PVersionBuild.Text, PVersionRevision.Text);
                     pluginDllFile.AppendFormat(@"<PluginDlls>{0}</PluginDlls>", dlltoSplitAppend);
                     pluginDllFile.AppendFormat(@"<PluginMoreInformation>{0}</PluginMoreInformation>",
-                                               TbMoreInformation.Text);
-                    pluginDllFile.AppendFormat(@"<PartnerEmail>{0}</PartnerEmail>", TbPartnerEmail.Text);
-                    pluginDllFile.AppendFormat(@"<PartnerName>{0}</PartnerName>", TbPartnerName.Text);
+                                               SecurityElement.Escape(TbMoreInformation.Text));
+                    pluginDllFile.AppendFormat(@"<PartnerEmail>{0}</PartnerEmail>", SecurityElement.Escape(TbPartnerEmail.Text));
+                    pluginDllFile.AppendFormat(@"<PartnerName>{0}</PartnerName>", SecurityElement.Escape(TbPartnerName.Text));
                     pluginDllFile.AppendFormat(@"<ParentMinVersion>{0}.{1}.{2}.{3}</ParentMinVersion>", B1upVersionMajor.Text,
                                                B1upVersionMinor.Text, B1upVersionBuild.Text, B1upVersionRevision.Text);
                     pluginDllFile.AppendFormat(@"<IsElderixPlugin>{0}</IsElderixPlugin>", haveInitActionObject ? "true" : "false");
