@@ -117,7 +117,7 @@ namespace Shared.Control
         /// <param name="key"></param>
         public static void DeleteExtendedStorageValue(string key)
         {
-            var cmd = new SqlCommand(string.Format(@"DELETE FROM [dbo].[{0}] WHERE [{1}] = @Key", "ExtendedStorage", "Key"), DatabaseController.ConnectToDatabase(GetConnection(), true));
+            var cmd = new SqlCommand(string.Format(@"USE [{0}]DELETE FROM [dbo].[{1}] WHERE [{2}] = @Key", "VELREVIK", "ExtendedStorage", "Key"), DatabaseController.ConnectToDatabase(GetConnection(), true));
             cmd.Parameters.Add("@Key", SqlDbType.NVarChar).Value = (object)key ?? string.Empty;
             DatabaseController.ExecuteSqlCommand(cmd);
 
