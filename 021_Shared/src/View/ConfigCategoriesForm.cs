@@ -238,10 +238,10 @@ namespace Shared.View
                 var etName = form.EditTexts.Add(EditText.Name, SBO.QuariFen.LRF.SboTranslation.Name, "@BOY_B1UP_CATE", "Name", 260);
                 var etDescription = form.EditTexts.AddTextArea(EditText.Description, SBO.QuariFen.LRF.SboTranslation.Description, "@BOY_B1UP_CATE", "U_BOY_DESCRIPTION", 260, 150, true);
 
-                // Enables Code in all modes, then disables it in Add mode. The two calls must stay
-                // in this order, because reversing them would leave Code enabled in Add mode.
+                // Enables Code in all modes, then disables it in OK mode. The two calls must stay
+                // in this order, because reversing them would leave Code enabled in OK mode.
                 etCode.SetEnabledStatus(BoAutoFormMode.afm_All, true);
-                etCode.SetEnabledStatus(BoAutoFormMode.afm_Add, false);
+                etCode.SetEnabledStatus(BoAutoFormMode.afm_Ok, false);
 
                 scCode.Move(left, 5);
 
