@@ -104,8 +104,8 @@ namespace FunctionButtons.Control
 
             sql.AppendFormat("FROM [@{0}]", "BOY_BUTTONS");
             // Rows already tagged are excluded. SQL treats a comparison with NULL as unknown, so
-            // rows with a null U_BOY_DCR are left out as well.
-            sql.AppendFormat(" WHERE U_{0} <> '{1}'", "BOY_DCR", ConvertedTag);
+            // rows with a null U_BOY_DCR are matched explicitly.
+            sql.AppendFormat(" WHERE (U_{0} <> '{1}' OR U_{0} IS NULL)", "BOY_DCR", ConvertedTag);
 
             var records = DataLayer.GetRecords(sql.ToString());
             try
