@@ -303,8 +303,8 @@ namespace FunctionButtons.View
                     foreach (ConfigurationButton button in configuration.Buttons.Where(button => button.Caption != string.Empty))
                     {
                         bool activeInCurrentMode = true;
-                        // Only OK and Add modes have their own flags; every other mode, Find
-                        // included, leaves the buttons enabled.
+                        // Only OK, Add and Find modes have their own flags; every other mode
+                        // leaves the buttons enabled.
                         switch (eventForm.Mode)
                         {
                             case BoFormMode.fm_OK_MODE:
@@ -316,6 +316,13 @@ namespace FunctionButtons.View
                                 break;
                             case BoFormMode.fm_ADD_MODE:
                                 if (button.ActiveInAddMode == false)
+                                {
+                                    activeInCurrentMode = false;
+                                }
+
+                                break;
+                            case BoFormMode.fm_FIND_MODE:
+                                if (button.ActiveInFindMode == false)
                                 {
                                     activeInCurrentMode = false;
                                 }
