@@ -859,11 +859,12 @@ namespace FunctionButtons.View
             }
         }
         /// <summary>
-        /// The code is set while the form is in find mode, as OpenForm left it. Clicking "1" then
+        /// The form is switched to find mode and the code is set there. Clicking "1" then
         /// loads that record.
         /// </summary>
         private static void AddOnTheFlyToExistingConfiguration(B1Form configForm, string codeToUse)
         {
+            configForm.SwitchToFind();
             configForm.EditTexts[EditText.Code].ValueAsString = codeToUse;
             configForm.Buttons["1"].Click();
         }
