@@ -197,9 +197,9 @@ namespace FunctionButtons.View
                         .ValueAsString;
 
                     // Only the first selected row is used, and it is read by row order.
-                    var gridRowId = grdLines.Rows.SelectedRows.Item(
+                    var gridRowId = grdLines.GetDataTableRowIndex(grdLines.Rows.SelectedRows.Item(
                         0,
-                        BoOrderType.ot_RowOrder);
+                        BoOrderType.ot_RowOrder));
 
                     var code = dtLines.GetValueAsString(
                         DataTable.Lines.Columns.Code,
@@ -254,9 +254,9 @@ namespace FunctionButtons.View
                 var key = eventForm.UserDatasources[UserDatasource.Key]
                     .ValueAsString;
 
-                var gridRowId = grdLines.Rows.SelectedRows.Item(
+                var gridRowId = grdLines.GetDataTableRowIndex(grdLines.Rows.SelectedRows.Item(
                     0,
-                    BoOrderType.ot_RowOrder);
+                    BoOrderType.ot_RowOrder));
 
                 var sort = dtLines.GetValueAsInteger(
                     DataTable.Lines.Columns.Sort,
@@ -321,9 +321,9 @@ namespace FunctionButtons.View
                 var key = eventForm.UserDatasources[UserDatasource.Key]
                     .ValueAsString;
 
-                var gridRowId = grdLines.Rows.SelectedRows.Item(
+                var gridRowId = grdLines.GetDataTableRowIndex(grdLines.Rows.SelectedRows.Item(
                     0,
-                    BoOrderType.ot_RowOrder);
+                    BoOrderType.ot_RowOrder));
 
                 var sort = dtLines.GetValueAsInteger(
                     DataTable.Lines.Columns.Sort,
@@ -399,9 +399,9 @@ namespace FunctionButtons.View
 
                         var data = dtLines.GetValueAsString(
                             DataTable.Lines.Columns.Data,
-                            grdLines.Rows.SelectedRows.Item(
+                            grdLines.GetDataTableRowIndex(grdLines.Rows.SelectedRows.Item(
                                 0,
-                                BoOrderType.ot_RowOrder));
+                                BoOrderType.ot_RowOrder)));
 
                         // Parse line
                         data = DynamicItemData
@@ -414,7 +414,7 @@ namespace FunctionButtons.View
                         var stringsPresent = true;
 
                         // Look for parameters
-                        if (data
+                        while (stringsPresent && data
                             .IndexOf("[$") != -1)
                         {
                             var itemUniqueIdInForm = String.Empty;
@@ -659,21 +659,21 @@ namespace FunctionButtons.View
                     {
                         code = dtLines.GetValueAsString(
                             DataTable.Lines.Columns.Code,
-                            grdLines.Rows.SelectedRows.Item(
+                            grdLines.GetDataTableRowIndex(grdLines.Rows.SelectedRows.Item(
                                 0,
-                                BoOrderType.ot_RowOrder));
+                                BoOrderType.ot_RowOrder)));
 
                         data = dtLines.GetValueAsString(
                             DataTable.Lines.Columns.Data,
-                            grdLines.Rows.SelectedRows.Item(
+                            grdLines.GetDataTableRowIndex(grdLines.Rows.SelectedRows.Item(
                                 0,
-                                BoOrderType.ot_RowOrder));
+                                BoOrderType.ot_RowOrder)));
 
                         description = dtLines.GetValueAsString(
                             DataTable.Lines.Columns.Description,
-                            grdLines.Rows.SelectedRows.Item(
+                            grdLines.GetDataTableRowIndex(grdLines.Rows.SelectedRows.Item(
                                 0,
-                                BoOrderType.ot_RowOrder));
+                                BoOrderType.ot_RowOrder)));
 
                         if (code == String.Empty)
                         {
