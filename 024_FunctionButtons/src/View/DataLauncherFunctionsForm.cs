@@ -117,6 +117,7 @@ namespace FunctionButtons.View
 			}
 
 			DataLauncherController.UpdateDataLauncherFunctions(functions, _functionCodesToDelete);
+			_functionCodesToDelete.Clear();
 
 			datasource.Query();
 			matrix.LoadFromDataSource();
