@@ -40,11 +40,11 @@ namespace FunctionButtons.View.FunctionExecution
 			{
 				if (targetColumn != string.Empty)
 				{
-					var matrix = eventForm.Matrixes["38"];
-					// Uses the selected row of matrix "38", or row 1 when none is selected, to
+					var matrix = eventForm.Matrixes[target];
+					// Uses the selected row of the target matrix, or row 1 when none is selected, to
 					// pick the cell to focus.
 					var row = matrix.GetNextSelectedRow();
-					eventForm.Matrixes[target].Columns[targetColumn].Focus(row != -1 ? row : 1);
+					matrix.Columns[targetColumn].Focus(row != -1 ? row : 1);
 				}
 				else
 				{
