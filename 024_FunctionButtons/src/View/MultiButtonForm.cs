@@ -402,6 +402,7 @@ namespace FunctionButtons.View
 			if (pVal.IsFormModeAdd)
 			{
 				SetNewCode(eventForm);
+				eventForm.UserDatasources[MultiButtonForm.UserdataSource.AddTargetMb].ValueAsString = eventForm.EditTexts[MultiButtonForm.EditText.Code].GetDataSourceValueAsString();
 			}
 			if (string.IsNullOrEmpty(eventForm.EditTexts[MultiButtonForm.EditText.Code].GetDataSourceValueAsString()) || string.IsNullOrEmpty(eventForm.EditTexts[MultiButtonForm.EditText.Name].GetDataSourceValueAsString()))
             {
