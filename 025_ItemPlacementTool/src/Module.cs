@@ -411,9 +411,9 @@ namespace ItemPlacementTool
                         switch (OnTheFlyPlacementType)
                         {
                             case OnTheFlyPlacementType.Above:
-                                // Here OnTheFlySystemItemData.Height is read before the null check
-                                // below, so the Above case needs that data item to be set.
-                                systemLabelTop = top - 1 - OnTheFlyController.OnTheFlySystemItemData.Height;
+                                // Uses the data item's height, or the clicked label's height when no
+                                // data item is set.
+                                systemLabelTop = top - 1 - (OnTheFlyController.OnTheFlySystemItemData?.Height ?? height);
                                 break;
                             case OnTheFlyPlacementType.Below:
                                 systemLabelTop = top + height + 1;
