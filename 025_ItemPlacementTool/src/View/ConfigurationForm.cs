@@ -1637,8 +1637,8 @@ namespace ItemPlacementTool.View
 
         private static void AddOnTheFlyToExistingConfiguration(B1Form configForm, string codeToUse, bool switchToUpdate)
         {
-            // Writes the code and presses "1" to load the record, assuming the form opened in find
-            // mode.
+            // Switches to find mode, writes the code and presses "1" to load the record.
+            configForm.SwitchToFind();
             configForm.EditTexts[EditText.Code].ValueAsString = codeToUse;
             configForm.Buttons["1"].Click();
 
@@ -1721,7 +1721,7 @@ namespace ItemPlacementTool.View
             if (SBO.Enviroment.UserInformation.CurrentUser.IsSuperUser &&
                 !Module.OnTheFly && !Module.OnTheFlyExceptions.Contains(eventForm.TypeEx))
             {
-                if (B1Form.IsSystemForm(eventForm.TypeEx, eventForm) || ExternalEventController.IsFormTypeSupportedForExternalEvents(FormType))
+                if (B1Form.IsSystemForm(eventForm.TypeEx, eventForm) || ExternalEventController.IsFormTypeSupportedForExternalEvents(eventForm.TypeEx))
                 {
                     var parentItem = Shared.Control.RightClickController.GetRightClickMenuItemParent();
 
