@@ -216,7 +216,7 @@ namespace KrakIntegration.View
             dt_Resultat.Columns.Add(DataTable.Resultat.Column.Url, BoFieldsType.ft_AlphaNumeric, 100);
             dt_Resultat.Columns.Add(DataTable.Resultat.Column.Email, BoFieldsType.ft_AlphaNumeric, 100);
 
-            var g_Resultat = f.Grids.Add(Grid.Resultat, dt_Resultat, 775, 330, BoMatrixSelect.ms_Auto);
+            var g_Resultat = f.Grids.Add(Grid.Resultat, dt_Resultat, 775, 330, BoMatrixSelect.ms_Single);
             g_Resultat.Columns[KrakSelectForm.FormType].Editable = false;
             g_Resultat.Columns[DataTable.Resultat.Column.Adresse].Editable = false;
             g_Resultat.Columns[DataTable.Resultat.Column.Postnr].Editable = false;
