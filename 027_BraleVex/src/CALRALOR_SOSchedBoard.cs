@@ -144,7 +144,7 @@ namespace BraleVex
                 //Item
                 oCFLCP = (SAPbouiCOM.ChooseFromListCreationParams)_sboApplication.CreateObject(SAPbouiCOM.BoCreatableObjectType.cot_ChooseFromListCreationParams);
                 oCFLCP.MultiSelection = false;
-                // Object type 4 is items. A condition of ItemCode equal to "*" is kept as written.
+                // Object type 4 is items. The ItemCode condition only requires a code, so every item is listed.
                 oCFLCP.ObjectType = "4";
                 oCFLCP.UniqueID = "CFLITEM";
 
@@ -153,7 +153,7 @@ namespace BraleVex
                 oCon = oCons.Add();
 
                 oCon.Alias = "ItemCode";
-                oCon.Operation = SAPbouiCOM.BoConditionOperation.co_EQUAL;
+                oCon.Operation = SAPbouiCOM.BoConditionOperation.co_NOT_NULL;
                 oCon.CondVal = "*";
                 oCFL.SetConditions(oCons);
 
