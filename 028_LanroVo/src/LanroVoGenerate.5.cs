@@ -126,8 +126,10 @@ namespace LanroVo
                 {
                     _calralorCommon.UpdateStatus("Error Updating Matl Plan Parameters Record", SAPbouiCOM.BoStatusBarMessageType.smt_Error);
                 }
-
-                _calralorCommon.UpdateStatus("MatlPlanGenerate Form - Matl Plan Parameters Record Updated Successfully.", SAPbouiCOM.BoStatusBarMessageType.smt_Success);
+                else
+                {
+                    _calralorCommon.UpdateStatus("MatlPlanGenerate Form - Matl Plan Parameters Record Updated Successfully.", SAPbouiCOM.BoStatusBarMessageType.smt_Success);
+                }
 
                 returnvalue = true;
             }
@@ -182,7 +184,12 @@ namespace LanroVo
 
                     oSrcMatrix = null;
 
-                    oMatlPlanWhse.UpdateRecord();
+                    // A row without a warehouse (an added row left empty) has nothing to save.
+                    if (oMatlPlanWhse.WhsCode != "" && !oMatlPlanWhse.UpdateRecord())
+                    {
+                        _calralorCommon.UpdateStatus("Error Updating Matl Plan Warehouse Record", SAPbouiCOM.BoStatusBarMessageType.smt_Error);
+                        return false;
+                    }
                 }
 
                 _form.Freeze(true);
