@@ -235,14 +235,14 @@ namespace LanroVo
 
             try
             {
-                // The return values of both parses are ignored. A failed parse leaves
-                // DateTime.MinValue, which is compared like any other date.
+                // The table parse result is ignored, so a failed parse there leaves
+                // DateTime.MinValue. A cell value that does not parse is never written.
                 DateTime.TryParse(_form.DataSources.DataTables.Item("OrdRec").GetValue(dtColName, rowNum - 1).ToString(), out orDatatable);
-                DateTime.TryParseExact(((EditText)((Matrix)_form.Items.Item("mtxOrdRec").Specific).Columns.Item(colUID).Cells.Item(rowNum).Specific).Value.ToString(),
+                bool colParsed = DateTime.TryParseExact(((EditText)((Matrix)_form.Items.Item("mtxOrdRec").Specific).Columns.Item(colUID).Cells.Item(rowNum).Specific).Value.ToString(),
                                         dStrDateFormat, System.Globalization.DateTimeFormatInfo.InvariantInfo,
                                         System.Globalization.DateTimeStyles.None, out orColvalue);
 
-                if (DateTime.Compare(orColvalue,orDatatable) != 0)
+                if (colParsed && DateTime.Compare(orColvalue,orDatatable) != 0)
                 {
                     // The date is written back as a yyyyMMdd string, the same format the cell is
                     // parsed with.
