@@ -482,7 +482,7 @@ namespace LanroVo
                     if (!rt.EoF)
                     {
                         string docNum = rt.Fields.Item("DocNum").Value.ToString();
-                        string sDate = rt.Fields.Item("DocDate").Value.ToString();
+                        string sDate = Convert.ToDateTime(rt.Fields.Item("DocDate").Value).ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
 
                         for (int i = 0; i <= Codes.Count - 1; i++)
                         {
