@@ -114,7 +114,7 @@ namespace LanroVo
                 // All changed and deleted lines are saved in one Update after every line has been
                 // visited.
                 rc = tmpDocument.Update();
-                return true;
+                return rc == 0;
             }
             catch (Exception ex)
             {
@@ -251,7 +251,7 @@ namespace LanroVo
                     if (!tmpRecordSet.EoF)
                     {
                         var ofDocNum = tmpRecordSet.Fields.Item("DocNum").Value.ToString();
-                        var ofOrdDate = tmpRecordSet.Fields.Item("PostDate").Value.ToString();
+                        var ofOrdDate = Convert.ToDateTime(tmpRecordSet.Fields.Item("PostDate").Value).ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
 
                         // The production order number, date and current user are written to the
                         // recommendation record, and the method returns 1 only after this.
@@ -380,7 +380,7 @@ namespace LanroVo
                                 "AND U_SupType = '" + selectedRows[i].SupType.Replace("'", "''") + "' " +
                                 "AND U_SupWhs = '" + selectedRows[i].SupWhs.Replace("'", "''") + "' " +
                                 "AND U_ItemCode = '" + selectedRows[i].ItemCode.Replace("'", "''") + "' " +
-                                "AND U_QtyReq = " + selectedRows[i].QtyReq + " " +
+                                "AND U_QtyReq = " + selectedRows[i].QtyReq.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " +
                                 "AND isnull(U_CardCode,'') = '" + selectedRows[i].CardCode.Replace("'", "''") + "' ";
 
                     tmpRs.DoQuery(qString);
