@@ -77,7 +77,7 @@ namespace LanroVo
                 // highest tier at or below the quantity wins: with tiers at 10 and 50, a quantity
                 // of 30 takes the 10 tier.
                 strSql = "SELECT TOP 1 Discount FROM SPP2 (nolock) WHERE ItemCode = '" + itemCode.Replace("'", "''") + "' " +
-                         "AND SPP1LNum = " + lineNum.ToString() + " AND Amount <= " + quantity + " ";
+                         "AND SPP1LNum = " + lineNum.ToString() + " AND Amount <= " + quantity.ToString(System.Globalization.CultureInfo.InvariantCulture) + " ";
 
                 if (CardCode == "")
                     strSql += "AND substring(CardCode,1,1) = '*' ";
@@ -156,8 +156,10 @@ namespace LanroVo
                         // the WHERE clause.
                         docCode = ((EditText)objMatrix.Columns.Item("Code").Cells.Item(itm).Specific).Value.ToString().PadLeft(8, '0');
 
-                        string clSupType = ((SAPbouiCOM.ComboBox)objMatrix.Columns.Item("clSupType").Cells.Item(itm).Specific).Selected.Value;
-                        string clSupWhs = ((SAPbouiCOM.ComboBox)objMatrix.Columns.Item("clSupWhs").Cells.Item(itm).Specific).Selected.Value;
+                        SAPbouiCOM.ComboBox cbSupType = (SAPbouiCOM.ComboBox)objMatrix.Columns.Item("clSupType").Cells.Item(itm).Specific;
+                        string clSupType = cbSupType.Selected != null ? cbSupType.Selected.Value : null;
+                        SAPbouiCOM.ComboBox cbSupWhs = (SAPbouiCOM.ComboBox)objMatrix.Columns.Item("clSupWhs").Cells.Item(itm).Specific;
+                        string clSupWhs = cbSupWhs.Selected != null ? cbSupWhs.Selected.Value : null;
                         string clDueDate = ((EditText)objMatrix.Columns.Item("clDueDate").Cells.Item(itm).Specific).Value;
                         string clQty = ((EditText)objMatrix.Columns.Item("clQty").Cells.Item(itm).Specific).Value;
                         string clCardCode = ((EditText)objMatrix.Columns.Item("clCardCd").Cells.Item(itm).Specific).Value;
