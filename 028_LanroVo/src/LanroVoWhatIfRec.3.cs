@@ -162,7 +162,7 @@ namespace LanroVo
                 // warehouses listed in @LBSIPEGW; with 'Y' only the BOM line's warehouse counts.
                 // Under ShortOnly, a root without shortage empties the result, and every
                 // zero-shortage row is removed together with every row whose Sort starts with its
-                // Sort. RowNum is rebuilt afterwards so numbering stays consecutive.
+                // Sort followed by a dash. RowNum is rebuilt afterwards so numbering stays consecutive.
                 sql = @"DECLARE @ItemCode nvarchar(20) DECLARE @WhsCode nvarchar(8) DECLARE @Qty numeric(19,6) DECLARE @DueDate nvarchar(20) DECLARE @PlanByWhs nvarchar(1) DECLARE @Sort nvarchar(max) DECLARE @Shortage numeric(19,6) DECLARE @ShortOnly nvarchar(1) 
                                 SET @ItemCode = '" + itemCd + @"' SET @WhsCode = '" + whse + @"' SET @Qty = " + 
                                 qty.ToString(System.Globalization.CultureInfo.InvariantCulture) + @" SET @DueDate = '" + dueDate + @"' SET @PlanByWhs = '" + _planByWhs + "'" + 
@@ -179,11 +179,12 @@ namespace LanroVo
 		                    WHERE ITT1.father = @ItemCode 
 		                    AND OITT.Code = ITT1.Father
 		                    UNION ALL 
-		                    SELECT ITT1.father, ITT1.code, cast((ITT1.quantity * Items.quantity) as decimal(19,6)), BomLevel + 1, 
+		                    SELECT ITT1.father, ITT1.code, cast((ITT1.quantity / OITT.Qauntity * Items.quantity) as decimal(19,6)), BomLevel + 1, 
                                 (Sort + '-' + cast(ITT1.ChildNum as nvarchar(100))) as Sort, ITT1.ChildNum, ITT1.Warehouse, 
                                 Items.TotLeadTime + isnull(OITM.LeadTime,0)
 		                    FROM ITT1 (nolock) 
                                 INNER JOIN Items ON ITT1.father = Items.code 
+                                INNER JOIN OITT (nolock) ON OITT.Code = ITT1.Father 
                                 INNER JOIN OITM (nolock) ON OITM.ItemCode = ITT1.Code 
 	                      ) 
                           SELECT cast(row_number() OVER(ORDER BY A.Sort) as int) AS RowNum, 
@@ -249,7 +250,7 @@ namespace LanroVo
 		                           cast(A.Sort as nvarchar(200)) 'Sort' 
 	                          INTO #Temp 
 	                          FROM ( 
-			                        SELECT @ItemCode as 'Item', @ItemCode as 'ItemCode', OITT.Qauntity as 'Quantity',
+			                        SELECT @ItemCode as 'Item', @ItemCode as 'ItemCode', cast(1 as numeric(19,6)) as 'Quantity',
                                         '0' as 'Sort', OITT.ToWH as 'Warehouse', OITM.LeadTime 'TotLeadTime'
 			                        FROM OITT (nolock) 
                                         INNER JOIN OITM (nolock) ON OITM.ItemCode = @ItemCode 
@@ -284,7 +285,7 @@ namespace LanroVo
 			                      IF @Shortage = 0 
 				                      UPDATE #Temp 
 				                      SET DelRow = 'Y' 
-				                      WHERE Sort LIKE @Sort + '%' 
+				                      WHERE Sort = @Sort OR Sort LIKE @Sort + '-%' 
 			                      FETCH NEXT FROM cursor1 INTO @Sort, @Shortage 
                               END 
                               CLOSE cursor1 
