@@ -122,7 +122,7 @@ namespace LanroVo
 				rsVol = (SAPbobsCOM.Recordset) _sboCompany.GetBusinessObject( SAPbobsCOM.BoObjectTypes.BoRecordset );
 				string sqlStr = "SELECT TOP 1 Discount FROM SPP2 (nolock) WHERE ItemCode = '" + itemCode.Replace( "'", "''" ) +
 					"' AND SPP1LNum = " + Convert.ToString( lineNum ) +
-					" AND Amount <= " + Convert.ToString( quantity ) + " ";
+					" AND Amount <= " + Convert.ToString( quantity, System.Globalization.CultureInfo.InvariantCulture ) + " ";
 				if ( string.IsNullOrEmpty( CardCode ) )
 				{
 					sqlStr += "AND substring(CardCode,1,1) = '*' ";
