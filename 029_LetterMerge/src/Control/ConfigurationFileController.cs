@@ -101,15 +101,21 @@ namespace LetterMerge.Control
             string autocode;
             foreach (ConfigurationFile configurationFile in configurationFileCollection)
             {
-                // A non-empty Code means an existing row to overwrite, and GetByKey's result is
-                // not checked before Update.
+                // A non-empty Code means an existing row to overwrite; codes that no longer exist
+                // are skipped.
                 if (configurationFile.Code != string.Empty)
                 {
-                    ut.GetByKey(configurationFile.Code);
+                    if (!ut.GetByKey(configurationFile.Code))
+                    {
+                        continue;
+                    }
                     ut["U_BOY_DESC"].ValueAsString = configurationFile.Description;
                     ut["U_BOY_PATH"].ValueAsString = configurationFile.Path;
                     ut["U_BOY_DEFA"].ValueAsString = configurationFile.Default ? "Y" : "N";
-                    ut.Update();
+                    if (ut.Update() == false)
+                    {
+                        throw new Exception(GetLastError.ErrorDescription);
+                    }
                 }
                 else if (configurationFile.Path != string.Empty)
                 {
