@@ -853,9 +853,10 @@ namespace MandatoryFields.View
     {
       int l_LineToUse = 0;
 
-      // Sets the code and presses OK, which the caller has placed in find mode through OpenForm.
+      // Switches to find mode, sets the code and presses OK.
       // This loads the existing configuration into the data sources before the lines are inspected
       // below.
+      f.SwitchToFind();
       f.EditTexts[EditText.Code].ValueAsString = codeToUse;
       f.Buttons[BtnOk.Uid].Click();
 
