@@ -149,6 +149,7 @@ namespace QuickCreate.View
                         SetDataTableRowFromSelectionOrderElement(dt, index + 1, other);
                         SetDataTableRowFromSelectionOrderElement(dt, index, current);
                         // The selection follows the moved row down, as in MoveUp.
+                        grid.Rows.SelectedRows.Clear();
                         grid.Rows.SelectedRows.Add(index + 1);
                     }
 
