@@ -961,7 +961,7 @@ namespace QuickCreate.View
 				// Uses the same filter as SetValidValuesForUdf and AddCustomizedFields so the
 				// BOY_U numbers match; the number is advanced before the empty-value check so
 				// empty fields keep the numbering.
-				if (businessPartnerField.Udf != String.Empty && businessPartnerField.Position != 999)
+				if (!String.IsNullOrEmpty(businessPartnerField.Udf) && businessPartnerField.Position != 999)
 				{
 					string userdatasourceUid = $"BOY_U{udfNumber}U";
 					udfNumber++;
