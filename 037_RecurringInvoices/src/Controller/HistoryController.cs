@@ -57,7 +57,8 @@ namespace RecurringInvoices.Controller
 			string kundeFilter = string.Empty;
 			if (cardcode != string.Empty)
 			{
-				kundeFilter = "AND T1.CardCode = N'" + StringHelper.PrepareAsSqlValue(cardcode) + "' ";
+				string kundeValue = StringHelper.PrepareAsSqlValue(cardcode);
+				kundeFilter = "AND (T1.CardCode = N'" + kundeValue + "' OR (T0.U_BOY_DRF = 'Y' AND T2.U_BOY_FP = N'" + kundeValue + "')) ";
 			}
 
 			// The LEFT JOIN to OINV keeps draft rows; their invoice columns come back null because
