@@ -289,16 +289,15 @@ namespace RecurringInvoices.View
             double quantity = recurringInvoiceTemplateMatrix.Columns[Matrix.Items.Columns.Quantity].GetDataSourceValueAsDouble();
             double unitPrice = recurringInvoiceTemplateMatrix.Columns[Matrix.Items.Columns.UnitPrice].GetDataSourceValueAsDouble();
             double lineTotal = recurringInvoiceTemplateMatrix.Columns[Matrix.Items.Columns.LineTotal].GetDataSourceValueAsDouble(); ;
-            if (unitPrice != 0)
+            if (quantity != 0 && unitPrice != 0)
             {
                 // Derives the line discount from an entered line total, for example quantity 2,
                 // unit price 50 and total 80 give 100 - 80 / 2 / 50 * 100 = 20 percent. A quantity
-                // of zero makes this division yield infinity or NaN, which is then written as the
-                // discount.
+                // of zero leaves the discount and unit price as they were.
                 var discount = 100 - lineTotal / quantity / unitPrice * 100;
                 recurringInvoiceTemplateMatrix.Columns[Matrix.Items.Columns.Discount].SetDatasourceValue(discount);
             }
-            else
+            else if (quantity != 0)
             {
                 // With no unit price the total is spread over the quantity instead, for example
                 // total 90 over quantity 3 gives a unit price of 30. The discount is left as it
