@@ -81,9 +81,9 @@ namespace SBO.Businesslogic
                                  : bp.Country;
 
             var countryFullName = B1Recordset.GetStringValueFromSQL("SELECT Name FROM OCRY WHERE Code = '" + EscapeSql(countryCode) + "'");
-            // The state name is looked up from the business partner's bill-to state, not from the
-            // address passed in, paired with the chosen country code.
-            var stateFullName = B1Recordset.GetStringValueFromSQL("SELECT Name FROM OCST WHERE Code = '" + EscapeSql(bp.BillToState) + "' AND Country = '" + EscapeSql(countryCode) + "'");
+            // The state name is looked up from the state code of the address passed in, paired
+            // with the chosen country code.
+            var stateFullName = B1Recordset.GetStringValueFromSQL("SELECT Name FROM OCST WHERE Code = '" + EscapeSql(address.StateCode) + "' AND Country = '" + EscapeSql(countryCode) + "'");
             string format = AddressFunctions.GetFormatByBusinessPartner(bp.CardCode);
 
             //Removes $L groups.
@@ -132,9 +132,9 @@ namespace SBO.Businesslogic
             format = format.Replace("$5[D]", stateFullName);
             format = format.Replace("$5", address.StateCode);
 
-            format = format.Replace("$6[P]", ToFirstCase(address.CountryCode));
+            format = format.Replace("$6[P]", ToFirstCase(countryCode));
             // Only the upper- and lower-case forms are guarded against a null country code. The
-            // ToFirstCase call above receives the value unguarded.
+            // ToFirstCase call above uses the chosen country code, with the partner's as fallback.
             if (address.CountryCode != null)
             {
                 format = format.Replace("$6[U]", address.CountryCode.ToUpperInvariant());
