@@ -80,7 +80,7 @@ namespace SBO.Businesslogic
         /// The empty row group lets short-form matches give RowUid as an empty string.
         /// </summary>
         private const string ItemSyntaxPattern = @"\$\[\$(?<item>.[a-zA-Z0-9_]*)\.(?<col>.[a-zA-Z0-9_]*)\.(?<type>.[a-zA-Z0-9_]*)\](?<row>)";
-        private const string DatasourceSyntaxPatternExtended = @"\$\[(?<table>.[a-zA-Z0-9_]*)\.(?<field>.[a-zA-Z0-9_]*)\.(?<type>.[a-zA-Z0-9_]*)\]";
+        private const string DatasourceSyntaxPatternExtended = @"\$\[(?<table>[^$][a-zA-Z0-9_]*)\.(?<field>.[a-zA-Z0-9_]*)\.(?<type>.[a-zA-Z0-9_]*)\]";
         /// <summary>
         /// The empty type group makes datasource matches without a type map to ReplaceType.Unknown.
         /// </summary>
