@@ -18,10 +18,10 @@ namespace SBO.Businesslogic
         /// <returns>Den første dag i denne om nævnte uge</returns>
         public static DateTime GetFirstDayOfWeek(int week)
         {
-            // If the current week number is greater than the requested one, the search starts at 1
-            // January of next year, otherwise of this year.
+            // If the current week number is greater than the requested one, the week is looked up
+            // in next year, otherwise in this year.
             int lastWeek = GetIso8601WeekFromDateTime(DateTime.Now);
-            DateTime firstDay = lastWeek <= week ? new DateTime(DateTime.Now.Year, 1, 1) : new DateTime(DateTime.Now.Year + 1, 1, 1);
+            DateTime firstDay = GetFirstDayOfWeek(week, lastWeek <= week ? DateTime.Now.Year : DateTime.Now.Year + 1);
             bool found = false;
             // Steps one day at a time until a day with the requested week number turns up; a week
             // number no date ever reaches keeps this loop running forever.
