@@ -247,9 +247,9 @@ namespace SBO.Businesslogic
 											var selectedRows = rows.SelectedRows;
 											if (selectedRows.Count > 0)
 											{
-												// Passing -1 asks for the first selected row in row
+												// Passing 0 asks for the first selected row in row
 												// order.
-												newRow = selectedRows.Item(-1, BoOrderType.ot_RowOrder);
+												newRow = selectedRows.Item(0, BoOrderType.ot_RowOrder);
 											}
 											break;
 										case "FOCUSED":
@@ -922,7 +922,7 @@ namespace SBO.Businesslogic
 				}
 			}
 
-			return returnCurrency;
+			return found ? returnCurrency : string.Empty;
 		}
 
 		/// <summary>
