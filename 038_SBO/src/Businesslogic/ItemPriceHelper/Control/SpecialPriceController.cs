@@ -50,8 +50,8 @@ namespace SBO.Businesslogic.ItemPriceHelper.Control {
         /// Fills the cache with spesial prices
         /// </summary>
         private static void FillSpecialPricesCache() {
-            // Existing entries are kept. Dictionary.Add throws on a key that is already cached,
-            // including cached misses, so calling FillCache twice without ClearCache fails.
+            // Existing entries are kept. A loaded row replaces an entry already cached under the
+            // same key, including a cached miss.
             if (_cachedSpecialPrices == null) {
                 _cachedSpecialPrices = new Dictionary<string, SpecialPrice>();
             }
@@ -89,7 +89,7 @@ namespace SBO.Businesslogic.ItemPriceHelper.Control {
                 }
 
                 SpecialPrice specialPrice = new SpecialPrice(cardCode, priceList, discount, price, priceBeforeDiscount, currency, autoUpate, expand);
-                _cachedSpecialPrices.Add(cacheKey, specialPrice);
+                _cachedSpecialPrices[cacheKey] = specialPrice;
 
                 rsQry.MoveNext();
             }
@@ -230,7 +230,7 @@ namespace SBO.Businesslogic.ItemPriceHelper.Control {
                 sbQry.AppendFormat("DECLARE @date AS VARCHAR(100) ");
                 // The yyyyMMdd format is compared against the date columns and does not depend on
                 // the culture. The time of day is dropped here but kept in the cache key.
-                sbQry.AppendFormat("SET @date = '{0}' ", date.ToString("yyyyMMdd"));
+                sbQry.AppendFormat("SET @date = '{0}' ", date.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture));
                 sbQry.AppendFormat("SELECT ");                
                 sbQry.AppendFormat("T0.LINENUM, ");
                 sbQry.AppendFormat("T0.AutoUpdt, ");
