@@ -443,7 +443,7 @@ namespace SBO.Businesslogic
         }
 
         /// <summary>
-        /// No home-currency entry is added here, so NZD is present only if the feed lists it.
+        /// NZD is added as the home currency with rate 1 before the feed's rates are read.
         /// </summary>
         void GetWestPacNzData()
         {
@@ -459,8 +459,9 @@ namespace SBO.Businesslogic
                     xmlDoc.LoadXml(data);
                     var currencies = xmlDoc.GetElementsByTagName("country");
 
+                    _rates.Add("NZD", 1.0);
                     double eurRate = 1;
-                    var currencyCode = new List<string>();
+                    var currencyCode = new List<string> { "NZD" };
                     for (var iterator = 0; iterator < currencies.Count; iterator++)
                     {
                         var currencyNode = currencies[iterator];
