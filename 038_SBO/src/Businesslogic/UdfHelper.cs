@@ -202,14 +202,16 @@ namespace SBO.Businesslogic
             sql.AppendFormat(" BEGIN");
             sql.AppendFormat(" DECLARE @ObjecType INT");
             sql.AppendFormat(" SET @ObjecType = (SELECT ObjectType FROM OUTB WHERE TableName = @RelatedTable)");
+            sql.AppendFormat(" DECLARE @ObjecTypeText NVARCHAR(10)");
+            sql.AppendFormat(" SET @ObjecTypeText = CAST(@ObjecType AS NVARCHAR(10))");
             // The linked table holds user tables, so the dynamic query prefixes '@' itself; each
             // branch picks the key and label columns that fit that table's object type, e.g.
             // DocEntry and DocNum for a document table.
-            sql.AppendFormat(" IF(@ObjecType = 0) EXEC ('SELECT Code, Name, ''R'' AS Type, '''+@RelatedTable+''' AS RelatedTable, '+@ObjecType+' AS ObjectType FROM [@'+@RelatedTable+']') ");
-            sql.AppendFormat(" ELSE IF(@ObjecType = 1) EXEC ('SELECT Code, Name, ''R'' AS Type, '''+@RelatedTable+''' AS RelatedTable, '+@ObjecType+' AS ObjectType FROM [@'+@RelatedTable+']') ");
-            sql.AppendFormat(" ELSE IF(@ObjecType = 2) EXEC ('SELECT Code, LineId AS Name, ''R'' AS Type, '''+@RelatedTable+''' AS RelatedTable, '+@ObjecType+' AS ObjectType FROM [@'+@RelatedTable+']') ");
-            sql.AppendFormat(" ELSE IF(@ObjecType = 3)EXEC ('SELECT DocEntry AS Code, DocNum AS Name, ''R'' AS Type, '''+@RelatedTable+''' AS RelatedTable, '+@ObjecType+' AS ObjectType FROM [@'+@RelatedTable+']') ");
-            sql.AppendFormat(" ELSE IF(@ObjecType = 4)EXEC ('SELECT DocEntry AS Code, LineId AS Name, ''R'' AS Type, '''+@RelatedTable+''' AS RelatedTable, '+@ObjecType+' AS ObjectType FROM [@'+@RelatedTable+']') ");
+            sql.AppendFormat(" IF(@ObjecType = 0) EXEC ('SELECT Code, Name, ''R'' AS Type, '''+@RelatedTable+''' AS RelatedTable, '+@ObjecTypeText+' AS ObjectType FROM [@'+@RelatedTable+']') ");
+            sql.AppendFormat(" ELSE IF(@ObjecType = 1) EXEC ('SELECT Code, Name, ''R'' AS Type, '''+@RelatedTable+''' AS RelatedTable, '+@ObjecTypeText+' AS ObjectType FROM [@'+@RelatedTable+']') ");
+            sql.AppendFormat(" ELSE IF(@ObjecType = 2) EXEC ('SELECT Code, LineId AS Name, ''R'' AS Type, '''+@RelatedTable+''' AS RelatedTable, '+@ObjecTypeText+' AS ObjectType FROM [@'+@RelatedTable+']') ");
+            sql.AppendFormat(" ELSE IF(@ObjecType = 3)EXEC ('SELECT DocEntry AS Code, DocNum AS Name, ''R'' AS Type, '''+@RelatedTable+''' AS RelatedTable, '+@ObjecTypeText+' AS ObjectType FROM [@'+@RelatedTable+']') ");
+            sql.AppendFormat(" ELSE IF(@ObjecType = 4)EXEC ('SELECT DocEntry AS Code, LineId AS Name, ''R'' AS Type, '''+@RelatedTable+''' AS RelatedTable, '+@ObjecTypeText+' AS ObjectType FROM [@'+@RelatedTable+']') ");
             // An object type outside 0 to 4 still returns one row with empty code and name, so the
             // caller learns the linked table and its type even without values.
             sql.AppendFormat(" ELSE SELECT '' AS Code, '' AS Name, 'R' AS TYPE, @RelatedTable AS RelatedTable, @ObjecType AS ObjectType");
