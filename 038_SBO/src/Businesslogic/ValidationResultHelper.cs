@@ -79,9 +79,9 @@ namespace SBO.Businesslogic {
             foreach (var entry in result.GetResultEntries()) {
                 // Each "M" in the format, not just a placeholder, is replaced by the message. The
                 // default "[M] " gives "[text] " for each entry.
-                var internalFormat = format.Replace("M", entry.Message);
-                // string.Format here has no arguments, so braces in a message or format make it
-                // throw FormatException.
+                var internalFormat = format.Replace("M", entry.Message.Replace("{", "{{").Replace("}", "}}"));
+                // string.Format here has no arguments; braces in the message are escaped, so only
+                // unescaped braces in the format make it throw FormatException.
                 generatedMessage += string.Format(internalFormat);
             }
 
