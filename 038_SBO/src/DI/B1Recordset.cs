@@ -901,10 +901,9 @@ namespace SBO.DI
         {
             lock (this)
             {
-                // Setting _counter to RecordCount makes EoF true right after MoveLast, even though
-                // the inner recordset sits on the last row. Reads through GetValueAsObject then
-                // return an empty string instead of the last row's values.
-                _counter = RecordCount;
+                // _counter is set to the last row's index, so EoF stays false right after MoveLast
+                // and reads return the last row's values. An empty result keeps EoF true.
+                _counter = Math.Max(0, RecordCount - 1);
                 _innerRecordset.MoveLast();
             }
         }
