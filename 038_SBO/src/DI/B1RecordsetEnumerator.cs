@@ -47,10 +47,13 @@ namespace SBO.DI
             if (_counter < _recordset.RecordCount)
             {
                 _counter++;
-                // The first call does not move the cursor, so the recordset must already stand on
-                // its first row. Each later call moves one row forward.
+                // The first call moves the cursor to the first row. Each later call moves one
+                // row forward.
                 if (_first)
+                {
                     _first = false;
+                    _recordset.MoveFirst();
+                }
                 else
                     _recordset.MoveNext();
 
@@ -65,8 +68,7 @@ namespace SBO.DI
         /// </summary>
         public void Reset()
         {
-            // Moves the cursor back so that the next MoveNext, which does not move, reads the
-            // first row again.
+            // Moves the cursor back so that the next MoveNext reads the first row again.
             _recordset.MoveFirst();
             _counter = 0;
             _first = true;
