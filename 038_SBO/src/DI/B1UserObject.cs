@@ -434,7 +434,7 @@ namespace SBO.DI
                         // instance is still written.
                         if (propertyIdentifier.DoNotSetIfThisValue == null || o != propertyIdentifier.DoNotSetIfThisValue)
                         {
-                            objectLine[fieldUid].ValueAsString = o.ToString();
+                            objectLine[fieldUid].ValueAsString = (o ?? string.Empty).ToString();
                         }
                         break;
                     default:
@@ -516,7 +516,7 @@ namespace SBO.DI
                         var o = map.PropertyInfo.GetValue(@object, null);
                         if (propertyIdentifier.DoNotSetIfThisValue == null || o != propertyIdentifier.DoNotSetIfThisValue)
                         {
-                            udo[fieldUid].ValueAsString = o.ToString();
+                            udo[fieldUid].ValueAsString = (o ?? string.Empty).ToString();
                         }
                         break;
                     default:
