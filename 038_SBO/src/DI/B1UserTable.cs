@@ -315,9 +315,9 @@ namespace SBO.DI
                     sb.AppendFormat(
                         " SET @NewName = (SELECT MAX(CAST(Name AS INT))+1 as nextcode FROM [@{0}] WHERE ISNUMERIC(Name)=1)",
                         innerUserTable.TableName.Replace("]", "]]"));
-                    // If either maximum is NULL because there are no numeric values, the
-                    // comparison is not true and @NewName is returned, which can be NULL.
-                    sb.AppendFormat(" IF(@NewCode > @NewName)");
+                    // If @NewName is NULL because there are no numeric names, @NewCode is
+                    // returned; if only @NewCode is NULL, @NewName is returned.
+                    sb.AppendFormat(" IF(@NewName IS NULL OR @NewCode > @NewName)");
                     sb.AppendFormat(" BEGIN");
                     sb.AppendFormat(" \tSELECT @NewCode");
                     sb.AppendFormat(" END");
