@@ -1039,7 +1039,7 @@ namespace SBO.DI
                     GC.Collect();
                 }
 
-                if (subTablePropertyMap.Count > 0)
+                if (subTablePropertyMap.Count > 0 && results.Count > 0)
                 {
                     CollectSubTableData(subTablePropertyMap, results);
                 }
@@ -1077,9 +1077,8 @@ namespace SBO.DI
                         sb.AppendFormat(" FROM [{0}] ", subTable.Uid);
                         
                         // Each header key is quoted as an N'' literal with embedded single quotes
-                        // doubled, so a code of O'Neil becomes N'O''Neil'. When results is empty
-                        // the list is empty and the query becomes IN (), which the database
-                        // rejects.
+                        // doubled, so a code of O'Neil becomes N'O''Neil'. This is not reached
+                        // when results is empty, so the list is never empty.
                         var codesAsString = string.Join(",", results.Keys.Select(x => string.Format("N'{0}'", x.Replace("'", "''"))).ToArray());
                         sb.AppendFormat(" WHERE [{0}].[{1}] IN ({2})", subTable.Uid, subTable.LinesPropertyUidToMatch,codesAsString);
 
@@ -1146,7 +1145,7 @@ namespace SBO.DI
                             break;
                         case B1ValueType.Integer:
                         case B1ValueType.Enum:
-                            var intValue = rs.GetValueAsInteger(value.PropertyIdentifier.Uid);
+                            var intValue = rs.Rows[rs._counter].GetValueAsInteger(value.PropertyIdentifier.Uid);
                             value.PropertyInfo.SetValue(@object, intValue, null);
                             if (headerPropertyUid != null && headerPropertyUid.ToUpperInvariant() == value.PropertyIdentifier.Uid.ToUpperInvariant())
                             {
@@ -1154,7 +1153,7 @@ namespace SBO.DI
                             }
                             break;
                         case B1ValueType.Double:
-                            var doubleValue = rs.GetValueAsDouble(value.PropertyIdentifier.Uid);
+                            var doubleValue = rs.Rows[rs._counter].GetValueAsDouble(value.PropertyIdentifier.Uid);
                             value.PropertyInfo.SetValue(@object, doubleValue, null);
                             if (headerPropertyUid != null && headerPropertyUid.ToUpperInvariant() == value.PropertyIdentifier.Uid.ToUpperInvariant())
                             {
