@@ -65,6 +65,11 @@ namespace SBO.DI.BusinessObjectGenerators.BusinessPartner
         {
             BusinessObject = businessObject;
             SapObject = B1BusinessObjects.BusinessPartners.TemplateObject;
+            _addressObject = null;
+            _addressUdfFieldsObject = null;
+            _contactPersonObject = null;
+            _contactPersonUdfFieldsObject = null;
+            _headerUdfFieldsObject = null;
 
             if (HeaderPropertyMaps == null)
             {
