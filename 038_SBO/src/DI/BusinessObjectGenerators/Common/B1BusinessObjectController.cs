@@ -50,7 +50,7 @@ namespace SBO.DI.BusinessObjectGenerators.Common
 
                 // Enum values are read as plain ints and stored in the field as their underlying
                 // number.
-                if(map.ValueType == B1ValueType.Integer || map.ValueType == B1ValueType.Enum)
+                if(map.ValueType == B1ValueType.Integer || map.ValueType == B1ValueType.Enum || map.ValueType == B1ValueType.NullableInteger)
                 {
                     int? propertyValueAsInteger;
                     if(map.ValueType == B1ValueType.NullableInteger)
@@ -67,7 +67,7 @@ namespace SBO.DI.BusinessObjectGenerators.Common
                     return;
                 }
 
-                if(map.ValueType == B1ValueType.Double)
+                if(map.ValueType == B1ValueType.Double || map.ValueType == B1ValueType.NullableDouble)
                 {
                     double? propertyValueAsDouble;
                     if(map.ValueType == B1ValueType.NullableDouble)
@@ -86,7 +86,7 @@ namespace SBO.DI.BusinessObjectGenerators.Common
                     return;
                 }
 
-                if(map.ValueType == B1ValueType.DateTime)
+                if(map.ValueType == B1ValueType.DateTime || map.ValueType == B1ValueType.NullableDateTime)
                 {
                     DateTime? propertyValueAsDateTime;
                     if(map.ValueType == B1ValueType.NullableDateTime)
@@ -117,7 +117,7 @@ namespace SBO.DI.BusinessObjectGenerators.Common
                 }
                 // Booleans are written to the field as the strings "Y" and "N", not as bool
                 // values.
-                if(map.ValueType == B1ValueType.Boolean)
+                if(map.ValueType == B1ValueType.Boolean || map.ValueType == B1ValueType.NullableBoolean)
                 {
                     bool? propertyValueAsBoolean;
                     if(map.ValueType == B1ValueType.NullableBoolean)
@@ -222,6 +222,7 @@ namespace SBO.DI.BusinessObjectGenerators.Common
                         switch(map.ValueType)
                         {
                             case B1ValueType.DateTime:
+                            case B1ValueType.NullableDateTime:
                                 DateTime? valueAsDateTime;
                                 if(map.ValueType == B1ValueType.NullableDateTime)
                                     valueAsDateTime = GetValueAsNullableDateTime(map, businessObject);
@@ -913,7 +914,7 @@ namespace SBO.DI.BusinessObjectGenerators.Common
             var name = Enum.GetName(enumType, typeAsInteger);
 
             var b1BusinessObjectPropertyInformation = new B1BusinessObjectPropertyInformation(null, null, B1BusinessObjectPropertyValueType.Unknown, -1, false, false, "", "");
-            if(allB1BusinessObjectPropertyInformation.ContainsKey(name))
+            if(name != null && allB1BusinessObjectPropertyInformation.ContainsKey(name))
                 b1BusinessObjectPropertyInformation = allB1BusinessObjectPropertyInformation[name];
 
             return new B1BusinessObjectProperty(typeAsInteger, udfUid, validate, b1BusinessObjectPropertyInformation);
