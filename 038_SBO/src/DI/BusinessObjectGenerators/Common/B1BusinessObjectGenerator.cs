@@ -180,12 +180,14 @@ namespace SBO.DI.BusinessObjectGenerators.Common
     }
 
     /// <summary>
-    /// This runs after DoWork finishes. If DoWork threw, reading e.Result raises that exception
-    /// here. Add itself catches its failures and returns them as results.
+    /// This runs after DoWork finishes. If DoWork threw, that exception is reported as a single
+    /// failure result. Add itself catches its failures and returns them as results.
     /// </summary>
     private void BackgroundWorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
-      var result = (IEnumerable<DatabaseOperationResult>)e.Result;
+      var result = e.Error != null
+        ? new List<DatabaseOperationResult> { new DatabaseOperationResult(DatabaseOperationResultType.Failure, e.Error.Message, e.Error, (IB1BusinessObject)null) }
+        : (IEnumerable<DatabaseOperationResult>)e.Result;
       DoRunAsyncCompleted(new DatabaseOperationCompletedNotificationEventArgs(result));
     }
 
