@@ -154,9 +154,17 @@ namespace SBO.DI.BusinessObjectGenerators.Common
         /// </summary>
         private void BackgroundWorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // If DoWork threw, reading e.Result raises that exception here instead of returning
-            // the errors.
-            var errors = (IEnumerable<BusinessObjectValidationError>)e.Result;
+            // If DoWork threw, that exception is reported as a single error instead of reading
+            // e.Result, which would rethrow it here.
+            var errors = e.Error != null
+                             ? new List<BusinessObjectValidationError>
+                                   {
+                                       new BusinessObjectValidationError(
+                                           default(ValidationErrorType), e.Error.Message, e.Error, null,
+                                           null, null, default(B1BusinessObjectPropertyValueType),
+                                           null, 0, 0, null)
+                                   }
+                             : (IEnumerable<BusinessObjectValidationError>)e.Result;
             DoRunAsyncCompleted(new ValidationCompletedEventArgs(errors));
         }
 
