@@ -28,7 +28,7 @@ namespace SBO.DI.BusinessObjectGenerators.Common
             }
 
             // Use cache for leigth of check.
-            if (_cachedCardCodes == null)
+            if (_cachedCardCodes == null || _cachedCardCodeFilter != cardCodeFilter)
             {
                 string sqlSelect = "SELECT CardCode FROM OCRD WHERE 1=1 ";
                 switch (cardCodeFilter)
@@ -58,6 +58,7 @@ namespace SBO.DI.BusinessObjectGenerators.Common
                 }
 
                 _cachedCardCodes = B1Recordset.GetArrayAsStrings(sqlSelect).Select(x => x.ToUpperInvariant()).ToList();
+                _cachedCardCodeFilter = cardCodeFilter;
             }
 
             // Contains on a List is a linear scan, so each check costs one pass over all cached
@@ -95,7 +96,7 @@ namespace SBO.DI.BusinessObjectGenerators.Common
             }
 
             // Use cache for leigth of check.
-            if (_cachedItemCodes == null)
+            if (_cachedItemCodes == null || _cachedItemCodeFilter != itemCodeFilter)
             {
                 string sqlSelect = "SELECT ItemCode FROM OITM WHERE 1=1 ";
                 switch (itemCodeFilter)
@@ -116,6 +117,7 @@ namespace SBO.DI.BusinessObjectGenerators.Common
                 }
 
                 _cachedItemCodes = B1Recordset.GetArrayAsStrings(sqlSelect).Select(x => x.ToUpperInvariant()).ToList();
+                _cachedItemCodeFilter = itemCodeFilter;
             }
 
             if (!_cachedItemCodes.Contains(itemCode))
@@ -183,9 +185,9 @@ namespace SBO.DI.BusinessObjectGenerators.Common
 
             // Use cache for leigth of check.
             string tableName = map.B1BusinessObjectPropertyInformation.LinkedTable;
-            // The cache is keyed by table only. A second property linked to another field of the
-            // same table reuses the first field's values.
-            if (_dynamicValidationCache == null || !_dynamicValidationCache.ContainsKey(tableName))
+            // The cache is keyed by table and field, so each linked field keeps its own values.
+            string cacheKey = tableName + "." + map.B1BusinessObjectPropertyInformation.LinkedField;
+            if (_dynamicValidationCache == null || !_dynamicValidationCache.ContainsKey(cacheKey))
             {
                 string fieldName = map.B1BusinessObjectPropertyInformation.LinkedField;
 
@@ -198,11 +200,11 @@ namespace SBO.DI.BusinessObjectGenerators.Common
                     _dynamicValidationCache = new Dictionary<string, List<string>>();
                 }
 
-                _dynamicValidationCache.Add(tableName, B1Recordset.GetArrayAsStrings(sqlSelect).Select(x => x.ToUpperInvariant()).ToList());
+                _dynamicValidationCache.Add(cacheKey, B1Recordset.GetArrayAsStrings(sqlSelect).Select(x => x.ToUpperInvariant()).ToList());
             }
 
             // Check
-            if (!_dynamicValidationCache[tableName].Contains(valueAsString))
+            if (!_dynamicValidationCache[cacheKey].Contains(valueAsString))
             {
                 result.Add(new BusinessObjectValidationError(ValidationErrorType.ValueDoesNotExistInDatabase,
                                                              sourceLocationDetails + " - Tested " + map.PropertyInfo.Name + " '" + valueAsString + "' was not found in the database when setting property '" + map.B1BusinessObjectPropertyInformation.PropertyName + "'",
@@ -230,6 +232,8 @@ namespace SBO.DI.BusinessObjectGenerators.Common
 
         private static List<string> _cachedCardCodes;
         private static List<string> _cachedItemCodes;
+        private static CardCodeFilter? _cachedCardCodeFilter;
+        private static ItemCodeFilter? _cachedItemCodeFilter;
         private static Dictionary<string, List<string>> _dynamicValidationCache;
     }
 }
