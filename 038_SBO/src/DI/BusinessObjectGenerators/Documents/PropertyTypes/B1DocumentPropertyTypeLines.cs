@@ -89,10 +89,10 @@ namespace SBO.DI.BusinessObjectGenerators.Documents.PropertyTypes
         [B1BusinessObjectPropertyInformation("SerialNum", "SerialNum", B1BusinessObjectPropertyValueType.String, 17, false, false, "", "")]
         SerialNum,
         /// <summary>
-        /// ShipDate maps to column ShipToCode with value type DateTime, as declared; changing
+        /// ShipDate maps to column ShipDate with value type DateTime, as declared; changing
         /// either side alters which column a date is read from or written to.
         /// </summary>
-        [B1BusinessObjectPropertyInformation("ShipDate", "ShipToCode", B1BusinessObjectPropertyValueType.DateTime, -1, false, false, "", "")]
+        [B1BusinessObjectPropertyInformation("ShipDate", "ShipDate", B1BusinessObjectPropertyValueType.DateTime, -1, false, false, "", "")]
         ShipDate,
         [B1BusinessObjectPropertyInformation("SupplierCatNum", "SubCatNum", B1BusinessObjectPropertyValueType.String, 14, false, false, "", "")]
         SupplierCatNum,
