@@ -104,9 +104,9 @@ namespace SBO.DI.External
             // The wait cursor is reset after the catch, so it is restored on both success and
             // failure.
             Cursor.Current = Cursors.WaitCursor;
-            StoredConnection storedConnection = GetConnectionFromGui();
             try
             {
+                StoredConnection storedConnection = GetConnectionFromGui();
                 BoSuppLangs language = LanguageController.GetSapValueFromCode(storedConnection.Language);
                 BoDataServerTypes serverType = ServerTypeController.GetSapValueFromCode(storedConnection.ServerType);
                 // Connect runs before anything is saved, so a failed login throws into the catch
@@ -168,11 +168,16 @@ namespace SBO.DI.External
             textBoxUsername.Text = storedConnection.Username;
             comboBoxCompany.Text = storedConnection.Database;
             // An empty stored password means it was not remembered; the box and checkbox are then
-            // left as they were, not cleared.
+            // cleared.
             if (!string.IsNullOrEmpty(storedConnection.Password))
             {
                 textBoxPassword.Text = EncryptionController.Decrypt(storedConnection.Password, "<encryption-key>");
                 checkBoxSavePassword.Checked = true;
+            }
+            else
+            {
+                textBoxPassword.Text = string.Empty;
+                checkBoxSavePassword.Checked = false;
             }
             
             textBoxLicenseserver.Text = storedConnection.LicenseServer;
