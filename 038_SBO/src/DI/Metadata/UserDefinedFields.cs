@@ -845,7 +845,7 @@ namespace SBO.DI.Metadata
                 {
                     var usFildsMd = (UserFieldsMD)Connection.SboCompany.GetBusinessObject(BoObjectTypes.oUserFields);
                     // When GetByKey fails, the method does nothing and does not throw.
-                    if (usFildsMd.GetByKey(tableName, fieldId.Value))
+                    if (usFildsMd.GetByKey(tableName, fieldId.Value) || usFildsMd.GetByKey("@" + tableName, fieldId.Value))
                     {
                         // A return code other than 0 means failure; it throws before the cache and
                         // the flag are changed.
@@ -898,9 +898,9 @@ namespace SBO.DI.Metadata
             lock (new object())
             {
                 string result;
-                const string SQL = "SELECT FieldID FROM CUFD WHERE TableID = '{0}' and AliasID = '{1}'";
+                const string SQL = "SELECT FieldID FROM CUFD WHERE (TableID = '{0}' OR TableID = '@{0}') and AliasID = '{1}'";
                 // Quotes are doubled before the values go into the SQL. tableName is compared
-                // exactly, not by its end as in the cache.
+                // as given or with the @ prefix, not by its end as in the cache.
                 result = B1Recordset.GetStringValueFromSQL(String.Format(SQL, EscapeSqlLiteral(tableName), EscapeSqlLiteral(uid)));
                 GC.Collect();
                 // An empty result means there is no such field and gives null. Any other result
