@@ -154,6 +154,7 @@ namespace SBO.DI.Metadata
                                                    GetLastError.ErrorNumberAndDescription);
                         }
 
+                        ClearCache();
                         metadataChanges = true;
                     }
                 }
