@@ -273,6 +273,9 @@ namespace SBO.DI.Metadata
                     if (userObject.Remove() != 0)
                         throw new UdoException("Error removing udo", uid, GetLastError.ErrorNumberAndDescription);
 
+                    if (_cachedUdos != null)
+                        _cachedUdos.Remove(uid.ToUpperInvariant());
+
                     metadataChanges = true;
                 }
             }
