@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using SAPbobsCOM;
 using SBO.Businesslogic;
 using SBO.DI;
@@ -310,25 +311,32 @@ namespace SBO.DI.Metadata
         {
             // Nothing to remove is not an error: if GetByKey finds no table, metadataChanges is
             // left as it was.
+            UserTablesMD oUserTableMd = null;
             try
             {
-                var oUserTableMd = (UserTablesMD)Connection.SboCompany.GetBusinessObject(BoObjectTypes.oUserTables);
+                oUserTableMd = (UserTablesMD)Connection.SboCompany.GetBusinessObject(BoObjectTypes.oUserTables);
 
                 if (oUserTableMd.GetByKey(tableName))
                 {
-                    // The cache is not updated here, so ExistTable still reports a removed table
-                    // until ClearCache is called.
+                    // The cache is cleared after a successful remove, so the next lookup reloads
+                    // the table list.
                     int result = oUserTableMd.Remove();
                     if (result != 0)
                     {
                         throw new UdtException("Error removing udf", tableName, GetLastError.ErrorNumberAndDescription);
                     }
 
+                    ClearCache();
                     metadataChanges = true;
                 }
             }
             finally
             {
+                if (oUserTableMd != null && Marshal.IsComObject(oUserTableMd))
+                {
+                    Marshal.ReleaseComObject(oUserTableMd);
+                }
+                oUserTableMd = null;
                 GC.Collect();
             }
         }
