@@ -25,6 +25,37 @@ namespace SBO.DataAccess.Hana
             return commandText.Replace("[", "\"").Replace("]", "\"");
         }
 
+        private static string ReplaceParameterNames(string sql, List<KeyValuePair<string, string>> replacements)
+        {
+            var result = new StringBuilder();
+            var index = 0;
+            while (index < sql.Length)
+            {
+                var matchLength = 0;
+                string matchValue = null;
+                foreach (var replacement in replacements)
+                {
+                    if (replacement.Key.Length > matchLength && index + replacement.Key.Length <= sql.Length &&
+                        string.CompareOrdinal(sql, index, replacement.Key, 0, replacement.Key.Length) == 0)
+                    {
+                        matchLength = replacement.Key.Length;
+                        matchValue = replacement.Value;
+                    }
+                }
+                if (matchLength > 0)
+                {
+                    result.Append(matchValue);
+                    index += matchLength;
+                }
+                else
+                {
+                    result.Append(sql[index]);
+                    index++;
+                }
+            }
+            return result.ToString();
+        }
+
         private void SetSchema(OdbcConnection connection)
         {
             var odbcCommand = new OdbcCommand("SET SCHEMA \"" + (_database ?? string.Empty).Replace("\"", "\"\"") + "\"",connection);
@@ -77,26 +108,28 @@ namespace SBO.DataAccess.Hana
         private static OdbcCommand ConvertDataLayerCommandToCommandText(IDataLayerCommand command, OdbcConnection connection)
         {
             var sql = command.CommandText;
+            var replacements = new List<KeyValuePair<string, string>>();
             foreach (var parameter in command.Parameters)
             {
                 switch (parameter.ParameterType)
                 {
                     case DataLayerCommandParameterType.String:
-                        sql = sql.Replace(parameter.Name, "\'" + Convert.ToString(parameter.Value, CultureInfo.InvariantCulture).Replace("'", "''") + "\'");
+                        replacements.Add(new KeyValuePair<string, string>(parameter.Name, "\'" + Convert.ToString(parameter.Value, CultureInfo.InvariantCulture).Replace("'", "''") + "\'"));
                         break;
                     case DataLayerCommandParameterType.Integer:
-                        sql = sql.Replace(parameter.Name, ((int)parameter.Value).ToString(CultureInfo.InvariantCulture));
+                        replacements.Add(new KeyValuePair<string, string>(parameter.Name, ((int)parameter.Value).ToString(CultureInfo.InvariantCulture)));
                         break;
                     case DataLayerCommandParameterType.Double:
-                        sql = sql.Replace(parameter.Name, ((double)parameter.Value).ToString(CultureInfo.InvariantCulture));
+                        replacements.Add(new KeyValuePair<string, string>(parameter.Name, ((double)parameter.Value).ToString(CultureInfo.InvariantCulture)));
                         break;
                     case DataLayerCommandParameterType.DateTime:
-                        sql = sql.Replace(parameter.Name, ((DateTime)parameter.Value).ToString("yyyyMMdd"));
+                        replacements.Add(new KeyValuePair<string, string>(parameter.Name, ((DateTime)parameter.Value).ToString("yyyyMMdd", CultureInfo.InvariantCulture)));
                         break;
                     default:
                         throw new ArgumentOutOfRangeException();
                 }
             }
+            sql = ReplaceParameterNames(sql, replacements);
             var odbcCommand = new OdbcCommand(sql, connection);
             return odbcCommand;
         }
