@@ -186,6 +186,8 @@ namespace SBO.Feedback.Control
 
         public static void AddFeedbackModule(FeedbackModule feedbackModule)
         {
+            if (_moduleController == null)
+                _moduleController = new ModuleController();
             _moduleController.AddModule(feedbackModule);
         }
 
