@@ -243,12 +243,21 @@ namespace SBO.Logging
                     if (!_errorFailSafe)
                     {
                         _errorFailSafe = true;
-                        // Moves the bad file aside rather than deleting it, so its contents can
-                        // still be inspected.
-                        string backupFileName = ArchiveFile();
-                        InitializeLog();
-                        WriteEntry("Previous log file was damaged (" + ex + ")." + Environment.NewLine + "A copy of the file was taken (" + backupFileName + "), and this new log-file was created. Please note that the event that caused the error was not written to the eventlog.");
-                        _errorFailSafe = false;
+                        try
+                        {
+                            // Moves the bad file aside rather than deleting it, so its contents can
+                            // still be inspected.
+                            string backupFileName = ArchiveFile();
+                            InitializeLog();
+                            WriteEntry("Previous log file was damaged (" + ex + ")." + Environment.NewLine + "A copy of the file was taken (" + backupFileName + "), and this new log-file was created. Please note that the event that caused the error was not written to the eventlog.");
+                        }
+                        catch
+                        {
+                        }
+                        finally
+                        {
+                            _errorFailSafe = false;
+                        }
                     }
                 }
             }
