@@ -145,15 +145,20 @@ namespace SBO.QuariFen {
                 }
             }
             //Add new if no filter allready existing
+            var addedNewFormType = false;
             if (filter == null) {
                 filter = eventFilter.Add(eventType);
+                addedNewFormType = true;
+            }
+            else if (filter.Count == 0) {
+                //Existing filter already covers all forms
+                return;
             }
             var formTypesNeeded = new List<string>();
             for (var i = 0; i < filter.Count; i++) {
                 formTypesNeeded.Add(filter.Item(i).StringValue);
             }
 
-            var addedNewFormType = false;
             foreach (var formTypeToAdd in formTypes) {
                 if (!formTypesNeeded.Contains(formTypeToAdd)) {
                     filter.AddEx(formTypeToAdd);
