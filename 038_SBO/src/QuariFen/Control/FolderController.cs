@@ -100,7 +100,7 @@ namespace SBO.QuariFen.Control {
         public string GetUserFolder() {
             string path = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 
-            // When the override file exists its entire content replaces the roaming application
+            // When the override file exists its trimmed content replaces the roaming application
             // data path.
             path = GetOverriddenUserFolderPath(path);
 
@@ -118,12 +118,12 @@ namespace SBO.QuariFen.Control {
             // Without the override file the incoming path is returned unchanged.
             if (File.Exists(overrideFilePath)) {
                 using (var sr = new StreamReader(overrideFilePath)) {
-                    var filecontent = sr.ReadToEnd();
+                    var filecontent = sr.ReadToEnd().Trim();
 
                     // Each step upper-cases the whole text before replacing, so placeholders match
                     // in any casing, but the resulting path, including the substituted folders,
                     // ends up in upper case. Leading or trailing whitespace or a trailing newline
-                    // in the file is not trimmed and stays in the path.
+                    // in the file is trimmed and does not reach the path.
                     filecontent = filecontent.ToUpperInvariant().Replace("<COMMONAPPLICATIONDATA>", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData));
                     filecontent = filecontent.ToUpperInvariant().Replace("<COMMONPROGRAMFILES>", Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles));
                     filecontent = filecontent.ToUpperInvariant().Replace("<LOCALAPPLICATIONDATA>", Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData));
