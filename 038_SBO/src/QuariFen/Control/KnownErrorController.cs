@@ -95,11 +95,11 @@ namespace SBO.QuariFen.Control
             if (knownError.StackTraceToLookFor != null)
             {
                 // All whitespace is removed from the full ToString output. Each
-                // StackTraceToLookFor entry must therefore equal that whole text without
-                // whitespace, because a fragment never matches.
+                // StackTraceToLookFor entry is therefore matched, without whitespace, as a
+                // fragment of that text.
                 var stackTrace = Regex.Replace(exception.ToString(), @"\s", "").ToUpperInvariant();
 
-                return knownError.StackTraceToLookFor.Any(s => stackTrace.ToUpperInvariant() == s.ToUpperInvariant());
+                return knownError.StackTraceToLookFor.Any(s => stackTrace.Contains(s.ToUpperInvariant()));
             }
             return false;
         }
