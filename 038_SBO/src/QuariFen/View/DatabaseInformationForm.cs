@@ -40,7 +40,7 @@ namespace SBO.QuariFen.View
             }
             else
             {
-                radioButtonWindowsAuthentication.Checked = false;
+                radioButtonUsenameAndPassword.Checked = true;
                 SwitchToUsernameAndPassword();
             }
         }
