@@ -113,9 +113,8 @@ namespace SBO.QuariFen.View
         {
             string eulatextPath = Addon.AddonData.GetAddonFolder() + "\\Eula.txt";
 
-            // The form is skipped when a restart is pending and the file exists. Otherwise a
-            // missing Eula.txt throws from ReadAllText.
-            if (ModalFormIsActive() || (Addon.RequiresRestart && File.Exists(eulatextPath)))
+            // The form is skipped when a restart is pending or Eula.txt is missing.
+            if (ModalFormIsActive() || Addon.RequiresRestart || !File.Exists(eulatextPath))
             {
                 return;
             }
@@ -166,7 +165,7 @@ namespace SBO.QuariFen.View
             if (form == null)
             {
                 form = new B1Form("EULA", FormType, BoFormBorderStyle.fbs_FixedNoTitle, 800, 550, false);
-                form.UserDatasources.Add(Userdatasource.EulaText, BoDataType.dt_SHORT_TEXT);
+                form.UserDatasources.Add(Userdatasource.EulaText, BoDataType.dt_LONG_TEXT);
                 form.UserDatasources.Add(Userdatasource.VersionMajor, BoDataType.dt_LONG_NUMBER, 11);
                 form.UserDatasources.Add(Userdatasource.VersionMinor, BoDataType.dt_LONG_NUMBER, 11);
                 form.UserDatasources.Add(Userdatasource.VersionBuild, BoDataType.dt_LONG_NUMBER, 11);
