@@ -359,9 +359,9 @@ namespace SBO.UI.Events
                 throw new ObjectKeyException(string.Format("TagName {0} was not found in ObjectKey {1}", tagName, ObjectKey));
             }
 
-            // Only the first matching element counts. InnerXml keeps entity escapes, so "&amp;" in
-            // a code comes back as it is written.
-            var objectKey = nodes[0].InnerXml;
+            // Only the first matching element counts. InnerText resolves entity escapes, so "&amp;" in
+            // a code comes back as "&".
+            var objectKey = nodes[0].InnerText;
 
             if (string.IsNullOrEmpty(objectKey))
             {
