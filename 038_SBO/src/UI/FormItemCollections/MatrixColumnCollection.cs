@@ -388,8 +388,10 @@ namespace SBO.UI.FormItemCollections
         /// <exception cref="ArgumentNullException"></exception>
         public void Remove(B1Column column)
         {
-            // Removal goes through the UI API only; the UID and index caches keep their entries.
+            // Removal goes through the UI API; the index cache is dropped, the UID cache keeps
+            // its entries.
             InnerColumns.Remove(column.UniqueID);
+            _cachedColumnsByIndex = null;
         }
 
         /// <summary>
@@ -400,6 +402,7 @@ namespace SBO.UI.FormItemCollections
         public void Remove(string colUid)
         {
             InnerColumns.Remove(colUid);
+            _cachedColumnsByIndex = null;
         }
 
         /// <summary>
@@ -410,6 +413,7 @@ namespace SBO.UI.FormItemCollections
         public void Remove(int index)
         {
             InnerColumns.Remove(index);
+            _cachedColumnsByIndex = null;
         }
 
         #endregion
