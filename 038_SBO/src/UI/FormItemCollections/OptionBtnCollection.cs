@@ -34,9 +34,10 @@ namespace SBO.UI.FormItemCollections
             Item newItem = CreateItem(itemUid, BoFormItemTypes.it_OPTION_BUTTON);
 
             OptionBtn innerOptionBtn = (OptionBtn)newItem.Specific;
-            // Binding happens before the caption and grouping; an empty udsUid is passed as is to
-            // SetBound.
-            innerOptionBtn.DataBind.SetBound(true, string.Empty, udsUid);
+            // Binding happens before the caption and grouping; an empty udsUid leaves the item
+            // unbound.
+            if (!string.IsNullOrEmpty(udsUid))
+                innerOptionBtn.DataBind.SetBound(true, string.Empty, udsUid);
             // On a Hebrew UI, accelerator ampersands are stripped from the caption.
             innerOptionBtn.Caption = LanguageHandler.PrepareCaption(caption);
 
@@ -90,7 +91,8 @@ namespace SBO.UI.FormItemCollections
             Item newItem = CreateItem(itemUid, BoFormItemTypes.it_OPTION_BUTTON, panelevel);
 
             OptionBtn innerOptionBtn = (OptionBtn)newItem.Specific;
-            innerOptionBtn.DataBind.SetBound(true, string.Empty, udsUid);
+            if (!string.IsNullOrEmpty(udsUid))
+                innerOptionBtn.DataBind.SetBound(true, string.Empty, udsUid);
             innerOptionBtn.Caption = LanguageHandler.PrepareCaption(caption);
 
             if (!string.IsNullOrEmpty(groupWith))
