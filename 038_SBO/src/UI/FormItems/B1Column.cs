@@ -266,7 +266,7 @@ namespace SBO.UI.FormItems
         /// </summary>
         public void SetValue(int rowIndex, DateTime value)
         {
-            SetValue(rowIndex, value.ToString("yyyyMMdd"));
+            SetValue(rowIndex, value.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
         }
 
         /// <summary>
@@ -331,7 +331,7 @@ namespace SBO.UI.FormItems
 
         public void SetValueWithoutValidation(int rowIndex, DateTime value)
         {
-            InnerMatrix.InnerMatrix.SetCellWithoutValidation(rowIndex, UniqueID, value.ToString("yyyyMMdd"));
+            InnerMatrix.InnerMatrix.SetCellWithoutValidation(rowIndex, UniqueID, value.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
         }
 
         public void SetValueWithoutValidation(int rowIndex, double value)
@@ -744,7 +744,7 @@ namespace SBO.UI.FormItems
             int validValuesCount = validValues.Count;
 
             for (int i = 0; i < validValuesCount; i++)
-                validValues.Remove(0, BoSearchKey.psk_ByDescription);
+                validValues.Remove(0, BoSearchKey.psk_Index);
         }
 
         public string GetValueAsString(int rowIndex)
