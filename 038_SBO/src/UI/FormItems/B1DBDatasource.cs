@@ -341,7 +341,7 @@ namespace SBO.UI.FormItems
             // Dates are stored as eight digits, a four-digit year, then two-digit month, then
             // two-digit day, with no separators. The time of day is dropped. This matches the
             // ParseExact pattern used by GetValueAsDateTime.
-            _innerDbds.SetValue(field, recordNumber, value.ToString("yyyyMMdd"));
+            _innerDbds.SetValue(field, recordNumber, value.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
         }
 
         /// <summary>
@@ -352,7 +352,7 @@ namespace SBO.UI.FormItems
         /// <param name="value">zu setzender Wert</param>
         public void SetValue(int index, int recordNumber, DateTime value)
         {
-            _innerDbds.SetValue(index, recordNumber, value.ToString("yyyyMMdd"));
+            _innerDbds.SetValue(index, recordNumber, value.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
         }
 
         /// <summary>
@@ -363,7 +363,7 @@ namespace SBO.UI.FormItems
         /// <param name="value">zu setzender Wert</param>
         public void SetValue(string field, DateTime value)
         {
-            _innerDbds.SetValue(field, _innerDbds.Offset, value.ToString("yyyyMMdd"));
+            _innerDbds.SetValue(field, _innerDbds.Offset, value.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
         }
 
         /// <summary>
@@ -374,7 +374,7 @@ namespace SBO.UI.FormItems
         /// <param name="value">zu setzender Wert</param>
         public void SetValue(int index, DateTime value)
         {
-            _innerDbds.SetValue(index, _innerDbds.Offset, value.ToString("yyyyMMdd"));
+            _innerDbds.SetValue(index, _innerDbds.Offset, value.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
         }
         #endregion
         #endregion
@@ -1088,9 +1088,9 @@ namespace SBO.UI.FormItems
 
                     case B1ValueType.Object:
                         var objectValue = map.PropertyInfo.GetValue(@object, null);
-                        if (!(attr.DoNotSetIfThisValue == null || objectValue != attr.DoNotSetIfThisValue))
+                        if (!(attr.DoNotSetIfThisValue == null || !object.Equals(objectValue, attr.DoNotSetIfThisValue)))
                             continue;
-                        dbds.SetValue(attr.Uid, objectValue.ToString());
+                        dbds.SetValue(attr.Uid, objectValue != null ? objectValue.ToString() : string.Empty);
                         break;
 
                     default:
