@@ -279,7 +279,7 @@ namespace SBO.UI.FormItems
                             value = (column.ValueAsBoolean) ? "Y" : "N";
                             break;
                         case (B1ColumnValueType.Date):
-                            value = column.ValueAsDate.ToString("yyyyMMdd");
+                            value = column.ValueAsDate.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
                             break;
                         default:
                             throw new ArgumentOutOfRangeException();
@@ -516,16 +516,15 @@ namespace SBO.UI.FormItems
         }
 
         /// <summary>
-        /// Appends rows, then writes cells by index starting at 0, not at the first appended row;
-        /// with existing rows and no clear, the new rows stay empty and the old rows are
-        /// overwritten.
+        /// Appends rows, then writes cells by index starting at the first appended row, so
+        /// existing rows are kept when the table is not cleared.
         /// </summary>
         private void LoadDataViaCode(IEnumerable<IB1Object> objects, IEnumerable<ObjectGeneratorHelper.PropertyMap> propertyMap)
         {
             // Count() and the foreach each enumerate objects, so a lazy sequence is evaluated
             // twice and must yield the same items both times.
+            var i = Rows.Count;
             Rows.Add(objects.Count());
-            var i = 0;
             foreach (IB1Object obj in objects)
             {
                 foreach (ObjectGeneratorHelper.PropertyMap map in propertyMap)
