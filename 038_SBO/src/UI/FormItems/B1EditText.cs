@@ -133,9 +133,10 @@ namespace SBO.UI.FormItems
                 else
                 {
                     // The currency code is stripped from the text, and parentheses are removed
-                    // before parsing, so "(12.50)" reads as 12.5, not -12.5.
+                    // before parsing and negate the amount, so "(12.50)" reads as -12.5.
                     Businesslogic.B1Currency currency = Businesslogic.Currencies.GetCurrencyFromString(value);
                     value = value.Replace(currency.CurrencyCode, string.Empty);
+                    bool negative = value.Contains("(");
                     value = value.Replace("(", string.Empty);
                     value = value.Replace(")", string.Empty);
                     double d;
@@ -149,7 +150,7 @@ namespace SBO.UI.FormItems
                     {
 						throw new ApplicationException(string.Format("Error while converting {0}to a number", value));
                     }
-                    return new Businesslogic.B1Price(currency, d);
+                    return new Businesslogic.B1Price(currency, negative ? -d : d);
                 }
             }
             set
@@ -298,9 +299,9 @@ namespace SBO.UI.FormItems
             {
                 try
                 {
-                    // Formatted with the current culture's calendar; e.g. 2nd March of a Gregorian
-                    // year becomes "yyyy0302".
-                    InnerEditText.Value = value.ToString("yyyyMMdd");
+                    // Formatted with the invariant culture's Gregorian calendar; e.g. 2nd March
+                    // becomes "yyyy0302".
+                    InnerEditText.Value = value.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
                 }
                 catch (Exception ex)
                 {
