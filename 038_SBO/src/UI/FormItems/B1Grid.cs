@@ -439,9 +439,8 @@ namespace SBO.UI.FormItems
 
         /// <summary>
         /// Process-wide cache of each grid's data table XML, keyed by form type and grid uid, used
-        /// to turn column uids into the column numbers the CommonSetting calls need. Entries are
-        /// never removed or refreshed, so if a grid's data table columns change after the first
-        /// lookup, this cache can return numbers for the old layout.
+        /// to turn column uids into the column numbers the CommonSetting calls need. An entry is
+        /// rebuilt when the grid's data table columns no longer match the cached layout.
         /// </summary>
         internal static class GridXmlCache
         {
@@ -481,6 +480,11 @@ namespace SBO.UI.FormItems
                 // method adds entries, since it adds only when none matched.
                 var cache = CachedXml.SingleOrDefault(u => u.FormType == formType 
                         && u.GridUid.ToUpperInvariant() == gridUniqueUid);
+                if (cache != null && !IsCurrent(cache, grid))
+                {
+                    CachedXml.Remove(cache);
+                    cache = null;
+                }
                 if (cache != null)
                 {
                     if (cache.ColumnNumbers.ContainsKey(columnUid.ToUpperInvariant()))
@@ -492,6 +496,20 @@ namespace SBO.UI.FormItems
                 var createNewCache = new GridXml(formType, gridUniqueUid, XElement.Parse(grid.DataTable.SerializeAsXml(BoDataTableXmlSelect.dxs_All)));
                 CachedXml.Add(createNewCache);
                 return GetColumnNumberFromGridXml(columnUid, createNewCache);
+            }
+
+            private static bool IsCurrent(GridXml gridXml, B1Grid grid)
+            {
+                var columns = grid.InnerGrid.DataTable.Columns;
+                var cached = gridXml.XElement.Elements("Columns").Descendants("Column").ToList();
+                if (columns.Count != cached.Count)
+                    return false;
+                for (var i = 0; i < cached.Count; i++)
+                {
+                    if (cached[i].Attribute("Uid").Value != columns.Item(i).Name)
+                        return false;
+                }
+                return true;
             }
 
             private static int? GetColumnNumberFromGridXml(string columnUid, GridXml gridXml)
