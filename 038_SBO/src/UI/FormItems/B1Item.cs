@@ -426,7 +426,7 @@ namespace SBO.UI.FormItems
           case BoFormItemTypes.it_COMBO_BOX:
             var comboBoxSpecific = (ComboBox)InnerItem.Specific;
             // Selects the entry matching the value; this does not write free text.
-            comboBoxSpecific.Select(value);
+            comboBoxSpecific.Select(value, BoSearchKey.psk_ByValue);
             break;
           case BoFormItemTypes.it_EXTEDIT:
             var extEditTextSpecific = (EditText)InnerItem.Specific;
