@@ -71,7 +71,7 @@ namespace SBO.UI
                         this.Enabled ? "1" : "0",
                         fatherUid,
                         this.Position,
-                        this.Title,
+                        System.Security.SecurityElement.Escape(this.Title),
                         this.SubMenus.Count == 0 ? Convert.ToInt32(BoMenuType.mt_STRING) : Convert.ToInt32(BoMenuType.mt_POPUP),
                         this.UniqueUid);
 
