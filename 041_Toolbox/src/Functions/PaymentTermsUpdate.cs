@@ -14,6 +14,9 @@ namespace Toolbox.Functions
 	/// </summary>
 	public class PaymentTermsUpdate : IFunction, IFunctionItemEvent
 	{
+		// Partner and payment term that the pending change was made for.
+		private static string _changedPaymentTerm;
+
 		public void HandleItemEvent(B1ItemEvent pVal, B1Form eventForm, AddonData addonData, Config config)
 		{
 			switch (pVal.FormTypeEx)
@@ -26,6 +29,7 @@ namespace Toolbox.Functions
 						if (pVal.IsComboSelect("75") && pVal.ItemChanged)
 						{
 							Module.PaymentTermsChanged = true;
+							_changedPaymentTerm = eventForm.EditTexts["5"].GetDataSourceValueAsString() + "|" + eventForm.ComboBoxes["75"].GetDataSourceValueAsInteger();
 						}
 						// Acts only when the add/update button is pressed in OK mode and a change
 						// is pending.
@@ -37,7 +41,7 @@ namespace Toolbox.Functions
 							var frm134DocEntries = DocumentController.GetDocEntriesForBusinessPartner(cardCode);
 							// The prompt appears only when there are affected documents. The flag
 							// is cleared whatever the user answers.
-							if (frm134DocEntries.Count > 0 && Notification.Prompt(string.Format(LRF.Translation.PaymentTermHasChanged, frm134DocEntries.Count)))
+							if (_changedPaymentTerm == cardCode + "|" + paymentTermsId && frm134DocEntries.Count > 0 && Notification.Prompt(string.Format(LRF.Translation.PaymentTermHasChanged, frm134DocEntries.Count)))
 							{
 								var soUpdatePrg = 1;
 								foreach (var docEntry in frm134DocEntries)
