@@ -774,7 +774,7 @@ namespace UniversalFunctions.Control
             // An empty string leaves the WHILE condition checking only the table, so passing null
             // reserves nothing beyond the stored codes.
             var reservedCodes = string.Empty;
-            if (alreadyReservedCodes != null)
+            if (alreadyReservedCodes != null && alreadyReservedCodes.Count > 0)
             {
                 // Builds an extra OR clause so that codes handed out but not yet saved are skipped
                 // as well. For example, a list holding "UF-001" and "UF-002" yields " OR @prefix +
