@@ -182,7 +182,7 @@ namespace UniversalFunctions.Functions.FileExporter.Control
                     // A reference given only as a file name that exists is resolved against the
                     // add-in's folder. Names that do not exist as files, such as GAC assemblies
                     // like System.dll, are passed through unchanged.
-                    if (File.Exists(reference))
+                    if (File.Exists(reference) || File.Exists(currentLocation + @"\" + reference))
                     {
                         var pathToAdd = Path.GetDirectoryName(reference);
                         if (string.IsNullOrEmpty(pathToAdd))
