@@ -220,7 +220,7 @@ namespace UniversalFunctions.Functions.FileExporter.FileExporterScripter.Functio
         public override object GetValueFromVariableName(string variableName, string nameOfKeyToGet)
         {
             // Variablename is not case-sensitive
-            if (variableName.ToUpperInvariant() == this._variableName.ToUpperInvariant() && 
+            if (variableName != null && variableName.ToUpperInvariant() == this._variableName.ToUpperInvariant() && 
                 this._currentItemInList.ContainsKey(nameOfKeyToGet.ToUpperInvariant()))
             {
                 // Set the value, upper-cased.
@@ -228,7 +228,7 @@ namespace UniversalFunctions.Functions.FileExporter.FileExporterScripter.Functio
             }
             
             // Continue upwards in the list
-            return base.GetValueFromVariableName(this._parentName, nameOfKeyToGet);
+            return this.GetParent().GetValueFromVariableName(variableName, nameOfKeyToGet);
         }
     }
 }
