@@ -38,6 +38,11 @@ namespace UniversalFunctions.Functions.FileExporter.FileExporterScripter.Helpers
 
             if (args.Length > 1)
             {
+                if (fileExporterValue.ValueType == FileExporterValue.FileExportValueType.String)
+                {
+                    string escaped = SecurityElement.Escape(fileExporterValue.StringValue);
+                    return new FileExporterValue(FixDefectiveSpecialCharSequenceAtTheEndAfterSubstring(Truncate(escaped, args[1].IntValue)));
+                }
                 return DoSubStringOnString(args, fileExporterValue);
             }
 
