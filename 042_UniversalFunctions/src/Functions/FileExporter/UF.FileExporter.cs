@@ -230,6 +230,7 @@ namespace UniversalFunctions.Functions.FileExporter
         /// </summary>
         private void ActivateFileExportForBatch(ConfigurationFileExporter configurationFileExporter, List<string> keys, LogController logging)
         {
+            bool fileMoved = false;
             try
             {
                 Transactions.Start();
@@ -247,17 +248,18 @@ namespace UniversalFunctions.Functions.FileExporter
 
                 logging.WriteLogEntry("Template and data collected");
                 SaveFileServerBatch(configurationFileExporter, keys, logging, templateWithData);
+                fileMoved = true;
 
                 Transactions.EndAndCommit();
             }
             catch (Exception ex)
             {
-                // On any failure the transaction is rolled back and any file already present at
+                // On any failure the transaction is rolled back and the file this run moved to
                 // SaveFilePath is deleted, so the database and the destination do not disagree.
                 // Both the rollback and the delete run before the wrapped rethrow.
                 Transactions.EndAndRollback();
                 
-                if (System.IO.File.Exists(configurationFileExporter.SaveFilePath))
+                if (fileMoved && System.IO.File.Exists(configurationFileExporter.SaveFilePath))
                 {
                     System.IO.File.Delete(configurationFileExporter.SaveFilePath);
                 }
