@@ -20,6 +20,10 @@ namespace UniversalFunctions.Functions.LineLoop.Control {
 
         const string NewLineKeyword =  "<NEWLINE>";
 
+        private static bool minValueCollected;
+
+        private static bool maxValueCollected;
+
         /// <summary>
         /// An empty or null configured value skips the line entirely, so even Count does not
         /// increase for it.
@@ -98,27 +102,29 @@ namespace UniversalFunctions.Functions.LineLoop.Control {
         }
 
         private static void SetMinValue(string value) {
-            // Zero stands for "no value yet". If an earlier line's minimum really was 0, it is
-            // reset to MaxValue and lost; for example, values 0 then 5 give 5.
-            if (Module.LineLoopResultAsDouble == 0)
+            // Before the first value of a loop the total starts at MaxValue, so a real minimum of 0
+            // is kept.
+            if (!minValueCollected)
                 Module.LineLoopResultAsDouble = double.MaxValue;
             double valueAsNumeric;
             if (!double.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out valueAsNumeric))
                 throw new Exception(UniversalFunctions.LRF.Translation.ErrorParsingFinalResultAsMin);
             if (valueAsNumeric < Module.LineLoopResultAsDouble)
                 Module.LineLoopResultAsDouble = valueAsNumeric;
+            minValueCollected = true;
         }
 
         private static void SetMaxValue(string value) {
-            // The same zero-as-unset rule applies here, so values -3 then 0 then -7 give -7
-            // instead of 0.
-            if (Module.LineLoopResultAsDouble == 0)
+            // Before the first value of a loop the total starts at MinValue, so a real maximum of 0
+            // is kept.
+            if (!maxValueCollected)
                 Module.LineLoopResultAsDouble = double.MinValue;
             double valueAsNumeric;
             if (!double.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out valueAsNumeric))
                 throw new Exception(UniversalFunctions.LRF.Translation.ErrorParsingFinalResultAsMax);
             if (valueAsNumeric > Module.LineLoopResultAsDouble)
                 Module.LineLoopResultAsDouble = valueAsNumeric;
+            maxValueCollected = true;
         }
 
         private static string ReplaceSpecialLineNumKeyword(string value, int row) {
@@ -211,6 +217,8 @@ namespace UniversalFunctions.Functions.LineLoop.Control {
             finally {
                 Module.LineLoopResultAsString = string.Empty;
                 Module.LineLoopResultAsDouble = 0;
+                minValueCollected = false;
+                maxValueCollected = false;
             }
         }
 
