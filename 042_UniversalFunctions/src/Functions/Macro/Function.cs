@@ -17,6 +17,12 @@ namespace UniversalFunctions.Functions.Macro
 {
     public class Function : IFunction
     {
+        /// <summary>
+        /// Forms frozen by a FREEZE command and not unfrozen yet. The scripter runs each command
+        /// in a call of its own, so this outlives one call; a failing command unfreezes them.
+        /// </summary>
+        private static readonly System.Collections.Generic.List<B1Form> FrozenForms = new System.Collections.Generic.List<B1Form>();
+
         #region IFunction Members
 
         /// <summary>
@@ -335,13 +341,15 @@ namespace UniversalFunctions.Functions.Macro
                         case "FREEZE":
                             {
                                 // The freeze stays on the current form until an UNFREEZE command
-                                // runs later in the same macro.
+                                // runs later in the same macro, or until a later command fails.
                                 activationsArguments.CurrentForm.Freeze();
+                                FrozenForms.Add(activationsArguments.CurrentForm);
                                 break;
                             }
                         case "UNFREEZE":
                             {
                                 activationsArguments.CurrentForm.UnFreeze();
+                                FrozenForms.RemoveAll(form => form.UniqueID == activationsArguments.CurrentForm.UniqueID);
                                 break;
                             }
                         case "PROMPT":
@@ -387,6 +395,15 @@ namespace UniversalFunctions.Functions.Macro
                     // The auto-press counter is reset before the exception leaves, so a count set
                     // earlier in this macro is not left in place once the macro is abandoned.
                     AutoPressNextPopupController.ResetEventCounter();
+                    foreach (var frozenForm in FrozenForms.ToArray())
+                    {
+                        try
+                        {
+                            frozenForm.UnFreeze();
+                        }
+                        catch { }
+                    }
+                    FrozenForms.Clear();
                     // Rethrowing stops every remaining command. The new exception carries only the
                     // message of the inner exception, not the inner exception itself, followed by
                     // the failing row (cut to 254 characters) and a description of the forms and
