@@ -198,7 +198,7 @@ namespace UniversalFunctions.Functions.Macro.Scripter.Control
 		{
 			for (int i = 0; i < ChildFunctions.Count; i++)
 				if (this.ChildFunctions[i] == node)
-					return ChildFunctions[i - 1];
+					return i > 0 ? ChildFunctions[i - 1] : null;
 			return null;
 		}
 
@@ -229,6 +229,8 @@ namespace UniversalFunctions.Functions.Macro.Scripter.Control
 							result.Add(other);
 							return result;
 						}
+
+						return null;
 					}
 				}
 			}
