@@ -70,14 +70,15 @@ namespace UniversalFunctions.Functions.Macro.Scripter.Functions
 
 			if (matchs.Count > 0)
 			{
-				for (int i = 0; i < matchs.Count; i++)
+				for (int i = matchs.Count - 1; i >= 0; i--)
 				{
 					Match m = matchs[i];
-					string g = m.Groups["store"].Value;
+					Group grp = m.Groups["store"];
+					string g = grp.Value;
 
 					// The store key has its '@' removed and is upper-cased, so "@store1" and
 					// "@STORE1" read the same value.
-					valueToCheck = valueToCheck.Replace(g, DataStore.GetValue(g.Replace("@", string.Empty).ToUpperInvariant()));
+					valueToCheck = valueToCheck.Substring(0, grp.Index) + DataStore.GetValue(g.Replace("@", string.Empty).ToUpperInvariant()) + valueToCheck.Substring(grp.Index + grp.Length);
 				}
 			}
 
