@@ -41,8 +41,10 @@ namespace UniversalFunctions.Functions.Macro.Scripter.Helpers
                     string storeValue = match.Groups["store"].Value;
 
                     // The key is the name without '@' in upper case, for example "@store3" looks
-                    // up "STORE3"; Replace swaps every occurrence of that reference text.
-                    valueToCheck = valueToCheck.Replace(storeValue, DataStore.GetValue(storeValue.Replace("@",string.Empty).ToUpperInvariant()));
+                    // up "STORE3"; Replace swaps every occurrence of that whole reference that is
+                    // not escaped with "@@".
+                    string replacement = DataStore.GetValue(storeValue.Replace("@",string.Empty).ToUpperInvariant());
+                    valueToCheck = Regex.Replace(valueToCheck, "(?<!@)" + Regex.Escape(storeValue) + "(?!\\d)", m => replacement);
                 }//End for
             }//End
 
