@@ -96,7 +96,7 @@ namespace UniversalFunctions.Functions.Macro.Scripter.View
         }
 
         /// <summary>
-        /// true enables Stop and Next line. false disables all three buttons.
+        /// true enables Stop and Next line. false enables Run and disables Stop and Next line.
         /// </summary>
         private void UpdateButton(bool start)
         {
@@ -109,7 +109,7 @@ namespace UniversalFunctions.Functions.Macro.Scripter.View
             }
             else
             {
-                UpdateButtonStatus(BtnStart, false);
+                UpdateButtonStatus(BtnStart, true);
                 UpdateButtonStatus(BtnStop, false);
                 UpdateButtonStatus(BtnContinue, false);
             }
