@@ -238,12 +238,12 @@ namespace UniversalFunctions.Functions.MustHaveValue
                         return validValuesListString.Contains(valueString);
                     return emptyValueString != valueString;
                 case DynamicItemDataFormatType.Number:
-                    int valueInteger = Convert.ToInt32(value1, CultureInfo.InvariantCulture);
                     // With no empty value configured, 0 counts as empty, so "0" fails when no
                     // valid values are given.
                     int emptyValueInteger = 0;
                     if (emptyValue1 != String.Empty)
                         emptyValueInteger = Convert.ToInt32(emptyValue1, CultureInfo.InvariantCulture);
+                    int valueInteger = value1 == String.Empty ? emptyValueInteger : Convert.ToInt32(value1, CultureInfo.InvariantCulture);
                     List<int> validValuesListInteger = new List<int>();
                     if (validValues != String.Empty)
                     {
@@ -271,12 +271,12 @@ namespace UniversalFunctions.Functions.MustHaveValue
                 case DynamicItemDataFormatType.Date:
                     // The form gives dates as yyyyMMdd, while the configured empty and valid dates
                     // use yyyy-MM-dd.
-                    DateTime valueDateTime = DateTime.ParseExact(value1, "yyyyMMdd", CultureInfo.InvariantCulture);
                     // With no empty value configured, DateTime.MinValue stands for empty, so any
                     // real date passes.
                     DateTime emptyValueDateTime = DateTime.MinValue;
                     if (emptyValue1 != String.Empty)
                         emptyValueDateTime = DateTime.ParseExact(emptyValue1, "yyyy-MM-dd", CultureInfo.InvariantCulture);
+                    DateTime valueDateTime = value1 == String.Empty ? emptyValueDateTime : DateTime.ParseExact(value1, "yyyyMMdd", CultureInfo.InvariantCulture);
                     List<DateTime> validValuesListDateTime = new List<DateTime>();
                     if (validValues != String.Empty)
                     {
@@ -290,12 +290,12 @@ namespace UniversalFunctions.Functions.MustHaveValue
                         return validValuesListDateTime.Contains(valueDateTime);
                     return emptyValueDateTime != valueDateTime;
                 case DynamicItemDataFormatType.Currency:
-                    // Form values can carry currency codes and local separators, so they are
-                    // normalised before the invariant parse.
-                    double valueDouble = Convert.ToDouble(DynamicItemData.RemoveCurrencyCodesAndFixDecimalAndSeperators(value1), CultureInfo.InvariantCulture);
                     double emptyValueDouble = 0;
                     if (emptyValue1 != String.Empty)
                         emptyValueDouble = Convert.ToDouble(emptyValue1, CultureInfo.InvariantCulture);
+                    // Form values can carry currency codes and local separators, so they are
+                    // normalised before the invariant parse.
+                    double valueDouble = value1 == String.Empty ? emptyValueDouble : Convert.ToDouble(DynamicItemData.RemoveCurrencyCodesAndFixDecimalAndSeperators(value1), CultureInfo.InvariantCulture);
                     List<double> validValuesListDouble = new List<double>();
                     if (validValues != String.Empty)
                     {
