@@ -152,7 +152,7 @@ namespace UniversalFunctions.Functions.SqlReport.Model
 
         public bool IsUniversalFunctionMissing()
         {
-            return GoldenArrowType.ToUpperInvariant() == "LB:" && string.IsNullOrEmpty(GoldenArrowUniversalFunction);
+            return GoldenArrowType != null && GoldenArrowType.ToUpperInvariant() == "LB:" && string.IsNullOrEmpty(GoldenArrowUniversalFunction);
         }
     }
 }
