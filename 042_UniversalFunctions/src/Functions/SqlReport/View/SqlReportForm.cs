@@ -542,6 +542,7 @@ namespace UniversalFunctions.Functions.SqlReport.View
                 {
                     // The original exception is wrapped so that the user sees which part of the
                     // report failed, and the inner exception is kept.
+                    f.UnFreeze();
                     throw new Exception(string.Format(Translation.ErrorSettingFormatOfSqlReport, exp.Message), exp);
                 }
             }
