@@ -158,6 +158,7 @@ namespace UniversalFunctions.Functions.SqlReport.View
         public static void OpenForm(B1Form parentForm)
         {
             B1Form form = DesignForm();
+            bool formClosed = false;
             try
             {
                 form.Freeze();
@@ -175,9 +176,11 @@ namespace UniversalFunctions.Functions.SqlReport.View
                 {
                     if (!Notification.Prompt(Translation.SqlVarsParseError))
                     {
-                        // The lines after this still run on the closed form, and the finally block
-                        // still unfreezes it.
+                        // Nothing more is done on the closed form, and the finally block leaves
+                        // it alone.
                         form.Close();
+                        formClosed = true;
+                        return;
                     }
                 }
                 AddRows(form, existingEntries);
@@ -185,7 +188,10 @@ namespace UniversalFunctions.Functions.SqlReport.View
             }
             finally
             {
-                form.UnFreeze();
+                if (!formClosed)
+                {
+                    form.UnFreeze();
+                }
             }
         }
 
