@@ -265,7 +265,7 @@ namespace UniversalFunctions.View
                 Notification.StatusbarError(Translation.InvalidServerStartTime);
                 pVal.BubbleEvent = false;
             }
-            else if (recuringTyp == RecuringTypeEnum.Monthly && (dayInMonth > 31 || dayInMonth < 0))
+            else if (recuringTyp == RecuringTypeEnum.Monthly && (dayInMonth > 31 || dayInMonth < 1))
             {
                 Notification.StatusbarError(Translation.InvalidServerDayInTheMonth);
                 pVal.BubbleEvent = false;
