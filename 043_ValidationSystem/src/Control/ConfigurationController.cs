@@ -120,7 +120,7 @@ namespace ValidationSystem.Control
             // The entries are joined straight into the SQL text; they are integers formatted by
             // GetDocEntriesThatNeedLines, for example "3,7,12".
             query.AppendFormat("WHERE DocEntry IN ({0}) ", docEntriesThatNeedLines);
-            query.AppendFormat("AND (U_{0} IS NOT NULL OR U_{0} <> '') ", "BOY_RES");
+            query.AppendFormat("AND (U_{0} IS NOT NULL AND U_{0} <> '') ", "BOY_RES");
             IDataLayerReader lineReader = DataLayer.GetRecords(query.ToString());
 
             try
