@@ -16,7 +16,7 @@ namespace B1Budget.Control
         private static List<string> _permissionIdList;
 
         /// <summary>
-        /// Registers the menu permissions and gives read-only access to every user except "manager"
+        /// Registers the menu permissions and gives full access to every user except "manager"
         /// and group 99.
         /// </summary>
         public static void CreatePermissionTree()
@@ -45,7 +45,7 @@ namespace B1Budget.Control
                 }
 
                 // Set permissions on each permission id
-                B1PermissionTree.SetPermissionsForUsers(userInternalKeys, _permissionIdList, BoPermission.boper_ReadOnly);
+                B1PermissionTree.SetPermissionsForUsers(userInternalKeys, _permissionIdList, BoPermission.boper_Full);
             }
         }
 
