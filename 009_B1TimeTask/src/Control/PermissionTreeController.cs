@@ -9,7 +9,7 @@ using SboTranslation = SBO.QuariFen.LRF.SboTranslation;
 namespace B1TimeTask.Control
 {
     /// <summary>
-    /// Builds the add-on's permission tree and gives default read-only access to ordinary users.
+    /// Builds the add-on's permission tree and gives default full access to ordinary users.
     /// </summary>
     public abstract class PermissionTreeController
     {
@@ -51,8 +51,7 @@ namespace B1TimeTask.Control
                 res.Close();
             }
 
-            // Despite the variable name, the access granted is read-only.
-            B1PermissionTree.SetPermissionsForUsers(usersToAssignFullPriviliges, _permissionIdList, BoPermission.boper_ReadOnly);
+            B1PermissionTree.SetPermissionsForUsers(usersToAssignFullPriviliges, _permissionIdList, BoPermission.boper_Full);
         }
 
         private static void Add(string permissionId, string name, string parent, bool defaultFullAccess, params string[] formTypes)
