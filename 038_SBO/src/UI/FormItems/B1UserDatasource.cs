@@ -65,9 +65,8 @@ namespace SBO.UI.FormItems {
                 if (_innerUds.ValueEx == String.Empty) return DateTime.MinValue;
                 return DateTime.ParseExact(_innerUds.ValueEx, "yyyyMMdd", System.Globalization.NumberFormatInfo.InvariantInfo);
             }
-            // Writes with the current culture; digit formats like yyyyMMdd give the same text in
-            // common cultures.
-            set { _innerUds.ValueEx = value.ToString("yyyyMMdd"); }
+            // Writes with the invariant culture's Gregorian calendar, as the getter reads it.
+            set { _innerUds.ValueEx = value.ToString("yyyyMMdd", CultureInfo.InvariantCulture); }
         }
     }
 }
