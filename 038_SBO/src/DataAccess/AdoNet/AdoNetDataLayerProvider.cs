@@ -65,7 +65,7 @@ namespace SBO.DataAccess.AdoNet
                     case DataLayerCommandParameterType.DateTime:
                         // Dates are sent as yyyyMMdd strings, so the time of day is dropped. For
                         // example, 2014-03-05 14:30 is sent as "20140305".
-                        dbCommand.Parameters.Add(new SqlParameter(parameter.Name, ((DateTime)parameter.Value).ToString("yyyyMMdd")));
+                        dbCommand.Parameters.Add(new SqlParameter(parameter.Name, ((DateTime)parameter.Value).ToString("yyyyMMdd", CultureInfo.InvariantCulture)));
                         break;
                     default:
                         // An unknown parameter type aborts before the connection is opened.
