@@ -130,9 +130,8 @@ namespace BankOut.Control.Type
                     var colCardNumber = UsrNumber1;
 
                     var colRef = TrsfrRef;
-                    // This adds a single leading zero only when the reference is shorter than 15
-                    // characters. It does not pad the reference to a fixed width.
-                    if (TrsfrRef.Length < 15)
+                    // Leading zeros pad the reference to 15 characters.
+                    while (colRef.Length < 15)
                     {
                         colRef = "0" + colRef;
                     }
