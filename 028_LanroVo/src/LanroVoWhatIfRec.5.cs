@@ -11,7 +11,8 @@ namespace LanroVo
     {
         /// <summary>
         /// Rescales the component lines that follow each template-tree parent on purchase order
-        /// docEntry. Returns false when the PO cannot be loaded or an exception is handled.
+        /// docEntry. Returns false when the PO cannot be loaded, its update fails or an exception is
+        /// handled.
         /// </summary>
         private bool UpdatePoTempCompItems(int docEntry)
         {
@@ -105,7 +106,7 @@ namespace LanroVo
 
                 lRetCode = oDoc.Update();
 
-                return true;
+                return lRetCode == 0;
             }
             catch (Exception ex)
             {
