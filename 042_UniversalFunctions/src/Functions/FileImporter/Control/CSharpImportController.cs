@@ -64,12 +64,12 @@ namespace UniversalFunctions.Functions.FileImporter.Control
                 var referenceList = references.Split(new[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (var reference in referenceList)
                 {
-                    if (File.Exists(reference))
+                    if (File.Exists(reference) || File.Exists(path + @"\" + reference))
                     {
                         var directory = Path.GetDirectoryName(reference);
-                        // A bare file name that exists relative to the working directory is
-                        // pointed at the add-on's own folder instead; for example "My.dll" becomes
-                        // the add-on folder + "\My.dll".
+                        // A bare file name that exists relative to the working directory or in the
+                        // add-on's own folder is pointed at the add-on's folder; for example
+                        // "My.dll" becomes the add-on folder + "\My.dll".
                         if (string.IsNullOrEmpty(directory))
                         {
                             cp.ReferencedAssemblies.Add(path + @"\" + reference);
