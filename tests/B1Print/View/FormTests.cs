@@ -105,5 +105,16 @@ namespace Tests.B1Print
             Run("menu BOY_85_ACCTBAL", "set BOY_85_ACCTBAL BOY_5 C1", "set BOY_85_ACCTBAL BOY_6 C1", "click BOY_85_ACCTBAL BOY_11", "click BOY_85_ACCTBAL BOY_26", "click BOY_85_ACCTBAL BOY_13");
             Assert.Contains("C1", Run("show BOY_95_ABPRE"));
         }
+
+        [Fact]
+        public void AccountBalanceWithOrAndNoPropertyCheckedPreviewsTheCustomers()
+        {
+            Run("close BOY_95_ABPRE", "close BOY_85_ACCTBAL");
+            Run("menu BOY_85_ACCTBAL", "set BOY_85_ACCTBAL BOY_5 C1", "set BOY_85_ACCTBAL BOY_6 C1", "click BOY_85_ACCTBAL BOY_11", "click BOY_85_ACCTBAL BOY_26",
+                "click BOY_85_ACCTBAL BOY_12", "click SBO_85_PROP BOY_3", "click SBO_85_PROP BOY_4", "click SBO_85_PROP BOY_10");
+            var output = Run("click BOY_85_ACCTBAL BOY_13");
+            Run("close BOY_95_ABPRE", "close BOY_85_ACCTBAL");
+            Assert.Contains("opened: BOY_95_ABPRE", output);
+        }
     }
 }
