@@ -100,6 +100,27 @@ namespace Tests.B1Print
         }
 
         [Fact]
+        public void EmailSubjectReplacesEveryDateAndTimeKeyword()
+        {
+            var subject = AddonFixture.Value("SELECT U_BOY_MAIL_SUBJECT FROM [@BOY_85_ACTION] WHERE Code = 'RA-D004'");
+            AddonFixture.Sql("UPDATE [@BOY_85_ACTION] SET U_BOY_MAIL_SUBJECT = 'DateFormat(2024-03-05|dd.MM) DateFormat(2024-04-06|dd.MM) TimeFormat(930|HH:mm)' WHERE Code = 'RA-D004'");
+            try
+            {
+                _addon.Run("menu BOY_85_REFRESH");
+                _addon.Run("open 133 1");
+                var mails = Directory.Exists(B1PrintData.MailFolder) ? Directory.GetFiles(B1PrintData.MailFolder, "*.txt", SearchOption.AllDirectories) : new string[0];
+                _addon.Run("menu 6657");
+                var mail = Directory.GetFiles(B1PrintData.MailFolder, "*.txt", SearchOption.AllDirectories).Except(mails).Single();
+                Assert.Contains("Subject: 05.03 06.04 09:30" + System.Environment.NewLine, File.ReadAllText(mail));
+            }
+            finally
+            {
+                AddonFixture.Sql("UPDATE [@BOY_85_ACTION] SET U_BOY_MAIL_SUBJECT = '" + subject.Replace("'", "''") + "' WHERE Code = 'RA-D004'");
+                _addon.Run("menu BOY_85_REFRESH");
+            }
+        }
+
+        [Fact]
         public void DeliveryLogRecordsEachActionAndShowsIt()
         {
             _addon.Run("open 133 1");
