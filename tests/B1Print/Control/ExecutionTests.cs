@@ -121,6 +121,28 @@ namespace Tests.B1Print
         }
 
         [Fact]
+        public void EmailOfALineIsSentWhenALaterLineCannotLoadItsReport()
+        {
+            AddonFixture.Sql("INSERT INTO [@BOY_85_REP_DEF] (Code, Name, U_BOY_FILE, U_BOY_SOURCE) SELECT 'CR-T02', 'Missing', U_BOY_FILE || '.missing', U_BOY_SOURCE FROM [@BOY_85_REP_DEF] WHERE Code = (SELECT U_BOY_CRYSTAL FROM [@BOY_85_REP_CONFIGL] WHERE U_BOY_EMAIL = 'RA-D004' LIMIT 1)");
+            AddonFixture.Sql("INSERT INTO [@BOY_85_REP_CONFIGL] (DocEntry, LineId, VisOrder, U_BOY_CRYSTAL, U_BOY_EMAIL) SELECT DocEntry, LineId + 100, VisOrder + 100, 'CR-T02', 'RA-D004' FROM [@BOY_85_REP_CONFIGL] WHERE U_BOY_EMAIL = 'RA-D004'");
+            try
+            {
+                _addon.Run("menu BOY_85_REFRESH");
+                _addon.Run("open 133 1");
+                int mails = Files(B1PrintData.MailFolder);
+                _addon.Run("menu 6657");
+                Assert.True(Files(B1PrintData.MailFolder) > mails);
+            }
+            finally
+            {
+                _addon.Run("close BOY_SBO_CRYSTALE");
+                AddonFixture.Sql("DELETE FROM [@BOY_85_REP_CONFIGL] WHERE U_BOY_CRYSTAL = 'CR-T02'");
+                AddonFixture.Sql("DELETE FROM [@BOY_85_REP_DEF] WHERE Code = 'CR-T02'");
+                _addon.Run("menu BOY_85_REFRESH");
+            }
+        }
+
+        [Fact]
         public void DeliveryLogRecordsEachActionAndShowsIt()
         {
             _addon.Run("open 133 1");
