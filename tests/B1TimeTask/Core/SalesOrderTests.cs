@@ -38,6 +38,22 @@ namespace Tests.B1TimeTask
         }
 
         [Fact]
+        public void LinkToTaskMultiKeepsFractionalBudgetHours()
+        {
+            var order = Order("O", "NULL");
+            _addon.Run("open 139 " + order);
+            _addon.Run("rightclick 139");
+            _addon.Run("menu BOY_38_ORDER_LINE_ADDM");
+            _addon.Run("set BOY_38_LTTM BOY_G1 0 BOY_DT1c Y");
+            _addon.Run("set BOY_38_LTTM BOY_G1 0 BOY_DT1h 1");
+            _addon.Run("set BOY_38_LTTM BOY_G1 0 BOY_DT1g 2.5");
+            _addon.Run("answer 1");
+            _addon.Run("click BOY_38_LTTM BOY_BT1");
+
+            Assert.Equal("2.5", AddonFixture.Value("SELECT U_BOY_HOURS FROM [@BOY_38_TASK] WHERE DocEntry = (SELECT U_BOY_38_TASK_ID FROM RDR1 WHERE DocEntry = " + order + ")"));
+        }
+
+        [Fact]
         public void LinkToTaskOnALineOfAnOrderWithoutTasksAddsANewTaskForTheLine()
         {
             var order = Order("O", "NULL");
