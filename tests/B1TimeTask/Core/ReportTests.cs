@@ -27,6 +27,21 @@ namespace Tests.B1TimeTask
         }
 
         [Fact]
+        public void MyRegistrationsFiltersByTheTaskChosenByItsNumber()
+        {
+            var task = TimeTaskData.Task(_addon, "Numbered", "C3");
+            AddonFixture.Sql("UPDATE [@BOY_38_TASK] SET DocNum = " + (task + 500) + " WHERE DocEntry = " + task);
+            TimeTaskData.Registration(task, 2.5);
+            _addon.Run("menu BOY_38_REMYREG");
+            _addon.Run("select BOY_38_RMYREG BOY_09 \"\"");
+            _addon.Run("select BOY_38_RMYREG BOY_08 \"\"");
+            // The client stand-in picks the chosen record by its key, DocEntry.
+            _addon.Run("set BOY_38_RMYREG BOY_10 " + task);
+
+            Assert.Contains("| " + task + " | Numbered | C3 |  | 2.5 | 2.5 | N |", _addon.Run("show BOY_38_RMYREG"));
+        }
+
+        [Fact]
         public void TasksOverviewFiltersByBillingType()
         {
             var task = TimeTaskData.Task(_addon, "Free", "C3", 3);
