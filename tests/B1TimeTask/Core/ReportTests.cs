@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Tests.B1TimeTask
@@ -39,6 +40,16 @@ namespace Tests.B1TimeTask
             _addon.Run("set BOY_38_RMYREG BOY_10 " + task);
 
             Assert.Contains("| " + task + " | Numbered | C3 |  | 2.5 | 2.5 | N |", _addon.Run("show BOY_38_RMYREG"));
+        }
+
+        [Fact]
+        public void MyTasksShowsTheRemainingAllocatedHours()
+        {
+            var task = TimeTaskData.Task(_addon, "Remaining", "C3");
+            TimeTaskData.Registration(task, 1.5);
+            _addon.Run("menu BOY_38_REMYTASK");
+
+            Assert.Contains("| 10 | 1.5 | 8.5 |", _addon.Run("show BOY_38_RMYTAKS").Split('\n').First(l => l.Contains("| " + task + " | C3 | Gamma |")));
         }
 
         [Fact]
