@@ -50,6 +50,18 @@ namespace Tests.B1DocumentManager
         }
 
         [Fact]
+        public void ASlashInThePartnersNameStaysInItsOneFolder()
+        {
+            AddonFixture.Sql("INSERT OR IGNORE INTO OCRD (CardCode, CardName, CardType, frozenFor, validFor) VALUES ('C3', 'Firma A/S', 'C', 'N', 'N')");
+            _addon.Run("open 134 C3");
+            AddonFixture.RightClickAndChoose("", "BOY_95_05", "134");
+            _addon.Run("set BOY_ATTACH BOY_7 \"" + DocumentData.SourceFile("note.txt") + "\"");
+            _addon.Run("click BOY_ATTACH 1");
+
+            Assert.Equal(new[] { "C3 - Firma A-S/note.txt" }, DocumentData.Files(DocumentData.BpRoot));
+        }
+
+        [Fact]
         public void TemplateIsCopiedIntoTheChosenCategoryFolder()
         {
             var template = DocumentData.SourceFile("manual.dotx", "template");
