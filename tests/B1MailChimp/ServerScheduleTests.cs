@@ -1,4 +1,6 @@
+using System.Linq;
 using Shared.Control;
+using Shared.Model;
 using Xunit;
 
 namespace Tests.B1MailChimp
@@ -39,6 +41,25 @@ namespace Tests.B1MailChimp
             _addon.Run("click BOY_18_CONF BOY_14");
             _addon.Run("click BOY_18_CONF 1");
             Assert.Empty(ScheduleController.GetSchedules());
+        }
+
+        [Fact]
+        public void ServerScheduleRunsOnceADayAtTheRunTime()
+        {
+            SqlServer.EnterCredentials();
+            SqlServer.RegisterCompany();
+            _addon.Run("menu BOY_18_CONFIG");
+            _addon.Run("click BOY_18_CONF BOY_14");
+            _addon.Run("set BOY_18_CONF BOY_07 4");
+            _addon.Run("set BOY_18_CONF BOY_08 15");
+            _addon.Run("set BOY_18_CONF BOY_10 error@example.com");
+            _addon.Run("click BOY_18_CONF 1");
+
+            var schedule = ScheduleController.GetSchedules().Single();
+            Assert.Equal(RecuringTypeEnum.Daily, schedule.RecuringType);
+            Assert.Equal("04:15", schedule.StartDate.ToString("HH:mm"));
+            _addon.Run("click BOY_18_CONF BOY_14");
+            _addon.Run("click BOY_18_CONF 1");
         }
     }
 }
