@@ -37,6 +37,7 @@ namespace Tests.AccountBalance
         [InlineData("BOY_62", "4")]   // address size 5-18
         [InlineData("BOY_64", "13")]  // header info size 5-12
         [InlineData("BOY_80", "100")] // lines from top 1-99
+        [InlineData("BOY_62", "abc")] // not a whole number
         public void SizesOutsideTheirRangeAreRefused(string item, string value)
         {
             _addon.Run("menu BOY_10_KONFIG");
