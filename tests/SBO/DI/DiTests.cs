@@ -97,6 +97,27 @@ namespace Tests.SboDi
         }
 
         [Fact]
+        public void RemovedTableIsCreatedAgainInTheSameSession()
+        {
+            var tableName = "BOY_R" + NewCode();
+            var changed = false;
+            UserDefinedTables.Add(tableName, "Remove test", BoUTBTableType.bott_NoObject, ref changed);
+
+            changed = false;
+            UserDefinedTables.Remove(tableName, ref changed);
+            Assert.True(changed);
+            Assert.False(UserDefinedTables.ExistTable(tableName));
+
+            changed = false;
+            UserDefinedTables.Add(tableName, "Remove test", BoUTBTableType.bott_NoObject, ref changed);
+            Assert.True(changed);
+            var row = new B1UserTable(tableName);
+            row.Code = "A";
+            row.Name = "Again";
+            Assert.True(row.Add());
+        }
+
+        [Fact]
         public void DataLayerMapsAnAttributedClassAndReadsTypedCommands()
         {
             var code = NewCode();
