@@ -97,6 +97,22 @@ namespace Tests.SboDi
         }
 
         [Fact]
+        public void AutoCodeWithNamesFollowsTheNumericCodesWhenNoNameIsNumeric()
+        {
+            var tableName = "BOY_N" + NewCode();
+            var changed = false;
+            UserDefinedTables.Add(tableName, "Auto code test", BoUTBTableType.bott_NoObject, ref changed);
+            var first = new B1UserTable(tableName);
+            first.Code = "00000007";
+            first.Name = "First row";
+            Assert.True(first.Add());
+
+            string code;
+            Assert.True(new B1UserTable(tableName).AddWithAutoCode(true, out code));
+            Assert.Equal("00000008", code);
+        }
+
+        [Fact]
         public void RemovedTableIsCreatedAgainInTheSameSession()
         {
             var tableName = "BOY_R" + NewCode();
