@@ -113,6 +113,21 @@ namespace Tests.SboDi
         }
 
         [Fact]
+        public void FieldOfAUserTableNamedWithoutItsPrefixIsRemoved()
+        {
+            var tableName = "BOY_F" + NewCode();
+            var changed = false;
+            UserDefinedTables.Add(tableName, "Remove test", BoUTBTableType.bott_NoObject, ref changed);
+            UserDefinedFields.AddAlphaRegular(tableName, "BOY_F", "Field", 20, ref changed);
+
+            changed = false;
+            UserDefinedFields.Remove(tableName, "BOY_F", ref changed);
+            Assert.True(changed);
+            UserDefinedFields.ClearCache();
+            Assert.False(UserDefinedFields.ExistField(tableName, "BOY_F"));
+        }
+
+        [Fact]
         public void RemovedTableIsCreatedAgainInTheSameSession()
         {
             var tableName = "BOY_R" + NewCode();
