@@ -149,6 +149,27 @@ namespace Tests.SboDi
         }
 
         [Fact]
+        public void RecordsetRowsEnumeratedTwiceYieldTheSameRows()
+        {
+            var tableName = "BOY_E" + NewCode();
+            var changed = false;
+            UserDefinedTables.Add(tableName, "Enumerator test", BoUTBTableType.bott_NoObject, ref changed);
+            foreach (var code in new[] { "A", "B", "C" })
+            {
+                var row = new B1UserTable(tableName);
+                row.Code = code;
+                row.Name = "Row " + code;
+                Assert.True(row.Add());
+            }
+
+            var rs = new B1Recordset("SELECT Code FROM [@" + tableName + "] ORDER BY Code");
+            var first = rs.Rows.Select(r => r.GetValueAsString("Code")).ToList();
+            var second = rs.Rows.Select(r => r.GetValueAsString("Code")).ToList();
+            Assert.Equal(new[] { "A", "B", "C" }, first);
+            Assert.Equal(first, second);
+        }
+
+        [Fact]
         public void DataLayerMapsAnAttributedClassAndReadsTypedCommands()
         {
             var code = NewCode();
