@@ -58,6 +58,13 @@ namespace Tests.BankOut
         }
 
         [Fact]
+        public void DanskeBankPadsThePaymentSlipReferenceTo15Characters()
+        {
+            var lines = Write(560, "DBO", false, "I:DBO_INB:80:DKK:0");
+            Assert.EndsWith(",\"71\",\"000000000REF561\"", lines[0]);
+        }
+
+        [Fact]
         public void NordeaWritesFixedWidthRecords()
         {
             var lines = Write(520, "UNI", false, "K:UNI_KTO:1234.5:DKK:0", "I:UNI_INB:80:DKK:0");
