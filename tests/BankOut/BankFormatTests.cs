@@ -75,6 +75,13 @@ namespace Tests.BankOut
         }
 
         [Fact]
+        public void JyskeBankPadsThePaymentSlipReferenceTo15Characters()
+        {
+            Write(570, "JBD", false, "K:JBD_KTO:10:DKK:0", "I:JBD_INB:80:DKK:0");
+            Assert.Contains("71" + "12345678" + "000000000REF572", File.ReadAllText(Path.Combine(AddonFixture.Folder, "JBD570.txt_INB.dat")));
+        }
+
+        [Fact]
         public void JyskeBankWritesItsDataFileBesideItsDefinition()
         {
             var lines = Write(530, "JBD", false, "K:JBD_KTO:1234.5:DKK:0");
