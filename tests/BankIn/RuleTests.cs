@@ -16,12 +16,12 @@ namespace Tests.BankIn
             Bank.Seed();
         }
 
-        private string Config(string code, string type, string content)
+        private string Config(string code, string type, string content, int cardCodeStart = -1)
         {
             var file = Path.Combine(AddonFixture.Folder, code + ".txt");
             File.WriteAllText(file, content);
             AddonFixture.Sql("INSERT INTO [@BOY_BANK_CONFIG] (Code, Name, U_BOY_FILE, U_BOY_CCS, U_BOY_CCML, U_BOY_INS, U_BOY_INML, U_BOY_ACCT, U_BOY_TYPE, U_BOY_DEF) " +
-                             "VALUES ('" + code + "', '" + code + "', '" + file + "', -1, -1, 4, 3, '5820', '" + type + "', 'N')");
+                             "VALUES ('" + code + "', '" + code + "', '" + file + "', " + cardCodeStart + ", 2, 4, 3, '5820', '" + type + "', 'N')");
             return code;
         }
 
@@ -43,6 +43,15 @@ namespace Tests.BankIn
             }
             var unknown = Assert.Throws<Exception>(() => new FileHandler(Config("ODD", "MT940", "x")).GetBankLines());
             Assert.Equal("Unknown format", unknown.Message);
+        }
+
+        [Fact]
+        public void CustomerCodeNotFoundInAShortTextLeavesTheLineWithoutCustomer()
+        {
+            AddonFixture.Sql("INSERT INTO OINV (DocEntry, DocNum, CardCode, DocTotal, PaidSum, DocStatus) VALUES (821, 821, 'C1', 100, 0, 'O')");
+            var lines = new FileHandler(Config("CSVC", "DB_CSV", "Dato,x,x,Tekst,x,Beløb,Øre\n\"05-03-2024\",\"x\",\"x\",\"FIK821C9\",\"x\",\"100\",\"00\"\n" +
+                                                                  "\"06-03-2024\",\"x\",\"x\",\"FIK821C1\",\"x\",\"100\",\"00\"\n", 7)).GetBankLines();
+            Assert.Equal(new[] { "821||False", "821|C1|True" }, lines.Select(l => l.DocNum + "|" + l.CardCode + "|" + l.Valid));
         }
 
         [Fact]
