@@ -74,6 +74,21 @@ namespace Tests.Toolbox
         }
 
         [Fact]
+        public void DiscardedPaymentTermsChangeLeavesTheSalesOrdersOnTheNextSave()
+        {
+            AddonFixture.Sql("INSERT INTO OCRD (CardCode, CardName, CardType, Country, GroupNum, E_Mail, IntrntSite, U_BOY_TB_0) VALUES ('PT1', 'Beta ApS', 'C', 'DK', 1, '', '', 'N')");
+            AddonFixture.Sql("INSERT INTO ORDR (DocEntry, DocNum, CardCode, GroupNum, DocStatus) VALUES (11, 11, 'PT1', 2, 'O')");
+            Configure("1:BOY_49");
+            _addon.Open("134", "PT1");
+            _addon.Do("select 134 75 2");
+            _addon.Close("134");
+            _addon.Open("134", "PT1");
+            Assert.DoesNotContain("Payment term has changed", _addon.Do("click 134 1"));
+            Assert.Equal("2", AddonFixture.Value("SELECT GroupNum FROM ORDR WHERE DocEntry = 11"));
+            _addon.Close("134");
+        }
+
+        [Fact]
         public void PartnerFormShowsTheCountryFlag()
         {
             Configure("1:BOY_41");
