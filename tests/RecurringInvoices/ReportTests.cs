@@ -70,8 +70,9 @@ namespace Tests.RecurringInvoices
             _addon.Run("click BOY_ABON_HISTORY BOY_12");
             var form = _addon.Run("show BOY_ABON_HISTORY");
 
-            Assert.Contains("BOY_13 grid rows=2\n", form);
+            Assert.Contains("BOY_13 grid rows=3\n", form);
             Assert.Contains("0 | 20230501 | 40 | 9001 | C200 | Beta ApS | 250 | N\n", form);
+            Assert.Contains("2 | 20230701 | 40 | 0 | C200 | Beta ApS | 0 | Y\n", form);
             Assert.Contains("BOY_17 edit (disabled) = \"375\"", form);
         }
     }
