@@ -35,6 +35,34 @@ namespace Tests.FunctionButtons
         }
 
         [Fact]
+        public void UpgradeConvertsAnOldRowWithoutCreationDate()
+        {
+            var slots = string.Concat(Enumerable.Range(1, 10).SelectMany(i => new[] { "", "O", "T", "S", "F", "G", "C", "I", "M", "U" }.Select(s => $", U_BOY_K{i}{s} NVARCHAR")));
+            if (AddonFixture.Value("SELECT COUNT(*) FROM sqlite_master WHERE name = '@BOY_BUTTONS'") != "0") AddonFixture.Sql("DROP TABLE [@BOY_BUTTONS]");
+            AddonFixture.Sql("DELETE FROM OUTB WHERE TableName = 'BOY_BUTTONS'");
+            AddonFixture.Sql("CREATE TABLE [@BOY_BUTTONS] (Code NVARCHAR, Name NVARCHAR, U_BOY_FTEX NVARCHAR, U_BOY_WDT INT, U_BOY_HGT INT, U_BOY_BWDT INT, U_BOY_ISAC NVARCHAR, U_BOY_USR NVARCHAR, U_BOY_USRS INT, U_BOY_DCR NVARCHAR" + slots + ")");
+            AddonFixture.Sql("INSERT INTO OUTB (TableName, Descr, TblNum, ObjectType) VALUES ('BOY_BUTTONS', 'Buttons', 99, 0)");
+            try
+            {
+                AddonFixture.Sql("INSERT INTO [@BOY_BUTTONS] (Code, Name, U_BOY_FTEX, U_BOY_ISAC, U_BOY_USR, U_BOY_USRS, U_BOY_DCR, U_BOY_K1, U_BOY_K1F) " +
+                                 "VALUES ('151', '151', '151', 'Y', '', 1, NULL, 'Order', '002')");
+                SBO.DI.Metadata.UserDefinedTables.ClearCache();
+                var changed = false;
+
+                new global::FunctionButtons.Module(SBO.QuariFen.Addon.AddonData).EventUpgrade(new Version(5, 9, 0, 0), new Version(6, 0, 0, 0), ref changed);
+
+                Assert.Equal("Order|002", string.Join("|", AddonFixture.Rows(
+                    "SELECT T1.U_BOY_K, T1.U_BOY_KF FROM [@BOY_BUTTONS_EX] T0 JOIN [@BOY_BUTTONSL] T1 ON T1.Code = T0.Code WHERE T0.U_BOY_FTEX = '151' AND T1.U_KUID = 'BOY_99_1'")));
+            }
+            finally
+            {
+                if (AddonFixture.Value("SELECT COUNT(*) FROM sqlite_master WHERE name = '@BOY_BUTTONS'") != "0") AddonFixture.Sql("DROP TABLE [@BOY_BUTTONS]");
+                AddonFixture.Sql("DELETE FROM OUTB WHERE TableName = 'BOY_BUTTONS'");
+                SBO.DI.Metadata.UserDefinedTables.ClearCache();
+            }
+        }
+
+        [Fact]
         public void FeedbackCountsTheButtonsOfEachFunction()
         {
             Configure("65", "", "1", "Activity|041", "Call|039", "Activity 2|041");
