@@ -208,6 +208,32 @@ namespace Tests.LanroVo
         }
 
         [Fact]
+        public void WhatIfQuantitiesFollowTheBillOfMaterialsHeaderQuantities()
+        {
+            // R is made two at a time from 2 S; S two at a time from 4 T.
+            _f.Sql("INSERT INTO OITM (ItemCode, ItemName, ItmsGrpCod, InvntItem, PrcrmntMtd, Phantom, LeadTime, MinOrdrQty, OrdrMulti, TreeType) VALUES " +
+                   "('R', 'Rack', 100, 'Y', 'M', 'N', 0, 0, 0, 'P'), ('S', 'Shelf', 100, 'Y', 'M', 'N', 0, 0, 0, 'P'), ('T', 'Tube', 100, 'Y', 'B', 'N', 0, 0, 0, 'N')");
+            _f.Sql("INSERT INTO OITT (Code, TreeType, Qauntity, ToWH) VALUES ('R', 'P', 2, '01'), ('S', 'P', 2, '01')");
+            _f.Sql("INSERT INTO ITT1 (Father, ChildNum, Code, Quantity, Warehouse) VALUES ('R', 0, 'S', 2, '01'), ('S', 0, 'T', 4, '01')");
+            Client.Execute("menu CALRALOR_MATLPLAN_WHAT_IF");
+            var form = _f.Form("CALRALOR_MatlPlanWhatIf");
+            try
+            {
+                Client.Execute("set " + form.UniqueID + " txtItemCd R");
+                Client.Execute("set " + form.UniqueID + " txtQty 3");
+                Client.Execute("click " + form.UniqueID + " Refresh");
+                var table = form.DataSources.DataTables.Item("OrdRec");
+                var required = Enumerable.Range(0, table.Rows.Count).Select(i => table.GetValue("ItemCode", i) + "|" + Convert.ToDouble(table.GetValue("QtyReq", i), System.Globalization.CultureInfo.InvariantCulture).ToString(System.Globalization.CultureInfo.InvariantCulture));
+                Assert.Equal(new[] { "R|3", "S|3", "T|6" }, required.ToArray());
+            }
+            finally
+            {
+                Client.Execute("close " + form.UniqueID);
+                _f.Sql("DELETE FROM ITT1 WHERE Father IN ('R', 'S'); DELETE FROM OITT WHERE Code IN ('R', 'S'); DELETE FROM OITM WHERE ItemCode IN ('R', 'S', 'T')");
+            }
+        }
+
+        [Fact]
         public void ScheduleBoardsOpenFromThePlanningMenuOnceEach()
         {
             Client.Execute("menu CALRALOR_SOSCHBOARD");
