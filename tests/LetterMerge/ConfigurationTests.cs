@@ -55,5 +55,24 @@ namespace Tests.LetterMerge
             Assert.Contains("An file description is required", Run("click BOY_20_LMC 1"));
             Run("close BOY_20_LMC");
         }
+
+        [Fact]
+        public void ATemplateRemovedMeanwhileLeavesTheOtherTemplatesAsTheyAre()
+        {
+            Run("menu BOY_20_01");
+            AddonFixture.Sql("DELETE FROM [@BOY_20_BFCFG] WHERE Code = 'T2'");
+            try
+            {
+                Run("set BOY_20_LMC BOY_01 3 C5 Notes");
+                Run("click BOY_20_LMC 1");
+                Assert.Equal(new[] { "T1|Letter|" + Template, "T3|Notes|" + TextFile }, AddonFixture.Rows("SELECT Code, U_BOY_DESC, U_BOY_PATH FROM [@BOY_20_BFCFG] WHERE Code IN ('T1', 'T3') ORDER BY Code"));
+            }
+            finally
+            {
+                Run("close BOY_20_LMC");
+                AddonFixture.Sql("INSERT INTO [@BOY_20_BFCFG] (Code, Name, U_BOY_PATH, U_BOY_DESC, U_BOY_DEFA) VALUES ('T2', 'T2', '/nowhere/a.doc', 'Gone', 'N')");
+                global::LetterMerge.Control.ConfigurationFileController.RefreshCache();
+            }
+        }
     }
 }
