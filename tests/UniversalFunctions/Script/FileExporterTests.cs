@@ -161,6 +161,19 @@ namespace Tests.UniversalFunctions.Script
         }
 
         [Fact]
+        public void AFailedBatchRunKeepsTheFileOfAnEarlierRun()
+        {
+            _addon.Sql("INSERT INTO ORDR (DocEntry, DocNum) VALUES (801, 91)");
+            var code = Exporter("@DOCNUM", ConfigurationFileExporterType.Batch, fe => fe.BodyDataSql = "SELECT DocNum FROM ORDR WHERE DocEntry = Dockey@");
+            Assert.True(Export(code, "801").Single().Success);
+
+            // the second run's key has no order, so its template fails
+            Assert.False(Export(code, "801", "802").Single().Success);
+
+            Assert.Equal("91\n", File.ReadAllText(Path.Combine(_addon.Folder, "export-801.txt")));
+        }
+
+        [Fact]
         public void AnUnknownTemplateKeyFailsTheExportBeforeAnythingIsWritten()
         {
             _addon.Sql("INSERT INTO ORDR (DocEntry, DocNum) VALUES (701, 81)");
