@@ -178,6 +178,17 @@ namespace Tests.UniversalFunctions
         }
 
         [Fact]
+        public void MustHaveValueBlocksAnEmptyDate()
+        {
+            var code = _addon.Add(1, c => c.MustHaveSpecificValue.Lines.Add(new ConfigurationMustHaveSpecificValueLine("12", "", "Due date", false, "", "", SBO.Businesslogic.DynamicItemDataFormatType.Date)));
+            _addon.Run("menu 2050");
+            bool bubbleEvent;
+            var shown = Execute(B1Form.ActiveForm, code, out bubbleEvent);
+            Assert.False(bubbleEvent, shown);
+            Assert.Contains("[status Error] The following fields must have values:  Due date", shown);
+        }
+
+        [Fact]
         public void MustHaveValueChecksTheTypedLinesOfADocument()
         {
             var code = _addon.Add(1, c => c.MustHaveSpecificValue.Lines.Add(new ConfigurationMustHaveSpecificValueLine("38", "31", "Project", true, "", "", SBO.Businesslogic.DynamicItemDataFormatType.String)));
