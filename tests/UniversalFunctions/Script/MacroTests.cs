@@ -88,5 +88,14 @@ namespace Tests.UniversalFunctions.Script
             Assert.Contains("[Macro Command: Panelevel(x)]", shown);
             Assert.Equal("first", B1Form.ActiveForm.Items["7"].ItemValue);
         }
+
+        [Fact]
+        public void AFailingCommandAfterFreezeLeavesTheFormUnfrozen()
+        {
+            var shown = RunOnForm("Freeze();\nPanelevel(x);\nUnFreeze();");
+
+            Assert.Contains("[Macro Command: Panelevel(x)]", shown);
+            Assert.False(((SAPbouiCOM.Form)B1Form.ActiveForm.InnerForm).Frozen);
+        }
     }
 }
