@@ -57,7 +57,7 @@ namespace NorbeTo.View
         private NumericUpDown B1upVersionBuild;
         private NumericUpDown B1upVersionMinor;
         private NumericUpDown B1upVersionMajor;
-        private Label fsdfsd;
+        private Label label21;
         private Label gdff;
         private Label gcvcv;
         private Label gfs;
@@ -113,7 +113,7 @@ namespace NorbeTo.View
             B1upVersionBuild = new NumericUpDown();
             B1upVersionMinor = new NumericUpDown();
             B1upVersionMajor = new NumericUpDown();
-            fsdfsd = new Label();
+            label21 = new Label();
             gdff = new Label();
             gcvcv = new Label();
             gfs = new Label();
@@ -246,7 +246,7 @@ namespace NorbeTo.View
             groupBox2.Controls.Add(B1upVersionBuild);
             groupBox2.Controls.Add(B1upVersionMinor);
             groupBox2.Controls.Add(B1upVersionMajor);
-            groupBox2.Controls.Add(fsdfsd);
+            groupBox2.Controls.Add(label21);
             groupBox2.Controls.Add(gdff);
             groupBox2.Controls.Add(gcvcv);
             groupBox2.Controls.Add(gfs);
@@ -307,12 +307,12 @@ namespace NorbeTo.View
             B1upVersionMajor.Size = new Size(41, 20);
             B1upVersionMajor.TabIndex = 31;
 
-            fsdfsd.AutoSize = true;
-            fsdfsd.Location = new Point(402, 192);
-            fsdfsd.Name = "fsdfsd";
-            fsdfsd.Size = new Size(51, 13);
-            fsdfsd.TabIndex = 30;
-            fsdfsd.Text = "Revision:";
+            label21.AutoSize = true;
+            label21.Location = new Point(402, 192);
+            label21.Name = "label21";
+            label21.Size = new Size(51, 13);
+            label21.TabIndex = 30;
+            label21.Text = "Revision:";
 
             gdff.AutoSize = true;
             gdff.Location = new Point(310, 192);
