@@ -133,14 +133,14 @@ namespace UniversalFunctions.View
                             }
 
                             // Panel 7 is the Crystal Report panel. It needs a report file, a save
-                            // path when the standard printer is used, and at least one of print,
-                            // preview or save-to-file.
+                            // path when the report is to be saved, and at least one of save,
+                            // preview or print.
                             if (eventForm.PaneLevel == 7)
                             {
                                 var crystalReportPath = eventForm.EditTexts["BOY_59"].GetDataSourceValueAsString();
-                                var useStandardPrinter = eventForm.CheckBoxes["BOY_69"].GetDataSourceValueAsString() == "Y";
+                                var saveReport = eventForm.CheckBoxes["BOY_69"].GetDataSourceValueAsString() == "Y";
                                 var usePrintPreview = eventForm.CheckBoxes["BOY_68"].GetDataSourceValueAsString() == "Y";
-                                var saveToFile = eventForm.CheckBoxes["BOY_70"].GetDataSourceValueAsString() == "Y";
+                                var printReport = eventForm.CheckBoxes["BOY_70"].GetDataSourceValueAsString() == "Y";
                                 var saveReportAsFilePath = eventForm.EditTexts["BOY_60"].GetDataSourceValueAsString();
 
                                 if (crystalReportPath == string.Empty)
@@ -149,15 +149,15 @@ namespace UniversalFunctions.View
                                     pVal.BubbleEvent = false;
                                     return;
                                 }
-                                // Checking the standard-printer box makes the save path (BOY_60)
-                                // mandatory, even when save-to-file is off.
-                                if (useStandardPrinter && saveReportAsFilePath == string.Empty)
+                                // Checking the save-report box makes the save path (BOY_60)
+                                // mandatory.
+                                if (saveReport && saveReportAsFilePath == string.Empty)
                                 {
                                     Notification.StatusbarError(Translation.NoCrystalReportSaveFileWasChosen);
                                     pVal.BubbleEvent = false;
                                     return;
                                 }
-                                if (!useStandardPrinter && !usePrintPreview && !saveToFile)
+                                if (!saveReport && !usePrintPreview && !printReport)
                                 {
                                     Notification.StatusbarError(Translation.ACrystalReportMustTakeAtLeastOneAction);
                                     pVal.BubbleEvent = false;
