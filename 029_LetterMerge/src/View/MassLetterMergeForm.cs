@@ -35,8 +35,8 @@ namespace LetterMerge.View
 
         /// <summary>
         /// Handles this form type only. Branches are exclusive, so one event triggers at most one
-        /// action. The SaveAsActivity handler runs before the action, so Checked is the state
-        /// before the click and the controls follow the old value.
+        /// action. The SaveAsActivity handler runs before the item-pressed action, but the box has
+        /// already flipped during the click, so Checked is the new state and the controls follow it.
         /// </summary>
         public override void EventItem(B1ItemEvent pVal, B1Form eventForm)
         {

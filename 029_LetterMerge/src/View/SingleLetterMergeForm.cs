@@ -230,8 +230,9 @@ namespace LetterMerge.View
                     return;
                 }
 
-                // This reacts before the click is applied, so Checked still holds the state from
-                // before the toggle. That is the reverse of the state the user is moving to.
+                // The box flips between the click's before and after events, so by the time item
+                // pressed arrives, even before its action, Checked already holds the new state. The
+                // activity controls follow the state the user is moving to.
                 if (pVal.EventType == BoEventTypes.et_ITEM_PRESSED && pVal.ItemUID == Checkbox.SaveAsActivity && pVal.BeforeAction)
                 {
                     DisableActivityControls(eventForm, eventForm.CheckBoxes[Checkbox.SaveAsActivity].Checked);
