@@ -186,7 +186,7 @@ namespace SBO.DI.BusinessObjectGenerators.Common
     private void BackgroundWorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
       var result = e.Error != null
-        ? new List<DatabaseOperationResult> { new DatabaseOperationResult(DatabaseOperationResultType.Failure, e.Error.Message, e.Error, (IB1BusinessObject)null) }
+        ? new List<DatabaseOperationResult> { new DatabaseOperationResult(DatabaseOperationResultType.Failure, e.Error.Message, e.Error, null) }
         : (IEnumerable<DatabaseOperationResult>)e.Result;
       DoRunAsyncCompleted(new DatabaseOperationCompletedNotificationEventArgs(result));
     }
