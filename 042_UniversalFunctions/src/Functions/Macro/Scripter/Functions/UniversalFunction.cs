@@ -74,11 +74,10 @@ namespace UniversalFunctions.Functions.Macro.Scripter.Functions
 				{
 					Match m = matchs[i];
 					Group grp = m.Groups["store"];
-					string g = grp.Value;
 
 					// The store key has its '@' removed and is upper-cased, so "@store1" and
 					// "@STORE1" read the same value.
-					valueToCheck = valueToCheck.Substring(0, grp.Index) + DataStore.GetValue(g.Replace("@", string.Empty).ToUpperInvariant()) + valueToCheck.Substring(grp.Index + grp.Length);
+					valueToCheck = valueToCheck.Substring(0, grp.Index) + DataStore.GetValue(grp.Value.Replace("@", string.Empty).ToUpperInvariant()) + valueToCheck.Substring(grp.Index + grp.Length);
 				}
 			}
 
