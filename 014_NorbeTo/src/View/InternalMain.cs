@@ -43,7 +43,7 @@ namespace NorbeTo.View
         private Label label5;
         private TextBox TbPluginIdentifier;
         private Label label4;
-        private Label cara;
+        private Label label16;
         private Label label15;
         private Label label14;
         private Label label13;
@@ -58,9 +58,9 @@ namespace NorbeTo.View
         private NumericUpDown B1upVersionMinor;
         private NumericUpDown B1upVersionMajor;
         private Label label21;
-        private Label gdff;
-        private Label gcvcv;
-        private Label gfs;
+        private Label label20;
+        private Label label19;
+        private Label label18;
         private Label label17;
         private GroupBox groupBox4;
         private Label label22;
@@ -114,15 +114,15 @@ namespace NorbeTo.View
             B1upVersionMinor = new NumericUpDown();
             B1upVersionMajor = new NumericUpDown();
             label21 = new Label();
-            gdff = new Label();
-            gcvcv = new Label();
-            gfs = new Label();
+            label20 = new Label();
+            label19 = new Label();
+            label18 = new Label();
             label17 = new Label();
             PVersionRevision = new NumericUpDown();
             PVersionBuild = new NumericUpDown();
             PVersionMinor = new NumericUpDown();
             PVersionMajor = new NumericUpDown();
-            cara = new Label();
+            label16 = new Label();
             label15 = new Label();
             label14 = new Label();
             label13 = new Label();
@@ -247,15 +247,15 @@ namespace NorbeTo.View
             groupBox2.Controls.Add(B1upVersionMinor);
             groupBox2.Controls.Add(B1upVersionMajor);
             groupBox2.Controls.Add(label21);
-            groupBox2.Controls.Add(gdff);
-            groupBox2.Controls.Add(gcvcv);
-            groupBox2.Controls.Add(gfs);
+            groupBox2.Controls.Add(label20);
+            groupBox2.Controls.Add(label19);
+            groupBox2.Controls.Add(label18);
             groupBox2.Controls.Add(label17);
             groupBox2.Controls.Add(PVersionRevision);
             groupBox2.Controls.Add(PVersionBuild);
             groupBox2.Controls.Add(PVersionMinor);
             groupBox2.Controls.Add(PVersionMajor);
-            groupBox2.Controls.Add(cara);
+            groupBox2.Controls.Add(label16);
             groupBox2.Controls.Add(label15);
             groupBox2.Controls.Add(label14);
             groupBox2.Controls.Add(label13);
@@ -314,26 +314,26 @@ namespace NorbeTo.View
             label21.TabIndex = 30;
             label21.Text = "Revision:";
 
-            gdff.AutoSize = true;
-            gdff.Location = new Point(310, 192);
-            gdff.Name = "gdff";
-            gdff.Size = new Size(33, 13);
-            gdff.TabIndex = 29;
-            gdff.Text = "Build:";
+            label20.AutoSize = true;
+            label20.Location = new Point(310, 192);
+            label20.Name = "label20";
+            label20.Size = new Size(33, 13);
+            label20.TabIndex = 29;
+            label20.Text = "Build:";
 
-            gcvcv.AutoSize = true;
-            gcvcv.Location = new Point(216, 192);
-            gcvcv.Name = "gcvcv";
-            gcvcv.Size = new Size(36, 13);
-            gcvcv.TabIndex = 28;
-            gcvcv.Text = "Minor:";
+            label19.AutoSize = true;
+            label19.Location = new Point(216, 192);
+            label19.Name = "label19";
+            label19.Size = new Size(36, 13);
+            label19.TabIndex = 28;
+            label19.Text = "Minor:";
 
-            gfs.AutoSize = true;
-            gfs.Location = new Point(119, 192);
-            gfs.Name = "gfs";
-            gfs.Size = new Size(36, 13);
-            gfs.TabIndex = 27;
-            gfs.Text = "Major:";
+            label18.AutoSize = true;
+            label18.Location = new Point(119, 192);
+            label18.Name = "label18";
+            label18.Size = new Size(36, 13);
+            label18.TabIndex = 27;
+            label18.Text = "Major:";
 
             label17.AutoSize = true;
             label17.Location = new Point(6, 191);
@@ -362,12 +362,12 @@ namespace NorbeTo.View
             PVersionMajor.Size = new Size(41, 20);
             PVersionMajor.TabIndex = 22;
 
-            cara.AutoSize = true;
-            cara.Location = new Point(402, 165);
-            cara.Name = "cara";
-            cara.Size = new Size(51, 13);
-            cara.TabIndex = 20;
-            cara.Text = "Revision:";
+            label16.AutoSize = true;
+            label16.Location = new Point(402, 165);
+            label16.Name = "label16";
+            label16.Size = new Size(51, 13);
+            label16.TabIndex = 20;
+            label16.Text = "Revision:";
 
             label15.AutoSize = true;
             label15.Location = new Point(310, 165);
