@@ -42,8 +42,7 @@ namespace B1Print.Control
                 // formatting, for example DateFormat(today|yyyy) becomes the current year.
                 if (date.ToUpperInvariant() == "TODAY")
                 {
-                    string value = input.Replace(keyword, DateTime.Now.ToString(format));
-                    input = value;
+                    input = input.Replace(keyword, DateTime.Now.ToString(format));
                     continue;
                 }
 
@@ -52,8 +51,7 @@ namespace B1Print.Control
                     // Only yyyy-MM-dd is accepted, for example DateFormat(2020-03-05|dd.MM) gives
                     // 05.03; any other date throws.
                     DateTime dateTime = DateTime.ParseExact(date, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None);
-                    string value = input.Replace(keyword, dateTime.ToString(format));
-                    input = value;
+                    input = input.Replace(keyword, dateTime.ToString(format));
                     continue;
                 }
                 catch
@@ -82,8 +80,7 @@ namespace B1Print.Control
                 try
                 {
                     DateTime dateTime = DateTime.ParseExact(date, "HHmm", CultureInfo.InvariantCulture, DateTimeStyles.None);
-                    string value = input.Replace(keyword, dateTime.ToString(format, CultureInfo.InvariantCulture));
-                    input = value;
+                    input = input.Replace(keyword, dateTime.ToString(format, CultureInfo.InvariantCulture));
                     continue;
                 }
                 catch
@@ -93,8 +90,7 @@ namespace B1Print.Control
                 try
                 {
                     DateTime dateTime = DateTime.ParseExact(date.PadLeft(4, '0'), "HHmm", CultureInfo.InvariantCulture, DateTimeStyles.None);
-                    string value = input.Replace(keyword, dateTime.ToString(format, CultureInfo.InvariantCulture));
-                    input = value;
+                    input = input.Replace(keyword, dateTime.ToString(format, CultureInfo.InvariantCulture));
                     continue;
                 }
                 catch
@@ -104,8 +100,7 @@ namespace B1Print.Control
                 try
                 {
                     DateTime dateTime = DateTime.ParseExact(date, "HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.None);
-                    string value = input.Replace(keyword, dateTime.ToString(format, CultureInfo.InvariantCulture));
-                    input = value;
+                    input = input.Replace(keyword, dateTime.ToString(format, CultureInfo.InvariantCulture));
                     continue;
                 }
                 catch
@@ -115,8 +110,7 @@ namespace B1Print.Control
                 try
                 {
                     DateTime dateTime = DateTime.ParseExact(date, "H:mm", CultureInfo.InvariantCulture, DateTimeStyles.None);
-                    string value = input.Replace(keyword, dateTime.ToString(format, CultureInfo.InvariantCulture));
-                    input = value;
+                    input = input.Replace(keyword, dateTime.ToString(format, CultureInfo.InvariantCulture));
                     continue;
                 }
                 catch

@@ -129,9 +129,7 @@ namespace BankOut.Control.Type
                     // The transaction type is written as a column of its own, and only type 71
                     // reaches this point.
                     var e18 = string.Format("\"{0}\"", trnsType);
-                    var e21 = trsRef;
-                    while (e21.Length < 15)
-                        e21 = '0' + e21;
+                    var e21 = trsRef.PadLeft(15, '0');
                     var e22 = string.Format("\"{0}\"", e21);
 
                     // This layout has a different number of empty columns than the account

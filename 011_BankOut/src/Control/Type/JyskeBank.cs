@@ -129,12 +129,8 @@ namespace BankOut.Control.Type
 
                     var colCardNumber = UsrNumber1;
 
-                    var colRef = TrsfrRef;
                     // Leading zeros pad the reference to 15 characters.
-                    while (colRef.Length < 15)
-                    {
-                        colRef = "0" + colRef;
-                    }
+                    var colRef = TrsfrRef.PadLeft(15, '0');
 
                     var colBank = Branch + SenderAccount;
 

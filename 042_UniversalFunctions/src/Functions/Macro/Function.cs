@@ -1,5 +1,6 @@
 #region Using Directives
 using System;
+using System.Collections.Generic;
 using SBO.UI;
 using Shared.Control;
 using UniversalFunctions.Control;
@@ -21,7 +22,7 @@ namespace UniversalFunctions.Functions.Macro
         /// Forms frozen by a FREEZE command and not unfrozen yet. The scripter runs each command
         /// in a call of its own, so this outlives one call; a failing command unfreezes them.
         /// </summary>
-        private static readonly System.Collections.Generic.List<B1Form> FrozenForms = new System.Collections.Generic.List<B1Form>();
+        private static readonly List<B1Form> FrozenForms = new List<B1Form>();
 
         #region IFunction Members
 
