@@ -120,5 +120,32 @@ namespace Tests.SboUi
                 form.Close();
             }
         }
+
+        [Fact]
+        public void MatrixSelectionAddsRowsInExtendedModeAndReplacesThemInSingleMode()
+        {
+            var form = DesignForm("BOY_UIT_4");
+            try
+            {
+                var extended = form.Matrixes.Add("MT_EXT", 200, 100, BoMatrixSelect.ms_Extended);
+                var single = form.Matrixes.Add("MT_ONE", 200, 100, BoMatrixSelect.ms_Single);
+                foreach (var matrix in new[] { extended, single })
+                {
+                    matrix.AddRow(3);
+                    matrix.Rows.SelectedRows.Add(1);
+                    matrix.Rows.SelectedRows.Add(3);
+                }
+                Assert.True(extended.IsRowSelected(1) && extended.IsRowSelected(3));
+                Assert.False(single.IsRowSelected(1));
+                Assert.True(single.IsRowSelected(3));
+
+                extended.Rows.SelectedRows.Remove(1);
+                Assert.True(extended.IsRowSelected(3));
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
     }
 }

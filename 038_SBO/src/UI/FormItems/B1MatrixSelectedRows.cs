@@ -28,10 +28,10 @@ namespace SBO.UI.FormItems
       switch (_matrix.SelectionMode)
       {
         case BoMatrixSelect.ms_None:
-        case BoMatrixSelect.ms_Extended:
+        case BoMatrixSelect.ms_Single:
           _matrix.SelectRow(rowIndex, false);
           break;
-        case BoMatrixSelect.ms_Single:
+        case BoMatrixSelect.ms_Extended:
           _matrix.SelectRow(rowIndex, true);
           break;
         default:
@@ -49,10 +49,10 @@ namespace SBO.UI.FormItems
       switch (_matrix.SelectionMode)
       {
         case BoMatrixSelect.ms_None:
-        case BoMatrixSelect.ms_Extended:
+        case BoMatrixSelect.ms_Single:
           _matrix.UnSelectRow(rowIndex, false);
           break;
-        case BoMatrixSelect.ms_Single:
+        case BoMatrixSelect.ms_Extended:
           _matrix.UnSelectRow(rowIndex, true);
           break;
         default:
