@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Drawing;
-using System.Globalization;
 using System.Windows.Forms;
 
 namespace SBO.DI.External.Combobox
@@ -140,11 +139,10 @@ namespace SBO.DI.External.Combobox
             get { return "-999"; }
         }
 
-        public string GetTextFromKey(int key)
+        public string GetTextFromKey(string key)
         {
-            // Keys are stored as strings, so the integer is formatted invariantly; an unknown key
-            // makes the indexer return null and ToString throw.
-            return InnerItem.Values[key.ToString(CultureInfo.InvariantCulture)].ToString();
+            // An unknown key makes the indexer return null and ToString throw.
+            return InnerItem.Values[key].ToString();
         }
     }
 }

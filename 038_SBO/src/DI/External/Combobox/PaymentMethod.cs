@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Collections;
-using System.Globalization;
 using System.Windows.Forms;
 
 namespace SBO.DI.External.Combobox
@@ -145,9 +144,9 @@ namespace SBO.DI.External.Combobox
         /// This reads the static table shared by every instance, not this combo box's items. A key
         /// never added gives a NullReferenceException.
         /// </summary>
-        public string GetTextFromKey(int key)
+        public string GetTextFromKey(string key)
         {
-            return InnerItem.Values[key.ToString(CultureInfo.InvariantCulture)].ToString();
+            return InnerItem.Values[key].ToString();
         }
 
         #region Class-InnerItem

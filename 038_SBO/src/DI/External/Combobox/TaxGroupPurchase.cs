@@ -100,12 +100,9 @@ namespace SBO.DI.External.Combobox
             get { return "-999"; }
         }
 
-        /// <summary>
-        /// The integer key is turned into a string so it matches the string keys stored in Values.
-        /// </summary>
-        public string GetTextFromKey(int key)
+        public string GetTextFromKey(string key)
         {
-            return InnerItem.Values[key.ToString()].ToString();
+            return InnerItem.Values[key].ToString();
         }
 
         public class InnerItem
