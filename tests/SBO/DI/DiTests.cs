@@ -187,5 +187,23 @@ namespace Tests.SboDi
             reader.Close();
             Assert.Contains(code, codes);
         }
+
+        [Fact]
+        public void PickersFilledFromTheDatabaseGiveTheTextOfTheirKeys()
+        {
+            var code = NewCode();
+            B1Recordset.DoQuery("INSERT INTO OCRN (CurrCode, CurrName) VALUES ('Z" + code.Substring(0, 2) + "', 'Zloty " + code + "')");
+            var currency = new SBO.DI.External.Combobox.Currency();
+            currency.Fill(false);
+            Assert.Equal("Zloty " + code, currency.GetTextFromKey("Z" + code.Substring(0, 2)));
+
+            B1Recordset.DoQuery("INSERT INTO OCYC (Code, Name) VALUES ('917', 'Cycle " + code + "')");
+            var cleared = new SBO.DI.External.Combobox.ItemPlanningOrderInterval();
+            var shown = new SBO.DI.External.Combobox.ItemPlanningOrderInterval();
+            cleared.Fill(true);
+            shown.Fill(true);
+            cleared.Clear();
+            Assert.StartsWith("Cycle ", shown.GetTextFromKey(917));
+        }
     }
 }

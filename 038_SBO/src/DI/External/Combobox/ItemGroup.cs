@@ -79,9 +79,6 @@ namespace SBO.DI.External.Combobox
         public void Clear()
         {
             this._comboBox.Items.Clear();
-            // The static lookup table is emptied here as well, which clears it for every ItemGroup
-            // instance, not only this one.
-            InnerItem.Values.Clear();
         }
 
         public InnerItem SelectedItem

@@ -64,9 +64,6 @@ namespace SBO.DI.External.Combobox
         public void Clear()
         {
             _comboBox.Items.Clear();
-            // Values is static and shared by every instance, so this also empties the lookup that
-            // other pickers of this type use.
-            InnerItem.Values.Clear();
         }
 
         public InnerItem SelectedItem
@@ -95,7 +92,7 @@ namespace SBO.DI.External.Combobox
         }
 
         /// <summary>
-        /// The key must have been registered by an InnerItem since the last Clear. For an absent
+        /// The key must have been registered by an InnerItem. For an absent
         /// key the Hashtable indexer yields null, and ToString then throws.
         /// </summary>
         public string GetTextFromKey(int key)

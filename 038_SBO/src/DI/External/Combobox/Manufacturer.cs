@@ -75,8 +75,6 @@ namespace SBO.DI.External.Combobox
 	    public void Clear()
 		{
 			_comboBox.Items.Clear();
-			// This empties the lookup for every Manufacturer control, not just this one.
-			InnerItem.Values.Clear();
 		}
 
 		public InnerItem SelectedItem
@@ -99,7 +97,7 @@ namespace SBO.DI.External.Combobox
 
 	    public string GetTextFromKey(int key)
 	    {
-            // Throws NullReferenceException when the key was never added or after Clear, because
+            // Throws NullReferenceException when the key was never added, because
             // the Hashtable indexer returns null for a missing key.
             return InnerItem.Values[key].ToString();
 	    }
