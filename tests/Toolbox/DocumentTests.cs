@@ -29,6 +29,18 @@ namespace Tests.Toolbox
         }
 
         [Fact]
+        public void JournalRemarkIsWrittenOnADownPayment()
+        {
+            _addon.Configure("3:BOY_43", "set FORM BOY_45 \"[CardCode] [DocNum]\"");
+            _addon.Open("65300");
+            _addon.Do("set 65300 4 10001", "click 65300 1");
+            var docNum = AddonFixture.Value("SELECT DocNum FROM ODPI WHERE CardCode = '10001' ORDER BY DocEntry DESC LIMIT 1");
+            Assert.Equal("10001 " + docNum, AddonFixture.Value("SELECT JrnlMemo FROM ODPI WHERE CardCode = '10001' ORDER BY DocEntry DESC LIMIT 1"));
+            _addon.Configure("3:!BOY_43");
+            _addon.Close("65300");
+        }
+
+        [Fact]
         public void LineSearchFindsTheLineAndEnterGoesToTheLastLine()
         {
             AddonFixture.Sql("INSERT INTO OINV (DocEntry, DocNum, CardCode, DocType) VALUES (71, 71, '10001', 'I')");

@@ -243,6 +243,14 @@ namespace Toolbox.Functions
 				case "143": //Goods Receipt PO
 					doc = SBO.DI.B1BusinessObjects.Documents.Purchase.DeliveryNotes.GetByKey(docEntry);
 					break;
+				case "65300": //A/R Down Payment
+				case "65308":
+					doc = SBO.DI.B1BusinessObjects.Documents.Sales.DownPayment.GetByKey(docEntry);
+					break;
+				case "65301": //A/P Down Payment
+				case "65309":
+					doc = SBO.DI.B1BusinessObjects.Documents.Purchase.DownPayment.GetByKey(docEntry);
+					break;
 			}
 			return doc;
 		}
