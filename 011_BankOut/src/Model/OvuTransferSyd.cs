@@ -14,6 +14,7 @@ namespace BankOut.Model
 			// Every string field starts empty so unset fields are written as "" rather than
 			// failing on null during concatenation.
 			CardCode  = string.Empty;
+			AndreOplysninger = string.Empty;
 			Reserveret  = string.Empty;
 			Blanke  = string.Empty;
 			AndreTrans3  = string.Empty;
@@ -91,6 +92,12 @@ namespace BankOut.Model
 		public string Reserveret { private get; set; }
 
 		public string CardCode { private get; set; }
+
+		/// <summary>
+		/// The second record (charge codes, SWIFT, bank, IBAN) of a transfer kept for merging; it is
+		/// written after the transfer's own record.
+		/// </summary>
+		public string AndreOplysninger { get; set; }
 
 		/// <summary>
 		/// Orders by supplier code, then execution date; the bank writer sorts by this order and
