@@ -104,5 +104,15 @@ namespace Tests.BankOut
             Assert.StartsWith("\"IB030202000005\",\"0001\",\"20240506\",\"0000000123450+\",\"DKK\",\"2\",\"012340000005678\",\"2\",\"4321\",\"0000098765\",\"0\",\"" + "REF551".PadRight(35) + "\",", lines[1]);
             Assert.StartsWith("\"IB999999999999\",\"" + DateTime.Now.ToString("yyyyMMdd") + "\",\"000002\",\"0000000124450+\",", lines[3]);
         }
+
+        [Fact]
+        public void SydbankMergedForeignTransferKeepsItsSecondRecord()
+        {
+            var lines = Write(580, "SYD", true, "U:SYD_OVU:750:EUR:100", "U:SYD_OVU:375:EUR:50");
+            Assert.Equal(4, lines.Length);
+            Assert.StartsWith("\"IB030204000003\",\"0001\",\"20240506\",\"0000000015000+\",", lines[1]);
+            Assert.StartsWith("\"IB030204000003\",\"0002\",\"0\",\"0\",\"BANKDEFF   \",\"" + "Bank AG".PadRight(35) + "\",", lines[2]);
+            Assert.StartsWith("\"IB999999999999\",\"" + DateTime.Now.ToString("yyyyMMdd") + "\",\"000001\",", lines[3]);
+        }
     }
 }

@@ -349,8 +349,11 @@ namespace BankOut.Control.Type
                     {
                         Counter++;
                         writerSyd.WriteLine(ovuTransfer.ToString());
+                    }
 
-                        // Andre oplysninger
+                    // Andre oplysninger: the second record follows its transfer; a merged transfer
+                    // keeps it and has it written after the merged record.
+                    {
                         string koder = "";
                         string koder1 = "";
                         // The cost-sharing text sets the two charge code fields; "Deles" gives
@@ -551,7 +554,10 @@ namespace BankOut.Control.Type
                             "\"IB030204000003\",\"0002\"," + koder + ",\"0\"," + swift + "," + bankNavn + "," + modbankAdresse + "," + modbankByNr + "," + countriesBank + "," + contoNrNew + "," + benyttetAfsendeKonto + "," + ibanNr + "," + koder1 + "," + kontonrAfsender + "," + modta + "," + reciever + "," + reciever1 + "," + betalTxt + "," + kode001New + "," + kode002New + ",\"0\"," + kode003New + "," + kode004New + "," + kode005New + ",\"0\"," + kode006New + "," + kode007New + "," + kode008New + ",\"0\"," + kode009New + "," + kode010New + "," + kode011New + ",\"0\"," + kode012New + "," + kode013New + "," + kode014New + ",\"0\"," + kode015New + "," + reservReserv
                         };
                         string totalLinje = String.Concat(writelines);
-                        writerSyd.WriteLine(totalLinje);
+                        if (samletBeløb)
+                            ovuTransfer.AndreOplysninger = totalLinje;
+                        else
+                            writerSyd.WriteLine(totalLinje);
                     }
                 }
 
@@ -586,6 +592,7 @@ namespace BankOut.Control.Type
                         {
                             Counter++;
                             writerSyd.WriteLine(overforelse.ToString());
+                            writerSyd.WriteLine(overforelse.AndreOplysninger);
                             overforelse = sydList[a];
                         }
                     }
@@ -594,6 +601,7 @@ namespace BankOut.Control.Type
                     // be written here.
                     Counter++;
                     writerSyd.WriteLine(overforelse.ToString());
+                    writerSyd.WriteLine(overforelse.AndreOplysninger);
                 }
             }
 
