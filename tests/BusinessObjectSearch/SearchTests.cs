@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.BusinessObjectSearch
 {
-    /// <summary>Customers, invoices and a sales opportunity, once per process.</summary>
+    /// <summary>Customers (two of them frozen), invoices and a sales opportunity, once per process.</summary>
     public sealed class BusinessObjectSearchData
     {
         private static bool _filled;
@@ -22,6 +22,7 @@ namespace Tests.BusinessObjectSearch
             AddonFixture.Sql("INSERT INTO OCRD (CardCode, CardName, CardType, frozenFor, validFor) VALUES ('C1', 'Alfa', 'C', 'N', 'N'), ('C10', 'Alfa North', 'C', 'N', 'N'), ('C2', 'O''Neil', 'C', 'N', 'N')");
             AddonFixture.Sql("INSERT INTO OINV (DocEntry, DocNum, CardCode, CardName, DocDate, TaxDate, DocStatus, Comments) VALUES (7, 1007, 'C1', 'Alfa', '2024-03-01', '2024-03-01', 'O', 'Wheels'), (8, 1008, 'C2', 'O''Neil', '2024-06-01', '2024-06-01', 'C', 'Wheels')");
             AddonFixture.Sql("INSERT INTO OOPR (OpprId, Name, CardCode, CardName, OpenDate, Status) VALUES (3, 'Alfa fleet', 'C1', 'Alfa', '2024-02-01', 'O')");
+            AddonFixture.Sql("INSERT INTO OCRD (CardCode, CardName, CardType, frozenFor, frozenFrom, frozenTo, validFor) VALUES ('F1', 'Frost now', 'C', 'Y', '2000-01-01', '2999-12-31', 'N'), ('F2', 'Frost past', 'C', 'Y', '2000-01-01', '2000-12-31', 'N')");
         }
     }
 
@@ -74,6 +75,13 @@ namespace Tests.BusinessObjectSearch
             Assert.Equal(new[] { "13|8|1008|O'Neil (Wheels)" }, Search("wheel", new DateTime(2024, 4, 1), DateTime.MinValue, Type("13", "OINV.Comments", includeClosed: true)));
             Assert.Equal(new[] { "13|7|1007|Alfa (Wheels)" }, Search("wheel", DateTime.MinValue, new DateTime(2024, 4, 1), Type("13", "OINV.Comments", includeClosed: true)));
             Assert.Empty(Search("wheel", new DateTime(2024, 3, 2), new DateTime(2024, 5, 31), Type("13", "OINV.Comments", includeClosed: true)));
+        }
+
+        [Fact]
+        public void PartnersFrozenTodayAreLeftOutUnlessFrozenDataIsIncluded()
+        {
+            Assert.Equal(new[] { "2|F2|F2|Frost past" }, Search("Frost", DateTime.MinValue, DateTime.MinValue, Type("2", "OCRD.CardName")));
+            Assert.Equal(2, Search("Frost", DateTime.MinValue, DateTime.MinValue, Type("2", "OCRD.CardName", includeClosed: true)).Count);
         }
     }
 }
