@@ -17,6 +17,21 @@ namespace Tests.ExchangeRates
         }
 
         [Fact]
+        public void CurrencyWithAMixedCaseCodeGetsItsCodeToo()
+        {
+            AddonFixture.Sql("INSERT INTO OCRN (CurrCode, CurrName, ISOCurrCod) VALUES ('SFr', 'Franc', '')");
+            try
+            {
+                global::ExchangeRates.Control.CurrencyExtensionController.CopyCurrencyCodeToB1UpExCode();
+                Assert.Equal("SFr", AddonFixture.Value("SELECT U_BOY_EXCODE FROM OCRN WHERE CurrCode = 'SFr'"));
+            }
+            finally
+            {
+                AddonFixture.Sql("DELETE FROM OCRN WHERE CurrCode = 'SFr'");
+            }
+        }
+
+        [Fact]
         public void TodaysRatesAreImportedAtStartForEveryForeignCurrency()
         {
             Assert.Equal(7.46, RateFeed.Rate("€"));

@@ -31,7 +31,7 @@ namespace ExchangeRates.Control {
                     var code = record.GetValueAsString("CurrCode");
                     // Taken before the mapping, because the currency must be looked up by its
                     // original key even after the code is replaced.
-                    var initalValue = code.ToUpperInvariant();
+                    var initalValue = code;
                     // The symbol "$" means a different currency in each localization, so it is
                     // mapped per country.
                     switch (SBO.UI.Connection.SboApplication.Company.Localization) {
@@ -78,8 +78,7 @@ namespace ExchangeRates.Control {
                     if (code == "CAN") code = "CAD";
                     if (code == "€") code = "EUR";
 
-                    // Unmapped codes are stored upper-cased only if the key lookup also matches
-                    // them unchanged.
+                    // Unmapped codes are stored as they are.
                     var currency = B1BusinessObjects.Currencies.GetByKey(initalValue);
                     if (currency != null) {
                         currency.UserFields.Fields.Item("U_BOY_EXCODE").Value = code;
