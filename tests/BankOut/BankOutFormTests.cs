@@ -61,6 +61,8 @@ namespace Tests.BankOut
             var message = _addon.Do("answer 2", "click 134 1");
             Assert.Contains("Leverandør mangler følgende data:", message);
             Assert.Contains("RegNr", message);
+            // The "no" keeps the vendor from being saved.
+            Assert.Equal("0", AddonFixture.Value("SELECT COUNT(*) FROM OCRD WHERE CardCode = 'VB'"));
         }
 
         [Fact]
