@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Concurrent;
 using System.IO;
+using System.Threading;
 using SBO.UI;
 using Tests.UniversalFunctions.Script;
 using UniversalFunctions.Model;
@@ -83,6 +86,55 @@ namespace Tests.UniversalFunctions
             Execute(BusinessPartnerForm("Nordic"), code, out bubbleEvent);
             var shown = _addon.Run("show BOY_41_SQLREPORT");
             Assert.Contains("Report Customer", shown);
+        }
+
+        /// <summary>Keeps what is posted to it until the test runs it, as the UI thread's message loop does.</summary>
+        private sealed class UiThreadContext : SynchronizationContext
+        {
+            private readonly ConcurrentQueue<Action> _posted = new ConcurrentQueue<Action>();
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                _posted.Enqueue(() => d(state));
+            }
+
+            public void RunPosted()
+            {
+                Action action;
+                while (_posted.TryDequeue(out action)) action();
+            }
+        }
+
+        [Fact]
+        public void SqlReportAutoRefreshRunsOnTheThreadThatOpenedTheReport()
+        {
+            _addon.Sql("INSERT INTO OCRD (CardCode, CardName, CardType) VALUES ('SR2', 'Before Refresh', 'C')");
+            var code = _addon.Add(3, c =>
+            {
+                c.SqlReport.Sql = "SELECT CardCode, CardName FROM OCRD WHERE CardCode LIKE 'SR2%'";
+                c.SqlReport.AutoRefreshSeconds = 1;
+            });
+            var previous = SynchronizationContext.Current;
+            var ui = new UiThreadContext();
+            SynchronizationContext.SetSynchronizationContext(ui);
+            try
+            {
+                bool bubbleEvent;
+                Execute(BusinessPartnerForm("Nordic"), code, out bubbleEvent);
+                _addon.Sql("INSERT INTO OCRD (CardCode, CardName, CardType) VALUES ('SR2B', 'After Refresh', 'C')");
+                Thread.Sleep(2500);
+                Assert.DoesNotContain("After Refresh", _addon.Run("show BOY_41_SQLREPORT"));
+                ui.RunPosted();
+                Assert.Contains("After Refresh", _addon.Run("show BOY_41_SQLREPORT"));
+                // The next tick finds the report closed and drops its timer.
+                _addon.Run("close BOY_41_SQLREPORT");
+                Thread.Sleep(1500);
+                ui.RunPosted();
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
         }
 
         [Fact]

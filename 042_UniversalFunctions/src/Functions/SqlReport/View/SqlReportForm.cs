@@ -449,13 +449,22 @@ namespace UniversalFunctions.Functions.SqlReport.View
 
                     // The interval is in milliseconds. For example, 30 seconds gives 30000. The
                     // timer is tied to this form's UID so that the Elapsed handler can find the
-                    // form.
+                    // form. Elapsed fires on a pool thread, so the refresh is posted to the thread
+                    // that opened the form (the UI thread), where every other event of the form runs.
                     if (autoRefreshSeconds > 0)
                     {
                         var timer = new Timer(autoRefreshSeconds * 1000);
-                        timer.Elapsed += AutoRefreshElapsed;
+                        System.Threading.SynchronizationContext uiContext = System.Threading.SynchronizationContext.Current;
+                        timer.Elapsed += (sender, e) =>
+                        {
+                            if (uiContext != null) uiContext.Post(state => AutoRefreshElapsed(sender, e), null);
+                            else AutoRefreshElapsed(sender, e);
+                        };
                         timer.Start();
-                        Timers.Add(new KeyValuePair<string, Timer>(f.UniqueID, timer));
+                        lock (Timers)
+                        {
+                            Timers.Add(new KeyValuePair<string, Timer>(f.UniqueID, timer));
+                        }
                     }
                 }
             }
@@ -469,11 +478,13 @@ namespace UniversalFunctions.Functions.SqlReport.View
         }
 
         /// <summary>
-        /// Runs on a timer thread and not on the UI event thread. The loop walks backwards so that
-        /// a closed form's pair can be removed without skipping the next entry.
+        /// Runs on the thread that opened the form, or on a timer thread when that thread has no
+        /// synchronization context; the shared list is locked either way. The loop walks backwards
+        /// so that a closed form's pair can be removed without skipping the next entry.
         /// </summary>
         private static void AutoRefreshElapsed(object sender, ElapsedEventArgs e)
         {
+            lock (Timers)
             for (int i = Timers.Count - 1; i >= 0; i--)
             {
                 var pair = Timers[i];
