@@ -38,8 +38,24 @@ namespace Tests.B1Print
         [Fact]
         public void PreviewShowsTheReportInTheInternalViewer()
         {
+            var viewer = AddonFixture.Value("SELECT U_BOY_SHOW_VIEWER FROM [@BOY_85_ACTION] WHERE Code = 'RA-D002'");
             AddonFixture.Sql("UPDATE [@BOY_85_ACTION] SET U_BOY_SHOW_VIEWER = 1 WHERE Code = 'RA-D002'");
-            _addon.Run("menu BOY_85_REFRESH");
+            try
+            {
+                _addon.Run("menu BOY_85_REFRESH");
+                _addon.Run("open 133 1");
+                Assert.Contains("opened: BOY_85_CVCFORM", _addon.Run("menu 519"));
+            }
+            finally
+            {
+                AddonFixture.Sql("UPDATE [@BOY_85_ACTION] SET U_BOY_SHOW_VIEWER = " + viewer + " WHERE Code = 'RA-D002'");
+                _addon.Run("menu BOY_85_REFRESH");
+            }
+        }
+
+        [Fact]
+        public void PreviewWithTheWizardsShowActionOpensTheBuiltInViewer()
+        {
             _addon.Run("open 133 1");
             Assert.Contains("opened: BOY_85_CVCFORM", _addon.Run("menu 519"));
         }

@@ -46,7 +46,7 @@ namespace B1Print.Model.Wizard.ReportActions
                                 , null
                                 , null
                                 , null
-                                , new ReportActionShow(ReportViewerType.ExternalViewer)
+                                , new ReportActionShow(ReportViewerType.InternalViewer)
                                 , false);
       }
     }
