@@ -66,17 +66,18 @@ namespace B1TimeTask.Control
                 if (results.Any(x => x.ResultType == DatabaseOperationResultType.Failure))
                 {
                     Transactions.EndAndRollback();
-                    // This exception is caught by the catch block below, so callers never see it;
-                    // the changes are rolled back there.
+                    // This exception is caught by the catch block below, which rolls the changes
+                    // back and passes it on to the caller.
                     throw new Exception("Could not update favorites: " + results.First(x => x.ResultType == DatabaseOperationResultType.Failure).Message);
                 }
             }
             catch
             {
                 Transactions.EndAndRollback();
+                throw;
             }
 
-            // Reached after a rollback as well as after success.
+            // Reached only after success.
             Transactions.EndAndCommit();
         }
 
