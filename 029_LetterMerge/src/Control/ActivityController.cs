@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using LetterMerge.Model;
-using SBO.DataAccess;
 using SBO.DI;
 
 namespace LetterMerge.Control
@@ -39,9 +38,8 @@ namespace LetterMerge.Control
             }
             else
             {
-                // The new entry is taken as the highest attachment number. Another attachment
-                // added at the same moment could be picked up instead.
-                activity.AttachmentEntry = DataLayer.GetValueAsInteger("SELECT MAX(AbsEntry) FROM OATC");
+                // The new entry is the key DI gives the attachment just added.
+                activity.AttachmentEntry = GetNewObjectKey.KeyAsInteger;
             }
 
             if (attachmentType == AttachmentType.Template)
