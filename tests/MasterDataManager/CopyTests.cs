@@ -59,6 +59,33 @@ namespace Tests.MasterDataManager
         }
 
         [Fact]
+        public void ReadOnlyUserAuthorizationsAreCopiedAsReadOnly()
+        {
+            Execute("BOY_81_AM", "click @BOY_8", "select @BOY_7 anna", "click @BOY_15 1 BOY_17a");
+
+            Assert.Equal(new[] { "5|F", "7|R" }, AddonFixture.Rows("SELECT PermId, Permission FROM USR3 WHERE UserLink = 3 AND PermId IN ('5', '7') ORDER BY PermId"));
+        }
+
+        [Fact]
+        public void AnAuthorizationThatCannotBeSetIsNotReportedAsCopied()
+        {
+            string file = Path.Combine(_folder, "one.xml");
+            File.WriteAllText(file, "<Root><SystemPermission Id=\"5\">0</SystemPermission></Root>");
+            AddonFixture.Sql("INSERT INTO OUSR (INTERNAL_K, USERID, USER_CODE, U_NAME, SUPERUSER, GROUPS) VALUES (4, 4, 'cy', 'Cy', 'N', 0)");
+            _addon.Run("menu BOY_81_AM");
+            _addon.Run("set BOY_81_AM BOY_5 " + file);
+            _addon.Run("click BOY_81_AM BOY_15 2 BOY_17a");
+            // Another administrator removes the ticked user before Execute.
+            AddonFixture.Sql("DELETE FROM OUSR WHERE INTERNAL_K = 4");
+            _addon.Run("answer 1");
+            string output = _addon.Run("click BOY_81_AM BOY_27");
+            _addon.Run("close BOY_81_AM");
+
+            Assert.Contains("Setting permissions for user 'cy'", output);
+            Assert.DoesNotContain("Copy complete", output);
+        }
+
+        [Fact]
         public void AuthorizationsGoThroughAFileToOtherUsers()
         {
             string file = Path.Combine(_folder, "auth.xml");

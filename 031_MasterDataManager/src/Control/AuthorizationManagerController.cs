@@ -225,7 +225,7 @@ namespace MasterDataManager.Control
                             permission = BoPermission.boper_Full;
                             break;
                         case "R":
-                            permission = BoPermission.boper_Read;
+                            permission = BoPermission.boper_ReadOnly;
                             break;
                         case "N":
                             permission = BoPermission.boper_ReadAndAdd;
@@ -320,8 +320,8 @@ namespace MasterDataManager.Control
         }
 
         /// <summary>
-        /// Every entry goes through SetSystemPermission, including the UserPermission entries. Any
-        /// failure for a single id is swallowed, so the copy continues and reports completion.
+        /// Every entry goes through SetSystemPermission, including the UserPermission entries. A
+        /// failure for a single id stops the copy, which then does not report completion.
         /// </summary>
         private static void SetPermissions(string username, List<AuthorizationPermission> collection)
         {
@@ -337,6 +337,7 @@ namespace MasterDataManager.Control
                 }
                 catch
                 {
+                    throw;
                 }
             }
 
