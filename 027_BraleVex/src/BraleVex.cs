@@ -324,7 +324,7 @@ namespace BraleVex
 
             try
             {
-                XmlDocument xmlForm = GetXMLResource(fileName);
+                XmlDocument xmlForm = GetXMLResource(fileName, Assembly.GetCallingAssembly());
                 XmlNodeList xnList = xmlForm.SelectNodes("//form");
 
                 if (xnList != null)
@@ -1520,16 +1520,17 @@ namespace BraleVex
             }
         }
 
-        public XmlDocument GetXMLResource(string resourceName)
+        public XmlDocument GetXMLResource(string resourceName, Assembly resourceAssembly = null)
         {
             try
             {
                 XmlDocument xmlDoc = new XmlDocument();
                 // As in SaveFormXml, no external entities or DTDs are resolved while loading.
                 xmlDoc.XmlResolver = null;
-                // Resources are searched in the assembly that called this method, not in this
-                // library. This is why form XML must be embedded in the add-on itself.
-                System.Reflection.Assembly assembly = System.Reflection.Assembly.GetCallingAssembly();
+                // Resources are searched in resourceAssembly when given (LoadFormXML passes its own
+                // caller), else in the assembly that called this method. This is why form XML must
+                // be embedded in the assembly that asks for it.
+                System.Reflection.Assembly assembly = resourceAssembly ?? System.Reflection.Assembly.GetCallingAssembly();
 
                 foreach (string resName in assembly.GetManifestResourceNames())
                 {

@@ -176,6 +176,22 @@ namespace Tests.BraleVex
         }
 
         [Fact]
+        public void FormXmlIsLoadedFromTheAddOnThatAsksForIt()
+        {
+            // an add-on of its own, with its form file embedded, asks the library for the form by file name
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "bralevex-addon-" + Guid.NewGuid().ToString("N"))).FullName;
+            File.WriteAllText(Path.Combine(dir, "BvAddonForm.xml"), "<Application><forms><action type=\"add\"><form uid=\"BV_ADDON\" color=\"5\"/></action></forms></Application>");
+            var options = new System.CodeDom.Compiler.CompilerParameters(new[] { typeof(Common).Assembly.Location, "System.Xml.dll" }, Path.Combine(dir, "BvAddon.dll"));
+            options.EmbeddedResources.Add(Path.Combine(dir, "BvAddonForm.xml"));
+            var addon = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(options,
+                "public static class BvAddon { public static string Form(BraleVex.BraleVex common) { return common.LoadFormXML(\"BvAddonForm.xml\"); } }");
+            Assert.Empty(addon.Errors);
+            var xml = (string)addon.CompiledAssembly.GetType("BvAddon").GetMethod("Form").Invoke(null, new object[] { _f.Common });
+            Assert.Contains("uid=\"BV_ADDON\"", xml);
+            Assert.DoesNotContain("color", xml);
+        }
+
+        [Fact]
         public void LookupsReadTheCompanyData()
         {
             var c = _f.Common;
