@@ -228,8 +228,11 @@ namespace LanroVo
 
                     //Update Progress Bar for single pass demand and supply creation
                     CreateSupplyDemand(ref progressBar, ref whsList);
-                    progressBar.Maximum = (peggingPasses * 5);
-                    progressBar.Value = 0;
+                    if (_displayProgress)
+                    {
+                        progressBar.Maximum = (peggingPasses * 5);
+                        progressBar.Value = 0;
+                    }
 
                     // Double Pass
                     //  peg demands then the supplies
@@ -333,8 +336,11 @@ namespace LanroVo
                         whsList = rectWhsCodes.Fields.Item("U_WhsCode").Value.ToString();
 
                         // Set Progress Bar for warehouse pass demand and supply creation
-                        progressBar.Maximum = peggingPasses * 2; //Don't need full plan since this is for search against a single warehouse
-                        progressBar.Value = 0;
+                        if (_displayProgress)
+                        {
+                            progressBar.Maximum = peggingPasses * 2; //Don't need full plan since this is for search against a single warehouse
+                            progressBar.Value = 0;
+                        }
                         for (generationLevel = 1; generationLevel <= peggingPasses; generationLevel++)
                         {
                             if (_displayProgress)
@@ -356,12 +362,21 @@ namespace LanroVo
                         rectWhsCodes.MoveNext();
                     }
                 }
-                progressBar.Maximum = 5;
-                UpdateProgressBar(ref progressBar, "", "Creating Excess Supply/Demand Records", 0, true);
+                if (_displayProgress)
+                {
+                    progressBar.Maximum = 5;
+                    UpdateProgressBar(ref progressBar, "", "Creating Excess Supply/Demand Records", 0, true);
+                }
                 CreateExcessSupDem();
-                UpdateProgressBar(ref progressBar, "", "Updating Pegging Messages", 0, true);
+                if (_displayProgress)
+                {
+                    UpdateProgressBar(ref progressBar, "", "Updating Pegging Messages", 0, true);
+                }
                 UpdatePeggingMsgs();
-                UpdateProgressBar(ref progressBar, "", "Creating Order Recommendations", 0, true);
+                if (_displayProgress)
+                {
+                    UpdateProgressBar(ref progressBar, "", "Creating Order Recommendations", 0, true);
+                }
                 CreateOrderRec();
 
                 // Projected availability uses the same grouping as generation: one combined list
@@ -383,7 +398,10 @@ namespace LanroVo
                             continue;
                         }
 
-                        UpdateProgressBar(ref progressBar, whsList, "Creating Projected Availability", 0, true);
+                        if (_displayProgress)
+                        {
+                            UpdateProgressBar(ref progressBar, whsList, "Creating Projected Availability", 0, true);
+                        }
                         CreateProjectedAvail(whsList);
 
                         whsList = "";
