@@ -92,8 +92,8 @@ namespace SBO.DI.External.Combobox
         }
 
         /// <summary>
-        /// The key must have been registered by an InnerItem. For an absent
-        /// key the Hashtable indexer yields null, and ToString then throws.
+        /// The key must have been registered by an InnerItem. For an absent key the Hashtable
+        /// indexer yields null, and ToString then throws.
         /// </summary>
         public string GetTextFromKey(int key)
         {

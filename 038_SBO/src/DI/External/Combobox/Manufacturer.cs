@@ -97,8 +97,8 @@ namespace SBO.DI.External.Combobox
 
 	    public string GetTextFromKey(int key)
 	    {
-            // Throws NullReferenceException when the key was never added, because
-            // the Hashtable indexer returns null for a missing key.
+            // Throws NullReferenceException when the key was never added, because the Hashtable
+            // indexer returns null for a missing key.
             return InnerItem.Values[key].ToString();
 	    }
 

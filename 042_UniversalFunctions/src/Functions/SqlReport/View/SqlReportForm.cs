@@ -485,22 +485,24 @@ namespace UniversalFunctions.Functions.SqlReport.View
         private static void AutoRefreshElapsed(object sender, ElapsedEventArgs e)
         {
             lock (Timers)
-            for (int i = Timers.Count - 1; i >= 0; i--)
             {
-                var pair = Timers[i];
-                if (pair.Value == sender)
+                for (int i = Timers.Count - 1; i >= 0; i--)
                 {
-                    string formUID = pair.Key;
-                    if (B1Form.IsFormOpen(formUID))
+                    var pair = Timers[i];
+                    if (pair.Value == sender)
                     {
-                        Refresh(B1Form.GetForm(formUID));
-                    }
-                    else
-                    {
-                        // The form is gone, so its timer is stopped and dropped. Without this the
-                        // timer would keep firing for a form that no longer exists.
-                        pair.Value.Close();
-                        Timers.Remove(pair);
+                        string formUID = pair.Key;
+                        if (B1Form.IsFormOpen(formUID))
+                        {
+                            Refresh(B1Form.GetForm(formUID));
+                        }
+                        else
+                        {
+                            // The form is gone, so its timer is stopped and dropped. Without this the
+                            // timer would keep firing for a form that no longer exists.
+                            pair.Value.Close();
+                            Timers.Remove(pair);
+                        }
                     }
                 }
             }
