@@ -907,9 +907,9 @@ namespace BraleVex
                 {
                     // The new parameter Code is the largest numeric Code plus one; non-numeric
                     // Codes are ignored. For example, existing Codes '7' and '12' give 13. On an
-                    // empty table, max returns a NULL row rather than no row, so the parse below
-                    // throws and the method returns false through the catch.
-                    sqlQuery = "SELECT max(cast(code as numeric)) Code FROM [@LBSIPARAM] (nolock) WHERE isnumeric(code) = 1 ";
+                    // empty table, max returns a NULL row rather than no row, which counts as 0,
+                    // so the first Code is 1.
+                    sqlQuery = "SELECT isnull(max(cast(code as numeric)), 0) Code FROM [@LBSIPARAM] (nolock) WHERE isnumeric(code) = 1 ";
                     oRset.DoQuery(sqlQuery);
                     if (oRset.EoF) return false; //something's wrong here - understand?
                     int newCode = int.Parse(oRset.Fields.Item("Code").Value.ToString()) + 1;

@@ -168,6 +168,9 @@ namespace Tests.BraleVex
             Assert.True(c.AddTableToDB("LBSIPARAM", "CALRALOR PARAMETERS", SAPbobsCOM.BoUTBTableType.bott_NoObject));
             Assert.True(c.AddFieldToTable("@LBSIPARAM", "Name", "Name", SAPbobsCOM.BoFieldTypes.db_Alpha, 30));
             Assert.True(c.AddFieldToTable("@LBSIPARAM", "Value", "Value", SAPbobsCOM.BoFieldTypes.db_Alpha, 100));
+            _f.Sql("DELETE FROM [@LBSIPARAM]");
+            Assert.True(c.AddCALRALORParamRecord("ZERO", "Zero", "0"));
+            Assert.Equal("1", _f.Scalar("SELECT Code FROM [@LBSIPARAM] WHERE U_Name = 'ZERO'"));
             _f.Sql("DELETE FROM [@LBSIPARAM]; INSERT INTO [@LBSIPARAM] (Code, Name, U_Name, U_Value) VALUES ('7', 'First', 'FIRST', '1')");
             Assert.True(c.AddCALRALORParamRecord("SECOND", "Second", "x"));
             Assert.True(c.AddCALRALORParamRecord("FIRST", "First", "2"));
