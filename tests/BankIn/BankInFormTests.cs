@@ -52,6 +52,19 @@ namespace Tests.BankIn
         }
 
         [Fact]
+        public void RowNoLongerValidAtAddIsReportedAsUnmarked()
+        {
+            AddonFixture.Sql("INSERT INTO OINV (DocEntry, DocNum, CardCode, DocTotal, PaidSum, DocStatus) VALUES (611, 611, 'C1', 70, 0, 'O')");
+            DefaultConfig("REV", Bank.Edi4Line(611, "C1", "20240205", "0000000000070", "00"));
+            Assert.Contains("1 | 1 | 20240205 | C1 | Customer One | 1 | 611 | 70 | 70 | Y |", _addon.Do("menu BOY_BANK_IND", "click BOY_BANK_IN BOY_8", "show BOY_BANK_IN"));
+
+            // The invoice is paid elsewhere before the import is added.
+            AddonFixture.Sql("UPDATE OINV SET PaidSum = 70, DocStatus = 'C' WHERE DocEntry = 611");
+            Assert.Contains("[status Error] Fejl:  Manglende markering [1]", _addon.Do("answer 1", "click BOY_BANK_IN 1"));
+            Assert.Equal("0", AddonFixture.Value("SELECT COUNT(*) FROM [@BOY_BANK_IND] WHERE U_BOY_CONF = 'REV'"));
+        }
+
+        [Fact]
         public void AccountStatementLineSettlesItsDocumentsInOnePayment()
         {
             // The settlement table 001_AccountBalance sets up (and fills when it prints a pay-in slip).

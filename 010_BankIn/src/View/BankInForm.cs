@@ -536,7 +536,7 @@ namespace BankIn.View
         /// validerMarkeringerOgDatoer = false (the Validér button) only refreshes the Auto flags
         /// and comments. In that case the method returns false only if the error string is
         /// non-empty, and with the flag off nothing is ever added to it. antalAutomatiske is the
-        /// number of rows that were Auto before revalidation, and it is passed on to booking.
+        /// number of rows that are Auto after revalidation, and it is passed on to booking.
         /// </summary>
         private static bool ValidateData(B1Matrix matrix, B1DBDatasource dbds, bool validerMarkeringerOgDatoer, out int antalAutomatiske)
         {
@@ -574,20 +574,19 @@ namespace BankIn.View
                     {
                         dbds.SetValue("U_BOY_COMM", i, validationResult.Comments);
                     }
-                    // The Auto flag is always overwritten with the new result. The local "auto"
-                    // still holds the previous value, and that previous value is what gets counted
-                    // below.
+                    // The Auto flag is always overwritten with the new result, and that new result
+                    // is what gets counted below.
                     dbds.SetValue("U_BOY_AUTO", i, validationResult.Valid);
                     if (validerMarkeringerOgDatoer)
                     {
-                        if (auto)
+                        if (validationResult.Valid)
                         {
                             antalAutomatiske++;
                         }
-                        // Only rows that were neither Manuel nor Auto before this validation are
+                        // Only rows that are neither Manuel nor Auto after this validation are
                         // reported as missing a marking. They are reported by their line number,
                         // not by their index.
-                        if (manual == false && auto == false)
+                        if (manual == false && validationResult.Valid == false)
                         {
                             rowsMissingMarkings.Add(rowNumber);
                         }
