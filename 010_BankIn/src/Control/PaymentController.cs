@@ -73,6 +73,12 @@ namespace BankIn.Control
                     // Hvis det er en faktura linje
                     if (transNo == "13" || transNo == "30")
                     {
+                        // Add row, if a document is on the payment already
+                        if (c > 0)
+                        {
+                            payment.Invoices.Add();
+                        }
+
                         var docAmount = rs.GetValueAsString("U_BOY_BINR");
 
                         switch (transNo)
@@ -90,12 +96,7 @@ namespace BankIn.Control
                         journalEntry.AddParameter("@Number", Convert.ToInt32(docAmount, CultureInfo.InvariantCulture));
                         int docEntry = transNo == "30" ? SBO.DataAccess.DataLayer.GetValueAsInteger(journalEntry) : Documents.GetDocEntryFromDocNumber(BoObjectTypes.oInvoices, docAmount.ToString(CultureInfo.InvariantCulture));
                         payment.Invoices.DocEntry = docEntry;
-
-                        // Add row, if there is any rows left
-                        if (c < rs.RecordCount - 1)
-                        {
-                            payment.Invoices.Add();
-                        }
+                        c++;
                     }
                     // Hvis det er en dubletbeløb linje
                     if (transNo == "-999")
@@ -108,7 +109,6 @@ namespace BankIn.Control
                         dublikatBeløb = deb > 0 ? deb : cre;
                     }
 
-                    c++;
                     rs.MoveNext();
                 }
 
