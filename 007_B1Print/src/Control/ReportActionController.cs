@@ -85,6 +85,8 @@ namespace B1Print.Control
                             reportAction.ReportActionEmail.GetAttachmentFileTemplate(null);
                         udoConfiguration[@"U_BOY_MAIL_ATTTYPE"].ValueAsInteger =
                             (int)reportAction.ReportActionEmail.AttachmentType;
+                        udoConfiguration[@"U_BOY_MAIL_ADDATT"].ValueAsString =
+                            reportAction.ReportActionEmail.AdditionalAttachments;
                         udoConfiguration[@"U_BOY_MAIL_BODY"].ValueAsString = reportAction.ReportActionEmail.GetBody(null);
                         udoConfiguration[@"U_BOY_MAIL_BODYFOR"].ValueAsInteger =
                             (int)reportAction.ReportActionEmail.BodyFormat;

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using B1Print.Control;
 using B1Print.Control.ImportExport;
+using B1Print.Model;
 using Xunit;
 
 namespace Tests.B1Print
@@ -40,6 +41,17 @@ namespace Tests.B1Print
             Assert.Equal(new[] { "Report Action - RA-D003 - Save Document Report (Save report).xml" }, files);
             ReportActionImportExportController.ImportAll(new Dictionary<string, bool> { { Path.Combine(folder, files[0]), true } });
             Assert.Equal("2", AddonFixture.Value("SELECT COUNT(*) FROM [@BOY_85_ACTION] WHERE Name = 'Save Document Report'"));
+        }
+
+        [Fact]
+        public void EmailActionKeepsItsBodyFormatAndAdditionalAttachmentsWhenSaved()
+        {
+            var email = new ReportActionEmail("RA-T02", "Subject", "<b>Body</b>", EmailBodyFormat.Html, ReportExportType.Pdf, "File.pdf", @"C:\Terms.pdf;C:\Prices.pdf", false, GroupType.DocLevel,
+                EmailDeliveryMethod.Outlook, false, new List<ReportActionEmailRecipient>(), null, EmailDeliveryMethod.Outlook, false, null, null, null, false, false);
+            ReportActionController.AddReportActionToUdo(new ReportAction("RA-T02", "Mail", ReportActionType.EmailReport, null, email, null, null, null, null, null, false));
+            var loaded = ReportActionController.GetReportActions()["RA-T02"].ReportActionEmail;
+            Assert.Equal(EmailBodyFormat.Html, loaded.BodyFormat);
+            Assert.Equal(@"C:\Terms.pdf;C:\Prices.pdf", loaded.AdditionalAttachments);
         }
 
         [Fact]
