@@ -471,8 +471,7 @@ namespace RecurringInvoices
             Metadata.UserDefinedFields.AddPercentage(Tables.RecurringInvoiceTemplateLines.Uid, Tables.RecurringInvoiceTemplateLines.Fields.Discount, "Discount", ref metadataChanges);
             Metadata.UserDefinedFields.AddAlphaRegular(Tables.RecurringInvoiceTemplateLines.Uid, Tables.RecurringInvoiceTemplateLines.Fields.VatGroup, "Vat Group", 8, ref metadataChanges);
             Metadata.UserDefinedFields.AddAlphaRegular(Tables.RecurringInvoiceTemplateLines.Uid, Tables.RecurringInvoiceTemplateLines.Fields.CostingCode, "Costing Code", 8, ref metadataChanges);
-            // This line field is 8 characters long, while the header project field is 20.
-            Metadata.UserDefinedFields.AddAlphaRegular(Tables.RecurringInvoiceTemplateLines.Uid, Tables.RecurringInvoiceTemplateLines.Fields.Project, "Project", 8, ref metadataChanges);
+            Metadata.UserDefinedFields.AddAlphaRegular(Tables.RecurringInvoiceTemplateLines.Uid, Tables.RecurringInvoiceTemplateLines.Fields.Project, "Project", 20, ref metadataChanges);
             Metadata.UserDefinedFields.AddNumeric(Tables.RecurringInvoiceTemplateLines.Uid, Tables.RecurringInvoiceTemplateLines.Fields.SalesEmployee, "Sales Employee", 11, ref metadataChanges);
             Metadata.UserDefinedFields.AddAlphaRegular(Tables.RecurringInvoiceTemplateLines.Uid, Tables.RecurringInvoiceTemplateLines.Fields.GlAccount, "Account", 15, ref metadataChanges);
             Metadata.UserDefinedFields.AddPrice(Tables.RecurringInvoiceTemplateLines.Uid, Tables.RecurringInvoiceTemplateLines.Fields.LineTotal, "Total", ref metadataChanges);

@@ -13,7 +13,7 @@ namespace Tests.RecurringInvoices
             Company.Fill();
         }
 
-        /// <summary>Opens A/R invoice 500 (of items or of services) on form 133.</summary>
+        /// <summary>Opens A/R invoice 500 (of items or of services) on form 133; its first line has a project code of the client's full 20 characters.</summary>
         private void OpenInvoice(string docType)
         {
             AddonFixture.Sql("DELETE FROM OINV WHERE DocEntry = 500");
@@ -21,7 +21,7 @@ namespace Tests.RecurringInvoices
             AddonFixture.Sql("INSERT INTO OINV (DocEntry, DocNum, DocType, CardCode, CardName, NumAtCard, Comments, CntctCode, SlpCode, Project, GroupNum, Series, DiscPrcnt, TrnspCode, Indicator, DocCur) " +
                              "VALUES (500, 500, '" + docType + "', 'C100', 'Alfa A/S', 'REF-9', 'Support [Month]', 11, 3, '', 1, 7, 5, 2, 'IN', 'DKK')");
             AddonFixture.Sql("INSERT INTO INV1 (DocEntry, LineNum, LineType, ItemCode, Dscription, Quantity, PriceBefDi, Price, DiscPrcnt, VatGroup, Currency, WhsCode, OcrCode, Project, SlpCode, LineTotal) VALUES " +
-                             "(500, 0, 'R', 'SUP', 'Support agreement', 2, 100, 90, 10, 'S1', 'DKK', '01', '', '', 3, 180), " +
+                             "(500, 0, 'R', 'SUP', 'Support agreement', 2, 100, 90, 10, 'S1', 'DKK', '01', '', 'NORTH-CONSULTING-DK1', 3, 180), " +
                              "(500, 1, 'R', 'HOST', 'Hosting', 1, 40, 40, 0, 'S1', 'DKK', '01', '', '', 3, 40)");
             _addon.Run("open 133 500");
         }
@@ -87,8 +87,10 @@ namespace Tests.RecurringInvoices
             var docEntry = AddonFixture.Value("SELECT DocEntry FROM [@BOY_ABON] WHERE U_BOY_DAG = 15");
             Assert.Equal(new[] { "C100|Alfa A/S|Support [Month]|REF-9|11|3|1|7|2|IN|5|209" },
                 AddonFixture.Rows("SELECT U_BOY_FP, U_BOY_FPN, U_BOY_KOM, U_BOY_CUSR, U_BOY_CONT, U_BOY_SAL, U_BOY_PAYT, U_BOY_SER, U_BOY_STY, U_BOY_INDI, U_BOY_DIS, U_BOY_TOT FROM [@BOY_ABON] WHERE DocEntry = " + docEntry));
-            Assert.Equal(new[] { "SUP|Support agreement|2|100|10|S1|DKK|01|3|180", "HOST|Hosting|1|40|0|S1|DKK|01|3|40" },
-                AddonFixture.Rows("SELECT U_BOY_ART, U_BOY_DESC, U_BOY_AMO, U_BOY_PRI, U_BOY_DIS, U_BOY_VATG, U_BOY_CUR, U_BOY_WH, U_BOY_SAL, U_BOY_TOT FROM [@BOY_ABON_LINES] WHERE DocEntry = " + docEntry + " ORDER BY LineId"));
+            Assert.Equal(new[] { "SUP|Support agreement|2|100|10|S1|DKK|01|3|180|NORTH-CONSULTING-DK1", "HOST|Hosting|1|40|0|S1|DKK|01|3|40|" },
+                AddonFixture.Rows("SELECT U_BOY_ART, U_BOY_DESC, U_BOY_AMO, U_BOY_PRI, U_BOY_DIS, U_BOY_VATG, U_BOY_CUR, U_BOY_WH, U_BOY_SAL, U_BOY_TOT, U_BOY_PRO FROM [@BOY_ABON_LINES] WHERE DocEntry = " + docEntry + " ORDER BY LineId"));
+            // The line's project field holds a project code as long as the client's.
+            Assert.Equal("20", AddonFixture.Value("SELECT EditSize FROM CUFD WHERE TableID = '@BOY_ABON_LINES' AND AliasID = 'BOY_PRO'"));
         }
 
         [Fact]
