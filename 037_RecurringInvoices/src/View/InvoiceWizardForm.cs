@@ -63,7 +63,7 @@ namespace RecurringInvoices.View
 						// find mode and searched by DocEntry instead.
 						pVal.BubbleEvent = false;
 
-						var docEntry = eventForm.DataTables[DataTable.Preview.Uid].GetValueAsString(DataTable.Preview.Columns.InvoiceTemplateDocEntry, pVal.Row);
+						var docEntry = eventForm.DataTables[DataTable.Preview.Uid].GetValueAsString(DataTable.Preview.Columns.InvoiceTemplateDocEntry, eventForm.Grids[Grid.Preview].GetDataTableRowIndex(pVal.Row));
 						B1MenuItem.ActivateMenuItem("BOY_ABON_SETUP");
 						var form = B1Form.ActiveForm;
 						form.SwitchToFind();
