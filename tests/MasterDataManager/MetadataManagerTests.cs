@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
+using MasterDataManager.Control;
+using SAPbobsCOM;
+using SBO.DI.Metadata;
 using Xunit;
 
 namespace Tests.MasterDataManager
@@ -76,6 +80,61 @@ namespace Tests.MasterDataManager
             Assert.Contains("Could not find all the files needed to import metadata", AddonFixture.AnswerDialog("click BOY_81_MDMFI BOY_01", _folder));
             Assert.Contains("Cancel", _addon.Run("answer 3") + _addon.Run("menu BOY_81_MDM"));
             Assert.DoesNotContain("BOY_81_MDM", _addon.Run("forms"));
+        }
+
+        [Fact]
+        public void ExportFormNamesTheAutoIncrementTableType()
+        {
+            bool changes = false;
+            UserDefinedTables.Add("MDM_SEQ", "Sequence", BoUTBTableType.bott_NoObjectAutoIncrement, ref changes);
+            _addon.Run("answer 2");
+            _addon.Run("menu BOY_81_MDM");
+            string shown = _addon.Run("show BOY_81_MDMFE");
+            _addon.Run("close BOY_81_MDMFE");
+
+            Assert.Contains("MDM_SEQ | Sequence | No Object with Auto. Increment", shown);
+        }
+
+        [Fact]
+        public void EachIncludeElderixFlagGetsTheTablesAndObjectsOfThatFlag()
+        {
+            bool changes = false;
+            UserDefinedTables.Add("BOY_MDM_TEST", "Own test", BoUTBTableType.bott_MasterData, ref changes);
+            UserDefinedObjects.AddMasterDataUdo("BOY_MDM_TEST", "Own test", "BOY_MDM_TEST", false, true, false, new UserDefinedObjectsSearchFields { { "Code", "Code" } }, ref changes);
+            MetadataManagerController.ResetCache();
+
+            Assert.DoesNotContain(MetadataManagerController.GetAllUdfTables(false), table => table.TableName == "BOY_MDM_TEST");
+            Assert.Contains(MetadataManagerController.GetAllUdfTables(true), table => table.TableName == "BOY_MDM_TEST");
+            Assert.DoesNotContain(MetadataManagerController.GetAllUdfTables(false), table => table.TableName == "BOY_MDM_TEST");
+            Assert.DoesNotContain(MetadataManagerController.GetAllUdos(false), udo => udo.Code == "BOY_MDM_TEST");
+            Assert.Contains(MetadataManagerController.GetAllUdos(true), udo => udo.Code == "BOY_MDM_TEST");
+            Assert.DoesNotContain(MetadataManagerController.GetAllUdos(false), udo => udo.Code == "BOY_MDM_TEST");
+        }
+
+        [Fact]
+        public void AFailedFirstLoadIsNotKeptForLaterCalls()
+        {
+            var loads = new (string Table, Func<bool> HasPlan)[]
+            {
+                ("OUTB", () => MetadataManagerController.GetAllUdfTables(false).Any(table => table.TableName == "MDM_PLAN")),
+                ("UDO2", () => MetadataManagerController.GetAllUdos(false).Any(udo => udo.Code == "MDM_PLAN")),
+                ("UKD1", () => MetadataManagerController.GetAllUdfKeys().Any(key => key.TableName.TrimStart('@') == "MDM_PLAN")),
+            };
+            foreach (var load in loads)
+            {
+                MetadataManagerController.ResetCache();
+                AddonFixture.Sql("ALTER TABLE " + load.Table + " RENAME TO MDM_GONE");
+                try
+                {
+                    Assert.ThrowsAny<Exception>(() => load.HasPlan());
+                }
+                finally
+                {
+                    AddonFixture.Sql("ALTER TABLE MDM_GONE RENAME TO " + load.Table);
+                }
+
+                Assert.True(load.HasPlan(), load.Table);
+            }
         }
     }
 }

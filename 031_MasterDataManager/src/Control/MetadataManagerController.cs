@@ -28,13 +28,14 @@ namespace MasterDataManager.Control {
         }
 
         private static List<UdfTable> _cachedUdfTables;
+        private static bool _cachedUdfTablesIncludeElderix;
         /// <summary>
-        /// Only one cache exists, so includeElderix has effect only on the first call after a reset.
-        /// Later calls return that list whatever flag they pass.
+        /// Only one cache exists; a call with another includeElderix than the cached list was
+        /// loaded with loads the list again for its own flag.
         /// </summary>
         public static IEnumerable<UdfTable> GetAllUdfTables(bool includeElderix) {
-            if (_cachedUdfTables == null) {
-                _cachedUdfTables = new List<UdfTable>();
+            if (_cachedUdfTables == null || _cachedUdfTablesIncludeElderix != includeElderix) {
+                var udfTables = new List<UdfTable>();
 
                 StringBuilder sql = new StringBuilder();
                 sql.AppendFormat("SELECT ");
@@ -55,7 +56,7 @@ namespace MasterDataManager.Control {
                     foreach (var row in dataTable.Rows) {
                         // ObjectType is cast straight to BoUTBTableType; a number outside the enum
                         // passes through here and makes GetHumanObjectType throw later.
-                        _cachedUdfTables.Add(new UdfTable(
+                        udfTables.Add(new UdfTable(
                             row.GetValueAsString("TableName"),
                             row.GetValueAsString("Descr"),
                             (BoUTBTableType)row.GetValueAsInteger("ObjectType"),
@@ -67,6 +68,8 @@ namespace MasterDataManager.Control {
                     // leave it open.
                     dataTable.Close();
                 }
+                _cachedUdfTables = udfTables;
+                _cachedUdfTablesIncludeElderix = includeElderix;
             }
             return _cachedUdfTables;
         }
@@ -221,13 +224,14 @@ namespace MasterDataManager.Control {
         }
 
         private static List<Udo> _cachedUdos;
+        private static bool _cachedUdosIncludeElderix;
         /// <summary>
-        /// One cache serves both values of includeElderix, so only the flag from the first call after
-        /// a reset takes effect.
+        /// One cache serves both values of includeElderix; a call with another flag than the cached
+        /// list was loaded with loads the list again for its own flag.
         /// </summary>
         public static List<Udo> GetAllUdos(bool includeElderix) {
-            if (_cachedUdos == null) {
-                _cachedUdos = new List<Udo>();
+            if (_cachedUdos == null || _cachedUdosIncludeElderix != includeElderix) {
+                var udos = new List<Udo>();
 
                 StringBuilder sql = new StringBuilder();
                 sql.AppendFormat("SELECT ");
@@ -264,11 +268,13 @@ namespace MasterDataManager.Control {
                         // open. With 40 objects that means 41 round trips.
                         UserDefinedObjectsSearchFields findfields = GetUdoSearchFields(code);
 
-                        _cachedUdos.Add(new Udo(code, name, tablename, logtable, type, mngseries, candelete, canclose, cancancel, canyrtrnsf, findfields));
+                        udos.Add(new Udo(code, name, tablename, logtable, type, mngseries, candelete, canclose, cancancel, canyrtrnsf, findfields));
                     }
                 } finally {
                     dataTable.Close();
                 }
+                _cachedUdos = udos;
+                _cachedUdosIncludeElderix = includeElderix;
             }
             return _cachedUdos;
         }
@@ -300,7 +306,7 @@ namespace MasterDataManager.Control {
         private static List<UdfKeys> _cachedUdfKeys;
         public static IEnumerable<UdfKeys> GetAllUdfKeys() {
             if (_cachedUdfKeys == null) {
-                _cachedUdfKeys = new List<UdfKeys>();
+                var udfKeys = new List<UdfKeys>();
 
                 StringBuilder sql = new StringBuilder();
                 sql.AppendFormat("SELECT ");
@@ -316,11 +322,12 @@ namespace MasterDataManager.Control {
                         // Runs one UKD1 query per key row to collect the columns that make up that
                         // key, in the order the rows are returned.
                         var colAliases = GetAllColAlias(row.GetValueAsString("TableName"), row.GetValueAsString("KeyId"));
-                        _cachedUdfKeys.Add(new UdfKeys(row.GetValueAsString("TableName"), row.GetValueAsString("KeyName"), row.GetValueAsString("UniqueKey"), colAliases));
+                        udfKeys.Add(new UdfKeys(row.GetValueAsString("TableName"), row.GetValueAsString("KeyName"), row.GetValueAsString("UniqueKey"), colAliases));
                     }
                 } finally {
                     dataTable.Close();
                 }
+                _cachedUdfKeys = udfKeys;
             }
             return _cachedUdfKeys;
         }
@@ -432,7 +439,7 @@ namespace MasterDataManager.Control {
         }
 
         /// <summary>
-        /// Covers only the five listed table types; any other value throws
+        /// Covers only the six listed table types; any other value throws
         /// ArgumentOutOfRangeException.
         /// </summary>
         public static string GetHumanObjectType(BoUTBTableType boUtbTableType) {
@@ -451,6 +458,9 @@ namespace MasterDataManager.Control {
 
                 case BoUTBTableType.bott_DocumentLines:
                     return "Document Rows";
+
+                case BoUTBTableType.bott_NoObjectAutoIncrement:
+                    return "No Object with Auto. Increment";
 
                 default:
                     throw new ArgumentOutOfRangeException("boUtbTableType");
