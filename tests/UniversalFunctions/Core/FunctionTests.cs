@@ -230,6 +230,18 @@ namespace Tests.UniversalFunctions
         }
 
         [Fact]
+        public void MustHaveValueBlocksWhenItsConfiguredEmptyValueCannotBeRead()
+        {
+            var code = _addon.Add(1, c => c.MustHaveSpecificValue.Lines.Add(new ConfigurationMustHaveSpecificValueLine("43", "", "Phone", false, "", "none", SBO.Businesslogic.DynamicItemDataFormatType.Number)));
+            var form = BusinessPartnerForm("Unread Corp");
+            _addon.Run("set 134 43 7");
+            bool bubbleEvent;
+            var shown = Execute(form, code, out bubbleEvent);
+            Assert.Contains("[status Error] Error during check of Phone (43)", shown);
+            Assert.False(bubbleEvent, shown);
+        }
+
+        [Fact]
         public void MustHaveValueBlocksAnEmptyDate()
         {
             var code = _addon.Add(1, c => c.MustHaveSpecificValue.Lines.Add(new ConfigurationMustHaveSpecificValueLine("12", "", "Due date", false, "", "", SBO.Businesslogic.DynamicItemDataFormatType.Date)));

@@ -42,7 +42,7 @@ namespace UniversalFunctions.Functions.MustHaveValue
         /// <summary>
         /// Builds one status bar message covering every failing line, then cancels the event if any
         /// line failed. An exception stops the remaining lines and reports only the item being
-        /// checked when it was thrown, and the event is then not cancelled.
+        /// checked when it was thrown, and the event is then cancelled too.
         /// </summary>
         private static void CheckValues(B1Form eventForm, IFunctionActivationArguments activationArguments, ConfigurationMustHaveSpecificValue config)
         {
@@ -208,6 +208,7 @@ namespace UniversalFunctions.Functions.MustHaveValue
             catch (Exception ex)
             {
                 Notification.StatusbarError(Translation.ErrorDuringCheckOf + " " + description + " (" + itemUid + ") " + ex.Message);
+                activationArguments.CommonEvent.BubbleEvent = false;
             }
         }
 
