@@ -133,7 +133,7 @@ namespace LanroVo
                 ClearDataSourceMatrix();
 
                 mtx.AddRow(1, -1);
-                if (mtx.VisualRowCount > 0)
+                if (mtx.VisualRowCount > 1)
                 {
                     ((EditText)((Column)mtx.Columns.Item("clHash")).Cells.Item(mtx.VisualRowCount).Specific).Value = ((EditText)((Column)mtx.Columns.Item("clHash")).Cells.Item(mtx.VisualRowCount - 1).Specific).Value;
                 }

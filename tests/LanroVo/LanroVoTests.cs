@@ -89,6 +89,28 @@ namespace Tests.LanroVo
         }
 
         [Fact]
+        public void TheFirstWarehouseRowIsAddedToAnEmptyWarehouseList()
+        {
+            var saved = _f.Rows("SELECT Code, Name, U_WhsCode, U_WhsPri, U_Active FROM [@LBSIPEGW]");
+            _f.Sql("DELETE FROM [@LBSIPEGW]");
+            Client.Execute("menu CALRALOR_MATLPLAN_GENERATE");
+            var form = _f.Form("CALRALOR_MPlan_Gen");
+            try
+            {
+                Assert.Equal(0, ((Matrix)form.Items.Item("mtxWhs").Specific).RowCount);
+                Assert.DoesNotContain("Exception", Client.Execute("menu 1292"));
+                Assert.Equal(new[] { "1" }, Column(form, "mtxWhs", "clHash"));
+            }
+            finally
+            {
+                Client.Execute("click " + form.UniqueID + " 2");
+                _f.Sql("DELETE FROM [@LBSIPEGW]");
+                foreach (var row in saved.Select(r => r.Split('|')))
+                    _f.Sql("INSERT INTO [@LBSIPEGW] (Code, Name, U_WhsCode, U_WhsPri, U_Active) VALUES ('" + string.Join("', '", row) + "')");
+            }
+        }
+
+        [Fact]
         public void ItemPlanningDetailsShowTheItemsPeggingAndRememberTheItem()
         {
             _f.Generate();
