@@ -580,9 +580,8 @@ namespace SBO.Businesslogic
 							break;
 
 						case DynamicItemDataFormatType.Number:
-							// For Number, this returns the checkbox's "on" value, not its current
-							// checked state.
-							value = Convert.ToInt32(checkItem.ValOn);
+							// For Number, a checked box gives 1 and an unchecked one 0.
+							value = checkItem.Checked ? 1 : 0;
 							break;
 
 						case DynamicItemDataFormatType.Date:

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using SAPbouiCOM;
+using SBO.Businesslogic;
 using SBO.UI;
 using SBO.UI.Collections;
 using SBO.UI.Events;
@@ -141,6 +142,25 @@ namespace Tests.SboUi
 
                 extended.Rows.SelectedRows.Remove(1);
                 Assert.True(extended.IsRowSelected(3));
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void CheckBoxNumberKeywordGivesTheCheckedState()
+        {
+            var form = DesignForm("BOY_UIT_5");
+            try
+            {
+                form.UserDatasources.Add("UD_CHK", BoDataType.dt_SHORT_TEXT, 1);
+                var box = form.CheckBoxes.Add("CB_CHK", "Active", "UD_CHK");
+                box.Checked = true;
+                Assert.Equal("1", DynamicItemData.ReplaceDynamicKeywordsWithData(0, form, "$[$CB_CHK.0.NUMBER]", DynamicItemDataOutputStyle.RawStyle, ""));
+                box.Checked = false;
+                Assert.Equal(0, Convert.ToInt32(DynamicItemData.GetItemValue(form, "CB_CHK", null, 0, DynamicItemDataFormatType.Number)));
             }
             finally
             {
