@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using SAPbouiCOM;
+using SBO;
 using SBO.Businesslogic;
 using SBO.UI;
 using SBO.UI.Collections;
@@ -11,6 +12,13 @@ using Xunit;
 
 namespace Tests.SboUi
 {
+    [B1Data("DT_LINES")]
+    public class B1FormTestLine : IB1Object
+    {
+        [B1DataColumn("Code")] public string Code { get; set; }
+        [B1DataColumn("Qty")] public int Quantity { get; set; }
+    }
+
     /// <summary>Forms, item events and data sources of the framework against the client stand-in.</summary>
     [Collection("Addon")]
     public class B1FormTests
@@ -161,6 +169,28 @@ namespace Tests.SboUi
                 Assert.Equal("1", DynamicItemData.ReplaceDynamicKeywordsWithData(0, form, "$[$CB_CHK.0.NUMBER]", DynamicItemDataOutputStyle.RawStyle, ""));
                 box.Checked = false;
                 Assert.Equal(0, Convert.ToInt32(DynamicItemData.GetItemValue(form, "CB_CHK", null, 0, DynamicItemDataFormatType.Number)));
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void ObjectsLoadedByXmlWithoutClearingAreAddedAfterTheRowsTheTableHolds()
+        {
+            var form = DesignForm("BOY_UIT_6");
+            try
+            {
+                var table = form.DataTables.Add("DT_LINES");
+                table.Columns.Add("Code", BoFieldsType.ft_AlphaNumeric, 20);
+                table.Columns.Add("Qty", BoFieldsType.ft_Integer);
+                B1DataTable.LoadData(form, new[] { new B1FormTestLine { Code = "A", Quantity = 1 } }, true, B1DataTableLoadMethod.Xml);
+                B1DataTable.LoadData(form, new[] { new B1FormTestLine { Code = "B", Quantity = 2 } }, false, B1DataTableLoadMethod.Xml);
+                Assert.Equal(new[] { "A:1", "B:2" }, B1DataTable.ObjectGenerator<B1FormTestLine>.GetRecords(form).Select(l => l.Code + ":" + l.Quantity));
+
+                B1DataTable.LoadData(form, new[] { new B1FormTestLine { Code = "C", Quantity = 3 } }, true, B1DataTableLoadMethod.Xml);
+                Assert.Equal(new[] { "C:3" }, B1DataTable.ObjectGenerator<B1FormTestLine>.GetRecords(form).Select(l => l.Code + ":" + l.Quantity));
             }
             finally
             {

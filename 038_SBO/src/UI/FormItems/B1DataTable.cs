@@ -510,9 +510,11 @@ namespace SBO.UI.FormItems
                 }
                 list.Add(new B1DataTableRow(cols));
             }
-            // LoadData with DataOnly XML replaces the rows, so clearBeforeAddingRecords has no
-            // further effect on this path.
-            LoadData(list);
+            // DataOnly XML replaces the rows, so the rows the table still holds (it was not
+            // cleared) are loaded again ahead of the new ones.
+            var xml = System.Xml.Linq.XElement.Parse(SerializeAsXml(BoDataTableXmlSelect.dxs_DataOnly));
+            xml.Element("Rows").Add(System.Xml.Linq.XElement.Parse(ConvertResultToXml(list, UniqueId)).Element("Rows").Elements());
+            LoadSerializedXml(BoDataTableXmlSelect.dxs_DataOnly, xml.ToString());
         }
 
         /// <summary>
