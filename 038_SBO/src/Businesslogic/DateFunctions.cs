@@ -128,9 +128,10 @@ namespace SBO.Businesslogic
         /// <returns>Den første hele uge i måden som der søges i</returns>
         public static int GetFirstFullWeekOfMonth(int month)
         {
-            // Returns the week holding the 1st of the month in the current year, which may be a
-            // week that starts in the previous month.
-            return GetIso8601WeekFromDateTime(new DateTime(DateTime.Now.Year, month, 1));
+            // Returns the week of the first Monday of the month in the current year, the first
+            // week that lies wholly in the month.
+            var firstDay = new DateTime(DateTime.Now.Year, month, 1);
+            return GetIso8601WeekFromDateTime(firstDay.AddDays((8 - (int)firstDay.DayOfWeek) % 7));
         }
 
         /// <summary>
@@ -141,7 +142,8 @@ namespace SBO.Businesslogic
         /// <returns>Den første hele uge i måden som der søges i</returns>
         public static int GetFirstFullWeekOfMonth(int month, int year)
         {
-            return GetIso8601WeekFromDateTime(new DateTime(year, month, 1));
+            var firstDay = new DateTime(year, month, 1);
+            return GetIso8601WeekFromDateTime(firstDay.AddDays((8 - (int)firstDay.DayOfWeek) % 7));
         }
 
         /// <summary>

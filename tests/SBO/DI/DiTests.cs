@@ -205,5 +205,18 @@ namespace Tests.SboDi
             cleared.Clear();
             Assert.StartsWith("Cycle ", shown.GetTextFromKey(917));
         }
+
+        [Fact]
+        public void FirstFullWeekOfAMonthIsTheWeekOfItsFirstMonday()
+        {
+            Assert.Equal(10, DateFunctions.GetFirstFullWeekOfMonth(3, 2023));
+            Assert.Equal(18, DateFunctions.GetFirstFullWeekOfMonth(5, 2023));
+            for (var month = 1; month <= 12; month++)
+            {
+                var monday = DateFunctions.GetFirstDayOfWeek(DateFunctions.GetFirstFullWeekOfMonth(month), DateTime.Now.Year);
+                Assert.Equal(month, monday.Month);
+                Assert.True(monday.Day <= 7);
+            }
+        }
     }
 }
