@@ -753,9 +753,9 @@ namespace SBO.Businesslogic.DocumentsHandler.Control
                 if (!string.IsNullOrEmpty(docLine.TaxCode))
                     docLines.TaxCode = docLine.TaxCode;
 
-                // The TaxLiable flag is taken from the WtLiable value of the model line.
-                if (!string.IsNullOrEmpty(docLine.WtLiable))
-                    docLines.TaxLiable = (docLine.WtLiable == "Y" ? BoYesNoEnum.tYES : BoYesNoEnum.tNO);
+                // The TaxLiable flag is taken from the TaxStatus value of the model line.
+                if (!string.IsNullOrEmpty(docLine.TaxStatus))
+                    docLines.TaxLiable = (docLine.TaxStatus == "Y" ? BoYesNoEnum.tYES : BoYesNoEnum.tNO);
 
                 if (!string.IsNullOrEmpty(docLine.TaxOnly))
                     docLines.TaxOnly = (docLine.TaxOnly == "Y" ? BoYesNoEnum.tYES : BoYesNoEnum.tNO);
