@@ -10,10 +10,9 @@ namespace SBO.DI.BusinessObjectGenerators.Documents.PropertyTypes
     public enum B1DocumentPropertyTypeAdditionalExpenses
     {
         /// <summary>
-        /// The property is BaseDocEntry, but it maps to the DocEntry column, which has the same
-        /// name as the header key.
+        /// The property is BaseDocEntry; its column is BaseAbsEnt, not the row's own DocEntry key.
         /// </summary>
-        [B1BusinessObjectPropertyInformation("BaseDocEntry", "DocEntry", B1BusinessObjectPropertyValueType.Integer, -1, false, false, "", "")]	BaseDocEntry,
+        [B1BusinessObjectPropertyInformation("BaseDocEntry", "BaseAbsEnt", B1BusinessObjectPropertyValueType.Integer, -1, false, false, "", "")]	BaseDocEntry,
         [B1BusinessObjectPropertyInformation("BaseDocLine", "BaseLnNum", B1BusinessObjectPropertyValueType.Integer, -1, false, false, "", "")]	BaseDocLine,
         [B1BusinessObjectPropertyInformation("BaseDocType", "BaseType", B1BusinessObjectPropertyValueType.Integer, -1, false, false, "", "")]	BaseDocType,
         /// <summary>
