@@ -593,7 +593,7 @@ namespace SAPbobsCOM
         public int ShippingMethod { get { return I("TrnsCode"); } set { Set("TrnsCode", value); } }
         public string SupplierCatNum { get { return S("SubCatNum"); } set { Set("SubCatNum", value); } }
         public string TaxCode { get { return S("TaxCode"); } set { Set("TaxCode", value); } }
-        public BoYesNoEnum TaxLiable { get { return YN("WtLiable"); } set { Set("WtLiable", value); } }
+        public BoYesNoEnum TaxLiable { get { return YN("TaxStatus"); } set { Set("TaxStatus", value); } }
         public BoYesNoEnum TaxOnly { get { return YN("TaxOnly"); } set { Set("TaxOnly", value); } }
         public double TaxPercentagePerRow { get { return D("VatPrcnt"); } set { Set("VatPrcnt", value); } }
         public BoTaxTypes TaxType { get { return C<BoTaxTypes>("TaxType"); } set { SetChar("TaxType", value); } }
@@ -634,7 +634,7 @@ namespace SAPbobsCOM
     {
         public ExpenseLines(BusinessObject owner, string table) : base(owner, table) { }
 
-        public int BaseDocEntry { get { return I("DocEntry"); } set { Set("DocEntry", value); } }
+        public int BaseDocEntry { get { return I("BaseAbsEnt"); } set { Set("BaseAbsEnt", value); } }
         public int BaseDocLine { get { return I("BaseLnNum"); } set { Set("BaseLnNum", value); } }
         public int BaseDocType { get { return I("BaseType"); } set { Set("BaseType", value); } }
         public string DistributionRule { get { return S("OcrCode"); } set { Set("OcrCode", value); } }
