@@ -207,6 +207,20 @@ namespace Tests.SboDi
         }
 
         [Fact]
+        public void CopiedDocumentLineKeepsItsTaxLiabilityApartFromItsWithholdingTax()
+        {
+            var cardCode = "C" + NewCode();
+            B1Recordset.DoQuery("INSERT INTO OCRD (CardCode, CardName, CardType) VALUES ('" + cardCode + "', 'Tax', 'C')");
+            B1Recordset.DoQuery("INSERT INTO OINV (DocEntry, DocNum, ObjType, CardCode, DocDate, DocDueDate, TaxDate) VALUES (9101, 9101, '13', '" + cardCode + "', '20310101', '20310101', '20310101')");
+            B1Recordset.DoQuery("INSERT INTO INV1 (DocEntry, LineNum, Dscription, Quantity, Price, TaxStatus, WtLiable) VALUES (9101, 0, 'Taxed', 1, 10, 'Y', 'N')");
+
+            var document = SBO.Businesslogic.DocumentsHandler.Control.DocumentsController.GetDocument(BoObjectTypes.oInvoices, 9101);
+            SBO.Businesslogic.DocumentsHandler.Control.DocumentsController.CreateSboDocument(document);
+
+            Assert.Equal("Y|N", DataLayer.GetValueAsString("SELECT TaxStatus || '|' || WtLiable FROM INV1 WHERE DocEntry = (SELECT MAX(DocEntry) FROM OINV WHERE CardCode = '" + cardCode + "') AND DocEntry <> 9101"));
+        }
+
+        [Fact]
         public void FirstFullWeekOfAMonthIsTheWeekOfItsFirstMonday()
         {
             Assert.Equal(10, DateFunctions.GetFirstFullWeekOfMonth(3, 2023));

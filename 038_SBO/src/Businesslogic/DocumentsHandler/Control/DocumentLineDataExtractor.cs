@@ -108,6 +108,7 @@ namespace SBO.Businesslogic.DocumentsHandler.Control
                     TaxCode = rs.GetValueAsString("TaxCode"),
                     TaxOnly = rs.GetValueAsString("TaxOnly"),
                     TaxPercentagePerRow = rs.GetValueAsDouble("VatPrcnt"),
+                    TaxStatus = rs.GetValueAsString("TaxStatus"),
                     TaxType = rs.GetValueAsString("TaxType"),
                     TransactionType = rs.GetValueAsString("TranType"),
                     UnitOfMessure = rs.GetValueAsDouble("NumPerMsr"),
