@@ -4,6 +4,7 @@ using System.Linq;
 using SAPbobsCOM;
 using SBO;
 using SBO.Businesslogic;
+using SBO.Businesslogic.DocumentsHandler.Control;
 using SBO.DataAccess;
 using SBO.DataAccess.DI;
 using SBO.DI;
@@ -214,8 +215,8 @@ namespace Tests.SboDi
             B1Recordset.DoQuery("INSERT INTO OINV (DocEntry, DocNum, ObjType, CardCode, DocDate, DocDueDate, TaxDate) VALUES (9101, 9101, '13', '" + cardCode + "', '20310101', '20310101', '20310101')");
             B1Recordset.DoQuery("INSERT INTO INV1 (DocEntry, LineNum, Dscription, Quantity, Price, TaxStatus, WtLiable) VALUES (9101, 0, 'Taxed', 1, 10, 'Y', 'N')");
 
-            var document = SBO.Businesslogic.DocumentsHandler.Control.DocumentsController.GetDocument(BoObjectTypes.oInvoices, 9101);
-            SBO.Businesslogic.DocumentsHandler.Control.DocumentsController.CreateSboDocument(document);
+            var document = DocumentsController.GetDocument(BoObjectTypes.oInvoices, 9101);
+            DocumentsController.CreateSboDocument(document);
 
             Assert.Equal("Y|N", DataLayer.GetValueAsString("SELECT TaxStatus || '|' || WtLiable FROM INV1 WHERE DocEntry = (SELECT MAX(DocEntry) FROM OINV WHERE CardCode = '" + cardCode + "') AND DocEntry <> 9101"));
         }
